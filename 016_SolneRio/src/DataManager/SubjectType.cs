@@ -1,0 +1,14 @@
+namespace SolneRio.DataManager
+{
+    /// <summary>
+    /// The disciplines; each subject table reports one of them.
+    /// </summary>
+    public enum SubjectType
+    {
+        Architecture,
+        HVAC,
+        Electric,
+        Plumbing,
+        System
+    }
+}

@@ -1,0 +1,11 @@
+namespace WelviVio.BIM
+{
+	/// <summary>
+	/// Add Sprinkler Diameter
+	/// </summary>
+	public enum AddSprinklerDiameter
+	{
+		YES,
+		NO
+	}
+}
