@@ -1,0 +1,1 @@
+namespace Autodesk.Revit.DB { public class Placeholder {} }
