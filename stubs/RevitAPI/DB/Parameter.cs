@@ -1,0 +1,135 @@
+// Stand-in for the CAD program's API: parameters, typed by their storage type.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public enum StorageType { None, Integer, Double, String, ElementId }
+
+    public class Definition
+    {
+        public Definition(string name, ParameterType type) { Name = name; ParameterType = type; }
+        public string Name { get; }
+        public ParameterType ParameterType { get; }
+    }
+
+    public class InternalDefinition : Definition
+    {
+        public InternalDefinition(string name, ParameterType type, BuiltInParameter builtIn) : base(name, type) { BuiltInParameter = builtIn; }
+        public BuiltInParameter BuiltInParameter { get; }
+    }
+
+    public class Parameter
+    {
+        private object m_value;
+
+        /// <summary>Stand-in only: a parameter of an element, by built-in id or by name.</summary>
+        public Parameter(Element element, string name, StorageType storageType, BuiltInParameter builtIn = BuiltInParameter.INVALID)
+        {
+            Element = element;
+            StorageType = storageType;
+            ParameterType type = storageType == StorageType.Double ? ParameterType.Number
+                : storageType == StorageType.Integer ? ParameterType.Integer
+                : storageType == StorageType.String ? ParameterType.Text : ParameterType.Invalid;
+            Definition = new InternalDefinition(name, type, builtIn);
+            m_value = Default(storageType);
+        }
+
+        private static object Default(StorageType storageType)
+        {
+            switch (storageType)
+            {
+                case StorageType.Double: return 0.0;
+                case StorageType.Integer: return 0;
+                case StorageType.ElementId: return ElementId.InvalidElementId;
+                case StorageType.String: return null;
+                default: return null;
+            }
+        }
+
+        public Element Element { get; }
+        public Definition Definition { get; }
+        public StorageType StorageType { get; }
+        public bool IsReadOnly { get; set; }
+        public bool HasValue { get; private set; }
+        public bool IsShared { get; set; }
+        public ElementId Id { get { return new ElementId((int)((InternalDefinition)Definition).BuiltInParameter); } }
+
+        public double AsDouble() { return m_value is double d ? d : 0.0; }
+        public int AsInteger() { return m_value is int i ? i : 0; }
+        public string AsString() { return m_value as string; }
+        public ElementId AsElementId() { return m_value as ElementId ?? ElementId.InvalidElementId; }
+
+        /// <summary>The value as the program's interface would show it; lengths are shown in millimetres.</summary>
+        public string AsValueString()
+        {
+            switch (StorageType)
+            {
+                case StorageType.Double: return Definition.ParameterType == ParameterType.Length
+                    ? System.Math.Round(AsDouble() * 304.8, 2).ToString() : AsDouble().ToString();
+                case StorageType.Integer: return AsInteger().ToString();
+                case StorageType.ElementId:
+                    Element e = Element?.Document?.GetElement(AsElementId());
+                    return e != null ? e.Name : AsElementId().ToString();
+                default: return AsString();
+            }
+        }
+
+        public bool Set(double value) { return Store(StorageType.Double, value); }
+        public bool Set(int value) { return Store(StorageType.Integer, value); }
+        public bool Set(string value) { return Store(StorageType.String, value); }
+        public bool Set(ElementId value) { return Store(StorageType.ElementId, value); }
+
+        public bool SetValueString(string text)
+        {
+            switch (StorageType)
+            {
+                case StorageType.Double:
+                    double d;
+                    if (!double.TryParse(text, out d)) return false;
+                    return Set(Definition.ParameterType == ParameterType.Length ? d / 304.8 : d);
+                case StorageType.Integer:
+                    int i;
+                    return int.TryParse(text, out i) && Set(i);
+                case StorageType.String: return Set(text);
+                default: return false;
+            }
+        }
+
+        private bool Store(StorageType type, object value)
+        {
+            if (type != StorageType || IsReadOnly) return false;
+            Element?.Document?.CheckModifiable();
+            m_value = value;
+            HasValue = true;
+            return true;
+        }
+
+        internal void Init(object value)
+        {
+            if (value != null) { m_value = value; HasValue = true; }
+        }
+
+        internal Parameter Copy() { return (Parameter)MemberwiseClone(); }
+    }
+
+    public class ParameterSet : IEnumerable
+    {
+        private readonly List<Parameter> m_items;
+        public ParameterSet(IEnumerable<Parameter> items) { m_items = new List<Parameter>(items); }
+        public int Size { get { return m_items.Count; } }
+        public bool IsEmpty { get { return m_items.Count == 0; } }
+        public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
+        public ParameterSetIterator ForwardIterator() { return new ParameterSetIterator(m_items); }
+    }
+
+    public class ParameterSetIterator
+    {
+        private readonly List<Parameter> m_items;
+        private int m_index = -1;
+        internal ParameterSetIterator(List<Parameter> items) { m_items = items; }
+        public bool MoveNext() { return ++m_index < m_items.Count; }
+        public void Reset() { m_index = -1; }
+        public object Current { get { return m_items[m_index]; } }
+    }
+}

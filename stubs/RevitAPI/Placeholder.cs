@@ -1,1 +1,0 @@
-namespace Autodesk.Revit.DB { public class Placeholder {} }
