@@ -34,3 +34,27 @@ using System.Runtime.InteropServices;
 		[DllImport("ZalvaLiaLib.dll")]
         public static extern ushort Hykey(int usCommand, ushort productId);
     }
+
+	/// <summary>
+	/// The trial licence calls: an offline activation code is handed to the library, which then
+	/// grants, checks and reports the trial. Every call returns a 16-bit status except logout;
+	/// 0 is success.
+	/// </summary>
+	public class TrialKey
+	{
+		[DllImport("ZalvaLiaLib.dll", CharSet = CharSet.Ansi)]
+		public static extern ushort HyTrialUpdate_2(ushort productId, string licenseCode);
+
+		[DllImport("ZalvaLiaLib.dll")]
+		public static extern ushort HyTrialLogin_2(ushort productId);
+
+		[DllImport("ZalvaLiaLib.dll")]
+		public static extern ushort HyTrialCheck_2(ushort productId);
+
+		[DllImport("ZalvaLiaLib.dll")]
+		public static extern void HyTrialLogout_2(ushort productId);
+
+		[DllImport("ZalvaLiaLib.dll")]
+		public static extern ushort HyTrialStatus_2(ushort productId, out int executionCounter, out int hasExecutionLimit,
+			out int hasExpirationDateLimit, out long lastKnownTicks);
+	}

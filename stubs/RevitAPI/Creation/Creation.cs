@@ -17,6 +17,7 @@ namespace Autodesk.Revit.Creation
         public CurveArrArray NewCurveArrArray() { return new CurveArrArray(); }
         public ElementSet NewElementSet() { return new ElementSet(); }
         public XYZ NewXYZ(double x, double y, double z) { return new XYZ(x, y, z); }
+        public Options NewGeometryOptions() { return new Options(); }
     }
 
     public class Document

@@ -24,6 +24,18 @@ namespace Autodesk.Revit.DB
         public XYZ Origin { get; set; } = XYZ.Zero;
         public SketchPlane SketchPlane { get; set; }
         public ViewDetailLevel DetailLevel { get; set; } = ViewDetailLevel.Medium;
+
+        private readonly Dictionary<int, OverrideGraphicSettings> m_overrides = new Dictionary<int, OverrideGraphicSettings>();
+        public void SetElementOverrides(ElementId elementId, OverrideGraphicSettings overrideGraphicSettings)
+        {
+            Document?.CheckModifiable();
+            m_overrides[elementId.IntegerValue] = overrideGraphicSettings;
+        }
+        public OverrideGraphicSettings GetElementOverrides(ElementId elementId)
+        {
+            OverrideGraphicSettings o;
+            return m_overrides.TryGetValue(elementId.IntegerValue, out o) ? o : new OverrideGraphicSettings();
+        }
     }
 
     public class ViewPlan : View { }
@@ -70,6 +82,17 @@ namespace Autodesk.Revit.DB
             }
         }
         public void Flip() { Document?.CheckModifiable(); Flipped = !Flipped; }
+
+        public static Wall Create(Document document, Curve curve, ElementId wallTypeId, ElementId levelId, double height, double offset, bool flip, bool structural)
+        {
+            Wall wall = document.Add(new Wall { TypeId = wallTypeId, LevelId = levelId, Location = new LocationCurve(curve), Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_Walls) });
+            wall.AddParameter("Unconnected Height", StorageType.Double, height);
+            wall.AddParameter("Base Offset", StorageType.Double, offset);
+            wall.AddParameter("Base Constraint", StorageType.ElementId, levelId, BuiltInParameter.WALL_BASE_CONSTRAINT);
+            wall.AddParameter("Structural", StorageType.Integer, structural ? 1 : 0, BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT);
+            if (flip) wall.Flipped = true;
+            return wall;
+        }
     }
 
     public class Family : Element

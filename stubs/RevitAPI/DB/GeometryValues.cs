@@ -97,6 +97,11 @@ namespace Autodesk.Revit.DB
         internal void Add(GeometryObject item) { m_items.Add(item); }
         public IEnumerator<GeometryObject> GetEnumerator() { return m_items.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-        public GeometryElement GetTransformed(Transform transform) { return this; }
+        public GeometryElement GetTransformed(Transform transform)
+        {
+            GeometryElement g = new GeometryElement();
+            foreach (GeometryObject o in m_items) g.Add(o is Curve c ? c.get_Transformed(transform) : o);
+            return g;
+        }
     }
 }

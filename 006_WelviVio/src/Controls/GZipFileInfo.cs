@@ -1,0 +1,9 @@
+namespace WelviVio.Controls
+{
+    /// <summary>
+    /// One file of a GZip operation's result (<see cref="GZipResult.Files"/>).
+    /// </summary>
+    public class GZipFileInfo
+    {
+    }
+}

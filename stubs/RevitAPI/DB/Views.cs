@@ -1,0 +1,39 @@
+// Stand-in for the CAD program's API: 3D views, view family types, colours and graphic overrides.
+// Views' graphics are not rebuilt: overrides are kept by element id.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public enum ViewFamily { Invalid, ThreeDimensional, FloorPlan, CeilingPlan, Elevation, Section, Drafting, Schedule, Sheet, Legend }
+
+    public class ViewFamilyType : ElementType
+    {
+        public ViewFamily ViewFamily { get; set; }
+    }
+
+    public class View3D : View
+    {
+        public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
+        {
+            if (!(document.GetElement(viewFamilyTypeId) is ViewFamilyType))
+                throw new Autodesk.Revit.Exceptions.ArgumentException("viewFamilyTypeId is not a 3D view family type.");
+            return document.Add(new View3D { ViewType = ViewType.ThreeD, TypeId = viewFamilyTypeId, Name = "{3D}" });
+        }
+    }
+
+    public class Color
+    {
+        public Color(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
+        public byte Red { get; }
+        public byte Green { get; }
+        public byte Blue { get; }
+    }
+
+    public class OverrideGraphicSettings
+    {
+        public Color ProjectionFillColor { get; private set; }
+        public Color ProjectionLineColor { get; private set; }
+        public OverrideGraphicSettings SetProjectionFillColor(Color color) { ProjectionFillColor = color; return this; }
+        public OverrideGraphicSettings SetProjectionLineColor(Color color) { ProjectionLineColor = color; return this; }
+    }
+}
