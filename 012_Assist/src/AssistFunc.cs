@@ -795,3 +795,99 @@ namespace Assist
     }
     #endregion
 }
+
+namespace Assist
+{
+    /// <summary>
+    /// 通用辅助函数: unit and angle conversions, the install folder and the current view's level.
+    /// </summary>
+    public class AssistFunc
+    {
+        /// <summary>
+        /// 毫米转英尺 (Revit internal units are feet).
+        /// </summary>
+        public static double mmToFeet(double value)
+        {
+            return value / 304.8;
+        }
+
+        /// <summary>
+        /// 英尺转毫米
+        /// </summary>
+        public static double feetToMM(double value)
+        {
+            return value * 304.8;
+        }
+
+        /// <summary>
+        /// 角度转弧度
+        /// </summary>
+        public static double AngleToRadian(double angle)
+        {
+            return angle * Math.PI / 180.0;
+        }
+
+        /// <summary>
+        /// 弧度转角度
+        /// </summary>
+        public static double RadianToAngle(double radian)
+        {
+            return radian * 180.0 / Math.PI;
+        }
+
+        public static bool IsOdd(int value)
+        {
+            return value % 2 != 0;
+        }
+
+        /// <summary>
+        /// 程序安装目录: the folder of the plug-in's assembly, which holds Data\ and UserWork\.
+        /// </summary>
+        public static string GetAppRootPath()
+        {
+            return System.IO.Path.GetDirectoryName(typeof(AssistFunc).Assembly.Location);
+        }
+
+        /// <summary>
+        /// 当前视图的标高
+        /// </summary>
+        public static Level GetCurrentViewLevel(Document doc)
+        {
+            return doc.ActiveView.GenLevel;
+        }
+    }
+
+    public class CurveAssistFunc
+    {
+        /// <summary>
+        /// 曲线上距离点最近的点. With extend the curve is taken as unbound; without it, a point whose
+        /// foot falls outside the curve has no closest point and null is returned.
+        /// </summary>
+        public static XYZ GetClosestPointTo(UIApplication uiApp, Curve curve, XYZ pt, bool extend)
+        {
+            Curve unbound = curve.Clone();
+            unbound.MakeUnbound();
+            IntersectionResult result = unbound.Project(pt);
+            if (result == null)
+            {
+                return null;
+            }
+            if (!extend && curve.IsBound && !curve.IsInside(result.Parameter))
+            {
+                return null;
+            }
+            return result.XYZPoint;
+        }
+    }
+
+    public class ArcAssistFunc
+    {
+        /// <summary>
+        /// 圆弧是否为顺时针 (seen from above).
+        /// </summary>
+        public static bool IsClockwise(Arc arc)
+        {
+            return arc.Normal.Z < 0;
+        }
+    }
+}

@@ -149,6 +149,14 @@ namespace WelviVio.Revit
             return xyz;
         }
 
+        /// <summary>
+        ///  从起点到终点创建有界直线
+        /// </summary>
+        public static Line HYGetBound(this XYZ start, XYZ end)
+        {
+            return Line.CreateBound(start, end);
+        }
+
         #endregion
 
 

@@ -20,7 +20,7 @@ namespace Autodesk.Revit.Creation
         public Options NewGeometryOptions() { return new Options(); }
     }
 
-    public class Document
+    public partial class Document
     {
         private readonly Autodesk.Revit.DB.Document m_doc;
         public Document(Autodesk.Revit.DB.Document document) { m_doc = document; }

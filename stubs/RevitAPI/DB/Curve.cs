@@ -26,6 +26,8 @@ namespace Autodesk.Revit.DB
         public int Size { get { return m_items.Count; } }
         public bool IsEmpty { get { return m_items.Count == 0; } }
         public IntersectionResult get_Item(int index) { return m_items[index]; }
+        [System.Runtime.CompilerServices.IndexerName("Items")]
+        public IntersectionResult this[int index] { get { return m_items[index]; } }
         public void Append(IntersectionResult item) { m_items.Add(item); }
         public System.Collections.IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
@@ -99,7 +101,15 @@ namespace Autodesk.Revit.DB
             return Intersect(other, out results);
         }
 
-        public SetComparisonResult Intersect(Curve other, out IntersectionResultArray results)
+        /// <summary>As in the program, <paramref name="resultArray"/> is null where the curves do not meet.</summary>
+        public SetComparisonResult Intersect(Curve other, out IntersectionResultArray resultArray)
+        {
+            SetComparisonResult r = IntersectInto(other, out resultArray);
+            if (resultArray.IsEmpty) resultArray = null;
+            return r;
+        }
+
+        private SetComparisonResult IntersectInto(Curve other, out IntersectionResultArray results)
         {
             results = new IntersectionResultArray();
             if (this is Line a && other is Line b) return IntersectLines(a, b, results);
@@ -170,6 +180,8 @@ namespace Autodesk.Revit.DB
         }
 
         public static Line CreateUnbound(XYZ origin, XYZ direction) { return new Line(origin, direction, 0, 0, false); }
+        public static Line get_Bound(XYZ start, XYZ end) { return CreateBound(start, end); }
+        public static Line get_Unbound(XYZ origin, XYZ direction) { return CreateUnbound(origin, direction); }
 
         protected override XYZ PointAt(double parameter) { return Origin + Direction * parameter; }
         protected override double ParameterOf(XYZ point) { return (point - Origin).DotProduct(Direction); }

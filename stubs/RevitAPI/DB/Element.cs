@@ -135,6 +135,19 @@ namespace Autodesk.Revit.DB
             return copy;
         }
 
+        /// <summary>A copy of the element, not yet in a document: what copy calls add.</summary>
+        internal Element Duplicate()
+        {
+            Element copy = Snapshot();
+            copy.Id = ElementId.InvalidElementId;
+            copy.Document = null;
+            foreach (Parameter p in copy.m_builtIn.Values.Concat(copy.m_named.Values)) p.Element = copy;
+            copy.AfterDuplicate();
+            return copy;
+        }
+
+        internal virtual void AfterDuplicate() { }
+
         private static Parameter Clone(Parameter p, Dictionary<Parameter, Parameter> map)
         {
             Parameter c;

@@ -146,14 +146,31 @@ namespace Autodesk.Revit.DB
     /// <summary>A pipe, duct, cable tray or conduit: two end connectors on its location line.</summary>
     public class MEPCurve : HostObject
     {
+        private readonly Domain m_domain;
+
         public MEPCurve(Domain domain)
+        {
+            m_domain = domain;
+            AddEnds();
+        }
+
+        private void AddEnds()
         {
             ConnectorManager = new ConnectorManager(this);
             for (int i = 0; i < 2; i++)
-                ConnectorManager.Add(new Connector(this, i, null, null, domain) { Curve = this });
+                ConnectorManager.Add(new Connector(this, i, null, null, m_domain) { Curve = this });
         }
 
-        public ConnectorManager ConnectorManager { get; }
+        internal override void AfterDuplicate() { AddEnds(); }
+
+        public ConnectorManager ConnectorManager { get; private set; }
+
+        /// <summary>The offset of the curve above its reference level.</summary>
+        public double LevelOffset
+        {
+            get { return get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM)?.AsDouble() ?? 0; }
+            set { (get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM) ?? AddParameter("Offset", StorageType.Double, 0.0, BuiltInParameter.RBS_OFFSET_PARAM)).Set(value); }
+        }
         public MEPSystem MEPSystem { get; set; }
         public Level ReferenceLevel { get { return Document?.GetElement(LevelId) as Level; } set { LevelId = value.Id; } }
 

@@ -47,7 +47,7 @@ namespace Autodesk.Revit.DB
             }
         }
 
-        public Element Element { get; }
+        public Element Element { get; internal set; }
         public Definition Definition { get; }
         public StorageType StorageType { get; }
         public bool IsReadOnly { get; set; }

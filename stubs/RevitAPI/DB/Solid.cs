@@ -73,3 +73,14 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 }
+
+namespace Autodesk.Revit.DB
+{
+    public class SolidArray : IEnumerable
+    {
+        private readonly List<Solid> m_items = new List<Solid>();
+        public int Size { get { return m_items.Count; } }
+        public void Append(Solid solid) { m_items.Add(solid); }
+        public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
+    }
+}

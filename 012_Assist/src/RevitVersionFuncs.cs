@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace Assist
+{
+    /// <summary>
+    /// Calls whose form changed between versions of the program's interface, in one place.
+    /// </summary>
+    public class RevitVersionFuncs
+    {
+        public static Element GetElement(Document doc, ElementId id)
+        {
+            return doc.GetElement(id);
+        }
+
+        /// <summary>
+        /// The objects of a geometry element as an array.
+        /// </summary>
+        public static GeometryObjectArray GetGeometryObjectArray(GeometryElement geoElem)
+        {
+            GeometryObjectArray array = new GeometryObjectArray();
+            foreach (GeometryObject obj in geoElem)
+            {
+                array.Append(obj);
+            }
+            return array;
+        }
+    }
+}
