@@ -14,7 +14,7 @@ namespace CydaRio.AxisModule
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    class CmdGridsAlignment : Assist.HYCommandAuto
+    class CmdGridsAlignment : global::Assist.HYCommandAuto
     {
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {

@@ -10,7 +10,7 @@ namespace CydaRio.AxisModule
     /// </summary>
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
-    public class CmdRenameAxis : Assist.HYCommandAuto
+    public class CmdRenameAxis : global::Assist.HYCommandAuto
     {
 
         #region Method - Command Entry

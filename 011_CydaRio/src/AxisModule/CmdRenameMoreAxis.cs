@@ -12,7 +12,7 @@ namespace CydaRio.AxisModule
 {
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
-    public class CmdRenameMoreAxis : Assist.HYCommandAuto
+    public class CmdRenameMoreAxis : global::Assist.HYCommandAuto
     {
 
         /// <summary>

@@ -6,7 +6,7 @@ namespace CydaRio.DimensionModule
 {
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]
-    public class CmdArcLengthDim : Assist.HYCommandAuto
+    public class CmdArcLengthDim : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Does no work of its own; the result is whatever the base class returns.

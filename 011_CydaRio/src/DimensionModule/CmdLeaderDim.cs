@@ -15,7 +15,7 @@ namespace CydaRio.DimensionModule
     /// undoes the step in progress.
     /// </summary>
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
-    public class CmdLeaderDim : Assist.HYCommandManual
+    public class CmdLeaderDim : global::Assist.HYCommandManual
     {
         Autodesk.Revit.UI.ExternalCommandData m_Revit;
         /// <summary>

@@ -7,7 +7,7 @@ namespace CydaRio.DimensionModule
 {
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
-    public class CmdRadiusDim : Assist.HYCommandAuto
+    public class CmdRadiusDim : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Shows one task dialog for each level found, in collector order, and then returns

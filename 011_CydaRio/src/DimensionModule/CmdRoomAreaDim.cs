@@ -7,7 +7,7 @@ namespace CydaRio.DimensionModule
 {
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]
-    public class CmdRoomAreaDim : Assist.HYCommandAuto
+    public class CmdRoomAreaDim : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Does no work of its own; the result is whatever the base class returns.

@@ -7,7 +7,7 @@ namespace CydaRio.DimensionModule
 {
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]
-    public class CmdWallCenterDim : Assist.HYCommandAuto
+    public class CmdWallCenterDim : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Delegates to DimensionCreator. Any exception has its full text appended to message and

@@ -7,7 +7,7 @@ namespace CydaRio.DimensionModule
 {
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]
     [Autodesk.Revit.Attributes.Transaction(Autodesk.Revit.Attributes.TransactionMode.Manual)]
-    public class CmdWallThickDim : Assist.HYCommandManual
+    public class CmdWallThickDim : global::Assist.HYCommandManual
     {
         /// <summary>
         /// Delegates to DimensionCreator. Any exception has its full text appended to message and

@@ -11,7 +11,7 @@ namespace CydaRio.DoorWinModule
 {
     [TransactionAttribute(TransactionMode.Manual)]
     [RegenerationAttribute(RegenerationOption.Manual)]
-    public class CmdLeftRightTurn : Assist.HYCommandManual
+    public class CmdLeftRightTurn : global::Assist.HYCommandManual
     {
        
         //选择要翻转的门的位置进行操作

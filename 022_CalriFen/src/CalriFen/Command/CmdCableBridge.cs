@@ -8,7 +8,7 @@ namespace CalriFen.Command
 {
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdCableBridge : Assist.HYCommandManual
+    public class CmdCableBridge : global::Assist.HYCommandManual
     {
         override protected Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {

@@ -16,7 +16,7 @@ namespace CalriFen.Dimension
     /// </summary>
     [Regeneration(RegenerationOption.Manual),
     Transaction(TransactionMode.Manual)]
-    public class CmdSpaceTagInsert : Assist.HYCommandManual
+    public class CmdSpaceTagInsert : global::Assist.HYCommandManual
     {
         /// <summary>
         /// Shows the dialog repeatedly and tags spaces after each OK, until the dialog returns

@@ -90,7 +90,7 @@ namespace CalriFen.Dimension
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdWireDim : Assist.HYCommandManual
+    public class CmdWireDim : global::Assist.HYCommandManual
     {
         Transaction m_trans = null;
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)

@@ -10,7 +10,7 @@ namespace CalriFen.EquipmentLayout
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdSwitchBoxesLayout : Assist.HYCommandManual
+    public class CmdSwitchBoxesLayout : global::Assist.HYCommandManual
     {
         /// <summary>
         /// The list starts empty and is passed to the shared layout routine on each run.

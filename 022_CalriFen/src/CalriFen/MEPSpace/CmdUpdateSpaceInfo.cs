@@ -22,7 +22,7 @@ namespace CalriFen.MEPSpace
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdUpdateSpaceInfo : Assist.HYCommandAuto
+    public class CmdUpdateSpaceInfo : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Loads the electric family library for the running Revit version, then asks the user to

@@ -9,7 +9,7 @@ namespace CalriFen.MaterialStatistics
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
 
-    public class CmdMaterialsStatistics : Assist.HYCommandManual
+    public class CmdMaterialsStatistics : global::Assist.HYCommandManual
     {
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {

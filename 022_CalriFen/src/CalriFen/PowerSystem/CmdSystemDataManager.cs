@@ -6,7 +6,7 @@ namespace CalriFen.PowerSystem
 {
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdSystemDataManager : Assist.HYCommandAuto
+    public class CmdSystemDataManager : global::Assist.HYCommandAuto
     {
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {

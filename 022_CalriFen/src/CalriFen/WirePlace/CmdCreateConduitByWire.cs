@@ -35,7 +35,7 @@ namespace CalriFen.WirePlace
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdCreateConduitByWire : Assist.HYCommandAuto
+    public class CmdCreateConduitByWire : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Holds every picked wire so all of them can be unhidden once picking ends, including
