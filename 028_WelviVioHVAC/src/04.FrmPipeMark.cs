@@ -16,7 +16,7 @@ namespace WelviVio.HVAC
             this.InitializeComponent();
             // Saves the default background so the slash box can return to it when disabled.
             this.color = this.ckbType.BackColor;
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
             this.pipeTag = new HYTagOperate();
         }
 

@@ -9,7 +9,6 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Architecture;
 using System.Windows.Forms;
 using WelviVio;
-using WelviVio.Set;
 using WelviVio.DataModel;
 using System.Security.Cryptography;
 

@@ -20,7 +20,7 @@ namespace WelviVio.HVAC
         {
             InitializeComponent();
 
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
 
             //创建辅助线数据操作对象
             //获取相应的数据记录

@@ -6,6 +6,7 @@ using Autodesk.Revit.DB;
 using WelviVio.DataModel;
 using Autodesk.Revit.DB.Mechanical;
 using WelviVio.LIB;
+using View = Autodesk.Revit.DB.View;
 
 namespace WelviVio.HVAC
 {
@@ -22,7 +23,7 @@ namespace WelviVio.HVAC
         public FrmMarkDuctTag()
         {
             InitializeComponent();
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
 
             tagOperate = new HYTagOperate();
         }

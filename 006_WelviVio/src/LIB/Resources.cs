@@ -18,6 +18,7 @@ namespace WelviVio.LIB
             get { return "提示"; }
         }
 
+        public static Icon WelviVioIcon { get { return Icon.FromHandle(Placeholder.GetHicon()); } }
         public static Bitmap HYRegister { get { return Placeholder; } }
         public static Bitmap ArrowDown16 { get { return Placeholder; } }
         public static Bitmap AddNew16 { get { return Placeholder; } }
