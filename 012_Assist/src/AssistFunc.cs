@@ -841,11 +841,11 @@ namespace Assist
         }
 
         /// <summary>
-        /// 程序安装目录: the folder of the plug-in's assembly, which holds Data\ and UserWork\.
+        /// 程序安装目录: the parent of the binaries' folder, which holds Data\ and UserWork\.
         /// </summary>
         public static string GetAppRootPath()
         {
-            return System.IO.Path.GetDirectoryName(typeof(AssistFunc).Assembly.Location);
+            return WelviVio.LIB.Product.InstallLocation;
         }
 
         /// <summary>
