@@ -92,8 +92,8 @@ namespace WelviVio.HVAC
             // StartXYZ and EndXYZ are snapshots taken at init; they are refreshed only when
             // InitCustomConnector runs again, and the public setters can move them away from the
             // live connectors.
-            startXYZ = customConnectorStart.XYZ;
-            endXYZ = customConnectorEnd.XYZ;
+            startXYZ = customConnectorStart.Origin;
+            endXYZ = customConnectorEnd.Origin;
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace WelviVio.HVAC
         /// <returns></returns>
         public XYZ GetProject(XYZ point, bool unBound)
         {
-            HYLine line = new HYLine(customConnectorStart.XYZ, customConnectorEnd.XYZ);
+            HYLine line = new HYLine(customConnectorStart.Origin, customConnectorEnd.Origin);
             line.MakeUnBound();
             return line.GetProject(point);
         }
@@ -115,7 +115,7 @@ namespace WelviVio.HVAC
         /// <returns></returns>
         public XYZ GetLineProject(XYZ point)
         {
-            HYLine line = new HYLine(customConnectorStart.XYZ, customConnectorEnd.XYZ);
+            HYLine line = new HYLine(customConnectorStart.Origin, customConnectorEnd.Origin);
             line.MakeUnBound();
             return line.GetProject(point);
         }
@@ -133,7 +133,7 @@ namespace WelviVio.HVAC
             // point off the line returns null.
             if (IsPointOnCableTrayCurveExtension(xyzIntersection))
             {
-                connector = xyzIntersection.DistanceTo(customConnectorStart.XYZ) < xyzIntersection.DistanceTo(customConnectorEnd.XYZ) ? customConnectorStart.Connector : customConnectorEnd.Connector;
+                connector = xyzIntersection.DistanceTo(customConnectorStart.Origin) < xyzIntersection.DistanceTo(customConnectorEnd.Origin) ? customConnectorStart.Connector : customConnectorEnd.Connector;
             }
             else if (IsPointOnCableTrayCurve(xyzIntersection))
             {
@@ -142,8 +142,8 @@ namespace WelviVio.HVAC
                     // Each value measures how far the clicked point lies from the stretch between
                     // the intersection and one end; it is near zero when the click falls on that
                     // stretch.
-                    double start = Math.Abs(globalPoint.DistanceTo(xyzIntersection) + globalPoint.DistanceTo(customConnectorStart.XYZ) - xyzIntersection.DistanceTo(customConnectorStart.XYZ));
-                    double end = Math.Abs(globalPoint.DistanceTo(xyzIntersection) + globalPoint.DistanceTo(customConnectorEnd.XYZ) - xyzIntersection.DistanceTo(customConnectorEnd.XYZ));
+                    double start = Math.Abs(globalPoint.DistanceTo(xyzIntersection) + globalPoint.DistanceTo(customConnectorStart.Origin) - xyzIntersection.DistanceTo(customConnectorStart.Origin));
+                    double end = Math.Abs(globalPoint.DistanceTo(xyzIntersection) + globalPoint.DistanceTo(customConnectorEnd.Origin) - xyzIntersection.DistanceTo(customConnectorEnd.Origin));
                     // The end whose stretch does not contain the click is chosen, which is the end
                     // on the far side of the intersection from the click. Example: ends at 0 and
                     // 10, intersection at 5, click at 2 gives start 0 and end 6, so start 0 < end
@@ -152,7 +152,7 @@ namespace WelviVio.HVAC
                 }
                 else
                 {
-                    connector = xyzIntersection.DistanceTo(customConnectorStart.XYZ) < xyzIntersection.DistanceTo(customConnectorEnd.XYZ) ? customConnectorStart.Connector : customConnectorEnd.Connector;
+                    connector = xyzIntersection.DistanceTo(customConnectorStart.Origin) < xyzIntersection.DistanceTo(customConnectorEnd.Origin) ? customConnectorStart.Connector : customConnectorEnd.Connector;
                 }
             }
             return connector;
@@ -170,9 +170,9 @@ namespace WelviVio.HVAC
             // First the end of the other tray nearer to this tray's start is picked, then the
             // nearer of this tray's own ends to that other end. The result is always two
             // connectors: this tray's first, the other tray's second.
-            if (customConnectorStart.XYZ.DistanceTo(hYCableTray.CustomConnectorStart.XYZ) < customConnectorStart.XYZ.DistanceTo(hYCableTray.CustomConnectorEnd.XYZ))
+            if (customConnectorStart.Origin.DistanceTo(hYCableTray.CustomConnectorStart.Origin) < customConnectorStart.Origin.DistanceTo(hYCableTray.CustomConnectorEnd.Origin))
             {
-                if (customConnectorStart.XYZ.DistanceTo(hYCableTray.CustomConnectorStart.XYZ) < customConnectorEnd.XYZ.DistanceTo(hYCableTray.CustomConnectorStart.XYZ))
+                if (customConnectorStart.Origin.DistanceTo(hYCableTray.CustomConnectorStart.Origin) < customConnectorEnd.Origin.DistanceTo(hYCableTray.CustomConnectorStart.Origin))
                 {
 
                     connectorList.Add(customConnectorStart.Connector);
@@ -186,7 +186,7 @@ namespace WelviVio.HVAC
             }
             else
             {
-                if (customConnectorStart.XYZ.DistanceTo(hYCableTray.CustomConnectorEnd.XYZ) < customConnectorEnd.XYZ.DistanceTo(hYCableTray.CustomConnectorEnd.XYZ))
+                if (customConnectorStart.Origin.DistanceTo(hYCableTray.CustomConnectorEnd.Origin) < customConnectorEnd.Origin.DistanceTo(hYCableTray.CustomConnectorEnd.Origin))
                 {
                     connectorList.Add(customConnectorStart.Connector);
                     connectorList.Add(hYCableTray.CustomConnectorEnd.Connector);
@@ -209,7 +209,7 @@ namespace WelviVio.HVAC
         public bool IsPointOnDuctCurve(XYZ xyz)
         {
             bool ret = false;
-            if (Math.Abs(xyz.DistanceTo(customConnectorStart.XYZ) + xyz.DistanceTo(customConnectorEnd.XYZ) - customConnectorStart.XYZ.DistanceTo(customConnectorEnd.XYZ)) < 0.0001)
+            if (Math.Abs(xyz.DistanceTo(customConnectorStart.Origin) + xyz.DistanceTo(customConnectorEnd.Origin) - customConnectorStart.Origin.DistanceTo(customConnectorEnd.Origin)) < 0.0001)
             {
                 ret = true;
             }
@@ -225,7 +225,7 @@ namespace WelviVio.HVAC
         {
             bool ret = false;
             HYCableTray hYCableTray = new HYCableTray(otherCableTray);
-            if (this.IsPointOnCableTrayLine(hYCableTray.CustomConnectorStart.XYZ) && this.IsPointOnCableTrayLine(hYCableTray.CustomConnectorEnd.XYZ))
+            if (this.IsPointOnCableTrayLine(hYCableTray.CustomConnectorStart.Origin) && this.IsPointOnCableTrayLine(hYCableTray.CustomConnectorEnd.Origin))
             {
                 ret = true;
             }
@@ -259,7 +259,7 @@ namespace WelviVio.HVAC
             // distances to the two ends equals the segment length. Example: ends at 0 and 10,
             // point at 13 gives |13 - 3| = 10. Points inside the segment fail this test, so it
             // checks only the extension.
-            if (Math.Abs(Math.Abs(xyz.DistanceTo(customConnectorStart.XYZ) - xyz.DistanceTo(customConnectorEnd.XYZ)) - customConnectorStart.XYZ.DistanceTo(customConnectorEnd.XYZ)) < 0.0001)
+            if (Math.Abs(Math.Abs(xyz.DistanceTo(customConnectorStart.Origin) - xyz.DistanceTo(customConnectorEnd.Origin)) - customConnectorStart.Origin.DistanceTo(customConnectorEnd.Origin)) < 0.0001)
             {
                 ret = true;
             }
@@ -277,7 +277,7 @@ namespace WelviVio.HVAC
             // A point lies on the segment exactly when its distances to both ends add up to the
             // length. Example: ends at 0 and 10, point at 4 gives 4 + 6 = 10. The tolerance is
             // 0.0001 in Revit internal length units.
-            if (Math.Abs(xyz.DistanceTo(customConnectorStart.XYZ) + xyz.DistanceTo(customConnectorEnd.XYZ) - customConnectorStart.XYZ.DistanceTo(customConnectorEnd.XYZ)) < 0.0001)
+            if (Math.Abs(xyz.DistanceTo(customConnectorStart.Origin) + xyz.DistanceTo(customConnectorEnd.Origin) - customConnectorStart.Origin.DistanceTo(customConnectorEnd.Origin)) < 0.0001)
             {
                 ret = true;
             }
@@ -295,8 +295,8 @@ namespace WelviVio.HVAC
             bool ret = false;
             // Besides lying on the segment, the point must be farther than deviation from each
             // end, so a split point too close to an end is rejected.
-            if (Math.Abs(xyz.DistanceTo(customConnectorStart.XYZ) + xyz.DistanceTo(customConnectorEnd.XYZ) - customConnectorStart.XYZ.DistanceTo(customConnectorEnd.XYZ)) < 0.0001
-                && xyz.DistanceTo(customConnectorStart.XYZ) > deviation && xyz.DistanceTo(customConnectorEnd.XYZ) > deviation)
+            if (Math.Abs(xyz.DistanceTo(customConnectorStart.Origin) + xyz.DistanceTo(customConnectorEnd.Origin) - customConnectorStart.Origin.DistanceTo(customConnectorEnd.Origin)) < 0.0001
+                && xyz.DistanceTo(customConnectorStart.Origin) > deviation && xyz.DistanceTo(customConnectorEnd.Origin) > deviation)
             {
                 ret = true;
             }
@@ -440,8 +440,8 @@ namespace WelviVio.HVAC
                     newCableTray2 = document.GetElementById(elementId) as CableTray;
                 }
                 //从新修改两份桥架的曲线
-                var line1 = Line.get_Bound(customConnectorStart.XYZ, xyz);
-                var line2 = Line.get_Bound(xyz, customConnectorEnd.XYZ);
+                var line1 = Line.get_Bound(customConnectorStart.Origin, xyz);
+                var line2 = Line.get_Bound(xyz, customConnectorEnd.Origin);
                 LocationCurve lc = newCableTray1.Location as LocationCurve;
                 LocationCurve otherLc = newCableTray2.Location as LocationCurve;
                 lc.Curve = line1;
@@ -507,7 +507,7 @@ namespace WelviVio.HVAC
                     // connected there is moved from the old connector to the new one. The break
                     // stops after the first reconnection, and each split piece shares only one end
                     // with the original.
-                    if (cable1Connector.Origin.IsAlmostEqualTo(customConnectorStart.XYZ))
+                    if (cable1Connector.Origin.IsAlmostEqualTo(customConnectorStart.Origin))
                     {
                         otherStartConnector = GetConnectConnector(customConnectorStart.Connector);
                         if (otherStartConnector != null)
@@ -517,7 +517,7 @@ namespace WelviVio.HVAC
                             break;
                         }
                     }
-                    else if (cable1Connector.Origin.IsAlmostEqualTo(customConnectorEnd.XYZ))
+                    else if (cable1Connector.Origin.IsAlmostEqualTo(customConnectorEnd.Origin))
                     {
                         otherStartConnector = GetConnectConnector(customConnectorEnd.Connector);
                         if (otherStartConnector != null)
@@ -765,8 +765,8 @@ namespace WelviVio.HVAC
         {
             bool result = false;
             var otherHYDuct = new HYCableTray(otherCableTray);
-            var vector1 = customConnectorEnd.XYZ - customConnectorStart.XYZ;
-            var vector2 = otherHYDuct.CustomConnectorEnd.XYZ - otherHYDuct.CustomConnectorStart.XYZ;
+            var vector1 = customConnectorEnd.Origin - customConnectorStart.Origin;
+            var vector2 = otherHYDuct.CustomConnectorEnd.Origin - otherHYDuct.CustomConnectorStart.Origin;
             double angle = vector1.AngleTo(vector2);
             // Both same-direction and opposite-direction trays count as parallel, within 0.0001
             // rad.
@@ -788,8 +788,8 @@ namespace WelviVio.HVAC
             var otherHYDuct = new HYCableTray(otherCableTray);
             // The Z parts are dropped so that only plan directions are compared. A vertical tray
             // gives a zero vector here.
-            var vector1 = new XYZ(customConnectorEnd.XYZ.X, customConnectorEnd.XYZ.Y, 0) - new XYZ(customConnectorStart.XYZ.X, customConnectorStart.XYZ.Y, 0);
-            var vector2 = new XYZ(otherHYDuct.CustomConnectorEnd.XYZ.X, otherHYDuct.CustomConnectorEnd.XYZ.Y, 0) - new XYZ(otherHYDuct.CustomConnectorStart.XYZ.X, otherHYDuct.CustomConnectorStart.XYZ.Y, 0);
+            var vector1 = new XYZ(customConnectorEnd.Origin.X, customConnectorEnd.Origin.Y, 0) - new XYZ(customConnectorStart.Origin.X, customConnectorStart.Origin.Y, 0);
+            var vector2 = new XYZ(otherHYDuct.CustomConnectorEnd.Origin.X, otherHYDuct.CustomConnectorEnd.Origin.Y, 0) - new XYZ(otherHYDuct.CustomConnectorStart.Origin.X, otherHYDuct.CustomConnectorStart.Origin.Y, 0);
             double angle = vector1.AngleTo(vector2);
             if (Math.Abs(angle - Math.PI) < 0.0001 || angle < 0.0001)
             {
@@ -811,9 +811,9 @@ namespace WelviVio.HVAC
             if (IsParallel(otherCableTray))
             {
                 HYCableTray hYCableTray = new HYCableTray(otherCableTray);
-                Line otherLocalLine = Line.get_Bound(hYCableTray.CustomConnectorStart.XYZ, hYCableTray.CustomConnectorEnd.XYZ);
+                Line otherLocalLine = Line.get_Bound(hYCableTray.CustomConnectorStart.Origin, hYCableTray.CustomConnectorEnd.Origin);
                 otherLocalLine.MakeUnbound();
-                distance = otherLocalLine.Distance(customConnectorStart.XYZ);
+                distance = otherLocalLine.Distance(customConnectorStart.Origin);
             }
             return distance;
         }
@@ -886,7 +886,7 @@ namespace WelviVio.HVAC
         /// <returns></returns>
         public Line GetCableTrayAxis()
         {
-            return Line.get_Bound(customConnectorStart.XYZ, customConnectorEnd.XYZ);
+            return Line.get_Bound(customConnectorStart.Origin, customConnectorEnd.Origin);
         }
 
 
@@ -897,8 +897,8 @@ namespace WelviVio.HVAC
         public bool IsXAxis()
         {
             bool ret = false;
-            if ((customConnectorStart.XYZ - customConnectorEnd.XYZ).Normalize().IsAlmostEqualTo(new XYZ(1, 0, 0))
-                  || (customConnectorStart.XYZ - customConnectorEnd.XYZ).Normalize().IsAlmostEqualTo(new XYZ(-1, 0, 0)))
+            if ((customConnectorStart.Origin - customConnectorEnd.Origin).Normalize().IsAlmostEqualTo(new XYZ(1, 0, 0))
+                  || (customConnectorStart.Origin - customConnectorEnd.Origin).Normalize().IsAlmostEqualTo(new XYZ(-1, 0, 0)))
             {
                 ret = true;
             }
@@ -912,8 +912,8 @@ namespace WelviVio.HVAC
         public bool IsYAxis()
         {
             bool ret = false;
-            if ((customConnectorStart.XYZ - customConnectorEnd.XYZ).Normalize().IsAlmostEqualTo(new XYZ(0, 1, 0))
-               || (customConnectorStart.XYZ - customConnectorEnd.XYZ).Normalize().IsAlmostEqualTo(new XYZ(0, -1, 0)))
+            if ((customConnectorStart.Origin - customConnectorEnd.Origin).Normalize().IsAlmostEqualTo(new XYZ(0, 1, 0))
+               || (customConnectorStart.Origin - customConnectorEnd.Origin).Normalize().IsAlmostEqualTo(new XYZ(0, -1, 0)))
             {
                 ret = true;
             }
@@ -927,8 +927,8 @@ namespace WelviVio.HVAC
         public bool IsZAxis()
         {
             bool ret = false;
-            if ((customConnectorStart.XYZ - customConnectorEnd.XYZ).Normalize().IsAlmostEqualTo(new XYZ(0, 0, 1))
-               || (customConnectorStart.XYZ - customConnectorEnd.XYZ).Normalize().IsAlmostEqualTo(new XYZ(0, 0, -1)))
+            if ((customConnectorStart.Origin - customConnectorEnd.Origin).Normalize().IsAlmostEqualTo(new XYZ(0, 0, 1))
+               || (customConnectorStart.Origin - customConnectorEnd.Origin).Normalize().IsAlmostEqualTo(new XYZ(0, 0, -1)))
             {
                 ret = true;
             }
@@ -957,8 +957,8 @@ namespace WelviVio.HVAC
             Curve otherCurve = otherlocationCurve.Curve;
             // All four end heights must match within 0.0001. Any sloped tray, on either side,
             // makes the result false.
-            if (Math.Abs(customConnectorStart.XYZ.Z - customConnectorEnd.XYZ.Z) < 0.0001 &&
-                      Math.Abs(customConnectorStart.XYZ.Z - otherCurve.get_EndPoint(0).Z) < 0.0001 &&
+            if (Math.Abs(customConnectorStart.Origin.Z - customConnectorEnd.Origin.Z) < 0.0001 &&
+                      Math.Abs(customConnectorStart.Origin.Z - otherCurve.get_EndPoint(0).Z) < 0.0001 &&
                       Math.Abs(otherCurve.get_EndPoint(0).Z - otherCurve.get_EndPoint(1).Z) < 0.0001)
             {
                 ret = true;
@@ -1037,11 +1037,11 @@ namespace WelviVio.HVAC
                     {
                         if (delCon != null)
                         {
-                            if (delCon.Origin.IsAlmostEqualTo(customConnectorStart.XYZ))
+                            if (delCon.Origin.IsAlmostEqualTo(customConnectorStart.Origin))
                             {
                                 customConnectorStart.Connector.ConnectTo(delCon);
                             }
-                            else if (delCon.Origin.IsAlmostEqualTo(customConnectorEnd.XYZ))
+                            else if (delCon.Origin.IsAlmostEqualTo(customConnectorEnd.Origin))
                             {
                                 customConnectorEnd.Connector.ConnectTo(delCon);
                             }
@@ -1083,11 +1083,11 @@ namespace WelviVio.HVAC
             // This mirrors GetAppropriateConnector with ">" in place of "<", so it gives the
             // farthest pair instead of the nearest. The first item is this tray's kept end, the
             // second the other tray's end.
-            if (customConnectorStart.XYZ.DistanceTo(otherHYDuct.CustomConnectorStart.XYZ) >
-                customConnectorStart.XYZ.DistanceTo(otherHYDuct.CustomConnectorEnd.XYZ))
+            if (customConnectorStart.Origin.DistanceTo(otherHYDuct.CustomConnectorStart.Origin) >
+                customConnectorStart.Origin.DistanceTo(otherHYDuct.CustomConnectorEnd.Origin))
             {
-                if (customConnectorStart.XYZ.DistanceTo(otherHYDuct.CustomConnectorStart.XYZ) >
-                    customConnectorEnd.XYZ.DistanceTo(otherHYDuct.CustomConnectorStart.XYZ))
+                if (customConnectorStart.Origin.DistanceTo(otherHYDuct.CustomConnectorStart.Origin) >
+                    customConnectorEnd.Origin.DistanceTo(otherHYDuct.CustomConnectorStart.Origin))
                 {
                     reservedConnector = customConnectorStart.Connector;
                     deleteConnector = otherHYDuct.CustomConnectorStart.Connector;
@@ -1100,8 +1100,8 @@ namespace WelviVio.HVAC
             }
             else
             {
-                if (customConnectorStart.XYZ.DistanceTo(otherHYDuct.CustomConnectorEnd.XYZ) >
-                    customConnectorEnd.XYZ.DistanceTo(otherHYDuct.CustomConnectorEnd.XYZ))
+                if (customConnectorStart.Origin.DistanceTo(otherHYDuct.CustomConnectorEnd.Origin) >
+                    customConnectorEnd.Origin.DistanceTo(otherHYDuct.CustomConnectorEnd.Origin))
                 {
                     reservedConnector = customConnectorStart.Connector;
                     deleteConnector = otherHYDuct.CustomConnectorEnd.Connector;
@@ -1131,15 +1131,15 @@ namespace WelviVio.HVAC
             // The vector is oriented to point toward decreasing Y, or it is set to +X for a
             // horizontal-in-plan tray, so the angle to +X falls in 0..π and does not depend on
             // which end is the start. Example: a line running toward -Y gives π/2.
-            if (Math.Abs(customConnectorStart.XYZ.Y - customConnectorEnd.XYZ.Y) > 0.0001)
+            if (Math.Abs(customConnectorStart.Origin.Y - customConnectorEnd.Origin.Y) > 0.0001)
             {
-                if (customConnectorStart.XYZ.Y > customConnectorEnd.XYZ.Y)
+                if (customConnectorStart.Origin.Y > customConnectorEnd.Origin.Y)
                 {
-                    cableTrayLine = customConnectorEnd.XYZ - customConnectorStart.XYZ;
+                    cableTrayLine = customConnectorEnd.Origin - customConnectorStart.Origin;
                 }
                 else
                 {
-                    cableTrayLine = customConnectorStart.XYZ - customConnectorEnd.XYZ;
+                    cableTrayLine = customConnectorStart.Origin - customConnectorEnd.Origin;
                 }
             }
             else
@@ -1157,17 +1157,17 @@ namespace WelviVio.HVAC
             // Only trays with a Z change are rotated. The axis is oriented from the lower end up,
             // so a positive angle turns the same way whichever end is the start. Level trays are
             // left as they are.
-            if (Math.Abs(customConnectorStart.XYZ.Z - customConnectorEnd.XYZ.Z) > 0.0001)
+            if (Math.Abs(customConnectorStart.Origin.Z - customConnectorEnd.Origin.Z) > 0.0001)
             {
                 Document document = this.cableTray.Document;
                 Line line = null;
-                if (customConnectorStart.XYZ.Z < customConnectorEnd.XYZ.Z)
+                if (customConnectorStart.Origin.Z < customConnectorEnd.Origin.Z)
                 {
-                    line = Line.get_Bound(customConnectorStart.XYZ, customConnectorEnd.XYZ);
+                    line = Line.get_Bound(customConnectorStart.Origin, customConnectorEnd.Origin);
                 }
                 else
                 {
-                    line = Line.get_Bound(customConnectorEnd.XYZ, customConnectorStart.XYZ);
+                    line = Line.get_Bound(customConnectorEnd.Origin, customConnectorStart.Origin);
                 }
                 line.MakeUnbound();
                 ElementTransformUtils.RotateElement(document, cableTray.Id, line, angle);

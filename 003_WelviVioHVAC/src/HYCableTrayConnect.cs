@@ -4,7 +4,6 @@ using System.Linq;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using WelviVio.HVAC;
-using WelviVio.Revit.ParameterUtil;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI.Selection;
 

@@ -7,7 +7,6 @@ using Autodesk.Revit.UI.Selection;
 using WelviVio.Revit;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ILayFormClass;
 
 namespace WelviVio.HVAC
 {

@@ -6,7 +6,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ILayFormClass;
 namespace WelviVio.HVAC
 {
     #region 实现功能:连接多风管-侧连接
