@@ -143,7 +143,7 @@ namespace WelviVio.HVAC
         }
 
         /// <summary>
-        /// 批量连接：中心线交于一点的风管为一组，两根接弯头、三根接三通、四根接四通；
+        /// 批量连接：中心线交于一点、且都够得着该点的风管为一组，两根接弯头、三根接三通、四根接四通；
         /// 没有交点的两根风管接变径或来回弯
         /// </summary>
         public bool NewBeatchFitting(IList<Duct> ducts)
@@ -154,7 +154,7 @@ namespace WelviVio.HVAC
                 for (int j = i + 1; j < ducts.Count; j++)
                 {
                     XYZ point = GetMeetPoint(ducts[i], ducts[j]);
-                    if (point == null)
+                    if (point == null || !Reaches(ducts[i], point) || !Reaches(ducts[j], point))
                     {
                         continue;
                     }
@@ -504,6 +504,15 @@ namespace WelviVio.HVAC
         {
             HYLine axis = GetAxis(duct);
             return axis.IsPointOnLine(point) && point.DistanceTo(axis.StartPoint) > Tolerance && point.DistanceTo(axis.EndPoint) > Tolerance;
+        }
+
+        /// <summary>
+        /// 风管从较近的一端够得着交点：交点到该端不超过风管长度的一半（更远的交点是与别的风管交叉，不是接头）
+        /// </summary>
+        private static bool Reaches(Duct duct, XYZ point)
+        {
+            HYLine axis = GetAxis(duct);
+            return point.DistanceTo(GetNearestEnd(duct, point).Origin) <= axis.StartPoint.DistanceTo(axis.EndPoint) / 2;
         }
 
         private static double DistanceAlong(Duct duct, XYZ start, FamilyInstance terminal)
