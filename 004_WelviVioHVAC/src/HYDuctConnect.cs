@@ -56,6 +56,7 @@ namespace WelviVio.HVAC
         /// <summary>
         /// 来回弯，返回两个弯头并设为所选的弯头类型
         /// </summary>
+        /// <param name="resultFlag">返回弯头集合（区别于返回 bool 的重载）</param>
         public IList<FamilyInstance> NewLHWFitting(IList<Duct> ducts, bool resultFlag, FamilySymbol familySymbol)
         {
             IList<FamilyInstance> elbows = LHWFitting(ducts);
@@ -80,6 +81,7 @@ namespace WelviVio.HVAC
         /// <summary>
         /// 斜三通连接（入口、出口、支管），管件设为所选类型
         /// </summary>
+        /// <param name="xyzs">各风管上的点取点；所接端头按交点取最近的一端</param>
         public FamilyInstance NewTeeFittingY(IList<Duct> ducts, IList<XYZ> xyzs, FamilySymbol fs)
         {
             FamilyInstance tee = TeeFitting(ducts);
@@ -101,6 +103,7 @@ namespace WelviVio.HVAC
         /// <summary>
         /// 四通连接，管件设为所选类型
         /// </summary>
+        /// <param name="xyzs">各风管上的点取点；所接端头按交点取最近的一端</param>
         public FamilyInstance NewCrossFitting(IList<Duct> ducts, IList<XYZ> xyzs, FamilySymbol fs)
         {
             FamilyInstance cross = CrossFitting(ducts);
@@ -114,6 +117,7 @@ namespace WelviVio.HVAC
         /// <summary>
         /// 侧连接：支管端头接在主管中部（主管中心线穿过交点的那根为主管）
         /// </summary>
+        /// <param name="xyzs">各风管上的点取点；所接端头按交点取最近的一端</param>
         public FamilyInstance NewTakeOffFitting(IList<Duct> ducts, IList<XYZ> xyzs, FamilySymbol fs)
         {
             if (ducts.Count < 2)
@@ -318,6 +322,7 @@ namespace WelviVio.HVAC
         /// 框选连接风口：connectionType 为 0 时侧连接，否则接三通。
         /// 三通按离风管起端由远到近连接，风管在起端一侧保留，其余风口仍落在 duct 上
         /// </summary>
+        /// <param name="ductConnectType">风管的连接方式，0法兰，1插入；两种接法相同</param>
         public bool DuctConnectAirTerminalByRectangle(ref Duct duct, List<Element> terminals, int ductConnectType, int connectionType)
         {
             XYZ start = new ConnectHelper().GetDuctConnector(duct)[0].Origin;
