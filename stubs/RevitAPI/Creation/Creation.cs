@@ -17,9 +17,10 @@ namespace Autodesk.Revit.Creation
         public CurveArrArray NewCurveArrArray() { return new CurveArrArray(); }
         public ElementSet NewElementSet() { return new ElementSet(); }
         public XYZ NewXYZ(double x, double y, double z) { return new XYZ(x, y, z); }
+        public Options NewGeometryOptions() { return new Options(); }
     }
 
-    public class Document
+    public partial class Document
     {
         private readonly Autodesk.Revit.DB.Document m_doc;
         public Document(Autodesk.Revit.DB.Document document) { m_doc = document; }
