@@ -4,13 +4,9 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
-using WelviVio.Revit.Plumbing.BrateRa;
 using Autodesk.Revit.UI.Selection;
-using WelviVio.Revit.Plumbing.ObviTia;
-using WelviVio.Revit.Plumbing.Model;
 using WelviVio.Plumbing;
 using WelviVio.Revit.Plumbing;
-using WelviVio.XTrans;
 
 namespace WelviVio.Plumbing
 {

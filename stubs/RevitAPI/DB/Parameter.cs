@@ -19,7 +19,7 @@ namespace Autodesk.Revit.DB
         public BuiltInParameter BuiltInParameter { get; }
     }
 
-    public class Parameter
+    public partial class Parameter
     {
         private object m_value;
 
