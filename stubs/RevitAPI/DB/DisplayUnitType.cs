@@ -1,10 +1,8 @@
-// Stand-in for the CAD program's API: the units a value is shown in.
 // Stand-in for the CAD program's API: the units a value can be shown in.
 namespace Autodesk.Revit.DB
 {
     public enum DisplayUnitType
     {
-        DUT_MILLIMETERS, DUT_CUBIC_METERS_PER_HOUR, DUT_METERS_PER_SECOND, DUT_PASCALS_PER_METER, DUT_PASCALS
         DUT_UNDEFINED = -2,
         DUT_METERS = 0, DUT_CENTIMETERS = 1, DUT_MILLIMETERS = 2, DUT_DECIMAL_FEET = 3, DUT_FEET_FRACTIONAL_INCHES = 4,
         DUT_FRACTIONAL_INCHES = 5, DUT_DECIMAL_INCHES = 6, DUT_METERS_CENTIMETERS = 9,
