@@ -163,14 +163,14 @@ namespace WelviVio.HVAC
             foreach (DataGridViewRow item in dgvFirePtNumInfo.Rows)
             { 
                 AddSprinklerDiameter addInfo = (AddSprinklerDiameter)item.Cells["colAddInfo"].Value;
-                if (addInfo == AddSprinklerDiameter.False)
+                if (addInfo == AddSprinklerDiameter.NO)
                 {
                     Fire_PtDn firePtNum = new Fire_PtDn();
                     firePtNum.Id = Convert.ToInt32(item.Cells["colId"].Value);
                     firePtNum.SprinklerNum = Convert.ToInt32(item.Cells["colPtnum"].Value);
                     firePtNum.Diameter = Convert.ToInt32(item.Cells["colDiameter"].Value);
                     firePtNum.DangerId = Convert.ToInt32(item.Cells["colDanId"].Value);
-                    firePtNum.AddInfo = AddSprinklerDiameter.True;
+                    firePtNum.AddInfo = AddSprinklerDiameter.YES;
                     listInInfo.Add(firePtNum);
                 }
             }
@@ -335,7 +335,7 @@ namespace WelviVio.HVAC
                 infoAdd.DangerId = dangerId;
                 infoAdd.SprinklerNum = 0;
                 infoAdd.Diameter = 0;
-                infoAdd.AddInfo = AddSprinklerDiameter.False;
+                infoAdd.AddInfo = AddSprinklerDiameter.NO;
                 listInInfo.Add(infoAdd);
 
                 BindDGVInfo(listInInfo,false);

@@ -167,7 +167,7 @@ namespace WelviVio.Tests
 
             Assert.True(tags.Single(t => t.TaggedLocalElementId == near.Id).TagHeadPosition.IsAlmostEqualTo(basePoint));
             Assert.True(tags.Single(t => t.TaggedLocalElementId == far.Id).TagHeadPosition.IsAlmostEqualTo(basePoint + XYZ.BasisY * (550 / 304.8)));
-            XYZ[] slashMiddles = doc.Elements.OfType<DetailLine>().Select(d => d.GeometryCurve.Evaluate(0.5, true)).ToArray();
+            XYZ[] slashMiddles = doc.Elements.OfType<DetailLine>().Select(d => ((LocationCurve)d.Location).Curve.Evaluate(0.5, true)).ToArray();
             Assert.Equal(2, slashMiddles.Length);
             Assert.Contains(slashMiddles, p => p.IsAlmostEqualTo(new XYZ(5, 0, 0)));
             Assert.Contains(slashMiddles, p => p.IsAlmostEqualTo(new XYZ(5, 2, 0)));

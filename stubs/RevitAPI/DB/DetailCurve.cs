@@ -1,12 +1,8 @@
-// Stand-in for the CAD program's API: view-specific lines and arcs drawn in a view.
+// Stand-in for the CAD program's API: view-specific curves (detail lines and arcs), of the
+// lines category, drawn in one view; the curve is the element's location.
 namespace Autodesk.Revit.DB
 {
-    public class CurveElement : Element
-    {
-        public Curve GeometryCurve { get { return (Location as LocationCurve)?.Curve; } }
-    }
-
-    public class DetailCurve : CurveElement { }
+    public class DetailCurve : Element { }
 
     public class DetailLine : DetailCurve { }
 
