@@ -6,7 +6,7 @@ using Autodesk.Revit.UI;
 namespace WelviVio.HVAC
 {
     /// <summary>
-    /// 绘制辅助线: opens FrmDrawBoostLine, which does its work and keeps its settings itself.
+    /// 绘制辅助线: opens FrmDrawBoostLine, which keeps the boost line settings and gives their sizes in feet.
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     public class CmdDrawBoostLine : IExternalCommand
