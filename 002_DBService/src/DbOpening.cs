@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DataBase;
+using SolneRio.DataManager;
 using System.Data;
 using System.ComponentModel;
 using System.Drawing.Design;

@@ -1,4 +1,4 @@
-using DataBase;
+using SolneRio.DataManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -137,7 +137,7 @@ namespace DBService
             List<DbUser> users = new List<DbUser>();
             try
             {
-                string sqlQuery = string.Format("SELECT UserId FROM tbProjectUserRelation WHERE ProjectId={0} AND UserType={1}", Id, (int)UserTypeEnum.建筑工程师);
+                string sqlQuery = string.Format("SELECT UserId FROM tbProjectUserRelation WHERE ProjectId={0} AND UserType={1}", Id, (int)UserType.建筑工程师);
                 DataTable table = Database.ExecQuery(sqlQuery);
                 if (table == null)
                 {
@@ -161,7 +161,7 @@ namespace DBService
             List<DbUser> users = new List<DbUser>();
             try
             {
-                string sqlQuery = string.Format("SELECT UserId FROM tbProjectUserRelation WHERE ProjectId={0} AND UserType={1}", Id, (int)UserTypeEnum.水暖电工程师);
+                string sqlQuery = string.Format("SELECT UserId FROM tbProjectUserRelation WHERE ProjectId={0} AND UserType={1}", Id, (int)UserType.水暖电工程师);
                 DataTable table = Database.ExecQuery(sqlQuery);
                 if (table == null)
                 {
@@ -185,7 +185,7 @@ namespace DBService
             List<DbUser> users = new List<DbUser>();
             try
             {
-                string sqlQuery = string.Format("SELECT UserId FROM tbProjectUserRelation WHERE ProjectId={0} AND UserType={1}", Id, (int)UserTypeEnum.结构工程师);
+                string sqlQuery = string.Format("SELECT UserId FROM tbProjectUserRelation WHERE ProjectId={0} AND UserType={1}", Id, (int)UserType.结构工程师);
                 DataTable table = Database.ExecQuery(sqlQuery);
                 if (table == null)
                 {

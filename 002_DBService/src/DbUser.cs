@@ -4,7 +4,7 @@ using System.Text;
 
 using System.Data.SqlClient;
 using System.Security.Cryptography;
-using DataBase;
+using SolneRio.DataManager;
 
 
 /// <summary>

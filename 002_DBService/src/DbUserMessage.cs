@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using Autodesk.Revit.DB;
 using System.Data;
-using DataBase;
+using SolneRio.DataManager;
 
 namespace DBService
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Assist;
-using Plugins;
-using DataBase;
 
 namespace DBService
 {
@@ -99,7 +97,7 @@ namespace DBService
             DlgLogin dlg = new DlgLogin();
             if (dlg.ShowDialog(this) == DialogResult.OK && dlg.User != null)
             {
-                if (dlg.User.Stsaus == DbUserStatus.NoCheck)
+                if (dlg.User.Stsaus == UserStatus.NoCheck)
                 {
                     MessageBox.Show("您的账号未通过验证，请联系系统管理员。");
                     return;

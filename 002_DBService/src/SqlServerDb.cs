@@ -4,7 +4,7 @@ using Assist;
 
 namespace DBService
 {
-    public class SqlServerDb : DataBase.IDatabase
+    public partial class SqlServerDb : SolneRio.DataManager.IDatabase
     {
         private static string server = "";
         private static string port = "";
@@ -78,13 +78,13 @@ namespace DBService
             return conn.BeginTransaction();
         }
 
-        public void ExecuteCommand(string sql)
+        public int ExecuteCommand(string sql)
         {
             try
             {
                 SqlCommand myCommand = new SqlCommand("set names utf8", conn);
                 myCommand.CommandText = sql;
-                myCommand.ExecuteNonQuery();
+                return myCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
             {

@@ -1,5 +1,4 @@
 using System.Data;
-using System.Data.SQLite;
 namespace SolneRio.DataManager
 {
     public interface IDatabase
