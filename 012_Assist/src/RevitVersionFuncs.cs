@@ -25,5 +25,13 @@ namespace Assist
             }
             return array;
         }
+
+        /// <summary>
+        /// The central model's file of a workshared document, "" for one that is not workshared.
+        /// </summary>
+        public static string GetWorksharingCentralFilename(Document doc)
+        {
+            return doc.WorksharingCentralFilename;
+        }
     }
 }
