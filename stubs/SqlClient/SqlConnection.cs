@@ -1,8 +1,8 @@
 // Stand-in for SQL Server's client (System.Data.SqlClient.SqlConnection): SQL Server can't run here,
 // so the "server" is this machine and its databases are SQLite files, run by Microsoft.Data.Sqlite.
-// A database named in the connection string is the file Data/<Database>.db beside the assembly that
-// holds this stand-in; when that file is missing it is created from the schema script
-// Data/<Database>.sql shipped there, as the server's setup would. Compiled into WelviVio.dll, where
+// A database named in the connection string is the file Data/<Database>.db of the install tree (the
+// parent of the folder holding this assembly); when that file is missing it is created from the
+// schema script Data/<Database>.sql shipped there, as the server's setup would. Compiled into WelviVio.dll, where
 // it takes the place of the framework's SqlClient types.
 using System;
 using System.IO;
@@ -32,7 +32,7 @@ namespace System.Data.SqlClient
 
         public static string DataFolder
         {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(SqlConnection).Assembly.Location), "Data"); }
+            get { return Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(typeof(SqlConnection).Assembly.Location)), "Data"); }
         }
 
         private string Value(params string[] keys)
