@@ -9,8 +9,8 @@ namespace Autodesk.Revit.DB
     {
         private readonly SortedDictionary<int, Element> m_elements = new SortedDictionary<int, Element>();
         private int m_nextId = 1;
-        private readonly Stack<Tuple<Dictionary<int, Element>, Dictionary<int, Element>, int>> m_saved =
-            new Stack<Tuple<Dictionary<int, Element>, Dictionary<int, Element>, int>>();
+        private readonly Stack<Tuple<Dictionary<int, Element>, Dictionary<int, Element>, int, Action>> m_saved =
+            new Stack<Tuple<Dictionary<int, Element>, Dictionary<int, Element>, int, Action>>();
 
         /// <summary>Stand-in only: a new, empty document.</summary>
         public Document() { }
@@ -116,7 +116,8 @@ namespace Autodesk.Revit.DB
         internal void BeginChanges()
         {
             m_saved.Push(Tuple.Create(new Dictionary<int, Element>(m_elements),
-                m_elements.ToDictionary(kv => kv.Key, kv => kv.Value.Snapshot()), m_nextId));
+                m_elements.ToDictionary(kv => kv.Key, kv => kv.Value.Snapshot()), m_nextId,
+                ConnectorManager.Snapshot(m_elements.Values)));
         }
 
         internal void RollBackChanges()
@@ -129,6 +130,7 @@ namespace Autodesk.Revit.DB
                 m_elements[kv.Key] = kv.Value;
             }
             m_nextId = saved.Item3;
+            saved.Item4();
         }
 
         internal void KeepChanges() { m_saved.Pop(); }

@@ -183,6 +183,9 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; set; }
         public Category Parent { get; set; }
+
+        /// <summary>As in the program, a category's hash is its id's number.</summary>
+        public override int GetHashCode() { return Id.IntegerValue; }
         public bool AllowsBoundParameters { get { return true; } }
         public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
 

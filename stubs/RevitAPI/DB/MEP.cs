@@ -13,7 +13,7 @@ namespace Autodesk.Revit.DB
 
     public class Connector
     {
-        private readonly List<Connector> m_refs = new List<Connector>();
+        internal readonly List<Connector> m_refs = new List<Connector>();
         private XYZ m_origin;
         private XYZ m_direction;
 
@@ -104,8 +104,27 @@ namespace Autodesk.Revit.DB
 
     public class ConnectorManager
     {
-        private readonly List<Connector> m_items = new List<Connector>();
+        internal readonly List<Connector> m_items = new List<Connector>();
         public ConnectorManager(Element owner) { Owner = owner; }
+
+        /// <summary>What puts back the connectors of the elements, and their links, as they are now.</summary>
+        internal static System.Action Snapshot(IEnumerable<Element> elements)
+        {
+            List<System.Action> restore = new List<System.Action>();
+            foreach (Element e in elements)
+            {
+                ConnectorManager m = (e as MEPCurve)?.ConnectorManager ?? (e as FamilyInstance)?.MEPModel?.ConnectorManager;
+                if (m == null) continue;
+                List<Connector> items = m.m_items.ToList();
+                restore.Add(() => { m.m_items.Clear(); m.m_items.AddRange(items); });
+                foreach (Connector c in items)
+                {
+                    List<Connector> refs = c.m_refs.ToList();
+                    restore.Add(() => { c.m_refs.Clear(); c.m_refs.AddRange(refs); });
+                }
+            }
+            return () => restore.ForEach(r => r());
+        }
         public Element Owner { get; }
         public ConnectorSet Connectors { get { return new ConnectorSet(m_items); } }
         public ConnectorSet UnusedConnectors { get { return new ConnectorSet(m_items.Where(c => !c.IsConnected)); } }
