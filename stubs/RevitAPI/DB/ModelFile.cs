@@ -54,6 +54,8 @@ namespace Autodesk.Revit.DB
                     e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, Convert((string)p.Attribute("Value"), st), bip);
                 }
             }
+            // The model opens on its first view, as the program opens on the view last shown.
+            doc.ActiveView = doc.Elements.OfType<View>().FirstOrDefault();
             return doc;
         }
 
