@@ -6,6 +6,7 @@ namespace WelviVio.BIM
 	public enum AddSprinklerDiameter
 	{
 		YES,
-		NO
+		NO,
+		Only1
 	}
 }

@@ -3,7 +3,7 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.Creation
 {
-    public class Application
+    public partial class Application
     {
         public Line NewLineBound(XYZ start, XYZ end) { return Line.CreateBound(start, end); }
         public Line NewLineUnbound(XYZ origin, XYZ direction) { return Line.CreateUnbound(origin, direction); }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public static class ElementTransformUtils
+    public static partial class ElementTransformUtils
     {
         public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation)
         {

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.UI.Selection
         bool AllowReference(Reference reference, XYZ position);
     }
 
-    public class Selection
+    public partial class Selection
     {
         /// <summary>Stand-in only: what the user will pick next, in order (element ids, points, or lists of element ids).</summary>
         public static readonly Queue<object> Picks = new Queue<object>();
@@ -71,11 +71,11 @@ namespace Autodesk.Revit.UI.Selection
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string prompt) { return (XYZ)Next(); }
 
         /// <summary>The elements now selected (the older interface's set).</summary>
-        public ElementSet Elements
+        public SelElementSet Elements
         {
             get
             {
-                ElementSet set = new ElementSet();
+                SelElementSet set = new SelElementSet(m_selected);
                 foreach (ElementId id in m_selected) set.Insert(m_doc.GetElement(id));
                 return set;
             }
