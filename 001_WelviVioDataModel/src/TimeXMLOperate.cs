@@ -199,9 +199,8 @@ namespace WelviVio.DataModel
             foreach (FileInfo item in filesR)
             {
                 XmlDocument xmltem = XMLOperating.LoadXml(item.FullName, rootNode);
-                // This takes the bare file name after the last backslash. Paths are assumed to use
-                // backslash separators.
-                string fileName = item.FullName.Substring(item.FullName.LastIndexOf(@"\") + 1);
+                // This takes the bare file name.
+                string fileName = item.Name;
                 string typeName = "";
                 // A file with no underscore gets an empty type. The switch then skips it, so it is
                 // silently left out of the result.
@@ -295,7 +294,7 @@ namespace WelviVio.DataModel
         {
             foreach (FileInfo item in listFInfo)
             {
-                var fileName = item.FullName.Substring(item.FullName.LastIndexOf(@"\") + 1);
+                var fileName = item.Name;
                 // These six prefixes are the ones GetTimeAssign recognises in its switch. A new
                 // category has to be added both here and there, or its copy is made but never read
                 // back.
