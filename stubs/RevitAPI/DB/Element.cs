@@ -60,6 +60,8 @@ namespace Autodesk.Revit.DB
                 case BuiltInParameter.ALL_MODEL_TYPE_NAME:
                 case BuiltInParameter.SYMBOL_NAME_PARAM:
                     return this is ElementType ? Derived(parameterId, StorageType.String, Name) : null;
+                case BuiltInParameter.CURVE_ELEM_LENGTH:
+                    return Location is LocationCurve lc ? new Parameter(this, parameterId, ParameterType.Length, lc.Curve.Length) : null;
             }
             return null;
         }
@@ -181,6 +183,9 @@ namespace Autodesk.Revit.DB
         public ElementId Id { get; }
         public string Name { get; set; }
         public Category Parent { get; set; }
+
+        /// <summary>As in the program, a category's hash is its id's number.</summary>
+        public override int GetHashCode() { return Id.IntegerValue; }
         public bool AllowsBoundParameters { get { return true; } }
         public CategoryNameMap SubCategories { get; } = new CategoryNameMap();
 
