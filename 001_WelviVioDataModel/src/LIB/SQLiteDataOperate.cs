@@ -1,5 +1,5 @@
 using System.Data;
-using System.Data.SQLite;
+using Microsoft.Data.Sqlite;
 
 namespace WelviVio.LIB
 {
@@ -18,9 +18,9 @@ namespace WelviVio.LIB
             dataSource = path;
         }
 
-        private static SQLiteConnection Open()
+        private static SqliteConnection Open()
         {
-            SQLiteConnection connection = new SQLiteConnection("Data Source=" + dataSource);
+            SqliteConnection connection = new SqliteConnection("Data Source=" + dataSource);
             connection.Open();
             return connection;
         }
@@ -30,11 +30,12 @@ namespace WelviVio.LIB
         /// </summary>
         public static DataTable ExecQuery(string sql)
         {
-            using (SQLiteConnection connection = Open())
-            using (SQLiteDataAdapter adapter = new SQLiteDataAdapter(sql, connection))
+            using (SqliteConnection connection = Open())
+            using (SqliteCommand command = new SqliteCommand(sql, connection))
+            using (SqliteDataReader reader = command.ExecuteReader())
             {
                 DataTable table = new DataTable();
-                adapter.Fill(table);
+                table.Load(reader);
                 return table;
             }
         }
@@ -44,8 +45,8 @@ namespace WelviVio.LIB
         /// </summary>
         public static bool ExecuteCommand(string sql)
         {
-            using (SQLiteConnection connection = Open())
-            using (SQLiteCommand command = new SQLiteCommand(sql, connection))
+            using (SqliteConnection connection = Open())
+            using (SqliteCommand command = new SqliteCommand(sql, connection))
             {
                 return command.ExecuteNonQuery() > 0;
             }
