@@ -1,4 +1,5 @@
 using System.Data;
+using System.IO;
 using Microsoft.Data.Sqlite;
 
 namespace WelviVio.LIB
@@ -11,11 +12,12 @@ namespace WelviVio.LIB
         private static string dataSource;
 
         /// <summary>
-        /// 设置数据源 (the database file)
+        /// 设置数据源: the database file, its path in this system's separators (SQLite opens it as
+        /// given).
         /// </summary>
         public static void SetDataSource(string path)
         {
-            dataSource = path;
+            dataSource = path.Replace('\\', Path.DirectorySeparatorChar);
         }
 
         private static SqliteConnection Open()
