@@ -191,6 +191,85 @@ namespace WelviVio.Tests
             Assert.Empty(doc.Elements.OfType<IndependentTag>());
         }
 
+        [Fact]
+        public void TestBoostLine_DrawsTheGridOverThePickedBaseLineWithArcsAcrossIt()
+        {
+            Document doc = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue28_TagsTests).Assembly.Location), "Models", "Issue28_Plan.model.xml"));
+            string message;
+            Result result = TestHost.Run(new TestBoostLine(), doc, out message, new XYZ(0, 0, 0), new XYZ(20, 0, 0), new XYZ(20, 10, 0));
+
+            Assert.Equal(Result.Succeeded, result);
+            double step = 3000 / 304.8;
+            Line[] lines = doc.Elements.OfType<DetailLine>().Select(d => (Line)((LocationCurve)d.Location).Curve).ToArray();
+            Assert.Equal(new[] { 0, step }, lines.Select(l => l.get_EndPoint(0).X).OrderBy(x => x), new ToleranceComparer());
+            Assert.All(lines, l => Assert.Equal(10, l.Length, 9));
+            Arc[] arcs = doc.Elements.OfType<DetailArc>().Select(d => (Arc)((LocationCurve)d.Location).Curve).ToArray();
+            Assert.Equal(new[] { 0, step }, arcs.Select(a => a.get_EndPoint(0).Y).OrderBy(y => y), new ToleranceComparer());
+            Assert.All(arcs, a => Assert.Equal(40, a.Radius, 9));
+            Assert.Equal(4, doc.Elements.OfType<DetailCurve>().Count());
+        }
+
+        [Fact]
+        public void TestBoostLine_CancelledPickDrawsNothing()
+        {
+            Document doc = Plan();
+            string message;
+            Assert.Equal(Result.Succeeded, TestHost.Run(new TestBoostLine(), doc, out message, new XYZ(0, 0, 0)));
+            Assert.Empty(doc.Elements.OfType<DetailCurve>());
+        }
+
+        [Fact]
+        public void CmdDrawBoostLine_BoostLineDialogKeepsMillimetresAndGivesFeet()
+        {
+            string file = Path.Combine(Product.DataLocation, "HYMarkCheck.xml");
+            byte[] saved = File.ReadAllBytes(file);
+            try
+            {
+                FrmDrawBoostLine frm = new FrmDrawBoostLine();
+                Call(frm, "FrmDrawBoostLine_Load", frm, EventArgs.Empty);
+                Assert.Equal("3000", Field<TextBox>(frm, "txtXDis").Text);
+                Field<RadioButton>(frm, "rdoHAngle").Checked = true;
+                Field<RadioButton>(frm, "rdoArc").Checked = true;
+                Field<TextBox>(frm, "txtXSide").Text = "1000";
+                Call(frm, "btnDraw_Click", frm, EventArgs.Empty);
+
+                Assert.Equal(DialogResult.Yes, frm.DialogResult);
+                Assert.Equal(1000 / 304.8, frm.xSide, 9);
+                Assert.Equal(3000 / 304.8, frm.yDis, 9);
+                System.Collections.Generic.Dictionary<string, int> kept = new AuxiliaryLineOperate().GetBoostSetting();
+                Assert.Equal(1000, kept["xSide"]);
+                Assert.Equal(1, kept["beSelect"]);
+                Assert.Equal(1, kept["beStyle"]);
+            }
+            finally
+            {
+                File.WriteAllBytes(file, saved);
+            }
+        }
+
+        [Fact]
+        public void CmdDefinePipes_DefinePipesDialogShowsTheSavedLevelsTableAndGivesItsLargestDiameter()
+        {
+            string file = Path.Combine(Product.DataLocation, "HYMarking.xml");
+            byte[] saved = File.ReadAllBytes(file);
+            try
+            {
+                FrmDefinePipes frm = new FrmDefinePipes();
+                Call(frm, "FrmDefinePipes_Load", frm, EventArgs.Empty);
+                DataGridView grid = Field<DataGridView>(frm, "dgvFirePtNumInfo");
+                Assert.Equal(new[] { 25, 32, 40, 50, 65, 80, 100 }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells["colDiameter"].Value)));
+                Assert.Equal(new[] { 1, 3, 4, 8, 12, 32, 64 }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells["colPtnum"].Value)));
+                Call(frm, "btnModify_Click", frm, EventArgs.Empty);
+
+                Assert.Equal(DialogResult.Yes, frm.DialogResult);
+                Assert.Equal(100, frm.maxDiameter);
+            }
+            finally
+            {
+                File.WriteAllBytes(file, saved);
+            }
+        }
+
         /// <summary>A rectangular duct 320 x 200 at 2.5 m on 1F, with its computed values.</summary>
         private static Duct AddDuct(Document doc, Level level, MechanicalSystemType systemType)
         {
