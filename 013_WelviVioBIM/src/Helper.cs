@@ -10,7 +10,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using WelviVio.Public;
 using WelviVio.BIM.Commands;
-using WelviVio.Authentication;
 
 namespace WelviVio.BIM
 {
@@ -412,7 +411,7 @@ namespace WelviVio.BIM
         }
 
 
-        public static List<RevitProduct> GetRevitProducts ( ProductType productType = ProductType.All )
+        public static List<RevitProduct> GetRevitProducts ( ProductType productType = ProductType.Revit )
         {
             List<RevitProduct> products = RevitProductUtility.GetAllInstalledRevitProducts ();
             List<RevitProduct> result = products.FindAll ( ValidVersion );
@@ -426,7 +425,7 @@ namespace WelviVio.BIM
                         .FindAll(revitProduct =>
                         {
                             return revitProduct.Product == ProductType.Architecture ||
-                                revitProduct.Product == ProductType.All;
+                                revitProduct.Product == ProductType.Revit;
                         });
                     break;
                 case ProductType.MEP:
@@ -434,7 +433,7 @@ namespace WelviVio.BIM
                         .FindAll(revitProduct =>
                         {
                             return revitProduct.Product == ProductType.MEP ||
-                                revitProduct.Product == ProductType.All;
+                                revitProduct.Product == ProductType.Revit;
                         });
                     break;
                 case ProductType.Structure:
@@ -442,7 +441,7 @@ namespace WelviVio.BIM
                         .FindAll(revitProduct =>
                         {
                             return revitProduct.Product == ProductType.Structure ||
-                                revitProduct.Product == ProductType.All;
+                                revitProduct.Product == ProductType.Revit;
                         });
                     break;
                 default:

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Autodesk.RevitAddIns;
+using WelviVio.BIM.Commands;
 namespace WelviVio.BIM
 {
     public partial class MainForm : Form

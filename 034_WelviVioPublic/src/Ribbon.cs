@@ -7,6 +7,7 @@ using System.Windows.Media.Imaging;
 using System.Xml;
 using System.Xml.Linq;
 using Autodesk.Revit.UI;
+using WelviVio.HVAC;
 
 namespace WelviVio.Public {
     public class Ribbon {

@@ -23,7 +23,7 @@ namespace WelviVio.HVAC
     /// Static helpers behind the selection-set commands. Each set is stored as XML, either as named
     /// categories or as a list of element ids per document.
     /// </summary>
-    class CmdTools
+    partial class CmdTools
     {
         /// <summary>
         /// Static fields that let ThreadMethodSel3D, which takes no arguments, reach the command

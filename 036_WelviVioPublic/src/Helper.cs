@@ -182,7 +182,7 @@ namespace WelviVio.Public
         {
             List<RevitProduct> allRevits = RevitProductUtility.GetAllInstalledRevitProducts().FindAll((RevitProduct product) =>
                {
-                   return product.Version != RevitVersion.Release2012 && product.Version < RevitVersion.Release2015;
+                   return product.Version != RevitVersion.Revit2012 && product.Version < RevitVersion.Revit2015;
                });
             // ProductType.Revit and any other value skip the discipline filter and return every
             // kept install.

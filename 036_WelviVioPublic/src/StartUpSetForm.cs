@@ -32,7 +32,7 @@ namespace WelviVio.Public
             // If several 2014 installs are listed, the last one listed wins.
             foreach (var product in products)
             {
-                if (product.Version == Autodesk.RevitAddIns.RevitVersion.Release2014)
+                if (product.Version == Autodesk.RevitAddIns.RevitVersion.Revit2014)
                 {
                     m_CurSelProduct = product;
                 }

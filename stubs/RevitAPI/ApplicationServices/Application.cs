@@ -20,7 +20,7 @@ namespace Autodesk.Revit.ApplicationServices
         }
     }
 
-    public class ControlledApplication
+    public partial class ControlledApplication
     {
         public string VersionNumber { get; set; } = "2014";
         public string VersionName { get; set; } = "Stand-in 2014";

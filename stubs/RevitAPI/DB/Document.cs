@@ -109,7 +109,7 @@ namespace Autodesk.Revit.DB
 
         public void Regenerate() { }
 
-        public bool Save() { return true; }
+        public bool Save() { ModelFile.Save(this, PathName); IsModified = false; return true; }
         public bool Close(bool saveModified) { return true; }
         public bool Close() { return true; }
 
