@@ -1,0 +1,130 @@
+// Stand-in for the CAD program itself (RevitHost.exe). It does the host's part and no more:
+// loads every .addin manifest in its add-in folder (the AllUsersAddInFolder that the add-in
+// utility lists for this program), creates each application named there and calls OnStartup;
+// opens a model file (ModelFile); runs one command as a ribbon button would, by assembly and
+// class, with picks from the command line; prints the Result, the message and what changed in
+// the document; then calls OnShutdown.
+//   RevitHost.exe [model.xml [Assembly.dll Full.ClassName [pick ...]]]
+//   a pick is an element id (12), a point (x,y,z in feet) or several element ids (12+13+14).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using Autodesk.RevitAddIns;
+
+public static class RevitHost
+{
+    public static int Main(string[] args)
+    {
+        UIControlledApplication controlled = new UIControlledApplication(new ControlledApplication());
+        UIApplication application = new UIApplication(new Application());
+        string folder = AddInFolder();
+        List<IExternalApplication> started = new List<IExternalApplication>();
+        foreach (XElement addIn in Directory.Exists(folder) ? Directory.GetFiles(folder, "*.addin").SelectMany(f => XElement.Load(f).Elements("AddIn")) : new XElement[0])
+        {
+            if ((string)addIn.Attribute("Type") != "Application") continue;
+            string className = (string)addIn.Element("FullClassName");
+            try
+            {
+                IExternalApplication app = (IExternalApplication)Create(Path.Combine(folder, (string)addIn.Element("Assembly")), className);
+                Console.WriteLine("OnStartup " + className + ": " + app.OnStartup(controlled));
+                started.Add(app);
+                application.LoadedApplications.Append(app);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("OnStartup " + className + ": " + ex.GetBaseException().Message);
+            }
+        }
+        try
+        {
+            if (args.Length > 0)
+            {
+                Document doc = application.OpenAndActivateDocument(args[0]).Document;
+                Console.WriteLine("Opened " + args[0] + ": " + doc.Elements.Count() + " elements");
+                if (args.Length > 2)
+                {
+                    Dictionary<int, string> before = doc.Elements.ToDictionary(e => e.Id.IntegerValue, ModelFile.Line);
+                    string message = "";
+                    Result result = RunCommand((IExternalCommand)Create(args[1], args[2]), application, ref message, args.Skip(3).Select(ParsePick).ToArray());
+                    Console.WriteLine("Result: " + result);
+                    Console.WriteLine("Message: " + message);
+                    Dictionary<int, string> after = doc.Elements.ToDictionary(e => e.Id.IntegerValue, ModelFile.Line);
+                    foreach (int id in before.Keys.Union(after.Keys).OrderBy(id => id))
+                    {
+                        if (!after.ContainsKey(id)) Console.WriteLine("- " + before[id]);
+                        else if (!before.ContainsKey(id)) Console.WriteLine("+ " + after[id]);
+                        else if (before[id] != after[id]) Console.WriteLine("- " + before[id] + Environment.NewLine + "+ " + after[id]);
+                    }
+                }
+            }
+            return 0;
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine("Failed: " + ex);
+            return 1;
+        }
+        finally
+        {
+            foreach (IExternalApplication app in started) Console.WriteLine("OnShutdown " + app.GetType().FullName + ": " + app.OnShutdown(controlled));
+        }
+    }
+
+    /// <summary>
+    /// Runs a command on the active document as a ribbon button does: the picks are what the user
+    /// will pick; with TransactionMode.Automatic the host opens a transaction around Execute and
+    /// commits it when the command succeeds, else rolls it back.
+    /// </summary>
+    public static Result RunCommand(IExternalCommand command, UIApplication application, ref string message, params object[] picks)
+    {
+        Selection.Picks.Clear();
+        foreach (object pick in picks) Selection.Picks.Enqueue(pick);
+        TransactionAttribute mode = (TransactionAttribute)Attribute.GetCustomAttribute(command.GetType(), typeof(TransactionAttribute));
+        using (Transaction transaction = new Transaction(application.ActiveUIDocument.Document, command.GetType().Name))
+        {
+            bool automatic = mode != null && mode.Mode == TransactionMode.Automatic;
+            if (automatic) transaction.Start();
+            Result result = command.Execute(new ExternalCommandData(application), ref message, new ElementSet());
+            if (automatic)
+            {
+                if (result == Result.Succeeded) transaction.Commit();
+                else transaction.RollBack();
+            }
+            return result;
+        }
+    }
+
+    /// <summary>The add-in folder that the add-in utility lists for the program in this folder.</summary>
+    private static string AddInFolder()
+    {
+        string here = Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar);
+        RevitProduct self = RevitProductUtility.GetAllInstalledRevitProducts().FirstOrDefault(p => p.InstallLocation.TrimEnd(Path.DirectorySeparatorChar) == here);
+        return self == null ? null : self.AllUsersAddInFolder;
+    }
+
+    private static object Create(string assemblyFile, string className)
+    {
+        Type type = Assembly.LoadFrom(assemblyFile).GetType(className, true);
+        return Activator.CreateInstance(type, true);
+    }
+
+    private static object ParsePick(string text)
+    {
+        if (text.Contains(','))
+        {
+            double[] v = text.Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+            return new XYZ(v[0], v[1], v[2]);
+        }
+        if (text.Contains('+')) return text.Split('+').Select(s => new ElementId(int.Parse(s))).ToList();
+        return new ElementId(int.Parse(text));
+    }
+}
