@@ -35,7 +35,9 @@ public static class RevitHost
             try
             {
                 IExternalApplication app = (IExternalApplication)Create(Path.Combine(folder, (string)addIn.Element("Assembly")), className);
-                Console.WriteLine("OnStartup " + className + ": " + app.OnStartup(controlled));
+                Result result = app.OnStartup(controlled);
+                Console.WriteLine("OnStartup " + className + ": " + result);
+                if (result != Result.Succeeded) continue;
                 started.Add(app);
                 application.LoadedApplications.Append(app);
             }

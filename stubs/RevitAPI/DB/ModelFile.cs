@@ -26,7 +26,6 @@ namespace Autodesk.Revit.DB
                 Type type = typeof(Element).Assembly.GetTypes().FirstOrDefault(t => t.Name == className && typeof(Element).IsAssignableFrom(t));
                 if (type == null) throw new InvalidDataException("Unknown element class: " + className);
                 Element e = (Element)Activator.CreateInstance(type);
-                doc.AddElement(e, (int?)line.Attribute("Id") ?? 0);
                 if (line.Attribute("Name") != null) e.Name = (string)line.Attribute("Name");
                 if (line.Attribute("Category") != null)
                     e.Category = doc.Settings.Categories.get_Item((BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), (string)line.Attribute("Category")));
@@ -53,6 +52,8 @@ namespace Autodesk.Revit.DB
                         ? (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), (string)p.Attribute("BuiltIn")) : BuiltInParameter.INVALID;
                     e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, Convert((string)p.Attribute("Value"), st), bip);
                 }
+                // Added last: what the file gives is the element's state, not a change to the model.
+                doc.AddElement(e, (int?)line.Attribute("Id") ?? 0);
             }
             return doc;
         }
