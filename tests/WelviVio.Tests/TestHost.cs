@@ -18,10 +18,8 @@ namespace WelviVio.Tests
 
         public static Result Run(IExternalCommand command, Document doc, out string message, params object[] picks)
         {
-            Selection.Picks.Clear();
-            foreach (object pick in picks) Selection.Picks.Enqueue(pick);
             message = "";
-            return command.Execute(new ExternalCommandData(Open(doc)), ref message, new ElementSet());
+            return RevitHost.RunCommand(command, Open(doc), ref message, picks);
         }
     }
 }

@@ -11,10 +11,8 @@ namespace Autodesk.RevitAddIns
 {
     public static class RevitProductUtility
     {
-        public static string SettingsFile
-        {
-            get { return Path.Combine(Path.GetDirectoryName(typeof(RevitProduct).Assembly.Location), "RevitProducts.xml"); }
-        }
+        /// <summary>Stand-in only: the settings file listing the installed products.</summary>
+        public static string SettingsFile { get; set; } = Path.Combine(Path.GetDirectoryName(typeof(RevitProduct).Assembly.Location), "RevitProducts.xml");
 
         public static List<RevitProduct> GetAllInstalledRevitProducts()
         {
