@@ -85,6 +85,24 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void StartUpSettingsSaveTheProductAndLicenceTypeForTheLauncher()
+        {
+            // What the start-up settings window's OK runs, after its Load.
+            Install("B|Revit2014|RevitHost.exe", "A|Revit2013|Revit.exe");
+            string ini = Path.Combine(m_Dir, "HYRME.ini");
+            File.WriteAllText(ini, "[Product]\nType=3\n");
+            Type helper = typeof(WelviVio.Public.StartUpSetForm).Assembly.GetType("WelviVio.Public.Helper");
+            helper.GetField("ConfigFile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, ini);
+            WelviVio.Public.StartUpSetForm form = new WelviVio.Public.StartUpSetForm();
+            foreach (string handler in new[] { "MainForm_Load", "buttonOK_Click" })
+                form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+
+            // No product saved yet: the 2014 one is taken and saved, and the launcher (which
+            // would otherwise take the last one) starts it.
+            Assert.Equal("B", ((RevitProduct)Launcher("GetStartInfo")).Name);
+        }
+
+        [Fact]
         public void MainApplicationsLicenceCheckIsRefusedByTheLicenceLibrary()
         {
             // The periodic check behind the start's licence dialog: the stand-in refuses every
