@@ -5,7 +5,7 @@ namespace WelviVio.Temp
     /// <summary>
     /// 管道配件类，暂时用于风道及水路系统。
     /// </summary>
-    public class HYFitting : RALRINEXObject, IHYXmlSerial
+    public class HYFitting : HYMEPObject, IHYXmlSerial
     {
         protected const string LeftBraket = "【";
         protected const string RightBraket = "】";
@@ -22,7 +22,7 @@ namespace WelviVio.Temp
             {
                 // A user value counts as set only when its magnitude is at least 0.00001; zero or
                 // anything smaller falls back to the calculated value.
-                if (!Utility.IsZero(m_UserCoefficient, 0.00001))
+                if (!WelviVio.MEP.HYMathUtility.IsZero(m_UserCoefficient, 0.00001))
                 {
                     return m_UserCoefficient;
                 }
@@ -64,7 +64,7 @@ namespace WelviVio.Temp
         /// 例如获取当前管件的母管物件，便于后面的计算。
         /// </summary>
         /// <param name="nextObj">下一个物件，既后面一级的物件。指向流量流动方向的下一个物件，不是管网拓扑结构中的物件。</param>
-        public override void SetNext(RALRINEXObject nextObj)
+        public override void SetNext(HYMEPObject nextObj)
         {
             base.SetNext(nextObj);
             if (nextObj is HYPipeline)
@@ -85,7 +85,7 @@ namespace WelviVio.Temp
             }
             // Walks the flow chain forward until the first pipeline and caches it; returns null
             // when no pipeline follows.
-            RALRINEXObject next = Next;
+            HYMEPObject next = Next;
             while ((next != null) && (!(next is HYPipeline)))
             {
                 next = next.Next;

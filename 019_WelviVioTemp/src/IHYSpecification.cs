@@ -17,10 +17,4 @@ namespace WelviVio.Temp {
         // 获取流速
         double GetVelocity( double flow );
     }
-
-    public interface IHYXmlSerial {
-        void WriteXml( XElement xe );
-
-        void ReadXml( XElement xe );
-    }
 }

@@ -104,7 +104,7 @@ namespace WelviVio.Temp
             
             // At zero flow every velocity would be zero, so the first (smallest in sort order)
             // specification is handed back as a default and false is returned.
-            if (Utility.IsZero(flow))
+            if (WelviVio.MEP.HYMathUtility.IsZero(flow))
             {
                 spec = this.First();
                 return false;

@@ -15,7 +15,7 @@ namespace WelviVio.Temp
 		/// </summary>
 		public static bool FlowEqual(double flow1, double flow2)
 		{
-			return Utility.IsEqual(flow1, flow2, 0.00000001);
+			return WelviVio.MEP.HYMathUtility.IsEqual(flow1, flow2, 0.00000001);
 		}
 
 		/// <summary>

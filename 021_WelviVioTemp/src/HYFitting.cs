@@ -80,7 +80,7 @@ namespace WelviVio.Temp
 			{
 				// A user coefficient within 1e-05 of zero counts as "not set", so an override of
 				// exactly zero cannot be entered. Any other user value wins over the computed one.
-				if (Utility.IsZero(m_UserSideCoefficient,1e-05))
+				if (WelviVio.MEP.HYMathUtility.IsZero(m_UserSideCoefficient,1e-05))
 				{
 					return m_SideCoefficient;
 				}
@@ -220,7 +220,7 @@ namespace WelviVio.Temp
 			{
 				// When the through angle equals the side angle, neither leg is straight, so a
 				// fixed coefficient of 1.0 is used instead of the split-flow formula.
-				if (Utility.IsEqual(Angle, SideAngle, 1e-05))
+				if (WelviVio.MEP.HYMathUtility.IsEqual(Angle, SideAngle, 1e-05))
 				{
 					return 1.0;
 				}
@@ -246,7 +246,7 @@ namespace WelviVio.Temp
 			}
 			else
 			{
-				if (Utility.IsEqual(Angle, SideAngle, 0.01))
+				if (WelviVio.MEP.HYMathUtility.IsEqual(Angle, SideAngle, 0.01))
 				{
 					return 1.0;
 				}
@@ -263,11 +263,11 @@ namespace WelviVio.Temp
 			this.m_Coefficient = 0.0;
 			this.m_SideCoefficient = 0.0;
 			HYPipeStraight plSide = this.GetSideHostPipeline() as HYPipeStraight;
-			if (Utility.IsZero(this.m_UserCoefficient,1e-05))
+			if (WelviVio.MEP.HYMathUtility.IsZero(this.m_UserCoefficient,1e-05))
 			{
 				this.m_Coefficient = CalDirectCoefficient();
 			}
-			if (Utility.IsZero(this.m_UserSideCoefficient,1e-05))
+			if (WelviVio.MEP.HYMathUtility.IsZero(this.m_UserSideCoefficient,1e-05))
 			{
 				m_SideCoefficient = CalSideCoefficient(plSide);
 			}
@@ -371,7 +371,7 @@ namespace WelviVio.Temp
 		{
 			get
 			{
-				if (Utility.IsZero(m_UserSide2Coefficient,1e-05))
+				if (WelviVio.MEP.HYMathUtility.IsZero(m_UserSide2Coefficient,1e-05))
 				{
 					return m_Side2Coefficient;
 				}
@@ -483,7 +483,7 @@ namespace WelviVio.Temp
 			HYPipeStraight plSide2 = this.GetSide2HostPipeline() as HYPipeStraight;
 			// The second branch follows the same rule as the first: it is computed only when no
 			// user override is set.
-			if (Utility.IsZero(this.m_UserSide2Coefficient,1e-05))
+			if (WelviVio.MEP.HYMathUtility.IsZero(this.m_UserSide2Coefficient,1e-05))
 			{
 				this.m_Side2Coefficient = CalSideCoefficient(plSide2);
 			}

@@ -77,7 +77,7 @@ namespace WelviVio.Temp
 		public override double CalLambda(HYSystemOption option)
 		{
 			// 暂时考虑内径为0
-			if (Utility.IsZero(this.Diameter, 0.00001))
+			if (WelviVio.MEP.HYMathUtility.IsZero(this.Diameter, 0.00001))
 			{
 				// A diameter within 1e-5 of zero returns 0 instead of dividing by it.
 				m_Rm = 0.0;
@@ -106,7 +106,7 @@ namespace WelviVio.Temp
 		public override double CalRm(HYSystemOption option)
 		{
 			// 暂时考虑内径为0
-			if (Utility.IsZero(this.Diameter, 0.00001))
+			if (WelviVio.MEP.HYMathUtility.IsZero(this.Diameter, 0.00001))
 			{
 				m_Rm = 0.0;
 				return m_Rm;

@@ -32,7 +32,7 @@ namespace WelviVio.Temp
             double dP = this.Resistance;
             // A resistance within 0.00001 of zero is treated as unset and the system option's
             // default terminal loss is used.
-            if (Utility.IsZero(dP, 0.00001))//设备阻力为零，则设备的阻力取值默认值。
+            if (WelviVio.MEP.HYMathUtility.IsZero(dP, 0.00001))//设备阻力为零，则设备的阻力取值默认值。
             {
                 dP = opt.TerminalLoss;
             }

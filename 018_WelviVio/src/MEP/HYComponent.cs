@@ -1,3 +1,4 @@
+using WelviVio.Temp;
 using System;
 using System.Xml.Serialization;
 using System.Xml;

@@ -7,7 +7,7 @@ namespace WelviVio.MEP
     /// </summary>
     public class HYCross : HYTee
     {
-        protected HYTubeSize m_Side2Size = null;
+        protected HYTubeSize m_Side2Size;
         public Double Side2Angle { get; set; } = 0;
         // 分支管系数
         public double Side2Coefficient { get; set; } = 0;

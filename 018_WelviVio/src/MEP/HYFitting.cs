@@ -1,3 +1,4 @@
+using WelviVio.Temp;
 namespace WelviVio.MEP
 {
     /// <summary>

@@ -1,3 +1,4 @@
+using WelviVio.Temp;
 namespace WelviVio.MEP
 {
     public class HYTerminal : HYComponent, IHasHostTube

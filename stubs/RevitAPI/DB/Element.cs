@@ -202,7 +202,7 @@ namespace Autodesk.Revit.DB
         public System.Collections.IEnumerator GetEnumerator() { return m_items.Values.GetEnumerator(); }
     }
 
-    public class Categories : CategoryNameMap
+    public partial class Categories : CategoryNameMap
     {
         private readonly Dictionary<BuiltInCategory, Category> m_byId = new Dictionary<BuiltInCategory, Category>();
 

@@ -126,7 +126,7 @@ namespace Autodesk.Revit.DB
         public ConnectorManager ConnectorManager { get; }
     }
 
-    public class MEPSystem : Element
+    public partial class MEPSystem : Element
     {
         public Element BaseEquipment { get; set; }
         public ElementSet Elements { get; } = new ElementSet();
