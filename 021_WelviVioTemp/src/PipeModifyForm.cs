@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
 using WelviVio.LIB;
-using WelviVio.Database;
 namespace WelviVio.Temp
 {
     internal partial class PipeModifyForm : Form

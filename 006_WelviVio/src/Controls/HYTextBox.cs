@@ -1,0 +1,104 @@
+using System;
+using System.Globalization;
+using System.Windows.Forms;
+
+namespace WelviVio.Controls
+{
+    /// <summary>整数或小数</summary>
+    public enum NumberType { None, Integer, Int, Double, Float, ALLINT }
+
+    /// <summary>是否只能输入数字</summary>
+    public enum InputSelection { Number, Short, Double, Input, ONLY }
+
+    /// <summary>正负号</summary>
+    public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE }
+
+    /// <summary>
+    /// 取值范围: the least and the greatest value; both 0 means no range.
+    /// </summary>
+    public struct MostValue
+    {
+        public MostValue(double min, double max)
+        {
+            Min = min;
+            Max = max;
+        }
+
+        public double Min;
+        public double Max;
+
+        public bool Contains(double value)
+        {
+            return (Min == 0 && Max == 0) || (value >= Min && value <= Max);
+        }
+    }
+
+    /// <summary>
+    /// 数字输入框: a text box that takes only the keys of the number it is set for, keeps the set
+    /// number of decimals (Efficacious, -1 for any) and refuses to be left with a value out of
+    /// MostValue or, unless IsEmpty, with nothing in it.
+    /// </summary>
+    public class HYTextBox : TextBox
+    {
+        public int Efficacious { get; set; } = -1;
+        public bool IsEmpty { get; set; } = true;
+        public bool IsInputMinus { get; set; }
+        public bool IsInputPlus { get; set; }
+        public NumberType IsInt { get; set; }
+        public InputSelection IsNumber { get; set; }
+        public SymbolSelect IsPositive { get; set; }
+        public bool IsRecord { get; set; }
+        public bool IsRemoveZero { get; set; }
+        public MostValue MostValue { get; set; }
+        public string Prefix { get; set; }
+
+        private bool AllowsPoint
+        {
+            get { return IsInt == NumberType.Double || IsInt == NumberType.Float || IsNumber == InputSelection.Double; }
+        }
+
+        private bool AllowsMinus
+        {
+            get { return IsInputMinus || IsPositive == SymbolSelect.All; }
+        }
+
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            char c = e.KeyChar;
+            bool allowed = char.IsControl(c) || char.IsDigit(c)
+                || (c == '.' && AllowsPoint && !Text.Contains("."))
+                || (c == '-' && AllowsMinus && SelectionStart == 0 && !Text.Contains("-"))
+                || (c == '+' && IsInputPlus && SelectionStart == 0 && !Text.Contains("+"));
+            e.Handled = !allowed;
+            base.OnKeyPress(e);
+        }
+
+        protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
+        {
+            string text = Text.Trim();
+            double value;
+            if (text.Length == 0)
+            {
+                e.Cancel = !IsEmpty;
+            }
+            else if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) || !MostValue.Contains(value)
+                || ((IsPositive == SymbolSelect.Positive || IsPositive == SymbolSelect.OnlyPositive || IsPositive == SymbolSelect.POSITIVE) && value < 0))
+            {
+                e.Cancel = true;
+            }
+            else
+            {
+                if (Efficacious >= 0)
+                {
+                    text = Math.Round(value, Efficacious).ToString("F" + Efficacious, CultureInfo.InvariantCulture);
+                }
+                if (IsRemoveZero && text.Contains("."))
+                {
+                    text = text.TrimEnd('0').TrimEnd('.');
+                }
+                Text = text;
+            }
+            base.OnValidating(e);
+        }
+    }
+}
