@@ -1,0 +1,10 @@
+// Stand-in for Excel's interop interfaces: a workbook.
+namespace Microsoft.Office.Interop.Excel
+{
+    [System.Runtime.InteropServices.ComImportAttribute()]
+    [System.Runtime.InteropServices.GuidAttribute("000208DA-0000-0000-C000-000000000046")]
+    public interface Workbook
+    {
+        Sheets Sheets { get; }
+    }
+}
