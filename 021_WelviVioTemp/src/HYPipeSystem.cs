@@ -76,7 +76,7 @@ namespace WelviVio.Temp
 				else
 				{
 					HYPipeSpecification spec = new HYPipeSpecification();
-					bool isOk = Specs.SelectSpecificationByVelocity(s.Flow, ref spec);
+					bool isOk = Specs.SelectSpecificationByVelocity(s.Flow, out spec);
 					s.Section = spec;
 					s.Status = isOk ? PipeSizeStatus.Suitable : PipeSizeStatus.Unsuitable;
 					// Unsuitable results are cached too, so later pipes with an equal flow reuse
@@ -111,7 +111,7 @@ namespace WelviVio.Temp
 				else
 				{
 					HYPipeSpecification spec = new HYPipeSpecification();
-					bool isOk = Specs.SelectSpecificationByLoad(s.Load, ref spec);
+					bool isOk = Specs.SelectSpecificationByLoad(s.Load, out spec);
 					s.Section = spec;
 					s.Status = isOk ? PipeSizeStatus.Suitable : PipeSizeStatus.Unsuitable;
 					flowToSpecs.Add(new FlowToSpecification()

@@ -125,7 +125,7 @@ namespace WelviVio.Temp
         public MainForm()
         {
             InitializeComponent();
-            this.Icon = LIB.Resource.WelviVioIcon;
+            this.Icon = LIB.Resources.WelviVioIcon;
             toolStripStatusLabel.Text = "";
             MenuStripHelper.Init(this, mainMenu, this.toolStripContainer1);
         }
@@ -238,7 +238,7 @@ namespace WelviVio.Temp
             else
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 ShowMessage(ErrorString, errorImg);
             }
         }
@@ -264,7 +264,7 @@ namespace WelviVio.Temp
             else
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 ShowMessage(ErrorString, errorImg);
             }
         }
@@ -289,7 +289,7 @@ namespace WelviVio.Temp
             else
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 ShowMessage(ErrorString, errorImg);
             }            
         }
@@ -397,7 +397,7 @@ namespace WelviVio.Temp
             if (hasChecked)
             {
                 DialogResult result = MessageBox.Show("再次设计计算会重新计算管径，校核计算设定的管径将被复原！\n确定要设计计算么？",
-WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
+WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk);
                 if (result != DialogResult.Yes)
                     return;
             }
@@ -410,7 +410,7 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
                 hasChecked = false;
                 m_view.UpdateData(false);
                 ErrorString = "设计计算成功! \n 笑脸表示计算结果符合管径规格控制数据范围\n红脸表示计算结果超出控制范围。";
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle);
                 ShowMessage(ErrorString, succeedImg);
                 // Modified marks results that have not been written back. AssignBack refuses to
                 // run while it is false, and closing the form prompts while it is true.
@@ -419,7 +419,7 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
             else
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 ShowMessage(ErrorString, errorImg);
             } 
         }
@@ -439,14 +439,14 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
                 hasChecked = true;
                 m_view.UpdateData(false);
                 ErrorString = "校核计算成功! \n 笑脸表示计算结果符合管径规格控制数据范围\n红脸表示计算结果超出控制范围。";
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle);
                 ShowMessage(ErrorString, succeedImg);
                 m_document.Modified = true;
             }
             else
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ShowMessage(ErrorString, errorImg);
             }             
         }
@@ -470,7 +470,7 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
                 // When the highlight fails, the text shown comes from the document's ErrorString,
                 // not from strMessage.
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ShowMessage(ErrorString, errorImg);
             }            
         }
@@ -492,7 +492,7 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
             else
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ShowMessage(ErrorString, errorImg);
             }
         }
@@ -514,7 +514,7 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
             else
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ShowMessage(ErrorString, errorImg);
             }
         }
@@ -530,7 +530,7 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
             if (!m_view.ShowAllStraight())
             {
                 ErrorString = m_document.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 ShowMessage(ErrorString, errorImg);
             }
         }
@@ -559,14 +559,14 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
                 else
                 {
                     ErrorString = m_document.ErrorString;
-                    MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     ShowMessage(ErrorString, errorImg);     
                 }
             }
             catch (Exception ex)
             {
                 ErrorString = ex.Message;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 ShowMessage(ErrorString, errorImg);                  
             }
         }
@@ -579,7 +579,7 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
             if (null == m_document || false == m_document.Modified)
             {
                 ErrorString = "还没进行计算，计算以后才能赋回图面。";
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 ShowMessage(ErrorString, errorImg);
                 return;
             }
@@ -593,13 +593,13 @@ WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.A
                 // again when the form closes.
                 m_document.Modified = false;
                 ErrorString = update.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK);
                 ShowMessage(ErrorString, succeedImg);
             }
             else
             {
                 ErrorString = update.ErrorString;
-                MessageBox.Show(ErrorString, WelviVio.LIB.Resource.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(ErrorString, WelviVio.LIB.Resources.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 ShowMessage(ErrorString, errorImg);                  
             }            
         }

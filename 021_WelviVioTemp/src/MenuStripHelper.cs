@@ -26,11 +26,11 @@ namespace WelviVio.Temp
             // Stored statically so every generated item binds its handlers to this form; a second
             // Init call retargets all later bindings.
             Parent = parentForm;
-            Parent.Icon = Resource.WelviVioIcon;
+            Parent.Icon = LIB.Resources.WelviVioIcon;
             var doc = new System.Xml.XmlDocument();
             // Expects a root "HYStrip" holding one "MenuStrip" and one "ToolStrip" element; a
             // missing node makes the SelectSingleNode result null and the next call throws.
-            doc.LoadXml(Resources.Menu);
+            doc.LoadXml(Properties.Resources.Menu);
 
             var root = doc.SelectSingleNode("HYStrip");
             var node = root.SelectSingleNode("MenuStrip");
@@ -73,7 +73,7 @@ namespace WelviVio.Temp
             var imgAttribute = xn.Attributes["Image"];
             if(imgAttribute != null)
             {
-                return Resource.GetImage(imgAttribute.Value);
+                return LIB.Resources.GetImage(imgAttribute.Value);
             }
             return null;
         }

@@ -11,7 +11,7 @@ namespace WelviVio.Temp
         public PipeModifyForm()
         {
             this.InitializeComponent();
-            this.Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            this.Icon = WelviVio.LIB.Resources.WelviVioIcon;
             this.CenterToParent();
             this.ModifyFlow = false;
             this.ModifySpec = false;

@@ -18,6 +18,7 @@ namespace WelviVio.LIB
             get { return "提示"; }
         }
 
+        public static Icon WelviVioIcon { get { return Icon.FromHandle(Placeholder.GetHicon()); } }
         public static Bitmap HYRegister { get { return Placeholder; } }
         public static Bitmap ArrowDown16 { get { return Placeholder; } }
         public static Bitmap AddNew16 { get { return Placeholder; } }
@@ -27,5 +28,8 @@ namespace WelviVio.LIB
         public static Bitmap successface16 { get { return Placeholder; } }
         public static Bitmap failedface16 { get { return Placeholder; } }
         public static Bitmap waitingface16 { get { return Placeholder; } }
+
+        /// <summary>The image of a name (menu and tool items): the placeholder.</summary>
+        public static Bitmap GetImage(string name) { return Placeholder; }
     }
 }

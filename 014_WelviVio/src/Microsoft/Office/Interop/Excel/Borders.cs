@@ -13,7 +13,6 @@ namespace Microsoft.Office.Interop.Excel
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("00020855-0000-0000-C000-000000000046")]
     [System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Borders
     {
         /// <summary>

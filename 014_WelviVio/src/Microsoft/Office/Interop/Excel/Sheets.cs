@@ -11,7 +11,6 @@ namespace Microsoft.Office.Interop.Excel
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("000208D7-0000-0000-C000-000000000046")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Sheets : System.Collections.IEnumerable
     {
         /// <summary>

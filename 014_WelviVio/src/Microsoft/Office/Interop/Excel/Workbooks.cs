@@ -6,7 +6,6 @@ namespace Microsoft.Office.Interop.Excel
 
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("000208DB-0000-0000-C000-000000000046")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [System.Reflection.DefaultMemberAttribute("_Default")]
     public interface Workbooks : System.Collections.IEnumerable
     {

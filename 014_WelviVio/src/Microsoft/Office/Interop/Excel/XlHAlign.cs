@@ -2,7 +2,6 @@
 
 namespace Microsoft.Office.Interop.Excel
 {
-    [System.Runtime.InteropServices.TypeIdentifierAttribute("00020813-0000-0000-c000-000000000046", "Microsoft.Office.Interop.Excel.XlHAlign")]
     public enum XlHAlign : int
     {
 
