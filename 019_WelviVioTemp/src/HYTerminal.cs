@@ -16,6 +16,16 @@ namespace WelviVio.Temp
         /// </summary>
         public double Resistance { get; set; }
 
+        /// <summary>
+        /// 压降(Pa)
+        /// </summary>
+        public double PressureDrop { get; set; }
+
+        /// <summary>
+        /// 动压(Pa)
+        /// </summary>
+        public double DynamicPressure { get; set; }
+
         public HYTerminal()
         {
             Name = "末端";

@@ -64,6 +64,16 @@ namespace WelviVio.Controls
         public InputSelection IsNumber { get; set; }
         public SymbolSelect IsPositive { get; set; }
 
+        public void Clear()
+        {
+            m_Combo.Items.Clear();
+        }
+
+        public void AddItem(string item)
+        {
+            m_Combo.Items.Add(item);
+        }
+
         public override string Text
         {
             get { return m_Combo.Text; }

@@ -21,16 +21,6 @@ namespace WelviVio.Controls
 
         public DataGridViewCell ParentCell { get; private set; }
 
-        public void Clear()
-        {
-            m_Combo.Items.Clear();
-        }
-
-        public void AddItem(string item)
-        {
-            m_Combo.Items.Add(item);
-        }
-
         public void MoveToCell(DataGridViewCell cell)
         {
             ParentCell = null;

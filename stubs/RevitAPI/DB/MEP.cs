@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
     public enum ConnectorProfileType { Invalid = -1, Round = 0, Rectangular = 1, Oval = 2 }
     public enum FlowDirectionType { Bidirectional, In, Out }
 
-    public class Connector
+    public partial class Connector
     {
         private readonly List<Connector> m_refs = new List<Connector>();
         private XYZ m_origin;

@@ -71,11 +71,11 @@ namespace Autodesk.Revit.UI.Selection
         public XYZ PickPoint(ObjectSnapTypes snapSettings, string prompt) { return (XYZ)Next(); }
 
         /// <summary>The elements now selected (the older interface's set).</summary>
-        public ElementSet Elements
+        public SelElementSet Elements
         {
             get
             {
-                ElementSet set = new ElementSet();
+                SelElementSet set = new SelElementSet(m_selected);
                 foreach (ElementId id in m_selected) set.Insert(m_doc.GetElement(id));
                 return set;
             }
