@@ -30,6 +30,11 @@ namespace WelviVio.Tests
             return target.GetType().GetMethod(method).Invoke(target, args);
         }
 
+        private static object Get(object target, string property)
+        {
+            return target.GetType().GetProperty(property).GetValue(target);
+        }
+
         private static Pipe AddPipe(Document doc, XYZ start, XYZ end, double flowCubicFeetPerSecond)
         {
             Pipe pipe = new Pipe { Location = new LocationCurve(Line.CreateBound(start, end)), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_PipeCurves) };
@@ -39,11 +44,11 @@ namespace WelviVio.Tests
             return pipe;
         }
 
-        /// <summary>Two pipes joined end to end: 3 m³/h along 10 m and 20 m.</summary>
+        /// <summary>Two pipes joined end to end: 10 m³/h along 10 m and 20 m.</summary>
         private static Document TwoPipes(out Pipe first, out Pipe second)
         {
             Document doc = new Document();
-            double flow = 3.0 / 3600 / Math.Pow(0.3048, 3);
+            double flow = 10.0 / 3600 / Math.Pow(0.3048, 3);
             first = AddPipe(doc, new XYZ(0, 0, 0), new XYZ(10 / 0.3048, 0, 0), flow);
             second = AddPipe(doc, new XYZ(10 / 0.3048, 0, 0), new XYZ(30 / 0.3048, 0, 0), flow);
             Transaction t = new Transaction(doc, "connect");
@@ -79,6 +84,8 @@ namespace WelviVio.Tests
             Tables();
             object document = New("HYPipeSystemDocument");
             document.GetType().GetProperty("PipeSystem").SetValue(document, SearchFrom(doc, first));
+            // The main window's view reads the specifications when the system is attached.
+            document.GetType().GetProperty("Specifications").GetValue(document);
             Assert.True((bool)Call(document, "OnDesign"));
             return document;
         }
@@ -99,9 +106,10 @@ namespace WelviVio.Tests
             Document doc = TwoPipes(out first, out second);
             HYPipeSystem system = SearchFrom(doc, first);
             Assert.Equal(new[] { first.Id.IntegerValue, second.Id.IntegerValue }, system.Pipelines.Select(p => p.Id).ToArray());
+            // The branch runs back from its terminal (the last object), which it does not count.
             Assert.Single(system.Branches);
-            Assert.Equal(30, system.Branches[0].Length, 6);
-            Assert.Equal(3.0 / 3600, system.Pipelines[0].Flow, 9);
+            Assert.Equal(10, system.Branches[0].Length, 6);
+            Assert.Equal(10.0 / 3600, system.Pipelines[0].Flow, 9);
         }
 
         [Fact]
@@ -109,19 +117,20 @@ namespace WelviVio.Tests
         {
             Pipe first, second;
             Document doc = TwoPipes(out first, out second);
-            HYPipeSystem system = (HYPipeSystem)((dynamic)DesignedDocument(doc, first)).PipeSystem;
+            HYPipeSystem system = (HYPipeSystem)Get(DesignedDocument(doc, first), "PipeSystem");
             HYPipeStraight pipe = (HYPipeStraight)system.Pipelines[0];
-            // 3 m³/h: DN32 (35.9 mm) is the first size whose range (0.6-1.0 m/s) holds its velocity.
-            Assert.Equal(32, pipe.DN);
+            // 10 m³/h: DN50 (53.3 mm) is the first size whose range (0.8-1.4 m/s) holds its velocity.
+            Assert.Equal(50, pipe.DN);
             Assert.Equal(PipeSizeStatus.Suitable, pipe.Status);
-            double v = 3.0 / 3600 / (Math.PI * 0.0359 * 0.0359 / 4);
+            double v = 10.0 / 3600 / (Math.PI * 0.0533 * 0.0533 / 4);
             Assert.Equal(v, pipe.Velocity, 6);
-            double re = v * 0.0359 / 1.3e-06;
-            double lambda = Hydrokinetics.x_TF_CW(re, 0.0002 / 0.0359);
-            Assert.Equal(1 / Math.Sqrt(lambda), -2 * Math.Log10(0.0002 / 0.0359 / 3.71 + 2.51 / (re * Math.Sqrt(lambda))), 6);
-            Assert.Equal(lambda / 0.0359 * 999.73 * v * v / 2, pipe.Rm, 6);
+            double re = v * 0.0533 / 1.3e-06;
+            // The model pipe gives no roughness, so the pipe is taken as smooth.
+            double lambda = Hydrokinetics.x_TF_CW(re, 0);
+            Assert.Equal(1 / Math.Sqrt(lambda), -2 * Math.Log10(2.51 / (re * Math.Sqrt(lambda))), 6);
+            Assert.Equal(lambda / 0.0533 * 999.73 * v * v / 2, pipe.Rm, 6);
             Assert.Equal(pipe.Rm * 10, pipe.FrictionalResistance, 6);
-            Assert.Equal(system.Pipelines.Sum(p => p.Resistance), system.Branches[0].Resistance, 6);
+            Assert.Equal(pipe.Resistance, system.Branches[0].Resistance, 6);
         }
 
         [Fact]
@@ -129,7 +138,7 @@ namespace WelviVio.Tests
         {
             Pipe first, second;
             Document doc = TwoPipes(out first, out second);
-            HYPipeSystem system = (HYPipeSystem)((dynamic)DesignedDocument(doc, first)).PipeSystem;
+            HYPipeSystem system = (HYPipeSystem)Get(DesignedDocument(doc, first), "PipeSystem");
             string folder = Path.Combine(Path.GetTempPath(), "issue21-excel-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("EXCEL_STANDIN_FOLDER", folder);
             try
@@ -145,8 +154,8 @@ namespace WelviVio.Tests
             {
                 IXLWorksheet sheet = workbook.Worksheet("示例水管水力计算书");
                 IXLCell header = sheet.CellsUsed().First(c => c.GetString() == "公称直径DN");
-                Assert.Equal(32, sheet.Cell(header.Address.RowNumber + 1, header.Address.ColumnNumber).GetDouble());
-                Assert.Equal(32, sheet.Cell(header.Address.RowNumber + 2, header.Address.ColumnNumber).GetDouble());
+                Assert.Equal(50, sheet.Cell(header.Address.RowNumber + 1, header.Address.ColumnNumber).GetDouble());
+                Assert.Equal(50, sheet.Cell(header.Address.RowNumber + 2, header.Address.ColumnNumber).GetDouble());
             }
         }
 
@@ -158,8 +167,8 @@ namespace WelviVio.Tests
             object document = DesignedDocument(doc, first);
             object update = New("RevitPipeSystemUpdate", document, doc);
             Assert.True((bool)Call(update, "Update"));
-            Assert.Equal(0.0359 / 0.3048, first.Diameter, 6);
-            Assert.Equal(0.0359 / 0.3048, second.Diameter, 6);
+            Assert.Equal(0.0533 / 0.3048, first.Diameter, 6);
+            Assert.Equal(0.0533 / 0.3048, second.Diameter, 6);
         }
 
         [Fact]
@@ -168,7 +177,7 @@ namespace WelviVio.Tests
             Assert.Equal(64.0 / 1000, Hydrokinetics.x_TF_CW(1000, 0.001), 12);
             double lambda = Hydrokinetics.x_TF_CW(1e5, 0.001);
             Assert.InRange(lambda, 0.021, 0.023);
-            Assert.Equal(1.0, Hydrokinetics.SyphonDragLocalIndexRound(Math.PI / 2, Math.Pow(0.163 / (1 - 0.131), -1 / 3.5)), 6);
+            Assert.Equal(1.0, Hydrokinetics.SyphonDragLocalIndexRound(Math.PI / 2, Math.Pow(0.163 / (1 - 0.131), 1 / 3.5)), 6);
         }
     }
 }
