@@ -15,7 +15,7 @@ namespace Autodesk.Revit.UI.Selection
         bool AllowReference(Reference reference, XYZ position);
     }
 
-    public class Selection
+    public partial class Selection
     {
         /// <summary>Stand-in only: what the user will pick next, in order (element ids, points, or lists of element ids).</summary>
         public static readonly Queue<object> Picks = new Queue<object>();
