@@ -28,5 +28,8 @@ namespace WelviVio.LIB
         public static Bitmap successface16 { get { return Placeholder; } }
         public static Bitmap failedface16 { get { return Placeholder; } }
         public static Bitmap waitingface16 { get { return Placeholder; } }
+
+        /// <summary>The image of a name (menu and tool items): the placeholder.</summary>
+        public static Bitmap GetImage(string name) { return Placeholder; }
     }
 }

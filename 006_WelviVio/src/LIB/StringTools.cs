@@ -18,5 +18,14 @@ namespace WelviVio.LIB
             }
             return value.Substring(0, efficacious > 0 ? point + efficacious + 1 : point);
         }
+
+        /// <summary>
+        /// 数字转字符串: the value rounded to <paramref name="digits"/> decimals, without trailing
+        /// zeros, e.g. 2.5678 with 3 gives "2.568" and 2.5 gives "2.5".
+        /// </summary>
+        public static string DoubleToString(double value, int digits)
+        {
+            return System.Math.Round(value, digits).ToString();
+        }
     }
 }

@@ -16,6 +16,8 @@ namespace Autodesk.Revit.DB
             { DisplayUnitType.DUT_METERS_PER_SECOND, Foot },
             { DisplayUnitType.DUT_PASCALS, 1 / Foot },
             { DisplayUnitType.DUT_PASCALS_PER_METER, 1 / (Foot * Foot) },
+            { DisplayUnitType.DUT_METERS, Foot },
+            { DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND, Foot * Foot * Foot },
         };
 
         public static double ConvertFromInternalUnits(double value, DisplayUnitType displayUnit)
