@@ -13,6 +13,7 @@ using WelviVio.HVAC;
 using WelviVio.LIB;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace WelviVio.Tests
 {
