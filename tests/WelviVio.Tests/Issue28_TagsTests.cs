@@ -331,9 +331,11 @@ namespace WelviVio.Tests
             try
             {
                 FrmMarkDuctTag frm = new FrmMarkDuctTag();
+                Call(frm, "FrmMarkDuctTag_Load", frm, EventArgs.Empty);
                 ListView list = Field<ListView>(frm, "listView1");
-                Assert.NotEqual(IntPtr.Zero, list.Handle);
-                list.Items.Add(new ListViewItem("引线中") { ImageKey = "引线中" }).Selected = true;
+                Assert.Equal("管线上", list.SelectedItems[0].ImageKey);
+                list.SelectedItems[0].Selected = false;
+                list.Items.Cast<ListViewItem>().Single(i => i.ImageKey == "引线中").Selected = true;
                 Field<RadioButton>(frm, "rbtnAutomatic").Checked = true;
                 Field<CheckBox>(frm, "ckbDiameter").Checked = true;
                 Field<CheckBox>(frm, "ckbFlow").Checked = true;
