@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Xml;
-using HYRevitAPI.DataClass;
 
 namespace WelviVio.HVAC
 {

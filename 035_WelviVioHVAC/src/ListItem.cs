@@ -1,7 +1,5 @@
 using Autodesk.Revit.DB;
-using System.Windows.Controls;
 using WelviVio.HVAC;
-using System.Windows.Markup;
 using WelviVio.LIB;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
@@ -28,6 +26,10 @@ namespace WelviVio.HVAC
             this.name = sname;
         }
 
+        public ListItem()
+        {
+        }
+
 
         /// <summary>
         /// A list box shows the Name, while the ID stays available on the selected item.
@@ -37,7 +39,7 @@ namespace WelviVio.HVAC
             return this.Name;
         }
 
-        public string ID
+        public string Id
         {
             get { return id; }
             set { this.id = value; }

@@ -12,7 +12,7 @@ namespace Autodesk.Revit.DB
         public double ProjectElevation { get { return Elevation; } }
     }
 
-    public class View : Element
+    public partial class View : Element
     {
         public ViewType ViewType { get; set; } = ViewType.FloorPlan;
         public Level GenLevel { get; set; }

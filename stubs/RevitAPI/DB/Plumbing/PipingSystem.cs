@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: a pipe system.
 namespace Autodesk.Revit.DB.Plumbing
 {
-    public class PipingSystem : MEPSystem { }
+    public partial class PipingSystem : MEPSystem { }
 }
