@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
+using WelviVio.Revit;
 
 namespace WelviVio.HVAC
 {
@@ -84,6 +86,65 @@ namespace WelviVio.HVAC
                 return false;
             }
             return duct.Location.Move(line.GetXYVector(wallLine) * (wall.Width / 2 + duct.Width / 2 - distance));
+        }
+
+        /// <summary>
+        /// 风管升降（避让）：两点之间的一段升起 offSet（负值为下降），两端以 angle 的坡度升降，
+        /// 弯头连接；两点须都在风管上，放不下两段坡度管时返回 false
+        /// </summary>
+        public bool DuctRoundBeam(IList<Duct> ducts, IList<XYZ> xyzs, double offSet, double angle)
+        {
+            if (ducts.Count < 1 || xyzs.Count < 2 || offSet == 0)
+            {
+                return offSet == 0;
+            }
+            double tan = Math.Tan(angle);
+            double run = tan < Tolerance ? 0 : Math.Abs(offSet / tan);
+            HYPiping<Duct> piping = new HYPiping<Duct>(ducts[0]);
+            XYZ first = piping.GetProject(xyzs[0], true);
+            XYZ second = piping.GetProject(xyzs[1], true);
+            if (!piping.IsPointOnPipingCurve(first) || !piping.IsPointOnPipingCurve(second) || run * 2 >= first.DistanceTo(second))
+            {
+                return false;
+            }
+            if (piping.StartConnector.Origin.DistanceTo(first) > piping.StartConnector.Origin.DistanceTo(second))
+            {
+                XYZ swap = first;
+                first = second;
+                second = swap;
+            }
+            Document doc = ducts[0].Document;
+            SubTransaction subTransaction = new SubTransaction(doc);
+            subTransaction.Start();
+            try
+            {
+                XYZ direction = (second - first).Normalize();
+                XYZ up = XYZ.BasisZ * offSet;
+                Duct outer = piping.Separate(second)[1];
+                Duct middle = new HYPiping<Duct>(ducts[0]).Separate(first)[1];
+                doc.Delete(middle.Id);
+                XYZ[] points = { first, first + direction * run + up, second - direction * run + up, second };
+                List<Duct> run3 = new List<Duct>();
+                for (int i = 0; i < 3; i++)
+                {
+                    Duct duct = doc.Create.NewDuct(points[i], points[i + 1], ducts[0].DuctType);
+                    duct.Width = ducts[0].Width;
+                    duct.Height = ducts[0].Height;
+                    run3.Add(duct);
+                }
+                HYDuctConnect connect = new HYDuctConnect();
+                bool result = connect.NewElbowFitting(new List<Duct> { ducts[0], run3[0] })
+                    && connect.NewElbowFitting(new List<Duct> { run3[0], run3[1] })
+                    && connect.NewElbowFitting(new List<Duct> { run3[1], run3[2] })
+                    && connect.NewElbowFitting(new List<Duct> { run3[2], outer });
+                subTransaction.Commit();
+                return result;
+            }
+            catch
+            {
+                subTransaction.RollBack();
+                throw;
+            }
         }
 
         private static HYLine GetAxis(Duct duct)

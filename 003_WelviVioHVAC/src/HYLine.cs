@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
@@ -335,6 +336,40 @@ namespace WelviVio.HVAC
                 returnValue = true;
             }
             return returnValue;
+        }
+        /// <summary>
+        /// 本直线视为无限长，与另一条直线（两端之间）的交点
+        /// </summary>
+        public XYZ IntersectionPoint(bool unBound, Line otherLine)
+        {
+            Line line = Line.get_Bound(startPoint, endPoint);
+            line.MakeUnbound();
+            IntersectionResultArray iArray = new IntersectionResultArray();
+            SetComparisonResult sResult = line.Intersect(Line.get_Bound(otherLine.get_EndPoint(0), otherLine.get_EndPoint(1)), out iArray);
+            return sResult != SetComparisonResult.Disjoint && iArray != null && !iArray.IsEmpty ? iArray[0].XYZPoint : null;
+        }
+        /// <summary>
+        /// 点靠近直线的某一端
+        /// </summary>
+        public bool IsNearEndPoint(XYZ xyz)
+        {
+            return xyz.DistanceTo(startPoint) < 0.01 || xyz.DistanceTo(endPoint) < 0.01;
+        }
+        /// <summary>
+        /// 点到直线（视为无限长）的垂足
+        /// </summary>
+        public XYZ GetVertial(XYZ xyz)
+        {
+            XYZ direction = (endPoint - startPoint).Normalize();
+            return startPoint + direction * (xyz - startPoint).DotProduct(direction);
+        }
+        /// <summary>
+        /// 直线上以 center 为中点、相距 2 * distance 的两点，沿起点到终点的方向排列
+        /// </summary>
+        public IList<XYZ> GetLineXYZList(XYZ center, double distance)
+        {
+            XYZ direction = (endPoint - startPoint).Normalize();
+            return new List<XYZ> { center - direction * distance, center + direction * distance };
         }
         /// <summary>
         /// Projects onto the wrapped line as it stands, so the result stays within the ends unless

@@ -14,13 +14,9 @@ using System.Drawing;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using WelviVio.DataModel;
-using WelviVio.Duct.Align;
-using WelviVio.LogFile;
 using Autodesk.Revit.DB.Architecture;
 using System.Runtime.CompilerServices;
 using WelviVio.HVAC;
-using DuctAlignment;
-using DataManage;
 
 namespace WelviVio.HVAC
 {

@@ -2,21 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using DataManage.Model;
 using WelviVio.Revit;
-using Autodesk.Revit.DB.Analysis;
 using System.Windows.Forms;
-using WelviVio.Revit.Tool;
-using HYControls;
-using WelviVio.Revit.Project;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.Attributes;
 using RDB = Autodesk.Revit.DB;
 using RDBPlumbing = Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.ApplicationServices;
-using Autodesk.Revit.DB.Structure;
-using WelviVio.HYControls;
 
 namespace WelviVio.HVAC
 {
@@ -915,7 +908,7 @@ namespace WelviVio.HVAC
         /// <param name="sourcePipe">参数来源水管</param>
         /// <param name="newPipe">接收参数的水管</param>
         /// <param name="document">所在文档</param>
-        private void ParameterConvert(Pipe sourcePipe, Pipe newPipe, Document document)
+        private static void ParameterConvert(Pipe sourcePipe, Pipe newPipe, Document document)
         {
             // All the Set calls below run inside one sub-transaction so they succeed or roll back
             // together.

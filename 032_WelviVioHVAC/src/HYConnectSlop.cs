@@ -7,9 +7,6 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.Exceptions;
 using System.Windows.Forms;
-using WelviVio.Revit.AddIn.HYAPIHelper;
-using HYControls;
-using HYRevitAPI;
 
 namespace WelviVio.HVAC
 {

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace Autodesk.Revit.DB
 {
-    public class Element
+    public partial class Element
     {
         private Dictionary<BuiltInParameter, Parameter> m_builtIn = new Dictionary<BuiltInParameter, Parameter>();
         private Dictionary<string, Parameter> m_named = new Dictionary<string, Parameter>();
