@@ -142,5 +142,117 @@ namespace WelviVio.Tests
             Assert.True(below.MEPModel.ConnectorManager.Lookup(0).IsConnected);
             Assert.True(above.MEPModel.ConnectorManager.Lookup(0).IsConnected);
         }
+
+        [Fact]
+        public void SomeConnectMergesTwoInlinePipesOfOneSize()
+        {
+            Pipe first = AddPipe(0, 0, 10, 4, 0, 10);
+            Pipe second = AddPipe(6, 0, 10, 10, 0, 10);
+            string message;
+            Result result = TestHost.Run(new HYPipeSomeConnect(), doc, out message, new List<ElementId> { first.Id, second.Id });
+            Assert.True(result == Result.Succeeded, message);
+            Assert.Equal(first.Id, Pipes().Single().Id);
+            AssertAt(0, 0, 10, End(first, 0));
+            AssertAt(10, 0, 10, End(first, 1));
+        }
+
+        [Fact]
+        public void SlopeConnectionReslopesBothPipesToMeetAtAnElbow()
+        {
+            Pipe first = AddPipe(0, 0, 10, 4, 0, 9.96);
+            Pipe second = AddPipe(5, 5, 10, 5, 1, 9.96);
+            RunUntilEsc(new HYConnectSlop(), new List<ElementId> { first.Id, second.Id });
+            AssertFittings(2);
+            AssertAt(5, 0, 9.95, End(first, 1));
+            AssertAt(5, 0, 9.95, End(second, 1));
+        }
+
+        [Fact]
+        public void FireHydrantIsJoinedByARiserTurnedTowardsThePipe()
+        {
+            // Behind FireHydrantTypeForm's OK (the default "1": the riser turns toward the pipe).
+            Pipe pipe = AddPipe(0, 0, 2.5, 10, 0, 2.5);
+            FamilyInstance hydrant = AddInstance(BuiltInCategory.OST_MechanicalEquipment, new XYZ(5, 3, 3), XYZ.BasisZ.Negate());
+            ((LocationPoint)hydrant.Location).Rotation = Math.PI / 2;
+            IList<Pipe> pipes = new List<Pipe> { pipe };
+            InTransaction(() => Assert.True(new HYPipeConnect().NewBeatchPipeEquipment(hydrant, ref pipes, "消火栓", "1")));
+            Assert.True(hydrant.MEPModel.ConnectorManager.Lookup(0).IsConnected);
+            Assert.Contains(Fittings(), f => f.MEPModel.ConnectorManager.Connectors.Size == 3);
+            Assert.Contains(Pipes(), p => End(p, 1).IsAlmostEqualTo(new XYZ(5, 0, 2.5)) || End(p, 0).IsAlmostEqualTo(new XYZ(5, 0, 2.5)));
+        }
+
+        [Fact]
+        public void PipeRoundBeamRaisesTheRunBetweenThePickedPoints()
+        {
+            // Behind PipeRoundBeamForm's OK: 1 ft up at 45 degrees between x = 5 and x = 15.
+            Pipe pipe = AddPipe(0, 0, 10, 20, 0, 10);
+            InTransaction(() => Assert.True(new HYPipeConnect().PipeRoundBeam(new List<Pipe> { pipe, pipe }, new List<XYZ> { new XYZ(5, 0, 10), new XYZ(15, 0, 10) }, 1, Math.PI / 4, new List<ElementId>())));
+            AssertFittings(2, 2, 2, 2);
+            Assert.Equal(5, Pipes().Count);
+            Assert.Contains(Pipes(), p => End(p, 0).IsAlmostEqualTo(new XYZ(6, 0, 11)) && End(p, 1).IsAlmostEqualTo(new XYZ(14, 0, 11)));
+        }
+
+        [Fact]
+        public void AutoRoundBeamTakesThePipeUnderTheCrossingDuct()
+        {
+            // Behind FormAutoRoungBeam's OK, as AutoPipeRoundBeam computes it: the crossing point on
+            // the pipe, the points depth either side of it, and the pipe's reroute.
+            Pipe pipe = AddPipe(0, 0, 10, 20, 0, 10);
+            Duct duct = (Duct)doc.AddElement(new Duct { Width = 2, Height = 1, Location = new LocationCurve(Line.CreateBound(new XYZ(10, -10, 10.2), new XYZ(10, 10, 10.2))) });
+            Assert.True(HYRevitTools.IsElementIntersectsElement(pipe, duct));
+            HYLine line = new HYLine(HYRevitTools.getDuctOrPipeLine(pipe));
+            XYZ center = line.IntersectionPoint(HYRevitTools.getIntersectLine(HYRevitTools.getDuctOrPipeLine(pipe), HYRevitTools.getDuctOrPipeLine(duct)));
+            AssertAt(10, 0, 10, center);
+            IList<XYZ> points = line.GetLineXYZList(center, 3);
+            InTransaction(() => Assert.True(new HYPipeConnect().PipeRoundBeam(new List<Pipe> { pipe, pipe }, points, -1, Math.PI / 4)));
+            AssertFittings(2, 2, 2, 2);
+            Assert.Contains(Pipes(), p => End(p, 0).IsAlmostEqualTo(new XYZ(8, 0, 9)) && End(p, 1).IsAlmostEqualTo(new XYZ(12, 0, 9)));
+        }
+
+        [Fact]
+        public void AutoRoundBeamTakesTheLowerDuctRoundTheOther()
+        {
+            // The duct-and-duct branch of AutoPipeRoundBeam, behind its dialog.
+            DuctType ductType = (DuctType)doc.AddElement(new DuctType { Name = "Rectangular" });
+            Duct duct = (Duct)doc.AddElement(new Duct { TypeId = ductType.Id, Width = 1, Height = 0.5, Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 10), new XYZ(20, 0, 10))) });
+            InTransaction(() => Assert.True(new HYDuctAlignment().DuctRoundBeam(new List<Duct> { duct, duct }, new List<XYZ> { new XYZ(15, 0, 10), new XYZ(5, 0, 10) }, 1, Math.PI / 4)));
+            Assert.Equal(4, doc.Elements.OfType<FamilyInstance>().Count(f => f.Category.Id.IntegerValue == (int)BuiltInCategory.OST_DuctFitting));
+            Assert.Contains(doc.Elements.OfType<Duct>(), d => ((LocationCurve)d.Location).Curve.get_EndPoint(0).IsAlmostEqualTo(new XYZ(6, 0, 11)));
+            AssertAt(5, 0, 10, ((LocationCurve)duct.Location).Curve.get_EndPoint(1));
+        }
+
+        [Fact]
+        public void PipePositionsAreSortedByHowThePairMeets()
+        {
+            Pipe main = AddPipe(0, 0, 10, 10, 0, 10);
+            Func<Pipe, int> position = other => new HYPiping<Pipe>(main).CheckPipingsPosition(other);
+            Assert.Equal(10, position(AddPipe(12, 0, 10, 20, 0, 10)));
+            Assert.Equal(11, position(AddPipe(0, 3, 10, 10, 3, 10)));
+            Assert.Equal(12, position(AddPipe(10, 2, 10, 10, 8, 10)));
+            Assert.Equal(13, position(AddPipe(5, 2, 10, 5, 8, 10)));
+            Assert.Equal(14, position(AddPipe(5, -2, 10, 5, 8, 10)));
+            Assert.Equal(20, position(AddPipe(5, 0, 12, 5, 8, 12)));
+            Assert.Equal(21, position(AddPipe(12, 5, 0, 12, 5, 8)));
+            Assert.Equal(22, position(AddPipe(15, -2, 12, 15, 8, 12)));
+        }
+
+        [Fact]
+        public void SeparateKeepsTheStartSideAndHandsTheFarJoinToTheNewPiece()
+        {
+            Pipe pipe = AddPipe(0, 0, 10, 10, 0, 10);
+            FamilyInstance sprinkler = AddInstance(BuiltInCategory.OST_Sprinklers, new XYZ(10, 0, 10), XYZ.BasisX.Negate());
+            IList<Pipe> pieces = null;
+            InTransaction(() =>
+            {
+                pipe.ConnectorManager.Lookup(1).ConnectTo(sprinkler.MEPModel.ConnectorManager.Lookup(0));
+                pieces = new HYPiping<Pipe>(pipe).Separate(new XYZ(4, 0, 10));
+            });
+            Assert.Same(pipe, pieces[0]);
+            AssertAt(4, 0, 10, End(pipe, 1));
+            Assert.False(pipe.ConnectorManager.Lookup(1).IsConnected);
+            AssertAt(4, 0, 10, End(pieces[1], 0));
+            Assert.True(pieces[1].ConnectorManager.Lookup(1).IsConnectedTo(sprinkler.MEPModel.ConnectorManager.Lookup(0)));
+            Assert.Equal(0.1, pieces[1].Diameter, 6);
+        }
     }
 }
