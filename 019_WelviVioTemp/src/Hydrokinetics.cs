@@ -99,6 +99,53 @@ namespace WelviVio
         }
 
         /// <summary>
+        /// 矩形弯头局部阻力系数: the round elbow's ζ (Weisbach, turn θ in radians, curvature R/W)
+        /// times Idelchik's aspect factor C1 of the section's height to width (aspectRatio),
+        /// interpolated between the table's points (1.30 at 0.25, 1.0 at 1, 0.85 at 2 and 3, 1.0 at 8).
+        /// </summary>
+        public static double SyphonCLR_Rectangle(double angle, double aspectRatio, double curvature)
+        {
+            double[] ratios = { 0.25, 0.5, 0.75, 1.0, 1.5, 2.0, 3.0, 4.0, 5.0, 6.0, 8.0 };
+            double[] factors = { 1.30, 1.17, 1.09, 1.00, 0.90, 0.85, 0.85, 0.90, 0.95, 0.98, 1.00 };
+            double r = Math.Min(Math.Max(aspectRatio, ratios[0]), ratios[ratios.Length - 1]);
+            int i = 1;
+            while (i < ratios.Length - 1 && ratios[i] < r)
+            {
+                i++;
+            }
+            double factor = factors[i - 1] + (factors[i] - factors[i - 1]) * (r - ratios[i - 1]) / (ratios[i] - ratios[i - 1]);
+            return SyphonDragLocalIndexRound(angle, curvature) * factor;
+        }
+
+        /// <summary>
+        /// 分流三通(矩形)直通管局部阻力系数: the straight run's loss depends only on the velocity
+        /// ratio, as for a round tee.
+        /// </summary>
+        public static double DistributaryCLR_90Rectangle_S(double flowIn, double areaIn, double flowStraight, double areaStraight)
+        {
+            return DistributaryCLR_90Circle_S(flowIn, areaIn, flowStraight, areaStraight);
+        }
+
+        /// <summary>
+        /// 分流三通(矩形, 90°)旁通管局部阻力系数 (Idelchik): ζ = (1 + (vb/vc)²) / (vb/vc)², as for a
+        /// round tee.
+        /// </summary>
+        public static double DistributaryCLR_90Rectangle_B(double flowIn, double areaIn, double flowBranch, double areaBranch)
+        {
+            return DistributaryCLR_90Circle_B(flowIn, areaIn, flowBranch, areaBranch);
+        }
+
+        /// <summary>
+        /// 分流三通(45°)旁通管局部阻力系数 (Idelchik), referred to the branch velocity:
+        /// ζ = (1 + (vb/vc)² - 2·(vb/vc)·cos45°) / (vb/vc)².
+        /// </summary>
+        public static double DistributaryCLR_45Circle_B(double flowIn, double areaIn, double flowBranch, double areaBranch)
+        {
+            double r = VelocityRatio(flowIn, areaIn, flowBranch, areaBranch);
+            return r > 0 ? (1 + r * r - 2 * r * Math.Cos(Math.PI / 4)) / (r * r) : 0.0;
+        }
+
+        /// <summary>
         /// 分流三通直通管局部阻力系数, referred to the straight run's velocity:
         /// ζ = 0.4·(1 - vs/vc)² / (vs/vc)².
         /// </summary>

@@ -417,7 +417,7 @@ namespace WelviVio.Temp
 		/// <para>true：平行</para>
 		/// <para>false：不平行</para>
 		/// </returns>
-		public static bool IsParallel( XYZ vec1, XYZ vec2 )
+		public static bool IsParallel( this XYZ vec1, XYZ vec2 )
 		{
 			// The cross product's length is |a||b|·sinθ, so the 0.001 threshold is meant for unit
 			// vectors. Opposite directions also count as parallel.

@@ -16,7 +16,7 @@ namespace WelviVio.Temp
             return attribute == null ? defValue : attribute.Value;
         }
 
-        public static int GetIntAttribute(this XElement xe, string name, int defValue)
+        public static int GetIntAttribute(this XElement xe, string name, int defValue = 0)
         {
             int value;
             XAttribute attribute = xe.Attribute(name);

@@ -74,6 +74,8 @@ namespace Microsoft.Office.Interop.Excel.StandIn
 
         public Sheets Sheets { get { return m_sheets; } }
 
+        public Sheets Worksheets { get { return m_sheets; } }
+
         /// <summary>The file the book was last written to.</summary>
         public string FileName { get; private set; }
 

@@ -6,5 +6,7 @@ namespace Microsoft.Office.Interop.Excel
     public interface Workbook
     {
         Sheets Sheets { get; }
+
+        Sheets Worksheets { get; }
     }
 }

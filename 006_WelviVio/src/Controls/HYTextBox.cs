@@ -5,13 +5,13 @@ using System.Windows.Forms;
 namespace WelviVio.Controls
 {
     /// <summary>整数或小数</summary>
-    public enum NumberType { None, Integer, Int, Double, Float, ALLINT }
+    public enum NumberType { None, Integer, Int, Double, Float, ALLINT, _Float, All, Number }
 
     /// <summary>是否只能输入数字</summary>
-    public enum InputSelection { Number, Short, Double, Input, ONLY }
+    public enum InputSelection { Number, Short, Double, Input, ONLY, _Number, Yes, No }
 
     /// <summary>正负号</summary>
-    public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE }
+    public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE, _Positive, No, Yes }
 
     /// <summary>
     /// 取值范围: the least and the greatest value; both 0 means no range.
@@ -54,7 +54,7 @@ namespace WelviVio.Controls
 
         private bool AllowsPoint
         {
-            get { return IsInt == NumberType.Double || IsInt == NumberType.Float || IsNumber == InputSelection.Double; }
+            get { return IsInt == NumberType.Double || IsInt == NumberType.Float || IsInt == NumberType._Float || IsInt == NumberType.Number || IsNumber == InputSelection.Double; }
         }
 
         private bool AllowsMinus
@@ -82,7 +82,7 @@ namespace WelviVio.Controls
                 e.Cancel = !IsEmpty;
             }
             else if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) || !MostValue.Contains(value)
-                || ((IsPositive == SymbolSelect.Positive || IsPositive == SymbolSelect.OnlyPositive || IsPositive == SymbolSelect.POSITIVE) && value < 0))
+                || ((IsPositive == SymbolSelect.Positive || IsPositive == SymbolSelect.OnlyPositive || IsPositive == SymbolSelect.POSITIVE || IsPositive == SymbolSelect._Positive || IsPositive == SymbolSelect.Yes) && value < 0))
             {
                 e.Cancel = true;
             }

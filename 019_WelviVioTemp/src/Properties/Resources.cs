@@ -3,7 +3,7 @@ namespace WelviVio.Temp.Properties
     /// <summary>
     /// 019 的资源: the names of the data tables (files in the data folder) and the shape texts.
     /// </summary>
-    internal static class Resources
+    internal static partial class Resources
     {
         internal static string DuctTablename { get { return "HYDuctSpecifications"; } }
 

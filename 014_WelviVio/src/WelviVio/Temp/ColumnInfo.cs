@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 using Autodesk.Revit.DB;
 using System.Windows.Forms;
-using HYMEPAPITmep.clsCommand;
-using WelviVio.UI;
-using HYControls;
 
 using System.Xml;
 using WelviVio.Temp.Properties;

@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 
 using WelviVio.Controls;
+using static WelviVio.Temp.HYPipeline;
 
-using HYPipeline;
 
 using WelviVio.LIB;
 
@@ -43,7 +43,7 @@ namespace WelviVio.Temp
         {
             InitializeComponent();
 
-            this.Icon = LIB.Resource.WelviVioIcon;
+            this.Icon = LIB.Resources.WelviVioIcon;
             this.CenterToParent();
 
             // Edited coefficients are held between 0 and 1000.

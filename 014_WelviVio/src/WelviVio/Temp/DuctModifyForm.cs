@@ -72,7 +72,7 @@ namespace WelviVio.Temp
             //
             //设置图标
             //
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
             //
             //设置窗体居中父窗体
             //

@@ -1,5 +1,3 @@
-using WelviVio.MEPHVAC.Duct;
-using WelviVio.MEPHVAC.Duct;
 
 namespace WelviVio.Temp
 {
@@ -19,8 +17,8 @@ namespace WelviVio.Temp
         public HYDuctFitting()
         {
             this.Name = "管件";
-            this.m_InPort = new HYDuctSpecification(HYShapeProfile.Rectangle,800,320);
-            this.m_OutPort = new HYDuctSpecification(HYShapeProfile.Rectangle, 800, 320);
+            this.m_InPort = new HYDuctSpecification(HYShapeProfile.Rectangular,800,320);
+            this.m_OutPort = new HYDuctSpecification(HYShapeProfile.Rectangular, 800, 320);
         }
 
         public override void SetNext(HYMEPObject nextObj)

@@ -91,7 +91,7 @@ namespace WelviVio.Temp
             : base()
         {
             Name = "管段";
-            m_Section = new HYDuctSpecification(HYShapeProfile.ERectangle, 800, 320);
+            m_Section = new HYDuctSpecification(HYShapeProfile.Rectangular, 800, 320);
         }
 
         /// <summary>

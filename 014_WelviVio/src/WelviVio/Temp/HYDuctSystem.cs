@@ -1,5 +1,4 @@
 using WelviVio.LIB;
-using WelviVio.MEPHVAC.Duct;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,7 +30,7 @@ namespace WelviVio.Temp
         public override void ReadXml(XElement xe)
         {
             base.ReadXml(xe);
-            this.IsConfluence = XElementExterns.GetBoolAttribute(xe, "IsConfluence", false);
+            this.IsConfluence = XElementExterns.ToBool(xe, "IsConfluence", false);
         }
 
         private double GetDesignVelocity(HYDuctStraight straight, HYDuctSystemOption option)
@@ -65,10 +64,10 @@ namespace WelviVio.Temp
             foreach (HYDuctStraight straight in straights)
             {
                 double duct_dv = GetDesignVelocity(straight, option);
-                HYDuctSpecification duct_ds = new HYDuctSpecification(HYShapeProfile.Rectangle,800,320);
+                HYDuctSpecification duct_ds = new HYDuctSpecification(HYShapeProfile.Rectangular,800,320);
 
                //矩形风管
-               if (HYShapeProfile.Rectangle == straight.Shape)
+               if (HYShapeProfile.Rectangular == straight.Shape)
                {
                    HYDuctSpecifications aimSpecs=null;
                    FlowToSpecifications aimFtss=null;
@@ -185,7 +184,7 @@ namespace WelviVio.Temp
     {
         public static bool FlowEqual(double flow1, double flow2)
         {
-            return Utility.IsEqual(flow1, flow2, 0.1);
+            return WelviVio.MEP.HYMathUtility.IsEqual(flow1, flow2, 0.1);
         }
         /// <summary>
         /// 流量

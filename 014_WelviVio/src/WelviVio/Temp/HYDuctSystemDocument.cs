@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using System.IO;
 
 using WelviVio.LIB;
-using HGZ = WelviVio.Data;
 
 namespace WelviVio.Temp
 {
@@ -58,7 +57,7 @@ namespace WelviVio.Temp
                 // Loaded once, on first access, and cached from then on.
                 if (m_Rounds == null)
                 {
-                    Data.HYDataAccess.GetDuctSpecifications(ref m_Rounds, HYShapeProfile.Round);
+                    HYDataAccess.GetDuctSpecifications(out m_Rounds, HYShapeProfile.Round);
                 }
 
                 return m_Rounds;
@@ -75,7 +74,7 @@ namespace WelviVio.Temp
             {
                 if (m_Rects == null)
                 {
-                    Data.HYDataAccess.GetDuctSpecifications(ref m_Rects, HYShapeProfile.Rectangle);
+                    HYDataAccess.GetDuctSpecifications(out m_Rects, HYShapeProfile.Rectangular);
                 }
                 return m_Rects;
             }

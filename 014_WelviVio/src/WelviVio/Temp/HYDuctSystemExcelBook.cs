@@ -33,7 +33,7 @@ namespace WelviVio.Temp
         //合并单元格
         private void MergeCells(int rowIndex, int startCol, int endCol)
         {
-            Range range = sheetSystemInfo.Range[ToCellPosition(rowIndex, startCol), ToCellPosition(rowIndex, endCol)];
+            Microsoft.Office.Interop.Excel.Range range = sheetSystemInfo.Range[ToCellPosition(rowIndex, startCol), ToCellPosition(rowIndex, endCol)];
             range.MergeCells = true;
         }
 
@@ -69,7 +69,7 @@ namespace WelviVio.Temp
         public void SetColumnWidth(int columnIndex, int width)
         {
             string columnName = GetColumnName(columnIndex);
-            Range range = sheetSystemInfo.Columns[columnName + ":" + columnName] as Range;
+            Microsoft.Office.Interop.Excel.Range range = sheetSystemInfo.Columns[columnName + ":" + columnName] as Microsoft.Office.Interop.Excel.Range;
             range.ColumnWidth = width;
         }
 
@@ -77,7 +77,7 @@ namespace WelviVio.Temp
         public void ColumnWidthAutoFit(int columnIndex)
         {
             string columnName = GetColumnName(columnIndex);
-            Range range = sheetSystemInfo.Columns[columnName + ":" + columnName] as Range;
+            Microsoft.Office.Interop.Excel.Range range = sheetSystemInfo.Columns[columnName + ":" + columnName] as Microsoft.Office.Interop.Excel.Range;
             range.EntireColumn.AutoFit();
         }
 
@@ -89,7 +89,7 @@ namespace WelviVio.Temp
         private void WriteText(ref int rowIndex, int startColumnIndex, int endColumnIndex, string text, bool HorizontalCenter = false)
         {
             sheetSystemInfo.Cells[rowIndex, startColumnIndex] = text;
-            Range range = sheetSystemInfo.Range[ToCellPosition(rowIndex, startColumnIndex), ToCellPosition(rowIndex, endColumnIndex)];
+            Microsoft.Office.Interop.Excel.Range range = sheetSystemInfo.Range[ToCellPosition(rowIndex, startColumnIndex), ToCellPosition(rowIndex, endColumnIndex)];
             range.MergeCells = true;
             range.VerticalAlignment = XlVAlign.xlVAlignCenter;
             if (HorizontalCenter)
@@ -177,7 +177,7 @@ namespace WelviVio.Temp
                 SetBkWorInfo(5, "正在设置样式体...");
                 // The font is applied over the rows from 1 to the last written row. Each write
                 // leaves row one past its output, which is why the range ends at row - 1.
-                Range range = sheetSystemInfo.Range[ToCellPosition(1, 1), ToCellPosition(row - 1, ColumnCount)];
+                Microsoft.Office.Interop.Excel.Range range = sheetSystemInfo.Range[ToCellPosition(1, 1), ToCellPosition(row - 1, ColumnCount)];
                 range.Font.Name = "微软雅黑";
                 range.Font.Size = 12;
 

@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using HyMepAPITmep;
-using WelviVioFun;
 using WelviVio.Controls;
-using RevitAPIUI;
-using WelviVioRevitAPI;
 namespace WelviVio.Temp
 {
     partial class HYDuctSystemGrid

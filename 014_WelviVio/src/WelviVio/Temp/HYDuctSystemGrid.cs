@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using HyMepAPITmep;
-using WelviVioFun;
 using WelviVio.Controls;
-using RevitAPIUI;
-using WelviVioRevitAPI;
 
 namespace WelviVio.Temp
 {
@@ -141,13 +137,13 @@ namespace WelviVio.Temp
                 // the width, each from its own drop-down list.
                 switch (hyCurve.Shape)
                 {
-                    case HYShapeProfile.Circle: m_currentInplaceCtrl = inplaceComboDiameter; break;
-                    case HYShapeProfile.Rect: m_currentInplaceCtrl = inplaceComboWidth; break;
+                    case HYShapeProfile.Round: m_currentInplaceCtrl = inplaceComboDiameter; break;
+                    case HYShapeProfile.Rectangular: m_currentInplaceCtrl = inplaceComboWidth; break;
                 }
                 m_currentInplaceCtrl.MoveToCell(cell);
             }
             // Round ducts have no height, so the Height column gets no editor for them.
-            if (hyCurve.Shape != HYShapeProfile.Circle && columnName == "Height")
+            if (hyCurve.Shape != HYShapeProfile.Round && columnName == "Height")
             {
                 inplaceComboHeight.MoveToCell(cell);
                 m_currentInplaceCtrl = inplaceComboHeight;

@@ -1,4 +1,3 @@
-using WelviVio.MEPHVAC.Duct;
 using System;
 using System.Xml.Linq;
 using WelviVio.LIB;

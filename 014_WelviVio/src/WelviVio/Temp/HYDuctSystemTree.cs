@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
-using HYMEPAPITmep;
 using Autodesk.Revit.DB.Mechanical;
 namespace WelviVio.Temp
 {

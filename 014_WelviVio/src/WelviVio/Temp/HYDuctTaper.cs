@@ -1,4 +1,3 @@
-using WelviVio.MEPHVAC.Duct;
 using System;
 
 namespace WelviVio.Temp

@@ -1,4 +1,3 @@
-using WelviVio.MEPHVAC.Duct;
 
 namespace WelviVio.Temp
 {
@@ -12,7 +11,7 @@ namespace WelviVio.Temp
          public HYDuctTerminal ()
         {
             this.Name = "风口";
-            this.m_Port = new HYDuctSpecification(HYShapeProfile.Rectangle,800,320);
+            this.m_Port = new HYDuctSpecification(HYShapeProfile.Rectangular,800,320);
         }
          public HYDuctSpecification Port
          {

@@ -73,7 +73,7 @@ namespace WelviVio.Temp
             {
                 // A user override of exactly zero counts as "no override", so the calculated
                 // coefficient shows through; a user cannot force the side coefficient to zero.
-                if (!Utility.IsZero(m_UserSideCoefficient))
+                if (!WelviVio.MEP.HYMathUtility.IsZero(m_UserSideCoefficient))
                     return m_UserSideCoefficient;
                 return m_SideCoefficient;
             }
@@ -115,7 +115,7 @@ namespace WelviVio.Temp
         {
             Name = "风管三通";
             // Default port of 800 × 320 rectangular until ReadXml or the setter replaces it.
-            m_SidePort = new HYDuctSpecification(HYShapeProfile.Rectangle, 800, 320);
+            m_SidePort = new HYDuctSpecification(HYShapeProfile.Rectangular, 800, 320);
             m_SideCoefficient = 0.0;
             m_UserSideCoefficient = 0.0;
             Angle = 0.0;
@@ -221,7 +221,7 @@ namespace WelviVio.Temp
             {
                 // Straight and side at the same assembly angle is treated as a symmetric split
                 // with fixed coefficients instead of the 90° correlation.
-                if (Utility.IsEqual(Angle, SideAngle))
+                if (WelviVio.MEP.HYMathUtility.IsEqual(Angle, SideAngle))
                 {
                     if (IsRound)
                         return 1.0;
@@ -266,7 +266,7 @@ namespace WelviVio.Temp
             {
                 // Uses a 0.01 rad tolerance here, whereas the straight coefficient compares the
                 // angles with the default tolerance, so the two can disagree near equal angles.
-                if (Utility.IsEqual(Angle, SideAngle, 0.01))
+                if (WelviVio.MEP.HYMathUtility.IsEqual(Angle, SideAngle, 0.01))
                 {
                     if (IsRound)
                         return 1.0;
@@ -299,9 +299,9 @@ namespace WelviVio.Temp
             m_Coefficient = 0.0;
             m_SideCoefficient = 0.0;
             HYDuctStraight plSide = GetSideHostPipeline() as HYDuctStraight;
-            if (Utility.IsZero(m_UserCoefficient))
+            if (WelviVio.MEP.HYMathUtility.IsZero(m_UserCoefficient))
                 m_Coefficient = CalDirectCoefficient();
-            if (Utility.IsZero(m_UserSideCoefficient))
+            if (WelviVio.MEP.HYMathUtility.IsZero(m_UserSideCoefficient))
                 m_SideCoefficient = CalSideCoefficient(plSide);
         }
 
@@ -320,7 +320,7 @@ namespace WelviVio.Temp
             plDirect.AddAttachedObject(this, CoefficientShowString, Coefficient);
             // partIndex 1 marks this entry as the side coefficient so edits on the side host route
             // back to SetCoeffient case 1.
-            plSide.AddAttachedObject(this, SideCoefficientShowString, SideCofficient, partIndex: 1);
+            plSide.AddAttachedObject(this, SideCoefficientShowString, SideCofficient, PartIndex: 1);
         }
 
         public override void RebuildIndex(ref int index)
@@ -427,7 +427,7 @@ namespace WelviVio.Temp
         {
             get
             {
-                if (!Utility.IsZero(m_UserSide2Coefficient))
+                if (!WelviVio.MEP.HYMathUtility.IsZero(m_UserSide2Coefficient))
                     return m_UserSide2Coefficient;
                 return m_Side2Coefficient;
             }
@@ -459,7 +459,7 @@ namespace WelviVio.Temp
         public HYDuctCross() : base()
         {
             Name = "四通";
-            m_Side2Port = new HYDuctSpecification(HYShapeProfile.Rectangle, 800, 320);
+            m_Side2Port = new HYDuctSpecification(HYShapeProfile.Rectangular, 800, 320);
             Side2Angle = Math.PI / 2;
         }
 
@@ -551,14 +551,14 @@ namespace WelviVio.Temp
                     return Hydrokinetics.HeLiuSanTongDragLocalIndex(duct.Velocity, duct.Flow,
                     plDirect.Velocity, plDirect.Flow,
                     plSide.Velocity, plSide.Flow,
-                    SideAngle, Side2Angle, currentIsCombine: false);
+                    SideAngle, Side2Angle, false);
                 }
                 else
                 {
                     return Hydrokinetics.HeLiuSanTongDragLocalIndex(duct.Velocity, duct.Flow,
                     plDirect.Velocity, plDirect.Flow,
                     plSide2.Velocity, plSide2.Flow,
-                    Side2Angle, SideAngle, currentIsCombine: false);
+                    Side2Angle, SideAngle, false);
                 }
             }
             else
@@ -587,7 +587,7 @@ namespace WelviVio.Temp
             // The second branch reuses the tee's side-branch formula, which depends only on
             // upstream and direct segments, so plSide2 affects the result only through its being
             // non-null.
-            if (Utility.IsZero(m_UserSide2Coefficient))
+            if (WelviVio.MEP.HYMathUtility.IsZero(m_UserSide2Coefficient))
                 m_Side2Coefficient = CalSideCoefficient(plSide2);
         }
 
@@ -602,7 +602,7 @@ namespace WelviVio.Temp
             base.Cal(option);
             Side2CoefficientShowString = "【" + Name + "】旁通管2";
             // partIndex 2 routes edits on the second branch host to m_UserSide2Coefficient.
-            plSide2.AddAttachedObject(this, Side2CoefficientShowString, Side2Cofficient, partIndex: 2);
+            plSide2.AddAttachedObject(this, Side2CoefficientShowString, Side2Cofficient, PartIndex: 2);
         }
 
         /// <summary>

@@ -4,7 +4,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using System.Windows.Forms;
-using HYControls;
 using Autodesk.Revit.DB.Mechanical;
 namespace WelviVio.Temp
 {

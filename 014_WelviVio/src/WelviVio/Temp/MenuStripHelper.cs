@@ -17,7 +17,7 @@ namespace WelviVio.Temp
        public static void Init(Form parentForm, MenuStrip menu,ToolStripContainer toolStripContainer)
        {
            Parent = parentForm;
-           Parent.Icon = Resource.WelviVioIcon;
+           Parent.Icon = Resources.WelviVioIcon;
 
            XmlDocument doc = new XmlDocument();
            doc.LoadXml(global::WelviVio.Temp.Properties.Resources.Menu);
@@ -60,7 +60,7 @@ namespace WelviVio.Temp
            if(xa==null)
            return null;
            string strImage = xa.Value;
-           return Resource.GetImage(strImage);
+           return Resources.GetImage(strImage);
        }
 
        private static void FindEventsByName(object sender, object receiver,bool bind,XmlNode xn)
