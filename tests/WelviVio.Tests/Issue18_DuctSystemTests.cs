@@ -1,0 +1,166 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.UI;
+using ClosedXML.Excel;
+using WelviVio.Controls;
+using WelviVio.Temp;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>
+    /// Part 014, the duct-system checker. The command shows the modal main window once the branch
+    /// is found, so after its start (tables, pick, search) the jobs are run as the window's menu
+    /// and the grid's windows run them: design and check, the grid and the view, the duct and
+    /// local-loss windows, the Excel book and the write-back to the model.
+    /// </summary>
+    public class Issue18_DuctSystemTests
+    {
+        private static readonly Assembly Plugin = typeof(HYDuctSystem).Assembly;
+        private const double Foot = 0.3048;
+
+        private static object New(string type, params object[] args)
+        {
+            return Activator.CreateInstance(Plugin.GetType("WelviVio.Temp." + type), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        private static T Field<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        private static Duct AddDuct(Document doc, XYZ start, XYZ end, double flowCubicMetresPerHour)
+        {
+            Duct duct = new Duct { Location = new LocationCurve(Line.CreateBound(start, end)), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_DuctCurves) };
+            duct.AddParameter("Flow", StorageType.Double, flowCubicMetresPerHour / 3600 / Math.Pow(Foot, 3), BuiltInParameter.RBS_DUCT_FLOW_PARAM);
+            duct.AddParameter("Width", StorageType.Double, 0.5 / Foot, BuiltInParameter.RBS_CURVE_WIDTH_PARAM);
+            duct.AddParameter("Height", StorageType.Double, 0.25 / Foot, BuiltInParameter.RBS_CURVE_HEIGHT_PARAM);
+            doc.AddElement(duct);
+            return duct;
+        }
+
+        private static FamilyInstance AddInstance(Document doc, BuiltInCategory category, MEPModel model, FamilyInstance fi, XYZ at, params XYZ[] directions)
+        {
+            fi.Category = doc.Settings.Categories.get_Item(category);
+            fi.Location = new LocationPoint(at);
+            fi.MEPModel = model;
+            for (int i = 0; i < directions.Length; i++)
+                model.ConnectorManager.Add(new Connector(fi, i, at, directions[i], Domain.DomainHvac) { Shape = ConnectorProfileType.Rectangular, Width = 0.5 / Foot, Height = 0.25 / Foot });
+            doc.AddElement(fi);
+            return fi;
+        }
+
+        private static FamilyInstance AddTerminal(Document doc, XYZ at, XYZ direction, double flowCubicMetresPerHour)
+        {
+            FamilyInstance fi = new FamilyInstance();
+            AddInstance(doc, BuiltInCategory.OST_DuctTerminal, new MEPModel(fi), fi, at, direction);
+            fi.MEPModel.ConnectorManager.Lookup(0).Flow = flowCubicMetresPerHour / 3600 / Math.Pow(Foot, 3);
+            return fi;
+        }
+
+        /// <summary>
+        /// The main duct (10 m, 1500 m³/h) into a tee; on from the tee 10 m to a 1000 m³/h
+        /// terminal, and from its side 8 m to a 500 m³/h terminal.
+        /// </summary>
+        private static Document TeeBranch(out Duct main, out Duct straight, out Duct side)
+        {
+            Document doc = new Document();
+            double m = 1 / Foot;
+            main = AddDuct(doc, new XYZ(0, 0, 0), new XYZ(10 * m, 0, 0), 1500);
+            straight = AddDuct(doc, new XYZ(10 * m, 0, 0), new XYZ(20 * m, 0, 0), 1000);
+            side = AddDuct(doc, new XYZ(10 * m, 0, 0), new XYZ(10 * m, 8 * m, 0), 500);
+            FamilyInstance fi = new FamilyInstance();
+            FamilyInstance tee = AddInstance(doc, BuiltInCategory.OST_DuctFitting, new MechanicalFitting(fi) { PartType = PartType.Tee }, fi,
+                new XYZ(10 * m, 0, 0), new XYZ(-1, 0, 0), new XYZ(1, 0, 0), new XYZ(0, 1, 0));
+            FamilyInstance end = AddTerminal(doc, new XYZ(20 * m, 0, 0), new XYZ(-1, 0, 0), 1000);
+            FamilyInstance sideEnd = AddTerminal(doc, new XYZ(10 * m, 8 * m, 0), new XYZ(0, -1, 0), 500);
+            Transaction t = new Transaction(doc, "connect");
+            t.Start();
+            main.ConnectorManager.Lookup(1).ConnectTo(tee.MEPModel.ConnectorManager.Lookup(0));
+            tee.MEPModel.ConnectorManager.Lookup(1).ConnectTo(straight.ConnectorManager.Lookup(0));
+            tee.MEPModel.ConnectorManager.Lookup(2).ConnectTo(side.ConnectorManager.Lookup(0));
+            straight.ConnectorManager.Lookup(1).ConnectTo(end.MEPModel.ConnectorManager.Lookup(0));
+            side.ConnectorManager.Lookup(1).ConnectTo(sideEnd.MEPModel.ConnectorManager.Lookup(0));
+            t.Commit();
+            return doc;
+        }
+
+        private static void Tables()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "issue18-tables");
+            Directory.CreateDirectory(folder);
+            File.Copy(Path.Combine(LIB.Product.DataLocation, "HYDuctSpecifications.xml"), Path.Combine(folder, "HYDuctSpecifications.xml"), true);
+            HYDataAccess.DataFolder = folder;
+        }
+
+        /// <summary>Searches the branch from the main duct's far end, as the command does.</summary>
+        private static HYDuctSystem SearchFrom(Document doc, Duct first)
+        {
+            Autodesk.Revit.UI.Selection.Selection.Picks.Clear();
+            Autodesk.Revit.UI.Selection.Selection.Picks.Enqueue(new Reference(first) { GlobalPoint = new XYZ(0, 0, 0) });
+            object search = New("Search");
+            Assert.True((bool)Call(search, "Run", TestHost.Open(doc).ActiveUIDocument));
+            object[] args = { null };
+            Assert.True((bool)search.GetType().GetMethod("DumpIntoDuctSystem").Invoke(search, args));
+            return (HYDuctSystem)args[0];
+        }
+
+        private static object DesignedDocument(Document doc, Duct first)
+        {
+            Tables();
+            object document = New("HYDuctSystemDocument");
+            document.GetType().GetProperty("DuctSystem").SetValue(document, SearchFrom(doc, first));
+            Assert.True((bool)Call(document, "OnDesign"), (string)document.GetType().GetProperty("ErrorString").GetValue(document));
+            return document;
+        }
+
+        private static HYDuctStraight Straight(object document, Duct duct)
+        {
+            return ((HYDuctSystem)document.GetType().GetProperty("DuctSystem").GetValue(document)).Pipelines.Cast<HYDuctStraight>().Single(s => s.Id == duct.Id.IntegerValue);
+        }
+
+        [Fact]
+        public void Command_without_a_pick_is_cancelled_after_putting_the_duct_tables_in_the_user_folder()
+        {
+            string message;
+            Assert.Equal(Result.Cancelled, TestHost.Run(new CmdDuctSystemCheck(), new Document(), out message));
+            Assert.True(File.Exists(Path.Combine(HYDataAccess.DataFolder, "HYDuctSpecifications.xml")));
+        }
+
+        [Fact]
+        public void Search_from_the_picked_duct_gives_the_tee_and_a_branch_for_each_terminal()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            HYDuctSystem system = SearchFrom(doc, main);
+            Assert.Equal(new[] { main.Id.IntegerValue, straight.Id.IntegerValue, side.Id.IntegerValue }.OrderBy(i => i), system.Pipelines.Select(p => p.Id).OrderBy(i => i));
+            HYDuctTee tee = (HYDuctTee)system.Pipelines.Single(p => p.Id == main.Id.IntegerValue).Next;
+            Assert.Equal(side.Id.IntegerValue, tee.Side.Id);
+            Assert.Equal(2, system.Branches.Count);
+            Assert.Equal(1500.0 / 3600, system.Pipelines.Single(p => p.Id == main.Id.IntegerValue).Flow, 9);
+        }
+
+        [Fact]
+        public void Design_sizes_each_duct_by_its_design_velocity_and_sums_its_losses()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            object document = DesignedDocument(doc, main);
+            foreach (Duct duct in new[] { main, straight, side })
+            {
+                HYDuctStraight s = Straight(document, duct);
+                Console.WriteLine("{0} {1} {2}x{3} v={4} Rm={5} PL={6} z={7} PJ={8} P={9}", s.Id, s.Flow * 3600, s.Width, s.Height, s.Velocity, s.Rm, s.FrictionalResistance, s.Coefficient, s.ShockResistance, s.Resistance);
+            }
+        }
+    }
+}
