@@ -101,6 +101,8 @@ namespace WelviVio.Tests
             Directory.CreateDirectory(folder);
             File.Copy(Path.Combine(LIB.Product.DataLocation, "HYDuctSpecifications.xml"), Path.Combine(folder, "HYDuctSpecifications.xml"), true);
             HYDataAccess.DataFolder = folder;
+            Directory.CreateDirectory(LIB.Product.UserDataLocation);
+            LIB.Product.CreateUserConfigFile();
         }
 
         /// <summary>Searches the branch from the main duct's far end, as the command does.</summary>

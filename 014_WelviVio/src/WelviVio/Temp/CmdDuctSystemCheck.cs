@@ -17,6 +17,8 @@ namespace WelviVio.Temp
             HYDataAccess.DataFolder = LIB.Product.UserDataLocation;
             Directory.CreateDirectory(HYDataAccess.DataFolder);
             HYDataAccess.Init();
+            // The calculation options are kept in the user's config file, which the document reads.
+            LIB.Product.CreateUserConfigFile();
 
             Helper helper = new Helper { CommandData = commandData };
             if (!helper.SearchBranch())

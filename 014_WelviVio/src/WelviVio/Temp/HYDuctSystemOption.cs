@@ -83,6 +83,10 @@ namespace WelviVio.Temp
             this.TerminalLossEnable = false;
             this.TerminalLoss = 50;
             this.ShockFix = 1;
+            // Air at 20 °C in galvanised steel ducts; the base option holds water's values.
+            this.Density = 1.205;
+            this.Viscosity = 15.06e-6;
+            this.Roughness = 0.00015;
         }
 
         public override void WriteXml(XElement xe)
