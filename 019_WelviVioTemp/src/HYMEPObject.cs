@@ -719,7 +719,8 @@ namespace WelviVio.Temp
                     Object = obj,
                     ShowName = showName,
                     Value = val,
-                    IsTerminal = isTerminal
+                    IsTerminal = isTerminal,
+                    PartIndex = PartIndex
                 };
                 m_AttachedObjects.Add(ao);
             }

@@ -158,11 +158,156 @@ namespace WelviVio.Tests
             Duct main, straight, side;
             Document doc = TeeBranch(out main, out straight, out side);
             object document = DesignedDocument(doc, main);
-            foreach (Duct duct in new[] { main, straight, side })
+            HYDuctStraight s = Straight(document, main);
+            // 1500 m³/h at 6 m/s needs 0.069 m²: 400x160 is the size the table gives.
+            Assert.Equal(HYShapeProfile.Rectangular, s.Shape);
+            Assert.Equal(new[] { 400, 160 }, new[] { s.Width, s.Height });
+            double v = 1500.0 / 3600 / (0.4 * 0.16);
+            Assert.Equal(v, s.Velocity, 9);
+            double d = 4 * 0.4 * 0.16 / (2 * (0.4 + 0.16));
+            double lambda = Hydrokinetics.x_TF_CW(v * d / 15.06e-6, 0.00015 / d);
+            Assert.Equal(lambda / d * 1.205 * v * v / 2, s.Rm, 9);
+            Assert.Equal(s.Rm * 10, s.FrictionalResistance, 9);
+            // The side duct carries the tee's side loss: ζ referred to its own velocity.
+            HYDuctStraight sideDuct = Straight(document, side);
+            Assert.Equal(sideDuct.Coefficient * 1.205 * sideDuct.Velocity * sideDuct.Velocity / 2, sideDuct.ShockResistance, 9);
+            Assert.True(sideDuct.Coefficient > 1);
+            Assert.Equal(sideDuct.FrictionalResistance + sideDuct.ShockResistance, sideDuct.Resistance, 9);
+        }
+
+        [Fact]
+        public void Main_window_shows_the_system_in_its_grid_and_refreshes_it_after_design()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            Tables();
+            using (Form form = (Form)New("MainForm", TestHost.Open(doc).ActiveUIDocument))
             {
-                HYDuctStraight s = Straight(document, duct);
-                Console.WriteLine("{0} {1} {2}x{3} v={4} Rm={5} PL={6} z={7} PJ={8} P={9}", s.Id, s.Flow * 3600, s.Width, s.Height, s.Velocity, s.Rm, s.FrictionalResistance, s.Coefficient, s.ShockResistance, s.Resistance);
+                Call(form, "Attach", SearchFrom(doc, main));
+                Assert.Equal(3, form.MainMenuStrip.Items.Count);
+                object view = Field<object>(form, "m_view");
+                DataGridView grid = Field<DataGridView>(Field<object>(view, "grid"), "grid");
+                Assert.Equal(3, grid.Rows.Count);
+                Assert.Equal("500", grid.Rows[0].Cells["Width"].Value);
+                Assert.True((bool)Call(Field<object>(form, "m_document"), "OnDesign"));
+                Call(view, "UpdateData", false);
+                Assert.Equal("400", grid.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Tag == main.Id.IntegerValue).Cells["Width"].Value);
             }
+        }
+
+        [Fact]
+        public void Duct_window_recalculates_the_duct_for_the_width_typed_and_hands_it_back()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            object document = DesignedDocument(doc, main);
+            HYDuctStraight s = Straight(document, main);
+            using (Form form = (Form)New("DuctModifyForm", s, document))
+            {
+                Field<CheckBox>(form, "checkBoxWidth").Checked = true;
+                Field<HYComboBox>(form, "hyComboBoxWidth").Text = "500";
+                Call(form, "buttonModify_Click", null, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.True((bool)form.GetType().GetProperty("ModifyWidth").GetValue(form));
+                Assert.Equal(500, form.GetType().GetProperty("SectionWidth").GetValue(form));
+            }
+            Assert.Equal(500, s.Width);
+            Assert.Equal(1500.0 / 3600 / (0.5 * 0.16), s.Velocity, 9);
+        }
+
+        [Fact]
+        public void Local_loss_window_saves_the_coefficient_typed_and_check_uses_it()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            object document = DesignedDocument(doc, main);
+            HYDuctStraight sideDuct = Straight(document, side);
+            using (Form form = (Form)New("DuctAttachInfoForm", sideDuct, false))
+            {
+                DataGridView grid = Field<DataGridView>(form, "hyGridView1");
+                DataGridViewRow teeRow = grid.Rows.Cast<DataGridViewRow>().Single(r => ((HYPipeline.AttachObject)r.Tag).Object is HYDuctTee);
+                teeRow.Cells[1].Value = "1.5";
+                Call(form, "btnOK_Click", null, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+            Assert.True((bool)Call(document, "OnCheck"));
+            Assert.Equal(1.5, sideDuct.Coefficient, 9);
+            Assert.Equal(1.5 * 1.205 * sideDuct.Velocity * sideDuct.Velocity / 2, sideDuct.ShockResistance, 9);
+        }
+
+        [Fact]
+        public void Excel_book_holds_the_calculation_sheet_with_one_row_a_duct()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            object document = DesignedDocument(doc, main);
+            string folder = Path.Combine(Path.GetTempPath(), "issue18-excel-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("EXCEL_STANDIN_FOLDER", folder);
+            try
+            {
+                Assert.True((bool)Call(document, "OnExcel", new object[] { null }), (string)document.GetType().GetProperty("ErrorString").GetValue(document));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EXCEL_STANDIN_FOLDER", null);
+            }
+            using (XLWorkbook workbook = new XLWorkbook(Directory.GetFiles(folder, "*.xlsx").Single()))
+            {
+                IXLWorksheet sheet = workbook.Worksheet("风管水力计算书");
+                IXLCell header = sheet.CellsUsed().First(c => c.GetString() == "风量(m³/h)");
+                double[] flows = Enumerable.Range(1, 3).Select(i => sheet.Cell(header.Address.RowNumber + i, header.Address.ColumnNumber).GetDouble()).ToArray();
+                Assert.Equal(new[] { 500.0, 1000.0, 1500.0 }, flows.OrderBy(f => f));
+                Assert.True(workbook.Worksheets.Contains("局阻信息"));
+            }
+        }
+
+        [Fact]
+        public void Assigning_back_sets_the_designed_sizes_on_the_ducts_and_the_tee()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            object document = DesignedDocument(doc, main);
+            Assert.True((bool)Call(New("RevitDuctSystemUpdate", document, doc), "Update"));
+            Assert.Equal(0.4 / Foot, main.get_Parameter(BuiltInParameter.RBS_CURVE_WIDTH_PARAM).AsDouble(), 9);
+            Assert.Equal(0.16 / Foot, main.get_Parameter(BuiltInParameter.RBS_CURVE_HEIGHT_PARAM).AsDouble(), 9);
+            HYDuctStraight sideDuct = Straight(document, side);
+            Assert.Equal(sideDuct.Width / 1000.0 / Foot, side.get_Parameter(BuiltInParameter.RBS_CURVE_WIDTH_PARAM).AsDouble(), 9);
+            FamilyInstance tee = doc.Elements.OfType<FamilyInstance>().Single(f => f.MEPModel is MechanicalFitting);
+            Assert.Equal(0.4 / Foot, tee.MEPModel.ConnectorManager.Lookup(0).Width, 9);
+        }
+
+        [Fact]
+        public void A_pick_outside_the_duct_system_is_asked_again_and_no_pick_ends_the_search()
+        {
+            Duct main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            Element other = doc.AddElement(new Wall { Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls) });
+            Autodesk.Revit.UI.Selection.Selection.Picks.Clear();
+            Autodesk.Revit.UI.Selection.Selection.Picks.Enqueue(new Reference(other));
+            Assert.False((bool)Call(New("Search"), "Run", TestHost.Open(doc).ActiveUIDocument));
+            Assert.Empty(Autodesk.Revit.UI.Selection.Selection.Picks);
+        }
+
+        [Fact]
+        public void Rectangular_elbow_and_45_degree_branch_coefficients()
+        {
+            double round = Hydrokinetics.SyphonDragLocalIndexRound(Math.PI / 2, 1.5);
+            Assert.Equal(round, Hydrokinetics.SyphonCLR_Rectangle(Math.PI / 2, 1.0, 1.5), 12);
+            Assert.Equal(round * 1.3, Hydrokinetics.SyphonCLR_Rectangle(Math.PI / 2, 0.25, 1.5), 12);
+            Assert.Equal(round * 0.85, Hydrokinetics.SyphonCLR_Rectangle(Math.PI / 2, 2.5, 1.5), 12);
+            // Equal velocities in the branch and the main: (2 - √2) / 1.
+            Assert.Equal(2 - Math.Sqrt(2), Hydrokinetics.DistributaryCLR_45Circle_B(1, 1, 0.5, 0.5), 12);
+        }
+
+        [Fact]
+        public void Number_column_takes_only_whole_positive_numbers_in_its_range()
+        {
+            HYGridViewNumbericColumn column = new HYGridViewNumbericColumn { IsInt = true, IsPositive = true, ValueRange = new MostValue(0, 6000) };
+            Assert.True(column.Accepts("630"));
+            Assert.False(column.Accepts("630.5"));
+            Assert.False(column.Accepts("-1"));
+            Assert.False(column.Accepts("7000"));
+            Assert.False(column.Accepts("wide"));
         }
     }
 }
