@@ -128,6 +128,9 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         public int HorizontalAlignment;
         public int VerticalAlignment;
         public bool Border;
+        public object FontColor;
+        public object BorderColor;
+        public string Comment;
     }
 
     public class ExcelWorksheet : Worksheet
@@ -136,6 +139,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         internal readonly Dictionary<Tuple<int, int>, CellStyle> Styles = new Dictionary<Tuple<int, int>, CellStyle>();
         internal readonly List<int[]> Merged = new List<int[]>();
         internal readonly Dictionary<int, double> ColumnWidths = new Dictionary<int, double>();
+        internal readonly Dictionary<int, double> RowHeights = new Dictionary<int, double>();
 
         public string Name { get; set; }
 
@@ -183,6 +187,9 @@ namespace Microsoft.Office.Interop.Excel.StandIn
                 if (s.HorizontalAlignment == (int)XlHAlign.xlHAlignLeft) style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
                 if (s.VerticalAlignment == (int)XlVAlign.xlVAlignCenter) style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 if (s.Border) style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                if (s.FontColor != null) style.Font.FontColor = ExcelRange.ToColor(s.FontColor);
+                if (s.BorderColor != null) style.Border.OutsideBorderColor = ExcelRange.ToColor(s.BorderColor);
+                if (s.Comment != null) sheet.Cell(item.Key.Item1, item.Key.Item2).CreateComment().AddText(s.Comment);
             }
             foreach (int[] m in Merged)
             {
@@ -192,6 +199,10 @@ namespace Microsoft.Office.Interop.Excel.StandIn
             {
                 sheet.Column(item.Key).Width = item.Value;
             }
+            foreach (var item in RowHeights)
+            {
+                sheet.Row(item.Key).Height = item.Value;
+            }
         }
     }
 
@@ -199,7 +210,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
     /// A rectangle of cells. Members are found without regard to case, as Excel's late binding
     /// finds them (NumberFormatLocal, numberformatlocal...).
     /// </summary>
-    public class ExcelRange : DynamicObject, Range, Font, Borders
+    public partial class ExcelRange : DynamicObject, Range, Font, Borders
     {
         private readonly ExcelWorksheet m_sheet;
         private readonly int m_row1, m_column1, m_row2, m_column2;

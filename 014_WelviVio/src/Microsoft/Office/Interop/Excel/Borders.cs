@@ -68,6 +68,22 @@ namespace Microsoft.Office.Interop.Excel
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
             set;
         }
+
+        /// <summary>
+        /// Takes an RGB integer, with red in the low byte.
+        /// </summary>
+        object Color
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(99)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            get;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(99)]
+            [param: System.Runtime.InteropServices.In()]
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            set;
+        }
     }
 }
 #pragma warning restore 1591

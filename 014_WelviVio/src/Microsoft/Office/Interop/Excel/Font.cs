@@ -41,6 +41,22 @@ namespace Microsoft.Office.Interop.Excel
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
             set;
         }
+
+        /// <summary>
+        /// RGB integer = red + green*256 + blue*65536. Example: pure blue is 255*65536 = 16711680.
+        /// </summary>
+        object Color
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(99)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            get;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(99)]
+            [param: System.Runtime.InteropServices.In()]
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            set;
+        }
     }
 }
 #pragma warning restore 1591

@@ -129,6 +129,137 @@ namespace Microsoft.Office.Interop.Excel
             [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
             set;
         }
+
+        Range Cells
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(238)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+
+        /// <summary>
+        /// 1-based column of the block's first cell.
+        /// </summary>
+        int Column
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(240)]
+            get;
+        }
+
+        /// <summary>
+        /// Rows and Columns return Ranges, so their Count gives the block's row or column count.
+        /// </summary>
+        Range Columns
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(241)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+
+        /// <summary>
+        /// Number of cells in the block. A merged block still counts every cell it covers.
+        /// </summary>
+        int Count
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(118)]
+            get;
+        }
+
+        /// <summary>
+        /// The whole merged block holding this cell, or the cell itself when it is not merged.
+        /// </summary>
+        Range MergeArea
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(1385)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+
+        /// <summary>
+        /// "@" stores values as text, so leading zeros and codes like "01" stay as typed.
+        /// </summary>
+        object NumberFormat
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(193)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            get;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(193)]
+            [param: System.Runtime.InteropServices.In()]
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            set;
+        }
+
+        /// <summary>
+        /// 1-based row of the block's first cell.
+        /// </summary>
+        int Row
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(257)]
+            get;
+        }
+
+        /// <summary>
+        /// Height in points.
+        /// </summary>
+        object RowHeight
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(272)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            get;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(272)]
+            [param: System.Runtime.InteropServices.In()]
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            set;
+        }
+
+        Range Rows
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(258)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+
+        /// <summary>
+        /// Read-only. Gives the value as displayed after number formatting, so it can differ from
+        /// the stored value.
+        /// </summary>
+        object Text
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(138)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
+            get;
+        }
+
+        /// <summary>
+        /// Fails when the cell already has a comment.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+        [System.Runtime.InteropServices.DispIdAttribute(1389)]
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+        Comment AddComment([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.Optional(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object Text);
+
+        /// <summary>
+        /// Null when the cell has no comment.
+        /// </summary>
+        Comment Comment
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
+            [System.Runtime.InteropServices.DispIdAttribute(910)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
     }
 }
 #pragma warning restore 1591
