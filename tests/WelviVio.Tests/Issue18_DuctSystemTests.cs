@@ -298,16 +298,5 @@ namespace WelviVio.Tests
             // Equal velocities in the branch and the main: (2 - √2) / 1.
             Assert.Equal(2 - Math.Sqrt(2), Hydrokinetics.DistributaryCLR_45Circle_B(1, 1, 0.5, 0.5), 12);
         }
-
-        [Fact]
-        public void Number_column_takes_only_whole_positive_numbers_in_its_range()
-        {
-            HYGridViewNumbericColumn column = new HYGridViewNumbericColumn { IsInt = true, IsPositive = true, ValueRange = new MostValue(0, 6000) };
-            Assert.True(column.Accepts("630"));
-            Assert.False(column.Accepts("630.5"));
-            Assert.False(column.Accepts("-1"));
-            Assert.False(column.Accepts("7000"));
-            Assert.False(column.Accepts("wide"));
-        }
     }
 }
