@@ -156,7 +156,7 @@ namespace WelviVio.Temp
         }
 
         /// <summary>
-        /// Must run before any command that reads m_document.PipeSystem. Modify returns early while
+        /// Must run before any command that reads m_document.DuctSystem. Modify returns early while
         /// it is null.
         /// </summary>
         public void Attach(HYDuctSystem ductSystem)
@@ -366,7 +366,7 @@ namespace WelviVio.Temp
             m_view.UpdateData(true);
 
             // hasChecked is set only after a successful check. A new design calculation resizes
-            // every pipe and replaces diameters set for the check, so the user must confirm first.
+            // every duct and replaces sizes set for the check, so the user must confirm first.
             if (hasChecked)
             {
                 DialogResult result = MessageBox.Show("再次设计计算会重新计算管径，校核计算设定的管径将被复原！\n确定要设计计算么？",
