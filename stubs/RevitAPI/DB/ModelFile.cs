@@ -55,6 +55,8 @@ namespace Autodesk.Revit.DB
                 // Added last: what the file gives is the element's state, not a change to the model.
                 doc.AddElement(e, (int?)line.Attribute("Id") ?? 0);
             }
+            // The model opens on its first view, as the program opens on the view last shown.
+            doc.ActiveView = doc.Elements.OfType<View>().FirstOrDefault();
             return doc;
         }
 
