@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
@@ -146,14 +147,14 @@ namespace WelviVio.Tests
         [Fact]
         public void SomeConnectMergesTwoInlinePipesOfOneSize()
         {
-            Pipe first = AddPipe(0, 0, 10, 4, 0, 10);
-            Pipe second = AddPipe(6, 0, 10, 10, 0, 10);
+            Document model = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue22_PipeConnectTests).Assembly.Location), "Models", "Issue22_Pipes.model.xml"));
             string message;
-            Result result = TestHost.Run(new HYPipeSomeConnect(), doc, out message, new List<ElementId> { first.Id, second.Id });
+            Result result = TestHost.Run(new HYPipeSomeConnect(), model, out message, new List<ElementId> { new ElementId(10), new ElementId(11) });
             Assert.True(result == Result.Succeeded, message);
-            Assert.Equal(first.Id, Pipes().Single().Id);
-            AssertAt(0, 0, 10, End(first, 0));
-            AssertAt(10, 0, 10, End(first, 1));
+            Pipe merged = model.Elements.OfType<Pipe>().Single();
+            Assert.Equal(10, merged.Id.IntegerValue);
+            AssertAt(0, 0, 10, End(merged, 0));
+            AssertAt(10, 0, 10, End(merged, 1));
         }
 
         [Fact]
