@@ -94,9 +94,13 @@ namespace WelviVio.HVAC
         /// </summary>
         public bool DuctRoundBeam(IList<Duct> ducts, IList<XYZ> xyzs, double offSet, double angle)
         {
-            if (ducts.Count < 1 || xyzs.Count < 2 || offSet == 0)
+            if (ducts.Count < 1 || xyzs.Count < 2)
             {
-                return offSet == 0;
+                return false;
+            }
+            if (offSet == 0)
+            {
+                return true;
             }
             double tan = Math.Tan(angle);
             double run = tan < Tolerance ? 0 : Math.Abs(offSet / tan);

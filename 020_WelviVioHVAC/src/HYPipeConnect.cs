@@ -4142,6 +4142,7 @@ namespace WelviVio.HVAC
             return bIs;
         }
 
+        //水管连接设备
         /// <summary>
         /// Connects each free piping connector of the equipment to a parallel main of the same
         /// system type with a short pipe, all inside one sub-transaction. An exception rolls back
