@@ -6,14 +6,12 @@ using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Mechanical;
-using WelviVio.LFSoft;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Windows.Forms.VisualStyles;
 using WelviVio.HVAC;
 using Autodesk.Revit.UI;
 using System.Linq;
-using WelviVio.LIB.property;
 namespace WelviVio.HVAC
 {
     public partial class SystemTypeManageForm : Form

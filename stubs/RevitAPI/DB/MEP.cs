@@ -132,7 +132,7 @@ namespace Autodesk.Revit.DB
         public ElementSet Elements { get; } = new ElementSet();
     }
 
-    public class MEPSystemType : ElementType
+    public partial class MEPSystemType : ElementType
     {
         public MEPSystemClassification SystemClassification { get; set; }
         public string Abbreviation { get; set; } = "";

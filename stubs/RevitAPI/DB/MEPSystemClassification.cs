@@ -3,6 +3,38 @@ namespace Autodesk.Revit.DB
 {
     public enum MEPSystemClassification
     {
-
+        UndefinedSystemClassification,
+        SupplyAir,
+        ReturnAir,
+        ExhaustAir,
+        OtherAir,
+        SupplyHydronic,
+        ReturnHydronic,
+        DomesticHotWater,
+        DomesticColdWater,
+        Sanitary,
+        Vent,
+        Storm,
+        OtherPipe,
+        FireProtectWet,
+        FireProtectDry,
+        FireProtectPreaction,
+        FireProtectOther,
+        Fitting,
+        Global,
+        Recirculation,
+        CondensateDrain,
+        PowerCircuit,
+        PowerBalanced,
+        PowerUnBalanced,
+        DataCircuit,
+        Communication,
+        Telephone,
+        Security,
+        FireAlarm,
+        NurseCall,
+        Controls,
+        SwitchTopology,
+        CableTrayConduit
     }
 }

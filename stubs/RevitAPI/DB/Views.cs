@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Color
+    public partial class Color
     {
         public Color(byte red, byte green, byte blue) { Red = red; Green = green; Blue = blue; }
         public byte Red { get; }

@@ -13,5 +13,5 @@ namespace Autodesk.Revit.DB.Mechanical
 
     public class DuctType : MEPCurveType { }
 
-    public class MechanicalSystemType : MEPSystemType { }
+    public partial class MechanicalSystemType : MEPSystemType { }
 }

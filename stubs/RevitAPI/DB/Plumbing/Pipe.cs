@@ -13,5 +13,5 @@ namespace Autodesk.Revit.DB.Plumbing
 
     public class PipeType : MEPCurveType { }
 
-    public class PipingSystemType : MEPSystemType { }
+    public partial class PipingSystemType : MEPSystemType { }
 }
