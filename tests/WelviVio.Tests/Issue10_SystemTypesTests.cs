@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
+using WelviVio.HVAC;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>Part 010: duct and pipe system type management (the dialog that ClassDuctSystemTypeManage opens).</summary>
+    public class Issue10_SystemTypesTests : IDisposable
+    {
+        private readonly string m_settings = Path.Combine(Path.GetTempPath(), "systemtypes-" + Guid.NewGuid() + ".xml");
+
+        public Issue10_SystemTypesTests()
+        {
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "User", "HYPipingSystemTypeSetInfo.xml"), m_settings);
+            SystemTypeManageForm.path = m_settings;
+        }
+
+        public void Dispose() { File.Delete(m_settings); }
+
+        /// <summary>A document with the cold water pipe type, the supply air duct type and one line pattern.</summary>
+        private static Document Model()
+        {
+            Document doc = new Document();
+            foreach (MEPSystemType t in new MEPSystemType[]
+            {
+                new PipingSystemType { SystemClassification = MEPSystemClassification.DomesticColdWater },
+                new MechanicalSystemType { SystemClassification = MEPSystemClassification.SupplyAir }
+            })
+            {
+                doc.AddElement(t);
+                t.AddParameter("Abbreviation", StorageType.String, "", BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
+            }
+            using (Transaction t = new Transaction(doc, "model"))
+            {
+                t.Start();
+                doc.Elements.OfType<PipingSystemType>().First().Name = "家用冷水";
+                doc.Elements.OfType<MechanicalSystemType>().First().Name = "送风";
+                LinePatternElement.Create(doc, new LinePattern("Dash"));
+                t.Commit();
+            }
+            return doc;
+        }
+
+        /// <summary>Opens the dialog on the document's types as the command does, inside the command's open transaction.</summary>
+        private static SystemTypeManageForm Open(Document doc)
+        {
+            ClassDuctSystemTypeManage cmd = new ClassDuctSystemTypeManage();
+            SystemTypeManageForm form = new SystemTypeManageForm(cmd.Get_PipingSystemType(doc), cmd.Get_MechanicalSystemType(doc), doc, TestHost.Open(doc), "风系统");
+            form.Show();
+            return form;
+        }
+
+        private static DataGridView Grid(Form form) { return (DataGridView)form.Controls["dataGridView1"]; }
+
+        private static void Click(Form form, string button) { ((Button)form.Controls[button]).PerformClick(); }
+
+        [Fact]
+        public void SystemTypeManage_OkWritesTheGridToTheTypesAndTheSettings()
+        {
+            Document doc = Model();
+            PipingSystemType pipe = doc.Elements.OfType<PipingSystemType>().Single();
+            MechanicalSystemType duct = doc.Elements.OfType<MechanicalSystemType>().Single();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                DataGridView grid = Grid(form);
+                // Empty abbreviations are filled on load; the duct filter hides the pipe row.
+                Assert.Equal("JYLS", grid.Rows[0].Cells[1].Value);
+                Assert.Equal("SF", grid.Rows[1].Cells[1].Value);
+                Assert.False(grid.Rows[0].Visible);
+                Assert.True(grid.Rows[1].Visible);
+                grid.Rows[1].Cells[3].Value = "Dash";
+                grid.Rows[1].Cells[4].Value = "3";
+                Click(form, "buttonOK");
+                t.Commit();
+            }
+            Assert.Equal(3, duct.LineWeight);
+            Assert.Equal(LinePatternElement.GetLinePatternElementByName(doc, "Dash").Id, duct.LinePatternId);
+            Assert.Equal(5, pipe.LineWeight);
+            Assert.Equal("JYLS", pipe.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString());
+            string saved = File.ReadAllText(m_settings);
+            Assert.Contains("pipingSystemType=\"送风\" PipingSystemTypeAbb=\"SF\" PipeSystemType=\"SupplyAir\" color=\"0 0 0\" linePattern=\"Dash\" lineWeight=\"3\"", saved);
+            Assert.Contains("pipingSystemType=\"家用冷水\" PipingSystemTypeAbb=\"JYLS\"", saved);
+        }
+
+        [Fact]
+        public void SystemTypeManage_NewRowsBecomeDuctOrPipeTypesByTheirClassification()
+        {
+            Document doc = Model();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                SystemTypeManageForm.structList.Add(new systemTypeStruct { PipingSystemType = "送风2", PipingSystemTypeAbb = "SF2", PipeSystemType = "SupplyAir", SystemClass = "空调风系统", Color = "0 0 0", LinePattern = "无", LineWeight = "无" });
+                Grid(form).Rows.Add(new object[] { "送风2", "SF2", System.Drawing.Color.Red, "无", "无" });
+                SystemTypeManageForm.structList.Add(new systemTypeStruct { PipingSystemType = "热水2", PipingSystemTypeAbb = "RS2", PipeSystemType = "DomesticHotWater", SystemClass = "给排水系统", Color = "0 0 0", LinePattern = "Dash", LineWeight = "2" });
+                Grid(form).Rows.Add(new object[] { "热水2", "RS2", System.Drawing.Color.Blue, "Dash", "2" });
+                Click(form, "buttonOK");
+                t.Commit();
+            }
+            MechanicalSystemType duct = doc.Elements.OfType<MechanicalSystemType>().Single(m => m.Name == "送风2");
+            Assert.Equal(MEPSystemClassification.SupplyAir, duct.SystemClassification);
+            Assert.Equal("SF2", duct.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString());
+            Assert.Equal(255, duct.LineColor.Red);
+            PipingSystemType pipe = doc.Elements.OfType<PipingSystemType>().Single(p => p.Name == "热水2");
+            Assert.Equal(MEPSystemClassification.DomesticHotWater, pipe.SystemClassification);
+            Assert.Equal(2, pipe.LineWeight);
+        }
+
+        [Fact]
+        public void SystemTypeManage_DeleteRemovesTheSelectedTypeFromDocumentAndGrid()
+        {
+            Document doc = Model();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                Grid(form).Rows[0].Visible = true;
+                Grid(form).ClearSelection();
+                Grid(form).Rows[0].Selected = true;
+                Click(form, "buttonDelete");
+                Assert.Equal(1, Grid(form).Rows.Count);
+                Assert.Equal("送风", Grid(form).Rows[0].Cells[0].Value);
+                form.Close();
+                t.Commit();
+            }
+            Assert.Empty(doc.Elements.OfType<PipingSystemType>());
+        }
+
+        [Fact]
+        public void Styles_ChoosingAStyleOverlaysItsEntriesAndOkKeepsEveryStyle()
+        {
+            File.WriteAllText(m_settings, File.ReadAllText(m_settings).Replace("</systemTypeManage>",
+                "<styleNode name=\"样式1\"><System name=\"空调风系统\"><add pipingSystemType=\"送风\" PipingSystemTypeAbb=\"SF1\" PipeSystemType=\"SupplyAir\" color=\"0 255 0\" linePattern=\"Dash\" lineWeight=\"7\" /></System>"
+                + "<System name=\"空调水系统\" /><System name=\"消防系统\" /><System name=\"给排水系统\" /><System name=\"采暖系统\" /></styleNode></systemTypeManage>"));
+            Document doc = Model();
+            MechanicalSystemType duct = doc.Elements.OfType<MechanicalSystemType>().Single();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                ((ListBox)form.Controls["listBox1"]).SelectedItem = "样式1";
+                Assert.Equal("SF1", Grid(form).Rows[1].Cells[1].Value);
+                Assert.Equal("7", Grid(form).Rows[1].Cells[4].Value);
+                Click(form, "buttonOK");
+                t.Commit();
+            }
+            Assert.Equal(7, duct.LineWeight);
+            Assert.Equal(255, duct.LineColor.Green);
+            Assert.Equal("SF1", duct.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString());
+            Assert.Contains("<styleNode name=\"样式1\">", File.ReadAllText(m_settings));
+        }
+
+        [Fact]
+        public void Classification_NamesTranslateBothWaysAndGroupByDiscipline()
+        {
+            Assert.Equal("循环供水", AssistSystemType.GetPipeSystemTypeCH("SupplyHydronic"));
+            Assert.Equal("SupplyHydronic", AssistSystemType.GetPipeSystemTypeUS("循环供水"));
+            Assert.Equal("自定义", AssistSystemType.GetDuctSystemTypeCH("自定义"));
+            Assert.True(AssistSystemType.IsDuctOrPipeSystem(AssistSystemType.GetDuctSystemTypeCH("ExhaustAir")));
+            Assert.False(AssistSystemType.IsDuctOrPipeSystem("循环供水"));
+            Assert.Equal(MEPSystemClassification.UndefinedSystemClassification, AssistSystemType.GetMEPSystemClassificationByName("Nothing"));
+            Assert.Equal("空调水系统", AssistSystemType.accordPiingSystemTypeNameGetSystemClass(new PipingSystemType { SystemClassification = MEPSystemClassification.Vent }));
+            Assert.Equal("", AssistSystemType.accordMechanicalSystemTypeNameGetSystemClass(new MechanicalSystemType { SystemClassification = MEPSystemClassification.OtherAir }));
+        }
+    }
+}
