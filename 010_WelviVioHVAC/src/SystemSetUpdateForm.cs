@@ -157,9 +157,12 @@ namespace WelviVio.HVAC
             st.LinePattern = comboBoxLinePattern.SelectedItem.ToString();
             st.LineWeight = comboBoxLineWeight.SelectedItem.ToString();
             st.SystemClass = comboBoxSystemClass.SelectedItem.ToString();
-            // The entry goes in first: the row's index is its index in structList.
+            // The row is filled before it joins the grid, so the grid's value-changed handler is not
+            // raised for it; its index is its entry's index in structList.
+            DataGridViewRow row = new DataGridViewRow();
+            row.CreateCells(dataGridView, new object[] { st.PipingSystemType, st.PipingSystemTypeAbb, buttonColor.BackColor, st.LinePattern, st.LineWeight });
             SystemTypeManageForm.structList.Add(st);
-            dataGridView.Rows.Add(new object[] { st.PipingSystemType, st.PipingSystemTypeAbb, buttonColor.BackColor, st.LinePattern, st.LineWeight });
+            dataGridView.Rows.Add(row);
             // Showing the new type's discipline filters the grid again, with the new row in it.
             listBoxSystemManage.SelectedItem = st.SystemClass;
             this.DialogResult = DialogResult.OK;

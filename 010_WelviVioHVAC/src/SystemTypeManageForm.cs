@@ -1222,6 +1222,12 @@ namespace WelviVio.HVAC
         #region 右侧编辑修改用到的三个QQ提示事件
         private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
+            // Rows added while the grid is being filled raise this under Mono, cell by cell, as they
+            // don't under .NET; the filling code keeps structList itself.
+            if (!isValid)
+            {
+                return;
+            }
             int selectedRow = e.RowIndex;
             // Rewrites the whole structList entry for the row from the grid, so structList[row]
             // must be the entry for that grid row. Column 2 must hold a System.Drawing.Color, or

@@ -18,7 +18,7 @@ namespace WelviVio.Tests
 
         public Issue10_SystemTypesTests()
         {
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "User", "HYPipingSystemTypeSetInfo.xml"), m_settings);
+            File.Copy(Path.Combine(WelviVio.LIB.Product.DataLocation, "User", "HYPipingSystemTypeSetInfo.xml"), m_settings);
             SystemTypeManageForm.path = m_settings;
         }
 
@@ -55,6 +55,22 @@ namespace WelviVio.Tests
             SystemTypeManageForm form = new SystemTypeManageForm(cmd.Get_PipingSystemType(doc), cmd.Get_MechanicalSystemType(doc), doc, TestHost.Open(doc), "风系统");
             form.Show();
             return form;
+        }
+
+        /// <summary>What the new-type window's OK runs, for the management dialog's grid.</summary>
+        private static void AddType(Document doc, SystemTypeManageForm form, string name, string abbreviation, string classification, System.Drawing.Color color, string linePattern, string lineWeight)
+        {
+            ClassDuctSystemTypeManage cmd = new ClassDuctSystemTypeManage();
+            SystemSetUpdateForm add = new SystemSetUpdateForm(doc, new List<LinePatternElement> { LinePatternElement.GetLinePatternElementByName(doc, "Dash") }, Grid(form),
+                cmd.Get_PipingSystemType(doc), cmd.Get_MechanicalSystemType(doc), (ListBox)form.Controls["listBoxSystemManage"], "空调风系统");
+            add.Show();
+            add.Controls["textBoxName"].Text = name;
+            add.Controls["textBoxAbb"].Text = abbreviation;
+            ((ComboBox)add.Controls["comboBoxClassification"]).SelectedItem = classification;
+            add.Controls["buttonColor"].BackColor = color;
+            ((ComboBox)add.Controls["comboBoxLinePattern"]).SelectedItem = linePattern;
+            ((ComboBox)add.Controls["comboBoxLineWeight"]).SelectedItem = lineWeight;
+            Click(add, "buttonOK");
         }
 
         private static DataGridView Grid(Form form) { return (DataGridView)form.Controls["dataGridView1"]; }
@@ -99,10 +115,9 @@ namespace WelviVio.Tests
             {
                 t.Start();
                 SystemTypeManageForm form = Open(doc);
-                SystemTypeManageForm.structList.Add(new systemTypeStruct { PipingSystemType = "送风2", PipingSystemTypeAbb = "SF2", PipeSystemType = "SupplyAir", SystemClass = "空调风系统", Color = "0 0 0", LinePattern = "无", LineWeight = "无" });
-                Grid(form).Rows.Add(new object[] { "送风2", "SF2", System.Drawing.Color.Red, "无", "无" });
-                SystemTypeManageForm.structList.Add(new systemTypeStruct { PipingSystemType = "热水2", PipingSystemTypeAbb = "RS2", PipeSystemType = "DomesticHotWater", SystemClass = "给排水系统", Color = "0 0 0", LinePattern = "Dash", LineWeight = "2" });
-                Grid(form).Rows.Add(new object[] { "热水2", "RS2", System.Drawing.Color.Blue, "Dash", "2" });
+                AddType(doc, form, "送风2", "SF2", "送风", System.Drawing.Color.Red, "无", "无");
+                AddType(doc, form, "热水2", "RS2", "家用热水", System.Drawing.Color.Blue, "Dash", "2");
+                Assert.Equal(4, Grid(form).Rows.Count);
                 Click(form, "buttonOK");
                 t.Commit();
             }
@@ -123,16 +138,20 @@ namespace WelviVio.Tests
             {
                 t.Start();
                 SystemTypeManageForm form = Open(doc);
-                Grid(form).Rows[0].Visible = true;
-                Grid(form).ClearSelection();
-                Grid(form).Rows[0].Selected = true;
+                DataGridView grid = Grid(form);
+                // The user leaves the cell that the grid opened for editing, and picks the pipe row.
+                grid.CancelEdit();
+                ((ListBox)form.Controls["listBoxSystemManage"]).SelectedItem = "所有专业分类";
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
                 Click(form, "buttonDelete");
-                Assert.Equal(1, Grid(form).Rows.Count);
-                Assert.Equal("送风", Grid(form).Rows[0].Cells[0].Value);
-                form.Close();
+                Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal("送风", grid.Rows[0].Cells[0].Value);
+                Click(form, "buttonOK");
                 t.Commit();
             }
             Assert.Empty(doc.Elements.OfType<PipingSystemType>());
+            Assert.Single(doc.Elements.OfType<MechanicalSystemType>());
         }
 
         [Fact]
