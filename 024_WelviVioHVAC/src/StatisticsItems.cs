@@ -13,6 +13,7 @@ using System.Data;
 using System.Xml;
 using TableTools.DataDefine;
 using SolneRio.DataManager;
+using CalriFen.MaterialStatistics;
 
 namespace WelviVio.HVAC
 {
@@ -467,7 +468,7 @@ namespace WelviVio.HVAC
                 string SetName = "";
                 List<CombinationOfAttributes> combinationOfAttributesList = new List<CombinationOfAttributes>();
                 List<MaterialProgramInfos.FilterType> FilterTypeList = new List<MaterialProgramInfos.FilterType>();
-                TableInterface.GetStatisticsDetailsWithMaterialTable(SubjectType.HVAC, cmdData, mf_stcsf.selectName, mf_stcsf.ProgramIdIndex, out combinationOfAttributesList, out FilterTypeList, out SetName);
+                TableInterface.GetStatisticsDetailsWithMaterialTable(SubjectType.HVAC, cmdData, mf_stcsf.selectName, mf_stcsf.ProgramIdIndex, ref combinationOfAttributesList, ref FilterTypeList, ref SetName);
 
                 // With no attribute scheme there are no columns to fill, so the command stops
                 // before collecting any elements.
@@ -543,11 +544,11 @@ namespace WelviVio.HVAC
                     // the model, and any other type exports it.
                     if (MaterialProgramInfos._Tag_TemplateType._Tag_Revit.Equals(tag_TemplateType))
                     {
-                        return TableInterface.DrawMaterialTable(cmdData, mf_stcsf.selectName, mf_stcsf.ProgramIdIndex, m_ExportMaterialTableInfos, out message);
+                        return TableInterface.DrawMaterialTable(cmdData, mf_stcsf.selectName, mf_stcsf.ProgramIdIndex, m_ExportMaterialTableInfos, ref message);
                     }
                     else
                     {
-                        return TableInterface.ExportMaterialTable(cmdData, mf_stcsf.selectName, mf_stcsf.ProgramIdIndex, m_ExportMaterialTableInfos, out message);
+                        return TableInterface.ExportMaterialTable(cmdData, mf_stcsf.selectName, mf_stcsf.ProgramIdIndex, m_ExportMaterialTableInfos, ref message);
                     }
                 }
                 else
