@@ -24,28 +24,10 @@ namespace WelviVio.Tests
 
         public void Dispose() { File.Delete(m_settings); }
 
-        /// <summary>A document with the cold water pipe type, the supply air duct type and one line pattern.</summary>
+        /// <summary>The model made for the job: the cold water pipe type, the supply air duct type and one line pattern.</summary>
         private static Document Model()
         {
-            Document doc = new Document();
-            foreach (MEPSystemType t in new MEPSystemType[]
-            {
-                new PipingSystemType { SystemClassification = MEPSystemClassification.DomesticColdWater },
-                new MechanicalSystemType { SystemClassification = MEPSystemClassification.SupplyAir }
-            })
-            {
-                doc.AddElement(t);
-                t.AddParameter("Abbreviation", StorageType.String, "", BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
-            }
-            using (Transaction t = new Transaction(doc, "model"))
-            {
-                t.Start();
-                doc.Elements.OfType<PipingSystemType>().First().Name = "家用冷水";
-                doc.Elements.OfType<MechanicalSystemType>().First().Name = "送风";
-                LinePatternElement.Create(doc, new LinePattern("Dash"));
-                t.Commit();
-            }
-            return doc;
+            return ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue10_SystemTypesTests).Assembly.Location), "Models", "Issue10_SystemTypes.model.xml"));
         }
 
         /// <summary>Opens the dialog on the document's types as the command does, inside the command's open transaction.</summary>
