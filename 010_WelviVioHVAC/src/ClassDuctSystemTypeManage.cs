@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB.Plumbing;
 using System.Collections;
+using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
 
