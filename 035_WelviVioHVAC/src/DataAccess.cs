@@ -1,8 +1,6 @@
 using System.Data.OleDb;
 using System.Data;
 
-using HYRevitAPI;
-
 namespace WelviVio.HVAC
 {
     public class DataAccess

@@ -9,6 +9,7 @@ using System.Drawing;
 using System.IO;
 using System.Xml;
 using System.Reflection;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace WelviVio.HVAC
 {
@@ -30,7 +31,7 @@ namespace WelviVio.HVAC
 
         string currentApp = "";
 
-        frmList list = new frmList();
+        FrmListLevel list = new FrmListLevel();
         FormSelCreate frmCreate = new FormSelCreate();
 
         public FormSel()
@@ -106,10 +107,10 @@ namespace WelviVio.HVAC
             // positioning it.
             if (XmlInfo.SelIsNull(proPath, proTitle))
             { return; }
-            list = new frmList(cmdDataForm,msgForm,elementsForm, frmCollection, currentApp);
+            list = new FrmListLevel(cmdDataForm,msgForm,elementsForm, frmCollection, currentApp);
             list.Owner = this;
             // Lets the drop-down refresh the first-set row after it changes the sets.
-            list.classFirstChange += new frmList.delegateFirstChange(LoadFirst);
+            list.classSel += new FrmListLevel.delegateSel(LoadFirst);
 
             // The drop-down opens over panel1, using panel1's top-left corner in screen
             // coordinates.

@@ -12,7 +12,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
-using HYRevitAPI;
 
 using Point = System.Drawing.Point;
 #endregion // Namespaces

@@ -7,6 +7,7 @@ using System.Xml;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace WelviVio.HVAC
 {

@@ -14,6 +14,7 @@ using System.Security.Principal;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using ComboBox = System.Windows.Forms.ComboBox;
 
 namespace WelviVio.HVAC
 {
@@ -249,10 +250,20 @@ namespace WelviVio.HVAC
         }
 
 
+        /// <summary>
+        /// Starts Excel with a new book and keeps the application, the book and its first sheet.
+        /// </summary>
+        public static void InitExcel()
+        {
+            app = new Microsoft.Office.Interop.Excel.Application();
+            wb = app.Workbooks.Add(missing);
+            ws = (Worksheet)wb.Worksheets[1];
+        }
+
         public static void ReadExcel()
         {
             InitExcel();
-            r = ws.get_Range("A1", missing);
+            r = ws.Range["A1", missing];
             string text = r.get_Value(Type.Missing);
             app.Quit();
 

@@ -7,8 +7,6 @@ using System.Xml;
 using System.Reflection;
 using System.Windows.Forms;
 
-using WelviVio.Revit.Data;
-
 using CommonUtils;
 
 using Autodesk.Revit.DB;
@@ -119,12 +117,12 @@ namespace WelviVio.HVAC
         public static void loadWallParams()
         {
             XmlInfo.docWallParams = new XmlDocument();
-            XmlInfo.docWallParams.Load(WelviVio.Revit.Win32.WinFormTools.hyDataPath() + "WallParams.xml");
+            XmlInfo.docWallParams.Load(WinFormTools.hyDataPath() + "WallParams.xml");
         }
         //保存墙体设计参数
         public static void saveWallParams()
         {
-            XmlInfo.docWallParams.Save(WelviVio.Revit.Win32.WinFormTools.hyDataPath() + "WallParams.xml");
+            XmlInfo.docWallParams.Save(WinFormTools.hyDataPath() + "WallParams.xml");
         }
 
         //创建新工程
@@ -233,7 +231,7 @@ namespace WelviVio.HVAC
 
             if (nodes != null)
             {
-                WelviVio.Revit.Win32.WinFormTools.BindValueComboBox(comBox, nodes);
+                WinFormTools.BindValueComboBox(comBox, nodes);
             }
         }
 
@@ -330,7 +328,7 @@ namespace WelviVio.HVAC
             foreach (XmlNode sType in sTypes)
             {
                 param = space.get_Parameter(sType.Attributes["name"].Value);
-                sType.Attributes["value"].Value = ConvertSpaceInfoValue(sType.Attributes["name"].Value,WelviVio.Revit.RevitTools.GetParamVal(cmdData.Application.ActiveUIDocument.Document,param));
+                sType.Attributes["value"].Value = ConvertSpaceInfoValue(sType.Attributes["name"].Value,RevitTools.GetParamVal(cmdData.Application.ActiveUIDocument.Document,param));
             }
         }
 
@@ -343,7 +341,7 @@ namespace WelviVio.HVAC
         public static string GetSpaceInfoValue(string sName,Space space,ExternalCommandData cmdData)
         {
             Parameter param = space.get_Parameter(sName);
-            return ConvertSpaceInfoValue(sName,WelviVio.Revit.RevitTools.GetParamVal(cmdData.Application.ActiveUIDocument.Document, param));
+            return ConvertSpaceInfoValue(sName,RevitTools.GetParamVal(cmdData.Application.ActiveUIDocument.Document, param));
         }
 
         public static void loadSpaceInfo()
@@ -365,27 +363,27 @@ namespace WelviVio.HVAC
         public static void loadSpaceKeyword()
         {
             docSpaceKeyword = new XmlDocument();
-            docSpaceKeyword.Load(WelviVio.Revit.Win32.WinFormTools.hyGetSpaceKeywordPath());
+            docSpaceKeyword.Load(WinFormTools.hyGetSpaceKeywordPath());
         }
         //保存房间关键字
         public static void saveSpaceKeyword()
         {
-            docSpaceKeyword.Save(WelviVio.Revit.Win32.WinFormTools.hyGetSpaceKeywordPath());
+            docSpaceKeyword.Save(WinFormTools.hyGetSpaceKeywordPath());
         }
         //加载房间类型模板
         public static void loadSpaceType()
         {
             docSpaceType = new XmlDocument();
-            docSpaceType.Load(WelviVio.Revit.Win32.WinFormTools.hyGetSpaceTypesPath());
+            docSpaceType.Load(WinFormTools.hyGetSpaceTypesPath());
             docSpaceTypeTmp = new XmlDocument();
             // Loaded a second time rather than assigned, so docSpaceTypeTmp is a separate document
             // and edits to docSpaceType do not show in it.
-            docSpaceTypeTmp.Load(WelviVio.Revit.Win32.WinFormTools.hyGetSpaceTypesPath());
+            docSpaceTypeTmp.Load(WinFormTools.hyGetSpaceTypesPath());
         }
         //保存房间类型模板
         public static void saveSpaceType()
         {
-            docSpaceType.Save(WelviVio.Revit.Win32.WinFormTools.hyGetSpaceTypesPath());
+            docSpaceType.Save(WinFormTools.hyGetSpaceTypesPath());
         }
         //查询名称是否已经存在
         public static bool spaceNameIsUse(string typeName)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.UI;
-using WelviVio.Revit.GeneralForm;
 using System.Xml;
 
 namespace WelviVio.HVAC

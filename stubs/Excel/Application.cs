@@ -17,5 +17,9 @@ namespace Microsoft.Office.Interop.Excel
         Workbooks Workbooks { get; }
 
         bool Visible { get; set; }
+
+        Application Application { get; }
+
+        void Quit();
     }
 }

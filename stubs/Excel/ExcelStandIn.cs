@@ -21,6 +21,11 @@ namespace Microsoft.Office.Interop.Excel.StandIn
 
         public Workbooks Workbooks { get { return m_workbooks; } }
 
+        public Application Application { get { return this; } }
+
+        /// <summary>Quitting closes the open books without saving them.</summary>
+        public void Quit() { m_workbooks.Close(); }
+
         /// <summary>Showing Excel writes every open book to its file.</summary>
         public bool Visible
         {
@@ -60,6 +65,8 @@ namespace Microsoft.Office.Interop.Excel.StandIn
             return book;
         }
 
+        public void Close() { m_books.Clear(); }
+
         public IEnumerator GetEnumerator() { return m_books.GetEnumerator(); }
     }
 
@@ -82,7 +89,15 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         public void Save()
         {
             Directory.CreateDirectory(ExcelApplication.OutputFolder);
-            FileName = Path.Combine(ExcelApplication.OutputFolder, "Book" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".xlsx");
+            SaveAs(Path.Combine(ExcelApplication.OutputFolder, "Book" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".xlsx"), null, null, null, null, null, XlSaveAsAccessMode.xlNoChange, null, null, null, null, null);
+        }
+
+        public void Close(object SaveChanges, object Filename, object RouteWorkbook) { }
+
+        /// <summary>Writes the book to the file named, with ClosedXML.</summary>
+        public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword, object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
+        {
+            FileName = (string)Filename;
             using (XLWorkbook book = new XLWorkbook())
             {
                 foreach (ExcelWorksheet sheet in m_sheets)
@@ -272,6 +287,8 @@ namespace Microsoft.Office.Interop.Excel.StandIn
                 m_sheet.Values[Tuple.Create(cell.m_row1, cell.m_column1)] = value;
             }
         }
+
+        public dynamic get_Value(object RangeValueDataType) { return Value2; }
 
         public object Value2
         {

@@ -8,5 +8,9 @@ namespace Microsoft.Office.Interop.Excel
         Sheets Sheets { get; }
 
         Sheets Worksheets { get; }
+
+        void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword, object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local);
+
+        void Close(object SaveChanges, object Filename, object RouteWorkbook);
     }
 }

@@ -5,7 +5,7 @@ using System.Windows.Media;
 
 namespace Autodesk.Revit.UI
 {
-    public class RibbonItem
+    public partial class RibbonItem
     {
         private object m_image;
 
@@ -48,12 +48,12 @@ namespace Autodesk.Revit.UI
         public bool ShowImageAsButton { get; set; }
     }
 
-    public class ComboBoxMember : RibbonItem
+    public partial class ComboBoxMember : RibbonItem
     {
-        internal ComboBoxMember(string name) : base(name) { }
+        internal ComboBoxMember(string name, string text) : base(name) { ItemText = text; }
     }
 
-    public class ComboBox : RibbonItem
+    public partial class ComboBox : RibbonItem
     {
         private readonly List<ComboBoxMember> m_members = new List<ComboBoxMember>();
 

@@ -44,7 +44,7 @@ namespace Autodesk.Revit.UI
     {
         public ComboBoxMemberData(string name, string text) : base(name) { Text = text; }
         public string Text { get; }
-        internal override RibbonItem Create() { return new ComboBoxMember(Name); }
+        internal override RibbonItem Create() { return new ComboBoxMember(Name, Text); }
     }
 
     public class SplitButtonData : RibbonItemData

@@ -5,7 +5,7 @@ namespace Autodesk.Revit.UI
 {
     public partial class UIControlledApplication
     {
-        private readonly Dictionary<string, List<RibbonPanel>> m_tabs = new Dictionary<string, List<RibbonPanel>>();
+        internal static readonly Dictionary<string, List<RibbonPanel>> m_tabs = new Dictionary<string, List<RibbonPanel>>();
 
         public void CreateRibbonTab(string tabName)
         {

@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: the selection's element set (the older interface), whose
-// Add selects the element.
+// Add selects the element, Erase deselects it and Clear empties the selection.
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
@@ -14,6 +14,18 @@ namespace Autodesk.Revit.UI.Selection
         public void Add(Element element)
         {
             if (Insert(element)) m_selected.Add(element.Id);
+        }
+
+        public new bool Erase(Element element)
+        {
+            m_selected.Remove(element.Id);
+            return base.Erase(element);
+        }
+
+        public new void Clear()
+        {
+            base.Clear();
+            m_selected.Clear();
         }
     }
 }

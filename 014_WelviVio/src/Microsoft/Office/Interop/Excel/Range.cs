@@ -14,6 +14,8 @@ namespace Microsoft.Office.Interop.Excel
     [System.Runtime.InteropServices.InterfaceTypeAttribute(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface Range
     {
+        dynamic get_Value([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.Optional()] object RangeValueDataType);
+
         [System.Runtime.InteropServices.DispIdAttribute(237)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]

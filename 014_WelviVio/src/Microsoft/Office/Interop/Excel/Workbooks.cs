@@ -15,6 +15,8 @@ namespace Microsoft.Office.Interop.Excel
         [System.Runtime.InteropServices.DispIdAttribute(181)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
         [System.Runtime.InteropServices.LCIDConversionAttribute(1)]
+        void Close();
+
         Workbook Add([System.Runtime.InteropServices.In(), System.Runtime.InteropServices.Optional(), System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object Template);
     }
 }
