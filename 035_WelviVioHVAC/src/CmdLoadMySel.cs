@@ -21,10 +21,10 @@ namespace WelviVio.HVAC
         public Result Execute(ExternalCommandData revit, ref string message, ElementSet elements)
         {
             RibbonPanel p = null;
-            List<RibbonPanel> Panels = revit.Application.GetRibbonPanels("鸿业工具");
+            List<RibbonPanel> Panels = revit.Application.GetRibbonPanels("HVAC");
             foreach (RibbonPanel i in Panels)
             {
-                if (i.Name == "选择集")
+                if (i.Name == "035 Selection sets")
                 {
                     p = i;
                     break;
@@ -110,10 +110,10 @@ namespace WelviVio.HVAC
                         TaskDialog.Show("鸿业提示", "请以管理员身份运行，否则无法保存数据。");
                     }
                     RibbonPanel p = null;
-                    List<RibbonPanel> Panels = revit.Application.GetRibbonPanels("鸿业工具");
+                    List<RibbonPanel> Panels = revit.Application.GetRibbonPanels("HVAC");
                     foreach (RibbonPanel i in Panels)
                     {
-                        if (i.Name == "选择集")
+                        if (i.Name == "035 Selection sets")
                         {
                             p = i;
                             break;
