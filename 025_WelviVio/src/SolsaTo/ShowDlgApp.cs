@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.ComponentModel;
 using Autodesk.Revit.DB;
-using Assist;
+using HYTools;
 using Autodesk.Revit.UI;
 
 namespace SolsaTo

@@ -10,7 +10,7 @@ using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Structure;
 using DBService;
-using WelviVio.Revit.Assist;
+using Assist;
 
 namespace WelviVio.Revit.MEP.Opening
 {
@@ -22,7 +22,7 @@ namespace WelviVio.Revit.MEP.Opening
     [Autodesk.Revit.Attributes.Regeneration(Autodesk.Revit.Attributes.RegenerationOption.Manual)]  
     public class CmdCreateOpening : IExternalCommand
     {
-        public static WelviVio.Revit.Assist.WindowHandle _hWndRevit = null;
+        public static HYTools.WindowHandle _hWndRevit = null;
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern int SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam); 
 
@@ -39,7 +39,7 @@ namespace WelviVio.Revit.MEP.Opening
                     //获取revit本身的进程之
                     Process currentProcess = Process.GetCurrentProcess();
                     IntPtr pWndRevit = currentProcess.MainWindowHandle;
-                    _hWndRevit = new Assist.WindowHandle(pWndRevit);
+                    _hWndRevit = new HYTools.WindowHandle(pWndRevit);
                 }
 
                 Assist.DlgSynergyType dlgSynType = new Assist.DlgSynergyType(1);

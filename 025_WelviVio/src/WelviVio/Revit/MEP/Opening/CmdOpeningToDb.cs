@@ -11,7 +11,6 @@ using Autodesk.Revit.DB.Electrical;
 
 using DBService;
 
-using WelviVio.Revit.Family.FamilyManger.Common;
 using WelviVio.Revit.MEP.Opening.Common;
 
 
@@ -33,7 +32,7 @@ namespace WelviVio.Revit.MEP.Opening
         /// </summary>
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern int SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
-        public static Assist.WindowHandle _hWndRevit;
+        public static HYTools.WindowHandle _hWndRevit;
         #endregion
 
         public  Result Execute(ExternalCommandData cmdData, ref string messages, ElementSet elements)

@@ -2,7 +2,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Structure;
-using DataBase;
+using SolneRio.DataManager;
 
 
 namespace WelviVio.Revit.MEP.Opening
