@@ -59,7 +59,7 @@ namespace Autodesk.Revit.DB
                     return Derived(parameterId, StorageType.ElementId, TypeId);
                 case BuiltInParameter.ALL_MODEL_TYPE_NAME:
                 case BuiltInParameter.SYMBOL_NAME_PARAM:
-                    return this is ElementType ? Derived(parameterId, StorageType.String, Name) : null;
+                    return this is ElementType ? Derived(parameterId, StorageType.String, Name) : Document?.GetElement(TypeId) is ElementType type ? Derived(parameterId, StorageType.String, type.Name) : null;
                 case BuiltInParameter.CURVE_ELEM_LENGTH:
                     return Location is LocationCurve lc ? new Parameter(this, parameterId, ParameterType.Length, lc.Curve.Length) : null;
             }

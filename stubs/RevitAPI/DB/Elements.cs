@@ -62,7 +62,7 @@ namespace Autodesk.Revit.DB
         public WallKind Kind { get; set; } = WallKind.Basic;
     }
 
-    public class Wall : HostObject
+    public partial class Wall : HostObject
     {
         public WallType WallType
         {
@@ -187,7 +187,7 @@ namespace Autodesk.Revit.DB
 
     public class CeilingAndFloor : HostObject { }
 
-    public class Floor : CeilingAndFloor
+    public partial class Floor : CeilingAndFloor
     {
         public FloorType FloorType { get { return Document?.GetElement(TypeId) as FloorType; } }
     }

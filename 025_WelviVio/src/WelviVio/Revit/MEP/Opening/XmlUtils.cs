@@ -89,7 +89,7 @@ namespace WelviVio.Revit.MEP.Opening
             if (InfoNode != null)
             {
                 // Plain walls and structural walls share the same WallD margin.
-                if (ht == HostType.eWall || ht == HostType.eStruWall)
+                if (ht == HostType.eArchWall || ht == HostType.eStruWall)
                 {
                     // A missing attribute throws here. Parsing uses the current culture, so the
                     // settings file must use that culture's decimal separator.
@@ -137,7 +137,7 @@ namespace WelviVio.Revit.MEP.Opening
             {
                 // Both wall kinds read the Wall* attributes and floors read the Floor*. Every side
                 // attribute must exist or the read throws.
-                if (ht == HostType.eWall || ht == HostType.eStruWall)
+                if (ht == HostType.eArchWall || ht == HostType.eStruWall)
                 {
                     rect.Left = Convert.ToDouble(InfoNode.Attributes["WallL"].Value);
 

@@ -710,7 +710,7 @@ namespace WelviVio.Revit.MEP.Opening.Common
 
                                     // double.Parse throws for a non-numeric symbolName. The
                                     // transaction would then stay uncommitted and famDoc unclosed.
-                                    famMgr.Set(param, RevitTools.mmToFeet(double.Parse(symbolName)));
+                                    famMgr.Set(param, Assist.AssistFunc.mmToFeet(double.Parse(symbolName)));
                                 }
                                 // FamilyOptions decides how an already loaded family is
                                 // overwritten when it is reloaded into the project.

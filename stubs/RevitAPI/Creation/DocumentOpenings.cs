@@ -1,0 +1,60 @@
+// Stand-in for the CAD program's API: openings cut in walls and floors, floors made from a profile,
+// and family instances placed on a host.
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Structure;
+
+namespace Autodesk.Revit.Creation
+{
+    public partial class Document
+    {
+        /// <summary>A rectangular opening in the wall, with the two corners given.</summary>
+        public Opening NewOpening(Wall wall, XYZ pntStart, XYZ pntEnd)
+        {
+            return Doc.Add(new Opening
+            {
+                HostId = wall.Id,
+                LevelId = wall.LevelId,
+                IsRectBoundary = true,
+                BoundaryRect = new[] { pntStart, pntEnd }
+            });
+        }
+
+        /// <summary>An opening in a floor (or other host) with the boundary given.</summary>
+        public Opening NewOpening(Element hostElement, CurveArray profile, bool bPerpendicularFace)
+        {
+            return Doc.Add(new Opening
+            {
+                HostId = hostElement.Id,
+                LevelId = hostElement.LevelId,
+                BoundaryCurves = profile
+            });
+        }
+
+        public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural)
+        {
+            return Doc.Add(new Floor
+            {
+                TypeId = floorType.Id,
+                LevelId = level.Id,
+                Profile = profile,
+                Category = Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Floors)
+            });
+        }
+
+        /// <summary>An instance of the type at the point, on the host, with the instance parameters every one has (Mark, Comments).</summary>
+        public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, StructuralType structuralType)
+        {
+            FamilyInstance instance = new FamilyInstance
+            {
+                TypeId = symbol.Id,
+                Category = symbol.Category,
+                Location = new LocationPoint(location, 0),
+                LevelId = host.LevelId,
+                HostId = host.Id
+            };
+            instance.AddParameter("Mark", StorageType.String, "", BuiltInParameter.ALL_MODEL_MARK);
+            instance.AddParameter("Comments", StorageType.String, "", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
+            return Doc.Add(instance);
+        }
+    }
+}
