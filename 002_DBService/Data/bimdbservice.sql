@@ -11,6 +11,8 @@ CREATE TABLE tbUserMessage (Id INTEGER PRIMARY KEY AUTOINCREMENT, SenderUid int 
 CREATE TABLE tbEdgeLoop (Id INTEGER PRIMARY KEY AUTOINCREMENT, EdgeCount int);
 CREATE TABLE tbEdge (Id INTEGER PRIMARY KEY AUTOINCREMENT, EdgeLoopId int NOT NULL, StartX float, StartY float, StartZ float, EndX float, EndY float, EndZ float, Bulge float);
 CREATE TABLE tbopening (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RacId int, ModelId int, EdgeLoopId int, OpeningType int);
+-- Openings to be cut where ducts, pipes and cable trays cross walls and floors (025's DbWallToBeOpened, DbFloorToBeOpened); sizes in mm, point in feet.
+CREATE TABLE tbOpeningToBeOpened (Id INTEGER PRIMARY KEY AUTOINCREMENT, Guid nvarchar(36) NOT NULL, ProjectId int NOT NULL, HostId int, PtX float, PtY float, PtZ float, SectionType int, Parameter1 float, Parameter2 float, BoxSectionType int, BoxParameter1 float, BoxParameter2 float, BoxParameter3 float, BoxParameter4 float, CutType int, HostType int, Level nvarchar(100), Status int NOT NULL DEFAULT 0, Remark nvarchar(200));
 CREATE TABLE tbBeam (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
 CREATE TABLE tbColumn (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
 CREATE TABLE tbStruWall (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
