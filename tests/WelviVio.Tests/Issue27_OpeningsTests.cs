@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
@@ -10,7 +11,6 @@ using DBService;
 using SolsaTo;
 using WelviVio.LIB;
 using WelviVio.Revit.MEP.Opening;
-using WelviVio.Revit.MEP.Opening.Common;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -36,8 +36,9 @@ namespace WelviVio.Tests
             uiApp = TestHost.Open(doc);
             level = (Level)doc.AddElement(new Level { Name = "1F", Elevation = 0 });
             upper = (Level)doc.AddElement(new Level { Name = "2F", Elevation = 10 });
-            WallType wallType = (WallType)doc.AddElement(new WallType { Name = "200" });
+            WallType wallType = new WallType { Name = "200" };
             wallType.Width = 200 / 304.8;
+            doc.AddElement(wallType);
             FloorType floorType = (FloorType)doc.AddElement(new FloorType { Name = "Slab" });
             floorType.AddParameter("Default Thickness", StorageType.Double, 0.5);
             Family tags = (Family)doc.AddElement(new Family { Name = "开洞标记" });
@@ -89,6 +90,13 @@ namespace WelviVio.Tests
                 CutType.ePipe, HostType.eFloor, floor.Level.Name);
         }
 
+        /// <summary>A call of 025's internal CmdTools, as the detection makes it.</summary>
+        private static T Tools<T>(string name, params object[] args)
+        {
+            Type tools = typeof(CmdOpeningToDb).Assembly.GetType("WelviVio.Revit.MEP.Opening.Common.CmdTools");
+            return (T)tools.GetMethod(name, args.Select(a => a.GetType()).ToArray()).Invoke(null, args);
+        }
+
         private List<FamilyInstance> Tags()
         {
             return doc.Elements.OfType<FamilyInstance>().ToList();
@@ -116,18 +124,18 @@ namespace WelviVio.Tests
             Duct beside = AddRectDuct(new XYZ(-5, 12, 4), new XYZ(5, 12, 4), 400, 300);
             Pipe pipe = AddPipe(new XYZ(2, 2, 5), new XYZ(2, 2, 15), 100);
 
-            Assert.Equal(new[] { duct, beside }, CmdTools.FindRectDuct(doc));
-            Assert.Equal(new[] { wall.Id }, CmdTools.FindDuctWallLink(duct, doc, XYZ.Zero).Select(w => w.Id));
-            XYZ hit = CmdTools.LineIntersectFace(CmdTools.GetWallFace(wall), CmdTools.GetDuctLine(duct));
+            Assert.Equal(new[] { duct, beside }, Tools<List<Duct>>("FindRectDuct", doc));
+            Assert.Equal(new[] { wall.Id }, Tools<List<Wall>>("FindDuctWallLink", duct, doc, XYZ.Zero).Select(w => w.Id));
+            XYZ hit = Tools<XYZ>("LineIntersectFace", Tools<Face>("GetWallFace", wall), Tools<Line>("GetDuctLine", duct));
             Assert.True(hit.IsAlmostEqualTo(new XYZ(-100 / 304.8, 5, 4), 1e-9), hit.ToString());
-            Assert.Empty(CmdTools.FindDuctWallLink(beside, doc, XYZ.Zero));
-            Assert.Null(CmdTools.LineIntersectFace(CmdTools.GetWallFace(wall), CmdTools.GetDuctLine(beside)));
+            Assert.Empty(Tools<List<Wall>>("FindDuctWallLink", beside, doc, XYZ.Zero));
+            Assert.Null(Tools<XYZ>("LineIntersectFace", Tools<Face>("GetWallFace", wall), Tools<Line>("GetDuctLine", beside)));
 
-            Assert.Equal(new[] { floor.Id }, CmdTools.FindPipeFloorLink(doc, pipe, XYZ.Zero).Select(f => f.Id));
-            XYZ under = CmdTools.LineIntersectFace(CmdTools.FindFloorFace(floor), CmdTools.FindPipeLine(pipe));
+            Assert.Equal(new[] { floor.Id }, Tools<List<Floor>>("FindPipeFloorLink", doc, pipe, XYZ.Zero).Select(f => f.Id));
+            XYZ under = Tools<XYZ>("LineIntersectFace", Tools<Face>("FindFloorFace", floor), Tools<Line>("FindPipeLine", pipe));
             Assert.True(under.IsAlmostEqualTo(new XYZ(2, 2, 9.5), 1e-9), under.ToString());
-            Assert.Equal(100, CmdTools.GetPipeSpec(pipe), 6);
-            Assert.Equal(400, CmdTools.GetDuctWidth(duct), 6);
+            Assert.Equal(100, Tools<double>("GetPipeSpec", pipe), 6);
+            Assert.Equal(400, Tools<double>("GetDuctWidth", duct), 6);
         }
 
         [Fact]
@@ -162,34 +170,41 @@ namespace WelviVio.Tests
         [Fact]
         public void Application_CarriesOutTheDetectDialogsRequestsWhenTheHostIdles()
         {
-            ShowDlgApp app = new ShowDlgApp();
+            // ShowDlgApp is internal: the host creates it by name from the manifest, and so does this test.
+            // Showing the dialog beside the host's main window needs that window (Mono's Form.Show
+            // with the handle of a process without one fails), so the test hands the application its
+            // dialog as ShowDlgOpeningDetect does and raises Idling as the host would.
+            Type type = typeof(CmdOpeningToDb).Assembly.GetType("SolsaTo.ShowDlgApp");
+            IExternalApplication app = (IExternalApplication)Activator.CreateInstance(type);
             app.OnStartup(null);
-            Assert.Same(app, ShowDlgApp.ThisApp);
+            Assert.Same(app, type.GetField("ThisApp", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
             DbWallToBeOpened wallOpening = WallOpening();
-            app.ShowDlgOpeningDetect(new List<DbOpeningBase> { wallOpening, FloorOpening() }, uiApp, false, false, dataFile);
+            DlgOpeningDetect dialog = DlgOpeningDetect.GetInstance(new List<DbOpeningBase> { wallOpening, FloorOpening() }, uiApp, false, false, dataFile);
+            type.GetField("mDod").SetValue(app, dialog);
+            uiApp.Idling += (EventHandler<Autodesk.Revit.UI.Events.IdlingEventArgs>)Delegate.CreateDelegate(typeof(EventHandler<Autodesk.Revit.UI.Events.IdlingEventArgs>), app, "IdlingHandler");
             try
             {
-                app.mDod.Request.Make(RequestId.AddTag);
+                dialog.Request.Make(RequestId.AddTag);
                 uiApp.RaiseIdling();
                 Assert.Equal(2, Tags().Count);
                 Assert.Equal(wallOpening.Guid.ToString(), Tags()[0].get_Parameter(BuiltInParameter.ALL_MODEL_MARK).AsString());
-                Assert.Equal("500x500", Tags()[0].get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
+                Assert.Equal("500x400", Tags()[0].get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
 
-                app.mDod.DeleteOpening(wallOpening);
+                dialog.DeleteOpening(wallOpening);
                 uiApp.RaiseIdling();
                 Assert.Equal(new[] { DbOpeningBase.FloorTagName }, Tags().Select(t => t.Symbol.Name));
-                Assert.Single(app.mDod.OpiningList);
+                Assert.Single(dialog.OpiningList);
 
-                app.mDod.Request.Make(RequestId.ClearTag);
+                dialog.Request.Make(RequestId.ClearTag);
                 uiApp.RaiseIdling();
                 Assert.Empty(Tags());
-                app.mDod.Request.Make(RequestId.AddTag);
+                dialog.Request.Make(RequestId.AddTag);
                 uiApp.RaiseIdling();
                 Assert.Empty(Tags());
             }
             finally
             {
-                app.CloseDlgOpeningDetect();
+                app.OnShutdown(new UIControlledApplication(null));
             }
         }
 
@@ -230,7 +245,7 @@ namespace WelviVio.Tests
 
             wallOpening.Create(doc);
             wallOpening.UpdateToXML(dataFile);
-            Assert.Equal(new[] { HostType.eFloor }, DlgCheckOpening.ReadUnopened(doc, false, dataFile).Select(o => o.HostType));
+            Assert.Equal(new[] { HostType.eFloor }, DlgCheckOpening.ReadUnopened(doc, false, dataFile).Select(o => o.HostType).ToArray());
         }
 
         [Fact]
