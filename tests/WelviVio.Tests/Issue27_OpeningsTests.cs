@@ -105,16 +105,10 @@ namespace WelviVio.Tests
         [Fact]
         public void ClearOpeningTag_DeletesTheMarksNamedWallAndFloorOpeningMarkOnly()
         {
-            using (Transaction t = new Transaction(doc, "marks"))
-            {
-                t.Start();
-                foreach (FamilySymbol symbol in doc.Elements.OfType<FamilySymbol>().ToList())
-                    doc.Create.NewFamilyInstance(XYZ.Zero, symbol, wall, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
-                t.Commit();
-            }
+            Document model = new Autodesk.Revit.ApplicationServices.Application().OpenDocumentFile(Path.Combine(Path.GetDirectoryName(typeof(TestHost).Assembly.Location), "Models", "Issue27_OpeningMarks.model.xml"));
             string message;
-            Assert.Equal(Result.Succeeded, TestHost.Run(new CmdClearOpeningTag(), doc, out message));
-            Assert.Equal(new[] { DbOpeningBase.WallTagName, DbOpeningBase.FloorTagName }, Tags().Select(f => f.Symbol.Name).OrderBy(n => n == DbOpeningBase.FloorTagName));
+            Assert.Equal(Result.Succeeded, TestHost.Run(new CmdClearOpeningTag(), model, out message));
+            Assert.Equal(new[] { 11, 12 }, model.Elements.OfType<FamilyInstance>().Select(f => f.Id.IntegerValue).OrderBy(id => id));
         }
 
         [Fact]
