@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows.Forms;
 using WelviVio.LIB;
 
@@ -62,7 +63,7 @@ namespace Assist
 
         private static string DataFile
         {
-            get { return AssistFunc.GetAppRootPath() + "\\Data\\DlgData.ini"; }
+            get { return Path.Combine(Product.DataLocation, "DlgData.ini"); }
         }
 
         public void ReadDlgData(string name)

@@ -112,6 +112,17 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void SynergyChoice_IsKeptUnderTheJobsName()
+        {
+            new Assist.DlgSynergyType { SynergyType = 1, FileName = dataFile }.SaveDlgData("Issue27Test");
+            Assist.DlgSynergyType read = new Assist.DlgSynergyType();
+            read.ReadDlgData("Issue27Test");
+            Assert.Equal(new object[] { 1, dataFile }, new object[] { read.SynergyType, read.FileName });
+            read.ReadDlgData("Issue27Unknown");
+            Assert.Equal(1, read.SynergyType);
+        }
+
+        [Fact]
         public void Detection_FindsWhereADuctCrossesTheWallsOuterFaceAndAPipeTheFloorsUnderside()
         {
             Duct duct = AddRectDuct(new XYZ(-5, 5, 4), new XYZ(5, 5, 4), 400, 300);
