@@ -41,7 +41,7 @@ namespace Autodesk.Revit.Creation
             });
         }
 
-        /// <summary>An instance of the type at the point, on the host, with the instance parameters every one has (Mark, Comments).</summary>
+        /// <summary>An instance of the type at the point, on the host (none for a null host), with the instance parameters every one has (Mark, Comments).</summary>
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, StructuralType structuralType)
         {
             FamilyInstance instance = new FamilyInstance
@@ -49,8 +49,8 @@ namespace Autodesk.Revit.Creation
                 TypeId = symbol.Id,
                 Category = symbol.Category,
                 Location = new LocationPoint(location, 0),
-                LevelId = host.LevelId,
-                HostId = host.Id
+                LevelId = host?.LevelId ?? ElementId.InvalidElementId,
+                HostId = host?.Id ?? ElementId.InvalidElementId
             };
             instance.AddParameter("Mark", StorageType.String, "", BuiltInParameter.ALL_MODEL_MARK);
             instance.AddParameter("Comments", StorageType.String, "", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
