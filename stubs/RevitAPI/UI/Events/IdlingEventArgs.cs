@@ -3,6 +3,5 @@ namespace Autodesk.Revit.UI.Events
 {
     public class IdlingEventArgs : System.EventArgs
     {
-        public void SetRaiseWithoutDelay() { }
     }
 }
