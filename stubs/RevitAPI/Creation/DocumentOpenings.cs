@@ -14,7 +14,6 @@ namespace Autodesk.Revit.Creation
             {
                 HostId = wall.Id,
                 LevelId = wall.LevelId,
-                IsRectBoundary = true,
                 BoundaryRect = new[] { pntStart, pntEnd }
             });
         }

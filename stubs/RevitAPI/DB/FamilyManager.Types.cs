@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB
 {
     public partial class FamilyManager
     {
-        public FamilySymbol CurrentType { get; private set; }
+        public FamilySymbol CurrentType { get; set; }
 
         public FamilySymbol NewType(string typeName)
         {
