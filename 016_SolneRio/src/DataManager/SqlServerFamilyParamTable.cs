@@ -47,7 +47,7 @@ namespace SolneRio.DataManager
                         limit = 0;
                     // ParamId holds the definition kind as "0", "1" or "2"; the readers cast it
                     // back to ParamDefinitionType. Definitions of any other kind are skipped.
-                    if(paramDef.ParamDefinitionType==ParamDefinitionType.Public)
+                    if(paramDef.ParamDefinitionType==ParamDefinitionType.CustomParam)
                     {
                         mDatabase.ExecuteCommand(
                          string.Format("insert into [FamilyParamTable]([FamilyGUID],[ParamName],[ParamId],[CustomName],[ParamOrder],[Unit],[Limit],[ParamType],[BuiltInParameterGroup],[DisplayUnitType],[Description]) values ('{0}','{1}','{2}','{3}','{4}','{5}',{6},'{7}','{8}','{9}','{10}')"

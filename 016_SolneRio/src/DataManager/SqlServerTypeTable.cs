@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
-using HYRevitAPI;
 using System.Data.Common;
 
 namespace SolneRio.DataManager
@@ -523,6 +522,30 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
+        /// 由SQL查询语句查询类型表
+        /// </summary>
+        public DataTable SelectTypes(string SQL)
+        {
+            return mDatabase.ExecQuery(SQL);
+        }
+
+        /// <summary>
+        /// 在文档中创建族类型
+        /// </summary>
+        public FamilySymbol CreateFamilySymbol(DbFamily family, string name, Document doc)
+        {
+            return this[family, name].Create(doc);
+        }
+
+        /// <summary>
+        /// 在文档中创建族类型，host 为族的主体方式（5 为基于面）
+        /// </summary>
+        public FamilySymbol CreateFamilySymbol(DbFamily family, string name, Document doc, ref int host)
+        {
+            return this[family, name].Create(doc, ref host);
+        }
+
+        /// <summary>
         /// 在族中添加列
         /// </summary>
         /// <param name="family"></param>
@@ -561,7 +584,7 @@ namespace SolneRio.DataManager
                     string paraType = getTypeStringFromStorageType(family.ParamDefinitionList[i].StorageType);
                     // Only user and type parameters get columns; instance parameters are never
                     // stored per variant.
-                    if (family.ParamDefinitionList[i].ParamDefinitionType == ParamDefinitionType.UserParam || family.ParamDefinitionList[i].ParamDefinitionType == ParamDefinitionType.TypeParam)
+                    if (family.ParamDefinitionList[i].ParamDefinitionType == ParamDefinitionType.CustomParam || family.ParamDefinitionList[i].ParamDefinitionType == ParamDefinitionType.TypeParam)
                     {
                         createCommand += string.Format(",[{0}] {1}", family.ParamDefinitionList[i].Name.Trim(),
                              paraType);
