@@ -25,5 +25,13 @@ namespace Assist
             }
             return array;
         }
+
+        /// <summary>
+        /// Saves the document under a new file name.
+        /// </summary>
+        public static void SaveAs(Document doc, string fileName)
+        {
+            doc.SaveAs(fileName);
+        }
     }
 }

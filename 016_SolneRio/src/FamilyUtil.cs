@@ -4,13 +4,10 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using ChinaArchKernel.WindwosSystem;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
-using DBService;
 
 
 namespace SolneRio
@@ -157,7 +154,7 @@ namespace SolneRio
                     break;
                 }
                 XYZ pt = new XYZ();
-                View view = m_uiApp.ActiveUIDocument.Document.ActiveView;
+                Autodesk.Revit.DB.View view = m_uiApp.ActiveUIDocument.Document.ActiveView;
                 // A throwaway instance is placed at the origin, read, then deleted in the same
                 // transaction so the model ends unchanged.
                 using (Transaction t = new Transaction(m_uiApp.ActiveUIDocument.Document, "temp"))
@@ -226,7 +223,7 @@ namespace SolneRio
         public static Family LoadFamily(Document doc, string familyFileName)
         {
             string name = GetName(familyFileName);
-            Family f = ChinaArchKernel.WindwosSystem.Assist.ElementFiltering.FindFamily(doc, name);
+            Family f = Assist.ElementFiltering.FindFamily(doc, name);
             try
             {
                 if (f == null)

@@ -8,7 +8,7 @@ namespace SolneRio.DataManager
 {
     /// <summary>
     /// 族库数据库基类：一个专业一个库（SQLite 文件或 SQL Server 库），提供各表的访问类、
-    /// SQL 执行和事务。SQLite 库按程序版本放在 Data\FamilyLib\版本\ 下，一个专业一个文件。
+    /// SQL 执行和事务。SQLite 库按程序版本放在安装目录的 Data\FamilyLib\版本\ 下，一个专业一个文件。
     /// </summary>
     public abstract class FamilyLibDatabase : IDatabase
     {
@@ -68,11 +68,11 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
-        /// 本地族库文件全名：程序集目录\Data\FamilyLib\版本\专业库名.db
+        /// 本地族库文件全名：安装目录\Data\FamilyLib\版本\专业库名.db（程序集在安装目录下一级）
         /// </summary>
         public static string GetSqliteFileName(SubjectType type, string version)
         {
-            string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            string dir = Path.GetDirectoryName(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location));
             return Path.Combine(Path.Combine(Path.Combine(Path.Combine(dir, "Data"), "FamilyLib"), version), GetDbFileName(type) + ".db");
         }
 

@@ -21,6 +21,8 @@ using Autodesk.Revit.Attributes;
 
 using Assist;
 
+using HYTools;
+
 #endregion
 
 namespace SolneRio.FamilyLibModule

@@ -24,6 +24,8 @@ using SolneRio.FamilyLibModule;
 
 using Assist;
 
+using HYTools;
+
 #endregion
 
 namespace SolneRio.FamilyLibModule

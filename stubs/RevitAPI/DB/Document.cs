@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class Document
+    public partial class Document
     {
         private readonly SortedDictionary<int, Element> m_elements = new SortedDictionary<int, Element>();
         private int m_nextId = 1;

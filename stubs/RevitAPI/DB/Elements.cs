@@ -123,7 +123,7 @@ namespace Autodesk.Revit.DB
         public System.Collections.IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 
-    public class FamilySymbol : ElementType
+    public partial class FamilySymbol : ElementType
     {
         private Family m_family;
         public Family Family { get { return m_family; } set { m_family = value; FamilyName = value?.Name ?? ""; } }

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB
 {
     public enum StorageType { None, Integer, Double, String, ElementId }
 
-    public class Definition
+    public partial class Definition
     {
         public Definition(string name, ParameterType type) { Name = name; ParameterType = type; }
         public string Name { get; }
@@ -19,7 +19,7 @@ namespace Autodesk.Revit.DB
         public BuiltInParameter BuiltInParameter { get; }
     }
 
-    public class Parameter
+    public partial class Parameter
     {
         private object m_value;
 
