@@ -10,8 +10,8 @@ namespace Autodesk.Revit.DB
     public partial class Document : IDisposable
     {
         /// <summary>
-        /// Loads the family of the file, named after the file, with its types; false (and null) when
-        /// a family of that name is already loaded.
+        /// Loads the family of the file (a family file holds one family and its types), named after
+        /// the file, with its types; false (and null) when a family of that name is already loaded.
         /// </summary>
         public bool LoadFamily(string fileName, out Family family)
         {
@@ -24,7 +24,7 @@ namespace Autodesk.Revit.DB
             family = (Family)loaded.Duplicate();
             family.Name = name;
             Add(family);
-            foreach (FamilySymbol symbol in source.Elements.OfType<FamilySymbol>().Where(s => s.Family == loaded).ToList())
+            foreach (FamilySymbol symbol in source.Elements.OfType<FamilySymbol>().ToList())
             {
                 FamilySymbol copy = (FamilySymbol)symbol.Duplicate();
                 copy.Family = family;
