@@ -33,5 +33,13 @@ namespace Assist
         {
             doc.SaveAs(fileName);
         }
+
+        /// <summary>
+        /// The central model's file of a workshared document, "" for one that is not workshared.
+        /// </summary>
+        public static string GetWorksharingCentralFilename(Document doc)
+        {
+            return doc.WorksharingCentralFilename;
+        }
     }
 }

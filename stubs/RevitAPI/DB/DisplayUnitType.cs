@@ -1,25 +1,13 @@
-// Stand-in for the CAD program's API: the units a value is shown in (the values the project names).
+// Stand-in for the CAD program's API: the units a value can be shown in.
 namespace Autodesk.Revit.DB
 {
     public enum DisplayUnitType
     {
         DUT_UNDEFINED = -2,
-        DUT_METERS = 0,
-        DUT_CENTIMETERS,
-        DUT_MILLIMETERS,
-        DUT_DECIMAL_FEET,
-        DUT_FEET_FRACTIONAL_INCHES,
-        DUT_FRACTIONAL_INCHES,
-        DUT_DECIMAL_INCHES,
-        DUT_METERS_CENTIMETERS,
-        DUT_SQUARE_METERS,
-        DUT_CUBIC_METERS_PER_SECOND,
-        DUT_CUBIC_METERS_PER_HOUR,
-        DUT_METERS_PER_SECOND,
-        DUT_PASCALS,
-        DUT_PASCALS_PER_METER,
-        DUT_CELSIUS,
-        DUT_WATTS,
-        DUT_WATTS_PER_SQUARE_METER
+        DUT_METERS = 0, DUT_CENTIMETERS = 1, DUT_MILLIMETERS = 2, DUT_DECIMAL_FEET = 3, DUT_FEET_FRACTIONAL_INCHES = 4,
+        DUT_FRACTIONAL_INCHES = 5, DUT_DECIMAL_INCHES = 6, DUT_METERS_CENTIMETERS = 9,
+        DUT_SQUARE_METERS = 12, DUT_CUBIC_METERS = 18, DUT_WATTS = 23, DUT_CELSIUS = 57,
+        DUT_METERS_PER_SECOND = 67, DUT_CUBIC_METERS_PER_SECOND = 71, DUT_LITERS_PER_SECOND = 72,
+        DUT_CUBIC_METERS_PER_HOUR = 73, DUT_PASCALS = 81, DUT_PASCALS_PER_METER = 84, DUT_WATTS_PER_SQUARE_METER = 113
     }
 }
