@@ -20,27 +20,12 @@ namespace SolneRio.DataManager
             mName = name;
         }
 
-        public string Name
-        {
-            get { return mName; }
-        }
-
-        public DbFamily Family
-        {
-            get { return mFamily; }
-        }
-
         /// <summary>
         /// 类型参数值（类型表中该行的各列）
         /// </summary>
         public List<DbParameter> Params
         {
             get { return mParams; }
-        }
-
-        public FamilyLibDatabase Database
-        {
-            get { return mDatabase; }
         }
 
         public void SetDatabase(FamilyLibDatabase db)
