@@ -20,8 +20,8 @@ namespace SolneRio
             // C:\App\Data\DbConfig.xml.
             string location = Assembly.GetExecutingAssembly().Location;
             string location1 = location;
-            location = location1.Substring(0, location1.LastIndexOf("\\"));
-            location = location.Substring(0, location.LastIndexOf("\\"));
+            location = location1.Substring(0, location1.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+            location = location.Substring(0, location.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
             location = location + "\\Data";
             return location + "\\DbConfig.xml";
         }

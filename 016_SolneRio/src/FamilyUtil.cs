@@ -250,7 +250,7 @@ namespace SolneRio
         /// </summary>
         public static string GetName(string fullName)
         {
-            int il = fullName.LastIndexOf("\\");
+            int il = fullName.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             int id = fullName.LastIndexOf(".");
             return fullName.Substring(il + 1, id - il - 1);
         }

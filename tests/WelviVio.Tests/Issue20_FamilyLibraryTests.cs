@@ -48,6 +48,8 @@ namespace WelviVio.Tests
             Assert.Equal(10, ((LocationPoint)placed.Location).Point.X, 6);
             Assert.Equal(1000 / 304.8, symbol.get_Parameter("宽度").AsDouble(), 6);
             Assert.Equal("HY_单扇平开门", symbol.Family.Name);
+            Assert.Equal(symbol.Id, dlg.DbFamilySymbo.Create(doc).Id);
+            Assert.Single(doc.Elements.OfType<Family>());
         }
 
         [Fact]

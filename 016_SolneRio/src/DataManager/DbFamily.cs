@@ -290,7 +290,7 @@ namespace SolneRio.DataManager
         /// "Door". A path without a dot makes the length negative and throws.
         /// </summary>
         private string getFamilyName(string fullName) {
-            int index1 = fullName.LastIndexOf("\\");
+            int index1 = fullName.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             int index2 = fullName.LastIndexOf(".");
             return fullName.Substring(index1 + 1, index2 - index1 - 1);
         }

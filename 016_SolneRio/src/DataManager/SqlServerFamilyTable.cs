@@ -381,7 +381,7 @@ namespace SolneRio.DataManager
         {
             // Directory of the executing assembly, kept with its trailing backslash.
             string filePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            var index = filePath.LastIndexOf("\\");
+            var index = filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             filePath = filePath.Substring(0, index + 1);
             byte[] buffer = null;
             FileInfo fileInfo = null;

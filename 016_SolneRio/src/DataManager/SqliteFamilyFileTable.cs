@@ -102,7 +102,7 @@ namespace SolneRio.DataManager
                 // same name overwrites that file.
                 string currentdir = System.Reflection.Assembly.GetExecutingAssembly().Location;
 
-                int index = currentdir.LastIndexOf("\\");
+                int index = currentdir.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
 
                 currentdir = currentdir.Substring(0, index + 1);
 
