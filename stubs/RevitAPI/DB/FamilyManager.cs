@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class FamilyManager
+    public partial class FamilyManager
     {
         private readonly Document m_doc;
         internal FamilyManager(Document doc) { m_doc = doc; }
