@@ -265,6 +265,23 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void TimberingFactorsComeFromTheAccessDatabase()
+        {
+            int count = Timbering.GetCount();
+            DataAccess.ExecuteSQL("insert into Timbering (Name, DrXs) values ('松木板', '0.14')");
+            try
+            {
+                Assert.Equal("0.14", Timbering.GetDrXs("松木"));
+                Assert.Equal("1.00", Timbering.GetDrXs("钢板"));
+                Assert.Equal(count + 1, Timbering.GetCount());
+            }
+            finally
+            {
+                DataAccess.ExecuteSQL("delete from Timbering where Name = '松木板'");
+            }
+        }
+
+        [Fact]
         public void SetsKeptPerProjectRoundTripEncrypted()
         {
             XmlInfo.AddSelSet("C:\\a.rvt", "a", "<Elements><Select Name=\"x\" Check=\"true\" /></Elements>");
