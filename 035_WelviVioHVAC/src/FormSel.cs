@@ -296,7 +296,7 @@ namespace WelviVio.HVAC
                 if (this.chkFirst.Checked)
                 {
                     ChangeFirst("Check", "true");
-                    CmdTools.cmdSelect(cmdDataForm, this.txtFirst.Text);
+                    CmdTools.cmdSelect2(cmdDataForm, this.txtFirst.Text);
                 }
                 else
                 {

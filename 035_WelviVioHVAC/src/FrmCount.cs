@@ -288,7 +288,7 @@ namespace WelviVio.HVAC
             if (chkFirst.Checked)
             {
                 ChangeFirst("Check", "true");
-                CmdTools.cmdSelect(cmdDataForm, txtFirst.Text);
+                CmdTools.cmdSelect2(cmdDataForm, txtFirst.Text);
             }
             else
             {

@@ -223,7 +223,7 @@ namespace WelviVio.HVAC
                     {
                         xmlList.Item(e.RowIndex).Attributes["Check"].Value = "true";
 
-                        CmdTools.cmdSelect(cmdDataForm, dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString());
+                        CmdTools.cmdSelect2(cmdDataForm, dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString());
                     }
                 }
 

@@ -253,6 +253,34 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void DropDownListsTickLevelsAndSets()
+        {
+            Document doc = Model();
+            UIApplication app = TestHost.Open(doc);
+            ExternalCommandData data = new ExternalCommandData(app);
+            XmlInfo.xmlLevelStr = "<Elements><Level Check=\"false\" Name=\"1F\" /><Level Check=\"false\" Name=\"2F\" /></Elements>";
+            bool first = false;
+            FrmListLevel levels = new FrmListLevel(data, "", new ElementSet(), RevitTools.GetAllLevel(data), "0");
+            levels.classSel += () => first = true;
+            levels.Show();
+            CellClick(levels, 1, 0);
+            Assert.True(first);
+            Assert.Contains("Check=\"true\" Name=\"1F\"", XmlInfo.xmlLevelStr);
+            levels.Close();
+
+            XmlInfo.AddSelSet(doc.PathName, doc.Title, "<Elements><Select Name=\"a\" Show=\"true\" Lock=\"false\" Check=\"false\"><ElementID>30</ElementID></Select></Elements>");
+            FrmCountSel sets = new FrmCountSel(data, "", new ElementSet());
+            sets.Show();
+            CellClick(sets, 3, 0);
+            Assert.True(doc.GetElement(new ElementId(30)).Pinned);
+            CellClick(sets, 0, 0);
+            Assert.Equal(new[] { 30 }, Selected(doc, app));
+            Assert.Equal(1, XmlInfo.GetCheckSelectSet(doc.PathName, doc.Title).Count);
+            sets.Close();
+            XmlInfo.DeleteSelSet(doc.PathName, doc.Title);
+        }
+
+        [Fact]
         public void CountOpensTheCountWindow()
         {
             Document doc = Model();
@@ -305,6 +333,11 @@ namespace WelviVio.Tests
         private static object Field(Form form, string name)
         {
             return form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static void CellClick(Form form, int column, int row)
+        {
+            form.GetType().GetMethod("dataGridView1_CellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, new DataGridViewCellEventArgs(column, row) });
         }
 
         private static void Ok(Form form, string handler = "btnOk_Click")
