@@ -249,6 +249,12 @@ namespace WelviVio.Tests
             XmlNode mater = result.SelectSingleNode("Elements/Select[@Name='水管']/Mater[@Name='铜']");
             Assert.Equal("2", mater.Attributes["Num"].Value);
             Assert.Equal("DN50", mater.SelectSingleNode("Spec").Attributes["Name"].Value);
+
+            // Unticked in the count window's material list (copper is its first row), copper is no longer counted.
+            new FrmCountMater().ChangeMater(0, false);
+            Internal("CmdTools").GetMethod("CountGetResult").Invoke(null, new object[] { data });
+            Assert.DoesNotContain("Mater", XmlInfo.xmlCountResult);
+            new FrmCountMater().ChangeMater(0, true);
             XmlInfo.DeleteSelSet(doc.PathName, doc.Title);
         }
 
