@@ -6,11 +6,11 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.Attributes;
 
-using FamilyLibraryManagerLibrary;
 using SolneRio;
 using SystemDiagram;
 using SystemDiagram.Utils;
 using Assist;
+using HYTools;
 
 namespace SystemDiagram
 {

@@ -81,7 +81,8 @@ namespace SolneRio.DataManager
             switch (type)
             {
                 case SubjectType.Electric: return ElectricDbFileName;
-                case SubjectType.Plumbing: return PlumbingDbFileName;
+                case SubjectType.Plumbing:
+                case SubjectType.SPrinklerSys: return PlumbingDbFileName;
                 case SubjectType.HVAC: return HvacDbFileName;
                 case SubjectType.System: return SystemDbFileName;
                 default: return ArchDbFileName;

@@ -11,9 +11,6 @@ namespace SystemDiagram.SystemDiagramLegend
 	using Autodesk.Revit.DB;
 	using Autodesk.Revit.Exceptions;
 	using ADS = Autodesk;
-	using Revit.SDK.Samples.VisitRevit.CS;
-	using CydaRioKernel;
-	using HYRevitAPI;
 	using SystemDiagram;
 	using SystemDiagram.Utils;
 	

@@ -7,7 +7,6 @@ using Autodesk.Revit.DB.Mechanical;
 
 using SystemDiagram.Utils;
 using SystemDiagram.SystemDiagramLegend;
-using FamilyLibraryManagerLibrary;
 using Assist;
 
 namespace SystemDiagram.TypeDefinition

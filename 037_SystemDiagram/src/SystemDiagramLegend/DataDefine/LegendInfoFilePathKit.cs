@@ -5,7 +5,6 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Electrical;
-using FamilyLibraryManagerLibrary;
 using Assist;
 
 namespace SystemDiagram.SystemDiagramLegend.DataDefine
