@@ -28,7 +28,7 @@ namespace SystemDiagram.SystemDiagramLegend
         private List<FillRegion> m_FillRegions = new List<FillRegion>();
         private bool m_DrawReferenceBox = false;
 
-        [DllImport("User32.dll")]
+        [DllImport("user32.dll")]
         private static extern int SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
         public Previewer(Form parent, int left, int top, int width, int height, uint messageFlag)
