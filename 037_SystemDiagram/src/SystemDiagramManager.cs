@@ -191,14 +191,15 @@ namespace SystemDiagram
         }
 
         /// <summary>
-        /// 打开标注位置窗口（非模态），逐个点选管道标注标高（米，三位小数），Esc 结束：
+        /// 打开标注位置窗口（非模态；它离开时把焦点交回 CmdLabelPipeElevation._hWndRevit），
+        /// 逐个点选管道标注标高（米，三位小数），Esc 结束：
         /// 最近端内侧、外侧为点选处最近的管端向管内、管外，选择点为再点取的位置（标高取管上点选处）。
         /// </summary>
         public void LabelPipeElevation()
         {
             UIDocument uiDoc = m_Revit.Application.ActiveUIDocument;
             LabelPipeElevationForm form = new LabelPipeElevationForm();
-            form.Show(CmdLabelPipeElevation._hWndRevit);
+            form.Show();
             try
             {
                 while (true)

@@ -26,6 +26,7 @@ namespace SystemDiagram.TypeDefinition
         private ElementId m_ComponentId;
         private XYZ m_Position;
         private List<PipeInfo> m_PipeList;
+        private Dictionary<PipeInfo, bool> m_StartAtNode = new Dictionary<PipeInfo, bool>();  //管段的起点是否在本节点一端
 
         public Node(NodeType nodeType, ElementId componentId, XYZ position, List<PipeInfo> pipeList)
         {
@@ -33,6 +34,10 @@ namespace SystemDiagram.TypeDefinition
             m_ComponentId = componentId;
             m_Position = position;
             m_PipeList = pipeList;
+            foreach (PipeInfo pipe in pipeList)
+            {
+                m_StartAtNode[pipe] = pipe.CurStartPoint(position) == pipe.StartPoint;
+            }
         }
 
         public NodeType TheNodeType
@@ -97,6 +102,7 @@ namespace SystemDiagram.TypeDefinition
             if (m_PipeList.FindIndex(s => s.IsEqual(pipe)) == -1)
             {
                 m_PipeList.Add(pipe);
+                m_StartAtNode[pipe] = pipe.CurStartPoint(m_Position) == pipe.StartPoint;
             }
         }
 
@@ -121,13 +127,17 @@ namespace SystemDiagram.TypeDefinition
         }
 
         /// <summary>
-        /// 变换节点位置及其管段在本节点一端的端点
+        /// 变换节点位置及其管段在本节点一端的端点（哪一端在加入管段时已定，
+        /// 不受其他节点先变换了管段另一端的影响）
         /// </summary>
         public void Transform(Transform transform)
         {
             foreach (PipeInfo pipe in m_PipeList)
             {
-                pipe.SetCurStartPoint(m_Position, transform.OfPoint(pipe.CurStartPoint(m_Position)));
+                if (m_StartAtNode[pipe])
+                    pipe.StartPoint = transform.OfPoint(pipe.StartPoint);
+                else
+                    pipe.EndPoint = transform.OfPoint(pipe.EndPoint);
             }
             m_Position = transform.OfPoint(m_Position);
         }
@@ -139,7 +149,10 @@ namespace SystemDiagram.TypeDefinition
         {
             foreach (PipeInfo pipe in m_PipeList)
             {
-                pipe.SetCurStartPoint(m_Position, PipeInfo.ToShaftSide(pipe.CurStartPoint(m_Position), angle));
+                if (m_StartAtNode[pipe])
+                    pipe.StartPoint = PipeInfo.ToShaftSide(pipe.StartPoint, angle);
+                else
+                    pipe.EndPoint = PipeInfo.ToShaftSide(pipe.EndPoint, angle);
             }
             m_Position = PipeInfo.ToShaftSide(m_Position, angle);
         }

@@ -36,11 +36,13 @@ namespace SystemDiagram.TypeDefinition
         public XYZ StartPoint
         {
             get { return m_StartPoint; }
+            set { m_StartPoint = value; }
         }
 
         public XYZ EndPoint
         {
             get { return m_EndPoint; }
+            set { m_EndPoint = value; }
         }
 
         public int Diameter
