@@ -12,6 +12,8 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 
 using Autodesk.Revit.DB.Structure;
+using SolsaTo;
+using WelviVio.HCLoad.Controls;
 
 namespace BraleZa
 {
@@ -54,11 +56,11 @@ namespace BraleZa
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DlgModelView));
-            this.tvByCategory = new BraleZa.HcTriStateTreeView();
+            this.tvByCategory = new HcTriStateTreeView();
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
             this.tabPage2 = new System.Windows.Forms.TabPage();
-            this.tvByLevel = new BraleZa.HcTriStateTreeView();
+            this.tvByLevel = new HcTriStateTreeView();
             this.tabControl1.SuspendLayout();
             this.tabPage1.SuspendLayout();
             this.tabPage2.SuspendLayout();
@@ -470,12 +472,22 @@ namespace BraleZa
 
         private void tvByCategory_AfterCheck(object sender, TreeViewEventArgs e)
         {
-
+            // Only the user's check: the checks set below and while the tree is built come as Unknown.
+            if (e.Action != TreeViewAction.Unknown)
+            {
+                setChildNodeCheckedState(e.Node, e.Node.Checked);
+                setNodeElementVisible(e.Node);
+            }
         }
 
         private void tvByLevel_AfterCheck(object sender, TreeViewEventArgs e)
         {
-
+            // Only the user's check: the checks set below and while the tree is built come as Unknown.
+            if (e.Action != TreeViewAction.Unknown)
+            {
+                setChildNodeCheckedState(e.Node, e.Node.Checked);
+                setNodeElementVisible(e.Node);
+            }
         }
 
         public void SearchDocumentByCategory(Dictionary<string, Dictionary<string, List<Element>>> mapCatToFam, Document myDoc, Type type)

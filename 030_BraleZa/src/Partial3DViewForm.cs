@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using BraleZa.Assist;
+using Assist;
 
 namespace BraleZa
 {
@@ -27,9 +27,9 @@ namespace BraleZa
         private Label lbSelFloor1;
         private Label lbSelFloor2;
         private GroupBox groupBox2;
-        private TextBox tbTopOffset;
+        private System.Windows.Forms.TextBox tbTopOffset;
         private Label label1;
-        private TextBox tbBottomOffset;
+        private System.Windows.Forms.TextBox tbBottomOffset;
         private Label label2;
         private Label label4;
         private Label label3;
@@ -484,8 +484,8 @@ namespace BraleZa
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.lbSelFloor2 = new System.Windows.Forms.Label();
             this.lbSelFloor1 = new System.Windows.Forms.Label();
-            this.cmbBoxSelFloor2 = new BraleZa.Assist.HYComboBox();
-            this.cmbBoxSelFloor1 = new BraleZa.Assist.HYComboBox();
+            this.cmbBoxSelFloor2 = new Assist.HYComboBox();
+            this.cmbBoxSelFloor1 = new Assist.HYComboBox();
             this.rbSelectMultiFloors = new System.Windows.Forms.RadioButton();
             this.rbSelectOneFloor = new System.Windows.Forms.RadioButton();
             this.rbCurrentFloor = new System.Windows.Forms.RadioButton();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Threading;
@@ -21,7 +22,8 @@ namespace SolsaTo
         ClearTag,
         ChangeOpeningStyle,
         NewTag,
-        DelTag
+        DelTag,
+        SetVisible
     }
 
     /// <summary>
@@ -92,6 +94,29 @@ namespace SolsaTo
             // The tag is always updated to the PositionAndSize style, whatever style it had
             // before.
             opining.UpdateTag(uiapp.ActiveUIDocument.Document, TagStyle.PositionAndSize);
+        }
+
+        /// <summary>
+        ///     按模型浏览器的勾选在当前视图中显示或隐藏构件, 然后清空待处理的构件
+        /// </summary>
+        /// <param name="uiapp"></param>
+        /// <param name="elementIds"></param>
+        /// <param name="visible"></param>
+        public static void SetVisible(UIApplication uiapp, List<ElementId> elementIds, bool visible)
+        {
+            Document doc = uiapp.ActiveUIDocument.Document;
+            Transaction trans = new Transaction(doc, "SetVisible");
+            trans.Start();
+            if (visible)
+            {
+                doc.ActiveView.UnhideElements(elementIds);
+            }
+            else
+            {
+                doc.ActiveView.HideElements(elementIds);
+            }
+            trans.Commit();
+            elementIds.Clear();
         }
     }
 }

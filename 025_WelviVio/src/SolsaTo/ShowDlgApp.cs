@@ -16,6 +16,7 @@ namespace SolsaTo
         public DlgOpeningDetect mDod;
         public DlgCheckOpening mDco;
         public DlgCreateOpening mDlgCreate;
+        public BraleZa.DlgModelView mDmv;
         public static WindowHandle _hWndRevit;
 
         #region DllImport
@@ -241,6 +242,27 @@ namespace SolsaTo
         }
 
         /// <summary>
+        ///     打开模型浏览器
+        /// </summary>
+        /// <param name="app"></param>
+        public void ShowDlgModelView(UIApplication app)
+        {
+            if (mDmv == null || mDmv.IsDisposed)
+            {
+                if (_hWndRevit == null)
+                {
+                    Process rvtProcess = Process.GetCurrentProcess();
+                    IntPtr pWnd = rvtProcess.MainWindowHandle;
+                    _hWndRevit = new WindowHandle(pWnd);
+                }
+
+                mDmv = BraleZa.DlgModelView.GetInstance(app);
+                mDmv.Show(_hWndRevit);
+                app.Idling += IdlingHandler;
+            }
+        }
+
+        /// <summary>
         ///     注册系统空闲事件
         /// </summary>
         /// <param name="sender"></param>
@@ -294,6 +316,12 @@ namespace SolsaTo
             else if (Act == RequestId.DelTag)
             {
                 mDod.DelOpening.RemoveOpeningTag(uiapp.ActiveUIDocument.Document);
+            }
+
+            // The model browser's requests are its own: taken whatever the opening dialogs hold.
+            if (mDmv != null && mDmv.Request.Take() == RequestId.SetVisible)
+            {
+                RequestHandler.SetVisible(uiapp, mDmv.es, mDmv.vis);
             }
         }
     }

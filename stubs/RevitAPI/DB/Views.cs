@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
         public ViewFamily ViewFamily { get; set; }
     }
 
-    public class View3D : View
+    public partial class View3D : View
     {
         public static View3D CreateIsometric(Document document, ElementId viewFamilyTypeId)
         {

@@ -1,0 +1,5 @@
+// Stand-in for the CAD program's API: a wall footing.
+namespace Autodesk.Revit.DB
+{
+    public class ContFooting : HostObject { }
+}
