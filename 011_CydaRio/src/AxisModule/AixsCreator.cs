@@ -126,7 +126,7 @@ namespace CydaRio.AxisModule
         {
             // The dialog length goes through mmToFeet once here, and every later step uses the
             // converted value.
-            offsetLength = Assist.AssistFunc.mmToFeet(offsetLength);
+            offsetLength = global::Assist.AssistFunc.mmToFeet(offsetLength);
             // Not wrapped in try, so cancelling this pick throws and Create reports Failed with
             // the exception message.
             XYZ ptPickOffset = m_Revit.Application.ActiveUIDocument.Selection.PickPoint("点选偏移方向");
@@ -155,7 +155,7 @@ namespace CydaRio.AxisModule
             // The active view must have a SketchPlane, since the new grid is created on it.
             SketchPlane sketchPlane = m_Revit.Application.ActiveUIDocument.ActiveView.SketchPlane;
             ElementId idMutGrid = MultiSegmentGrid.Create(m_Revit.Application.ActiveUIDocument.Document, typeId, offsetCurveLoop, sketchPlane.Id);
-            Element eMulGrid = Assist.RevitVersionFuncs.GetElement(
+            Element eMulGrid = global::Assist.RevitVersionFuncs.GetElement(
                 m_Revit.Application.ActiveUIDocument.Document, idMutGrid);
             subTrans.Commit();
 
@@ -169,7 +169,7 @@ namespace CydaRio.AxisModule
             ICollection<ElementId> gridIds = newGrid.GetGridIds();
             foreach (ElementId id in gridIds)
             {
-                Element element = Assist.RevitVersionFuncs.GetElement(
+                Element element = global::Assist.RevitVersionFuncs.GetElement(
                     m_Revit.Application.ActiveUIDocument.Document, id);
                 element.Name = name;
             }
@@ -190,7 +190,7 @@ namespace CydaRio.AxisModule
             XYZ startPoint = null;
             for (int i = 1; i < gridIds.Count; i++)
             {
-                Element preGrid  = Assist.RevitVersionFuncs.GetElement(
+                Element preGrid  = global::Assist.RevitVersionFuncs.GetElement(
                     m_Revit.Application.ActiveUIDocument.Document,
                     gridIds.ElementAt(i - 1));
                 Grid gridPre   = preGrid as Grid;
@@ -198,7 +198,7 @@ namespace CydaRio.AxisModule
                 XYZ ptPreStart = preCurve.get_EndPoint(0);
                 XYZ ptPreEnd   = preCurve.get_EndPoint(1);
 
-                Element nextGrid  = Assist.RevitVersionFuncs.GetElement(
+                Element nextGrid  = global::Assist.RevitVersionFuncs.GetElement(
                     m_Revit.Application.ActiveUIDocument.Document,
                     gridIds.ElementAt(i));
                 Grid gridNext   = nextGrid as Grid;
@@ -210,8 +210,8 @@ namespace CydaRio.AxisModule
                     // The first segment keeps its orientation if its end touches either end of the
                     // second one. Otherwise it is reversed, which assumes its start is the shared
                     // point.
-                    if (Assist.GeoUtil.IsPointEqual(ptPreEnd, ptNextStart)
-                        || Assist.GeoUtil.IsPointEqual(ptPreEnd, ptNextEnd))
+                    if (global::Assist.GeoUtil.IsPointEqual(ptPreEnd, ptNextStart)
+                        || global::Assist.GeoUtil.IsPointEqual(ptPreEnd, ptNextEnd))
                     {
                         locationCurves.Add(preCurve);
                         startPoint = ptPreEnd;
@@ -226,12 +226,12 @@ namespace CydaRio.AxisModule
 
                 // A segment that touches the current chain end with neither of its ends is left
                 // out of the list.
-                if (Assist.GeoUtil.IsPointEqual(startPoint, ptNextStart))
+                if (global::Assist.GeoUtil.IsPointEqual(startPoint, ptNextStart))
                 {
                     locationCurves.Add(nextCurve);
                     startPoint = ptNextEnd;
                 }
-                else if (Assist.GeoUtil.IsPointEqual(startPoint, ptNextEnd))
+                else if (global::Assist.GeoUtil.IsPointEqual(startPoint, ptNextEnd))
                 {
                     Curve rvsCurve = CalculateReverseCurve(nextCurve);
                     locationCurves.Add(rvsCurve);
@@ -421,7 +421,7 @@ namespace CydaRio.AxisModule
             }
 
             ElementId typeId = axis.GetTypeId();
-            ElementType eType = Assist.RevitVersionFuncs.GetElement(m_Revit.Application.ActiveUIDocument.Document,
+            ElementType eType = global::Assist.RevitVersionFuncs.GetElement(m_Revit.Application.ActiveUIDocument.Document,
                                                                     typeId) as ElementType;
             // type is null when the element is not a GridType, and the new grid then keeps the
             // type NewGrid gives it.
@@ -438,7 +438,7 @@ namespace CydaRio.AxisModule
                 }
                 //偏移长度
                 ptDirConvert_Line = ptDirConvert_Line.Normalize() *
-                    Assist.AssistFunc.mmToFeet(offsetLength);
+                    global::Assist.AssistFunc.mmToFeet(offsetLength);
                 // ptDirConvert_Line already carries the converted length, so the copy moves
                 // exactly that distance in plan.
                 OffsetCreateLineAxis(type, crvLine, name, ptDirConvert_Line);
@@ -450,7 +450,7 @@ namespace CydaRio.AxisModule
                 //偏移方向
                 double scale = GetOffsetDirection_Arc(axis, ptPickOffset);
                 //毫米转 feet Revit中使用
-                double OffsetLengthConvert = scale * Assist.AssistFunc.mmToFeet(offsetLength);
+                double OffsetLengthConvert = scale * global::Assist.AssistFunc.mmToFeet(offsetLength);
 
                 // This value is added to the radius, so a negative value shrinks the arc.
                 OffsetCreateArcAxis(type, arcBase, name, OffsetLengthConvert);
@@ -609,7 +609,7 @@ namespace CydaRio.AxisModule
             }
 
             ElementId typeId = axis.GetTypeId();
-            ElementType eType = Assist.RevitVersionFuncs.GetElement(m_Revit.Application.ActiveUIDocument.Document,
+            ElementType eType = global::Assist.RevitVersionFuncs.GetElement(m_Revit.Application.ActiveUIDocument.Document,
                                                                     typeId) as ElementType;
             GridType type = eType as GridType;
 

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assist;
+using CydaRio.Assist;
 
 namespace CydaRio.AxisModule
 {

@@ -39,7 +39,7 @@ namespace CydaRio.AxisModule
 
                 foreach (ElementId id in ids)
                 {
-                    Element ele = Assist.RevitVersionFuncs.GetElement(doc.Document, id);
+                    Element ele = global::Assist.RevitVersionFuncs.GetElement(doc.Document, id);
                     ele.Name = name;
                 }
             }

@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Assist;
+using CydaRio.Assist;
 using Autodesk.Revit.Attributes;
 
 namespace CydaRio.AxisModule

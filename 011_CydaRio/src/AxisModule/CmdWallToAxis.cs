@@ -12,7 +12,7 @@ namespace CydaRio.AxisModule
 {
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdWallToAxis : HYCommandAuto
+    public class CmdWallToAxis : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Collects the centre lines of the picked walls and places grids along them. Cancelling
@@ -91,7 +91,7 @@ namespace CydaRio.AxisModule
                 {
                     Line curOtherLine = laOtherLine.ElementAt(iIndex);
 
-                    Line newLine = CurveAssistFunc.Combine2Line(m_uiApp, curLine, curOtherLine);
+                    Line newLine = global::Assist.CurveAssistFunc.Combine2Line(m_uiApp, curLine, curOtherLine);
 
                     if (newLine != null)
                     {
@@ -148,7 +148,7 @@ namespace CydaRio.AxisModule
                 {
                     Curve nextCurve = otherCurve.ElementAt(index);
 
-                    Curve newCurve = CurveAssistFunc.Combine2Curve(m_uiApp, curCurve, nextCurve);
+                    Curve newCurve = global::Assist.CurveAssistFunc.Combine2Curve(m_uiApp, curCurve, nextCurve);
 
                     if (newCurve != null)
                     {
@@ -198,7 +198,10 @@ namespace CydaRio.AxisModule
 
         CHARTYPE_ENGLISHCHAR_MAIN = 8,	 //主要英文字母
         CHARTYPE_ENGLISHCHAR_SECOND = 16,		 //主要英文字母第二匹配
-        CHARTYPE_ENGLISHCHAR_REVERSE_SECOND = 32 //主要英文字母逆序第二匹配
+        CHARTYPE_ENGLISHCHAR_REVERSE_SECOND = 32, //主要英文字母逆序第二匹配
+
+        CHARTYPE_NUMERAL = CHARTYPE_NUMERAL_MAIN | CHARTYPE_NUMERAL_SECOND | CHARTYPE_NUMERAL_REVERSE_SECOND,
+        CHARTYPE_ENGLISHCHAR = CHARTYPE_ENGLISHCHAR_MAIN | CHARTYPE_ENGLISHCHAR_SECOND | CHARTYPE_ENGLISHCHAR_REVERSE_SECOND
 
     }
 }

@@ -37,7 +37,7 @@ namespace CydaRio.AxisModule
                 ElementSet gridSetX = CreateXAxis(pt1);
                 ElementSet gridSetY = CreateYAxis(pt1);
 
-                double angleRadian = Assist.AssistFunc.AngleToRadian(m_dataFromDlg.Angle);     //获取旋转的弧度值
+                double angleRadian = global::Assist.AssistFunc.AngleToRadian(m_dataFromDlg.Angle);     //获取旋转的弧度值
                 // The rotation axis runs through the pick point along +Z, so a positive angle
                 // turns the grids counterclockwise in plan.
                 XYZ ptRotateAxis = new XYZ(pt1.X, pt1.Y, 0);
@@ -66,7 +66,7 @@ namespace CydaRio.AxisModule
                     {
                         Grid pGrid = itr.Current as Grid;
 
-                        GridType gridType = Assist.AssistFunc.GetGridTypeByName(m_document, m_dataFromDlg.GridType);      //该对话框洗涤的类型 
+                        GridType gridType = global::Assist.AssistFunc.GetGridTypeByName(m_document, m_dataFromDlg.GridType);      //该对话框洗涤的类型 
                         // The grid type is resolved again for every grid. An existing suffixed
                         // type is found by name rather than duplicated.
                         pGrid.GridType = ChangeUpOrDownGridType(gridType, m_dataFromDlg.Up, m_dataFromDlg.Down, doc);      //获取相应的类型
@@ -95,7 +95,7 @@ namespace CydaRio.AxisModule
                     {
                         Grid pGrid = itr.Current as Grid; 
                         
-                        GridType gridType = Assist.AssistFunc.GetGridTypeByName(m_document, m_dataFromDlg.GridType);      //该对话框洗涤的类型 
+                        GridType gridType = global::Assist.AssistFunc.GetGridTypeByName(m_document, m_dataFromDlg.GridType);      //该对话框洗涤的类型 
                         pGrid.GridType = ChangeLeftOrRightGridType(gridType, m_dataFromDlg.Left, m_dataFromDlg.Right, doc);      //获取相应的类型
 
                         pGrid.Name = sText;
@@ -504,7 +504,7 @@ namespace CydaRio.AxisModule
                 }
             }
 
-            DimensionType dimT = Assist.AssistFunc.GetDimTypeByName(m_document, m_dataFromDlg.DimType);
+            DimensionType dimT = global::Assist.AssistFunc.GetDimTypeByName(m_document, m_dataFromDlg.DimType);
             if (dimT == null) 
             {
                 Autodesk.Revit.UI.TaskDialog.Show("Error", "没有找到标注样式！");

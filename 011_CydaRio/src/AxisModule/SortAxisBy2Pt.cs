@@ -6,6 +6,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Assist;
+using CydaRio.Assist;
 
 namespace CydaRio.AxisModule
 {
@@ -271,7 +272,7 @@ namespace CydaRio.AxisModule
             // 找出secondToFirst的每一个轴网Element在第一个轴网的所有Element中是否都有单独轴网的平行的轴网，有则返回true
             foreach (ElementId id1 in secondToFirstIds)
             {
-                Element ele1 = Assist.RevitVersionFuncs.GetElement(doc, id1);
+                Element ele1 = global::Assist.RevitVersionFuncs.GetElement(doc, id1);
                 Grid grid1 = ele1 as Grid;
                 if (grid1 == null)
                 {
@@ -282,7 +283,7 @@ namespace CydaRio.AxisModule
                 bool bFound = false;
                 foreach (ElementId id2 in firstToSecondIds)
                 {
-                    Element ele2 = Assist.RevitVersionFuncs.GetElement(doc, id2);
+                    Element ele2 = global::Assist.RevitVersionFuncs.GetElement(doc, id2);
                     Grid grid2 = ele2 as Grid;
                     if (grid2 != null)
                     {
@@ -368,7 +369,7 @@ namespace CydaRio.AxisModule
             XYZ ptThird = null;
             foreach (ElementId id in ids2)
             {
-                Element ele = Assist.RevitVersionFuncs.GetElement(m_Revit.Application.ActiveUIDocument.Document, id);
+                Element ele = global::Assist.RevitVersionFuncs.GetElement(m_Revit.Application.ActiveUIDocument.Document, id);
                 Grid grid = ele as Grid;
                 if (grid != null)
                 {
@@ -401,13 +402,13 @@ namespace CydaRio.AxisModule
             // through ElementAt.
             for (int i = 1; i < ids.Count; ++i)
             {
-                Element ele1 = Assist.RevitVersionFuncs.GetElement(doc, ids.ElementAt(i - 1));
+                Element ele1 = global::Assist.RevitVersionFuncs.GetElement(doc, ids.ElementAt(i - 1));
                 Grid grid1 = ele1 as Grid;
                 Curve curve1 = grid1.Curve;
                 XYZ ptStart1 = curve1.get_EndPoint(0);
                 XYZ ptEnd1 = curve1.get_EndPoint(1);
 
-                Element ele2 = Assist.RevitVersionFuncs.GetElement(doc, ids.ElementAt(i));
+                Element ele2 = global::Assist.RevitVersionFuncs.GetElement(doc, ids.ElementAt(i));
                 Grid grid2 = ele2 as Grid;
                 Curve curve2 = grid2.Curve;
                 XYZ ptStart2 = curve2.get_EndPoint(0);

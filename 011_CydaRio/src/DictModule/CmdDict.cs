@@ -18,7 +18,7 @@ namespace CydaRio.DictModule
     /// </summary>
     [TransactionAttribute(TransactionMode.Manual),
     RegenerationAttribute(RegenerationOption.Manual)]
-    public class CmdDict : HYCommandManual
+    public class CmdDict : global::Assist.HYCommandManual
     {
         /// <summary>
         /// The dialog result picks the mode: OK places the typed text, Yes copies a picked note,

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class Grid : Element
+    public partial class Grid : Element
     {
         public Curve Curve { get { return (Location as LocationCurve)?.Curve; } }
     }
 
-    public class MultiSegmentGrid : Element
+    public partial class MultiSegmentGrid : Element
     {
         /// <summary>Stand-in only: the segments' grid ids, in order.</summary>
         public List<ElementId> SegmentIds { get; } = new List<ElementId>();

@@ -1,0 +1,36 @@
+// Stand-in for the CAD program's API: a grid's name (its datum text, unique among the document's
+// grids), its type and its extent.
+using System.Linq;
+
+namespace Autodesk.Revit.DB
+{
+    public partial class Grid
+    {
+        public override string Name
+        {
+            get { return get_Parameter(BuiltInParameter.DATUM_TEXT)?.AsString() ?? base.Name; }
+            set
+            {
+                if (Document != null && Document.Elements.OfType<Grid>().Any(g => g != this && g.Name == value))
+                    throw new Autodesk.Revit.Exceptions.ArgumentException("Name must be unique.");
+                base.Name = value;
+                Parameter text = get_Parameter(BuiltInParameter.DATUM_TEXT);
+                if (text == null) AddParameter("Name", StorageType.String, value, BuiltInParameter.DATUM_TEXT);
+                else text.Set(value);
+            }
+        }
+
+        public GridType GridType
+        {
+            get { return Document?.GetElement(TypeId) as GridType; }
+            set { Document?.CheckModifiable(); TypeId = value.Id; }
+        }
+
+        public bool IsCurved { get { return Curve is Arc; } }
+
+        /// <summary>The stand-in's grids span every level already: nothing to change.</summary>
+        public void ExtendToAllLevels() { Document?.CheckModifiable(); }
+    }
+
+    public class GridType : ElementType { }
+}
