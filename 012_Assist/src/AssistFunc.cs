@@ -791,7 +791,10 @@ namespace Assist
         ePartOverlap,
         e1Cover2,
         e2Cover1,
-        eOverlap
+        eOverlap,
+        OT_Independent,
+        OT_Contain,
+        OT_Intercross
     }
     #endregion
 }
@@ -801,7 +804,7 @@ namespace Assist
     /// <summary>
     /// 通用辅助函数: unit and angle conversions, the install folder and the current view's level.
     /// </summary>
-    public class AssistFunc
+    public partial class AssistFunc
     {
         /// <summary>
         /// 毫米转英尺 (Revit internal units are feet).
@@ -857,7 +860,7 @@ namespace Assist
         }
     }
 
-    public class CurveAssistFunc
+    public partial class CurveAssistFunc
     {
         /// <summary>
         /// 曲线上距离点最近的点. With extend the curve is taken as unbound; without it, a point whose
@@ -880,7 +883,7 @@ namespace Assist
         }
     }
 
-    public class ArcAssistFunc
+    public partial class ArcAssistFunc
     {
         /// <summary>
         /// 圆弧是否为顺时针 (seen from above).

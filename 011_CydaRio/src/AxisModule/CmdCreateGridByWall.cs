@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
+using CydaRio.WallModule;
 
 namespace CydaRio.AxisModule
 {

@@ -6,6 +6,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
+using CydaRio.WallModule;
 using Autodesk.Revit.UI.Selection;
 
 namespace CydaRio.AxisModule

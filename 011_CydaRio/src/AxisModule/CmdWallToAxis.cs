@@ -4,6 +4,7 @@ using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using CydaRio.Assist;
+using CydaRio.WallModule;
 using System;
 using System.Collections.Generic;
 using System.Linq;

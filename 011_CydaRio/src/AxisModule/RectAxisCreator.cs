@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.Creation;
 using Autodesk.Revit.DB;
+using Assist;
 using CydaRio.Assist;
 using BuiltInParameter = Autodesk.Revit.DB.BuiltInParameter;
 using Document = Autodesk.Revit.DB.Document;

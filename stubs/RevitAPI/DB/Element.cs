@@ -166,7 +166,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class ElementType : Element
+    public partial class ElementType : Element
     {
         public string FamilyName { get; set; } = "";
     }

@@ -106,7 +106,7 @@ namespace Autodesk.Revit.DB
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public class ElementSet : IEnumerable
+    public partial class ElementSet : IEnumerable
     {
         private readonly List<Element> m_items = new List<Element>();
         public int Size { get { return m_items.Count; } }

@@ -40,7 +40,7 @@ namespace Autodesk.Revit.DB
         public XYZ get_Bounds(int index) { return index == 0 ? Min : Max; }
     }
 
-    public class CurveArray : IEnumerable
+    public partial class CurveArray : IEnumerable
     {
         private readonly List<Curve> m_items = new List<Curve>();
         public int Size { get { return m_items.Count; } }

@@ -31,6 +31,4 @@ namespace Autodesk.Revit.DB
         /// <summary>The stand-in's grids span every level already: nothing to change.</summary>
         public void ExtendToAllLevels() { Document?.CheckModifiable(); }
     }
-
-    public class GridType : ElementType { }
 }

@@ -14,6 +14,18 @@ namespace Autodesk.Revit.DB
             set { Document?.CheckModifiable(); m_text = value; }
         }
 
+        /// <summary>The box around its segments.</summary>
+        public override BoundingBoxXYZ get_BoundingBox(View view)
+        {
+            BoundingBoxXYZ[] boxes = SegmentIds.Select(id => Document.GetElement(id)?.get_BoundingBox(view)).Where(b => b != null).ToArray();
+            if (boxes.Length == 0) return null;
+            return new BoundingBoxXYZ
+            {
+                Min = new XYZ(boxes.Min(b => b.Min.X), boxes.Min(b => b.Min.Y), boxes.Min(b => b.Min.Z)),
+                Max = new XYZ(boxes.Max(b => b.Max.X), boxes.Max(b => b.Max.Y), boxes.Max(b => b.Max.Z))
+            };
+        }
+
         /// <summary>Lines and arcs, head to tail, open, level (all points at one height).</summary>
         public static bool IsValidCurveLoop(CurveLoop curveLoop)
         {

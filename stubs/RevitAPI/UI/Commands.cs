@@ -57,7 +57,7 @@ namespace Autodesk.Revit.UI
     public enum TaskDialogCommonButtons { None = 0, Ok = 1, Yes = 2, No = 4, Cancel = 8, Retry = 16, Close = 32 }
 
     /// <summary>Shows its title and text on standard output; asked a question, it answers with the first button given.</summary>
-    public class TaskDialog
+    public partial class TaskDialog
     {
         public static TaskDialogResult Show(string title, string mainInstruction)
         {

@@ -1,0 +1,16 @@
+// Stand-in for the CAD program's API: a dimension along a line of a view, measuring between the
+// references it is given.
+namespace Autodesk.Revit.DB
+{
+    public class Dimension : Element
+    {
+        public Curve Curve { get { return (Location as LocationCurve)?.Curve; } }
+        public ReferenceArray References { get; internal set; } = new ReferenceArray();
+        public DimensionType DimensionType
+        {
+            get { return Document?.GetElement(TypeId) as DimensionType; }
+            set { Document?.CheckModifiable(); TypeId = value.Id; }
+        }
+        public View View { get { return Document?.GetElement(OwnerViewId) as View; } }
+    }
+}
