@@ -64,6 +64,11 @@ namespace Assist
     {
         protected override Result Run(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
+            // A command of TransactionMode.Automatic already runs inside the host's transaction.
+            if (m_doc.IsModifiable)
+            {
+                return HYExcute(commandData, ref message, elements);
+            }
             Transaction tran = new Transaction(m_doc, GetType().Name);
             tran.Start();
             Result result = Result.Failed;

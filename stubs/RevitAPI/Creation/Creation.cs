@@ -7,7 +7,7 @@ namespace Autodesk.Revit.Creation
     {
         public Line NewLineBound(XYZ start, XYZ end) { return Line.CreateBound(start, end); }
         public Line NewLineUnbound(XYZ origin, XYZ direction) { return Line.CreateUnbound(origin, direction); }
-        public Line NewLine(XYZ start, XYZ end, bool bound) { return bound ? Line.CreateBound(start, end) : Line.CreateUnbound(start, end - start); }
+        public Line NewLine(XYZ startOrOrigin, XYZ endOrDirection, bool bound) { return bound ? Line.CreateBound(startOrOrigin, endOrDirection) : Line.CreateUnbound(startOrOrigin, endOrDirection); }
         public Arc NewArc(XYZ end0, XYZ end1, XYZ pointOnArc) { return Arc.Create(end0, end1, pointOnArc); }
         public Arc NewArc(XYZ center, double radius, double startAngle, double endAngle, XYZ xAxis, XYZ yAxis) { return Arc.Create(center, radius, startAngle, endAngle, xAxis, yAxis); }
         public Arc NewArc(Plane plane, double radius, double startAngle, double endAngle) { return Arc.Create(plane, radius, startAngle, endAngle); }

@@ -21,7 +21,7 @@ namespace Autodesk.Revit.Creation
                 TypeId = Doc.Elements.OfType<GridType>().Select(t => t.Id).FirstOrDefault() ?? ElementId.InvalidElementId
             };
             int number = 1;
-            while (Doc.Elements.OfType<Grid>().Any(g => g.Name == number.ToString())) number++;
+            while (Doc.Elements.OfType<Grid>().Any(g => !g.IsSegment && g.Name == number.ToString())) number++;
             grid.Name = number.ToString();
             return Doc.Add(grid);
         }

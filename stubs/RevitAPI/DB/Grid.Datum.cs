@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: a grid's name (its datum text, unique among the document's
-// grids), its type and its extent.
+// grids but the segments of multi-segment grids), its type and its extent.
 using System.Linq;
 
 namespace Autodesk.Revit.DB
@@ -11,7 +11,7 @@ namespace Autodesk.Revit.DB
             get { return get_Parameter(BuiltInParameter.DATUM_TEXT)?.AsString() ?? base.Name; }
             set
             {
-                if (Document != null && Document.Elements.OfType<Grid>().Any(g => g != this && g.Name == value))
+                if (!IsSegment && Document != null && Document.Elements.OfType<Grid>().Any(g => g != this && !g.IsSegment && g.Name == value))
                     throw new Autodesk.Revit.Exceptions.ArgumentException("Name must be unique.");
                 base.Name = value;
                 Parameter text = get_Parameter(BuiltInParameter.DATUM_TEXT);
@@ -19,6 +19,9 @@ namespace Autodesk.Revit.DB
                 else text.Set(value);
             }
         }
+
+        /// <summary>Stand-in only: a segment of a multi-segment grid, named as the whole (not one of the document's grid names).</summary>
+        internal bool IsSegment { get; set; }
 
         public GridType GridType
         {

@@ -14,6 +14,12 @@ namespace Autodesk.Revit.DB
             set { Document?.CheckModifiable(); m_text = value; }
         }
 
+        public override string Name
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
         /// <summary>The box around its segments.</summary>
         public override BoundingBoxXYZ get_BoundingBox(View view)
         {
@@ -48,8 +54,7 @@ namespace Autodesk.Revit.DB
             MultiSegmentGrid multi = document.Add(new MultiSegmentGrid { TypeId = typeId, Category = document.Settings.Categories.get_Item(BuiltInCategory.OST_Grids) });
             foreach (Curve curve in curveLoop)
             {
-                Grid segment = document.Create.NewGrid(curve);
-                segment.TypeId = typeId;
+                Grid segment = document.Add(new Grid { Location = new LocationCurve(curve), Category = multi.Category, TypeId = typeId, IsSegment = true });
                 multi.SegmentIds.Add(segment.Id);
             }
             return multi.Id;
