@@ -6,7 +6,7 @@ namespace Assist
     /// <summary>
     /// Finds elements of the document.
     /// </summary>
-    public class ElementFiltering
+    public partial class ElementFiltering
     {
         /// <summary>
         /// The family of the given name, or null.

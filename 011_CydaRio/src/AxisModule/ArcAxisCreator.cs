@@ -114,7 +114,7 @@ namespace CydaRio.AxisModule
         /// </summary>
         public static Element FindType(Document doc, Type targetType, string familyName, string typeName, BuiltInCategory catagory)
         {
-            IList<Element> elements = Assist.ElementFiltering.FindSpecialElements(doc, targetType, catagory);
+            IList<Element> elements = global::Assist.ElementFiltering.FindSpecialElements(doc, targetType, catagory);
             Element e = null;
             foreach (Element ele in elements)
             {

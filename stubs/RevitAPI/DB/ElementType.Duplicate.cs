@@ -1,5 +1,3 @@
-// Stand-in for the CAD program's API: duplicating an element type under a new name.
-using System.Linq;
 // Stand-in for the CAD program's API: a new type copied from a type; a family type's preview image.
 using System.Drawing;
 
@@ -7,11 +5,6 @@ namespace Autodesk.Revit.DB
 {
     public partial class ElementType
     {
-        /// <summary>A copy of the type, with its parameters, under the new name (unique among the types of its class).</summary>
-        public virtual ElementType Duplicate(string name)
-        {
-            if (Document.Elements.OfType<ElementType>().Any(t => t.GetType() == GetType() && t.Name == name))
-                throw new Autodesk.Revit.Exceptions.ArgumentException("The name is already in use.");
         /// <summary>A copy of this type with its parameters, under the new name, added to the document.</summary>
         public ElementType Duplicate(string name)
         {

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
-namespace CydaRio.Assist
+namespace Assist
 {
-    /// <summary>
-    /// 图元过滤
-    /// </summary>
-    public class ElementFiltering
+    public partial class ElementFiltering
     {
         /// <summary>
         /// The document's elements of the class in the category.
