@@ -209,18 +209,18 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void CmdWallToAxis_JoinsCollinearWallsIntoOneGridEach()
+        public void CmdWallToAxis_OnTheAxesModel_JoinsCollinearWallsIntoOneGridEach()
         {
-            Document doc = Plan();
-            Wall[] walls = { AddWall(doc, 0, 0, 10, 0), AddWall(doc, 0, 5, 10, 5), AddWall(doc, 10, 0, 20, 0) };
+            Document doc = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue11_AxisTests).Assembly.Location), "Models", "Issue11_Axes.model.xml"));
+            int before = doc.Elements.OfType<Grid>().Count();
 
-            Result result = TestHost.Run(new CmdWallToAxis(), doc, out string message, walls.Select(w => w.Id).ToList());
+            Result result = TestHost.Run(Command("CydaRio.AxisModule.CmdWallToAxis"), doc, out string message, new List<ElementId> { new ElementId(10), new ElementId(12), new ElementId(14) });
 
             Assert.Equal(Result.Succeeded, result);
-            Curve[] grids = doc.Elements.OfType<Grid>().Select(g => g.Curve).OrderBy(c => c.get_EndPoint(0).Y).ToArray();
+            Curve[] grids = doc.Elements.OfType<Grid>().Skip(before).Select(g => g.Curve).OrderBy(c => c.get_EndPoint(0).Y).ToArray();
             Assert.Equal(2, grids.Length);
-            AssertLine(grids[0], 0, 0, 20, 0);
-            AssertLine(grids[1], 0, 5, 10, 5);
+            AssertLine(grids[0], 0, 0, 30, 0);
+            AssertLine(grids[1], 20, 10, 0, 10);
         }
 
         [Fact]
@@ -340,7 +340,7 @@ namespace WelviVio.Tests
         {
             Document doc = Plan();
 
-            Result result = TestHost.Run(new CmdWallToAxis(), doc, out string message);
+            Result result = TestHost.Run(Command("CydaRio.AxisModule.CmdWallToAxis"), doc, out string message);
 
             Assert.Equal(Result.Cancelled, result);
             Assert.Empty(doc.Elements.OfType<Grid>());
