@@ -32,7 +32,7 @@ namespace CydaRio.AxisModule
             buttonSelect.Click += (sender, e) => { m_ResultSelect = true; DialogResult = DialogResult.OK; };
             buttonOK.SetBounds(90, 200, 75, 28);
             buttonOK.Click += (sender, e) => m_ResultSelect = false;
-            Controls[Controls.Count - 1].SetBounds(175, 200, 75, 28);
+            buttonCancel.SetBounds(175, 200, 75, 28);
             Controls.AddRange(new Control[] { listStyles, buttonSelect });
         }
 
