@@ -1,4 +1,5 @@
 // Stand-in for the CAD program's API: an axis-aligned box between two corners.
+// Stand-in for the CAD program's API: an axis-aligned box given by two corners.
 namespace Autodesk.Revit.DB
 {
     public class Outline
@@ -13,5 +14,13 @@ namespace Autodesk.Revit.DB
                 && MinimumPoint.Y <= other.MaximumPoint.Y + tolerance && other.MinimumPoint.Y <= MaximumPoint.Y + tolerance
                 && MinimumPoint.Z <= other.MaximumPoint.Z + tolerance && other.MinimumPoint.Z <= MaximumPoint.Z + tolerance;
         }
+        public Outline(XYZ minimumPoint, XYZ maximumPoint)
+        {
+            MinimumPoint = minimumPoint;
+            MaximumPoint = maximumPoint;
+        }
+
+        public XYZ MinimumPoint { get; }
+        public XYZ MaximumPoint { get; }
     }
 }
