@@ -253,6 +253,46 @@ namespace WelviVio.Tests
 
         // ---- rules the jobs rest on ----
 
+        private static object CallPrivate(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        [Fact]
+        public void CmdAddAxis_Rotation_TurnsTheGridAboutThePickedCentreTowardsThePickedSide()
+        {
+            Document doc = Plan();
+            Grid seed = AddGrid(doc, "1", 0, 0, 0, 10);
+            AixsCreator creator = new AixsCreator(CommandData(doc));
+
+            // What the dialog's OK runs with rotation chosen: the centre is picked, then the side.
+            InTransaction(doc, () => CallPrivate(creator, "RotateCreateAxis", seed, "A", 90.0), XYZ.Zero, new XYZ(-5, 5, 0));
+
+            AssertLine(Grids(doc)["A"], 0, 0, -10, 0);
+        }
+
+        [Fact]
+        public void CmdAddAxis_OffsetOfAMultiSegmentGrid_OffsetsEverySegmentAndJoinsThemAgain()
+        {
+            Document doc = Plan();
+            MultiSegmentGrid seed = null;
+            InTransaction(doc, () =>
+            {
+                CurveLoop loop = CurveLoop.Create(new List<Curve> { Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0)), Line.CreateBound(new XYZ(10, 0, 0), new XYZ(10, 10, 0)) });
+                seed = (MultiSegmentGrid)doc.GetElement(MultiSegmentGrid.Create(doc, doc.Elements.OfType<GridType>().First().Id, loop, ElementId.InvalidElementId));
+                seed.Text = "A";
+            });
+            AixsCreator creator = new AixsCreator(CommandData(doc));
+
+            InTransaction(doc, () => CallPrivate(creator, "OffsetCreateMultiSegmentAxis", seed, "B", 3048.0), new XYZ(5, -5, 0));
+
+            MultiSegmentGrid offset = doc.Elements.OfType<MultiSegmentGrid>().Single(g => g.Text == "B");
+            Grid[] segments = offset.GetGridIds().Select(id => (Grid)doc.GetElement(id)).ToArray();
+            AssertLine(segments[0].Curve, 0, -10, 20, -10);
+            AssertLine(segments[1].Curve, 20, -10, 20, 10);
+            Assert.All(segments, g => Assert.Equal("B", g.Name));
+        }
+
         [Fact]
         public void AddNewName_OfATakenLabel_MovesTheLabelsFromItUpByOne()
         {
