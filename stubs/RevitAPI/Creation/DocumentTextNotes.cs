@@ -13,10 +13,7 @@ namespace Autodesk.Revit.Creation
             {
                 Location = new LocationPoint(origin),
                 OwnerViewId = view.Id,
-                TypeId = Doc.Elements.OfType<TextNoteType>().Select(t => t.Id).FirstOrDefault() ?? ElementId.InvalidElementId,
-                BaseDirection = baseVec,
-                UpDirection = upVec,
-                HorizontalAlignment = textAlign
+                TypeId = Doc.Elements.OfType<TextNoteType>().Select(t => t.Id).FirstOrDefault() ?? ElementId.InvalidElementId
             };
             note.Text = strText;
             note.Width = lineWidth;

@@ -6,11 +6,5 @@ namespace Autodesk.Revit.DB
     {
         public Curve Curve { get { return (Location as LocationCurve)?.Curve; } }
         public ReferenceArray References { get; internal set; } = new ReferenceArray();
-        public DimensionType DimensionType
-        {
-            get { return Document?.GetElement(TypeId) as DimensionType; }
-            set { Document?.CheckModifiable(); TypeId = value.Id; }
-        }
-        public View View { get { return Document?.GetElement(OwnerViewId) as View; } }
     }
 }

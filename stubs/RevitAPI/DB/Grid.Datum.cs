@@ -29,8 +29,6 @@ namespace Autodesk.Revit.DB
             set { Document?.CheckModifiable(); TypeId = value.Id; }
         }
 
-        public bool IsCurved { get { return Curve is Arc; } }
-
         /// <summary>The stand-in's grids span every level already: nothing to change.</summary>
         public void ExtendToAllLevels() { Document?.CheckModifiable(); }
     }

@@ -12,9 +12,7 @@ namespace Autodesk.Revit.DB
         internal Level Level { get; }
 
         /// <summary>Stand-in only: the region's corners.</summary>
-        public IList<XYZ> Corners { get; }
-
-        public int SideNum { get { return Corners.Count; } }
+        internal IList<XYZ> Corners { get; }
 
         public double Area
         {
@@ -43,7 +41,6 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<PlanCircuit> m_items;
         internal PlanCircuitSet(List<PlanCircuit> items) { m_items = items; }
-        public int Size { get { return m_items.Count; } }
         public IEnumerator<PlanCircuit> GetEnumerator() { return m_items.GetEnumerator(); }
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

@@ -11,7 +11,6 @@ namespace Autodesk.Revit.DB
     {
         internal PlanTopology(Document document, Level level)
         {
-            Level = level;
             List<XYZ> nodes = new List<XYZ>();
             Func<XYZ, int> node = p =>
             {
@@ -57,7 +56,6 @@ namespace Autodesk.Revit.DB
             Circuits = new PlanCircuitSet(circuits);
         }
 
-        public Level Level { get; }
         public PlanCircuitSet Circuits { get; }
     }
 }

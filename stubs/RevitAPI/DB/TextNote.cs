@@ -25,10 +25,6 @@ namespace Autodesk.Revit.DB
             get { return m_width; }
             set { Document?.CheckModifiable(); m_width = value; }
         }
-
-        public XYZ BaseDirection { get; internal set; } = XYZ.BasisX;
-        public XYZ UpDirection { get; internal set; } = XYZ.BasisY;
-        public TextAlignFlags HorizontalAlignment { get; internal set; } = TextAlignFlags.TEF_ALIGN_LEFT;
     }
 
     public class TextNote : TextElement

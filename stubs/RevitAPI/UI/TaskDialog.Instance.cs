@@ -14,7 +14,6 @@ namespace Autodesk.Revit.UI
         public TaskDialog(string title) { m_title = title; }
 
         public string MainInstruction { get; set; } = "";
-        public string MainContent { get; set; } = "";
         public TaskDialogCommonButtons CommonButtons { get; set; }
 
         public void AddCommandLink(TaskDialogCommandLinkId id, string mainContent)
@@ -30,7 +29,7 @@ namespace Autodesk.Revit.UI
                 Show(m_title, MainInstruction);
                 return (TaskDialogResult)(int)m_links[0];
             }
-            return Show(m_title, MainInstruction + MainContent, CommonButtons);
+            return Show(m_title, MainInstruction, CommonButtons);
         }
     }
 }

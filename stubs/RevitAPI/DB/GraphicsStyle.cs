@@ -1,9 +1,0 @@
-// Stand-in for the CAD program's API: a graphics style (a line style is one, named after its
-// subcategory).
-namespace Autodesk.Revit.DB
-{
-    public class GraphicsStyle : Element
-    {
-        public Category GraphicsStyleCategory { get; set; }
-    }
-}
