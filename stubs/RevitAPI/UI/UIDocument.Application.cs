@@ -1,3 +1,4 @@
+// Stand-in for the CAD program's API: the session a document's view belongs to.
 // Stand-in for the CAD program's API: the UI session a document is shown in.
 namespace Autodesk.Revit.UI
 {
