@@ -95,7 +95,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void ModelView_TreesGroupByCategoryThenLevelAndByLevelThenCategoryWithHiddenElementsUnchecked()
+        public void ModelView_TreesGroupByCategoryAndByLevelUncheckHiddenElementsAndAPickSelects()
         {
             using (Transaction t = new Transaction(doc, "hide"))
             {
@@ -121,6 +121,9 @@ namespace WelviVio.Tests
                 TreeNode byLevel = dialog.tvByLevel.Nodes[0];
                 Assert.Equal(new[] { "其他", "3F", "2F", "1F" }, byLevel.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal(new[] { "Walls", "DuctCurves" }, Node(byLevel, "2F").Nodes.Cast<TreeNode>().Select(n => n.Text));
+                // Picking an element in the level tree selects it in the host.
+                dialog.tvByLevel.SelectedNode = Node(Node(byLevel, "2F"), "Walls").Nodes[0];
+                Assert.Equal(new[] { new ElementId(11) }, uiApp.ActiveUIDocument.Selection.GetElementIds());
             }
             finally
             {
