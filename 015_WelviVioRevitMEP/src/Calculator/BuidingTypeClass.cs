@@ -35,7 +35,7 @@ namespace WelviVio.Revit.MEP.Calculator
         public static bool GetDataToCreateRoom(string id)
         {
             //获取数据库绝对路径
-            string dbPath = HYElectricCommon.AssistFunc.GetAppRootPath() + "\\Data\\IlluminanceCal.db3";
+            string dbPath = Assist.AssistFunc.GetAppRootPath() + "\\Data\\IlluminanceCal.db3";
 
             //数据库文件连接字符串
             string databasePath = "Data Source=" + dbPath + ";Initial Catalog=sqlite;Integrated Security=True;Max Pool Size=10";

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using WelviVio.Revit.MEP.Electric;
-using WelviVio.Revit.MEP.LIB.Database;
 using System.IO;
 using System.Collections.Generic;
 using System.Drawing;
@@ -44,8 +42,8 @@ namespace WelviVio.Revit.MEP.Calculator
             // Setting the checkboxes here fires checkbox_CheckedChanged, so inputs saved as
             // unchecked come back disabled.
             LoadDlgData();
-            Icon = WelviVio.LIB.Resource.WelviVioIcon;
-            string dbConnStr = "Data Source=" + HYElectricCommon.AssistFunc.GetAppRootPath() + "\\Data\\IlluminanceCal.db3;Initial Catalog=sqlite;Integrated Security=True;Max Pool Size=10";
+            Icon = WelviVio.LIB.Resources.WelviVioIcon;
+            string dbConnStr = "Data Source=" + Assist.AssistFunc.GetAppRootPath() + "\\Data\\IlluminanceCal.db3;Initial Catalog=sqlite;Integrated Security=True;Max Pool Size=10";
             HYElectricCommon.SqLiteHelper.SqlLiteDatabase(dbConnStr);
         }
 

@@ -13,9 +13,7 @@ namespace WelviVio.Revit.MEP.Calculator
     using Autodesk.Revit.DB.Electrical;
     using Autodesk.Revit.UI;
 
-    using WelviVio.Excel.Export;
     using WelviVio.LIB;
-    using WelviVio.LIB.Application;
     using WelviVio.Revit.MEP.Electric.Calculator;
 
     #endregion
@@ -314,7 +312,7 @@ namespace WelviVio.Revit.MEP.Calculator
 
         private void DlgIllCalMain_Load(object sender, EventArgs e)
         {
-            Icon = Resource.WelviVioIcon;
+            Icon = Resources.WelviVioIcon;
             CreateDefaultTabPage();
         }
 

@@ -17,10 +17,10 @@ namespace WelviVio.Revit.MEP.Calculator
         /// <param name="e"></param>
         private void DlgLightSourceLibrary_Load(object sender, EventArgs e)
         {
-            this.Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            this.Icon = WelviVio.LIB.Resources.WelviVioIcon;
             // The catalogue file is IlluminanceCal.db3 in the Data folder under the application
             // root.
-            string dbPath = HYElectricCommon.AssistFunc.GetAppRootPath()+"\\Data\\IlluminanceCal.db3";
+            string dbPath = Assist.AssistFunc.GetAppRootPath()+"\\Data\\IlluminanceCal.db3";
             string connString = "Data Source=" + dbPath + ";Initial Catalog=sqlite;Integrated Security=True;Max Pool Size=10";
             // This must run before FillSelection, which queries the database.
             HYElectricCommon.SqLiteHelper.SqlLiteDatabase(connString);

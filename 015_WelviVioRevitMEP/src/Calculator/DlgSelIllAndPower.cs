@@ -1,5 +1,6 @@
 using WelviVio.LIB;
 using HYElectricCommon;
+using Assist;
 using System;
 using System.Data;
 using System.Drawing;
@@ -292,7 +293,7 @@ namespace WelviVio.Revit.MEP.Calculator
 
         private void DlgSelIllAndPower_Load(object sender, EventArgs e)
         {
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
         }
 
         /// <summary>

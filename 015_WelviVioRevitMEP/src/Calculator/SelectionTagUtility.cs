@@ -535,7 +535,7 @@ namespace WelviVio.Revit.MEP.Calculator
             {
                 // Only probes that the electrical family database for this Revit version can be
                 // opened; any exception means it is not installed.
-                SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(SolneRio.DataManager.SubjectType.Elec, uiApp.Application.VersionNumber);
+                SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(SolneRio.DataManager.SubjectType.Electric, uiApp.Application.VersionNumber);
                 return true;
             }
             catch (Exception ex)

@@ -9,6 +9,47 @@ namespace WelviVio.Revit.MEP.Calculator
         public List<IllCalData> IllCalDataSet;
 
         /// <summary>
+        /// 写计算书：opens Word with a new document, writes each calculated room's sections in
+        /// order (room, lamp, light source, requirement, calculation, check) and shows it.
+        /// </summary>
+        public bool Run()
+        {
+            Microsoft.Office.Interop.Word.Application wordApp = new Microsoft.Office.Interop.Word.Application();
+            wordApp.Documents.Add();
+            int index = 0;
+            foreach (IllCalData data in IllCalDataSet)
+            {
+                if (data.roomData.CalState != RoomCalState.eCaled)
+                {
+                    continue;
+                }
+                index++;
+                WriteRoomInfo(wordApp, data, index);
+                WriteLampInfo(wordApp, data, index);
+                WriteLightSrcInfo(wordApp, data, index);
+                WriteIllRequest(wordApp, data, index);
+                WriteCalProcess(wordApp, data, index);
+                WriteCheckResult(wordApp, data, index);
+                wordApp.Selection.TypeParagraph();
+            }
+            wordApp.Visible = true;
+            return true;
+        }
+
+        private bool WriteRoomInfo(Microsoft.Office.Interop.Word.Application wordApp, IllCalData data, int index)
+        {
+            wordApp.Selection.TypeText(index.ToString() + ".1 房间信息:");
+            wordApp.Selection.TypeParagraph();
+            wordApp.Selection.TypeText("    房间编号:" + data.roomData.RoomNumber + "    房间名称:" + data.roomData.RoomName);
+            wordApp.Selection.TypeParagraph();
+            wordApp.Selection.TypeText("    房间面积:" + data.roomData.RoomArea.ToString("0.00") + "(m²)    房间高度:" + data.roomData.RoomHeight.ToString("0.00")
+                                        + "(m)    工作面高度:" + data.roomData.WorkHeight.ToString("0.00") + "(m)    安装高度:" + data.roomData.InstallHeight.ToString("0.00") + "(m)");
+            wordApp.Selection.TypeParagraph();
+            wordApp.Selection.TypeParagraph();
+            return true;
+        }
+
+        /// <summary>
         /// The Word helpers append text at the current selection, so the call order fixes the
         /// report layout; each always returns true.
         /// </summary>

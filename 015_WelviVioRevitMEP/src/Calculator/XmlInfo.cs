@@ -1,7 +1,6 @@
 using System.IO;
 using System.Xml;
 using WelviVio.Revit.MEP.Calculator;
-using RenroLix;
 
 namespace WelviVio.Revit.MEP.Calculator
 {
@@ -12,8 +11,8 @@ namespace WelviVio.Revit.MEP.Calculator
     /// </summary>
     public class XmlInfo
     {
-        private string xmlFilePath = RenroLix.AssistFunc.GetAppRootPath() + "\\UserWork\\RoomKeyword.xml";
-        private string backupxmlFilePath = RenroLix.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\RoomKeyword.xml";
+        private string xmlFilePath = Assist.AssistFunc.GetAppRootPath() + "\\UserWork\\RoomKeyword.xml";
+        private string backupxmlFilePath = Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\RoomKeyword.xml";
         private XmlDocument xmlDoc;
         private XmlNode xmlNode;
 

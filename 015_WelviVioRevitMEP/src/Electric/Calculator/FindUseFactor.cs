@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
-using WelviVio.MEP.Electric.Common;
-using RenroLix;
+
+using Assist;
 using LampUseFactorManager;
 
 namespace WelviVio.Revit.MEP.Electric.Calculator
@@ -173,11 +173,11 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
 
             // A code of "0" selects RCR and any other code selects RI, so the table's index column
             // must match the room value computed below.
-            UseFactorType lumDisType = lumiaireCode.Trim() == "0" ? UseFactorType.eRCR : UseFactorType.eRI;
+            UseFactorType lumDisType = lumiaireCode.Trim() == "0" ? UseFactorType.RCR : UseFactorType.RI;
 
             //计算所需数据
             CalRoomParam calcParam = new CalRoomParam(roomData);
-            if (lumDisType == UseFactorType.eRCR)
+            if (lumDisType == UseFactorType.RCR)
             {
                 m_CurUseFactor.RCR_RI = calcParam.RoomRCR();
             }
@@ -192,8 +192,8 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
 
             // If any reflectance is within 0.1 of zero, all three are set to zero, so the lookup
             // uses the zero-reflectance rows of the table.
-            if (MathUtils.IsEqual(m_CurUseFactor.Ceiling, 0, 0.1) || MathUtils.IsEqual(m_CurUseFactor.Wall, 0, 0.1) ||
-                MathUtils.IsEqual(m_CurUseFactor.Floor, 0, 0.1))
+            if (GeoUtil.IsEqual(m_CurUseFactor.Ceiling, 0, 0.1) || GeoUtil.IsEqual(m_CurUseFactor.Wall, 0, 0.1) ||
+                GeoUtil.IsEqual(m_CurUseFactor.Floor, 0, 0.1))
             {
                 m_CurUseFactor.Ceiling = 0;
                 m_CurUseFactor.Wall = 0;
@@ -211,7 +211,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
             databaseType = DatabaseType.SqliteDB;
 
             var tDb = SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(
-                SolneRio.DataManager.SubjectType.EleFamilyLib, version);
+                SolneRio.DataManager.SubjectType.Electric, version);
             if (tDb == null)
             {
                 this.ErrorDescription = "未找到电气族库！";
@@ -227,7 +227,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
         private bool GetUseFactorIdByLampGuid(ref int Id)
         {
             var tDb = SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(
-                SolneRio.DataManager.SubjectType.EleFamilyLib, version);
+                SolneRio.DataManager.SubjectType.Electric, version);
             if (tDb == null)
             {
                 this.ErrorDescription = "未找到电气族库！";
@@ -314,7 +314,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
 
             // Equal bounds come from an exact hit or an edge case. Interpolating with them would
             // divide by zero, so one child is used.
-            if (MathUtils.IsEqual(dLeft, dRight, 0.0001))
+            if (GeoUtil.IsEqual(dLeft, dRight, 0.0001))
             {
                 this.left = new StuCeilingRef(dLeft);
                 dRet = left.Cal();
@@ -336,7 +336,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
         //指南1.2.2
         private bool FindEqualValue()
         {
-            StuUseFactor stuUF = FindUseFactor.m_UseFactorList.Find(u => MathUtils.IsEqual(u.Ceiling, FindUseFactor.m_CurUseFactor.Ceiling, 0.0001));
+            StuUseFactor stuUF = FindUseFactor.m_UseFactorList.Find(u => GeoUtil.IsEqual(u.Ceiling, FindUseFactor.m_CurUseFactor.Ceiling, 0.0001));
             if (stuUF != null)
             {
                 return true;
@@ -420,7 +420,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
                 }
             }
 
-            if (MathUtils.IsEqual(dLeft, dRight, 0.0001))
+            if (GeoUtil.IsEqual(dLeft, dRight, 0.0001))
             {
                 this.left = new StuWallRef(dCeiling, dLeft);
                 dRet = left.Cal();
@@ -460,7 +460,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
             foreach (StuUseFactor u in FindUseFactor.m_UseFactorList)
             {
                 // Only wall values in rows with this node's ceiling are offered as bounds.
-                if (MathUtils.IsEqual(u.Ceiling, dCeiling, 0.0001))
+                if (GeoUtil.IsEqual(u.Ceiling, dCeiling, 0.0001))
                 {
                     lstWall.Add(u.Wall);
                 }
@@ -472,8 +472,8 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
 
         private bool Equals(StuUseFactor u)
         {
-            return MathUtils.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
-                    MathUtils.IsEqual(u.Wall, FindUseFactor.m_CurUseFactor.Wall, 0.0001);
+            return GeoUtil.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
+                    GeoUtil.IsEqual(u.Wall, FindUseFactor.m_CurUseFactor.Wall, 0.0001);
         }
 
         public class WallRefComparer : IComparer<StuUseFactor>
@@ -533,7 +533,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
                 }
             }
 
-            if (MathUtils.IsEqual(dLeft, dRight, 0.0001))
+            if (GeoUtil.IsEqual(dLeft, dRight, 0.0001))
             {
                 this.left = new StuFloorRef(dCeiling, dWall, dLeft);
                 dRet = left.Cal();
@@ -572,8 +572,8 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
             foreach (StuUseFactor u in FindUseFactor.m_UseFactorList)
             {
                 // Floor bounds come only from rows with both this ceiling and this wall.
-                if (MathUtils.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
-                    MathUtils.IsEqual(u.Wall, dWall, 0.0001))
+                if (GeoUtil.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
+                    GeoUtil.IsEqual(u.Wall, dWall, 0.0001))
                 {
                     lstFloor.Add(u.Floor);
                 }
@@ -585,9 +585,9 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
 
         private bool Equals(StuUseFactor u)
         {
-            return MathUtils.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
-                    MathUtils.IsEqual(u.Wall, dWall, 0.0001) &&
-                    MathUtils.IsEqual(u.Floor, FindUseFactor.m_CurUseFactor.Floor, 0.0001);
+            return GeoUtil.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
+                    GeoUtil.IsEqual(u.Wall, dWall, 0.0001) &&
+                    GeoUtil.IsEqual(u.Floor, FindUseFactor.m_CurUseFactor.Floor, 0.0001);
         }
 
         public class FloorRefComparer : IComparer<StuUseFactor>
@@ -649,7 +649,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
                 }
             }
 
-            if (MathUtils.IsEqual(dLeft, dRight, 0.0001))
+            if (GeoUtil.IsEqual(dLeft, dRight, 0.0001))
             {
                 this.left = new StuRCR_RI(dCeiling, dWall, dFloor, dLeft);
                 dRet = left.Find();
@@ -672,7 +672,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
             // This looks for the target RCR/RI anywhere in the table, not just in rows with this
             // node's ceiling, wall and floor. A hit in another group sends the target value down
             // unchanged.
-            StuUseFactor stuUF = FindUseFactor.m_UseFactorList.Find(u => MathUtils.IsEqual(u.RCR_RI, FindUseFactor.m_CurUseFactor.RCR_RI, 0.0001));
+            StuUseFactor stuUF = FindUseFactor.m_UseFactorList.Find(u => GeoUtil.IsEqual(u.RCR_RI, FindUseFactor.m_CurUseFactor.RCR_RI, 0.0001));
             if (stuUF != null)
             {
                 return true;
@@ -750,10 +750,10 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
 
         private bool Equals(StuUseFactor u)
         {
-            return MathUtils.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
-                    MathUtils.IsEqual(u.Wall, dWall, 0.0001) &&
-                    MathUtils.IsEqual(u.Floor, dFloor, 0.0001) &&
-                    MathUtils.IsEqual(u.RCR_RI, dRCR_RI, 0.0001);
+            return GeoUtil.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
+                    GeoUtil.IsEqual(u.Wall, dWall, 0.0001) &&
+                    GeoUtil.IsEqual(u.Floor, dFloor, 0.0001) &&
+                    GeoUtil.IsEqual(u.RCR_RI, dRCR_RI, 0.0001);
         }
     }
 
@@ -784,12 +784,12 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
             // A target below every table value, or equal to the smallest, snaps to the next value
             // without extrapolation. With {0.3, 0.5} and target 0.1 both bounds are 0.3. A target
             // equal to the minimum snaps to the second table value.
-            if (MathUtils.IsEqual(dWillFind, lstValueNoRepeat.First(), 0.0001))
+            if (GeoUtil.IsEqual(dWillFind, lstValueNoRepeat.First(), 0.0001))
             {
                 dLeft = dRight = lstValueNoRepeat.ElementAt(1);
                 InterType = InterpolationType.eMinOut;
             }
-            else if (MathUtils.IsEqual(dWillFind, lstValueNoRepeat.Last(), 0.0001))
+            else if (GeoUtil.IsEqual(dWillFind, lstValueNoRepeat.Last(), 0.0001))
             {
                 // A target at or above the top snaps the same way to the second-largest entry,
                 // which is the table maximum when the target was inserted.
@@ -798,7 +798,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
             }
             else
             {
-                int index = lstValueNoRepeat.FindIndex(d => MathUtils.IsEqual(d, dWillFind, 0.0001));
+                int index = lstValueNoRepeat.FindIndex(d => GeoUtil.IsEqual(d, dWillFind, 0.0001));
                 if (index <= 0 || index >= lstValueNoRepeat.Count - 1)
                 {
                     return false;

@@ -1,4 +1,3 @@
-using WelviVio.Com.Lighting.Lib;
 using System;
 
 namespace WelviVio.Revit.MEP.Electric.Calculator
@@ -25,7 +24,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
         }
         public void Cal()
         {
-            if (calType == IllCalType.eByNumber)
+            if (calType == IllCalType.eIllCal)
             {
                 // Lamp count = target lux × area / (sources per lamp × flux × utilisation ×
                 // maintenance). For example, 300 × 20 / (2 × 3000 × 0.6 × 0.8) = 2.08, which

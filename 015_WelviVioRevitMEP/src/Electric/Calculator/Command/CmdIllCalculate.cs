@@ -3,7 +3,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
-using Autodesk.Revit.DB.Analysis;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI.Selection;
 
@@ -12,7 +11,6 @@ using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.ApplicationServices;
 using Microsoft.Office.Interop.Word;
 using Application = System.Windows.Forms.Application;
-using Rectangle = Autodesk.Revit.DB.Rectangle;
 using View = Autodesk.Revit.DB.View;
 using Assist;
 

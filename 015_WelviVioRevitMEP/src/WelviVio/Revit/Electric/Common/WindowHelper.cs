@@ -1,0 +1,27 @@
+using System;
+using System.Diagnostics;
+using System.Windows.Forms;
+
+namespace WelviVio.Revit.Electric.Common
+{
+    /// <summary>
+    /// 主窗口：the host program's main window, owner of the modeless windows.
+    /// </summary>
+    public static class WindowHelper
+    {
+        public static IWin32Window HWndRevit
+        {
+            get { return new NativeWindowHandle(Process.GetCurrentProcess().MainWindowHandle); }
+        }
+
+        private class NativeWindowHandle : IWin32Window
+        {
+            public NativeWindowHandle(IntPtr handle)
+            {
+                Handle = handle;
+            }
+
+            public IntPtr Handle { get; private set; }
+        }
+    }
+}
