@@ -5,13 +5,18 @@ using System.Windows.Forms;
 namespace WelviVio.Revit.Electric.Common
 {
     /// <summary>
-    /// 主窗口：the host program's main window, owner of the modeless windows.
+    /// 主窗口：the host program's main window, owner of the modeless windows (none when the host
+    /// shows no window).
     /// </summary>
     public static class WindowHelper
     {
         public static IWin32Window HWndRevit
         {
-            get { return new NativeWindowHandle(Process.GetCurrentProcess().MainWindowHandle); }
+            get
+            {
+                IntPtr handle = Process.GetCurrentProcess().MainWindowHandle;
+                return handle == IntPtr.Zero ? null : new NativeWindowHandle(handle);
+            }
         }
 
         private class NativeWindowHandle : IWin32Window

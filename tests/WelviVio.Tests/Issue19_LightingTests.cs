@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using DocumentFormat.OpenXml.Packaging;
+using WelviVio.Revit.MEP.Calculator;
+using WelviVio.Revit.MEP.Electric.Calculator;
+using WelviVio.Revit.MEP.Electric.Calculator.Command;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>
+    /// 015's lighting calculation. CmdIllCalculate, CmdRoomTypeManager and CmdLightSourceLibrary
+    /// open a modal window first, so their jobs run from the code behind it: the level page's
+    /// calculation (its 计算 button), the tag write-back (on closing), the room type's OK.
+    /// CmdCaculateCheck opens a modeless window and runs through its external event.
+    /// </summary>
+    public class Issue19_LightingTests
+    {
+        /// <summary>The ceiling lamp of the electric family library (its use-factor table is by RCR).</summary>
+        private static readonly Guid CeilingLamp = new Guid("218eb125-bc54-554f-8d63-f65ee83747e7");
+
+        private static IllCalData Office()
+        {
+            IllCalData data = new IllCalData();
+            data.roomData.RoomArea = 40;
+            data.roomData.RoomPerimeter = 26;
+            data.roomData.WallPerimeter = 26;
+            data.roomData.RoomHeight = 3;
+            data.roomData.InstallHeight = 3;
+            data.roomData.WorkHeight = 0.75;
+            data.lampData.GUID = CeilingLamp;
+            data.lampData.MaintenanceFactor = 0.8;
+            data.lampData.BallastPower = 4;
+            data.lightSourceData.Number = 2;
+            data.lightSourceData.LuminousFlux = 2600;
+            data.lightSourceData.Power = 28;
+            return data;
+        }
+
+        private static AnnotationSymbol RoomTag(Document doc, int calState, string luxChecked)
+        {
+            AnnotationSymbol tag = new AnnotationSymbol { Name = "房间照明标记", Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_GenericAnnotation) };
+            foreach (string name in new[] { "房间编号", "房间名称", "灯具GUID", "灯具类型", "灯具名称", "灯具规格", "光源类型", "光源型号", "照度校核", "功率密度校核" })
+            {
+                tag.AddParameter(name, StorageType.String, "");
+            }
+            foreach (string name in new[] { "房间高度", "工作面高度", "安装高度", "顶棚反射系数", "墙上部反射系数", "墙下部反射系数", "地面反射系数", "标准照度", "标准功率密度",
+                "房间周长", "墙周长", "维护系数", "利用系数", "镇流器", "光源功率", "光通量", "照度", "功率密度", "换算功率密度" })
+            {
+                tag.AddParameter(name, StorageType.Double, 0.0);
+            }
+            tag.AddParameter("房间计算状态", StorageType.Integer, calState);
+            tag.AddParameter("光源数量", StorageType.Integer, 0);
+            tag.AddParameter("灯具套数", StorageType.Integer, 0);
+            tag.get_Parameter("房间编号").Set("101");
+            tag.get_Parameter("房间名称").Set("办公室");
+            tag.get_Parameter("标准照度").Set(300.0);
+            tag.get_Parameter("照度").Set(314.0);
+            tag.get_Parameter("照度校核").Set(luxChecked);
+            doc.AddElement(tag);
+            return tag;
+        }
+
+        private static Document PlanDocument()
+        {
+            Document doc = new Document();
+            Level level = new Level { Name = "1F" };
+            doc.AddElement(level);
+            ViewPlan plan = new ViewPlan { Name = "1F", GenLevel = level };
+            doc.AddElement(plan);
+            doc.ActiveView = plan;
+            return doc;
+        }
+
+        [Fact]
+        public void IllCalculate_LevelPageCalculatesUseFactorLampsIlluminanceAndPowerDensity()
+        {
+            DlgIllCalData page = new DlgIllCalData(TestHost.Open(PlanDocument()));
+            IllCalData data = Office();
+
+            Assert.True(page.Calculate(data));
+
+            // RCR = 2.5 × 26 × 2.25 / 40 = 3.66; ceiling 70, wall 50, floor 22 (table's 20):
+            // between RCR 3 (0.65) and 4 (0.58).
+            Assert.Equal(0.604, data.lampData.UseFactor, 3);
+            Assert.Equal(5, data.calResultData.LampNumber);
+            Assert.Equal(5 * 2 * 2600 * data.lampData.UseFactor * 0.8 / 40, data.calResultData.Lux, 6);
+            Assert.Equal(5 * (2 * 28 + 4) / 40.0, data.calResultData.Lpd, 6);
+            Assert.Equal(CheckedState.eMeet, data.calResultData.LuxChecked);
+            Assert.Equal(CheckedState.eMeet, data.calResultData.LpdChecked);
+            Assert.Equal(RoomCalState.eCaled, data.roomData.CalState);
+        }
+
+        [Fact]
+        public void IllCalculate_LampNotInTheLibraryIsNotCalculated()
+        {
+            DlgIllCalData page = new DlgIllCalData(TestHost.Open(PlanDocument()));
+            IllCalData data = Office();
+            data.lampData.GUID = Guid.NewGuid();
+
+            Assert.False(page.Calculate(data));
+            Assert.Equal("未找到选择的灯具族！", data.CalculateErrorInformation.Single());
+            Assert.Equal(RoomCalState.eDefault, data.roomData.CalState);
+        }
+
+        [Fact]
+        public void FindUseFactor_ByTableNameAndUnknownTable()
+        {
+            double useFactor = 0;
+            RoomData room = Office().roomData;
+            Assert.True(new FindUseFactor("吸顶灯", room, "2014").GetUseFactor(ref useFactor));
+            Assert.Equal(0.604, useFactor, 3);
+
+            FindUseFactor unknown = new FindUseFactor("无此表", room, "2014");
+            Assert.False(unknown.GetUseFactor(ref useFactor));
+            Assert.StartsWith("获取灯具利用系数失败", unknown.ErrorDescription);
+        }
+
+        [Fact]
+        public void IllCalculate_ChecksAgainstTheStandard()
+        {
+            RoomData room = new RoomData { RoomArea = 20, Lux = 300, Lpd = 11 };
+            LampData lamp = new LampData { UseFactor = 0.6, MaintenanceFactor = 0.8, BallastPower = 4 };
+            LightSourceData source = new LightSourceData { Number = 2, LuminousFlux = 3000, Power = 28 };
+
+            IllCalculate byCount = new IllCalculate(room, lamp, source, IllCalType.eIllCal);
+            byCount.Cal();
+            Assert.Equal(3, byCount.ResultData.LampNumber);
+            Assert.Equal(432, byCount.ResultData.Lux, 6);
+            Assert.Equal(6.25, byCount.ResultData.LpdEx, 6);
+
+            // A given lamp count is checked as it is: one lamp lights 144 lx, below 300.
+            IllCalculate check = new IllCalculate(room, lamp, source, IllCalType.eIllCheck, 1);
+            check.Cal();
+            Assert.Equal(CheckedState.eNoMeet, check.ResultData.LuxChecked);
+
+            // Without a power-density standard the density always meets it.
+            room.Lpd = 0;
+            IllCalculate noStandard = new IllCalculate(room, lamp, source, IllCalType.eIllCal, 0);
+            noStandard.Cal();
+            Assert.Equal(CheckedState.eMeet, noStandard.ResultData.LpdChecked);
+        }
+
+        [Fact]
+        public void IllCalculate_ClosingWritesTheCalculationToTheRoomTag()
+        {
+            Document doc = PlanDocument();
+            AnnotationSymbol tag = RoomTag(doc, 0, "");
+            UIApplication uiApp = TestHost.Open(doc);
+            IllCalData data = Office();
+            new DlgIllCalData(uiApp).Calculate(data);
+            data.roomData.RoomTagID = tag.Id;
+
+            new SelectionTagUtility(uiApp).WriteTag(data);
+
+            Assert.Equal(1, tag.get_Parameter("房间计算状态").AsInteger());
+            Assert.Equal(5, tag.get_Parameter("灯具套数").AsInteger());
+            Assert.Equal(data.calResultData.Lux, tag.get_Parameter("照度").AsDouble(), 6);
+            Assert.Equal("满足", tag.get_Parameter("照度校核").AsString());
+            Assert.Equal(CeilingLamp.ToString(), tag.get_Parameter("灯具GUID").AsString());
+        }
+
+        [Fact]
+        public void IllCalculate_WordReportHoldsEachCalculatedRoom()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "Issue19Word" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("WORD_STANDIN_FOLDER", folder);
+            IllCalData data = Office();
+            data.roomData.RoomName = "办公室";
+            new DlgIllCalData(TestHost.Open(PlanDocument())).Calculate(data);
+            IllCalData notCalculated = Office();
+            notCalculated.roomData.RoomName = "走廊";
+
+            Type writeWord = typeof(IllCalData).Assembly.GetType("WelviVio.Revit.MEP.Calculator.WriteWord");
+            object report = Activator.CreateInstance(writeWord);
+            writeWord.GetField("IllCalDataSet").SetValue(report, new List<IllCalData> { data, notCalculated });
+            writeWord.GetMethod("Run").Invoke(report, null);
+
+            string file = Directory.GetFiles(folder, "*.docx").Single();
+            using (WordprocessingDocument document = WordprocessingDocument.Open(file, false))
+            {
+                string text = document.MainDocumentPart.Document.Body.InnerText;
+                Assert.Contains("房间名称:办公室", text);
+                Assert.DoesNotContain("走廊", text);
+                Assert.Contains("采用本灯具:5套", text);
+                Assert.Contains("计算照度达到平均照度要求", text);
+            }
+        }
+
+        [Fact]
+        public void CaculateCheck_ListsTheProjectsRoomTagsWithTheirChecks()
+        {
+            Document doc = PlanDocument();
+            RoomTag(doc, 1, "满足");
+            RoomTag(doc, 0, "");
+            UIApplication uiApp = TestHost.Open(doc);
+            string message;
+            Assert.Equal(Result.Succeeded, TestHost.Run(new CmdCaculateCheck(), doc, out message));
+
+            RequestHandler handler = new RequestHandler();
+            handler.Request.Make(HYElectricCommon.RequestId.CurrentsProject);
+            handler.Execute(uiApp);
+
+            Assert.Equal(2, CaculateCount.Results.Count);
+            Assert.Equal(CheckedState.eMeet, CaculateCount.Results[0].LuxCaculate);
+            Assert.Equal("314.00", CaculateCount.Results[0].ActualIllumi);
+            Assert.Equal(101, CaculateCount.Results[0].RoomNum);
+            Assert.Equal("房间未进行照度计算", CaculateCount.Results[1].ErrorLog);
+        }
+
+        [Fact]
+        public void RoomTypeManager_OkTakesTheStandardsRow()
+        {
+            using (CaculatRoomTypeManage dlg = new CaculatRoomTypeManage(""))
+            {
+                Assert.True(dlg.SelectType("2"));
+            }
+            Assert.Equal("办公建筑", BuidingTypeClass.BuidingType);
+            Assert.Equal("高档办公室", BuidingTypeClass.DataList1.Place);
+            Assert.Equal("500", BuidingTypeClass.DataList1.Illuminancestandard);
+            Assert.False(BuidingTypeClass.GetDataToCreateRoom("99"));
+        }
+    }
+}
