@@ -801,7 +801,7 @@ namespace Assist
     /// <summary>
     /// 通用辅助函数: unit and angle conversions, the install folder and the current view's level.
     /// </summary>
-    public class AssistFunc
+    public partial class AssistFunc
     {
         /// <summary>
         /// 毫米转英尺 (Revit internal units are feet).

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using WelviVio.LIB;
+using Assist;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
@@ -54,9 +55,9 @@ namespace WelviVio.Revit.MEP.Calculator
         public DlgCreateRoomTag(ExternalCommandData cmmandData)
         {
             InitializeComponent();
-            this.btnAdd.Image = Resource.GetImage("AddNew16");
-            this.btnModify.Image = Resource.GetImage("modify16");
-            this.btnDelete.Image = Resource.GetImage("delete16");
+            this.btnAdd.Image = Resources.GetImage("AddNew16");
+            this.btnModify.Image = Resources.GetImage("modify16");
+            this.btnDelete.Image = Resources.GetImage("delete16");
             this.commData = cmmandData;
             this.sysDB = null;
             this._selectDbFamily = null;
@@ -67,7 +68,7 @@ namespace WelviVio.Revit.MEP.Calculator
         /// </summary>
         private void DlgCreateRoomTag_Load(object sender, EventArgs e)
         {
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
             LoadFamiy();
             xmlInfo = new XmlInfo();
             // The list is static, so all instances of this dialog share it. It is reloaded on
@@ -376,7 +377,7 @@ namespace WelviVio.Revit.MEP.Calculator
         {
             try
             { 
-                sysDB = FamilyLibDatabase.GetSqliteDB(SubjectType.电气, commData.Application.Application.VersionNumber);
+                sysDB = FamilyLibDatabase.GetSqliteDB(SubjectType.Electric, commData.Application.Application.VersionNumber);
                 DbCategory dbc = sysDB.CategoryTable["电气标记"]["房间照明标记"];
                 List<DbFamily> lDF = dbc.GetAllFamilies(false);
                 // The first family in the category is used. Any failure here, including an empty
@@ -431,9 +432,9 @@ namespace WelviVio.Revit.MEP.Calculator
                     }
                     IList<Element> listSpace = RevitFilter.GetElementByCategory(document, BuiltInCategory.OST_MEPSpaces).ToElements();
                     IList<Space> listSpaceOld = new List<Space>();
-                    foreach (Element e in listSpace)
+                    foreach (Element spaceElement in listSpace)
                     {
-                        Space space = e as Space;
+                        Space space = spaceElement as Space;
                         // Only spaces with boundary segments count as existing. A room whose only
                         // space is unbounded gets a temporary space below.
                         if (space != null && space.GetBoundarySegments(new SpatialElementBoundaryOptions()).Count > 0)
@@ -802,18 +803,18 @@ namespace WelviVio.Revit.MEP.Calculator
         {
             // For a wall that is neither straight nor an arc, the zero point is returned.
             XYZ NewPos = new XYZ();
-            if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.STRAIGHT_TYPE)
+            if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.eLineWall)
             {
                 XYZ pos0 = WallAssistFunc.GetStartPt(wall);
                 XYZ pos1 = WallAssistFunc.GetEndPt(wall);
                 XYZ wallDir = (pos1 - pos0).Normalize();
                 // Rotating the wall direction 90° about Z gives the horizontal normal of a
                 // straight wall. dir picks the side.
-                Transform trans = Transform.CreateRotation(XYZ.Zero, XYZ.BasisZ, Math.PI / 2);//90度
+                Transform trans = Transform.CreateRotation(XYZ.BasisZ, Math.PI / 2);//90度
                 wallDir = trans.OfVector(wallDir);//垂直墙方向向量
                 NewPos = OriPos + wallDir * dir * AssistFunc.mmToFeet(WallAssistFunc.GetWallThick(m_doc, wall) * 1.5);//按方向数偏移
             }
-            else if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.ARC_TYPE)
+            else if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.eArcWall)
             {
                 LocationCurve lc = wall.Location as LocationCurve;
                 Arc arc = lc.Curve as Arc;

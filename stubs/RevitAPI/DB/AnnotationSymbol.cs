@@ -1,12 +1,7 @@
-// Stand-in for the CAD program's API: a generic annotation placed in a view (its family
-// instance), and its type.
+// Stand-in for the CAD program's API: an annotation (legend) symbol placed in one view.
 namespace Autodesk.Revit.DB
 {
     public class AnnotationSymbol : FamilyInstance
-    {
-    }
-
-    public class AnnotationSymbolType : FamilySymbol
     {
     }
 }

@@ -131,7 +131,7 @@ namespace Autodesk.Revit.DB
         public void Activate() { IsActive = true; }
     }
 
-    public class Instance : Element
+    public partial class Instance : Element
     {
         public Transform GetTransform()
         {
