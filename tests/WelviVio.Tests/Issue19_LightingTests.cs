@@ -212,6 +212,55 @@ namespace WelviVio.Tests
             Assert.Equal("房间未进行照度计算", CaculateCount.Results[1].ErrorLog);
         }
 
+        /// <summary>
+        /// CmdCreateRoomTag's dialog reports its outcome in a message box, so its rules are run:
+        /// the room keywords (shipped, then the user's copy) and the space made for a room.
+        /// </summary>
+        [Fact]
+        public void CreateRoomTag_RoomKeywordsAreCopiedForTheUserAndSaved()
+        {
+            string userFile = Path.Combine(Path.Combine(Assist.AssistFunc.GetAppRootPath(), "UserWork"), "RoomKeyword.xml");
+            File.Delete(userFile);
+            try
+            {
+                List<RoomType> shipped = new XmlInfo().LoadRoomTypeData();
+                Assert.Equal("办公室,办公", shipped[0].KeyName);
+                Assert.Equal("1", shipped[0].TypeID);
+
+                shipped[0].KeyName = "办公室,办公,工作室";
+                new XmlInfo().SaveSpaceKeyword(shipped);
+                Assert.Equal("办公室,办公,工作室", new XmlInfo().LoadRoomTypeData()[0].KeyName);
+            }
+            finally
+            {
+                File.Delete(userFile);
+            }
+        }
+
+        [Fact]
+        public void CreateRoomTag_SpaceIsMadeForTheRoomAndFoundByItsId()
+        {
+            Document doc = PlanDocument();
+            Level level = doc.Elements.OfType<Level>().Single();
+            Autodesk.Revit.DB.Architecture.Room room = new Autodesk.Revit.DB.Architecture.Room { Name = "办公室 101", LevelId = level.Id, Location = new LocationPoint(new XYZ(10, 20, 0)) };
+            doc.AddElement(room);
+            AnnotationSymbol tag = RoomTag(doc, 0, "");
+            tag.AddParameter("房间ID", StorageType.String, room.Id.ToString());
+
+            Autodesk.Revit.DB.Mechanical.Space space;
+            using (Transaction transaction = new Transaction(doc, "space"))
+            {
+                transaction.Start();
+                space = Common.CreatSpace(doc, room);
+                transaction.Commit();
+            }
+
+            Assert.Equal("办公室", space.Name);
+            Assert.Equal(room.Id.ToString(), space.get_Parameter("房间ID").AsString());
+            Assert.Equal(10, ((LocationPoint)space.Location).Point.X, 6);
+            Assert.Same(tag, Common.IsExsitTag(room, new List<AnnotationSymbol> { RoomTag(doc, 0, ""), tag }));
+        }
+
         [Fact]
         public void RoomTypeManager_OkTakesTheStandardsRow()
         {

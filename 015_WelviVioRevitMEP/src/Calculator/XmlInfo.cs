@@ -11,8 +11,8 @@ namespace WelviVio.Revit.MEP.Calculator
     /// </summary>
     public class XmlInfo
     {
-        private string xmlFilePath = Assist.AssistFunc.GetAppRootPath() + "\\UserWork\\RoomKeyword.xml";
-        private string backupxmlFilePath = Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\RoomKeyword.xml";
+        private string xmlFilePath = (Assist.AssistFunc.GetAppRootPath() + "\\UserWork\\RoomKeyword.xml").Replace('\\', Path.DirectorySeparatorChar);
+        private string backupxmlFilePath = (Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\RoomKeyword.xml").Replace('\\', Path.DirectorySeparatorChar);
         private XmlDocument xmlDoc;
         private XmlNode xmlNode;
 
@@ -24,6 +24,7 @@ namespace WelviVio.Revit.MEP.Calculator
                 // AppendAllText creates the user file with the full shipped content. This branch
                 // runs only when the file is absent, so an existing user file is never appended
                 // to.
+                Directory.CreateDirectory(Path.GetDirectoryName(xmlFilePath));
                 File.AppendAllText(xmlFilePath, File.ReadAllText(backupxmlFilePath));
             }
 
