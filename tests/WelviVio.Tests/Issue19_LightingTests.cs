@@ -41,45 +41,16 @@ namespace WelviVio.Tests
             return data;
         }
 
-        private static AnnotationSymbol RoomTag(Document doc, int calState, string luxChecked)
+        /// <summary>A plan of level 1F with two rooms and their lighting tags: 10 calculated, 11 not.</summary>
+        private static Document Model()
         {
-            AnnotationSymbol tag = new AnnotationSymbol { Name = "房间照明标记", Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_GenericAnnotation) };
-            foreach (string name in new[] { "房间编号", "房间名称", "灯具GUID", "灯具类型", "灯具名称", "灯具规格", "光源类型", "光源型号", "照度校核", "功率密度校核" })
-            {
-                tag.AddParameter(name, StorageType.String, "");
-            }
-            foreach (string name in new[] { "房间高度", "工作面高度", "安装高度", "顶棚反射系数", "墙上部反射系数", "墙下部反射系数", "地面反射系数", "标准照度", "标准功率密度",
-                "房间周长", "墙周长", "维护系数", "利用系数", "镇流器", "光源功率", "光通量", "照度", "功率密度", "换算功率密度" })
-            {
-                tag.AddParameter(name, StorageType.Double, 0.0);
-            }
-            tag.AddParameter("房间计算状态", StorageType.Integer, calState);
-            tag.AddParameter("光源数量", StorageType.Integer, 0);
-            tag.AddParameter("灯具套数", StorageType.Integer, 0);
-            tag.get_Parameter("房间编号").Set("101");
-            tag.get_Parameter("房间名称").Set("办公室");
-            tag.get_Parameter("标准照度").Set(300.0);
-            tag.get_Parameter("照度").Set(314.0);
-            tag.get_Parameter("照度校核").Set(luxChecked);
-            doc.AddElement(tag);
-            return tag;
-        }
-
-        private static Document PlanDocument()
-        {
-            Document doc = new Document();
-            Level level = new Level { Name = "1F" };
-            doc.AddElement(level);
-            ViewPlan plan = new ViewPlan { Name = "1F", GenLevel = level };
-            doc.AddElement(plan);
-            doc.ActiveView = plan;
-            return doc;
+            return ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue19_LightingTests).Assembly.Location), "Models", "Issue19_Lighting.model.xml"));
         }
 
         [Fact]
         public void IllCalculate_LevelPageCalculatesUseFactorLampsIlluminanceAndPowerDensity()
         {
-            DlgIllCalData page = new DlgIllCalData(TestHost.Open(PlanDocument()));
+            DlgIllCalData page = new DlgIllCalData(TestHost.Open(Model()));
             IllCalData data = Office();
 
             Assert.True(page.Calculate(data));
@@ -98,7 +69,7 @@ namespace WelviVio.Tests
         [Fact]
         public void IllCalculate_LampNotInTheLibraryIsNotCalculated()
         {
-            DlgIllCalData page = new DlgIllCalData(TestHost.Open(PlanDocument()));
+            DlgIllCalData page = new DlgIllCalData(TestHost.Open(Model()));
             IllCalData data = Office();
             data.lampData.GUID = Guid.NewGuid();
 
@@ -148,8 +119,8 @@ namespace WelviVio.Tests
         [Fact]
         public void IllCalculate_ClosingWritesTheCalculationToTheRoomTag()
         {
-            Document doc = PlanDocument();
-            AnnotationSymbol tag = RoomTag(doc, 0, "");
+            Document doc = Model();
+            AnnotationSymbol tag = (AnnotationSymbol)doc.GetElement(new ElementId(11));
             UIApplication uiApp = TestHost.Open(doc);
             IllCalData data = Office();
             new DlgIllCalData(uiApp).Calculate(data);
@@ -171,7 +142,7 @@ namespace WelviVio.Tests
             Environment.SetEnvironmentVariable("WORD_STANDIN_FOLDER", folder);
             IllCalData data = Office();
             data.roomData.RoomName = "办公室";
-            new DlgIllCalData(TestHost.Open(PlanDocument())).Calculate(data);
+            new DlgIllCalData(TestHost.Open(Model())).Calculate(data);
             IllCalData notCalculated = Office();
             notCalculated.roomData.RoomName = "走廊";
 
@@ -194,9 +165,7 @@ namespace WelviVio.Tests
         [Fact]
         public void CaculateCheck_ListsTheProjectsRoomTagsWithTheirChecks()
         {
-            Document doc = PlanDocument();
-            RoomTag(doc, 1, "满足");
-            RoomTag(doc, 0, "");
+            Document doc = Model();
             UIApplication uiApp = TestHost.Open(doc);
             string message;
             Assert.Equal(Result.Succeeded, TestHost.Run(new CmdCaculateCheck(), doc, out message));
@@ -240,12 +209,8 @@ namespace WelviVio.Tests
         [Fact]
         public void CreateRoomTag_SpaceIsMadeForTheRoomAndFoundByItsId()
         {
-            Document doc = PlanDocument();
-            Level level = doc.Elements.OfType<Level>().Single();
-            Autodesk.Revit.DB.Architecture.Room room = new Autodesk.Revit.DB.Architecture.Room { Name = "办公室 101", LevelId = level.Id, Location = new LocationPoint(new XYZ(10, 20, 0)) };
-            doc.AddElement(room);
-            AnnotationSymbol tag = RoomTag(doc, 0, "");
-            tag.AddParameter("房间ID", StorageType.String, room.Id.ToString());
+            Document doc = Model();
+            Autodesk.Revit.DB.Architecture.Room room = (Autodesk.Revit.DB.Architecture.Room)doc.GetElement(new ElementId(3));
 
             Autodesk.Revit.DB.Mechanical.Space space;
             using (Transaction transaction = new Transaction(doc, "space"))
@@ -256,9 +221,10 @@ namespace WelviVio.Tests
             }
 
             Assert.Equal("办公室", space.Name);
-            Assert.Equal(room.Id.ToString(), space.get_Parameter("房间ID").AsString());
+            Assert.Equal("3", space.get_Parameter("房间ID").AsString());
             Assert.Equal(10, ((LocationPoint)space.Location).Point.X, 6);
-            Assert.Same(tag, Common.IsExsitTag(room, new List<AnnotationSymbol> { RoomTag(doc, 0, ""), tag }));
+            List<AnnotationSymbol> tags = doc.Elements.OfType<AnnotationSymbol>().Reverse().ToList();
+            Assert.Equal(10, Common.IsExsitTag(room, tags).Id.IntegerValue);
         }
 
         [Fact]
