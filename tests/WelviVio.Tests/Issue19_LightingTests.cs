@@ -5,6 +5,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using DocumentFormat.OpenXml.Packaging;
+using SolneRio.DataManager;
 using WelviVio.Revit.MEP.Calculator;
 using WelviVio.Revit.MEP.Electric.Calculator;
 using WelviVio.Revit.MEP.Electric.Calculator.Command;
@@ -225,6 +226,18 @@ namespace WelviVio.Tests
             Assert.Equal(10, ((LocationPoint)space.Location).Point.X, 6);
             List<AnnotationSymbol> tags = doc.Elements.OfType<AnnotationSymbol>().Reverse().ToList();
             Assert.Equal(10, Common.IsExsitTag(room, tags).Id.IntegerValue);
+        }
+
+        [Fact]
+        public void CreateRoomTag_TagFamilyComesFromTheElectricLibrary()
+        {
+            Document doc = Model();
+            DbFamily family = FamilyLibDatabase.GetSqliteDB(SubjectType.Electric, "2014").CategoryTable["电气标记"]["房间照明标记"].GetAllFamilies(false)[0];
+
+            Family loaded = family.Load(doc);
+
+            Assert.Equal("HY_房间照明标记", loaded.Name);
+            Assert.IsType<AnnotationSymbolType>(loaded.Symbols.Cast<FamilySymbol>().Single());
         }
 
         [Fact]
