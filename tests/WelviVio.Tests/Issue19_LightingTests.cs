@@ -68,6 +68,24 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void IllCalculate_PickedRoomTagsBecomeRowsOfTheLevelPage()
+        {
+            Document doc = Model();
+            UIApplication uiApp = TestHost.Open(doc);
+            DlgIllCalData page = new DlgIllCalData(uiApp);
+            SelectionTagUtility utility = new SelectionTagUtility(uiApp);
+
+            utility.InsertNewRow(page, (AnnotationSymbol)doc.GetElement(new ElementId(10)));
+            utility.InsertNewRow(page, (AnnotationSymbol)doc.GetElement(new ElementId(11)));
+
+            Assert.Equal(2, page.dgvRoomData.Rows.Count);
+            Assert.Equal(1, page.dgvRoomData.CurrentRow.Index);
+            Assert.Equal(new[] { 1, 2 }, page.illCalDataSet.listIllCalData.Select(d => d.roomData.RoomIndex));
+            Assert.Equal(RoomCalState.eCaled, page.illCalDataSet.listIllCalData[0].roomData.CalState);
+            Assert.Same(page.illCalDataSet.listIllCalData[1], page.illCalDataSet.activeIllCalData);
+        }
+
+        [Fact]
         public void IllCalculate_LampNotInTheLibraryIsNotCalculated()
         {
             DlgIllCalData page = new DlgIllCalData(TestHost.Open(Model()));

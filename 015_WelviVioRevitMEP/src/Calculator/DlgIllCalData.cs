@@ -51,15 +51,22 @@ namespace WelviVio.Revit.MEP.Calculator
             dgvRoomData.Columns.Add("RoomHeight", "房间高度(m)");
             dgvRoomData.Columns.Add("WorkHeight", "工作面高度(m)");
             dgvRoomData.Columns.Add("InstallHeight", "安装高度(m)");
+            dgvRoomData.Columns.Add("CeilingFactor", "顶棚反射比(%)");
+            dgvRoomData.Columns.Add("WallUpFactor", "墙上部反射比(%)");
+            dgvRoomData.Columns.Add("WallDownFactor", "墙下部反射比(%)");
+            dgvRoomData.Columns.Add("FloorFactor", "地面反射比(%)");
             dgvRoomData.Columns.Add("StandardLux", "标准照度(lx)");
             dgvRoomData.Columns.Add("StandardLpd", "标准功率密度(W/m²)");
             dgvRoomData.Columns.Add("LampNumber", "灯具套数");
             dgvRoomData.Columns.Add("Lux", "照度(lx)");
             dgvRoomData.Columns.Add("Lpd", "功率密度(W/m²)");
             dgvRoomData.SelectionChanged += dgvRoomData_SelectionChanged;
+            dgvRoomData.CellClick += dgvRoomData_CellClick;
             foreach (ComboBox cmb in new[] { cmbCeilingFactor, cmbWallUpFactor, cmbWallDownFactor, cmbGroundFactor })
             {
                 cmb.Visible = false;
+                cmb.DropDownStyle = ComboBoxStyle.DropDownList;
+                cmb.SelectionChangeCommitted += cmbFactor_SelectionChangeCommitted;
             }
             btnIllAndPower.Visible = false;
             btnIllAndPower.Text = "...";
@@ -88,8 +95,14 @@ namespace WelviVio.Revit.MEP.Calculator
                 RoomData room = data.roomData;
                 CalResultData result = data.calResultData;
                 dgvRoomData.Rows.Add(room.RoomIndex, room.RoomNumber, room.RoomName, room.RoomArea.ToString("0.00"), room.RoomHeight.ToString("0.00"),
-                    room.WorkHeight.ToString("0.00"), room.InstallHeight.ToString("0.00"), room.Lux.ToString("0"), room.Lpd.ToString("0.0"),
-                    result.LampNumber, result.Lux.ToString("0.00"), result.Lpd.ToString("0.00"));
+                    room.WorkHeight.ToString("0.00"), room.InstallHeight.ToString("0.00"), room.CeilingFactor, room.WallUpFactor, room.WallDownFactor, room.FloorFactor,
+                    room.Lux.ToString("0"), room.Lpd.ToString("0.0"), result.LampNumber, result.Lux.ToString("0.00"), result.Lpd.ToString("0.00"));
+            }
+            // The room being worked on stays the current row.
+            int index = illCalDataSet.listIllCalData.IndexOf(illCalDataSet.activeIllCalData);
+            if (index >= 0)
+            {
+                dgvRoomData.CurrentCell = dgvRoomData.Rows[index].Cells[0];
             }
         }
 
@@ -201,6 +214,73 @@ namespace WelviVio.Revit.MEP.Calculator
             RefreshCurrentLampParam();
             RefreshCurrentLightSourceParam();
             RefreshCurrentCalData();
+        }
+
+        /// <summary>
+        /// 表内编辑：反射比列弹出反射比下拉框（顶棚、墙面取顶棚反射比表，地面取地面反射比表），
+        /// 标准照度、功率密度列弹出选标准按钮
+        /// </summary>
+        private void dgvRoomData_CellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            foreach (ComboBox cmb in new[] { cmbCeilingFactor, cmbWallUpFactor, cmbWallDownFactor, cmbGroundFactor })
+            {
+                cmb.Visible = false;
+            }
+            btnIllAndPower.Visible = false;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+            {
+                return;
+            }
+            string column = dgvRoomData.Columns[e.ColumnIndex].Name;
+            System.Drawing.Rectangle cell = dgvRoomData.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
+            if (column == "StandardLux" || column == "StandardLpd")
+            {
+                btnIllAndPower.SetBounds(cell.Right - 20, cell.Top, 20, cell.Height);
+                btnIllAndPower.Visible = true;
+                btnIllAndPower.BringToFront();
+                return;
+            }
+            ComboBox editor = column == "CeilingFactor" ? cmbCeilingFactor : column == "WallUpFactor" ? cmbWallUpFactor
+                : column == "WallDownFactor" ? cmbWallDownFactor : column == "FloorFactor" ? cmbGroundFactor : null;
+            if (editor == null)
+            {
+                return;
+            }
+            HYElectricCommon.SqLiteHelper.SqlLiteDatabase("Data Source=" + Assist.AssistFunc.GetAppRootPath() + "\\Data\\IlluminanceCal.db3");
+            DataTable table = HYElectricCommon.Database.ExecQuery("select [RefFactor], [Describe] from [" + (editor == cmbGroundFactor ? "GroundRef" : "CeilingRef") + "]");
+            editor.Items.Clear();
+            foreach (DataRow row in table.Rows)
+            {
+                editor.Items.Add(new ReflectionFactorData { Describe = row[1] + " :" + row[0], Value = Convert.ToDouble(row[0]) });
+            }
+            editor.Bounds = cell;
+            editor.Visible = true;
+            editor.BringToFront();
+        }
+
+        private void cmbFactor_SelectionChangeCommitted(object sender, EventArgs e)
+        {
+            ComboBox editor = (ComboBox)sender;
+            RoomData room = CurrentData().roomData;
+            double value = ((ReflectionFactorData)editor.SelectedItem).Value;
+            if (editor == cmbCeilingFactor)
+            {
+                room.CeilingFactor = value;
+            }
+            else if (editor == cmbWallUpFactor)
+            {
+                room.WallUpFactor = value;
+            }
+            else if (editor == cmbWallDownFactor)
+            {
+                room.WallDownFactor = value;
+            }
+            else
+            {
+                room.FloorFactor = value;
+            }
+            editor.Visible = false;
+            RefreshDataGridView();
         }
 
         private void btnCalculate_Click(object sender, EventArgs e)
