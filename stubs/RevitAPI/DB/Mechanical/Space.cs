@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
+// Stand-in for the CAD program's API: an MEP space, a spatial element whose values are its parameters.
 namespace Autodesk.Revit.DB.Mechanical
 {
     public class Space : SpatialElement
