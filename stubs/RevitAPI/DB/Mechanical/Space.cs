@@ -1,10 +1,10 @@
-// Stand-in for the CAD program's API: MEP spaces. The stand-in's way to give a space its boundary
-// is BoundaryLoops (closed loops of segments, each with the element that bounds it).
+// Stand-in for the CAD program's API: an MEP space, a spatial element whose values are its parameters.
+// The stand-in's way to give a space its boundary is BoundaryLoops (closed loops of segments, each
+// with the element that bounds it).
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
-// Stand-in for the CAD program's API: an MEP space, a spatial element whose values are its parameters.
 namespace Autodesk.Revit.DB.Mechanical
 {
     public class Space : SpatialElement
