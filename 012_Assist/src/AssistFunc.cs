@@ -791,7 +791,10 @@ namespace Assist
         ePartOverlap,
         e1Cover2,
         e2Cover1,
-        eOverlap
+        eOverlap,
+        OT_Independent,
+        OT_Contain,
+        OT_Intercross
     }
     #endregion
 }
@@ -857,7 +860,7 @@ namespace Assist
         }
     }
 
-    public class CurveAssistFunc
+    public partial class CurveAssistFunc
     {
         /// <summary>
         /// 曲线上距离点最近的点. With extend the curve is taken as unbound; without it, a point whose
@@ -880,7 +883,7 @@ namespace Assist
         }
     }
 
-    public class ArcAssistFunc
+    public partial class ArcAssistFunc
     {
         /// <summary>
         /// 圆弧是否为顺时针 (seen from above).
