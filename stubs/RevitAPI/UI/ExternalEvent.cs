@@ -48,10 +48,5 @@ namespace Autodesk.Revit.UI
             s_raised.Clear();
             foreach (ExternalEvent e in raised) e.m_handler.Execute(app);
         }
-
-        public void Dispose()
-        {
-            s_raised.Remove(this);
-        }
     }
 }
