@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
@@ -350,6 +351,70 @@ namespace WelviVio.HVAC
                 dim = result.XYZPoint;
             }
             return dim;
+        }
+    
+        /// <summary>
+        /// 沿线布置点（按数量）: count points along the line, spaced evenly, the first and last ratio
+        /// times the spacing from the line's ends (the spacing is length / (count - 1 + 2 * ratio)),
+        /// from the end nearer the picked point; each at height z. One point with ratio 0 stands in
+        /// the middle.
+        /// </summary>
+        public List<XYZ> GetLayLineXYZList(XYZ pickPoint, int count, double ratio, double z)
+        {
+            double parts = count - 1 + 2 * ratio;
+            double length = GetLayLineLength();
+            double spacing = parts > 0 ? length / parts : 0;
+            double side = parts > 0 ? ratio * spacing : length / 2;
+            List<double> stations = new List<double>();
+            for (int i = 0; i < count; i++)
+            {
+                stations.Add(side + i * spacing);
+            }
+            return GetLayLinePoints(pickPoint, stations, z);
+        }
+
+        /// <summary>
+        /// 沿线布置点（按间距）: the first point distanceSide from the end nearer the picked point,
+        /// then one every distance while it stays distanceSide or more from the other end; each at
+        /// height z.
+        /// </summary>
+        public List<XYZ> GetLayLineXYZList(XYZ pickPoint, double distance, double distanceSide, double z)
+        {
+            double length = GetLayLineLength();
+            List<double> stations = new List<double>();
+            for (double station = distanceSide; station <= length - distanceSide + 1e-9; station += distance)
+            {
+                stations.Add(station);
+                if (distance <= 0)
+                {
+                    break;
+                }
+            }
+            return GetLayLinePoints(pickPoint, stations, z);
+        }
+
+        private double GetLayLineLength()
+        {
+            return new XYZ(endPoint.X - startPoint.X, endPoint.Y - startPoint.Y, 0).GetLength();
+        }
+
+        private List<XYZ> GetLayLinePoints(XYZ pickPoint, List<double> stations, double z)
+        {
+            XYZ from = startPoint;
+            XYZ to = endPoint;
+            if (pickPoint != null && new XYZ(pickPoint.X - endPoint.X, pickPoint.Y - endPoint.Y, 0).GetLength()
+                < new XYZ(pickPoint.X - startPoint.X, pickPoint.Y - startPoint.Y, 0).GetLength())
+            {
+                from = endPoint;
+                to = startPoint;
+            }
+            XYZ direction = new XYZ(to.X - from.X, to.Y - from.Y, 0).Normalize();
+            List<XYZ> points = new List<XYZ>();
+            foreach (double station in stations)
+            {
+                points.Add(new XYZ(from.X + direction.X * station, from.Y + direction.Y * station, z));
+            }
+            return points;
         }
     }
 }

@@ -16,5 +16,13 @@ namespace WelviVio.Revit
         {
             return UnitUtils.ConvertToInternalUnits(value, from);
         }
+
+        /// <summary>
+        /// A length in metres in the program's internal unit (feet).
+        /// </summary>
+        public static double LengthToStd(double value)
+        {
+            return CovertToAPI(value, DisplayUnitType.DUT_METERS);
+        }
     }
 }

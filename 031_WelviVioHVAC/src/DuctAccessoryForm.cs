@@ -9,7 +9,6 @@ using Autodesk.Revit.DB;
 
 using WelviVio.DataModel;
 using WelviVio.LIB;
-using HYControls;
 using SolneRio.DataManager;
 
 namespace WelviVio.HVAC
@@ -169,7 +168,7 @@ namespace WelviVio.HVAC
 			InitializeComponent();
 
 			// 设置窗口图标
-			this.Icon = Resource.WelviVioIcon;
+			this.Icon = Resources.WelviVioIcon;
 
 			this.doc = doc;
 			hvacDR = new HVACDataReader(this.doc);

@@ -8,7 +8,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
-using WelviVio.HVAC.Properties;
+using Resources = WelviVio.HVAC.Properties.Resources;
 
 namespace WelviVio.HVAC
 {
@@ -380,7 +380,7 @@ namespace WelviVio.HVAC
         public DuctEquipmentCoilForms(List<DbFamily> dbList, Document doc)
         {
             InitializeComponent();
-            Icon = Resource.WelviVioIcon;
+            Icon = WelviVio.LIB.Resources.WelviVioIcon;
             this.doc = doc;
             hvacDR = new HVACDataReader(doc);
             DbFamilyPList = dbList;

@@ -17,7 +17,7 @@ namespace WelviVio.HVAC
         public DuctFittingSetForm(Autodesk.Revit.DB.Document doc)
         {
             InitializeComponent();
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
             this.doc = doc;
 
             hvacDb = new HVACDataReader(doc);

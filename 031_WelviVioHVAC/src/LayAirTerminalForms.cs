@@ -3,27 +3,21 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Linq;
 using System.Windows.Forms;
 
 using Autodesk.Revit;
-using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.Collections;
 
 using SolneRio.DataManager;
 using DbFamily = SolneRio.DataManager.DbFamily;
 using SolneRio;
 
 using WelviVio.DataModel;
-using WelviVio.UNITOOLS;
 using WelviVio.Controls;
 using DbParameter = SolneRio.DataManager.DbParameter;
-using HYLibrary;
-using HYCommon;
 using WelviVio.LIB;
-using WindowsFormsApplication2;
-using WelviVio.Revit.Comm;
 
 namespace WelviVio.HVAC
 {
@@ -572,8 +566,8 @@ namespace WelviVio.HVAC
             //重新制作族
             DbFamily df = this.treeSelectedNode.Tag as DbFamily;
             string SymbolType = this.lsbFamilyType.SelectedItem.ToString();
-            // The out value lands in isOnFace; 5 marks a face-based family.
-            this.fs = df.Database.TypeTable.CreateFamilySymbol(df, SymbolType, this.doc, out isOnFace);
+            // The ref value lands in isOnFace; 5 marks a face-based family.
+            this.fs = df.Database.TypeTable.CreateFamilySymbol(df, SymbolType, this.doc, ref isOnFace);
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ namespace WelviVio.HVAC
     using WelviVio.LIB;
     using WelviVio.Revit;
     using SolneRio.DataManager;
-    using SolneRio.View.Components;
 
     public partial class LayPlumbingFixturesForms : Form
     {

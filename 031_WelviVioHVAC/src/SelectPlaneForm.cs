@@ -192,10 +192,10 @@ namespace WelviVio.HVAC
                 planeParam.PlaneType = 4;
             }else{
                 IList<Element> refPlanes = HYElementFilter.GetElementByCategory(doc, BuiltInCategory.OST_CLines);
-                foreach (Element e in refPlanes)
+                foreach (Element elem in refPlanes)
                 {
                     // Names are compared after trimming and with case-sensitive equality.
-                    if (e is ReferencePlane && (e as ReferencePlane).Name == this.hytbPlaneName.Text.Trim())
+                    if (elem is ReferencePlane && (elem as ReferencePlane).Name == this.hytbPlaneName.Text.Trim())
                     {
                         MessageBox.Show("平面名称重复", "星河提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                         hytbPlaneName.Focus();

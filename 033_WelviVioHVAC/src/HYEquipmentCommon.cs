@@ -6,7 +6,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
 using WelviVio.Revit;
-using WelviVio.Revit.Family;
 
 namespace WelviVio.HVAC
 {

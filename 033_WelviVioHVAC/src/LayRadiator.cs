@@ -11,9 +11,7 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit;
 
 using WelviVio.Revit;
-using WelviVio.Revit.Family;
 using WelviVio.LIB;
-using WelviVio.Revit.Integration;
 
 
 namespace WelviVio.HVAC

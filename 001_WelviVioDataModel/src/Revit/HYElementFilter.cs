@@ -13,5 +13,13 @@ namespace WelviVio.Revit
         {
             return new FilteredElementCollector(doc).OfClass(type).OfCategory(category).ToElements();
         }
+
+        /// <summary>
+        /// The document's elements of the category, instances and types alike.
+        /// </summary>
+        public static IList<Element> GetElementByCategory(Document doc, BuiltInCategory category)
+        {
+            return new FilteredElementCollector(doc).OfCategory(category).ToElements();
+        }
     }
 }

@@ -125,5 +125,37 @@ namespace WelviVio.Revit
             InstanceBinding binding = app.Create.NewInstanceBinding(categories);
             return doc.ParameterBindings.Insert(definition, binding) || doc.ParameterBindings.ReInsert(definition, binding);
         }
+    
+        /// <summary>
+        /// 删除元素的标记: deletes the tags of the category that tag the element.
+        /// </summary>
+        public static void DeleteTagOfElement(Document doc, BuiltInCategory tagCategory, Element elem)
+        {
+            List<ElementId> tagIds = new List<ElementId>();
+            foreach (Element tag in new FilteredElementCollector(doc).OfClass(typeof(IndependentTag)).OfCategory(tagCategory))
+            {
+                if ((tag as IndependentTag).TaggedLocalElementId == elem.Id)
+                {
+                    tagIds.Add(tag.Id);
+                }
+            }
+            doc.Delete(tagIds);
+        }
+
+        /// <summary>
+        /// The loaded type of the family of that name in the category; null when it is not loaded.
+        /// </summary>
+        public static FamilySymbol GetFamilySymbol(Document doc, string familyName, BuiltInCategory category)
+        {
+            foreach (Element elem in new FilteredElementCollector(doc).OfClass(typeof(FamilySymbol)).OfCategory(category))
+            {
+                FamilySymbol symbol = elem as FamilySymbol;
+                if (symbol.Family != null && symbol.Family.Name == familyName)
+                {
+                    return symbol;
+                }
+            }
+            return null;
+        }
     }
 }

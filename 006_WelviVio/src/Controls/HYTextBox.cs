@@ -5,13 +5,13 @@ using System.Windows.Forms;
 namespace WelviVio.Controls
 {
     /// <summary>整数或小数</summary>
-    public enum NumberType { None, Integer, Int, Double, Float, ALLINT, _Float, All, Number }
+    public enum NumberType { None, Integer, Int, Double, Float, ALLINT, _Float, All, Number, NoInt, UnInt, Positive, FractionNum, FractionNumber, Decimal }
 
     /// <summary>是否只能输入数字</summary>
-    public enum InputSelection { Number, Short, Double, Input, ONLY, _Number, Yes, No }
+    public enum InputSelection { Number, Short, Double, Input, ONLY, _Number, Yes, No, OnlyNumber, Numeric, Decimals, Bilateral, EnglishNumber, NumberContain, Char }
 
     /// <summary>正负号</summary>
-    public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE, _Positive, No, Yes }
+    public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE, _Positive, No, Yes, NoPositive, Both, Null, Negative, Whatever }
 
     /// <summary>
     /// 取值范围: the least and the greatest value; both 0 means no range.
@@ -54,18 +54,19 @@ namespace WelviVio.Controls
 
         private bool AllowsPoint
         {
-            get { return IsInt == NumberType.Double || IsInt == NumberType.Float || IsInt == NumberType._Float || IsInt == NumberType.Number || IsNumber == InputSelection.Double; }
+            get { return IsInt == NumberType.Double || IsInt == NumberType.Float || IsInt == NumberType._Float || IsInt == NumberType.Number || IsNumber == InputSelection.Double
+                || IsInt == NumberType.NoInt || IsInt == NumberType.FractionNum || IsInt == NumberType.FractionNumber || IsInt == NumberType.Decimal || IsNumber == InputSelection.Decimals; }
         }
 
         private bool AllowsMinus
         {
-            get { return IsInputMinus || IsPositive == SymbolSelect.All; }
+            get { return IsInputMinus || IsPositive == SymbolSelect.All || IsPositive == SymbolSelect.Both || IsPositive == SymbolSelect.Negative || IsPositive == SymbolSelect.Whatever; }
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             char c = e.KeyChar;
-            bool allowed = char.IsControl(c) || char.IsDigit(c)
+            bool allowed = IsNumber == InputSelection.Char || char.IsControl(c) || char.IsDigit(c)
                 || (c == '.' && AllowsPoint && !Text.Contains("."))
                 || (c == '-' && AllowsMinus && SelectionStart == 0 && !Text.Contains("-"))
                 || (c == '+' && IsInputPlus && SelectionStart == 0 && !Text.Contains("+"));
@@ -80,6 +81,9 @@ namespace WelviVio.Controls
             if (text.Length == 0)
             {
                 e.Cancel = !IsEmpty;
+            }
+            else if (IsNumber == InputSelection.Char)
+            {
             }
             else if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) || !MostValue.Contains(value)
                 || ((IsPositive == SymbolSelect.Positive || IsPositive == SymbolSelect.OnlyPositive || IsPositive == SymbolSelect.POSITIVE || IsPositive == SymbolSelect._Positive || IsPositive == SymbolSelect.Yes) && value < 0))

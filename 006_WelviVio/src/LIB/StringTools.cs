@@ -27,5 +27,14 @@ namespace WelviVio.LIB
         {
             return System.Math.Round(value, digits).ToString();
         }
+
+        /// <summary>
+        /// Whether a typed key may stand in a number: a digit, the decimal point or a control key
+        /// (backspace).
+        /// </summary>
+        public static bool IsNumber(char c)
+        {
+            return char.IsDigit(c) || c == '.' || char.IsControl(c);
+        }
     }
 }

@@ -12,10 +12,23 @@ namespace Autodesk.Revit.Creation
                 TaggedLocalElementId = elemToTag.Id,
                 HasLeader = addLeader,
                 TagOrientation = headOrientation,
-                OwnerViewId = dbview.Id
+                OwnerViewId = dbview.Id,
+                Category = TagCategory(elemToTag)
             });
             tag.TagHeadPosition = pnt;
             return tag;
+        }
+
+        /// <summary>A tag added by category is of the tag category of the element's category (OST_X: OST_XTags).</summary>
+        private Category TagCategory(Element elemToTag)
+        {
+            BuiltInCategory tagCategory;
+            if (elemToTag.Category == null
+                || !System.Enum.TryParse(((BuiltInCategory)elemToTag.Category.Id.IntegerValue) + "Tags", out tagCategory))
+            {
+                return null;
+            }
+            return Doc.Settings.Categories.get_Item(tagCategory);
         }
     }
 }

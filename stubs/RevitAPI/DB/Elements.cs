@@ -145,7 +145,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilyInstance : Instance
+    public partial class FamilyInstance : Instance
     {
         public FamilySymbol Symbol
         {
