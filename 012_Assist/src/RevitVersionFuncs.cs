@@ -27,6 +27,14 @@ namespace Assist
         }
 
         /// <summary>
+        /// Saves the document under a new file name.
+        /// </summary>
+        public static void SaveAs(Document doc, string fileName)
+        {
+            doc.SaveAs(fileName);
+        }
+
+        /// <summary>
         /// The central model's file of a workshared document, "" for one that is not workshared.
         /// </summary>
         public static string GetWorksharingCentralFilename(Document doc)
