@@ -1,0 +1,394 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using ComboBox = System.Windows.Forms.ComboBox;
+using DialogResult = System.Windows.Forms.DialogResult;
+using ListBox = System.Windows.Forms.ListBox;
+using RadioButton = System.Windows.Forms.RadioButton;
+using TabControl = System.Windows.Forms.TabControl;
+using TabPage = System.Windows.Forms.TabPage;
+using TextBox = System.Windows.Forms.TextBox;
+using WelviVio.DataModel;
+using WelviVio.HVAC;
+using WelviVio.LIB;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>
+    /// Parts 031 and 033: the layout windows and the commands that place what they choose. Every
+    /// layout command opens its window first, so its job is run from what the window's OK hands
+    /// on (the ILayForm fields and the chosen type) through the command's Lay.
+    /// </summary>
+    public class Issue30_LayoutTests
+    {
+        private readonly Document doc = new Document();
+        private readonly Level level;
+        private readonly UIDocument uiDoc;
+
+        public Issue30_LayoutTests()
+        {
+            level = (Level)doc.AddElement(new Level { Name = "Level 1", Elevation = 10, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Levels) });
+            doc.ActiveView = (View)doc.AddElement(new ViewPlan { Name = "Level 1", GenLevel = level });
+            uiDoc = TestHost.Open(doc).ActiveUIDocument;
+        }
+
+        private FamilySymbol AddSymbol(BuiltInCategory category, string familyName)
+        {
+            Family family = (Family)doc.AddElement(new Family { Name = familyName });
+            return (FamilySymbol)doc.AddElement(new FamilySymbol { Name = familyName, Family = family, Category = doc.Settings.Categories.get_Item(category) });
+        }
+
+        private List<FamilyInstance> Placed(FamilySymbol symbol)
+        {
+            return doc.Elements.OfType<FamilyInstance>().Where(f => f.Symbol == symbol).ToList();
+        }
+
+        private static XYZ At(Element element) { return ((LocationPoint)element.Location).Point; }
+
+        private static void AssertAt(double x, double y, double z, XYZ point) { Assert.True(point.IsAlmostEqualTo(new XYZ(x, y, z), 1e-6), point.ToString()); }
+
+
+        /// <summary>Keeps the user settings file and puts it back afterwards.</summary>
+        private class SettingsKept : IDisposable
+        {
+            private readonly string m_file = Path.Combine(Product.DataLocation, "HYAirSystemSetting.xml");
+            private readonly byte[] m_bytes;
+
+            public SettingsKept() { m_bytes = File.ReadAllBytes(m_file); }
+
+            public void Dispose() { File.WriteAllBytes(m_file, m_bytes); }
+        }
+
+        private static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>Runs one of the window's event handlers, as its button or loading would.</summary>
+        private static void Handle(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>Runs what a layout command does after its window, with the picks given, until they run out (Esc).</summary>
+        private void Lay(LayCommand command, FamilySymbol symbol, ILayForm layForm, params object[] picks)
+        {
+            Selection.Picks.Clear();
+            foreach (object pick in picks) Selection.Picks.Enqueue(pick);
+            Assert.Throws<Autodesk.Revit.Exceptions.OperationCanceledException>(() => command.Lay(uiDoc, symbol, layForm));
+        }
+
+        [Fact]
+        public void AirTerminalAreaLayout_PlacesRowsAndColumnsAtTheHeightWithTags()
+        {
+            FamilySymbol symbol = AddSymbol(BuiltInCategory.OST_DuctTerminal, "方形散流器");
+            ILayForm layForm = new ILayForm(doc)
+            {
+                layTerminalType = 3,
+                layAreaParas = new LayAreaParameter { LimitFlag = 1, RowCount = 2, ColCount = 3, Ratio = 0.5 },
+                airTerminalPara = new AirTerminalParam { OffSet = 3.048, Tag = true }
+            };
+            Lay(new CmdLayAirTerminal(), symbol, layForm, new XYZ(30, 20, 0), new XYZ(0, 0, 0));
+
+            List<XYZ> points = Placed(symbol).Select(At).ToList();
+            Assert.Equal(6, points.Count);
+            AssertAt(5, 5, 20, points[0]);
+            AssertAt(25, 5, 20, points[2]);
+            AssertAt(15, 15, 20, points[4]);
+            Assert.All(Placed(symbol), f => Assert.Equal(level.Id, f.LevelId));
+            Assert.Equal(6, doc.Elements.OfType<IndependentTag>().Count());
+        }
+
+        [Fact]
+        public void EquipmentCoilCentredLayout_CentresTheGroupInsideTheEdgeDistances()
+        {
+            FamilySymbol symbol = AddSymbol(BuiltInCategory.OST_MechanicalEquipment, "风机盘管");
+            ILayForm layForm = new ILayForm(doc)
+            {
+                layTerminalType = 4,
+                layMidParas = new LayMidParameter { Type = 1, ColDistance = 3048, RowDistance = 3048, LeftDistance = 304.8, RightDistance = 304.8 },
+                equipmentCoilPara = new EquipmentCoilParam { OffSet = 0 }
+            };
+            Lay(new CmdLayEquipmentCoil(), symbol, layForm, new XYZ(0, 0, 0), new XYZ(27, 5, 0));
+
+            // 25 ft between the edge distances holds three columns 10 ft apart, centred on x = 13.5;
+            // 5 ft holds one row, in the middle.
+            List<XYZ> points = Placed(symbol).Select(At).ToList();
+            Assert.Equal(3, points.Count);
+            AssertAt(3.5, 2.5, 10, points[0]);
+            AssertAt(13.5, 2.5, 10, points[1]);
+            AssertAt(23.5, 2.5, 10, points[2]);
+            Assert.Empty(doc.Elements.OfType<IndependentTag>());
+        }
+
+        [Fact]
+        public void SprinklerLineLayout_SpacesThemFromTheFirstPickedEnd()
+        {
+            FamilySymbol symbol = AddSymbol(BuiltInCategory.OST_Sprinklers, "喷头");
+            ILayForm layForm = new ILayForm(doc)
+            {
+                layTerminalType = 1,
+                layLineParas = new LayLineParameter { LimitFlag = 2, Distance = 3048, DistanceSide = 1524 },
+                sprinklersPara = new SprinklersParam { OffSet = 0 }
+            };
+            Lay(new CmdLaySprinklers(), symbol, layForm, new XYZ(32, 0, 0), new XYZ(0, 0, 0));
+
+            Assert.Equal(new[] { 27.0, 17.0, 7.0 }, Placed(symbol).Select(f => System.Math.Round(At(f).X, 6)));
+        }
+
+        [Fact]
+        public void PlumbingFixtures_OneAtEachPickedPointOnTheLevel()
+        {
+            FamilySymbol symbol = AddSymbol(BuiltInCategory.OST_PlumbingFixtures, "洗脸盆");
+            ILayForm layForm = new ILayForm(doc) { layTerminalType = 0, plumbingFixturesPara = new PlumbingFixturesParam { OffSet = 0.3048 } };
+            Lay(new CmdLayPlumbingFixtures(), symbol, layForm, new XYZ(1, 2, 0), new XYZ(4, 5, 0));
+
+            List<XYZ> points = Placed(symbol).Select(At).ToList();
+            Assert.Equal(2, points.Count);
+            AssertAt(4, 5, 11, points[1]);
+        }
+
+        [Fact]
+        public void DuctEquipmentAndFireHydrant_PlaceSinglyAtTheirHeight()
+        {
+            FamilySymbol fan = AddSymbol(BuiltInCategory.OST_MechanicalEquipment, "风机");
+            FamilySymbol hydrant = AddSymbol(BuiltInCategory.OST_MechanicalEquipment, "消火栓");
+            Lay(new CmdLayDuctEquipment(), fan, new ILayForm(doc) { layTerminalType = 3, equipmentPara = new EquipmentParam { OffSet = 3.048 } }, new XYZ(1, 1, 0));
+            Lay(new CmdLayFireHydrant(), hydrant, new ILayForm(doc) { equipmentPara = new EquipmentParam { OffSet = 0, Tag = true } }, new XYZ(2, 2, 0));
+
+            AssertAt(1, 1, 20, At(Placed(fan).Single()));
+            AssertAt(2, 2, 10, At(Placed(hydrant).Single()));
+            Assert.Equal(Placed(hydrant).Single().Id, doc.Elements.OfType<IndependentTag>().Single().TaggedLocalElementId);
+        }
+
+        [Fact]
+        public void AccessoriesAndFittings_ArePlacedWhereTheUserClicks()
+        {
+            FamilySymbol accessory = AddSymbol(BuiltInCategory.OST_DuctAccessory, "防火阀");
+            FamilySymbol ductFitting = AddSymbol(BuiltInCategory.OST_DuctFitting, "矩形弯头");
+            FamilySymbol pipeFitting = AddSymbol(BuiltInCategory.OST_PipeFitting, "弯头");
+            Lay(new CmdLayDuctAccessory(), accessory, new ILayForm(doc), new XYZ(1, 0, 0), new XYZ(2, 0, 0));
+            Lay(new CmdLayDuctFitting(), ductFitting, new ILayForm(doc), new XYZ(3, 0, 0));
+            Lay(new CmdLayPipeFitting(), pipeFitting, new ILayForm(doc), new XYZ(4, 0, 0));
+
+            Assert.Equal(2, Placed(accessory).Count);
+            AssertAt(3, 0, 0, At(Placed(ductFitting).Single()));
+            AssertAt(4, 0, 0, At(Placed(pipeFitting).Single()));
+        }
+
+        [Fact]
+        public void RadiatorTag_TagsThePickedRadiatorAtThePointAfterRemovingItsOldTag()
+        {
+            FamilySymbol radiatorType = AddSymbol(BuiltInCategory.OST_MechanicalEquipment, "散热器");
+            AddSymbol(BuiltInCategory.OST_MechanicalEquipmentTags, "散热器标记");
+            FamilyInstance radiator = (FamilyInstance)doc.AddElement(new FamilyInstance
+            {
+                TypeId = radiatorType.Id, Category = radiatorType.Category, Location = new LocationPoint(new XYZ(5, 5, 0))
+            });
+            IndependentTag oldTag;
+            using (Transaction t = new Transaction(doc, "tag"))
+            {
+                t.Start();
+                oldTag = doc.Create.NewTag(doc.ActiveView, radiator, false, TagMode.TM_ADDBY_CATEGORY, TagOrientation.Horizontal, new XYZ(0, 0, 0));
+                t.Commit();
+            }
+
+            string message;
+            Result result = TestHost.Run(new RadiatorTag(), doc, out message, new Reference(radiator), new XYZ(6, 7, 0));
+
+            Assert.Equal(Result.Succeeded, result);
+            IndependentTag tag = doc.Elements.OfType<IndependentTag>().Single();
+            Assert.NotEqual(oldTag.Id, tag.Id);
+            Assert.Equal(radiator.Id, tag.TaggedLocalElementId);
+            Assert.True(tag.HasLeader);
+            AssertAt(6, 7, 0, tag.TagHeadPosition);
+        }
+
+        [Fact]
+        public void RadiatorTag_RefusesAPickThatIsNotEquipment()
+        {
+            Wall wall = (Wall)doc.AddElement(new Wall());
+            string message;
+            TestHost.Run(new RadiatorTag(), doc, out message, new Reference(wall));
+            Assert.Empty(doc.Elements.OfType<IndependentTag>());
+        }
+
+        [Fact]
+        public void LineLayout_ByCountSpreadsThemWithTheSideRatio()
+        {
+            HYLine line = new HYLine(new XYZ(0, 0, 0), new XYZ(30, 0, 0));
+            // Three on 30 ft with ratio 0.5: spacing 30 / (2 + 1) = 10, the ends 5 from the line's ends,
+            // counted from the end nearer the pick.
+            Assert.Equal(new[] { 5.0, 15.0, 25.0 }, line.GetLayLineXYZList(new XYZ(1, 0, 0), 3, 0.5, 2).Select(p => System.Math.Round(p.X, 6)));
+            Assert.Equal(new[] { 25.0, 15.0, 5.0 }, line.GetLayLineXYZList(new XYZ(29, 0, 0), 3, 0.5, 2).Select(p => System.Math.Round(p.X, 6)));
+            Assert.All(line.GetLayLineXYZList(new XYZ(1, 0, 0), 3, 0.5, 2), p => Assert.Equal(2, p.Z));
+            AssertAt(15, 0, 0, line.GetLayLineXYZList(null, 1, 0, 0).Single());
+        }
+
+        [Fact]
+        public void AreaLayout_BySpacingStopsWhereTheSideDistanceBegins()
+        {
+            LayAreaParameter area = new LayAreaParameter { LimitFlag = 2, ColDistance = 3048, ColDistanceSide = 1524, RowDistance = 6096, RowDistanceSide = 3048 };
+            List<XYZ> points = LayPointsCalculator.GetAreaPoints(new XYZ(0, 0, 0), new XYZ(26, 20, 0), area, 0);
+
+            // Columns at 5 and 15 (25 would be nearer than 5 to the edge at 26); one row at 10.
+            Assert.Equal(2, points.Count);
+            AssertAt(5, 10, 0, points[0]);
+            AssertAt(15, 10, 0, points[1]);
+        }
+
+        [Fact]
+        public void CentredLayout_ByCountPutsEachInTheMiddleOfItsCell()
+        {
+            LayMidParameter mid = new LayMidParameter { Type = 0, RowCount = 1, ColCount = 2, TopDistance = 3048 };
+            List<XYZ> points = LayPointsCalculator.GetMidPoints(new XYZ(0, 0, 0), new XYZ(20, 30, 0), mid, 1);
+
+            AssertAt(5, 10, 1, points[0]);
+            AssertAt(15, 10, 1, points[1]);
+        }
+
+        [Fact]
+        public void RadiatorByWindow_StandsBesideEachWindowOfThePickedSpaces()
+        {
+            Space space = (Space)doc.AddElement(new Space());
+            Wall wall = (Wall)doc.AddElement(new Wall { Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 0), new XYZ(20, 0, 0))) });
+            FamilySymbol windowType = AddSymbol(BuiltInCategory.OST_Windows, "窗");
+            windowType.AddParameter("Height", StorageType.Double, 4.0, BuiltInParameter.WINDOW_HEIGHT);
+            doc.AddElement(new FamilyInstance
+            {
+                TypeId = windowType.Id, Category = windowType.Category, HostId = wall.Id, SpaceId = space.Id, Location = new LocationPoint(new XYZ(14, 0, 3))
+            });
+            doc.AddElement(new FamilyInstance
+            {
+                TypeId = windowType.Id, Category = windowType.Category, HostId = wall.Id, Location = new LocationPoint(new XYZ(4, 0, 3))
+            });
+
+            MethodInfo windowPoints = typeof(LayRadiator).GetMethod("GetLayWindowXYZList", BindingFlags.NonPublic | BindingFlags.Instance);
+            List<XYZ> points = (List<XYZ>)windowPoints.Invoke(new LayRadiator(), new object[] { doc, new List<Element> { space }, null, 1.5, 304.8 });
+
+            // Only the window in the space; moved toward the nearer wall end (20) by half its height
+            // plus 304.8 mm: 2 + 1 = 3 ft, at the offset height.
+            AssertAt(17, 0, 1.5, points.Single());
+        }
+
+        [Fact]
+        public void AreaWindow_OkTakesTheSpacingsAndTheNextWindowOpensWithThem()
+        {
+            using (new SettingsKept())
+            {
+                LayAirTerminalAreaForm form = new LayAirTerminalAreaForm(new UserSetting(), "风口");
+                Handle(form, "LayAirTerminalAreaForm_Load");
+                Assert.Equal(3, form.layAreaParameter.RowCount);
+                Field<RadioButton>(form, "rdoLimitDistance").Checked = true;
+                Field<TextBox>(form, "hytbRowDistance").Text = "2400";
+                Handle(form, "btnOk_Click");
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(2, form.layAreaParameter.LimitFlag);
+                Assert.Equal(2400, form.layAreaParameter.RowDistance);
+                LayAirTerminalAreaForm next = new LayAirTerminalAreaForm(new UserSetting(), "风口");
+                Handle(next, "LayAirTerminalAreaForm_Load");
+                Assert.Equal(2400, next.layAreaParameter.RowDistance);
+                Assert.Equal("风口区域布置", next.Text);
+            }
+        }
+
+        [Fact]
+        public void CentredAndLineWindows_OkTakeTheChosenModeAndValues()
+        {
+            using (new SettingsKept())
+            {
+                LayAirTerminalMidForm mid = new LayAirTerminalMidForm(new UserSetting(), "风盘");
+                Handle(mid, "LayAirTerminalAreaForm_Load");
+                Field<TabControl>(mid, "tabControl1").SelectedTab = Field<TabPage>(mid, "tpDistance");
+                Field<TextBox>(mid, "hytbCol").Text = "2000";
+                Handle(mid, "btnOk_Click");
+                Assert.Equal(1, mid.layMidParameter.Type);
+                Assert.Equal(2000, mid.layMidParameter.ColDistance);
+                Assert.Equal(1500, mid.layMidParameter.LeftDistance);
+
+                LayAirTerminalLineForm line = new LayAirTerminalLineForm(new UserSetting(), "器具");
+                Handle(line, "LayAirTerminalLineForm_Load");
+                Field<RadioButton>(line, "rdoLimitDistance").Checked = true;
+                Field<TextBox>(line, "hytbDistance").Text = "1200";
+                Handle(line, "btnOk_Click");
+                Assert.Equal(2, line.layLineParameter.LimitFlag);
+                Assert.Equal(1200, line.layLineParameter.Distance);
+                Assert.Equal("1200", new UserSetting().GetValue("PlumbingFixturelayline", "distance"));
+            }
+        }
+
+        [Fact]
+        public void SprinklerAreaWindow_OkTakesTheSpacingsAndTheHazardPreset()
+        {
+            using (new SettingsKept())
+            {
+                LaySprinklersAreaForm form = new LaySprinklersAreaForm(new UserSetting());
+                Handle(form, "LayAirTerminalAreaForm_Load");
+                Field<RadioButton>(form, "rdoLimitDistance").Checked = true;
+                Field<ComboBox>(form, "cmbDanger").SelectedIndex = 1;
+                Field<TextBox>(form, "hytbRowDistance").Text = "3000";
+                Handle(form, "btnOk_Click");
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(3000, form.layAreaParameter.RowDistance);
+                Assert.Equal(3600, form.layAreaParameter.ColDistance);
+                Assert.Equal("中危险级I", new HVACUserSetting().GetLaySprinklersArea().Danger);
+            }
+        }
+
+        [Fact]
+        public void RadiatorWindowWindow_OkTakesTheDistanceAndKeepsIt()
+        {
+            using (new SettingsKept())
+            {
+                LayRadiatorWindowForms form = new LayRadiatorWindowForms(new UserSetting());
+                Handle(form, "LayRadiatorWindowForms_Load");
+                Assert.Equal("100", Field<TextBox>(form, "hytbDistance").Text);
+                Field<TextBox>(form, "hytbDistance").Text = "250";
+                Handle(form, "btnOk_Click");
+                Assert.Equal(250, form.layWindowParameter.Distance);
+                Assert.Equal("250", new HVACUserSetting().GetRadiatorText());
+            }
+        }
+
+        [Fact]
+        public void PlaneWindow_ListsTheLevelCeilingAndPlanesBetweenAndOffersTheVerticalPlane()
+        {
+            doc.AddElement(new Level { Name = "Level 2", Elevation = 20, Category = level.Category });
+            ReferencePlane plane;
+            using (Transaction t = new Transaction(doc, "plane"))
+            {
+                t.Start();
+                plane = doc.Create.NewReferencePlane2(new XYZ(0, 0, 15), new XYZ(0, 1, 15), new XYZ(1, 0, 15), doc.ActiveView);
+                plane.Name = "吊顶";
+                doc.Create.NewReferencePlane2(new XYZ(0, 0, 25), new XYZ(0, 1, 25), new XYZ(1, 0, 25), doc.ActiveView);
+                t.Commit();
+            }
+            SelectPlaneForm form = new SelectPlaneForm(0, "2.5", doc);
+            Handle(form, "SelectPlaneForm_Load");
+
+            List<ListItemPlane> planes = Field<ListBox>(form, "lsbPlane").Items.Cast<ListItemPlane>().ToList();
+            Assert.Equal(new[] { "楼层平面", "天花板平面", "吊顶" }, planes.Select(p => p.PlaneName));
+            Assert.Equal(20, planes[1].OffSet);
+            Assert.Equal(5, planes[2].OffSet);
+            Assert.Equal(plane.Id.IntegerValue, planes[2].PlaneId);
+            Handle(form, "btnOk_Click");
+            Assert.Equal(4, form.planeParam.PlaneType);
+        }
+
+        [Fact]
+        public void ListSortByNumber_OrdersTypesByTheirNumbers()
+        {
+            List<string> names = new List<string> { "DN100", "DN20", "400x200", "DN25" };
+            names.Sort(new ListSortByNumber());
+            Assert.Equal(new[] { "DN20", "DN25", "DN100", "400x200" }, names);
+        }
+    }
+}
