@@ -17,6 +17,8 @@ using TextBox = System.Windows.Forms.TextBox;
 using WelviVio.DataModel;
 using WelviVio.HVAC;
 using WelviVio.LIB;
+using SolneRio.DataManager;
+using System.Data;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -26,11 +28,12 @@ namespace WelviVio.Tests
     /// layout command opens its window first, so its job is run from what the window's OK hands
     /// on (the ILayForm fields and the chosen type) through the command's Lay.
     /// </summary>
-    public class Issue30_LayoutTests
+    public class Issue30_LayoutTests : IDisposable
     {
         private readonly Document doc = new Document();
         private readonly Level level;
         private readonly UIDocument uiDoc;
+        private readonly string libraryVersion = "T30-" + Guid.NewGuid().ToString("N");
 
         public Issue30_LayoutTests()
         {
@@ -54,6 +57,45 @@ namespace WelviVio.Tests
 
         private static void AssertAt(double x, double y, double z, XYZ point) { Assert.True(point.IsAlmostEqualTo(new XYZ(x, y, z), 1e-6), point.ToString()); }
 
+
+
+        /// <summary>
+        /// A family library of a version of its own: the 2014 HVAC library with a radiator and a
+        /// duct tee category, each with one family (a stand-in family file) and its types.
+        /// </summary>
+        private void UseTestLibrary()
+        {
+            doc.Application.VersionNumber = libraryVersion;
+            string target = FamilyLibDatabase.GetSqliteFileName(SubjectType.HVAC, libraryVersion);
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(FamilyLibDatabase.GetSqliteFileName(SubjectType.HVAC, "2014"), target, true);
+            SqliteDatabase db = new SqliteDatabase(target);
+            AddFamily(db, "散热设施", "散热器", BuiltInCategory.OST_MechanicalEquipment, "800", "600");
+            AddFamily(db, "风管三通", "矩形三通", BuiltInCategory.OST_DuctFitting, "T1");
+            db.dbCon.Close();
+        }
+
+        private static void AddFamily(SqliteDatabase db, string categoryName, string familyName, BuiltInCategory category, params string[] types)
+        {
+            DbCategory dbCategory = new DbCategory(categoryName);
+            db.CategoryTable.Add(db.SubjectTable.AllSubject()[0], dbCategory);
+            string file = Path.Combine(Path.GetTempPath(), familyName + ".rfa");
+            File.WriteAllText(file, "<Model>\n  <Element Id=\"1\" Class=\"Family\" Name=\"" + familyName + "\" />\n  <Element Id=\"2\" Class=\"FamilySymbol\" Name=\""
+                + types[0] + "\" Category=\"" + category + "\" />\n</Model>\n");
+            DbFamily family = new DbFamily(familyName, new System.Drawing.Bitmap(4, 4));
+            dbCategory.AddFamily(family, new FileInfo(file));
+            File.Delete(file);
+            DataTable typeTable = new DataTable();
+            typeTable.Columns.Add("规格名");
+            foreach (string type in types) typeTable.Rows.Add(type);
+            family.AddType(typeTable);
+        }
+
+        public void Dispose()
+        {
+            string folder = Path.GetDirectoryName(FamilyLibDatabase.GetSqliteFileName(SubjectType.HVAC, libraryVersion));
+            if (Directory.Exists(folder)) Directory.Delete(folder, true);
+        }
 
         /// <summary>Keeps the user settings file and puts it back afterwards.</summary>
         private class SettingsKept : IDisposable
@@ -381,6 +423,47 @@ namespace WelviVio.Tests
             Assert.Equal(plane.Id.IntegerValue, planes[2].PlaneId);
             Handle(form, "btnOk_Click");
             Assert.Equal(4, form.planeParam.PlaneType);
+        }
+
+        [Fact]
+        public void RadiatorWindow_OkLoadsTheFirstTypeOfTheLibrarysRadiatorForPlacingByPoint()
+        {
+            using (new SettingsKept())
+            {
+                UseTestLibrary();
+                LayRadiatorForms form = new LayRadiatorForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("散热设施"), doc);
+                Handle(form, "btnOk_Click");
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal("600", form.fs.Name);
+                Assert.Equal((int)BuiltInCategory.OST_MechanicalEquipment, form.fs.Category.Id.IntegerValue);
+                Assert.Equal(0, form.layType);
+                Assert.Equal(150, form.radiatorPara.OffSet);
+                Assert.Equal("散热器|600", new UserSetting().GetValue("laysetting", "radiator"));
+            }
+        }
+
+        [Fact]
+        public void DuctFittingWindow_PlaceAnswersOkAndConnectAnswersRetryWithTheTypeLoaded()
+        {
+            using (new SettingsKept())
+            {
+                UseTestLibrary();
+                LayDuctFittingForms place = new LayDuctFittingForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("风管三通"), doc, "风管三通");
+                Handle(place, "btnOk_Click");
+                // Each window loads into a document of its own: 016 finds an already loaded family
+                // by a name cut at "\\", which a path of this system does not hold.
+                Document other = new Document();
+                TestHost.Open(other).Application.VersionNumber = libraryVersion;
+                LayDuctFittingForms connect = new LayDuctFittingForms(new WelviVio.DataModel.HVACDataReader(other).GetFamilyAllInfoTree("风管三通"), other, "风管三通");
+                Handle(connect, "btnConnect_Click");
+
+                Assert.Equal(DialogResult.OK, place.DialogResult);
+                Assert.Equal(DialogResult.Retry, connect.DialogResult);
+                Assert.Equal("T1", place.fs.Name);
+                Assert.Equal((int)BuiltInCategory.OST_DuctFitting, connect.fs.Category.Id.IntegerValue);
+                Assert.Equal("风管管件 - 风管三通", place.Text);
+            }
         }
 
         [Fact]
