@@ -59,20 +59,37 @@ namespace WelviVio.Tests
 
 
 
+        private static readonly string[] FittingSetCategories = { "矩形弯头", "矩形三通", "矩形四通", "矩形变径", "矩形接头", "风管天圆地方", "圆形弯头", "圆形三通", "圆形四通", "圆形变径" };
+
         /// <summary>
-        /// A family library of a version of its own: the 2014 HVAC library with a radiator and a
-        /// duct tee category, each with one family (a stand-in family file) and its types.
+        /// Family libraries of a version of their own: the 2014 HVAC and plumbing libraries with a
+        /// category for each window tried here, each holding one family (a stand-in family file)
+        /// and its types.
         /// </summary>
         private void UseTestLibrary()
         {
             doc.Application.VersionNumber = libraryVersion;
-            string target = FamilyLibDatabase.GetSqliteFileName(SubjectType.HVAC, libraryVersion);
+            SqliteDatabase hvac = CopyLibrary(SubjectType.HVAC);
+            AddFamily(hvac, "散热设施", "散热器", BuiltInCategory.OST_MechanicalEquipment, "800", "600");
+            AddFamily(hvac, "风管三通", "矩形三通", BuiltInCategory.OST_DuctFitting, "T1");
+            AddFamily(hvac, "风管设备", "风机", BuiltInCategory.OST_MechanicalEquipment, "F1");
+            AddFamily(hvac, "管件", "弯头", BuiltInCategory.OST_PipeFitting, "DN20");
+            AddFamily(hvac, "风管附件", "防火阀", BuiltInCategory.OST_DuctAccessory, "70");
+            foreach (string category in FittingSetCategories) AddFamily(hvac, category, "HY" + category, BuiltInCategory.OST_DuctFitting, "1");
+            hvac.dbCon.Close();
+            SqliteDatabase plumbing = CopyLibrary(SubjectType.Plumbing);
+            AddFamily(plumbing, "消火栓", "室内消火栓", BuiltInCategory.OST_MechanicalEquipment, "SN65");
+            AddFamily(plumbing, "喷头", "下垂型喷头", BuiltInCategory.OST_Sprinklers, "K80");
+            AddFamily(plumbing, "卫浴装置", "坐便器", BuiltInCategory.OST_PlumbingFixtures, "W1");
+            plumbing.dbCon.Close();
+        }
+
+        private SqliteDatabase CopyLibrary(SubjectType type)
+        {
+            string target = FamilyLibDatabase.GetSqliteFileName(type, libraryVersion);
             Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(FamilyLibDatabase.GetSqliteFileName(SubjectType.HVAC, "2014"), target, true);
-            SqliteDatabase db = new SqliteDatabase(target);
-            AddFamily(db, "散热设施", "散热器", BuiltInCategory.OST_MechanicalEquipment, "800", "600");
-            AddFamily(db, "风管三通", "矩形三通", BuiltInCategory.OST_DuctFitting, "T1");
-            db.dbCon.Close();
+            File.Copy(FamilyLibDatabase.GetSqliteFileName(type, "2014"), target, true);
+            return new SqliteDatabase(target);
         }
 
         private static void AddFamily(SqliteDatabase db, string categoryName, string familyName, BuiltInCategory category, params string[] types)
@@ -463,6 +480,80 @@ namespace WelviVio.Tests
                 Assert.Equal("T1", place.fs.Name);
                 Assert.Equal((int)BuiltInCategory.OST_DuctFitting, connect.fs.Category.Id.IntegerValue);
                 Assert.Equal("风管管件 - 风管三通", place.Text);
+            }
+        }
+
+        [Fact]
+        public void EquipmentPipeFittingAndAccessoryWindows_OkLoadTheChosenLibraryFamilysType()
+        {
+            using (new SettingsKept())
+            {
+                UseTestLibrary();
+                WelviVio.DataModel.HVACDataReader reader = new WelviVio.DataModel.HVACDataReader(doc);
+                LayDuctEquipmentForms equipment = new LayDuctEquipmentForms(reader.GetFamilyAllInfoTree("风管设备"), doc);
+                Handle(equipment, "btnOk_Click");
+                LayPipeFittingForms pipeFitting = new LayPipeFittingForms(reader.GetFamilyAllInfoTree("管件"), doc, "管件");
+                Handle(pipeFitting, "btnOk_Click");
+                DuctAccessoryForm accessory = new DuctAccessoryForm(reader.GetFamilyAllInfoTree("风管附件"), doc, "duct", "lay");
+                Handle(accessory, "btnOk_Click");
+
+                Assert.Equal("F1", equipment.fs.Name);
+                Assert.Equal(0, equipment.equipmentPara.OffSet);
+                Assert.Equal("DN20", pipeFitting.fs.Name);
+                Assert.Equal(DialogResult.OK, pipeFitting.DialogResult);
+                Assert.Equal("70", accessory.fs.Name);
+                Assert.Equal("风管阀件", accessory.Text);
+            }
+        }
+
+        [Fact]
+        public void FireHydrantFixtureAndSprinklerWindows_OkLoadTheChosenPlumbingFamilysType()
+        {
+            using (new SettingsKept())
+            {
+                UseTestLibrary();
+                WelviVio.DataModel.PlumbingDataReader reader = new WelviVio.DataModel.PlumbingDataReader(doc);
+                LayFireHydrantForms hydrant = new LayFireHydrantForms(reader.GetFamilyAllInfoTree("消火栓"), doc, "消火栓");
+                Handle(hydrant, "btnOk_Click");
+                LayPlumbingFixturesForms fixture = new LayPlumbingFixturesForms(reader.GetFamilyAllInfoTree("卫浴装置"), doc);
+                Handle(fixture, "btnOk_Click");
+                System.Windows.Forms.TreeView tree = reader.GetFamilyAllInfoTree("喷头");
+                LaySprinklersForms sprinklers = new LaySprinklersForms(tree, doc);
+                tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                sprinklers.GetType().GetMethod("treeView_AfterSelect", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(sprinklers, new object[] { tree, new System.Windows.Forms.TreeViewEventArgs(tree.SelectedNode) });
+                Handle(sprinklers, "btnOk_Click");
+
+                Assert.Equal("SN65", hydrant.fs.Name);
+                Assert.Equal(DialogResult.OK, hydrant.DialogResult);
+                Assert.Equal("W1", fixture.fs.Name);
+                Assert.Equal(0, fixture.layType);
+                Assert.Equal(0, fixture.plumbingFixturesPara.OffSet);
+                Assert.Equal("K80", sprinklers.fs.Name);
+                Assert.Equal(2.8, sprinklers.sprinklersPara.OffSet);
+                Assert.Equal(0, sprinklers.layType);
+            }
+        }
+
+        [Fact]
+        public void DuctFittingSetWindow_OkLoadsTheChosenFittingFamiliesAndKeepsTheChoice()
+        {
+            using (new SettingsKept())
+            {
+                UseTestLibrary();
+                DuctFittingSetForm form = new DuctFittingSetForm(doc);
+                Handle(form, "DuctFittingSetForm_Load");
+                foreach (FieldInfo box in typeof(DuctFittingSetForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.Name.StartsWith("hycmb")))
+                {
+                    ComboBox comboBox = (ComboBox)box.GetValue(form);
+                    Assert.Single(comboBox.Items);
+                    comboBox.SelectedIndex = 0;
+                }
+                Handle(form, "hybtnOK_Click");
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal(10, doc.Elements.OfType<Family>().Count());
+                Assert.Equal("HY矩形弯头", new HVACUserSetting().GetDuctFittingSetText().RectFitting.Elbow);
             }
         }
 
