@@ -75,6 +75,7 @@ namespace WelviVio.Tests
             AddFamily(hvac, "风管设备", "风机", BuiltInCategory.OST_MechanicalEquipment, "F1");
             AddFamily(hvac, "管件", "弯头", BuiltInCategory.OST_PipeFitting, "DN20");
             AddFamily(hvac, "风管附件", "防火阀", BuiltInCategory.OST_DuctAccessory, "70");
+            AddFamily(hvac, "风口", "侧送风口", BuiltInCategory.OST_DuctTerminal, "400x200");
             foreach (string category in FittingSetCategories) AddFamily(hvac, category, "HY" + category, BuiltInCategory.OST_DuctFitting, "1");
             hvac.dbCon.Close();
             SqliteDatabase plumbing = CopyLibrary(SubjectType.Plumbing);
@@ -94,8 +95,12 @@ namespace WelviVio.Tests
 
         private static void AddFamily(SqliteDatabase db, string categoryName, string familyName, BuiltInCategory category, params string[] types)
         {
-            DbCategory dbCategory = new DbCategory(categoryName);
-            db.CategoryTable.Add(db.SubjectTable.AllSubject()[0], dbCategory);
+            DbCategory dbCategory = db.CategoryTable[categoryName];
+            if (dbCategory == null)
+            {
+                dbCategory = new DbCategory(categoryName);
+                db.CategoryTable.Add(db.SubjectTable.AllSubject()[0], dbCategory);
+            }
             string file = Path.Combine(Path.GetTempPath(), familyName + ".rfa");
             File.WriteAllText(file, "<Model>\n  <Element Id=\"1\" Class=\"Family\" Name=\"" + familyName + "\" />\n  <Element Id=\"2\" Class=\"FamilySymbol\" Name=\""
                 + types[0] + "\" Category=\"" + category + "\" />\n</Model>\n");
@@ -554,6 +559,29 @@ namespace WelviVio.Tests
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal(10, doc.Elements.OfType<Family>().Count());
                 Assert.Equal("HY矩形弯头", new HVACUserSetting().GetDuctFittingSetText().RectFitting.Elbow);
+            }
+        }
+
+        [Fact]
+        public void AirTerminalWindow_OkLoadsTheChosenTerminalWithTheSettingsValues()
+        {
+            using (new SettingsKept())
+            {
+                UseTestLibrary();
+                LayAirTerminalForms form = new LayAirTerminalForms(new System.Windows.Forms.TreeView(), doc);
+                Field<ComboBox>(form, "cmbSystemType").SelectedItem = "全部";
+                System.Windows.Forms.TreeNode terminal = WelviVio.LIB.TreeViewTools.GetSelectedNode(Field<System.Windows.Forms.TreeView>(form, "treeView"), "侧送风口");
+                form.GetType().GetMethod("DisPlayImgAndParameter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { terminal, null });
+                form.GetType().GetField("treeSelectedNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, terminal);
+                Handle(form, "btnOk_Click");
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.Equal("400x200", form.fs.Name);
+                Assert.Equal(0, form.isOnFace);
+                Assert.Equal(0, form.layType);
+                Assert.Equal(2700, form.airTerminalPara.OffSet);
+                Assert.Equal(300, form.airTerminalPara.Flow);
+                Assert.Equal("全部|侧送风口|400x200", new UserSetting().GetValue("laysetting", "airterminal"));
             }
         }
 
