@@ -473,17 +473,13 @@ namespace WelviVio.Tests
                 UseTestLibrary();
                 LayDuctFittingForms place = new LayDuctFittingForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("风管三通"), doc, "风管三通");
                 Handle(place, "btnOk_Click");
-                // Each window loads into a document of its own: 016 finds an already loaded family
-                // by a name cut at "\\", which a path of this system does not hold.
-                Document other = new Document();
-                TestHost.Open(other).Application.VersionNumber = libraryVersion;
-                LayDuctFittingForms connect = new LayDuctFittingForms(new WelviVio.DataModel.HVACDataReader(other).GetFamilyAllInfoTree("风管三通"), other, "风管三通");
+                LayDuctFittingForms connect = new LayDuctFittingForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("风管三通"), doc, "风管三通");
                 Handle(connect, "btnConnect_Click");
 
                 Assert.Equal(DialogResult.OK, place.DialogResult);
                 Assert.Equal(DialogResult.Retry, connect.DialogResult);
-                Assert.Equal("T1", place.fs.Name);
-                Assert.Equal((int)BuiltInCategory.OST_DuctFitting, connect.fs.Category.Id.IntegerValue);
+                Assert.Equal("T1", connect.fs.Name);
+                Assert.Equal(place.fs.Id, connect.fs.Id);
                 Assert.Equal("风管管件 - 风管三通", place.Text);
             }
         }

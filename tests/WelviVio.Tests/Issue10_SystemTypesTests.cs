@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
+using WelviVio.HVAC;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>Part 010: duct and pipe system type management (the dialog that ClassDuctSystemTypeManage opens).</summary>
+    public class Issue10_SystemTypesTests : IDisposable
+    {
+        private readonly string m_settings = Path.Combine(Path.GetTempPath(), "systemtypes-" + Guid.NewGuid() + ".xml");
+
+        public Issue10_SystemTypesTests()
+        {
+            File.Copy(Path.Combine(WelviVio.LIB.Product.DataLocation, "User", "HYPipingSystemTypeSetInfo.xml"), m_settings);
+            SystemTypeManageForm.path = m_settings;
+        }
+
+        public void Dispose() { File.Delete(m_settings); }
+
+        /// <summary>The model made for the job: the cold water pipe type, the supply air duct type and one line pattern.</summary>
+        private static Document Model()
+        {
+            return ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue10_SystemTypesTests).Assembly.Location), "Models", "Issue10_SystemTypes.model.xml"));
+        }
+
+        /// <summary>Opens the dialog on the document's types as the command does, inside the command's open transaction.</summary>
+        private static SystemTypeManageForm Open(Document doc)
+        {
+            ClassDuctSystemTypeManage cmd = new ClassDuctSystemTypeManage();
+            SystemTypeManageForm form = new SystemTypeManageForm(cmd.Get_PipingSystemType(doc), cmd.Get_MechanicalSystemType(doc), doc, TestHost.Open(doc), "风系统");
+            form.Show();
+            return form;
+        }
+
+        /// <summary>What the new-type window's OK runs, for the management dialog's grid.</summary>
+        private static void AddType(Document doc, SystemTypeManageForm form, string name, string abbreviation, string classification, System.Drawing.Color color, string linePattern, string lineWeight)
+        {
+            ClassDuctSystemTypeManage cmd = new ClassDuctSystemTypeManage();
+            SystemSetUpdateForm add = new SystemSetUpdateForm(doc, new List<LinePatternElement> { LinePatternElement.GetLinePatternElementByName(doc, "Dash") }, Grid(form),
+                cmd.Get_PipingSystemType(doc), cmd.Get_MechanicalSystemType(doc), (ListBox)form.Controls["listBoxSystemManage"], "空调风系统");
+            add.Show();
+            add.Controls["textBoxName"].Text = name;
+            add.Controls["textBoxAbb"].Text = abbreviation;
+            ((ComboBox)add.Controls["comboBoxClassification"]).SelectedItem = classification;
+            add.Controls["buttonColor"].BackColor = color;
+            ((ComboBox)add.Controls["comboBoxLinePattern"]).SelectedItem = linePattern;
+            ((ComboBox)add.Controls["comboBoxLineWeight"]).SelectedItem = lineWeight;
+            Click(add, "buttonOK");
+        }
+
+        private static DataGridView Grid(Form form) { return (DataGridView)form.Controls["dataGridView1"]; }
+
+        private static void Click(Form form, string button) { ((Button)form.Controls[button]).PerformClick(); }
+
+        [Fact]
+        public void SystemTypeManage_OkWritesTheGridToTheTypesAndTheSettings()
+        {
+            Document doc = Model();
+            PipingSystemType pipe = doc.Elements.OfType<PipingSystemType>().Single();
+            MechanicalSystemType duct = doc.Elements.OfType<MechanicalSystemType>().Single();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                DataGridView grid = Grid(form);
+                // Empty abbreviations are filled on load; the duct filter hides the pipe row.
+                Assert.Equal("JYLS", grid.Rows[0].Cells[1].Value);
+                Assert.Equal("SF", grid.Rows[1].Cells[1].Value);
+                Assert.False(grid.Rows[0].Visible);
+                Assert.True(grid.Rows[1].Visible);
+                grid.Rows[1].Cells[3].Value = "Dash";
+                grid.Rows[1].Cells[4].Value = "3";
+                Click(form, "buttonOK");
+                t.Commit();
+            }
+            Assert.Equal(3, duct.LineWeight);
+            Assert.Equal(LinePatternElement.GetLinePatternElementByName(doc, "Dash").Id, duct.LinePatternId);
+            Assert.Equal(5, pipe.LineWeight);
+            Assert.Equal("JYLS", pipe.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString());
+            string saved = File.ReadAllText(m_settings);
+            Assert.Contains("pipingSystemType=\"送风\" PipingSystemTypeAbb=\"SF\" PipeSystemType=\"SupplyAir\" color=\"0 0 0\" linePattern=\"Dash\" lineWeight=\"3\"", saved);
+            Assert.Contains("pipingSystemType=\"家用冷水\" PipingSystemTypeAbb=\"JYLS\"", saved);
+        }
+
+        [Fact]
+        public void SystemTypeManage_NewRowsBecomeDuctOrPipeTypesByTheirClassification()
+        {
+            Document doc = Model();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                AddType(doc, form, "送风2", "SF2", "送风", System.Drawing.Color.Red, "无", "无");
+                AddType(doc, form, "热水2", "RS2", "家用热水", System.Drawing.Color.Blue, "Dash", "2");
+                Assert.Equal(4, Grid(form).Rows.Count);
+                Click(form, "buttonOK");
+                t.Commit();
+            }
+            MechanicalSystemType duct = doc.Elements.OfType<MechanicalSystemType>().Single(m => m.Name == "送风2");
+            Assert.Equal(MEPSystemClassification.SupplyAir, duct.SystemClassification);
+            Assert.Equal("SF2", duct.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString());
+            Assert.Equal(255, duct.LineColor.Red);
+            PipingSystemType pipe = doc.Elements.OfType<PipingSystemType>().Single(p => p.Name == "热水2");
+            Assert.Equal(MEPSystemClassification.DomesticHotWater, pipe.SystemClassification);
+            Assert.Equal(2, pipe.LineWeight);
+        }
+
+        [Fact]
+        public void SystemTypeManage_DeleteRemovesTheSelectedTypeFromDocumentAndGrid()
+        {
+            Document doc = Model();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                DataGridView grid = Grid(form);
+                // The user leaves the cell that the grid opened for editing, and picks the pipe row.
+                grid.CancelEdit();
+                ((ListBox)form.Controls["listBoxSystemManage"]).SelectedItem = "所有专业分类";
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                Click(form, "buttonDelete");
+                Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal("送风", grid.Rows[0].Cells[0].Value);
+                Click(form, "buttonOK");
+                t.Commit();
+            }
+            Assert.Empty(doc.Elements.OfType<PipingSystemType>());
+            Assert.Single(doc.Elements.OfType<MechanicalSystemType>());
+        }
+
+        [Fact]
+        public void Styles_ChoosingAStyleOverlaysItsEntriesAndOkKeepsEveryStyle()
+        {
+            File.WriteAllText(m_settings, File.ReadAllText(m_settings).Replace("</systemTypeManage>",
+                "<styleNode name=\"样式1\"><System name=\"空调风系统\"><add pipingSystemType=\"送风\" PipingSystemTypeAbb=\"SF1\" PipeSystemType=\"SupplyAir\" color=\"0 255 0\" linePattern=\"Dash\" lineWeight=\"7\" /></System>"
+                + "<System name=\"空调水系统\" /><System name=\"消防系统\" /><System name=\"给排水系统\" /><System name=\"采暖系统\" /></styleNode></systemTypeManage>"));
+            Document doc = Model();
+            MechanicalSystemType duct = doc.Elements.OfType<MechanicalSystemType>().Single();
+            using (Transaction t = new Transaction(doc, "系统类型管理"))
+            {
+                t.Start();
+                SystemTypeManageForm form = Open(doc);
+                ((ListBox)form.Controls["listBox1"]).SelectedItem = "样式1";
+                Assert.Equal("SF1", Grid(form).Rows[1].Cells[1].Value);
+                Assert.Equal("7", Grid(form).Rows[1].Cells[4].Value);
+                Click(form, "buttonOK");
+                t.Commit();
+            }
+            Assert.Equal(7, duct.LineWeight);
+            Assert.Equal(255, duct.LineColor.Green);
+            Assert.Equal("SF1", duct.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString());
+            Assert.Contains("<styleNode name=\"样式1\">", File.ReadAllText(m_settings));
+        }
+
+        [Fact]
+        public void Classification_NamesTranslateBothWaysAndGroupByDiscipline()
+        {
+            Assert.Equal("循环供水", AssistSystemType.GetPipeSystemTypeCH("SupplyHydronic"));
+            Assert.Equal("SupplyHydronic", AssistSystemType.GetPipeSystemTypeUS("循环供水"));
+            Assert.Equal("自定义", AssistSystemType.GetDuctSystemTypeCH("自定义"));
+            Assert.True(AssistSystemType.IsDuctOrPipeSystem(AssistSystemType.GetDuctSystemTypeCH("ExhaustAir")));
+            Assert.False(AssistSystemType.IsDuctOrPipeSystem("循环供水"));
+            Assert.Equal(MEPSystemClassification.UndefinedSystemClassification, AssistSystemType.GetMEPSystemClassificationByName("Nothing"));
+            Assert.Equal("空调水系统", AssistSystemType.accordPiingSystemTypeNameGetSystemClass(new PipingSystemType { SystemClassification = MEPSystemClassification.Vent }));
+            Assert.Equal("", AssistSystemType.accordMechanicalSystemTypeNameGetSystemClass(new MechanicalSystemType { SystemClassification = MEPSystemClassification.OtherAir }));
+        }
+    }
+}
