@@ -1,7 +1,5 @@
 // Stand-in for the CAD program's API: a straight model line.
 namespace Autodesk.Revit.DB
 {
-    public class ModelCurve : Element { }
-
     public class ModelLine : ModelCurve { }
 }
