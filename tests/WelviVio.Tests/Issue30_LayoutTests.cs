@@ -247,28 +247,31 @@ namespace WelviVio.Tests
             AssertAt(4, 0, 0, At(Placed(pipeFitting).Single()));
         }
 
+        private static Document RadiatorModel()
+        {
+            Document model = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue30_LayoutTests).Assembly.Location), "Models", "Issue30_Radiators.model.xml"));
+            TestHost.Open(model);
+            return model;
+        }
+
         [Fact]
         public void RadiatorTag_TagsThePickedRadiatorAtThePointAfterRemovingItsOldTag()
         {
-            FamilySymbol radiatorType = AddSymbol(BuiltInCategory.OST_MechanicalEquipment, "散热器");
-            AddSymbol(BuiltInCategory.OST_MechanicalEquipmentTags, "散热器标记");
-            FamilyInstance radiator = (FamilyInstance)doc.AddElement(new FamilyInstance
-            {
-                TypeId = radiatorType.Id, Category = radiatorType.Category, Location = new LocationPoint(new XYZ(5, 5, 0))
-            });
+            Document model = RadiatorModel();
+            FamilyInstance radiator = (FamilyInstance)model.GetElement(new ElementId(5));
             IndependentTag oldTag;
-            using (Transaction t = new Transaction(doc, "tag"))
+            using (Transaction t = new Transaction(model, "tag"))
             {
                 t.Start();
-                oldTag = doc.Create.NewTag(doc.ActiveView, radiator, false, TagMode.TM_ADDBY_CATEGORY, TagOrientation.Horizontal, new XYZ(0, 0, 0));
+                oldTag = model.Create.NewTag(model.ActiveView, radiator, false, TagMode.TM_ADDBY_CATEGORY, TagOrientation.Horizontal, new XYZ(0, 0, 0));
                 t.Commit();
             }
 
             string message;
-            Result result = TestHost.Run(new RadiatorTag(), doc, out message, new Reference(radiator), new XYZ(6, 7, 0));
+            Result result = TestHost.Run(new RadiatorTag(), model, out message, new Reference(radiator), new XYZ(6, 7, 0));
 
             Assert.Equal(Result.Succeeded, result);
-            IndependentTag tag = doc.Elements.OfType<IndependentTag>().Single();
+            IndependentTag tag = model.Elements.OfType<IndependentTag>().Single();
             Assert.NotEqual(oldTag.Id, tag.Id);
             Assert.Equal(radiator.Id, tag.TaggedLocalElementId);
             Assert.True(tag.HasLeader);
@@ -278,10 +281,10 @@ namespace WelviVio.Tests
         [Fact]
         public void RadiatorTag_RefusesAPickThatIsNotEquipment()
         {
-            Wall wall = (Wall)doc.AddElement(new Wall());
+            Document model = RadiatorModel();
             string message;
-            TestHost.Run(new RadiatorTag(), doc, out message, new Reference(wall));
-            Assert.Empty(doc.Elements.OfType<IndependentTag>());
+            TestHost.Run(new RadiatorTag(), model, out message, new Reference(model.GetElement(new ElementId(9))));
+            Assert.Empty(model.Elements.OfType<IndependentTag>());
         }
 
         [Fact]
@@ -321,21 +324,9 @@ namespace WelviVio.Tests
         [Fact]
         public void RadiatorByWindow_StandsBesideEachWindowOfThePickedSpaces()
         {
-            Space space = (Space)doc.AddElement(new Space());
-            Wall wall = (Wall)doc.AddElement(new Wall { Location = new LocationCurve(Line.CreateBound(new XYZ(0, 0, 0), new XYZ(20, 0, 0))) });
-            FamilySymbol windowType = AddSymbol(BuiltInCategory.OST_Windows, "窗");
-            windowType.AddParameter("Height", StorageType.Double, 4.0, BuiltInParameter.WINDOW_HEIGHT);
-            doc.AddElement(new FamilyInstance
-            {
-                TypeId = windowType.Id, Category = windowType.Category, HostId = wall.Id, SpaceId = space.Id, Location = new LocationPoint(new XYZ(14, 0, 3))
-            });
-            doc.AddElement(new FamilyInstance
-            {
-                TypeId = windowType.Id, Category = windowType.Category, HostId = wall.Id, Location = new LocationPoint(new XYZ(4, 0, 3))
-            });
-
+            Document model = RadiatorModel();
             MethodInfo windowPoints = typeof(LayRadiator).GetMethod("GetLayWindowXYZList", BindingFlags.NonPublic | BindingFlags.Instance);
-            List<XYZ> points = (List<XYZ>)windowPoints.Invoke(new LayRadiator(), new object[] { doc, new List<Element> { space }, null, 1.5, 304.8 });
+            List<XYZ> points = (List<XYZ>)windowPoints.Invoke(new LayRadiator(), new object[] { model, new List<Element> { model.GetElement(new ElementId(8)) }, null, 1.5, 304.8 });
 
             // Only the window in the space; moved toward the nearer wall end (20) by half its height
             // plus 304.8 mm: 2 + 1 = 3 ft, at the offset height.
