@@ -451,7 +451,7 @@ namespace WelviVio.Tests
                 Assert.Equal("600", form.fs.Name);
                 Assert.Equal((int)BuiltInCategory.OST_MechanicalEquipment, form.fs.Category.Id.IntegerValue);
                 Assert.Equal(0, form.layType);
-                Assert.Equal(150, form.radiatorPara.OffSet);
+                Assert.Equal(0.15, form.radiatorPara.OffSet);
                 Assert.Equal("散热器|600", new UserSetting().GetValue("laysetting", "radiator"));
             }
         }
@@ -566,7 +566,7 @@ namespace WelviVio.Tests
                 Assert.Equal("400x200", form.fs.Name);
                 Assert.Equal(0, form.isOnFace);
                 Assert.Equal(0, form.layType);
-                Assert.Equal(2700, form.airTerminalPara.OffSet);
+                Assert.Equal(2.7, form.airTerminalPara.OffSet);
                 Assert.Equal(300, form.airTerminalPara.Flow);
                 Assert.Equal("全部|侧送风口|400x200", new UserSetting().GetValue("laysetting", "airterminal"));
             }
