@@ -279,6 +279,25 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void RadiatorTag_LoadsTheTagFamilyFromTheInstallFolderWhenTheModelLacksIt()
+        {
+            Document model = RadiatorModel();
+            using (Transaction t = new Transaction(model, "remove"))
+            {
+                t.Start();
+                model.Delete(new ElementId(7));
+                model.Delete(new ElementId(6));
+                t.Commit();
+            }
+            string message;
+            Result result = TestHost.Run(new RadiatorTag(), model, out message, new ElementId(5), new XYZ(6, 7, 0));
+
+            Assert.Equal(Result.Succeeded, result);
+            Assert.Equal((int)BuiltInCategory.OST_MechanicalEquipmentTags, model.Elements.OfType<FamilySymbol>().Single(f => f.Family.Name.EndsWith("散热器标记")).Category.Id.IntegerValue);
+            Assert.Equal(new ElementId(5), model.Elements.OfType<IndependentTag>().Single().TaggedLocalElementId);
+        }
+
+        [Fact]
         public void RadiatorTag_RefusesAPickThatIsNotEquipment()
         {
             Document model = RadiatorModel();
