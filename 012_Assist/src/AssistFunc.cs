@@ -883,6 +883,14 @@ namespace Assist
     public class ArcAssistFunc
     {
         /// <summary>
+        /// 圆弧中点
+        /// </summary>
+        public static XYZ GetArcMidPoint(Arc arc)
+        {
+            return arc.Evaluate(0.5, true);
+        }
+
+        /// <summary>
         /// 圆弧是否为顺时针 (seen from above).
         /// </summary>
         public static bool IsClockwise(Arc arc)

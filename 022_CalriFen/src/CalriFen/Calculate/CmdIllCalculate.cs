@@ -403,7 +403,7 @@ namespace CalriFen.Calculate
         private XYZ GetOffsetDoorWinPosition(Wall wall, XYZ OriPos, int dir)
         {
             XYZ offsetPostion = new XYZ();
-            if (wall.GetWallCurveType() == WallCurveType.straight)
+            if (wall.GetWallCurveType() == WallCurveType.eLineWall)
             {
                 XYZ wallStartPt = wall.GetStartPt();
                 XYZ wallEndPt = wall.GetEndPt();
@@ -417,7 +417,7 @@ namespace CalriFen.Calculate
                 // added to the Revit point.
                 offsetPostion = OriPos + compVec * dir * (m_doc.GetWallThick(wall) * 1.5).mmToFeet();
             }
-            else if (Assist.WallAssistFunc.GetWallCurveType(wall) == WallCurveType.arc)
+            else if (Assist.WallAssistFunc.GetWallCurveType(wall) == WallCurveType.eArcWall)
             {
                 LocationCurve curLocCur = wall.Location as LocationCurve;
                 Arc arc = curLocCur.Curve as Arc;

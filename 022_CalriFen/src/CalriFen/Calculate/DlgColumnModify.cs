@@ -107,7 +107,7 @@ namespace CalriFen.Calculate
         }
         private void DlgColumnModify_Load(object sender, EventArgs e)
         {
-            this.Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            this.Icon = WelviVio.LIB.Resources.WelviVioIcon;
         }
         /// <summary>
         /// Writes both values and the two type strings into m_MultiData at once, before OK. sJZWLX

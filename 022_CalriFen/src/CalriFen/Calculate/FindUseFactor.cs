@@ -79,7 +79,7 @@ namespace CalriFen.Calculate
         /// <summary>
         ///  记录【光源与灯具数据】的数据库对象
         /// </summary>
-        private SqliteDatabase dbIllAndPower = null;
+        private SqliteElectricDatabase dbIllAndPower = null;
         #endregion
 
         /// <summary>
@@ -98,9 +98,9 @@ namespace CalriFen.Calculate
         /// <param name="data"></param>
         public FindUseFactor(DGVRowData data)
         {
-            string appPath = DorvoZaCommon.AssistFunc.GetAppRootPath();
+            string appPath = AssistFunc.GetAppRootPath();
             string strPath = appPath + "\\Data\\IlluminanceCal.db3";
-            dbIllAndPower = new SqliteDatabase(strPath);
+            dbIllAndPower = new SqliteElectricDatabase(strPath);
 
             m_dgvRowData = data;
         }

@@ -11,6 +11,42 @@ namespace CalriFen.Calculate
     {
         public IllCalData m_illCalData;
 
+        /// <summary>
+        /// 写计算书：opens Word with a new document, writes each room's sections in order (room,
+        /// lamp, light source, requirement, calculation, check) and shows it.
+        /// </summary>
+        public bool Write()
+        {
+            Microsoft.Office.Interop.Word.Application wordApp = new Microsoft.Office.Interop.Word.Application();
+            wordApp.Documents.Add();
+            for (int i = 0; i < m_illCalData.arDGVData.Count; i++)
+            {
+                DGVRowData data = m_illCalData.arDGVData[i];
+                int index = i + 1;
+                WriteRoomInfo(wordApp, data, index);
+                WriteLampInfo(wordApp, data, index);
+                WriteLightSrcInfo(wordApp, data, index);
+                WriteIllRequest(wordApp, data, index);
+                WriteCalProcess(wordApp, data, index);
+                WriteCheckResult(wordApp, data, index);
+            }
+            wordApp.Visible = true;
+            return true;
+        }
+
+        private bool WriteRoomInfo(Microsoft.Office.Interop.Word.Application wordApp, DGVRowData data, int index)
+        {
+            wordApp.Selection.TypeText(index.ToString() + ".1 房间信息:");
+            wordApp.Selection.TypeParagraph();
+            wordApp.Selection.TypeText("    房间编号:" + data.nFJBH.ToString() + "    房间名称:" + data.sFJMC);
+            wordApp.Selection.TypeParagraph();
+            wordApp.Selection.TypeText("    房间面积:" + data.dFJMJ.ToString("0.00") + "(m²)    房间高度:" + data.dFJGD.ToString("0.00")
+                                        + "(m)    工作面高度:" + data.dGZMGD.ToString("0.00") + "(m)    安装高度:" + data.dAZGD.ToString("0.00") + "(m)");
+            wordApp.Selection.TypeParagraph();
+
+            return true;
+        }
+
         private bool WriteLampInfo(Microsoft.Office.Interop.Word.Application wordApp, DGVRowData data, int index)
         {
             // Text is typed at the cursor, so the write methods must be called in section order to
