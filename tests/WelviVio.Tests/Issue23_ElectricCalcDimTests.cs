@@ -287,5 +287,32 @@ namespace WelviVio.Tests
                 Assert.False(dlg.SelectRow(99));
             }
         }
+
+        [Fact]
+        public void UseFactorTable_ShowsTheLampsTable_AndOkSavesEditedAndAddedCells()
+        {
+            string copy = Path.Combine(Path.GetTempPath(), "Issue23" + Guid.NewGuid().ToString("N") + ".db3");
+            File.Copy(Path.Combine(Product.DataLocation, "IlluminanceCal.db3"), copy);
+            SqliteElectricDatabase db = new SqliteElectricDatabase(copy);
+            Document doc = Plan();
+            Command(doc, out DlgIllCalMain main);
+            using (DlgLYXS dlg = new DlgLYXS(db, main.GetLampId("FAC-228")))
+            {
+                Call(dlg, "DlgLYXS_Load", null, EventArgs.Empty);
+                Assert.Equal(5, dlg.fgList.Count);
+                Assert.Equal(11, dlg.rCR_RIList.Count);
+                Assert.Equal("0.67", dlg.dataGridView.Rows[3].Cells["70\n50\n20"].Value);
+
+                dlg.dataGridView.Rows[3].Cells["70\n50\n20"].Value = "0.66";
+                Assert.True(new DlgAddRef(dlg).AddGroup(80, 50, 20));
+                Assert.True(new DlgAddRI_RCR(dlg).AddRCR_RI(12));
+                dlg.dataGridView.Rows[11].Cells["80\n50\n20"].Value = "0.30";
+                Call(dlg, "button1_Click", null, EventArgs.Empty);
+            }
+
+            Assert.Equal(0.66, Convert.ToDouble(db.ExecQuery("select [UtilizationFactor] from [LYXS] where [LuminaireID]='1' and [CeiRef]=70 and [WallRef]=50 and [GroundRef]=20 and [RCR_RI]=3").Rows[0][0]));
+            Assert.Equal(0.30, Convert.ToDouble(db.ExecQuery("select [UtilizationFactor] from [LYXS] where [LuminaireID]='1' and [CeiRef]=80 and [RCR_RI]=12").Rows[0][0]));
+            Assert.Equal(-1, main.GetLampId("none"));
+        }
     }
 }

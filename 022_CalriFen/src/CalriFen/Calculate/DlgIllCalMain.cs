@@ -54,6 +54,7 @@ namespace CalriFen.Calculate
             }
             buttons.Controls.Add(cmbLamp);
             AddButton(buttons, "设置灯具", delegate { SetLampOfSelectedRows(); });
+            AddButton(buttons, "利用系数表", delegate { ShowUseFactorTable(); });
             AddButton(buttons, "批量修改", delegate { ModifySelectedRows(); });
             AddButton(buttons, "计算", delegate { CalculateAll(); RefreshGrid(); });
             AddButton(buttons, "Word计算书", delegate { WriteReport(); });
@@ -129,6 +130,34 @@ namespace CalriFen.Calculate
             RefreshGrid();
         }
 
+        /// <summary>
+        /// 利用系数表：the chosen lamp's table, to see and edit.
+        /// </summary>
+        private void ShowUseFactorTable()
+        {
+            int lampId = GetLampId((string)cmbLamp.SelectedItem);
+            if (lampId >= 0)
+            {
+                using (DlgLYXS dlg = new DlgLYXS(m_db, lampId))
+                {
+                    dlg.ShowDialog();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The lamp's number in the lamp table, -1 when there is none.
+        /// </summary>
+        public int GetLampId(string lampStyle)
+        {
+            if (lampStyle == null)
+            {
+                return -1;
+            }
+            DataTable table = m_db.ExecQuery("select [ID] from [Lamp] where [LampStyle] = @p0", lampStyle);
+            return (table == null || table.Rows.Count == 0) ? -1 : Convert.ToInt32(table.Rows[0][0]);
+        }
+
         private void ModifySelectedRows()
         {
             using (DlgColumnModify dlg = new DlgColumnModify(m_db))
@@ -171,7 +200,7 @@ namespace CalriFen.Calculate
         public bool SetLamp(DGVRowData row, string lampStyle)
         {
             DataTable table = m_db.ExecQuery("select [LampName], [LampType], [MaintenanceFactor], [Efficiency], [AA], [BB], [BallastNum], [BallastPower], " +
-                "[Manufacturer], [SourceType], [SourceModel], [SourceName], [SourceNum], [SourcePower], [SourceFlux] from [Lamp] where [LampStyle] = '" + lampStyle.Replace("'", "''") + "'");
+                "[Manufacturer], [SourceType], [SourceModel], [SourceName], [SourceNum], [SourcePower], [SourceFlux] from [Lamp] where [LampStyle] = @p0", lampStyle);
             if (table == null || table.Rows.Count == 0)
             {
                 return false;

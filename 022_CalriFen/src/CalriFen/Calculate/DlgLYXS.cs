@@ -18,7 +18,7 @@ namespace CalriFen.Calculate
         private Button button3;
         public Button button4;
         public int number;
-        public RiaDataGridView dataGridView;
+        public WelviVio.Controls.HYGridView dataGridView;
         private DataTable dt;
         public SqliteElectricDatabase db;
         public List<FactorGroup> fgList;
@@ -40,7 +40,7 @@ namespace CalriFen.Calculate
             this.button2 = new System.Windows.Forms.Button();
             this.button3 = new System.Windows.Forms.Button();
             this.button4 = new System.Windows.Forms.Button();
-            this.dataGridView = new RiaDataGridView();
+            this.dataGridView = new WelviVio.Controls.HYGridView();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView)).BeginInit();
             this.SuspendLayout();
             this.button1.Location = new System.Drawing.Point(175, 496);
@@ -167,7 +167,7 @@ namespace CalriFen.Calculate
         #region event
         private void DlgLYXS_Load(object sender, EventArgs e)
         {
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
             for (int i = 0; i < this.dt.Rows.Count; i++)
             {
                 double num2 = 0;

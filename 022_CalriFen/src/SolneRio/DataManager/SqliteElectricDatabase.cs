@@ -17,16 +17,20 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
-        /// 查询：the rows of the select, or null when it fails.
+        /// 查询：the rows of the select, or null when it fails; values go in as @p0, @p1...
         /// </summary>
-        public DataTable ExecQuery(string sql)
+        public DataTable ExecQuery(string sql, params object[] values)
         {
             try
             {
                 using (SqliteConnection connection = new SqliteConnection(m_connectionString))
+                using (SqliteCommand command = new SqliteCommand(sql, connection))
                 {
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        command.Parameters.AddWithValue("@p" + i, values[i]);
+                    }
                     connection.Open();
-                    using (SqliteCommand command = new SqliteCommand(sql, connection))
                     using (SqliteDataReader reader = command.ExecuteReader())
                     {
                         DataTable table = new DataTable();
@@ -36,9 +40,9 @@ namespace SolneRio.DataManager
                         }
                         while (reader.Read())
                         {
-                            object[] values = new object[reader.FieldCount];
-                            reader.GetValues(values);
-                            table.Rows.Add(values);
+                            object[] row = new object[reader.FieldCount];
+                            reader.GetValues(row);
+                            table.Rows.Add(row);
                         }
                         return table;
                     }
@@ -47,6 +51,19 @@ namespace SolneRio.DataManager
             catch (SqliteException)
             {
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// 执行：the rows the insert, update or delete changed.
+        /// </summary>
+        public int ExecuteCommand(string sql)
+        {
+            using (SqliteConnection connection = new SqliteConnection(m_connectionString))
+            using (SqliteCommand command = new SqliteCommand(sql, connection))
+            {
+                connection.Open();
+                return command.ExecuteNonQuery();
             }
         }
     }
