@@ -12,7 +12,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
-using HYRevitAPI;
 
 using Point = System.Drawing.Point;
 #endregion // Namespaces
@@ -289,7 +288,7 @@ namespace WelviVio.HVAC
             if (chkFirst.Checked)
             {
                 ChangeFirst("Check", "true");
-                CmdTools.cmdSelect(cmdDataForm, txtFirst.Text);
+                CmdTools.cmdSelect2(cmdDataForm, txtFirst.Text);
             }
             else
             {

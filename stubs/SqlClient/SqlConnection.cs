@@ -5,12 +5,13 @@
 // schema script Data/<Database>.sql shipped there, as the server's setup would. Compiled into WelviVio.dll, where
 // it takes the place of the framework's SqlClient types.
 using System;
+using System.Data.Common;
 using System.IO;
 using Microsoft.Data.Sqlite;
 
 namespace System.Data.SqlClient
 {
-    public sealed class SqlConnection
+    public sealed class SqlConnection : DbConnection
     {
         private static readonly string[] thisMachine = { "localhost", ".", "(local)", "127.0.0.1", Environment.MachineName };
 
@@ -26,9 +27,22 @@ namespace System.Data.SqlClient
             ConnectionString = connectionString;
         }
 
-        public string ConnectionString { get; set; }
+        public override string ConnectionString { get; set; }
 
-        private string Database { get { return Value("Database", "Initial Catalog"); } }
+        public override string Database { get { return Value("Database", "Initial Catalog"); } }
+
+        public override string DataSource { get { return Value("Server", "Data Source"); } }
+
+        public override string ServerVersion { get { return Inner == null ? "" : Inner.ServerVersion; } }
+
+        public override ConnectionState State { get { return Inner == null ? ConnectionState.Closed : Inner.State; } }
+
+        public override void ChangeDatabase(string databaseName)
+        {
+            Close();
+            ConnectionString = "Server=" + DataSource + ";Database=" + databaseName;
+            Open();
+        }
 
         public static string DataFolder
         {
@@ -50,7 +64,7 @@ namespace System.Data.SqlClient
             return "";
         }
 
-        public void Open()
+        public override void Open()
         {
             string server = Value("Server", "Data Source");
             if (Array.FindIndex(thisMachine, name => string.Equals(name, server, StringComparison.OrdinalIgnoreCase)) < 0)
@@ -72,20 +86,36 @@ namespace System.Data.SqlClient
             }
         }
 
-        public SqlTransaction BeginTransaction()
+        public new SqlTransaction BeginTransaction()
         {
             return new SqlTransaction(this, Inner.BeginTransaction());
         }
 
-        public void Close()
+        public override void Close()
         {
             if (Inner != null) Inner.Close();
         }
 
-        public void Dispose()
+        public new SqlCommand CreateCommand()
         {
-            if (Inner != null) Inner.Dispose();
+            return new SqlCommand(null, this);
+        }
+
+        protected override DbCommand CreateDbCommand()
+        {
+            return CreateCommand();
+        }
+
+        protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
+        {
+            return BeginTransaction();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Inner != null) Inner.Dispose();
             Inner = null;
+            base.Dispose(disposing);
         }
     }
 }

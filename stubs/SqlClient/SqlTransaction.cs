@@ -1,30 +1,35 @@
 // Stand-in for SQL Server's client (System.Data.SqlClient.SqlTransaction): a transaction of the
 // SQLite database that SqlConnection's stand-in opens.
+using System.Data.Common;
 using Microsoft.Data.Sqlite;
 
 namespace System.Data.SqlClient
 {
-    public sealed class SqlTransaction : IDbTransaction
+    public sealed class SqlTransaction : DbTransaction
     {
         private readonly SqlConnection connection;
-        private readonly SqliteTransaction inner;
+        internal readonly SqliteTransaction Inner;
 
         internal SqlTransaction(SqlConnection connection, SqliteTransaction inner)
         {
             this.connection = connection;
-            this.inner = inner;
+            Inner = inner;
         }
 
-        public SqlConnection Connection { get { return connection; } }
+        public new SqlConnection Connection { get { return connection; } }
 
-        IDbConnection IDbTransaction.Connection { get { return null; } }
+        protected override DbConnection DbConnection { get { return connection; } }
 
-        public IsolationLevel IsolationLevel { get { return inner.IsolationLevel; } }
+        public override IsolationLevel IsolationLevel { get { return Inner.IsolationLevel; } }
 
-        public void Commit() { inner.Commit(); }
+        public override void Commit() { Inner.Commit(); }
 
-        public void Rollback() { inner.Rollback(); }
+        public override void Rollback() { Inner.Rollback(); }
 
-        public void Dispose() { inner.Dispose(); }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) Inner.Dispose();
+            base.Dispose(disposing);
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace Autodesk.Revit.DB
         public double ProjectElevation { get { return Elevation; } }
     }
 
-    public class View : Element
+    public partial class View : Element
     {
         public ViewType ViewType { get; set; } = ViewType.FloorPlan;
         public Level GenLevel { get; set; }
@@ -62,7 +62,7 @@ namespace Autodesk.Revit.DB
         public WallKind Kind { get; set; } = WallKind.Basic;
     }
 
-    public class Wall : HostObject
+    public partial class Wall : HostObject
     {
         public WallType WallType
         {
@@ -123,7 +123,7 @@ namespace Autodesk.Revit.DB
         public System.Collections.IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 
-    public class FamilySymbol : ElementType
+    public partial class FamilySymbol : ElementType
     {
         private Family m_family;
         public Family Family { get { return m_family; } set { m_family = value; FamilyName = value?.Name ?? ""; } }
@@ -187,7 +187,7 @@ namespace Autodesk.Revit.DB
 
     public class CeilingAndFloor : HostObject { }
 
-    public class Floor : CeilingAndFloor
+    public partial class Floor : CeilingAndFloor
     {
         public FloorType FloorType { get { return Document?.GetElement(TypeId) as FloorType; } }
     }
