@@ -15,5 +15,13 @@ namespace Assist
         {
             return new FilteredElementCollector(doc).OfClass(typeof(Family)).Cast<Family>().FirstOrDefault(f => f.Name == familyName);
         }
+
+        /// <summary>
+        /// The elements of the class and category.
+        /// </summary>
+        public static System.Collections.Generic.IList<Element> FindSpecialElements(Document doc, System.Type type, BuiltInCategory category)
+        {
+            return new FilteredElementCollector(doc).OfClass(type).OfCategory(category).ToElements();
+        }
     }
 }

@@ -2,7 +2,7 @@
 // lines category, drawn in one view; the curve is the element's location.
 namespace Autodesk.Revit.DB
 {
-    public class DetailCurve : Element { }
+    public class DetailCurve : CurveElement { }
 
     public class DetailLine : DetailCurve { }
 

@@ -69,7 +69,7 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(string name)
         {
             Parameter p;
-            return m_named.TryGetValue(name, out p) ? p : null;
+            return m_named.TryGetValue(name, out p) ? p : Document?.BoundParameter(this, name);
         }
 
         public Parameter get_Parameter(Definition definition)

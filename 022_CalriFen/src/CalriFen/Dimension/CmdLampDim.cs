@@ -2,7 +2,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.Attributes;
-using WelviVio.Revit.MEP.Command.Assist;
 
 namespace CalriFen.Dimension
 {

@@ -2,10 +2,7 @@ using Autodesk.Revit;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using CalriFen.Assist;
 using System.Windows.Forms;
-using System.Data.SQLite;
-using HYRevitAPI;
 using Autodesk.Revit.UI.Selection;
 
 namespace CalriFen.Dimension

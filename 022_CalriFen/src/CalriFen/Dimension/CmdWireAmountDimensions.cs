@@ -7,12 +7,8 @@ using Autodesk.Revit.UI;
 using CalriFen.Dimension;
 using System.Windows.Forms;
 using Autodesk.Revit.UI.Selection;
-using CalriFen.Assist;
 using SolneRio.DataManager;
 using WelviVio.Revit;
-using WelviVio.Revit.FlexForm;
-using WelviVio.Common;
-using CydaRioKernel.DataProvider;
 
 namespace CalriFen.Dimension
 {
@@ -21,7 +17,7 @@ namespace CalriFen.Dimension
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Automatic)]
-    public class CmdWireAmountDimensions : HYCommandManual
+    public class CmdWireAmountDimensions : global::Assist.HYCommandManual
     {
         /// <summary>
         /// Runs a pick loop after the dialog: each pass loads the tag family, lets the user pick

@@ -9,7 +9,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 using WelviVio.Revit;
 using WelviVio.Revit.Electric.Common;
-using WelviVio.Revit.Electric.ElectricKernel;
 
 using Assist;
 
@@ -96,7 +95,7 @@ namespace CalriFen.Dimension
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {
             m_doc = cmdData.Application.ActiveUIDocument.Document;
-            DlgWireDim dlgWireDim = new DlgWireDim(cmdData.Application);
+            DlgWireTagInsert dlgWireDim = new DlgWireTagInsert(cmdData.Application);
             dlgWireDim.Show(WindowHelper.HWndRevit);
             WindowHelper.SendMessageToWndRevit();
             try

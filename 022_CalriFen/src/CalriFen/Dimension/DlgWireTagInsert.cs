@@ -241,7 +241,7 @@ namespace CalriFen.Dimension
 
         private void DlgWireTagInsert_Load(object sender, EventArgs e)
         {
-            this.Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            this.Icon = WelviVio.LIB.Resources.WelviVioIcon;
         }
 
     }

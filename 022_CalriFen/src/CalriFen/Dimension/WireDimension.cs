@@ -4,7 +4,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Electrical;
-using CalriFen.Declare.Foundation;
 using Autodesk.Revit.UI.Selection;
 using WelviVio.Revit;
 using Autodesk.Revit.Attributes;

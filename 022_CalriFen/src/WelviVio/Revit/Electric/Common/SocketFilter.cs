@@ -1,0 +1,21 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI.Selection;
+
+namespace WelviVio.Revit.Electric.Common
+{
+    /// <summary>
+    /// 选择过滤：only 插座（电气装置） can be picked.
+    /// </summary>
+    public class SocketFilter : ISelectionFilter
+    {
+        public bool AllowElement(Element elem)
+        {
+            return elem.Category != null && elem.Category.Id.IntegerValue == (int)BuiltInCategory.OST_ElectricalFixtures;
+        }
+
+        public bool AllowReference(Reference reference, XYZ position)
+        {
+            return false;
+        }
+    }
+}
