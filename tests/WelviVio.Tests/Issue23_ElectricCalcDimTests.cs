@@ -6,7 +6,9 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using Autodesk.Revit.DB.Electrical;
 using CalriFen.Calculate;
+using CalriFen.Dimension;
 using DocumentFormat.OpenXml.Packaging;
 using SolneRio.DataManager;
 using WelviVio.LIB;
@@ -313,6 +315,170 @@ namespace WelviVio.Tests
             Assert.Equal(0.66, Convert.ToDouble(db.ExecQuery("select [UtilizationFactor] from [LYXS] where [LuminaireID]='1' and [CeiRef]=70 and [WallRef]=50 and [GroundRef]=20 and [RCR_RI]=3").Rows[0][0]));
             Assert.Equal(0.30, Convert.ToDouble(db.ExecQuery("select [UtilizationFactor] from [LYXS] where [LuminaireID]='1' and [CeiRef]=80 and [RCR_RI]=12").Rows[0][0]));
             Assert.Equal(-1, main.GetLampId("none"));
+        }
+
+        private static FamilyInstance AddFixture(Document doc, BuiltInCategory category, XYZ point)
+        {
+            FamilyInstance fixture = new FamilyInstance { Location = new LocationPoint(point), Category = doc.Settings.Categories.get_Item(category) };
+            doc.AddElement(fixture);
+            return fixture;
+        }
+
+        private static Wire AddWire(Document doc, XYZ start, XYZ end)
+        {
+            Wire wire = new Wire { Location = new LocationCurve(Line.CreateBound(start, end)), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Wire) };
+            doc.AddElement(wire);
+            return wire;
+        }
+
+        [Theory]
+        [InlineData("CmdLampDim", BuiltInCategory.OST_LightingFixtures, "灯具标记")]
+        [InlineData("CmdSwitchDim", BuiltInCategory.OST_LightingDevices, "开关标记")]
+        [InlineData("CmdSocketDim", BuiltInCategory.OST_ElectricalFixtures, "插座标记")]
+        [InlineData("CmdFixturesSwitchDim", BuiltInCategory.OST_ElectricalFixtures, "开关标记")]
+        public void EquipmentDimCommands_TagEachPickedDeviceWithTheirTagFamilyAtThePickedPoint(string command, BuiltInCategory category, string tagFamily)
+        {
+            Document doc = Plan();
+            FamilyInstance device = AddFixture(doc, category, new XYZ(10, 10, 0));
+            FamilyInstance other = AddFixture(doc, category, new XYZ(20, 10, 0));
+            IExternalCommand cmd = (IExternalCommand)Activator.CreateInstance(typeof(CmdEquipmentDim).Assembly.GetType("CalriFen.Dimension." + command));
+
+            Result result = TestHost.Run(cmd, doc, out string message, device.Id, new XYZ(12, 11, 0), other.Id, new XYZ(22, 11, 0));
+
+            Assert.Equal(Result.Succeeded, result);
+            IndependentTag[] tags = doc.Elements.OfType<IndependentTag>().ToArray();
+            Assert.Equal(new[] { device.Id, other.Id }, tags.Select(t => t.TaggedLocalElementId));
+            Assert.True(new XYZ(12, 11, 0).IsAlmostEqualTo(tags[0].TagHeadPosition));
+            FamilySymbol type = (FamilySymbol)doc.GetElement(tags[0].GetTypeId());
+            Assert.EndsWith(tagFamily, type.Family.Name);
+            Assert.Equal(tagFamily, type.get_Parameter("标记类别").AsString());
+        }
+
+        [Fact]
+        public void CmdEquipmentDim_OnItsOwnHasNoTagTypeAndFails_AndAnUnfitPickEndsTagging()
+        {
+            Document doc = Plan();
+            FamilyInstance lamp = AddFixture(doc, BuiltInCategory.OST_LightingFixtures, XYZ.Zero);
+            Assert.Equal(Result.Failed, TestHost.Run(new CmdEquipmentDim(), doc, out string message, lamp.Id, XYZ.Zero));
+
+            FamilyInstance socket = AddFixture(doc, BuiltInCategory.OST_ElectricalFixtures, XYZ.Zero);
+            Assert.Equal(Result.Succeeded, TestHost.Run(new CmdLampDim(), doc, out message, socket.Id, XYZ.Zero));
+            Assert.Empty(doc.Elements.OfType<IndependentTag>());
+        }
+
+        [Fact]
+        public void ElementTags_FindsAnElementsTagsOfTheGivenKindsInTheActiveView()
+        {
+            Document doc = Plan();
+            FamilyInstance lamp = AddFixture(doc, BuiltInCategory.OST_LightingFixtures, XYZ.Zero);
+            FamilySymbol lampTag = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "灯具" });
+            lampTag.AddParameter("标记类别", StorageType.String, "灯具标记");
+            FamilySymbol otherTag = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "其他" });
+            otherTag.AddParameter("标记类别", StorageType.String, "其他标记");
+            IndependentTag[] tags = new IndependentTag[2];
+            using (Transaction t = new Transaction(doc, "tags"))
+            {
+                t.Start();
+                tags[0] = doc.Create.NewTag(doc.ActiveView, lamp, false, TagMode.TM_ADDBY_CATEGORY, TagOrientation.Horizontal, XYZ.Zero);
+                tags[0].ChangeTypeId(lampTag.Id);
+                tags[1] = doc.Create.NewTag(doc.ActiveView, lamp, false, TagMode.TM_ADDBY_CATEGORY, TagOrientation.Horizontal, XYZ.Zero);
+                tags[1].ChangeTypeId(otherTag.Id);
+                foreach (IndependentTag tag in tags)
+                {
+                    tag.Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_LightingFixtureTags);
+                }
+                t.Commit();
+            }
+
+            Assert.Equal(new Element[] { tags[0] }, DimensionUtil.ElementTags(doc, lamp, BuiltInCategory.OST_LightingFixtureTags, new System.Collections.Generic.List<string> { "灯具标记" }));
+            Assert.Equal(tags, DimensionUtil.ElementTags(doc, lamp, BuiltInCategory.OST_LightingFixtureTags, new System.Collections.Generic.List<string>()));
+            Assert.Empty(DimensionUtil.ElementTags(doc, lamp, BuiltInCategory.OST_WireTags, new System.Collections.Generic.List<string>()));
+        }
+
+        [Fact]
+        public void CmdSpaceTagInsert_TagsTheSelectedSpacesOnce()
+        {
+            Document doc = Plan();
+            Space first = AddSpace(doc, 4, 5, "101");
+            Space second = AddSpace(doc, 3, 3, "102");
+            UIApplication uiApp = TestHost.Open(doc);
+            using (DlgSpaceTagInsert dlg = new DlgSpaceTagInsert(uiApp))
+            {
+                CmdSpaceTagInsert cmd = new CmdSpaceTagInsert();
+                typeof(Assist.HYCommandManual).GetField("m_uiDoc", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cmd, uiApp.ActiveUIDocument);
+                typeof(Assist.HYCommandManual).GetField("m_doc", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(cmd, doc);
+                Family family = ((SolneRio.DataManager.DbFamily)dlg.cbxSymbol.SelectedItem).Load(doc);
+                FamilySymbol symbol = family.Symbols.Cast<FamilySymbol>().First();
+                ExternalCommandData data = new ExternalCommandData(uiApp);
+
+                for (int round = 0; round < 2; round++)
+                {
+                    Selection.Picks.Clear();
+                    Selection.Picks.Enqueue(new[] { first.Id, second.Id });
+                    Call(cmd, "SelectionTagInsert", data, dlg.tbxTag.Text.Trim(), symbol);
+                }
+
+                SpaceTag[] tags = doc.Elements.OfType<SpaceTag>().ToArray();
+                Assert.Equal(new[] { first.Id, second.Id }, tags.Select(t => t.Space.Id));
+                Assert.All(tags, t => Assert.Equal(symbol.Id, t.GetTypeId()));
+                Assert.Equal(((LocationPoint)first.Location).Point.X, tags[0].TagHeadPosition.U, 6);
+            }
+        }
+
+        [Fact]
+        public void CmdWireAmountDimensions_CountTagReplacesTheWiresFormerOne()
+        {
+            Document doc = Plan();
+            Wire wire = AddWire(doc, XYZ.Zero, new XYZ(10, 0, 0));
+            UIApplication uiApp = TestHost.Open(doc);
+            using (DlgWireAmountDimensions dlg = new DlgWireAmountDimensions(uiApp))
+            {
+                CmdWireAmountDimensions cmd = new CmdWireAmountDimensions();
+                FamilySymbol symbol = (FamilySymbol)typeof(CmdWireAmountDimensions).GetMethod("GetSymbol", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { uiApp.ActiveUIDocument, dlg });
+                Assert.Equal("导线根数标记", symbol.get_Parameter("标记类别").AsString());
+                for (int round = 0; round < 2; round++)
+                {
+                    using (Transaction t = new Transaction(doc, "HYWD"))
+                    {
+                        t.Start();
+                        Call(cmd, "IsContainTag", uiApp.ActiveUIDocument, wire.Id);
+                        IndependentTag tag = (IndependentTag)Call(cmd, "CreateIndependentTag", doc, wire, new XYZ(5, 1, 0));
+                        tag.ChangeTypeId(symbol.Id);
+                        tag.Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_WireTags);
+                        t.Commit();
+                    }
+                }
+                IndependentTag only = doc.Elements.OfType<IndependentTag>().Single();
+                Assert.Equal(wire.Id, only.TaggedLocalElementId);
+                Assert.True(new XYZ(5, 1, 0).IsAlmostEqualTo(only.TagHeadPosition));
+            }
+        }
+
+        [Fact]
+        public void CmdWireDim_WritesTheWiresSpecification_AndItsLeaderIsOneGroupOfDetailLines()
+        {
+            Document doc = Plan();
+            Wire wire = AddWire(doc, XYZ.Zero, new XYZ(10, 0, 0));
+            wire.AddParameter("火线截面", StorageType.String, "2.5");
+            wire.AddParameter("PE/N截面", StorageType.String, "1.5");
+            wire.AddParameter("RBS_ELEC_WIRE_HOT_ADJUSTMENT", StorageType.Integer, 3, BuiltInParameter.RBS_ELEC_WIRE_HOT_ADJUSTMENT);
+            wire.AddParameter("RBS_ELEC_WIRE_GROUND_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_GROUND_ADJUSTMENT);
+            wire.AddParameter("RBS_ELEC_WIRE_NEUTRAL_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_NEUTRAL_ADJUSTMENT);
+            UIApplication uiApp = TestHost.Open(doc);
+            CmdWireDim cmd = new CmdWireDim();
+            using (Transaction t = new Transaction(doc, "LeadTag"))
+            {
+                t.Start();
+                Call(cmd, "AddWireShareParam", doc, wire);
+                Assert.True((bool)Call(cmd, "SetStandardParamValue", "导线标记", wire));
+                ElementId leader = WireDimension.CreatLeadLine(uiApp.ActiveUIDocument, wire, new XYZ(5, 0, 0), new XYZ(7, 3, 0), XYZ.BasisX, 2, true);
+                t.Commit();
+
+                Assert.Equal("3×2.5＋(1+1)×1.5", wire.get_Parameter("规格").AsString());
+                Group group = (Group)doc.GetElement(leader);
+                Assert.Equal(3, group.GetMemberIds().Count);
+                Assert.All(group.GetMemberIds(), id => Assert.IsType<DetailLine>(doc.GetElement(id)));
+            }
         }
     }
 }

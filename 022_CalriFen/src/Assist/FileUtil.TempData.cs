@@ -14,7 +14,7 @@ namespace Assist
     {
         public static FileInfo GetTempDataFile()
         {
-            FileInfo file = new FileInfo(Path.Combine(Product.UserDataLocation, "TempData.xml"));
+            FileInfo file = new FileInfo(Path.GetFullPath(Path.Combine(Product.UserDataLocation, "TempData.xml")));
             if (!file.Exists)
             {
                 Directory.CreateDirectory(file.DirectoryName);

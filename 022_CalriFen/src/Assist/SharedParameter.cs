@@ -19,7 +19,7 @@ namespace Assist
         public static bool InsertSharedParameter(Document doc, BuiltInCategory category, string groupName, Dictionary<string, ParameterType> parameters, bool visible)
         {
             Application app = doc.Application;
-            string fileName = Product.UserSharedParametersFile;
+            string fileName = Path.GetFullPath(Product.UserSharedParametersFile);
             if (!File.Exists(fileName))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(fileName));

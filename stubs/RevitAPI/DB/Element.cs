@@ -56,6 +56,7 @@ namespace Autodesk.Revit.DB
             switch (parameterId)
             {
                 case BuiltInParameter.ELEM_TYPE_PARAM:
+                case BuiltInParameter.ALL_MODEL_FAMILY_AND_TYPE:
                     return Derived(parameterId, StorageType.ElementId, TypeId);
                 case BuiltInParameter.ALL_MODEL_TYPE_NAME:
                 case BuiltInParameter.SYMBOL_NAME_PARAM:
