@@ -32,7 +32,7 @@ namespace Autodesk.Revit.DB
         public InstanceBinding(CategorySet categories) { Categories = categories; }
     }
 
-    public partial class BindingMap
+    public class BindingMap
     {
         private readonly List<KeyValuePair<Definition, Binding>> m_items = new List<KeyValuePair<Definition, Binding>>();
 

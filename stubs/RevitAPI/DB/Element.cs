@@ -70,7 +70,7 @@ namespace Autodesk.Revit.DB
         public Parameter get_Parameter(string name)
         {
             Parameter p;
-            return m_named.TryGetValue(name, out p) ? p : Document?.BoundParameter(this, name);
+            return m_named.TryGetValue(name, out p) ? p : null;
         }
 
         public Parameter get_Parameter(Definition definition)
