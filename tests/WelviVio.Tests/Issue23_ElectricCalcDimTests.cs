@@ -480,5 +480,26 @@ namespace WelviVio.Tests
                 Assert.All(group.GetMemberIds(), id => Assert.IsType<DetailLine>(doc.GetElement(id)));
             }
         }
+
+        [Fact]
+        public void CmdCableTrayDim_TagsTheTrayWithALeaderGroupRecordedOnTheTray()
+        {
+            Document doc = Plan();
+            CableTray tray = new CableTray { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_CableTray) };
+            doc.AddElement(tray);
+
+            Result result = TestHost.Run((IExternalCommand)Activator.CreateInstance(typeof(CmdEquipmentDim).Assembly.GetType("CalriFen.Dimension.CmdCableTrayDim")), doc, out string message, new Reference(tray) { GlobalPoint = new XYZ(5, 0, 0) }, new XYZ(8, 3, 0));
+
+            Assert.Equal(Result.Succeeded, result);
+            IndependentTag tag = doc.Elements.OfType<IndependentTag>().Single();
+            Assert.Equal(tray.Id, tag.TaggedLocalElementId);
+            // The leader's head is the tag family's line (0.02) at the view's scale (100): the tag
+            // moves half of it along +X.
+            Assert.True(new XYZ(9, 3, 0).IsAlmostEqualTo(tag.TagHeadPosition));
+            Group leader = doc.Elements.OfType<Group>().Single();
+            Assert.Equal(leader.Id.ToString(), tray.get_Parameter("桥架标记引线ID").AsString());
+            Curve head = ((LocationCurve)doc.GetElement(leader.GetMemberIds()[1]).Location).Curve;
+            Assert.True(new XYZ(10, 3, 0).IsAlmostEqualTo(head.GetEndPoint(1)));
+        }
     }
 }

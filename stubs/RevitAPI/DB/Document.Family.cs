@@ -30,6 +30,7 @@ namespace Autodesk.Revit.DB
                 copy.Family = family;
                 Add(copy);
             }
+            family.Drawing.AddRange(source.Elements.OfType<CurveElement>());
             return true;
         }
 

@@ -22,6 +22,10 @@ namespace Autodesk.Revit.DB
             {
                 familyDocument.AddElement(symbol.Duplicate());
             }
+            foreach (Element drawn in family.Drawing)
+            {
+                familyDocument.AddElement(drawn.Duplicate());
+            }
             return familyDocument;
         }
 

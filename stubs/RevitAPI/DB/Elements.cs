@@ -95,7 +95,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Family : Element
+    public partial class Family : Element
     {
         public Category FamilyCategory { get; set; }
         public bool IsInPlace { get; set; }

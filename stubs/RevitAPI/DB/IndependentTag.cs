@@ -8,16 +8,15 @@ namespace Autodesk.Revit.DB
 
     public class IndependentTag : Element
     {
-        private XYZ m_head;
-
         public ElementId TaggedLocalElementId { get; internal set; } = ElementId.InvalidElementId;
         public bool HasLeader { get; set; }
         public TagOrientation TagOrientation { get; set; }
 
+        /// <summary>The tag's head is its location, so that moving the tag moves its head.</summary>
         public XYZ TagHeadPosition
         {
-            get { return m_head; }
-            set { Document?.CheckModifiable(); m_head = value; }
+            get { return (Location as LocationPoint)?.Point; }
+            set { Document?.CheckModifiable(); Location = new LocationPoint(value); }
         }
 
         public Element GetTaggedLocalElement() { return Document?.GetElement(TaggedLocalElementId); }
