@@ -501,5 +501,29 @@ namespace WelviVio.Tests
             Curve head = ((LocationCurve)doc.GetElement(leader.GetMemberIds()[1]).Location).Curve;
             Assert.True(new XYZ(10, 3, 0).IsAlmostEqualTo(head.GetEndPoint(1)));
         }
+
+        [Fact]
+        public void CmdWireDim_TagsThePickedWireWithItsSpecificationAndAnArrowedLeader()
+        {
+            Document doc = Plan();
+            Wire wire = AddWire(doc, XYZ.Zero, new XYZ(10, 0, 0));
+            wire.AddParameter("火线截面", StorageType.String, "4");
+            wire.AddParameter("PE/N截面", StorageType.String, "4");
+            wire.AddParameter("RBS_ELEC_WIRE_HOT_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_HOT_ADJUSTMENT);
+            wire.AddParameter("RBS_ELEC_WIRE_GROUND_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_GROUND_ADJUSTMENT);
+            wire.AddParameter("RBS_ELEC_WIRE_NEUTRAL_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_NEUTRAL_ADJUSTMENT);
+
+            Result result = TestHost.Run(new CmdWireDim(), doc, out string message, new Reference(wire) { GlobalPoint = new XYZ(5, 0, 0) }, new XYZ(7, 3, 0));
+
+            Assert.Equal(Result.Succeeded, result);
+            Assert.Equal("3×4", wire.get_Parameter("规格").AsString());
+            IndependentTag tag = doc.Elements.OfType<IndependentTag>().Single();
+            Assert.Equal(wire.Id, tag.TaggedLocalElementId);
+            // The tag (2 ft wide at 1:100) sits centred on the leader's level part, right of the pick.
+            Assert.True(new XYZ(8, 3, 0).IsAlmostEqualTo(tag.TagHeadPosition));
+            Group leader = doc.Elements.OfType<Group>().Single();
+            Assert.Equal(leader.Id.ToString(), wire.get_Parameter("导线标记引线ID").AsString());
+            Assert.Equal(3, leader.GetMemberIds().Count);
+        }
     }
 }

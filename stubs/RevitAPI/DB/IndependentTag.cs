@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB
 
     public enum TagOrientation { Horizontal, Vertical }
 
-    public class IndependentTag : Element
+    public partial class IndependentTag : Element
     {
         public ElementId TaggedLocalElementId { get; internal set; } = ElementId.InvalidElementId;
         public bool HasLeader { get; set; }
