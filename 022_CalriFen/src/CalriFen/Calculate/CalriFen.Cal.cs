@@ -214,8 +214,8 @@ namespace CalriFen.Calculate
                         //两个辅助圆弧直线距离
                         XYZ ptM10 = ptAry[0] + (ptAry[2] - ptAry[0]) / 2;
                         XYZ ptM20 = ptAry[3] + (ptAry[5] - ptAry[3]) / 2;
-                        XYZ ptM1 = Assist.ArcAssistFunc.GetArcMidPoint(litterArcFirst);
-                        XYZ ptM2 = Assist.ArcAssistFunc.GetArcMidPoint(litterArcSecond);
+                        XYZ ptM1 = global::Assist.ArcAssistFunc.GetArcMidPoint(litterArcFirst);
+                        XYZ ptM2 = global::Assist.ArcAssistFunc.GetArcMidPoint(litterArcSecond);
                         dRlength1 = ptM1.DistanceTo(ptM2);
                         //获取外半径长度
                         dRa = litterArcFirst.Radius;
@@ -243,7 +243,7 @@ namespace CalriFen.Calculate
                         dRlength = 0d;
                         //两个辅助圆弧直线距离
                         XYZ ptM10 = ptAry[0] + (ptAry[2] - ptAry[0]) / 2;
-                        XYZ ptM = Assist.ArcAssistFunc.GetArcMidPoint(litterArc);
+                        XYZ ptM = global::Assist.ArcAssistFunc.GetArcMidPoint(litterArc);
                         dRlength1 = ptM10.DistanceTo(ptM);
                         //获取外半径长度
                         dRb = ptM10.DistanceTo(ptAry[0]);

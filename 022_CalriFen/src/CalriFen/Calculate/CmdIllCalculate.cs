@@ -9,7 +9,7 @@ namespace CalriFen.Calculate
     using Autodesk.Revit.Attributes;
     using Autodesk.Revit.DB.Architecture;
     using Autodesk.Revit.DB.Mechanical;
-    using Assist;
+    using global::Assist;
     using CalriFen.Task;
     using WelviVio.Revit.Electric;
 
@@ -417,7 +417,7 @@ namespace CalriFen.Calculate
                 // added to the Revit point.
                 offsetPostion = OriPos + compVec * dir * (m_doc.GetWallThick(wall) * 1.5).mmToFeet();
             }
-            else if (Assist.WallAssistFunc.GetWallCurveType(wall) == WallCurveType.eArcWall)
+            else if (global::Assist.WallAssistFunc.GetWallCurveType(wall) == WallCurveType.eArcWall)
             {
                 LocationCurve curLocCur = wall.Location as LocationCurve;
                 Arc arc = curLocCur.Curve as Arc;

@@ -35,10 +35,10 @@ namespace CalriFen.Calculate
             this.btnYQGLMD = new System.Windows.Forms.Button();
             this.tbYQGLMD = new System.Windows.Forms.TextBox();
             this.tbPJZD = new System.Windows.Forms.TextBox();
-            this.cmbDMFSXS = new Assist.HYComboBox();
-            this.cmbXBFSXS = new Assist.HYComboBox();
-            this.cmbSBFSXS = new Assist.HYComboBox();
-            this.cmbDPFSXS = new Assist.HYComboBox();
+            this.cmbDMFSXS = new global::Assist.HYComboBox();
+            this.cmbXBFSXS = new global::Assist.HYComboBox();
+            this.cmbSBFSXS = new global::Assist.HYComboBox();
+            this.cmbDPFSXS = new global::Assist.HYComboBox();
             this.SuspendLayout();
             // 
             // btnCancel
@@ -348,10 +348,10 @@ namespace CalriFen.Calculate
         private System.Windows.Forms.CheckBox chkYQGLMD;
         private System.Windows.Forms.Button btnYQZD;
         private System.Windows.Forms.Button btnYQGLMD;
-        private Assist.HYComboBox cmbDPFSXS;
-        private Assist.HYComboBox cmbSBFSXS;
-        private Assist.HYComboBox cmbXBFSXS;
-        private Assist.HYComboBox cmbDMFSXS;
+        private global::Assist.HYComboBox cmbDPFSXS;
+        private global::Assist.HYComboBox cmbSBFSXS;
+        private global::Assist.HYComboBox cmbXBFSXS;
+        private global::Assist.HYComboBox cmbDMFSXS;
         private System.Windows.Forms.TextBox tbKJGD;
         private System.Windows.Forms.TextBox tbAZGD;
         private System.Windows.Forms.TextBox tbGZMGD;

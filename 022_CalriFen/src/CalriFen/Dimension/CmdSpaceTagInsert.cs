@@ -83,7 +83,7 @@ namespace CalriFen.Dimension
                 // the user cancels, which is the only way out of the loop.
                 while (true)
                 {
-                    Reference r = selection.PickObject(ObjectType.Element, new Assist.SpaceFilter(), "请选择需要标记的空间");
+                    Reference r = selection.PickObject(ObjectType.Element, new global::Assist.SpaceFilter(), "请选择需要标记的空间");
                     Autodesk.Revit.DB.Mechanical.Space m_Space = RevitDocumentExtension.GetElementById(m_uiDoc.Document, r.ElementId) as Autodesk.Revit.DB.Mechanical.Space;
                     DoInsert(strTag, m_Space, fs);
                 }
@@ -102,7 +102,7 @@ namespace CalriFen.Dimension
 
             // Cancelling this pick throws out to the caller's catch, which ends the whole dialog
             // loop.
-            IList<Reference> rList = selection.PickObjects(ObjectType.Element, new Assist.SpaceFilter(), "请选择要标记的空间");
+            IList<Reference> rList = selection.PickObjects(ObjectType.Element, new global::Assist.SpaceFilter(), "请选择要标记的空间");
 
             foreach (Reference r in rList)
             {
@@ -149,7 +149,7 @@ namespace CalriFen.Dimension
             t.Start();
             try
             {
-                IList<Element> SpaceTagList = Assist.ElementFiltering.FindSpecialElements(m_uiDoc.Document, typeof(SpatialElementTag), (BuiltInCategory)Assist.BuiltInCategorySet.OST_MEPSpaceTags);
+                IList<Element> SpaceTagList = global::Assist.ElementFiltering.FindSpecialElements(m_uiDoc.Document, typeof(SpatialElementTag), (BuiltInCategory)global::Assist.BuiltInCategorySet.OST_MEPSpaceTags);
                 foreach (Element em in SpaceTagList)
                 {
 

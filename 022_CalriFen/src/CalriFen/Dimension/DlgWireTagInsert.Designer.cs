@@ -33,8 +33,8 @@ namespace CalriFen.Dimension
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.cbxLeadDim = new System.Windows.Forms.CheckBox();
             this.label3 = new System.Windows.Forms.Label();
-            this.cbxFamily = new Assist.HYComboBox();
-            this.cbxTag = new Assist.HYComboBox();
+            this.cbxFamily = new global::Assist.HYComboBox();
+            this.cbxTag = new global::Assist.HYComboBox();
             this.groupBox1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -136,8 +136,8 @@ namespace CalriFen.Dimension
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.GroupBox groupBox1;
-        private Assist.HYComboBox cbxTag;
-        private Assist.HYComboBox cbxFamily;
+        private global::Assist.HYComboBox cbxTag;
+        private global::Assist.HYComboBox cbxFamily;
         private System.Windows.Forms.Label label3;
         public System.Windows.Forms.CheckBox cbxLeadDim;
 
