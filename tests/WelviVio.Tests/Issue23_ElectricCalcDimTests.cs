@@ -317,6 +317,12 @@ namespace WelviVio.Tests
             Assert.Equal(-1, main.GetLampId("none"));
         }
 
+        /// <summary>The electrical plan the dimension jobs run on: two lamps, switches and sockets, a tray and a wire.</summary>
+        private static Document ElectricModel()
+        {
+            return ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue23_ElectricCalcDimTests).Assembly.Location), "Models", "Issue23_Electric.model.xml"));
+        }
+
         private static FamilyInstance AddFixture(Document doc, BuiltInCategory category, XYZ point)
         {
             FamilyInstance fixture = new FamilyInstance { Location = new LocationPoint(point), Category = doc.Settings.Categories.get_Item(category) };
@@ -332,15 +338,15 @@ namespace WelviVio.Tests
         }
 
         [Theory]
-        [InlineData("CmdLampDim", BuiltInCategory.OST_LightingFixtures, "灯具标记")]
-        [InlineData("CmdSwitchDim", BuiltInCategory.OST_LightingDevices, "开关标记")]
-        [InlineData("CmdSocketDim", BuiltInCategory.OST_ElectricalFixtures, "插座标记")]
-        [InlineData("CmdFixturesSwitchDim", BuiltInCategory.OST_ElectricalFixtures, "开关标记")]
-        public void EquipmentDimCommands_TagEachPickedDeviceWithTheirTagFamilyAtThePickedPoint(string command, BuiltInCategory category, string tagFamily)
+        [InlineData("CmdLampDim", 3, "灯具标记")]
+        [InlineData("CmdSwitchDim", 5, "开关标记")]
+        [InlineData("CmdSocketDim", 7, "插座标记")]
+        [InlineData("CmdFixturesSwitchDim", 7, "开关标记")]
+        public void EquipmentDimCommands_TagEachPickedDeviceWithTheirTagFamilyAtThePickedPoint(string command, int firstDevice, string tagFamily)
         {
-            Document doc = Plan();
-            FamilyInstance device = AddFixture(doc, category, new XYZ(10, 10, 0));
-            FamilyInstance other = AddFixture(doc, category, new XYZ(20, 10, 0));
+            Document doc = ElectricModel();
+            Element device = doc.GetElement(new ElementId(firstDevice));
+            Element other = doc.GetElement(new ElementId(firstDevice + 1));
             IExternalCommand cmd = (IExternalCommand)Activator.CreateInstance(typeof(CmdEquipmentDim).Assembly.GetType("CalriFen.Dimension." + command));
 
             Result result = TestHost.Run(cmd, doc, out string message, device.Id, new XYZ(12, 11, 0), other.Id, new XYZ(22, 11, 0));
@@ -484,9 +490,8 @@ namespace WelviVio.Tests
         [Fact]
         public void CmdCableTrayDim_TagsTheTrayWithALeaderGroupRecordedOnTheTray()
         {
-            Document doc = Plan();
-            CableTray tray = new CableTray { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_CableTray) };
-            doc.AddElement(tray);
+            Document doc = ElectricModel();
+            Element tray = doc.GetElement(new ElementId(9));
 
             Result result = TestHost.Run((IExternalCommand)Activator.CreateInstance(typeof(CmdEquipmentDim).Assembly.GetType("CalriFen.Dimension.CmdCableTrayDim")), doc, out string message, new Reference(tray) { GlobalPoint = new XYZ(5, 0, 0) }, new XYZ(8, 3, 0));
 
@@ -505,13 +510,8 @@ namespace WelviVio.Tests
         [Fact]
         public void CmdWireDim_TagsThePickedWireWithItsSpecificationAndAnArrowedLeader()
         {
-            Document doc = Plan();
-            Wire wire = AddWire(doc, XYZ.Zero, new XYZ(10, 0, 0));
-            wire.AddParameter("火线截面", StorageType.String, "4");
-            wire.AddParameter("PE/N截面", StorageType.String, "4");
-            wire.AddParameter("RBS_ELEC_WIRE_HOT_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_HOT_ADJUSTMENT);
-            wire.AddParameter("RBS_ELEC_WIRE_GROUND_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_GROUND_ADJUSTMENT);
-            wire.AddParameter("RBS_ELEC_WIRE_NEUTRAL_ADJUSTMENT", StorageType.Integer, 1, BuiltInParameter.RBS_ELEC_WIRE_NEUTRAL_ADJUSTMENT);
+            Document doc = ElectricModel();
+            Element wire = doc.GetElement(new ElementId(10));
 
             Result result = TestHost.Run(new CmdWireDim(), doc, out string message, new Reference(wire) { GlobalPoint = new XYZ(5, 0, 0) }, new XYZ(7, 3, 0));
 
