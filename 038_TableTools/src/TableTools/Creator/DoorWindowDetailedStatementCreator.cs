@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using TableTools.Assist;
 using TableTools.Utilities;
 
 using TableTools.DataDefine;

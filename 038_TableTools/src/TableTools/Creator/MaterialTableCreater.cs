@@ -9,14 +9,8 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using Autodesk.Revit.ApplicationServices;
-using HYRevitAPI;
-using CydaRioKernel;
-using CydaRioKernel.EntityProT;
-using CydaRioKernel.EntityCom;
-using HYControls;
 using SolneRio.DataManager;
 using TableTools.Kits;
-using TableTools.UI;
 
 namespace TableTools.Creator
 {

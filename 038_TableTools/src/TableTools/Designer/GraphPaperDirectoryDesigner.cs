@@ -10,10 +10,6 @@ using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.Attributes;
 
-using Utilities;
-using ArchImportKernel.Modal;
-using ArchImportKernel.Private;
-using ArchImportKernel.Tool;
 using TableTools.Kits;
 
 namespace TableTools.Designer

@@ -5,8 +5,6 @@ using System.Drawing;
 
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
-using SolneRio.Function.ReturnValue;
-using SolneRio.Function;
 using SolneRio;
 using TableTools.DataDefine;
 

@@ -1,6 +1,7 @@
 #region Namespaces
 using System.Drawing;
 using Autodesk.Revit.DB;
+using CydaRio.Ramp;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -11,11 +11,6 @@ using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.Attributes;
 
-using Utilities;
-using ArchImportKernel.Modal;
-using ArchImportKernel.Private;
-using ArchImportKernel.Tool;
-using ElementWrapper;
 
 namespace TableTools.Kits
 {

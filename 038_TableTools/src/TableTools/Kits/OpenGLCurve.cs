@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Autodesk.Revit.DB;
+using CydaRio.Ramp;
 using Autodesk.Revit.UI;
 
 namespace TableTools.Kits

@@ -8,8 +8,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 
 using Assist;
-using Assist.af_UserInteractive;
-using Assist.af_WindowsFunc;
 using TableTools.DataDefine;
 
 namespace TableTools.Kits {
