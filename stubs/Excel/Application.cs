@@ -17,5 +17,13 @@ namespace Microsoft.Office.Interop.Excel
         Workbooks Workbooks { get; }
 
         bool Visible { get; set; }
+
+        Sheets Worksheets { get; }
+
+        bool DisplayAlerts { get; set; }
+
+        bool AlertBeforeOverwriting { get; set; }
+
+        void Quit();
     }
 }

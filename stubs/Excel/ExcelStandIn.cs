@@ -14,7 +14,7 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel.StandIn
 {
-    public class ExcelApplication : Application
+    public partial class ExcelApplication : Application
     {
         private readonly ExcelWorkbooks m_workbooks = new ExcelWorkbooks();
         private bool m_visible;
@@ -48,7 +48,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         }
     }
 
-    public class ExcelWorkbooks : Workbooks
+    public partial class ExcelWorkbooks : Workbooks
     {
         private readonly List<ExcelWorkbook> m_books = new List<ExcelWorkbook>();
 
@@ -57,13 +57,14 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         {
             ExcelWorkbook book = new ExcelWorkbook();
             m_books.Add(book);
+            Active = book;
             return book;
         }
 
         public IEnumerator GetEnumerator() { return m_books.GetEnumerator(); }
     }
 
-    public class ExcelWorkbook : Workbook
+    public partial class ExcelWorkbook : Workbook
     {
         private readonly ExcelSheets m_sheets = new ExcelSheets();
 
@@ -95,13 +96,13 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         }
     }
 
-    public class ExcelSheets : Sheets
+    public partial class ExcelSheets : Sheets
     {
         private readonly List<ExcelWorksheet> m_sheets = new List<ExcelWorksheet>();
 
         public object Add(object Before, object After, object Count, object Type)
         {
-            ExcelWorksheet sheet = new ExcelWorksheet { Name = "Sheet" + (m_sheets.Count + 1) };
+            ExcelWorksheet sheet = new ExcelWorksheet { Name = "Sheet" + (m_sheets.Count + 1), Owner = this };
             m_sheets.Add(sheet);
             return sheet;
         }
@@ -133,7 +134,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         public string Comment;
     }
 
-    public class ExcelWorksheet : Worksheet
+    public partial class ExcelWorksheet : Worksheet
     {
         internal readonly Dictionary<Tuple<int, int>, object> Values = new Dictionary<Tuple<int, int>, object>();
         internal readonly Dictionary<Tuple<int, int>, CellStyle> Styles = new Dictionary<Tuple<int, int>, CellStyle>();

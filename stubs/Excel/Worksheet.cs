@@ -13,5 +13,11 @@ namespace Microsoft.Office.Interop.Excel
         Range Cells { get; }
 
         Range Columns { get; }
+
+        Range UsedRange { get; }
+
+        PageSetup PageSetup { get; }
+
+        void Copy(object Before, object After);
     }
 }

@@ -83,7 +83,8 @@ namespace SolneRio.DataManager
                 case SubjectType.Electric: return ElectricDbFileName;
                 case SubjectType.Plumbing: return PlumbingDbFileName;
                 case SubjectType.HVAC: return HvacDbFileName;
-                case SubjectType.System: return SystemDbFileName;
+                case SubjectType.System:
+                case SubjectType.TableTools: return SystemDbFileName;
                 default: return ArchDbFileName;
             }
         }

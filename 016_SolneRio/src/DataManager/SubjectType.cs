@@ -9,6 +9,7 @@ namespace SolneRio.DataManager
         HVAC,
         Electric,
         Plumbing,
-        System
+        System,
+        TableTools
     }
 }

@@ -38,7 +38,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>
         /// ColumnWidth is counted in characters of the standard font, not points.
         /// </summary>
-        object ColumnWidth
+        dynamic ColumnWidth
         {
             [System.Runtime.InteropServices.DispIdAttribute(242)]
             [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
@@ -104,7 +104,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>
         /// Setting MergeCells true joins the range into one cell.
         /// </summary>
-        object MergeCells
+        dynamic MergeCells
         {
             [System.Runtime.InteropServices.DispIdAttribute(208)]
             [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)]
@@ -209,7 +209,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>
         /// Height in points.
         /// </summary>
-        object RowHeight
+        dynamic RowHeight
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
             [System.Runtime.InteropServices.DispIdAttribute(272)]
@@ -234,7 +234,7 @@ namespace Microsoft.Office.Interop.Excel
         /// Read-only. Gives the value as displayed after number formatting, so it can differ from
         /// the stored value.
         /// </summary>
-        object Text
+        dynamic Text
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig)]
             [System.Runtime.InteropServices.DispIdAttribute(138)]
