@@ -14,6 +14,27 @@ namespace Assist
         }
 
         /// <summary>
+        /// Places an annotation symbol of the type at the point of the view.
+        /// </summary>
+        public static AnnotationSymbol NewAnnotationSymbol(Document doc, XYZ location, AnnotationSymbolType symbolType, View view)
+        {
+            return doc.Create.NewAnnotationSymbol(location, symbolType, view);
+        }
+
+        /// <summary>
+        /// Groups the elements of the set.
+        /// </summary>
+        public static Group NewGroup(Document doc, ElementSet elementSet)
+        {
+            List<ElementId> ids = new List<ElementId>();
+            foreach (Element element in elementSet)
+            {
+                ids.Add(element.Id);
+            }
+            return doc.Create.NewGroup(ids);
+        }
+
+        /// <summary>
         /// The objects of a geometry element as an array.
         /// </summary>
         public static GeometryObjectArray GetGeometryObjectArray(GeometryElement geoElem)

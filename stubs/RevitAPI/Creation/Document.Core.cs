@@ -29,6 +29,7 @@ namespace Autodesk.Revit.Creation
         {
             Group group = new Group();
             foreach (ElementId id in elementIds) group.GetMemberIds().Add(id);
+            group.TypeId = Doc.Add(new GroupType { Name = "Group " + (Doc.Elements.OfType<GroupType>().Count() + 1) }).Id;
             Doc.Add(group);
             foreach (ElementId id in elementIds) Doc.GetElement(id).GroupId = group.Id;
             return group;

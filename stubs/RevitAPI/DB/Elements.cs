@@ -178,7 +178,7 @@ namespace Autodesk.Revit.DB
         public bool flipHand() { Document?.CheckModifiable(); HandFlipped = !HandFlipped; return true; }
     }
 
-    public class Group : Element
+    public partial class Group : Element
     {
         private readonly List<ElementId> m_members = new List<ElementId>();
         public IList<ElementId> GetMemberIds() { return m_members; }

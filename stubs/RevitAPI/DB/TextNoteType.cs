@@ -1,8 +1,6 @@
-// Stand-in for the CAD program's API: a text type (its font, size and width scale are parameters:
-// TEXT_FONT, TEXT_SIZE, TEXT_WIDTH_SCALE).
+// Stand-in for the CAD program's API: a text note type (its size, pen width and leader arrow are
+// its parameters, as the model gives them).
 namespace Autodesk.Revit.DB
 {
-    public class TextNoteType : ElementType
-    {
-    }
+    public class TextNoteType : ElementType { }
 }

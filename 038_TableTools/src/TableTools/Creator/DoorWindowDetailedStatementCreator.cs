@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using Assist;
 using TableTools.Utilities;
 
 using TableTools.DataDefine;

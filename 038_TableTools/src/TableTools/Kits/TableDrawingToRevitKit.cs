@@ -398,7 +398,7 @@ namespace TableTools.Kits {
                 double newFontHeight = 0;
                 double newFontRate = 0;
                 List<string> textList = new List<string>();
-                compose.ComosingHorizontalAndVertical( out newFontHeight, out newFontRate, out textList );
+                compose.ComosingHorizontalAndVertical( ref newFontHeight, ref newFontRate, ref textList );
                 //--
                 newFontHeight = newFontHeight * 0.85;   //因为缩放比例为1.2，所以缩小一下
                 // The type stores paper-size text height, while the cell sizes passed in are
@@ -430,7 +430,7 @@ namespace TableTools.Kits {
                 List<string> textList = new List<string>();
                 // The layout runs in model units, so the text size is scaled to match the scaled
                 // cell width.
-                compose.ComosingVertical( m_TextSize * m_DrawingScale, m_TextWidthScale, m_TableInfos.HMargin, out textList );
+                compose.ComosingVertical( m_TextSize * m_DrawingScale, m_TextWidthScale, m_TableInfos.HMargin, ref textList );
                 //--
                 double offsetY = height / textList.Count;
                 for ( int ii = 0; ii < textList.Count; ++ii ) {

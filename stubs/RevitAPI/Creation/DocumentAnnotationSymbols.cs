@@ -1,0 +1,18 @@
+// Stand-in for the CAD program's API: placing an annotation symbol at a point of a view.
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.Creation
+{
+    public partial class Document
+    {
+        public AnnotationSymbol NewAnnotationSymbol(XYZ location, AnnotationSymbolType annotationSymbolType, View specView)
+        {
+            return Doc.Add(new AnnotationSymbol
+            {
+                Location = new LocationPoint(location),
+                TypeId = annotationSymbolType.Id,
+                OwnerViewId = specView.Id
+            });
+        }
+    }
+}
