@@ -47,7 +47,7 @@ namespace TableTools.Creator
                     TableHeadCellKey paramKey = headerParameters[i];
                     string STR_VALUE = paramKey.KeyName;
                     TableBodyCell addCell = null;
-                    if (paramKey.KeyType() == TableHeadCellKey._Tag_KeyType.HT_ATTRIBUTE)//直接型
+                    if (paramKey.KeyType() == TableHeadCellKey._Tag_KeyType.HT_SINGLE)//直接型
                     {
                         //参数值
                         int cellIndex = elem.FindCellByCellName(STR_VALUE);
@@ -157,7 +157,7 @@ namespace TableTools.Creator
             if (typeFamily == null) return null;
 
             //构建族类型
-            FamilyLibDatabase famDb2 = FamilyLibDatabase.GetSqliteDB(SubjectType.ST_CYDARIO, m_Revit.Application.Application.VersionNumber);
+            FamilyLibDatabase famDb2 = FamilyLibDatabase.GetSqliteDB(SubjectType.Architecture, m_Revit.Application.Application.VersionNumber);
             var typeNames = famDb2.TypeTable[typeFamily];
             // Only the first type of the key family is used; a key family with no types gives
             // null.
@@ -175,7 +175,7 @@ namespace TableTools.Creator
         /// </summary>
         TableBodyCell CreateSysMamilySymbolCellData(string famliyName)
         {
-            FamilyLibDatabase famDb = FamilyLibDatabase.GetSqliteDB(SubjectType.ST_CYDARIO, m_Revit.Application.Application.VersionNumber);
+            FamilyLibDatabase famDb = FamilyLibDatabase.GetSqliteDB(SubjectType.Architecture, m_Revit.Application.Application.VersionNumber);
             // Here the name is matched exactly against families of this category in the ST_CYDARIO
             // library, and the first match wins.
             List<DbFamily> familyList = ((Parent)famDb.CategoryTable["图例符号"]).GetAllFamilies(true);

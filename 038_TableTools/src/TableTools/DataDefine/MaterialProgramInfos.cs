@@ -53,6 +53,10 @@ namespace TableTools.DataDefine
         public List<StatisticalCategory> StatisticalCategoryList { get { return m_StatisticalCategoryList; } }
         public List<FilterType> FilterTypeList { get { return m_FilterTypeList; } }
 
+        public MaterialProgramInfos()
+        {
+        }
+
         public MaterialProgramInfos(string name, string describe, string id, TableInfos tableInfos,
             List<StatisticalCategory> statisticalCategoryList, List<FilterType> filterTypeList)
         {

@@ -116,11 +116,11 @@ namespace TableTools.DataDefine
         }
 
         /// <summary>
-        /// 有效行各单元格的关键字，即表体各列取值的参数名
+        /// 有效行各单元格的关键字，即表体各列取值的参数
         /// </summary>
-        public List<string> EffectiveColumnParameterList()
+        public List<TableHeadCellKey> EffectiveColumnParameterList()
         {
-            return m_Head.GetEffectiveRow().ConvertAll(cell => cell.Key.KeyName);
+            return m_Head.GetEffectiveRow().ConvertAll(cell => cell.Key);
         }
 
         public List<double> EffectiveColumnWidthList()

@@ -145,7 +145,7 @@ namespace TableTools.Designer
             }
             #endregion
             // 生成 TableExportKit
-            TableExportKit exportKit = new TableExportKit(tableInfos, true);
+            TableExportKit exportKit = new TableExportKit(tableInfos, true, new TableExportKit.FontSetting());
 
             Transaction t = new Transaction(this.m_Revit.Application.ActiveUIDocument.Document);
             t.Start("Export table");
@@ -174,7 +174,7 @@ namespace TableTools.Designer
             // Any subject other than Electrical or HVAC falls back to plumbing. The path ends with
             // a backslash so a file name can be appended directly.
             string filePathName;
-            if (m_ImportTableInfos.ImportSubjectType == SubjectType.Electrical)
+            if (m_ImportTableInfos.ImportSubjectType == SubjectType.Electric)
             {
                 filePathName = AssistFunc.GetAppRootPath() + @"\Data\ElectricalData\";
             }
@@ -266,7 +266,7 @@ namespace TableTools.Designer
         {
             string fileName = "";
 
-            if (subjectType == SubjectType.Electrical)
+            if (subjectType == SubjectType.Electric)
             {
                 fileName = AssistFunc.GetAppRootPath() + @"\Data\ElectricalData\ElectricMaterialTableSetting.xml";
             }
@@ -286,7 +286,7 @@ namespace TableTools.Designer
         {
             string subject = "";
 
-            if (subjectType == SubjectType.Electrical)
+            if (subjectType == SubjectType.Electric)
             {
                 subject = "电气";
             }
