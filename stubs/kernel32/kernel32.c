@@ -1,5 +1,6 @@
 /* Stand-in for the Windows system library kernel32: the private-profile (INI file) calls that
-   the project makes (IniHelper and the parts' own INI readers). Sections and keys match without
+   the project makes (IniHelper and the parts' own INI readers), and opening a file to see that it
+   can be written (_lopen, CloseHandle). Sections and keys match without
    regard to case; values are trimmed. */
 #include <ctype.h>
 #include <stdio.h>
@@ -90,4 +91,26 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     fclose(f);
     free(text);
     return 1;
+}
+
+/* Opens the file with the access asked (OF_READ 0, OF_WRITE 1, OF_READWRITE 2); the share flags
+   mean nothing here. Backslashes in the path are separators. Returns the handle, or -1
+   (HFILE_ERROR) when the file cannot be opened so. */
+#include <fcntl.h>
+#include <stdint.h>
+#include <unistd.h>
+
+intptr_t _lopen(const char *path, int mode)
+{
+    char name[4096];
+    size_t i;
+    int access = (mode & 3) == 2 ? O_RDWR : (mode & 3) == 1 ? O_WRONLY : O_RDONLY;
+    for (i = 0; path[i] && i < sizeof name - 1; i++) name[i] = path[i] == '\\' ? '/' : path[i];
+    name[i] = 0;
+    return open(name, access);
+}
+
+int CloseHandle(intptr_t handle)
+{
+    return close((int)handle) == 0;
 }

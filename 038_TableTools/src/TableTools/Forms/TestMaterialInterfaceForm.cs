@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using Autodesk.Revit.UI;
-using SolneRio;
+using DataManager = SolneRio.DataManager;
 using TableTools.DataDefine;
 
 namespace TableTools.Forms
