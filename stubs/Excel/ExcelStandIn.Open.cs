@@ -1,4 +1,5 @@
 // Stand-in for Excel: the running applications (as the system's table of running objects lists
+// them; a shown one left running writes its books when the process ends, as the user would see
 // them), quitting, the workbook last added or opened (whose sheets Application.Worksheets gives),
 // opening a book from its .xlsx file (read with ClosedXML: values, number formats, comments, merged
 // cells, row heights, column widths, print area), a sheet's used range, page setup and copy.
@@ -12,6 +13,17 @@ namespace Microsoft.Office.Interop.Excel.StandIn
     {
         /// <summary>The applications started and not quit, oldest first.</summary>
         public static readonly List<ExcelApplication> Running = new List<ExcelApplication>();
+
+        static ExcelApplication()
+        {
+            System.AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            {
+                foreach (ExcelApplication application in Running.Where(a => a.m_visible).ToList())
+                {
+                    foreach (ExcelWorkbook book in application.m_workbooks) book.Save();
+                }
+            };
+        }
 
         public ExcelApplication()
         {
