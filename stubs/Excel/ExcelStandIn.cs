@@ -288,7 +288,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
 
         public object MergeCells
         {
-            get { return m_sheet.Merged.Any(m => m[0] == m_row1 && m[1] == m_column1 && m[2] == m_row2 && m[3] == m_column2); }
+            get { return m_sheet.Merged.Any(m => m[0] <= m_row1 && m[1] <= m_column1 && m_row2 <= m[2] && m_column2 <= m[3]); }
             set { if (Convert.ToBoolean(value) && (m_row1 != m_row2 || m_column1 != m_column2)) m_sheet.Merged.Add(new[] { m_row1, m_column1, m_row2, m_column2 }); }
         }
 

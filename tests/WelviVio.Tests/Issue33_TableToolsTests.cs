@@ -1,0 +1,202 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using ClosedXML.Excel;
+using Microsoft.Office.Interop.Excel.StandIn;
+using SolneRio.DataManager;
+using TableTools;
+using TableTools.Analyser;
+using TableTools.Creator;
+using TableTools.DataDefine;
+using TableTools.Forms;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>
+    /// 038's table tools. Both commands open the material table program window first
+    /// (TestMaterialInterfaceForm); its draw and export end in TableInterface, which the tests call
+    /// with the program that ships in Data/ElectricalData and rows as the electrical statistics give them.
+    /// </summary>
+    public class Issue33_TableToolsTests
+    {
+        private static Document Project()
+        {
+            Document doc = new Document();
+            doc.ActiveView = (View)doc.AddElement(new ViewPlan { Name = "Level 1" });
+            TextNoteType text = new TextNoteType { Name = "3.5mm" };
+            text.AddParameter("Text Size", StorageType.Double, 3.5 / 304.8, BuiltInParameter.TEXT_SIZE);
+            text.AddParameter("Width Factor", StorageType.Double, 0.7, BuiltInParameter.TEXT_WIDTH_SCALE);
+            doc.AddElement(text);
+            return doc;
+        }
+
+        private static ImportTableRow Row(string category, params string[] namesAndValues)
+        {
+            List<ImportTableCell> cells = new List<ImportTableCell>();
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                cells.Add(new ImportTableCell(_Tag_ImportCellValueType.CVT_STRING, namesAndValues[i], namesAndValues[i + 1]));
+            }
+            return new ImportTableRow(category, cells);
+        }
+
+        /// <summary>Rows of wires and cable trays, as the electrical statistics hand them on.</summary>
+        private static ImportMaterialTableInfos Rows(int count)
+        {
+            ImportMaterialTableInfos infos = new ImportMaterialTableInfos(SubjectType.Electric);
+            for (int i = 1; i <= count; i++)
+            {
+                infos.AddTableRecord(i % 2 == 1
+                    ? Row("导线", "序号", i.ToString(), "截面", i + "mm", "数量长度", (i * 10).ToString(), "单位", "米")
+                    : Row("桥架", "序号", i.ToString(), "宽度", "200", "高度", "100", "数量长度", (i * 10).ToString(), "单位", "个", "备注", "镀锌"));
+            }
+            return infos;
+        }
+
+        [Fact]
+        public void MaterialTable_DrawsHeadAndRowsInTheMaterialTableDraftingView()
+        {
+            Document doc = Project();
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
+            Selection.Picks.Clear();
+            Selection.Picks.Enqueue(new XYZ(0, 0, 0));
+            string message = "";
+
+            Result result = TableInterface.DrawMaterialTable(cmdData, "电气材料表", "1", Rows(2), ref message);
+
+            Assert.Equal(Result.Succeeded, result);
+            Assert.Equal("材料表", doc.ActiveView.Name);
+            Assert.IsType<ViewDrafting>(doc.ActiveView);
+            List<string> texts = doc.Elements.OfType<TextNote>().Select(t => t.Text).ToList();
+            Assert.Equal(new[] { "序号", "规格", "数量", "单位", "备注" }, texts.Take(5));
+            Assert.Contains("1mm", texts);
+            Assert.Contains("200x100", texts);
+            Assert.Contains("镀锌", texts);
+            Assert.True(doc.Elements.OfType<TextNote>().All(t => t.OwnerViewId.Equals(doc.ActiveView.Id)));
+            Group group = doc.Elements.OfType<Group>().Single();
+            Assert.True(group.GetMemberIds().Count > texts.Count);
+        }
+
+        [Fact]
+        public void MaterialTable_WithoutTheSubjectsProgramFileIsCancelledWithItsMessage()
+        {
+            Document doc = Project();
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
+            Selection.Picks.Clear();
+            string message = "";
+
+            Result result = TableInterface.DrawMaterialTable(cmdData, "", "1", new ImportMaterialTableInfos(SubjectType.HVAC), ref message);
+
+            Assert.Equal(Result.Cancelled, result);
+            Assert.Equal("暖通专业未进行材料表表头设置，请先完成相应设置。", message);
+            Assert.Empty(doc.Elements.OfType<TextNote>());
+        }
+
+        [Fact]
+        public void ExportMaterialTable_WritesTheHeadOnEachPageAndNineRowsAPage()
+        {
+            Document doc = Project();
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
+            string message = "";
+
+            Result result = TableInterface.ExportMaterialTable(cmdData, "电气材料表", "1", Rows(10), ref message);
+
+            Assert.Equal(Result.Succeeded, result);
+            ExcelApplication excel = ExcelApplication.Running.Last();
+            Assert.True(excel.Visible);
+            List<Microsoft.Office.Interop.Excel.Worksheet> sheets = excel.Worksheets.Cast<Microsoft.Office.Interop.Excel.Worksheet>().ToList();
+            Assert.Equal(new[] { "第1页", "第2页" }, sheets.Select(s => s.Name));
+            Assert.Equal("规格", (string)sheets[1].Cells[1, 2].Text);
+            Assert.Equal("1mm", (string)sheets[0].Cells[2, 2].Text);
+            Assert.Equal("200x100", (string)sheets[0].Cells[3, 2].Text);
+            Assert.Equal("9", (string)sheets[0].Cells[10, 1].Text);
+            Assert.Equal("10", (string)sheets[1].Cells[2, 1].Text);
+            Assert.Equal("", (string)sheets[1].Cells[3, 1].Text);
+            excel.Quit();
+        }
+
+        [Fact]
+        public void StatisticsDetails_GiveTheAttributesOfTheCheckedCategoriesOfTheComposedColumns()
+        {
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(Project()));
+            List<CombinationOfAttributes> attributes = new List<CombinationOfAttributes>();
+            List<MaterialProgramInfos.FilterType> filters = null;
+            string message = "";
+
+            Assert.True(TableInterface.GetStatisticsDetailsWithMaterialTable(SubjectType.Electric, cmdData, "电气材料表", "1", ref attributes, ref filters, ref message));
+
+            Assert.Equal(new[] { "导线", "桥架" }, attributes.Select(a => a.CategoryName));
+            Assert.Equal(new[] { "宽度", "高度" }, attributes[1].AttributesName.Distinct());
+            Assert.Empty(filters);
+            Assert.Equal("电气材料表", TableInterface.GetProgramInfoList(SubjectType.Electric, false, cmdData).Single().m_Name);
+            Assert.Empty(TableInterface.GetProgramInfoList(SubjectType.Electric, true, cmdData));
+        }
+
+        [Fact]
+        public void ProgramWindow_OkWritesTheProgramUnderItsIdAndRemoveTakesItOut()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Issue33_" + Path.GetRandomFileName() + ".xml");
+            File.Copy(Path.Combine(WelviVio.LIB.Product.InstallLocation, "Data", "ElectricalData", "ElectricMaterialTableSetting.xml"), file);
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(Project()));
+
+            using (MaterialTableForm form = new MaterialTableForm(cmdData, file, MaterialProgramInfos._Tag_TemplateType._Tag_Revit, SubjectType.Electric, "1"))
+            {
+                form.SaveProgram("照明材料表", "灯具");
+            }
+            using (MaterialTableForm form = new MaterialTableForm(cmdData, file, MaterialProgramInfos._Tag_TemplateType._Tag_Revit, SubjectType.Electric, "2"))
+            {
+                form.SaveProgram("新方案", "");
+            }
+
+            List<MaterialProgramInfos.BasicInfo> programs = new TableCreator().GetProgramInfoList(file, false);
+            Assert.Equal(new[] { "1", "2" }, programs.Select(p => p.m_Id));
+            Assert.Equal(new[] { "照明材料表", "新方案" }, programs.Select(p => p.m_Name));
+            Assert.Contains("<Value>规格</Value>", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));
+            new TableCreator().RemoveProgram(file, "1");
+            Assert.Equal(new[] { "2" }, new TableCreator().GetProgramInfoList(file, false).Select(p => p.m_Id));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ExcelHead_RowsAboveTheFirstBlankRowMakeTheHeadWithMergedCellsAndCommentKeys()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Issue33_" + Path.GetRandomFileName() + ".xlsx");
+            using (XLWorkbook book = new XLWorkbook())
+            {
+                IXLWorksheet sheet = book.Worksheets.Add("门窗表");
+                sheet.Cell(1, 1).Value = "编号";
+                sheet.Range(1, 1, 2, 1).Merge();
+                sheet.Cell(1, 2).Value = "洞口尺寸";
+                sheet.Range(1, 2, 1, 3).Merge();
+                sheet.Cell(2, 2).Value = "宽";
+                sheet.Cell(2, 2).CreateComment().AddText("宽度");
+                sheet.Cell(2, 3).Value = "高";
+                sheet.Cell(4, 1).Value = "M1021";
+                sheet.PageSetup.PrintAreas.Add("A1:C30");
+                book.SaveAs(file);
+            }
+            ExcelTableAnalyser analyser = new ExcelTableAnalyser();
+            TableHead head = null;
+
+            Assert.True(analyser.Init(file));
+            analyser.ReadDoc(file, 0, ref head);
+
+            Assert.Equal(TableHead._Tag_HeadType.HT_EXCEL, head.HeadType);
+            Assert.Equal(2, head.RowSize);
+            Assert.Equal(3, head.ColumnSize);
+            Assert.Equal(new[] { "编号", "洞口尺寸", "宽", "高" }, head.TableHeadInfos.Select(c => c.Value));
+            Assert.Equal(new[] { 1, 2 }, head.TableHeadInfos[1].ColIndex);
+            Assert.Equal(new[] { 0, 1 }, head.TableHeadInfos[0].RowIndex);
+            Assert.Equal(new[] { "编号", "宽", "高" }, head.GetEffectiveRow().Select(c => c.Value));
+            Assert.Equal("宽度", head.TableHeadInfos[2].Key.KeyName);
+            Assert.Equal(3, head.TableSourceInfo.BadyStartRowNumber);
+            Assert.Equal(30, head.TableSourceInfo.BadyEndRowNumber);
+            analyser.Close();
+            File.Delete(file);
+        }
+    }
+}
