@@ -24,6 +24,8 @@ namespace Microsoft.Office.Interop.Excel
 
         bool AlertBeforeOverwriting { get; set; }
 
+        Application Application { get; }
+
         void Quit();
     }
 }

@@ -35,11 +35,6 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         public bool DisplayAlerts { get; set; } = true;
 
         public bool AlertBeforeOverwriting { get; set; } = true;
-
-        public void Quit()
-        {
-            Running.Remove(this);
-        }
     }
 
     public partial class ExcelWorkbooks
