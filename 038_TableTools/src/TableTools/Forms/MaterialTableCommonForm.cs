@@ -6,6 +6,7 @@ using TableTools.DataDefine;
 using TableTools.Creator;
 using Autodesk.Revit.UI;
 using TableTools.Utilities;
+using ComboBox = System.Windows.Forms.ComboBox;
 
 
 namespace TableTools.Forms
@@ -73,15 +74,15 @@ namespace TableTools.Forms
             string path = "";
             if (m_SubjectType == SolneRio.DataManager.SubjectType.Electric)
             {
-                path = TableTools.Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\";
+                path = Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\";
             }
-            else if (m_SubjectType == SolneRio.DataManager.SubjectType.AirCondition)
+            else if (m_SubjectType == SolneRio.DataManager.SubjectType.HVAC)
             {
-                path = TableTools.Assist.AssistFunc.GetAppRootPath() + "\\Data\\HVACData\\";
+                path = Assist.AssistFunc.GetAppRootPath() + "\\Data\\HVACData\\";
             }
             else
             {
-                path = TableTools.Assist.AssistFunc.GetAppRootPath() + "\\Data\\PlumbingData\\";
+                path = Assist.AssistFunc.GetAppRootPath() + "\\Data\\PlumbingData\\";
             }
             return path;
         }
@@ -96,7 +97,7 @@ namespace TableTools.Forms
             {
                 name = "电气";
             }
-            else if (m_SubjectType == SolneRio.DataManager.SubjectType.AirCondition)
+            else if (m_SubjectType == SolneRio.DataManager.SubjectType.HVAC)
             {
                 name = "暖通";
             }
