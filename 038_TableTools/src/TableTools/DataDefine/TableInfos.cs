@@ -56,6 +56,7 @@ namespace TableTools.DataDefine
         public bool AutoCellsSize
         {
             get { return m_AutoCellsSize; }
+            set { m_AutoCellsSize = value; }
         }
 
         #endregion

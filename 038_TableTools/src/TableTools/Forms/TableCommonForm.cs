@@ -11,6 +11,7 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.ExtensibleStorage;
 
 using WelviVio.Controls.HeaderGridView;
+using TextBox = System.Windows.Forms.TextBox;
 
 namespace TableTools.Forms
 {
