@@ -12,6 +12,7 @@ using TableTools.Analyser;
 using TableTools.Creator;
 using TableTools.DataDefine;
 using TableTools.Forms;
+using TableTools.Kits;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -159,6 +160,84 @@ namespace WelviVio.Tests
             new TableCreator().RemoveProgram(file, "1");
             Assert.Equal(new[] { "2" }, new TableCreator().GetProgramInfoList(file, false).Select(p => p.m_Id));
             File.Delete(file);
+        }
+
+        /// <summary>A custom head of one row whose columns take the parameters named (TableCommonForm's drawn head).</summary>
+        private static TableInfos CustomHead(Document doc, params string[] columns)
+        {
+            System.Windows.Forms.TreeNode root = new System.Windows.Forms.TreeNode();
+            foreach (string column in columns)
+            {
+                root.Nodes.Add(new System.Windows.Forms.TreeNode(column) { Tag = column });
+            }
+            TableHead head = new CustomTableHeadAnalyser().Analyser(root.Nodes);
+            return new TableInfos(head, null, doc.Elements.OfType<TextNoteType>().First(), 1, 1, false);
+        }
+
+        /// <summary>What the designers' drawing runs after the window's OK: the table's drafting view, the pick, the drawing.</summary>
+        private static void Draw(ExternalCommandData cmdData, TableInfos tableInfos, ViewControler.TableViewType viewType)
+        {
+            Assert.True(new ViewControler(cmdData, viewType).CreateDraftingView());
+            Document doc = cmdData.Application.ActiveUIDocument.Document;
+            Transaction t = new Transaction(doc);
+            t.Start("Drawing table");
+            new TableDrawingToRevitKit(cmdData, tableInfos, new XYZ(0, 0, 0)).Drawing();
+            t.Commit();
+        }
+
+        [Fact]
+        public void DoorWindowStatement_OneRowATypeAndLevelDoorsFirstDrawnInItsView()
+        {
+            Document doc = Project();
+            Level level1 = (Level)doc.AddElement(new Level { Name = "1F", Elevation = 0 });
+            Level level2 = (Level)doc.AddElement(new Level { Name = "2F", Elevation = 10 });
+            Family door = (Family)doc.AddElement(new Family { Name = "单扇平开门" });
+            FamilySymbol m1021 = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "M1021", Family = door });
+            m1021.AddParameter("宽度", StorageType.Double, 1000 / 304.8);
+            m1021.AddParameter("类型标记", StorageType.String, "M1");
+            Family window = (Family)doc.AddElement(new Family { Name = "推拉窗" });
+            FamilySymbol c1515 = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "C1515", Family = window });
+            Category doors = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Doors);
+            Category windows = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Windows);
+            doc.AddElement(new FamilyInstance { Category = windows, TypeId = c1515.Id, LevelId = level1.Id });
+            doc.AddElement(new FamilyInstance { Category = doors, TypeId = m1021.Id, LevelId = level2.Id });
+            doc.AddElement(new FamilyInstance { Category = doors, TypeId = m1021.Id, LevelId = level1.Id });
+            doc.AddElement(new FamilyInstance { Category = doors, TypeId = m1021.Id, LevelId = level1.Id });
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
+            TableInfos tableInfos = CustomHead(doc, "序号", "编号", "族名", "规格", "宽度", "楼层", "数量", "单位");
+
+            tableInfos.Body = new DoorWindowDetailedStatementCreator(cmdData).CreateTableBody(tableInfos.EffectiveColumnParameterList());
+            Draw(cmdData, tableInfos, ViewControler.TableViewType.TVT_DOORWINDOWDETAILEDSTATEMENT);
+
+            List<string> rows = tableInfos.Body.BodyData.Select(r => string.Join("|", r.RowData.Select(c => c.DataValue))).ToList();
+            Assert.Equal(new[] { "|M1|单扇平开门|M1021|1000.00|1F|2|樘", "|M1|单扇平开门|M1021|1000.00|2F|1|樘", "||推拉窗|C1515||1F|1|樘" }, rows);
+            Assert.Equal("门窗详表", doc.ActiveView.Name);
+            List<string> texts = doc.Elements.OfType<TextNote>().Select(n => n.Text).ToList();
+            Assert.Contains("推拉窗", texts);
+            Assert.Equal(2, texts.Count(x => x == "M1"));
+        }
+
+        [Fact]
+        public void GraphPaperDirectory_OneNumberedRowASheetWithItsParametersDrawnInItsView()
+        {
+            Document doc = Project();
+            foreach (string[] sheet in new[] { new[] { "建施-01", "首层平面图" }, new[] { "建施-02", "二层平面图" } })
+            {
+                ViewSheet viewSheet = (ViewSheet)doc.AddElement(new ViewSheet { Name = sheet[1] });
+                viewSheet.AddParameter("图纸编号", StorageType.String, sheet[0]);
+                viewSheet.AddParameter("图纸名称", StorageType.String, sheet[1]);
+            }
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
+            TableInfos tableInfos = CustomHead(doc, "序号", "图纸编号", "图纸名称", "图幅");
+
+            List<ViewSheet> sheets = GraphPaperDirectoryCreator.GetViewSheetList(cmdData);
+            tableInfos.Body = new GraphPaperDirectoryCreator(cmdData).CreateTableBody(tableInfos.EffectiveColumnParameterList(), sheets);
+            Draw(cmdData, tableInfos, ViewControler.TableViewType.TVT_GRAPHPAPERDIRECTORY);
+
+            List<string> rows = tableInfos.Body.BodyData.Select(r => string.Join("|", r.RowData.Select(c => c.DataValue))).ToList();
+            Assert.Equal(new[] { "1|建施-01|首层平面图|", "2|建施-02|二层平面图|" }, rows);
+            Assert.Equal("图纸目录", doc.ActiveView.Name);
+            Assert.Contains("二层平面图", doc.Elements.OfType<TextNote>().Select(n => n.Text));
         }
 
         [Fact]
