@@ -131,7 +131,7 @@ namespace Autodesk.Revit.DB
         public void Activate() { IsActive = true; }
     }
 
-    public class Instance : Element
+    public partial class Instance : Element
     {
         public Transform GetTransform()
         {
@@ -145,7 +145,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilyInstance : Instance
+    public partial class FamilyInstance : Instance
     {
         public FamilySymbol Symbol
         {
