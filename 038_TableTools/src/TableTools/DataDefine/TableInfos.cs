@@ -96,11 +96,11 @@ namespace TableTools.DataDefine
         }
 
         /// <summary>
-        /// 文字高度（英尺）
+        /// 文字高度（毫米）
         /// </summary>
         public double FontHeight()
         {
-            return m_FontSetting == null ? 0 : m_FontSetting.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble();
+            return m_FontSetting == null ? 0 : Assist.AssistFunc.feetToMM(m_FontSetting.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble());
         }
 
         public double FontWidthScale()
