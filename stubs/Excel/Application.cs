@@ -18,6 +18,12 @@ namespace Microsoft.Office.Interop.Excel
 
         bool Visible { get; set; }
 
+        Sheets Worksheets { get; }
+
+        bool DisplayAlerts { get; set; }
+
+        bool AlertBeforeOverwriting { get; set; }
+
         Application Application { get; }
 
         void Quit();
