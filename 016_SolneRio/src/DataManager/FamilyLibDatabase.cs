@@ -84,7 +84,8 @@ namespace SolneRio.DataManager
                 case SubjectType.Plumbing:
                 case SubjectType.SPrinklerSys: return PlumbingDbFileName;
                 case SubjectType.HVAC: return HvacDbFileName;
-                case SubjectType.System: return SystemDbFileName;
+                case SubjectType.System:
+                case SubjectType.TableTools: return SystemDbFileName;
                 default: return ArchDbFileName;
             }
         }
