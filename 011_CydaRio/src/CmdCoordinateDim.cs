@@ -7,6 +7,7 @@ using Autodesk. Revit. ApplicationServices;
 using Autodesk. Revit. Attributes;
 
 using Assist;
+using HYTools;
 
 using System. Diagnostics ;
 using System. Runtime. InteropServices ;

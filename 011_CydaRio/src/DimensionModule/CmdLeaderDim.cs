@@ -6,7 +6,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.Creation;
-using CydaRio.SpecialCharactor;
 
 namespace CydaRio.DimensionModule
 {
@@ -34,14 +33,14 @@ namespace CydaRio.DimensionModule
         /// Static, so the main-window handle is looked up once and reused by later runs in the same
         /// process.
         /// </summary>
-        public static Assist.WindowHandle _hWndRevit = null;
+        public static HYTools.WindowHandle _hWndRevit = null;
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {
             if (CmdLeaderDim._hWndRevit == null)
             {
                 System.Diagnostics.Process process = System.Diagnostics.Process.GetCurrentProcess();
                 IntPtr mainWindowHandle = process.MainWindowHandle;
-                CmdLeaderDim._hWndRevit = new Assist.WindowHandle(mainWindowHandle);
+                CmdLeaderDim._hWndRevit = new HYTools.WindowHandle(mainWindowHandle);
             }
             m_Revit = cmdData;
             InitDimData();
@@ -76,7 +75,7 @@ namespace CydaRio.DimensionModule
         }
         private void InitDimData()
         {
-            DimDate.FontFamily = Assist.AssistFunc.GetSystemFontTypeStringArray(m_doc);
+            DimDate.FontFamily = global::Assist.AssistFunc.GetSystemFontTypeStringArray(m_doc);
             //***********箭头***************//
             FilteredElementCollector collector = new FilteredElementCollector(m_doc);
             IList<Element> allTypes = collector.OfClass(typeof(ElementType)).ToElements();
@@ -296,7 +295,7 @@ namespace CydaRio.DimensionModule
                     et = tp.Duplicate(reproportion) as TextNoteType;
                     // The note keeps only its leader and arrow. The visible text is the separately
                     // drawn rows above.
-                    et.get_Parameter(BuiltInParameter.TEXT_SIZE).Set(Assist.AssistFunc.mmToFeet(0.0001));		//尺寸极小,文字不可见
+                    et.get_Parameter(BuiltInParameter.TEXT_SIZE).Set(global::Assist.AssistFunc.mmToFeet(0.0001));		//尺寸极小,文字不可见
                     et.get_Parameter(BuiltInParameter.LEADER_ARROWHEAD).Set(arrowType.Id);
                 }
                 //新的文字类型赋值
@@ -439,7 +438,7 @@ namespace CydaRio.DimensionModule
                                 //组
                                 Transaction _grptrans = new Transaction(m_doc, "group");
                                 _grptrans.Start();
-                                Assist.RevitVersionFuncs.NewGroup(m_doc, newgrpElements);
+                                global::Assist.RevitVersionFuncs.NewGroup(m_doc, newgrpElements);
                                 _grptrans.Commit();
 
                                 newgrpElements = new ElementSet();
@@ -484,7 +483,7 @@ namespace CydaRio.DimensionModule
                                 //组
                                 Transaction _grptrans = new Transaction(m_doc, "group");
                                 _grptrans.Start();
-                                Assist.RevitVersionFuncs.NewGroup(m_doc, newgrpElements);
+                                global::Assist.RevitVersionFuncs.NewGroup(m_doc, newgrpElements);
                                 _grptrans.Commit();
 
                                 newgrpElements = new ElementSet();

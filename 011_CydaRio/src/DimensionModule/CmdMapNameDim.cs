@@ -8,6 +8,7 @@ using System.Text;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.Creation;
 using Assist;
+using HYTools;
 using System.Windows.Forms;
 using System.Diagnostics;
 

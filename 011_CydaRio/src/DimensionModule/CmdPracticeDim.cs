@@ -9,8 +9,8 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using DataBaseService;
 using Assist;
+using HYTools;
 
 namespace CydaRio.DimensionModule
 {

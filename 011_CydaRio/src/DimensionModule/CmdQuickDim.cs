@@ -5,7 +5,8 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Assist;
-using CydaRio.ElevationModule;
+using CydaRio.Assist;
+using HYTools;
 using System.Runtime.InteropServices;
 
 
@@ -84,7 +85,7 @@ namespace CydaRio.DimensionModule
                     else if (elmtFirst is Wall)
                     {
                         Wall w = elmtFirst as Wall;
-                        Curve c = (Curve)(Assist.WallAssistFunc.GetWallCurve(w));
+                        Curve c = (Curve)(global::Assist.WallAssistFunc.GetWallCurve(w));
                         lineFirst = c as Autodesk.Revit.DB.Line;
                     }
                     // Arc grids and walls give no Line, so the user is asked again without leaving
@@ -256,7 +257,7 @@ namespace CydaRio.DimensionModule
         private Boolean GetWallDimRefs(Wall w, XYZ ptStart, XYZ ptEnd, ref ReferenceArray arDimRefs, ref DoubleArray arDist)
         {
             //--------------------> 墙类型判断
-            if (WallAssistFunc.GetWallCurveType(w) == WallCurveType.WallLine)
+            if (WallAssistFunc.GetWallCurveType(w) == WallCurveType.eLineWall)
             {
                 GetElementFaceDimRefs(w, ptStart, ptEnd, ref arDimRefs, ref arDist);
             }

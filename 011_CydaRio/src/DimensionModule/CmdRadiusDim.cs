@@ -15,7 +15,7 @@ namespace CydaRio.DimensionModule
         /// </summary>
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {
-            IList<Element> levels = Assist.ElementFiltering.FindSpecialElements(m_doc, typeof(Level),
+            IList<Element> levels = global::Assist.ElementFiltering.FindSpecialElements(m_doc, typeof(Level),
             BuiltInCategory.OST_Levels);
             foreach (Element curElement in levels)
             {

@@ -9,6 +9,8 @@ using Autodesk.Revit.Creation;
 using Autodesk.Revit.UI.Selection;
 
 using CydaRio.Assist;
+using CydaRio.WallModule;
+using Assist;
 
 namespace CydaRio.DimensionModule
 {
@@ -74,12 +76,12 @@ namespace CydaRio.DimensionModule
                 List<XYZ> arPtDim = GetLinearWallDoorWinDimPts(wall);
                 // Straight walls are dimensioned from the collected points and arc walls by the
                 // arc routine. Other curve types create nothing and still report success.
-                if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.Line)
+                if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.eLineWall)
                 {
                     CreateLinearDoorWinDim(arPtDim);
                 }
                 //弧形墙
-                else if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.Arc)
+                else if (WallAssistFunc.GetWallCurveType(wall) == WallCurveType.eArcWall)
                 {
                     CreateArcDoorWinDim(wall);
                 }
@@ -143,11 +145,11 @@ namespace CydaRio.DimensionModule
                                 message = "未能获得标注位置点！";
                                 return Result.Failed;
                             }
-                            if (wall.GetWallCurveType() == WallCurveType.Line)
+                            if (wall.GetWallCurveType() == WallCurveType.eLineWall)
                             {
                                 CreateLinearWallThickDim(wall, closestPt);
                             }
-                            else if (wall.GetWallCurveType() == WallCurveType.Arc)
+                            else if (wall.GetWallCurveType() == WallCurveType.eArcWall)
                             {
                                 CreateArcWallThickDim(wall, closestPt);
                             }
@@ -227,7 +229,7 @@ namespace CydaRio.DimensionModule
                             message = "未能获得标注位置点！";
                             return Result.Failed;
                         }
-                        if (curve.GetCurveType() == CurveType.Line)
+                        if (curve.GetCurveType() == CurveType.eLine)
                         {
                             //取得第一条标注参照边
                             if (dimLineCount == 0)

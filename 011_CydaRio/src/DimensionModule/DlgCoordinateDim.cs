@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using HYRevitAPI;
 using System;
 using System.Runtime.InteropServices;
 

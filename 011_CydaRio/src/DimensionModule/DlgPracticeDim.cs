@@ -106,11 +106,11 @@ namespace CydaRio.DimensionModule
         private void btnLexicon_Click(object sender, EventArgs e)
         {
             // 打开“专业词库”窗体
-            DlgDictForm dlg = new DlgDictForm();
+            CydaRio.DictModule.DlgDict dlg = CydaRio.DictModule.DlgDict.GetInstance(m_Revit);
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
                 // The chosen term replaces the whole text rather than being inserted at the caret.
-                txtArea.Text = dlg.text;
+                txtArea.Text = dlg.richTextBox1.Text;
             }
             // This runs whether the term dialog was confirmed or cancelled.
             this.SetFocusWithTextBox();

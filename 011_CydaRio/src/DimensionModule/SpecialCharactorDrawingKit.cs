@@ -10,7 +10,6 @@ using System.Drawing.Printing;
 using System.Collections;
 using System.Text.RegularExpressions;
 using System.Text;
-using CydaRio.CydaRioClass;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -131,7 +130,7 @@ namespace CydaRio.DimensionModule
             if (!File.Exists(fontPath))
             {
                 //复制字库文件到系统Fonts文件夹下
-                sExePath = Assist.AssistFunc.GetAppRootPath() + "\\Data\\HY_ARIALUNI .TTF";
+                sExePath = global::Assist.AssistFunc.GetAppRootPath() + "\\Data\\HY_ARIALUNI .TTF";
                 File.Copy(sExePath, fontPath);
                 //对系统注册字库文件
                 AddFontResource(fontPath);
@@ -383,7 +382,7 @@ namespace CydaRio.DimensionModule
         //创建文字类型（FENVEVEX Arial字体）
         private TextNoteType GetTextNoteType(string typeName, double size, double widthScale)
         {
-            double size_MM = Assist.AssistFunc.feetToMM(size);
+            double size_MM = global::Assist.AssistFunc.feetToMM(size);
             // Example: size 2.5 mm and width scale 1 give "HY_Arial-2.5mm-1.0". Each size and
             // scale pair therefore gets its own reusable type.
             typeName += "-" + size_MM.ToString("F1") + "mm-" + widthScale.ToString("F1");

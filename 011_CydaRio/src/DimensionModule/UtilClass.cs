@@ -5,7 +5,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using CydaRio.ColumnModule;
 
 namespace CydaRio.DimensionModule
 {

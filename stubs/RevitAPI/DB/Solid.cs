@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB
         public Reference Reference { get; set; }
     }
 
-    public class Edge : GeometryObject
+    public partial class Edge : GeometryObject
     {
         private readonly Curve m_curve;
         public Edge(Curve curve) { m_curve = curve; }
@@ -63,7 +63,7 @@ namespace Autodesk.Revit.DB
         public GeometryElement GetInstanceGeometry() { return m_symbol.GetTransformed(Transform); }
     }
 
-    public class ReferenceArray : IEnumerable
+    public partial class ReferenceArray : IEnumerable
     {
         private readonly List<Reference> m_items = new List<Reference>();
         public int Size { get { return m_items.Count; } }

@@ -27,7 +27,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class TextNote : TextElement
+    public partial class TextNote : TextElement
     {
         public TextNoteType TextNoteType
         {
