@@ -1,17 +1,9 @@
-// Stand-in for the CAD program's API: a dimension type and its style (the model's "StyleType"
-// parameter, linear when not given).
+// Stand-in for the CAD program's API: a dimension type and its style (linear when the model gives
+// none).
 namespace Autodesk.Revit.DB
 {
     public class DimensionType : ElementType
     {
-        public DimensionStyleType StyleType
-        {
-            get
-            {
-                DimensionStyleType style;
-                string name = get_Parameter("StyleType")?.AsString();
-                return name != null && System.Enum.TryParse(name, out style) ? style : DimensionStyleType.Linear;
-            }
-        }
+        public DimensionStyleType StyleType { get; set; } = DimensionStyleType.Linear;
     }
 }

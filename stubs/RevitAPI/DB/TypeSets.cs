@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: the document's text note types and dimension types, and a
-// dimension type's style (linear, angular, radial...; the model gives it as "StyleType").
+// dimension type's styles.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
