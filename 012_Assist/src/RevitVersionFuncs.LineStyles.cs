@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
@@ -6,19 +5,6 @@ namespace Assist
 {
     public partial class RevitVersionFuncs
     {
-        /// <summary>
-        /// 创建组: groups the elements of the set.
-        /// </summary>
-        public static Group NewGroup(Document doc, ElementSet elements)
-        {
-            List<ElementId> ids = new List<ElementId>();
-            foreach (Element element in elements)
-            {
-                ids.Add(element.Id);
-            }
-            return doc.Create.NewGroup(ids);
-        }
-
         /// <summary>
         /// 线样式: the line styles a curve can take, the graphics styles of the subcategories of the
         /// lines category.
