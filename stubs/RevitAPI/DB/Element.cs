@@ -60,6 +60,8 @@ namespace Autodesk.Revit.DB
                 case BuiltInParameter.ALL_MODEL_TYPE_NAME:
                 case BuiltInParameter.SYMBOL_NAME_PARAM:
                     return this is ElementType ? Derived(parameterId, StorageType.String, Name) : Document?.GetElement(TypeId) is ElementType type ? Derived(parameterId, StorageType.String, type.Name) : null;
+                case BuiltInParameter.SYMBOL_FAMILY_NAME_PARAM:
+                    return this is ElementType familyType ? Derived(parameterId, StorageType.String, familyType.FamilyName) : null;
                 case BuiltInParameter.CURVE_ELEM_LENGTH:
                     return Location is LocationCurve lc ? new Parameter(this, parameterId, ParameterType.Length, lc.Curve.Length) : null;
             }
