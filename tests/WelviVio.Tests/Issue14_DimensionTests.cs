@@ -42,6 +42,15 @@ namespace WelviVio.Tests
             return doc;
         }
 
+        /// <summary>
+        /// The host's model: walls 10 (with the 900 mm door 21 in its middle) and 12 in a line along
+        /// X, wall 11 parallel 5 ft off; all 240 mm thick.
+        /// </summary>
+        private static Document Model()
+        {
+            return ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue14_DimensionTests).Assembly.Location), "Models", "Issue14_Dimensions.model.xml"));
+        }
+
         /// <summary>An arrowhead type, as the leader and coordinate commands list them.</summary>
         private static ElementType AddArrow(Document doc)
         {
@@ -201,11 +210,9 @@ namespace WelviVio.Tests
         [Fact]
         public void CmdDoorWinDim_DimensionsTheWallEndsAndTheDoorSides()
         {
-            Document doc = Plan();
-            Wall wall = AddWall(doc, 0, 0, 10, 0);
-            AddDoor(doc, wall, new XYZ(5, 0, 0));
+            Document doc = Model();
 
-            Run("CmdDoorWinDim", doc, wall.Id, new ElementId[0]);
+            Run("CmdDoorWinDim", doc, new ElementId(10), new ElementId[0]);
 
             Dimension dimension = doc.Elements.OfType<Dimension>().Single();
             AssertLine(dimension.Curve, new XYZ(0, -Mm(1500), 0), new XYZ(10, -Mm(1500), 0));
@@ -217,16 +224,24 @@ namespace WelviVio.Tests
         [Fact]
         public void CmdDoorWinDim_AParallelWallPickedNextJoinsTheDimension()
         {
-            Document doc = Plan();
-            Wall wall = AddWall(doc, 0, 0, 10, 0);
-            AddDoor(doc, wall, new XYZ(5, 0, 0));
-            Wall next = AddWall(doc, 10, 0, 20, 0);
+            Document doc = Model();
             Wall across = AddWall(doc, 20, 0, 20, 10);
 
-            Run("CmdDoorWinDim", doc, wall.Id, new[] { next.Id, across.Id });
+            Run("CmdDoorWinDim", doc, new ElementId(10), new[] { new ElementId(12), across.Id });
 
             Dimension dimension = doc.Elements.OfType<Dimension>().Single();
             Assert.Equal(5, dimension.References.Size);
+        }
+
+        [Fact]
+        public void CmdDoorWinDim_EscAtTheWallPickIsCancelledAndAddsNothing()
+        {
+            Document doc = Model();
+            int count = doc.Elements.Count();
+
+            string message;
+            Assert.Equal(Result.Cancelled, TestHost.Run(Command("CmdDoorWinDim"), doc, out message));
+            Assert.Equal(count, doc.Elements.Count());
         }
 
         [Fact]
@@ -380,9 +395,7 @@ namespace WelviVio.Tests
         [Fact]
         public void CmdWallThickDim_DimensionsTheThicknessOfEachWallCrossedBetweenItsFaces()
         {
-            Document doc = Plan();
-            AddWall(doc, 0, 0, 10, 0);
-            AddWall(doc, 0, 5, 10, 5);
+            Document doc = Model();
 
             Run("CmdWallThickDim", doc, new XYZ(2, -1, 0), new XYZ(2, 3, 0), new XYZ(4, 3, 0), new XYZ(4, 7, 0));
 
@@ -391,6 +404,20 @@ namespace WelviVio.Tests
             AssertLine(dimensions[0].Curve, new XYZ(2, -Mm(120), 0), new XYZ(2, Mm(120), 0));
             AssertLine(dimensions[1].Curve, new XYZ(4, 5 - Mm(120), 0), new XYZ(4, 5 + Mm(120), 0));
             Assert.All(dimensions, d => Assert.Equal(2, d.References.Size));
+        }
+
+        [Theory]
+        [InlineData("CmdWallThickDim")]
+        [InlineData("CmdWallCenterDim")]
+        public void WallDimensions_OutsideAPlanViewFailWithTheReason(string name)
+        {
+            Document doc = Model();
+            doc.ActiveView = (View)doc.AddElement(new View3D { Name = "三维视图", ViewType = ViewType.ThreeD });
+
+            string message;
+            Assert.Equal(Result.Failed, TestHost.Run(Command(name), doc, out message, new XYZ(2, -1, 0), new XYZ(2, 7, 0)));
+            Assert.Equal("当前激活的View不是平面的View！", message);
+            Assert.Empty(doc.Elements.OfType<Dimension>());
         }
 
         [Fact]
