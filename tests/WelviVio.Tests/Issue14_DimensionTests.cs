@@ -355,6 +355,25 @@ namespace WelviVio.Tests
             Assert.Equal(33, dimensions[1].Curve.get_EndPoint(0).Y, 6);
         }
 
+        [Theory]
+        [InlineData("1", 2)]
+        [InlineData("2", 3)]
+        public void CmdQuickDim_TheSavedModeGivesTheOverallOrTheSegmentDimensionAlone(string mode, int references)
+        {
+            File.WriteAllLines(Path.Combine(Path.GetTempPath(), "dqd.dat"), new[] { mode, "0" });
+            CmdQuickDim._hWndRevit = HostHandle();
+            Document doc = Plan();
+            Grid first = AddGrid(doc, 0, 0, 0, 20);
+            Grid second = AddGrid(doc, 10, 0, 10, 20);
+            Grid third = AddGrid(doc, 25, 0, 25, 20);
+
+            Run("CmdQuickDim", doc, first.Id, new[] { first.Id, second.Id, third.Id }, new XYZ(5, 30, 0));
+
+            Dimension dimension = doc.Elements.OfType<Dimension>().Single();
+            Assert.Equal(references, dimension.References.Size);
+            Assert.Equal(30, dimension.Curve.get_EndPoint(0).Y, 6);
+        }
+
         [Fact]
         public void CmdRadiusDim_ShowsEveryLevel()
         {
