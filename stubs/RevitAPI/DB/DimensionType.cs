@@ -2,6 +2,8 @@
 // none).
 namespace Autodesk.Revit.DB
 {
+    public enum DimensionStyleType { Linear, Angular, Radial, ArcLength, LinearFixed, SpotElevation, SpotCoordinate, Diameter, SpotSlope, AlignmentStationLabel }
+
     public class DimensionType : ElementType
     {
         public DimensionStyleType StyleType { get; set; } = DimensionStyleType.Linear;

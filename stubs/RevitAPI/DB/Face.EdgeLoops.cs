@@ -9,7 +9,7 @@ namespace Autodesk.Revit.DB
         public EdgeArrayArray EdgeLoops { get; } = new EdgeArrayArray();
     }
 
-    public class EdgeArrayArray : IEnumerable
+    public partial class EdgeArrayArray : IEnumerable
     {
         private readonly List<EdgeArray> m_items = new List<EdgeArray>();
         public void Append(EdgeArray loop) { m_items.Add(loop); }

@@ -1,14 +1,10 @@
-// Stand-in for the CAD program's API: a face's edge loops, its normal at a point and the place of
-// an edge's point on the face. A plane face's loop is its boundary; a face of no known shape has
-// no edges and no normal.
-using System.Collections;
-using System.Collections.Generic;
+// Stand-in for the CAD program's API: a face's normal at a point and the place of an edge's point
+// on the face. A plane face's edge loop is its boundary; a face of no known shape has no normal.
 
 namespace Autodesk.Revit.DB
 {
     public partial class Face
     {
-        public virtual EdgeArrayArray EdgeLoops { get { return new EdgeArrayArray(); } }
         public virtual XYZ ComputeNormal(UV point) { return XYZ.Zero; }
         /// <summary>Stand-in only: the face coordinates of a point of the face.</summary>
         internal virtual UV ToUV(XYZ point) { return UV.Zero; }
@@ -16,17 +12,13 @@ namespace Autodesk.Revit.DB
 
     public partial class PlanarFace
     {
-        public override EdgeArrayArray EdgeLoops
+        /// <summary>The boundary's sides, in order, as one loop of edges.</summary>
+        private EdgeArray BoundaryLoop()
         {
-            get
-            {
-                EdgeArray loop = new EdgeArray();
-                for (int i = 0; i < m_boundary.Count; i++)
-                    loop.Append(new Edge(Line.CreateBound(m_boundary[i], m_boundary[(i + 1) % m_boundary.Count])));
-                EdgeArrayArray loops = new EdgeArrayArray();
-                loops.Append(loop);
-                return loops;
-            }
+            EdgeArray loop = new EdgeArray();
+            for (int i = 0; i < m_boundary.Count; i++)
+                loop.Append(new Edge(Line.CreateBound(m_boundary[i], m_boundary[(i + 1) % m_boundary.Count])));
+            return loop;
         }
 
         public override XYZ ComputeNormal(UV point) { return Normal; }
@@ -43,12 +35,8 @@ namespace Autodesk.Revit.DB
         public UV EvaluateOnFace(double param, Face face) { return face.ToUV(AsCurve().Evaluate(param, true)); }
     }
 
-    public class EdgeArrayArray : IEnumerable
+    public partial class EdgeArrayArray
     {
-        private readonly List<EdgeArray> m_items = new List<EdgeArray>();
-        public int Size { get { return m_items.Count; } }
-        public void Append(EdgeArray loop) { m_items.Add(loop); }
         public EdgeArray this[int index] { get { return m_items[index]; } }
-        public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 }

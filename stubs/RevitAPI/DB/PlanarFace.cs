@@ -13,6 +13,7 @@ namespace Autodesk.Revit.DB
             Normal = normal.Normalize();
             m_boundary = boundary;
             Origin = boundary[0];
+            EdgeLoops.Append(BoundaryLoop());
         }
 
         public XYZ Normal { get; }
