@@ -427,7 +427,7 @@ namespace CydaRio.DimensionModule
             this.btnSymbol1 = new System.Windows.Forms.Button();
             this.txtArea = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.cboFontType = new Assist.HYComboBox();
+            this.cboFontType = new global::Assist.HYComboBox();
             this.rdoLineEndText = new System.Windows.Forms.RadioButton();
             this.rdoLineUptext = new System.Windows.Forms.RadioButton();
             this.SuspendLayout();
@@ -623,7 +623,7 @@ namespace CydaRio.DimensionModule
         private System.Windows.Forms.Button btnSymbol1;
         private System.Windows.Forms.TextBox txtArea;
         private System.Windows.Forms.Label label1;
-        private Assist.HYComboBox cboFontType;
+        private global::Assist.HYComboBox cboFontType;
         private System.Windows.Forms.RadioButton rdoLineEndText;
         private System.Windows.Forms.RadioButton rdoLineUptext;
         #endregion
