@@ -19,6 +19,18 @@ namespace WelviVio.Revit.Electric.Common
             }
         }
 
+        /// <summary>
+        /// Gives the focus back to the host's main window, so that picking goes on there.
+        /// </summary>
+        public static void SendMessageToWndRevit()
+        {
+            Control window = HWndRevit == null ? null : Control.FromHandle(HWndRevit.Handle);
+            if (window != null)
+            {
+                window.Focus();
+            }
+        }
+
         private class NativeWindowHandle : IWin32Window
         {
             public NativeWindowHandle(IntPtr handle)
