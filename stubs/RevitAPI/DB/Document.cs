@@ -22,7 +22,8 @@ namespace Autodesk.Revit.DB
         public bool IsModified { get; internal set; }
         public bool IsReadOnly { get { return false; } }
         public View ActiveView { get; set; }
-        public Settings Settings { get; } = new Settings();
+        private Settings m_settings;
+        public Settings Settings { get { return m_settings ?? (m_settings = new Settings { Document = this }); } }
         public Autodesk.Revit.Creation.Document Create { get { return new Autodesk.Revit.Creation.Document(this); } }
 
         /// <summary>The transaction now open on this document, if any.</summary>

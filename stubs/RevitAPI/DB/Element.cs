@@ -224,7 +224,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Settings
+    public partial class Settings
     {
         public Categories Categories { get; } = new Categories();
     }

@@ -32,7 +32,9 @@ namespace Autodesk.Revit.DB
         public int Size { get { return m_items.Count; } }
         public bool IsEmpty { get { return m_items.Count == 0; } }
         public void Append(Face face) { m_items.Add(face); }
+        [System.Runtime.CompilerServices.IndexerName("Items")]
         public Face this[int index] { get { return m_items[index]; } }
+        public Face get_Item(int index) { return m_items[index]; }
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 

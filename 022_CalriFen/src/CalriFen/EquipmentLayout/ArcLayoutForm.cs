@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using Assist;
 using Autodesk.Revit.DB;
 using HYElectricCommon;
 using System.IO;
@@ -30,7 +31,7 @@ namespace CalriFen.EquipmentLayout
         public ArcLayoutForm(int MainType, Document doc)
         {
             InitializeComponent();
-            this.Icon  = WelviVio.LIB.Resource.WelviVioIcon;
+            this.Icon  = WelviVio.LIB.Resources.WelviVioIcon;
             this.doc = doc;
             // A nonzero MainType hides the elevation row and shrinks the group box and the form to
             // fit.

@@ -1,11 +1,5 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using CydaRioKernel.Selection;
-using CydaRioKernel.Use.Model;
-using HYElectricKernel.DataStorage;
-using CalriFen.Imp_APP;
-using CalriFen.Object;
-using HYRevitAPI;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

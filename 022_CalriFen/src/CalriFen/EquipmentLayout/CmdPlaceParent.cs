@@ -5,7 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using Assist;
-using WelviVio.Electric;
+using WelviVio.LIB;
 namespace CalriFen.EquipmentLayout
 {
     [Transaction(TransactionMode.Manual),

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Assist;
 using WelviVio.LIB;
-using RenroLix;
 
 namespace CalriFen.EquipmentLayout
 {
@@ -444,7 +444,7 @@ namespace CalriFen.EquipmentLayout
         public DlgDragLineLayoutForm(int MianType, Autodesk.Revit.DB.Document doc)
         {
             InitializeComponent();
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = Resources.WelviVioIcon;
 
             this.doc = doc;
             // MianType 0 shows the height row and makes the form 21 pixels taller (376 vs 355).

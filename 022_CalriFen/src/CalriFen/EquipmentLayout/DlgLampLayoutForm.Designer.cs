@@ -31,7 +31,7 @@ namespace CalriFen.EquipmentLayout
             this.lsbFamilyName = new System.Windows.Forms.ListBox();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.toolTip2 = new System.Windows.Forms.ToolTip(this.components);
-            this.ilvEquipCatagorys = new Manina.Windows.Forms.ImageListView();
+            this.ilvEquipCatagorys = new WelviVio.Controls.ImgListView.ImageListView();
             this.groupBox1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.picBoxpreview)).BeginInit();
             this.lbFamilyNames.SuspendLayout();
@@ -188,7 +188,7 @@ namespace CalriFen.EquipmentLayout
             this.ilvEquipCatagorys.SortOrder = System.Windows.Forms.SortOrder.Ascending;
             this.ilvEquipCatagorys.TabIndex = 31;
             this.ilvEquipCatagorys.Text = "";
-            this.ilvEquipCatagorys.ItemClick += new Manina.Windows.Forms.ItemClickEventHandler(this.ilvEquipCatagorys_ItemClick);
+            this.ilvEquipCatagorys.ItemClick += new WelviVio.Controls.ImgListView.ItemClickEventHandler(this.ilvEquipCatagorys_ItemClick);
             // 
             // DlgLampLayoutForm
             // 
@@ -226,7 +226,7 @@ namespace CalriFen.EquipmentLayout
         private System.Windows.Forms.ToolStrip toolStrip1;
         protected System.Windows.Forms.Button btnOk;
         protected System.Windows.Forms.Button btnCancel;
-        private Manina.Windows.Forms.ImageListView ilvEquipCatagorys;
+        private WelviVio.Controls.ImgListView.ImageListView ilvEquipCatagorys;
         private System.Windows.Forms.GroupBox lbFamilyNames;
         private System.Windows.Forms.ListBox lsbFamilyName;
         private System.Windows.Forms.RadioButton rdoSelectTypeCeiling;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
+using Assist;
 using WelviVio.Controls;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -63,7 +64,7 @@ namespace CalriFen.EquipmentLayout
         public DlgLampLayoutForm(DbCategory dc, ExternalCommandData cmdData, List<string> LayoutType, EquipmentType equipType)
         {
             InitializeComponent();
-            Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            Icon = WelviVio.LIB.Resources.WelviVioIcon;
             isLamp = true;
             c = dc;
             doc = cmdData.Application.ActiveUIDocument.Document;
@@ -93,7 +94,7 @@ namespace CalriFen.EquipmentLayout
         public DlgLampLayoutForm(DbCategory dc, ExternalCommandData cmdData, string LayOutText, List<string> LayoutType, EquipmentType equipType)
         {
             InitializeComponent();
-            Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            Icon = WelviVio.LIB.Resources.WelviVioIcon;
             isLamp = false;
             Text = LayOutText;
             rdoSelectTypeNone.Visible = false;
@@ -198,7 +199,7 @@ namespace CalriFen.EquipmentLayout
             //设置ImageList当前大小
             ilvEquipCatagorys.ThumbnailSize = new Size(45, 45);
             //使用缩放图渲染器画Item（将大图片变小）
-            Manina.Windows.Forms.ImageListView.ImageListViewRenderer renderer = new Manina.Windows.Forms.ImageListViewRenderers.ZoomingRenderer(0.50f);
+            WelviVio.Controls.ImgListView.ImageListView.ImageListViewRenderer renderer = new WelviVio.Controls.ImgListView.ImageListViewRenderers.ZoomingRenderer(0.50f);
             ilvEquipCatagorys.SetRenderer(renderer);
 
             // Category images are written here as PNG files named after the category, and the file
@@ -922,7 +923,7 @@ namespace CalriFen.EquipmentLayout
         /// Remembers the checked subject before rebuilding, so SetDefaultValue can keep it when the
         /// new category also has families for it.
         /// </summary>
-        private void ilvEquipCatagorys_ItemClick(object sender, Manina.Windows.Forms.ItemClickEventArgs e)
+        private void ilvEquipCatagorys_ItemClick(object sender, WelviVio.Controls.ImgListView.ItemClickEventArgs e)
         {
             m_catagoryIndex = e.Item.Index;
             var curCategoryText = e.Item.Text;

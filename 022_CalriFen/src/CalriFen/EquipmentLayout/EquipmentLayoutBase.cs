@@ -9,7 +9,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.Exceptions;
 using Assist;
 using WelviVio.Revit;
-using WelviVio.Revit.MEP.Public;
 using CalriFen.EquipmentPlace;
 using WelviVio.Revit.Electric.Common;
 

@@ -28,6 +28,10 @@ namespace CalriFen.EquipmentLayout {
         /// </summary>
         Socket,
         /// <summary>
+        /// 水泵布局
+        /// </summary>
+        Bump,
+        /// <summary>
         /// 开关盒布局
         /// </summary>
         SwitchBox = 4,

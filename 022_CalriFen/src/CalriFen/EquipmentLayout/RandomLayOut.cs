@@ -9,7 +9,8 @@ using Autodesk.Revit.Exceptions;
 using System.Windows.Forms;
 using Assist;
 using WelviVio.Revit;
-using WelviVio.Revit.MEP.Public;
+using CydaRio.Assist;
+using CydaRio.WallModule;
 using System.Drawing;
 using System.Collections;
 using System.Drawing.Imaging;
@@ -37,7 +38,7 @@ namespace CalriFen.EquipmentLayout
             // The branches are checked in order, so a ground-mounted pump only ever gets
             // RandomLayoutForm, even though later conditions could also match it. Combinations
             // that match no branch open no dialog, and LayOut then applies no settings.
-            if (subType == Subject.Ground && equipType == EquipmentType.Bump)
+            if (subType == Subject.Place && equipType == EquipmentType.Bump)
             {
                 randomlayoutFrom = new RandomLayoutForm();
                 randomlayoutFrom.Show(WindowHelper.HWndRevit);
@@ -253,7 +254,7 @@ namespace CalriFen.EquipmentLayout
             #endregion
 
             #region
-            if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.Line)
+            if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.eLineWall)
             {
                 ptPick = CurveAssistFunc.GetClosestPointTo(uiApp, WallAssistFunc.GetWallCurve(host), ptPick, false);
                 XYZ line1Dir = (ptPick - ptDoor).Normalize();
@@ -271,7 +272,7 @@ namespace CalriFen.EquipmentLayout
                 }
                 ptDown = ptDoor + ptDownDir * AssistFunc.mmToFeet(dButtWidth);
             }
-            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.Arc)
+            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.eArcWall)
             {
                 Arc arc = WallAssistFunc.GetWallCurve(host) as Arc;
                 ptPick = CurveAssistFunc.GetClosestPointTo(uiApp, arc, ptPick, false);

@@ -9,8 +9,10 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.Exceptions;
 using WelviVio.Revit;
+using CydaRio.Assist;
+using CydaRio.WallModule;
+using Assist;
 using Autodesk.Revit.DB.Mechanical;
-using CalriFen.Assist;
 using Autodesk.Revit.DB.Structure;
 
 namespace CalriFen.EquipmentPlace
@@ -107,7 +109,7 @@ namespace CalriFen.EquipmentPlace
                 }
             }
 
-            if (host.GetWallCurveType() == WallCurveType.Linear)
+            if (host.GetWallCurveType() == WallCurveType.eLineWall)
             {
                 // The pick is projected onto the wall line first, so the base-to-pick vector lies
                 // along the wall. Its angle to the wall direction is then close to 0 or π, and the
@@ -128,7 +130,7 @@ namespace CalriFen.EquipmentPlace
                 // point lands 0.984 ft from the edge toward the pick.
                 retAutoPt = retPickPt + testDir * dButtOffset;
             }
-            else if (host.GetWallCurveType() == WallCurveType.Arc)
+            else if (host.GetWallCurveType() == WallCurveType.eArcWall)
             {
                 Arc arc = host.GetWallCurve() as Arc;
                 ptPick = CurveAssistFunc.GetClosestPointTo(m_uiApplication, arc, ptPick, false);
@@ -290,7 +292,7 @@ namespace CalriFen.EquipmentPlace
                 }
             }
 
-            if (host.GetWallCurveType() == WallCurveType.Linear)
+            if (host.GetWallCurveType() == WallCurveType.eLineWall)
             {
                 ptPick = CurveAssistFunc.GetClosestPointTo(m_uiApplication, host.GetWallCurve(), ptPick, true);
                 XYZ ptTest = (ptPick - retPickPt).Normalize();
@@ -306,7 +308,7 @@ namespace CalriFen.EquipmentPlace
                 }
                 retAutoPt = retPickPt + testDir * dButtOffset;
             }
-            else if (host.GetWallCurveType() == WallCurveType.Arc)
+            else if (host.GetWallCurveType() == WallCurveType.eArcWall)
             {
                 Arc arc = host.GetWallCurve() as Arc;
                 ptPick = CurveAssistFunc.GetClosestPointTo(m_uiApplication, arc, ptPick, false);

@@ -448,7 +448,7 @@ namespace CalriFen.EquipmentPlace
 
             //计算再墙中该点的投影点
             XYZ vec = null;
-            if (WallAssistFunc.GetWallCurveType(closeWall) == WallCurveType.CurveType_Line)
+            if (WallAssistFunc.GetWallCurveType(closeWall) == WallCurveType.eLineWall)
             {
                 ptSwitch = CurveAssistFunc.GetClosestPointTo(m_uiApplication, this.GetWallCurve(closeWall, transf), ptSwitch, true);
                 XYZ normal = (ptSwitch - shortestPoint).Normalize();;
@@ -474,7 +474,7 @@ namespace CalriFen.EquipmentPlace
 
                 vec = shortestPoint + doorDir * AssistFunc.mmToFeet(dButtWidth);
             }
-            else if (WallAssistFunc.GetWallCurveType(closeWall) == WallCurveType.CurveType_Arc)
+            else if (WallAssistFunc.GetWallCurveType(closeWall) == WallCurveType.eArcWall)
             {
                 Arc arc = WallAssistFunc.GetWallCurve(closeWall) as Arc;
                 ptSwitch = CurveAssistFunc.GetClosestPointTo(m_uiApplication, this.GetWallCurve(closeWall, transf), ptSwitch, false);
@@ -590,7 +590,7 @@ namespace CalriFen.EquipmentPlace
 
             //计算再墙中该点的投影点
             XYZ vec = null;
-            if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.CurveType_Line)
+            if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.eLineWall)
             {
                 ptSwitch = CurveAssistFunc.GetClosestPointTo(m_uiApplication, Assist.WallAssistFunc.GetWallCurve(host), ptSwitch, true);
                 XYZ normal = (ptSwitch - shortestPoint).Normalize(); ;
@@ -615,7 +615,7 @@ namespace CalriFen.EquipmentPlace
 
                 vec = shortestPoint + doorDir * AssistFunc.mmToFeet(dButtWidth);
             }
-            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.CurveType_Arc)
+            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.eArcWall)
             {
                 Arc arc = WallAssistFunc.GetWallCurve(host) as Arc;
                 ptSwitch = CurveAssistFunc.GetClosestPointTo(m_uiApplication, arc, ptSwitch, false);
@@ -658,7 +658,7 @@ namespace CalriFen.EquipmentPlace
 
                     UIDocument uidoc = m_uiApplication.ActiveUIDocument;
                     Selection selection = uidoc.Selection;
-                    IList<Reference> ir = selection.PickObjects(ObjectType.Element, new SwitchFilter(), "请选择要调整位置的开关：");
+                    IList<Reference> ir = selection.PickObjects(ObjectType.Element, new WelviVio.Revit.Electric.Common.LightingSwitchFilter(), "请选择要调整位置的开关：");
 
                     bool b1 = ir.Count > 0;
                     foreach (Reference re in ir)

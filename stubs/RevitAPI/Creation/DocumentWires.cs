@@ -1,0 +1,25 @@
+// Stand-in for the CAD program's API: creating wires between two connectors.
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
+
+namespace Autodesk.Revit.Creation
+{
+    public partial class Document
+    {
+        /// <summary>A wire of the type (none when null) along the curve, in the view, joined to both connectors.</summary>
+        public Wire NewWire(Curve curve, View view, Connector startConnector, Connector endConnector, WireType wireType, WiringType wiringType)
+        {
+            Wire wire = new Wire
+            {
+                TypeId = wireType == null ? ElementId.InvalidElementId : wireType.Id,
+                Location = new LocationCurve(curve),
+                Category = Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Wire),
+                LevelId = view?.GenLevel?.Id ?? ElementId.InvalidElementId
+            };
+            Doc.Add(wire);
+            wire.ConnectorManager.Lookup(0).ConnectTo(startConnector);
+            wire.ConnectorManager.Lookup(1).ConnectTo(endConnector);
+            return wire;
+        }
+    }
+}
