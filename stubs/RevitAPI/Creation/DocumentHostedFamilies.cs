@@ -11,6 +11,11 @@ namespace Autodesk.Revit.Creation
         {
             FamilyInstance instance = NewFamilyInstance(location, symbol, structuralType);
             instance.LevelId = level.Id;
+            if (instance.get_Parameter(BuiltInParameter.INSTANCE_FREE_HOST_OFFSET_PARAM) == null)
+                instance.AddParameter("Offset", StorageType.Double, 0.0, BuiltInParameter.INSTANCE_FREE_HOST_OFFSET_PARAM);
+            if (symbol.Category != null && symbol.Category.Id.IntegerValue == (int)BuiltInCategory.OST_ElectricalEquipment
+                && instance.get_Parameter(BuiltInParameter.RBS_ELEC_PANEL_NAME) == null)
+                instance.AddParameter("Panel Name", StorageType.String, "", BuiltInParameter.RBS_ELEC_PANEL_NAME);
             return instance;
         }
 
