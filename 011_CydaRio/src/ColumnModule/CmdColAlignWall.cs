@@ -11,7 +11,7 @@ using CydaRio.Assist;
 namespace CydaRio.ColumnModule
 {
     [TransactionAttribute(TransactionMode.Manual), RegenerationAttribute(RegenerationOption.Manual)]
-    public class CmdColAlignWall : HYCommandAuto
+    public class CmdColAlignWall : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Moves every column from the first pick by one vector so the picked column edge lands on

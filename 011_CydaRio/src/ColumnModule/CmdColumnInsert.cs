@@ -13,13 +13,13 @@ namespace CydaRio.ColumnModule
 {
     [TransactionAttribute(TransactionMode.Manual),
     RegenerationAttribute(RegenerationOption.Manual)]
-    public class CmdColumnInsert : HYCommandManual
+    public class CmdColumnInsert : global::Assist.HYCommandManual
     {
         /// <summary>
         /// Static, so the window handle is looked up once and reused by later runs of the command.
         /// The first process named Revit is taken.
         /// </summary>
-        public static Assist.WindowHandle _hWndRevit = null;
+        public static HYTools.WindowHandle _hWndRevit = null;
 
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern int SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
@@ -31,7 +31,7 @@ namespace CydaRio.ColumnModule
                 if (0 < arProcess.Length)
                 {
                     IntPtr hWnd = arProcess[0].MainWindowHandle;
-                    _hWndRevit = new WindowHandle(hWnd);
+                    _hWndRevit = new HYTools.WindowHandle(hWnd);
                 }
             }
 

@@ -15,7 +15,7 @@ namespace CydaRio.ColumnModule
     /// </summary>
     [TransactionAttribute(TransactionMode.Manual), 
     RegenerationAttribute(RegenerationOption.Manual)]
-    public class CmdColumnInsert1 : HYCommandManual
+    public class CmdColumnInsert1 : global::Assist.HYCommandManual
     {
         protected override Autodesk.Revit.UI.Result HYExcute(Autodesk.Revit.UI.ExternalCommandData cmdData, ref string message, Autodesk.Revit.DB.ElementSet elements)
         {

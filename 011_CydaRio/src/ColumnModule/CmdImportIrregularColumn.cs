@@ -13,7 +13,7 @@ namespace CydaRio.ColumnModule
     // *********************
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
-    public class CmdImportIrregularColumn : HYCommandManual
+    public class CmdImportIrregularColumn : global::Assist.HYCommandManual
     {
         /// <summary>
         /// Runs the import through ImportColumnControler. A result other than Succeeded is passed

@@ -10,7 +10,7 @@ namespace CydaRio.ColumnModule
 {
     [Regeneration(RegenerationOption.Manual)]
     [Transaction(TransactionMode.Manual)]
-    public class ColumnAlignToWall : HYCommandManual
+    public class ColumnAlignToWall : global::Assist.HYCommandManual
     {
         /// <summary>
         /// All changes made by AlignOperator share one transaction.

@@ -9,7 +9,6 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
-using VSTOAPI = HYRevitAPI;
 using CydaRio;
 using CydaRio.ColumnModule.DataDefine;
 

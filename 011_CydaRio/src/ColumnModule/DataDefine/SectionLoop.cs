@@ -3,7 +3,6 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
-using HYRevitAPI;
 
 namespace CydaRio.ColumnModule.DataDefine
 {
