@@ -6,6 +6,8 @@ using Autodesk.Revit.UI.Selection;
 using System.Collections;
 using Autodesk.Revit.Creation;
 using Assist;
+using CydaRio.AxisModule;
+using CydaRio.Assist;
 using System.Linq;
 
 namespace CydaRio.ColumnModule

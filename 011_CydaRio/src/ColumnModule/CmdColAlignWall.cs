@@ -7,6 +7,8 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using CydaRio.Assist;
+using Assist;
+using CydaRio.WallModule;
 
 namespace CydaRio.ColumnModule
 {

@@ -44,7 +44,7 @@ namespace CydaRio.ColumnModule
 
             ColumnDatum columnData = new ColumnDatum();
 
-            columnData.level = Assist.AssistFunc.GetCurrentViewLevel(m_doc);
+            columnData.level = global::Assist.AssistFunc.GetCurrentViewLevel(m_doc);
             if (columnData.level == null)
             {
                 System.Windows.Forms.MessageBox.Show("只能在平面视图中运行此命令，请检查当前视图是否为平面视图！");
@@ -103,7 +103,7 @@ namespace CydaRio.ColumnModule
 
                 Transaction trans = new Transaction(m_doc,"insertcol");
                 trans.Start();
-                foreach (autodesk.Revit.DB.XYZ pt in listPtInsert)
+                foreach (autodesk.XYZ pt in listPtInsert)
                 {
                     colCreator.InsertColumn(pt);
                 }

@@ -51,7 +51,7 @@ namespace CydaRio.ColumnModule
 
                         // Checked every round, and outside a plan view the command ends with
                         // Failed and no message.
-                        columnData.level = Assist.AssistFunc.GetCurrentViewLevel(m_doc);
+                        columnData.level = global::Assist.AssistFunc.GetCurrentViewLevel(m_doc);
                         if (columnData.level == null)
                         {
                             return Autodesk.Revit.UI.Result.Failed;
@@ -133,7 +133,7 @@ namespace CydaRio.ColumnModule
                 }
             }
 
-            data.level = Assist.AssistFunc.GetCurrentViewLevel(doc);
+            data.level = global::Assist.AssistFunc.GetCurrentViewLevel(doc);
             if (data.level == null)
             {
                 return false;

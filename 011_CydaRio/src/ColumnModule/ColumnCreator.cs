@@ -120,14 +120,14 @@ namespace CydaRio.ColumnModule
                 {
                     // A multi-segment grid replaces the list with all of its segment curves, and
                     // each segment is intersected separately below.
-                    axisPts = Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, msAxis);
+                    axisPts = global::Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, msAxis);
                 }
 
                 //获取描图中的所有轴网
                 List<Element> ariAxis = new List<Element>();
                 // This list includes the picked grid itself, so its own curves are also tested
                 // against the picked curves.
-                ariAxis = Assist.AxisAssistFunc.GetAllAxis(m_uiApplication);
+                ariAxis = global::Assist.AxisAssistFunc.GetAllAxis(m_uiApplication);
                  
                 IntersectionResultArray results = null;
                 IntersectionResult result = null;
@@ -161,7 +161,7 @@ namespace CydaRio.ColumnModule
                         if (null != mSGrid)
                         {
                             List<Curve> multiPts = new List<Curve>();
-                            multiPts = Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
+                            multiPts = global::Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
                             foreach (Curve line in multiPts)
                             {
                                 ptXL.Intersect(line, out results);
@@ -181,7 +181,7 @@ namespace CydaRio.ColumnModule
                 // The same crossing can be gathered more than once, for instance from two segments
                 // of a multi-segment grid that meet on the picked grid. The list goes through
                 // CompressArray before it is returned.
-                Assist.AssistFunc.CompressArray(arPts);
+                global::Assist.AssistFunc.CompressArray(arPts);
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
@@ -239,7 +239,7 @@ namespace CydaRio.ColumnModule
                         }
                     }
                 }
-                Assist.AssistFunc.CompressArray(arPts);
+                global::Assist.AssistFunc.CompressArray(arPts);
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
@@ -269,7 +269,7 @@ namespace CydaRio.ColumnModule
             // The rotation axis is the vertical line through the shifted point, so the column
             // turns about its own insertion point.
             Line axis = m_application.Create.NewLineUnbound(tmpPT, XYZ.BasisZ);
-            double radNum  = Assist.AssistFunc.AngleToRadian(m_data.angle);
+            double radNum  = global::Assist.AssistFunc.AngleToRadian(m_data.angle);
 
             // When autoRotate is set, the manual angle is ignored.
             if (m_data.autoRotate)
@@ -361,7 +361,7 @@ namespace CydaRio.ColumnModule
                     MultiSegmentGrid mSGrid = e as MultiSegmentGrid;
                     if (null != mSGrid)
                     {
-                        icePts = Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
+                        icePts = global::Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
                         foreach (Curve iceCurve in icePts)
                         {
                             axisCurves.Add(iceCurve);
@@ -392,7 +392,7 @@ namespace CydaRio.ColumnModule
                     }
                 }
 
-                Assist.AssistFunc.CompressArray(arPts);
+                global::Assist.AssistFunc.CompressArray(arPts);
 
                 foreach (XYZ pt in arPts)
                 {
@@ -481,12 +481,12 @@ namespace CydaRio.ColumnModule
                 MultiSegmentGrid msAxis = m_document.GetElement(axisRef) as MultiSegmentGrid;
                 if (null != msAxis)
                 {
-                    axisCurves = Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, msAxis);
+                    axisCurves = global::Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, msAxis);
                 }
 
                 //获取描图文件中的所有轴网
                 List<Element> allAxis = new List<Element>();
-                allAxis = Assist.AxisAssistFunc.GetAllAxis(m_uiApplication);
+                allAxis = global::Assist.AxisAssistFunc.GetAllAxis(m_uiApplication);
 
                 IntersectionResultArray results = null;
                 IntersectionResult result = null;
@@ -517,7 +517,7 @@ namespace CydaRio.ColumnModule
                         if (null != mSGrid)
                         {
                             List<Curve> multiPts = new List<Curve>();
-                            multiPts = Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
+                            multiPts = global::Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
                             foreach (Curve curve in multiPts)
                             {
                                 newAxis.Intersect(curve, out results);
@@ -536,7 +536,7 @@ namespace CydaRio.ColumnModule
                 }
 
                 // Points are deduplicated before placement so that no crossing gets two columns.
-                Assist.AssistFunc.CompressArray(arPts);
+                global::Assist.AssistFunc.CompressArray(arPts);
                 foreach (XYZ pt in arPts)
                 {
                     if (!InsertColumn(pt))
@@ -568,7 +568,7 @@ namespace CydaRio.ColumnModule
             double angle = 0.0f;
 
             //获取选中插入点所在位置的轴线
-            List<Element> axisPts = Assist.AxisAssistFunc.GetAxisByPoint(m_uiApplication, ptPos);
+            List<Element> axisPts = global::Assist.AxisAssistFunc.GetAxisByPoint(m_uiApplication, ptPos);
             bool isFound = false;
 
             foreach (Element axis in axisPts)
@@ -602,7 +602,7 @@ namespace CydaRio.ColumnModule
                 if (null != mSGrid)
                 {
                     List<Curve> multiPts = new List<Curve>();
-                    multiPts = Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
+                    multiPts = global::Assist.AxisAssistFunc.GetLocationCurves(m_uiApplication, m_document, mSGrid);
                     foreach (Curve curve in multiPts)
                     {
                         Line mLine = curve as Line;

@@ -148,7 +148,7 @@ namespace CydaRio.ColumnModule
             m_yOffset = (textBoxYoff.Text == "") ? 0.0 : Convert.ToDouble(textBoxYoff.Text);
             m_angle = (textBoxAngle.Text == "") ? 0.0 : Convert.ToDouble(textBoxAngle.Text);
             m_autoRotate = checkBoxAutoRotate.Checked;
-            m_idTopLevel = Assist.AssistFunc.GetLevelByName(m_docment, cmbTopLevel.SelectedItem.ToString()).Id;
+            m_idTopLevel = global::Assist.AssistFunc.GetLevelByName(m_docment, cmbTopLevel.SelectedItem.ToString()).Id;
 
             // Saved only on OK, so cancelling keeps the previous settings for the next session.
             SaveColumnData();
@@ -516,7 +516,7 @@ namespace CydaRio.ColumnModule
             m_yOffset = (textBoxYoff.Text == "") ? 0.0 : Convert.ToDouble(textBoxYoff.Text);
             m_angle = (textBoxAngle.Text == "") ? 0.0 : Convert.ToDouble(textBoxAngle.Text);
             m_autoRotate = checkBoxAutoRotate.Checked;
-            m_idTopLevel = Assist.AssistFunc.GetLevelByName(m_docment, cmbTopLevel.SelectedItem.ToString()).Id;
+            m_idTopLevel = global::Assist.AssistFunc.GetLevelByName(m_docment, cmbTopLevel.SelectedItem.ToString()).Id;
         }
 
         private void DlgColumnInsert_MouseLeave(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 // Stand-in for the CAD program's API: a straight wall's box, from its location line, width, level,
-// base offset and unconnected height; its geometry is a solid with its two side faces.
+// base offset and unconnected height; its geometry is a solid with its two side faces and their
+// lower and upper edges.
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
@@ -50,6 +51,11 @@ namespace Autodesk.Revit.DB
             Solid solid = new Solid();
             solid.Faces.Append(new PlanarFace(Orientation, sides[0]));
             solid.Faces.Append(new PlanarFace(Orientation.Negate(), sides[1]));
+            foreach (XYZ[] side in sides)
+            {
+                solid.Edges.Append(new Edge(Line.get_Bound(side[0], side[1])));
+                solid.Edges.Append(new Edge(Line.get_Bound(side[3], side[2])));
+            }
             GeometryElement g = new GeometryElement();
             g.Add(solid);
             return g;
