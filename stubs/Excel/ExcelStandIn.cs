@@ -14,7 +14,7 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel.StandIn
 {
-    public class ExcelApplication : Application
+    public partial class ExcelApplication : Application
     {
         private readonly ExcelWorkbooks m_workbooks = new ExcelWorkbooks();
         private bool m_visible;
@@ -23,8 +23,8 @@ namespace Microsoft.Office.Interop.Excel.StandIn
 
         public Application Application { get { return this; } }
 
-        /// <summary>Quitting closes the open books without saving them.</summary>
-        public void Quit() { m_workbooks.Close(); }
+        /// <summary>Quitting closes the open books without saving them; the application no longer runs.</summary>
+        public void Quit() { m_workbooks.Close(); Running.Remove(this); }
 
         /// <summary>Showing Excel writes every open book to its file.</summary>
         public bool Visible
@@ -53,7 +53,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         }
     }
 
-    public class ExcelWorkbooks : Workbooks
+    public partial class ExcelWorkbooks : Workbooks
     {
         private readonly List<ExcelWorkbook> m_books = new List<ExcelWorkbook>();
 
@@ -62,6 +62,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         {
             ExcelWorkbook book = new ExcelWorkbook();
             m_books.Add(book);
+            Active = book;
             return book;
         }
 
@@ -70,7 +71,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         public IEnumerator GetEnumerator() { return m_books.GetEnumerator(); }
     }
 
-    public class ExcelWorkbook : Workbook
+    public partial class ExcelWorkbook : Workbook
     {
         private readonly ExcelSheets m_sheets = new ExcelSheets();
 
@@ -110,13 +111,13 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         }
     }
 
-    public class ExcelSheets : Sheets
+    public partial class ExcelSheets : Sheets
     {
         private readonly List<ExcelWorksheet> m_sheets = new List<ExcelWorksheet>();
 
         public object Add(object Before, object After, object Count, object Type)
         {
-            ExcelWorksheet sheet = new ExcelWorksheet { Name = "Sheet" + (m_sheets.Count + 1) };
+            ExcelWorksheet sheet = new ExcelWorksheet { Name = "Sheet" + (m_sheets.Count + 1), Owner = this };
             m_sheets.Add(sheet);
             return sheet;
         }
@@ -148,7 +149,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         public string Comment;
     }
 
-    public class ExcelWorksheet : Worksheet
+    public partial class ExcelWorksheet : Worksheet
     {
         internal readonly Dictionary<Tuple<int, int>, object> Values = new Dictionary<Tuple<int, int>, object>();
         internal readonly Dictionary<Tuple<int, int>, CellStyle> Styles = new Dictionary<Tuple<int, int>, CellStyle>();
@@ -304,7 +305,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
 
         public object MergeCells
         {
-            get { return m_sheet.Merged.Any(m => m[0] == m_row1 && m[1] == m_column1 && m[2] == m_row2 && m[3] == m_column2); }
+            get { return m_sheet.Merged.Any(m => m[0] <= m_row1 && m[1] <= m_column1 && m_row2 <= m[2] && m_column2 <= m[3]); }
             set { if (Convert.ToBoolean(value) && (m_row1 != m_row2 || m_column1 != m_column2)) m_sheet.Merged.Add(new[] { m_row1, m_column1, m_row2, m_column2 }); }
         }
 

@@ -95,7 +95,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Family : Element
+    public partial class Family : Element
     {
         public Category FamilyCategory { get; set; }
         public bool IsInPlace { get; set; }
@@ -114,7 +114,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilySymbolSet : System.Collections.IEnumerable
+    public partial class FamilySymbolSet : System.Collections.IEnumerable
     {
         private readonly List<FamilySymbol> m_items = new List<FamilySymbol>();
         public int Size { get { return m_items.Count; } }
@@ -178,7 +178,7 @@ namespace Autodesk.Revit.DB
         public bool flipHand() { Document?.CheckModifiable(); HandFlipped = !HandFlipped; return true; }
     }
 
-    public class Group : Element
+    public partial class Group : Element
     {
         private readonly List<ElementId> m_members = new List<ElementId>();
         public IList<ElementId> GetMemberIds() { return m_members; }
