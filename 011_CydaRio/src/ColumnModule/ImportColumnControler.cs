@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 using Autodesk.Revit.DB.Structure;
 
 using CydaRio;

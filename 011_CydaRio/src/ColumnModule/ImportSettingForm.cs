@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
 using System.IO;

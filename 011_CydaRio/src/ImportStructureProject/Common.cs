@@ -9,7 +9,7 @@ using System.Windows.Forms;
 namespace CydaRio.ImportStructureProject
 {
     
-    public class Common
+    public partial class Common
     {
 
         private const double _eps = 1.0e-9;

@@ -4,6 +4,8 @@ using System.Linq;
 using Autodesk;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 
 namespace CydaRio.ColumnModule.DataDefine
 {

@@ -1,4 +1,6 @@
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 using Autodesk.Revit.UI;
 using CydaRio.ColumnModule.Utils;
 using System;
