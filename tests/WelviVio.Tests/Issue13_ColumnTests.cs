@@ -6,6 +6,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using CydaRio.ColumnModule;
+using CydaRio.ColumnModule.Utils;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -189,6 +190,41 @@ namespace WelviVio.Tests
 
             // The given 60° is ignored: the column follows the 45° grid.
             Assert.Equal(Math.PI / 4, ((LocationPoint)NewColumns(doc)[0].Location).Rotation, 6);
+        }
+
+        /// <summary>A wall's profile part, as the import builds it: positive side on the right, 1 thick, 1000 mm to extend.</summary>
+        private static ColumnProfilePart Part(int id, XYZ start, XYZ end)
+        {
+            XYZ right = new XYZ((end - start).Normalize().Y, -(end - start).Normalize().X, 0) * 0.5;
+            return new ColumnProfilePart(new ElementId(id), start, end, 0, start + right, end + right, start - right, end - right, false, id, 1000 / 304.8, true);
+        }
+
+        [Fact]
+        public void Irregular_column_profile_of_two_walls_meeting_in_the_box_is_one_closed_L_cut_1000_mm_past_the_corner()
+        {
+            Document doc = Plan();
+            ExternalCommandData data = new ExternalCommandData(TestHost.Open(doc));
+            List<ColumnProfilePart> parts = new List<ColumnProfilePart> { Part(1, XYZ.Zero, new XYZ(10, 0, 0)), Part(2, XYZ.Zero, new XYZ(0, 10, 0)) };
+            ColumnLoopSearcher searcher = new ColumnLoopSearcher(data, parts, false, new XYZ(-2, -2, 0), new XYZ(3, 3, 0));
+
+            List<List<Curve>> profiles = new List<List<Curve>>();
+            List<KeyValuePair<string, Curve>> shown = new List<KeyValuePair<string, Curve>>(), hidden = new List<KeyValuePair<string, Curve>>();
+            searcher.GetEdgeLoopsByEdgeList(ref profiles, ref shown, ref hidden);
+
+            Assert.Single(profiles);
+            List<Curve> loop = new StructureLoopSearcher(data, true).GetEdgeLoopsByEdgeList(profiles[0]);
+            Assert.Equal(6, loop.Count);
+            List<XYZ> corners = loop.Select(c => c.get_EndPoint(0)).ToList();
+            Assert.Contains(corners, p => p.IsAlmostEqualTo(new XYZ(-0.5, -0.5, 0)));
+            Assert.Contains(corners, p => p.IsAlmostEqualTo(new XYZ(0.5, 0.5, 0)));
+            Assert.Equal(0.5 + 1000 / 304.8, corners.Max(p => p.X), 6);
+        }
+
+        [Fact]
+        public void Curves_that_do_not_close_give_no_loop()
+        {
+            List<Curve> open = new List<Curve> { Line.CreateBound(XYZ.Zero, new XYZ(1, 0, 0)), Line.CreateBound(new XYZ(0, 1, 0), new XYZ(1, 0, 0)) };
+            Assert.Empty(new StructureLoopSearcher(new ExternalCommandData(TestHost.Open(Plan())), true).GetEdgeLoopsByEdgeList(open));
         }
 
         [Fact]
