@@ -85,6 +85,21 @@ namespace CydaRio.AxisModule
             return TableTools.Utilities.Geometry.BoundingBoxesMerge(box1, box2);
         }
 
+        public static XYZ CalculatMidPoint(Line line)
+        {
+            return CalculatMidPoint(line.get_EndPoint(0), line.get_EndPoint(1));
+        }
+
+        public static XYZ CalculatMidPoint(Arc arc)
+        {
+            return CalculatMidPoint(arc.get_EndPoint(0), arc.get_EndPoint(1), arc.Center, arc.Normal);
+        }
+
+        public static void GetArcAngles(Arc arc, ref double startAngle, ref double endAngle)
+        {
+            TableTools.Utilities.Geometry.GetArcAngles(arc, ref startAngle, ref endAngle);
+        }
+
         public static XYZ TransformPoint(XYZ point, Transform transform)
         {
             return transform.OfPoint(point);

@@ -259,7 +259,7 @@ namespace CydaRio.ColumnModule
                 geoOption.ComputeReferences = true;
                 geoOption.View = view;
 
-                GeometryObjectArray geoArray = Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(geoOption));
+                GeometryObjectArray geoArray = global::Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(geoOption));
 
                 // When the geometry holds several solids, only the last solid's faces are
                 // searched.

@@ -34,8 +34,8 @@ namespace CydaRio.ColumnModule
         /// </summary>
         public Autodesk.Revit.UI.Result Design(ref string familyFilePath, ref string message)
         {
-            autodesk.Revit.UI.Result result = OpenAndActiveFamilyTemplateDocument(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            Autodesk.Revit.UI.Result result = OpenAndActiveFamilyTemplateDocument(ref message);
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 return result;
             }
@@ -47,7 +47,7 @@ namespace CydaRio.ColumnModule
             trans.Start("create family");
             m_FamilyCreator = new IrregularColumnFamilyCreator(m_Revit, m_FamilyInfos, m_MaterialId, m_FamilyDocument);
             result = Create(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 if (trans != null && trans.HasStarted() && !trans.HasEnded())
                 {
@@ -58,7 +58,7 @@ namespace CydaRio.ColumnModule
             }
             trans.Commit();
             result = SaveFamilyFile(ref familyFilePath, ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 DocumentClose();
                 return result;
@@ -73,41 +73,41 @@ namespace CydaRio.ColumnModule
         private Autodesk.Revit.UI.Result Create(ref string message)
         {
             Autodesk.Revit.UI.Result result = m_FamilyCreator.AddReferencePlanes(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 return result;
             }
             result = m_FamilyCreator.CreateExtrusion(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 return result;
             }
             result = m_FamilyCreator.AddAlignments(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 return result;
             }
             result = m_FamilyCreator.AddParameters(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 return result;
             }
             result = m_FamilyCreator.AddDimensions(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 return result;
             }
             result = m_FamilyCreator.AddSymbols(ref message);
-            if (result != autodesk.Revit.UI.Result.Succeeded)
+            if (result != Autodesk.Revit.UI.Result.Succeeded)
             {
                 return result;
             }
-            return autodesk.Revit.UI.Result.Succeeded;
+            return Autodesk.Revit.UI.Result.Succeeded;
         }
 
-        private autodesk.Revit.UI.Result OpenAndActiveFamilyTemplateDocument(ref string message)
+        private Autodesk.Revit.UI.Result OpenAndActiveFamilyTemplateDocument(ref string message)
         {
-            string path = Assist.AssistFunc.GetAppRootPath();
+            string path = global::Assist.AssistFunc.GetAppRootPath();
 
             // Only the exact version strings 2012, 2013 and 2014 have templates here, and any
             // other version throws instead of returning Failed.
@@ -134,12 +134,12 @@ namespace CydaRio.ColumnModule
             if (m_FamilyDocument == null)
             {
                 message = "族模板目录缺少‘公制柱.rft’文件，无法创建族文档.";
-                return autodesk.Revit.UI.Result.Failed;
+                return Autodesk.Revit.UI.Result.Failed;
             }
-            return autodesk.Revit.UI.Result.Succeeded;
+            return Autodesk.Revit.UI.Result.Succeeded;
         }
 
-        private autodesk.Revit.UI.Result SaveFamilyFile(ref string familyFilePath, ref string message)
+        private Autodesk.Revit.UI.Result SaveFamilyFile(ref string familyFilePath, ref string message)
         {
             string path = Path.GetTempPath();
             // The file name comes straight from the family name, so it must be valid in a path,
@@ -150,9 +150,9 @@ namespace CydaRio.ColumnModule
                 // Removed first so the save never meets an existing file of that name.
                 File.Delete(familyFilePath);
             }
-            Assist.RevitVersionFuncs.SaveAs(m_FamilyDocument, familyFilePath);
+            global::Assist.RevitVersionFuncs.SaveAs(m_FamilyDocument, familyFilePath);
             m_FamilyDocument.Close(true);
-            return autodesk.Revit.UI.Result.Succeeded;
+            return Autodesk.Revit.UI.Result.Succeeded;
         }
 
         private void DocumentClose()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using CydaRio.AxisModule;

@@ -4,11 +4,21 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB.Structure;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace CydaRio.ColumnModule
 {
 	class Utility
 	{
+        /// <summary>
+        /// 文档中某类的全部图元
+        /// </summary>
+        public static List<T> GetElements<T>(Document doc) where T : Element
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(T)).Cast<T>().ToList();
+        }
+
         #region 创建参照平面
         /// <summary>
         /// 创建参照平面

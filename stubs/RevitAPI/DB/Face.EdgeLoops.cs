@@ -13,6 +13,7 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<EdgeArray> m_items = new List<EdgeArray>();
         public void Append(EdgeArray loop) { m_items.Add(loop); }
+        public EdgeArray this[int index] { get { return m_items[index]; } }
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 }

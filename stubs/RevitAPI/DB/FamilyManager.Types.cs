@@ -8,13 +8,20 @@ namespace Autodesk.Revit.DB
     {
         public FamilySymbol CurrentType { get; set; }
 
-        public FamilySymbol NewType(string typeName)
+        public FamilyType NewType(string typeName)
         {
-            FamilySymbol first = m_doc.Elements.OfType<FamilySymbol>().First();
-            FamilySymbol type = (FamilySymbol)first.Duplicate();
-            type.Name = typeName;
+            FamilySymbol first = m_doc.Elements.OfType<FamilySymbol>().FirstOrDefault();
+            FamilyType type = new FamilyType { Name = typeName, Category = first?.Category };
+            foreach (Parameter p in first?.Parameters.Cast<Parameter>() ?? Enumerable.Empty<Parameter>())
+                type.AddParameter(p.Definition.Name, p.StorageType, p.StorageType == StorageType.Double ? (object)p.AsDouble() : p.StorageType == StorageType.Integer ? (object)p.AsInteger() : p.StorageType == StorageType.ElementId ? (object)p.AsElementId() : p.AsString());
             CurrentType = m_doc.Add(type);
-            return CurrentType;
+            return type;
+        }
+
+        public void RemoveParameter(FamilyParameter familyParameter)
+        {
+            foreach (FamilySymbol type in m_doc.Elements.OfType<FamilySymbol>())
+                type.RemoveParameter(familyParameter.Definition.Name);
         }
 
         public FamilyParameter get_Parameter(string name)

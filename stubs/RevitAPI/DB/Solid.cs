@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB
         public Reference Reference { get; set; }
     }
 
-    public class Edge : GeometryObject
+    public partial class Edge : GeometryObject
     {
         private readonly Curve m_curve;
         public Edge(Curve curve) { m_curve = curve; }

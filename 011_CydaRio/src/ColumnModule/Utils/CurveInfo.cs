@@ -1,4 +1,6 @@
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 
 namespace CydaRio.ColumnModule.Utils
 {

@@ -6,6 +6,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
+using Color = System.Drawing.Color;
 
 namespace CydaRio.ColumnModule.Utils
 {

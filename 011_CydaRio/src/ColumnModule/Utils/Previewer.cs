@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 using Autodesk.Revit.UI;
 using Assist;
 
