@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
@@ -218,6 +219,42 @@ namespace WelviVio.Tests
             Assert.Contains(corners, p => p.IsAlmostEqualTo(new XYZ(-0.5, -0.5, 0)));
             Assert.Contains(corners, p => p.IsAlmostEqualTo(new XYZ(0.5, 0.5, 0)));
             Assert.Equal(0.5 + 1000 / 304.8, corners.Max(p => p.X), 6);
+        }
+
+        /// <summary>A private step of the import, as Import runs it after the settings dialog's OK.</summary>
+        private static Result Step(ImportColumnControler controler, string name, params object[] args)
+        {
+            Result result = (Result)typeof(ImportColumnControler).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(controler, args);
+            Assert.True(result == Result.Succeeded, name + ": " + args.Last());
+            return result;
+        }
+
+        [Fact]
+        public void ImportIrregularColumn_behind_its_dialog_makes_a_column_family_of_the_walls_outline_and_places_it()
+        {
+            Document doc = Plan();
+            ExternalCommandData data = new ExternalCommandData(TestHost.Open(doc));
+            // The walls 14 and 15 meet at (40,0); the box holds their corner only.
+            List<ColumnProfilePart> parts = new List<ColumnProfilePart> { Part(14, new XYZ(40, 0, 0), new XYZ(50, 0, 0)), Part(15, new XYZ(40, 0, 0), new XYZ(40, 10, 0)) };
+            ImportSettingForm form = new ImportSettingForm(data, parts, new XYZ(38, -2, 0), new XYZ(43, 3, 0));
+            List<List<Curve>> profile = form.ProfileCurves;
+
+            ImportColumnControler controler = new ImportColumnControler(data);
+            typeof(ImportColumnControler).GetField("m_BottomLevel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controler, doc.GetElement(new ElementId(1)));
+            typeof(ImportColumnControler).GetField("m_TopLevel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(controler, doc.GetElement(new ElementId(2)));
+            List<string> paths = new List<string>();
+            Step(controler, "SearchColumnInfos", profile, "异形柱", "");
+            object[] create = { paths, "" };
+            Step(controler, "CreateFamiliesAndSymbols", create);
+            Step(controler, "LoadFamiliesFile", paths, "");
+            Step(controler, "CreateElements", "");
+
+            FamilyInstance column = NewColumns(doc).Single();
+            Assert.Equal("异形柱", column.Symbol.Family.Name);
+            Assert.Equal("type1", column.Symbol.Name);
+            Assert.Equal(2, column.get_Parameter(BuiltInParameter.FAMILY_TOP_LEVEL_PARAM).AsElementId().IntegerValue);
+            // Placed at the middle of the outline's box: x from 39.5 to 40.5 + 1000 mm.
+            AssertPoint(((LocationPoint)column.Location).Point, 40 + 1000 / 304.8 / 2, 40 + 1000 / 304.8 / 2 - 40);
         }
 
         [Fact]

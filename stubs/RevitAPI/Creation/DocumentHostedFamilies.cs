@@ -12,7 +12,10 @@ namespace Autodesk.Revit.Creation
             FamilyInstance instance = NewFamilyInstance(location, symbol, structuralType);
             instance.LevelId = level.Id;
             if (symbol.Category != null && (symbol.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Columns || symbol.Category.Id.IntegerValue == (int)BuiltInCategory.OST_StructuralColumns))
+            {
                 instance.AddParameter("Top Level", StorageType.ElementId, level.Id, BuiltInParameter.FAMILY_TOP_LEVEL_PARAM);
+                instance.AddParameter("Column Style", StorageType.Integer, 0, BuiltInParameter.SLANTED_COLUMN_TYPE_PARAM);
+            }
             return instance;
         }
 

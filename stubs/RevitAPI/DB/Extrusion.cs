@@ -7,6 +7,9 @@ namespace Autodesk.Revit.DB
 {
     public class Extrusion : Element
     {
+        /// <summary>Stand-in only: as a family file gives it (its shape is not kept in the file).</summary>
+        public Extrusion() { }
+
         /// <summary>Stand-in only: as the family document's creation call gives it.</summary>
         public Extrusion(bool isSolid, CurveArrArray profile, SketchPlane sketchPlane, double end)
         {
