@@ -10,6 +10,7 @@ namespace SolneRio.DataManager
         Electric,
         Plumbing,
         System,
-        TableTools
+        TableTools,
+        SPrinklerSys
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the CAD program's API: an extrusion of a family, its profile swept from its sketch
-// plane to its end. Solids are not rebuilt: its geometry is a solid with its two end faces (each
-// with its outline as an edge loop), referenced by the extrusion.
+// plane to its end. Solids are not rebuilt: its geometry is a solid with its two end faces,
+// referenced by the extrusion.
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
@@ -32,17 +32,10 @@ namespace Autodesk.Revit.DB
             foreach (double offset in new[] { StartOffset, EndOffset })
             {
                 List<XYZ> corners = new List<XYZ>();
-                EdgeArray loop = new EdgeArray();
                 foreach (CurveArray curves in Profile)
                     foreach (Curve curve in curves)
-                    {
-                        Curve moved = curve.get_Transformed(Transform.CreateTranslation(normal * offset));
-                        corners.Add(moved.get_EndPoint(0));
-                        loop.Append(new Edge(moved));
-                    }
-                PlanarFace face = new PlanarFace(offset == EndOffset ? normal : normal.Negate(), corners) { Reference = new Reference(this) };
-                face.EdgeLoops.Append(loop);
-                solid.Faces.Append(face);
+                        corners.Add(curve.get_EndPoint(0) + normal * offset);
+                solid.Faces.Append(new PlanarFace(offset == EndOffset ? normal : normal.Negate(), corners) { Reference = new Reference(this) });
             }
             GeometryElement g = new GeometryElement();
             g.Add(solid);

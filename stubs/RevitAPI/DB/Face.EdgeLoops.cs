@@ -9,11 +9,10 @@ namespace Autodesk.Revit.DB
         public EdgeArrayArray EdgeLoops { get; } = new EdgeArrayArray();
     }
 
-    public class EdgeArrayArray : IEnumerable
+    public partial class EdgeArrayArray : IEnumerable
     {
         private readonly List<EdgeArray> m_items = new List<EdgeArray>();
         public void Append(EdgeArray loop) { m_items.Add(loop); }
-        public EdgeArray this[int index] { get { return m_items[index]; } }
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 }
