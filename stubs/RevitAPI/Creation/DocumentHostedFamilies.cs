@@ -16,6 +16,11 @@ namespace Autodesk.Revit.Creation
             if (symbol.Category != null && symbol.Category.Id.IntegerValue == (int)BuiltInCategory.OST_ElectricalEquipment
                 && instance.get_Parameter(BuiltInParameter.RBS_ELEC_PANEL_NAME) == null)
                 instance.AddParameter("Panel Name", StorageType.String, "", BuiltInParameter.RBS_ELEC_PANEL_NAME);
+            if (symbol.Category != null && (symbol.Category.Id.IntegerValue == (int)BuiltInCategory.OST_Columns || symbol.Category.Id.IntegerValue == (int)BuiltInCategory.OST_StructuralColumns))
+            {
+                instance.AddParameter("Top Level", StorageType.ElementId, level.Id, BuiltInParameter.FAMILY_TOP_LEVEL_PARAM);
+                instance.AddParameter("Column Style", StorageType.Integer, 0, BuiltInParameter.SLANTED_COLUMN_TYPE_PARAM);
+            }
             return instance;
         }
 
