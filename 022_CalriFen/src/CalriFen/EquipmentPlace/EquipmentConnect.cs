@@ -1,6 +1,9 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using WelviVio.Revit.MEP.Command;
+using WelviVio.Revit.MEP.Modeling;
 
 namespace CalriFen.EquipmentPlace
 {
@@ -10,6 +13,74 @@ namespace CalriFen.EquipmentPlace
     /// </summary>
     public class EquipmentConnect
     {
+        /// <summary>
+        /// True while the first equipment of a pass is being picked: Esc there ends 设备连线, Esc on
+        /// the second only starts the pass again.
+        /// </summary>
+        public static bool isFirstEquipment = true;
+
+        /// <summary>
+        /// One pass of 设备连线: picks two pieces of equipment and joins them with a wire of the
+        /// dialog's type, turn style (倒角/弧线) and wire counts and sections.
+        /// </summary>
+        public static Wire CreateWireBySelection(UIDocument uiDoc, WireParamForm form)
+        {
+            Selection sel = uiDoc.Selection;
+            isFirstEquipment = true;
+            Reference first = sel.PickObject(ObjectType.Element, new ElectricalConnectorFilter(), "请选择第一个设备");
+            isFirstEquipment = false;
+            Reference second = sel.PickObject(ObjectType.Element, new ElectricalConnectorFilter(), "请选择第二个设备");
+            WiringType wiringType = form.cbxWire.SelectedIndex == 1 ? WiringType.Arc : WiringType.Chamfer;
+            Wire wire = CreateWire(uiDoc, first.ElementId, second.ElementId, wiringType);
+
+            WireParameters wireParameters = form.wireParameters;
+            foreach (Element type in form.GetWireType())
+            {
+                if (type.Name == wireParameters.WireType)
+                {
+                    wire.ChangeTypeId(type.Id);
+                    break;
+                }
+            }
+            wire.get_Parameter(BuiltInParameter.RBS_ELEC_WIRE_HOT_ADJUSTMENT).Set(wireParameters.WireHot);
+            wire.get_Parameter(BuiltInParameter.RBS_ELEC_WIRE_NEUTRAL_ADJUSTMENT).Set(wireParameters.WireNeutral);
+            wire.get_Parameter(BuiltInParameter.RBS_ELEC_WIRE_GROUND_ADJUSTMENT).Set(wireParameters.WireGround);
+            // 火线截面、PE/N截面、敷设方式: the project's shared parameters of wires, where bound.
+            SetText(wire, "火线截面", wireParameters.HotWireCrossSection.ToString());
+            SetText(wire, "PE/N截面", wireParameters.WireCrossSection.ToString());
+            SetText(wire, "敷设方式", wireParameters.LayMode);
+            return wire;
+        }
+
+        private static void SetText(Element element, string name, string value)
+        {
+            Parameter parameter = element.get_Parameter(name);
+            if (parameter != null)
+            {
+                parameter.Set(value);
+            }
+        }
+
+        /// <summary>Only family instances with an electrical connector can be picked.</summary>
+        private class ElectricalConnectorFilter : ISelectionFilter
+        {
+            public bool AllowElement(Element elem)
+            {
+                FamilyInstance instance = elem as FamilyInstance;
+                if (instance == null || instance.MEPModel == null) return false;
+                foreach (Connector connector in instance.MEPModel.ConnectorManager.Connectors)
+                {
+                    if (connector.Domain == Domain.DomainElectrical) return true;
+                }
+                return false;
+            }
+
+            public bool AllowReference(Reference reference, XYZ position)
+            {
+                return false;
+            }
+        }
+
         public static Wire CreateWire(UIDocument uiDoc, ElementId startId, ElementId endId, WiringType wiringType)
         {
             Document doc = uiDoc.Document;

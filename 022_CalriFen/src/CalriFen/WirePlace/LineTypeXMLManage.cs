@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
-using HYElectricKernel.WirePlace;
-using CalriFen.Common;
-using WindowsFormsApplication1;
-using HYElectricKernel;
 using System.Windows.Forms;
 using System.Xml;
 using WelviVio.Revit.MEP.Modeling;

@@ -6,7 +6,8 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI.Selection;
 
-using WelviVio.Revit.MEP.Command.Assist;
+using Assist;
+using CalriFen.EquipmentPlace;
 using WelviVio.Revit.Electric.Common;
 using WelviVio.Revit.MEP.Public;
 namespace WelviVio.Revit.MEP.Command
@@ -33,7 +34,7 @@ namespace WelviVio.Revit.MEP.Command
                 // non-modal form stays open.
                 WindowHelper.SendMessageToWndRevit();
                 // 取消则退出
-                if (form.ResultDlg == System.Windows.Forms.DialogResult.Cancel)
+                if (form.ResultDlg == Result.Failed)
                 {
                     return Result.Cancelled;
                 }

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 
-using WelviVio.Revit.DB;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.UI;
@@ -82,7 +81,7 @@ namespace WelviVio.Revit.MEP.Command
         //-------------------------初始化执行---------------------------
         private void WireParamForm_Load(object sender, System.EventArgs e)
         {
-            Icon = Resource.WelviVioIcon;
+            Icon = Resources.WelviVioIcon;
             FillPropertyGridByWireParam();
             // Must follow FillPropertyGridByWireParam. It needs wireTypeSet and overwrites the
             // defaults set there.
@@ -118,7 +117,7 @@ namespace WelviVio.Revit.MEP.Command
             #region 线型
             ComboBoxItemLineType.Alist.Clear();
 
-            CalriFen.WirePlace.LineTypeXMLManage xml = new CalriFen.WirePlace.LineTypeXMLManage( HYElectricCommon.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\ElectricalLinetype.xml" );
+            CalriFen.WirePlace.LineTypeXMLManage xml = new CalriFen.WirePlace.LineTypeXMLManage( global::Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\ElectricalLinetype.xml" );
             lineTypeList = xml.GetLineType();
             if (lineTypeList.Count == 0 || lineTypeList == null)
             {
@@ -419,7 +418,7 @@ namespace WelviVio.Revit.MEP.Command
         private Label lblWire;
         private Button btnCancel;
         private Button btnOK;
-        public ComboBox cbxWire;
+        public System.Windows.Forms.ComboBox cbxWire;
 
         #endregion
     }

@@ -1,3 +1,5 @@
+using WelviVio.LIB.HYPropertyGrid;
+
 namespace WelviVio.Revit.MEP.Modeling
 {
     /// <summary>
