@@ -20,19 +20,28 @@ namespace CalriFen.EquipmentPlace
         public static bool isFirstEquipment = true;
 
         /// <summary>
-        /// One pass of 设备连线: picks two pieces of equipment and joins them with a wire of the
-        /// dialog's type, turn style (倒角/弧线) and wire counts and sections.
+        /// One pass of 设备连线: picks equipment one after another and joins each to the one picked
+        /// before it with a wire of the dialog's type, turn style (倒角/弧线), wire counts and
+        /// sections, until a pick is cancelled (the exception ends the pass; the caller commits).
         /// </summary>
-        public static Wire CreateWireBySelection(UIDocument uiDoc, WireParamForm form)
+        public static void CreateWireBySelection(UIDocument uiDoc, WireParamForm form)
         {
             Selection sel = uiDoc.Selection;
             isFirstEquipment = true;
-            Reference first = sel.PickObject(ObjectType.Element, new ElectricalConnectorFilter(), "请选择第一个设备");
+            Reference previous = sel.PickObject(ObjectType.Element, new ElectricalConnectorFilter(), "请选择第一个设备");
             isFirstEquipment = false;
-            Reference second = sel.PickObject(ObjectType.Element, new ElectricalConnectorFilter(), "请选择第二个设备");
-            WiringType wiringType = form.cbxWire.SelectedIndex == 1 ? WiringType.Arc : WiringType.Chamfer;
-            Wire wire = CreateWire(uiDoc, first.ElementId, second.ElementId, wiringType);
+            while (true)
+            {
+                Reference next = sel.PickObject(ObjectType.Element, new ElectricalConnectorFilter(), "请选择下一个设备");
+                WiringType wiringType = form.cbxWire.SelectedIndex == 1 ? WiringType.Arc : WiringType.Chamfer;
+                Wire wire = CreateWire(uiDoc, previous.ElementId, next.ElementId, wiringType);
+                SetWireParameters(wire, form);
+                previous = next;
+            }
+        }
 
+        private static void SetWireParameters(Wire wire, WireParamForm form)
+        {
             WireParameters wireParameters = form.wireParameters;
             foreach (Element type in form.GetWireType())
             {
@@ -49,7 +58,6 @@ namespace CalriFen.EquipmentPlace
             SetText(wire, "火线截面", wireParameters.HotWireCrossSection.ToString());
             SetText(wire, "PE/N截面", wireParameters.WireCrossSection.ToString());
             SetText(wire, "敷设方式", wireParameters.LayMode);
-            return wire;
         }
 
         private static void SetText(Element element, string name, string value)

@@ -1,0 +1,16 @@
+// Stand-in for the CAD program's API: categories shown or hidden in a view, kept by category id.
+using System.Collections.Generic;
+
+namespace Autodesk.Revit.DB
+{
+    public partial class View
+    {
+        private readonly HashSet<int> m_hiddenCategories = new HashSet<int>();
+
+        public void setVisibility(Category category, bool visible)
+        {
+            Document?.CheckModifiable();
+            if (visible) m_hiddenCategories.Remove(category.Id.IntegerValue); else m_hiddenCategories.Add(category.Id.IntegerValue);
+        }
+    }
+}

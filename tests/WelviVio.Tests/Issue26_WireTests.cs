@@ -1,0 +1,74 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using CalriFen.WirePlace;
+using WelviVio.Revit.MEP.Command;
+using WelviVio.Revit.MEP.Modeling;
+using Xunit;
+
+namespace WelviVio.Tests
+{
+    /// <summary>
+    /// Part 022's wires and conduits, run from their ribbon classes on a plan with two lamps and a
+    /// wire type; picks come from the host's queue, an empty queue is the user's Esc.
+    /// </summary>
+    public class Issue26_WireTests
+    {
+        private static Document Plan(out FamilyInstance lamp1, out FamilyInstance lamp2)
+        {
+            Document doc = new Document();
+            Level level = (Level)doc.AddElement(new Level { Name = "1F", Elevation = 10 });
+            doc.ActiveView = (View)doc.AddElement(new ViewPlan { Name = "1F", GenLevel = level });
+            doc.AddElement(new WireType { Name = "BV" });
+            lamp1 = Lamp(doc, new XYZ(0, 0, 8));
+            lamp2 = Lamp(doc, new XYZ(10, 0, 8));
+            Lamp(doc, new XYZ(10, 10, 8));
+            return doc;
+        }
+
+        private static FamilyInstance Lamp(Document doc, XYZ point)
+        {
+            FamilyInstance lamp = (FamilyInstance)doc.AddElement(new FamilyInstance { Location = new LocationPoint(point) });
+            lamp.Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_LightingFixtures);
+            lamp.MEPModel = new MEPModel(lamp);
+            lamp.MEPModel.ConnectorManager.Add(new Connector(lamp, 0, point, XYZ.BasisZ, Domain.DomainElectrical));
+            return lamp;
+        }
+
+        [Fact]
+        public void ConnectWire_WiresEachPickedPairWithTheDialogsCountsOneAfterAnotherUntilEsc()
+        {
+            Document doc = Plan(out FamilyInstance lamp1, out FamilyInstance lamp2);
+            FamilyInstance lamp3 = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().Last();
+            System.IO.File.Delete(System.IO.Path.GetTempPath() + "WireParamForm.dat");
+
+            Result result = TestHost.Run(new ConnectWire(), doc, out string message, lamp1.Id, lamp2.Id, lamp3.Id);
+
+            Assert.Equal("", message); Assert.Equal(Result.Succeeded, result);
+            Wire[] wires = new FilteredElementCollector(doc).OfClass(typeof(Wire)).Cast<Wire>().ToArray();
+            Assert.Equal(2, wires.Length);
+            Wire wire = wires[1];
+            Assert.Equal("BV", doc.GetElement(wire.GetTypeId()).Name);
+            Assert.True(((LocationCurve)wire.Location).Curve.get_EndPoint(0).IsAlmostEqualTo(new XYZ(10, 0, 8)));
+            Assert.True(((LocationCurve)wire.Location).Curve.get_EndPoint(1).IsAlmostEqualTo(new XYZ(10, 10, 8)));
+            Assert.Equal(1, wire.get_Parameter(BuiltInParameter.RBS_ELEC_WIRE_GROUND_ADJUSTMENT).AsInteger());
+        }
+
+        [Fact]
+        public void LineTypes_AreReadFromTheShippedXml()
+        {
+            LineTypeXMLManage xml = new LineTypeXMLManage(global::Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\ElectricalLinetype.xml");
+            Assert.Equal("照明线", xml.GetLineType().First().Title);
+        }
+
+        [Fact]
+        public void WireParameters_ReadBackDefaultsForCountsAndSectionsOutOfRange()
+        {
+            WireParameters parameters = new WireParameters { WireHot = 0, WireGround = 0, WireNeutral = -1, HotWireCrossSection = 0 };
+            Assert.Equal(new[] { 1, 0, 1 }, new[] { parameters.WireHot, parameters.WireGround, parameters.WireNeutral });
+            Assert.Equal(2.5, parameters.HotWireCrossSection);
+        }
+    }
+}
