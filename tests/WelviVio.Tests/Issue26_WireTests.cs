@@ -70,5 +70,32 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { 1, 0, 1 }, new[] { parameters.WireHot, parameters.WireGround, parameters.WireNeutral });
             Assert.Equal(2.5, parameters.HotWireCrossSection);
         }
+
+        [Fact]
+        public void ModifyConduitLevel_EscOnThePickFailsAndLeavesTheWiresHidden()
+        {
+            Document doc = Plan(out FamilyInstance lamp1, out FamilyInstance lamp2);
+            Wire wire;
+            using (Transaction transaction = new Transaction(doc, "wire"))
+            {
+                transaction.Start();
+                wire = doc.Create.NewWire(Line.CreateBound(lamp1.MEPModel.ConnectorManager.Lookup(0).Origin, lamp2.MEPModel.ConnectorManager.Lookup(0).Origin), doc.ActiveView, lamp1.MEPModel.ConnectorManager.Lookup(0), lamp2.MEPModel.ConnectorManager.Lookup(0), null, WiringType.Arc);
+                transaction.Commit();
+            }
+
+            Result result = TestHost.Run(new CmdModifyConduitLevel(), doc, out string message);
+
+            Assert.Equal(Result.Failed, result);
+            Assert.True(wire.IsHidden(doc.ActiveView));
+        }
+
+        [Fact]
+        public void ConduitFilter_LetsOnlyConduitsBePicked()
+        {
+            Document doc = Plan(out FamilyInstance lamp1, out FamilyInstance lamp2);
+            Element conduit = doc.AddElement(new Conduit { Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Conduit) });
+            Assert.True(new ConduitFilter().AllowElement(conduit));
+            Assert.False(new ConduitFilter().AllowElement(lamp1));
+        }
     }
 }
