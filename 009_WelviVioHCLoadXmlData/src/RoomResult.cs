@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using WelviVio.HCLoad.Kts.Drawing.HCLObjs;
 using WelviVio.HCLoad.XmlData;
 
 namespace WelviVio.HCLoad.XmlData

@@ -8,9 +8,6 @@ using WelviVio.Controls;
 using System.Xml.Serialization;
 using System.Data;
 using System.Drawing;
-using WelviVio.HYMEP.BIM;
-using WelviVio.HYMEP.MEPUI;
-using WelviVio.HYRevit.Base.Model;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 

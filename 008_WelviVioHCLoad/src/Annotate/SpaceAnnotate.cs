@@ -73,7 +73,7 @@ namespace WelviVio.HCLoad.Annotate
                 Space s = itSp.Current as Space;
                 // Spaces with zero area or without closed-shell geometry are skipped; these are
                 // typically unplaced or unbounded spaces that have no footprint to label.
-                if (s != null && !WelviVio.HCLoad.Utils.HcUtils.IsZero(s.Area) && null != s.ClosedShell && WelviVio.HCLoad.Assist.RevitVersionFuncs.GetGeometryObjectArray(s.ClosedShell).Size > 0)
+                if (s != null && !WelviVio.HCLoad.Utils.HcUtils.IsZero(s.Area) && null != s.ClosedShell && global::Assist.RevitVersionFuncs.GetGeometryObjectArray(s.ClosedShell).Size > 0)
                 {
                     // Assumes the space's level was collected above; a space on a level not
                     // returned by the level filter would throw here.

@@ -6,7 +6,6 @@ using System.Xml;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
-using WelviVio.HCLoad.Assist;
 using WelviVio.HCLoad.Properties;
 using WelviVio.HCLoad.Utils;
 using WelviVio.Revit;
@@ -150,7 +149,7 @@ namespace WelviVio.HCLoad.Export
                 if (itSpace.Current is Space _space && 
                     !_space.Area.IsZero() &&
                     null != _space.ClosedShell &&
-                    _space.ClosedShell.GetGeometryObjectArray().Size>0)
+                    global::Assist.RevitVersionFuncs.GetGeometryObjectArray(_space.ClosedShell).Size>0)
                 {
                     m_spaceDictionary[_space.Level.Id].Add(_space);
                 }
@@ -234,7 +233,7 @@ namespace WelviVio.HCLoad.Export
                 foreach (var space in listSpace)
                 {
                     if (null == space || null == space.ClosedShell) continue;
-                    GeometryObjectArray aryGeom = space.ClosedShell.GetGeometryObjectArray();
+                    GeometryObjectArray aryGeom = global::Assist.RevitVersionFuncs.GetGeometryObjectArray(space.ClosedShell);
                     //计算三维立体形状
                     foreach (var geom in aryGeom)
                     {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
-using WelviVio.HCLoad.Assist;
-using WelviVio.HCLoad.Filters;
 using WelviVio.HCLoad.Utils;
 using WelviVio.Revit;
 

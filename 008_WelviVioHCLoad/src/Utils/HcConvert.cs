@@ -2,11 +2,11 @@ using System;
 
 namespace WelviVio.HCLoad.Utils
 {
-    public class HcConvert
+    public static class HcConvert
     {
         public static StringFilterType ToStringFilterType(int i) { return (StringFilterType)Enum.ToObject(typeof(StringFilterType), i); }
         public static RangeFilterType ToRangeFilterType(int i) { return (RangeFilterType)Enum.ToObject(typeof(RangeFilterType), i); }
-        public static double ToDouble(string str)
+        public static double ToDouble(this string str)
         {
             // Null or empty text gives 0.0; so does anything IsNum rejects, e.g. "12.5" or "-3",
             // since IsNum accepts only unsigned digit strings.

@@ -16,7 +16,7 @@ using WelviVio.HCLoad.Properties;
 
 namespace WelviVio.HCLoad.Utils
 {
-    public class HcUtils
+    public static class HcUtils
     {
         static double dZeroPrec = 0.001;
 
@@ -37,8 +37,8 @@ namespace WelviVio.HCLoad.Utils
         /// Tolerance 0.001 absolute: 1.0005 equals 1.0, while 1.002 does not.
         /// </summary>
         public static bool DoubleEquals(double x, double y) { return Math.Abs(x - y) < dZeroPrec; }
-        public static bool IsZero(double x) { return Math.Abs(x) < dZeroPrec; }
-        public static bool IsNum(string pstr)
+        public static bool IsZero(this double x) { return Math.Abs(x) < dZeroPrec; }
+        public static bool IsNum(this string pstr)
         {
             if (string.IsNullOrEmpty(pstr)) { return false; }
 
@@ -330,7 +330,7 @@ namespace WelviVio.HCLoad.Utils
         /// </summary>
         /// <param name="elemt"></param>
         /// <returns></returns>
-        public static String GetObjectTypeString(Element elemt)
+        public static String GetObjectTypeString(this Element elemt)
         {
           // getting type
           ElementId idType = elemt.GetTypeId();

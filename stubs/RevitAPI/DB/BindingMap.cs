@@ -32,7 +32,7 @@ namespace Autodesk.Revit.DB
         public InstanceBinding(CategorySet categories) { Categories = categories; }
     }
 
-    public class BindingMap
+    public partial class BindingMap
     {
         private readonly List<KeyValuePair<Definition, Binding>> m_items = new List<KeyValuePair<Definition, Binding>>();
 

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace Autodesk.Revit.DB
 {
-    public class Element
+    public partial class Element
     {
         private Dictionary<BuiltInParameter, Parameter> m_builtIn = new Dictionary<BuiltInParameter, Parameter>();
         private Dictionary<string, Parameter> m_named = new Dictionary<string, Parameter>();
@@ -205,7 +205,7 @@ namespace Autodesk.Revit.DB
         public System.Collections.IEnumerator GetEnumerator() { return m_items.Values.GetEnumerator(); }
     }
 
-    public class Categories : CategoryNameMap
+    public partial class Categories : CategoryNameMap
     {
         private readonly Dictionary<BuiltInCategory, Category> m_byId = new Dictionary<BuiltInCategory, Category>();
 

@@ -52,7 +52,7 @@ namespace Autodesk.Revit.DB
 
     public enum WallKind { Unknown, Basic, Curtain, Stacked }
 
-    public class WallType : HostObjAttributes
+    public partial class WallType : HostObjAttributes
     {
         public double Width
         {

@@ -12,7 +12,7 @@ namespace Autodesk.Revit.DB
         public double Volume { get; set; }
     }
 
-    public class Face : GeometryObject
+    public partial class Face : GeometryObject
     {
         public double Area { get; set; }
         public Reference Reference { get; set; }

@@ -1,0 +1,7 @@
+// Stand-in for the CAD program's API: a construction phase, as a view's phase parameter names it.
+namespace Autodesk.Revit.DB
+{
+    public class Phase : Element
+    {
+    }
+}
