@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
 using WelviVio.LIB;
-using WelviVio.Database;
 namespace WelviVio.Temp
 {
     internal partial class PipeModifyForm : Form
@@ -12,7 +11,7 @@ namespace WelviVio.Temp
         public PipeModifyForm()
         {
             this.InitializeComponent();
-            this.Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            this.Icon = WelviVio.LIB.Resources.WelviVioIcon;
             this.CenterToParent();
             this.ModifyFlow = false;
             this.ModifySpec = false;
