@@ -64,7 +64,11 @@ namespace WelviVio.HCLoad.XmlData
 		//渗透
 		LO_Other,
 		//其他
-		LO_Count
+		LO_Count,
+		// The names under which the load import and the change list read the types (past LO_Count,
+		// so that it still counts the real types).
+		hotRoof, hotEwall, hotSwall, hotMswall, hotWwall, hotNwall, hotInWall, hotWindow, hotSkyLightWin, hotUnderGroupWin,
+		HcObjExtWall, HcObjGround, HcObjInside, HcObjTransW, HcObjRoof, HcObjWall, HcObjSkyW
 	}
 
 	public class Room

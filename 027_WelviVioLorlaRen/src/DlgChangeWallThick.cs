@@ -16,6 +16,7 @@ namespace WelviVio.LorlaRen
     using WelviVio.Controls;
     using WelviVio.DataModel;
     using WelviVio.Revit;
+    using CydaRio.WallModule;
     #endregion
 
     /// <summary>

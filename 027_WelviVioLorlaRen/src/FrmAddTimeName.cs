@@ -28,13 +28,13 @@ namespace WelviVio.LorlaRen
         public FrmAddTimeName()
         {
             this.InitializeComponent();
-            base.Icon = Resource.WelviVioIcon;
+            base.Icon = LIB.Resources.WelviVioIcon;
         }
 
         public FrmAddTimeName(string tName)
         {
             this.InitializeComponent();
-            base.Icon = Resource.WelviVioIcon;
+            base.Icon = LIB.Resources.WelviVioIcon;
             // tName must contain '_'. Without it, IndexOf returns -1 and Substring throws. For
             // example, "照明_办公" gives the type "照明".
             this.typeName = tName.Substring(0, tName.IndexOf('_'));

@@ -229,7 +229,7 @@ namespace WelviVio.LorlaRen
 
         public FrmCheckWall(UIDocument document, bool beSure)
         {
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = LIB.Resources.WelviVioIcon;
             InitializeComponent();
 
             uiDoc = document;

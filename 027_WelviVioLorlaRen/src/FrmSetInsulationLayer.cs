@@ -57,7 +57,7 @@ using Autodesk.Revit.UI;
         public FrmSetInsulationLayer(UIDocument uiDocument)
         {
             this.InitializeComponent();
-            this.Icon = Resource.WelviVioIcon;
+            this.Icon = LIB.Resources.WelviVioIcon;
             this.uiDoc = uiDocument;
             this.dgvHeatRatio.AutoGenerateColumns = false;
             WallInfoOperate.SetWallTypeDefaultName(uiDoc.Document, 1.1);

@@ -63,7 +63,7 @@ namespace WelviVio.LorlaRen
         private void FrmShowInfo_Load(object sender, EventArgs e)
         {
             isInit = true;
-            this.Icon =WelviVio.LIB.Resource.WelviVioIcon;
+            this.Icon =WelviVio.LIB.Resources.WelviVioIcon;
             this.btnAdd.Image = WelviVio.LIB.Resources.AddNew16;
             this.btnModify.Image = WelviVio.LIB.Resources.modify16;
             this.btnDelete.Image = WelviVio.LIB.Resources.delete16;

@@ -31,7 +31,7 @@ namespace WelviVio.LorlaRen
             tvTimeAssign.HideSelection = false;
             tvTimeAssign.DrawMode = TreeViewDrawMode.OwnerDrawText;
             tvTimeAssign.DrawNode += new DrawTreeNodeEventHandler(tvTimeAssign_DrawNode);
-            this.Icon = LIB.Resource.WelviVioIcon;
+            this.Icon = LIB.Resources.WelviVioIcon;
             this.btnAdd.Image = Resources.AddNew16;
             this.btnDelete.Image = Resources.delete16;
             this.btnModify.Image = Resources.modify16;

@@ -5,13 +5,13 @@ using System.Windows.Forms;
 namespace WelviVio.Controls
 {
     /// <summary>整数或小数</summary>
-    public enum NumberType { None, Integer, Int, Double, Float, ALLINT }
+    public enum NumberType { None, Integer, Int, Double, Float, ALLINT, 没限制 }
 
     /// <summary>是否只能输入数字</summary>
-    public enum InputSelection { Number, Short, Double, Input, ONLY }
+    public enum InputSelection { Number, Short, Double, Input, ONLY, Strict, 任意字符 }
 
     /// <summary>正负号</summary>
-    public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE }
+    public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE, Plus, 无限定 }
 
     /// <summary>
     /// 取值范围: the least and the greatest value; both 0 means no range.
@@ -54,18 +54,18 @@ namespace WelviVio.Controls
 
         private bool AllowsPoint
         {
-            get { return IsInt == NumberType.Double || IsInt == NumberType.Float || IsNumber == InputSelection.Double; }
+            get { return IsInt == NumberType.Double || IsInt == NumberType.Float || IsInt == NumberType.没限制 || IsNumber == InputSelection.Double; }
         }
 
         private bool AllowsMinus
         {
-            get { return IsInputMinus || IsPositive == SymbolSelect.All; }
+            get { return IsInputMinus || IsPositive == SymbolSelect.All || IsPositive == SymbolSelect.无限定; }
         }
 
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             char c = e.KeyChar;
-            bool allowed = char.IsControl(c) || char.IsDigit(c)
+            bool allowed = IsNumber == InputSelection.任意字符 || char.IsControl(c) || char.IsDigit(c)
                 || (c == '.' && AllowsPoint && !Text.Contains("."))
                 || (c == '-' && AllowsMinus && SelectionStart == 0 && !Text.Contains("-"))
                 || (c == '+' && IsInputPlus && SelectionStart == 0 && !Text.Contains("+"));
@@ -81,8 +81,11 @@ namespace WelviVio.Controls
             {
                 e.Cancel = !IsEmpty;
             }
+            else if (IsNumber == InputSelection.任意字符)
+            {
+            }
             else if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) || !MostValue.Contains(value)
-                || ((IsPositive == SymbolSelect.Positive || IsPositive == SymbolSelect.OnlyPositive || IsPositive == SymbolSelect.POSITIVE) && value < 0))
+                || ((IsPositive == SymbolSelect.Positive || IsPositive == SymbolSelect.OnlyPositive || IsPositive == SymbolSelect.POSITIVE || IsPositive == SymbolSelect.Plus) && value < 0))
             {
                 e.Cancel = true;
             }

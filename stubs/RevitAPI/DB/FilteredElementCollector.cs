@@ -56,7 +56,7 @@ namespace Autodesk.Revit.DB
         public override bool PassesFilter(Element element) { return m_filters.All(f => f.PassesFilter(element)); }
     }
 
-    public class FilteredElementCollector : IEnumerable<Element>
+    public partial class FilteredElementCollector : IEnumerable<Element>
     {
         private readonly Document m_doc;
         private IEnumerable<Element> m_items;

@@ -68,7 +68,7 @@ namespace Autodesk.Revit.DB
         public override string ToString() { return string.Format("({0:0.000000000}, {1:0.000000000}, {2:0.000000000})", X, Y, Z); }
     }
 
-    public class UV
+    public partial class UV
     {
         public UV() : this(0, 0) { }
         public UV(double u, double v) { U = u; V = v; }

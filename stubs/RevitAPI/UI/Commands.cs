@@ -25,7 +25,7 @@ namespace Autodesk.Revit.UI
         public System.Collections.Generic.IDictionary<string, string> JournalData { get; } = new System.Collections.Generic.Dictionary<string, string>();
     }
 
-    public class UIApplication
+    public partial class UIApplication
     {
         /// <summary>Stand-in only: the host's session, with the document it opened.</summary>
         public UIApplication(Autodesk.Revit.ApplicationServices.Application application) { Application = application; }
@@ -39,7 +39,7 @@ namespace Autodesk.Revit.UI
         }
     }
 
-    public class UIDocument
+    public partial class UIDocument
     {
         public UIDocument(Document document) { Document = document; Selection = new Autodesk.Revit.UI.Selection.Selection(document); }
         public Document Document { get; }
