@@ -6,6 +6,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using System.Diagnostics;
+using WelviVio.LorlaRen;
 
 namespace CydaRio.WallModule
 {
