@@ -24,7 +24,7 @@ namespace WelviVio.LorlaRen
         private RadioButton rdoShape3;
         private RadioButton rdoShape4;
         private Label label1;
-        private ComboBox cmbRegion;
+        private System.Windows.Forms.ComboBox cmbRegion;
         private HYTextBox txtCoefficient;
         private GroupBox groupBox3;
         private Label label2;

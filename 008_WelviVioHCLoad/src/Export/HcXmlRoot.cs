@@ -46,8 +46,8 @@ namespace WelviVio.HCLoad.Export
                 xmlRoot.AppendChild(xmlLevel);
             }
 
-            // Surfaces of the spaces exported, numbered in order; walls collect the spaces on
-            // either side, which makes them interior or exterior.
+            // Surfaces of the spaces exported, numbered in order; a wall collects the spaces on
+            // either side (exported or not), which makes it interior or exterior.
             HashSet<ElementId> setSpaceIds = new HashSet<ElementId>();
             foreach (HcSpaceData hcSpace in m_dataManager.HcSpaces)
             {
@@ -58,6 +58,13 @@ namespace WelviVio.HCLoad.Export
             List<KeyValuePair<string, HcSurfaceData>> listSurfaces = new List<KeyValuePair<string, HcSurfaceData>>();
             foreach (HcSurfaceData hcSurface in m_dataManager.HcSurfaces)
             {
+                Wall wall = hcSurface.Host as Wall;
+                if (wall != null)
+                {
+                    if (!dictWalls.ContainsKey(wall.Id)) dictWalls.Add(wall.Id, new HcWallData(wall));
+                    dictWalls[wall.Id].AdjacentSpaceIds.Add(hcSurface.Space.Id);
+                }
+
                 if (!setSpaceIds.Contains(hcSurface.Space.Id) || hcSurface.Host == null)
                 {
                     continue;
@@ -68,13 +75,6 @@ namespace WelviVio.HCLoad.Export
                 foreach (HcSpaceData hcSpace in m_dataManager.HcSpaces)
                 {
                     if (hcSpace.Space.Id == hcSurface.Space.Id) hcSpace.AddSurfaceIdRef(sSurfaceId);
-                }
-
-                Wall wall = hcSurface.Host as Wall;
-                if (wall != null)
-                {
-                    if (!dictWalls.ContainsKey(wall.Id)) dictWalls.Add(wall.Id, new HcWallData(wall));
-                    dictWalls[wall.Id].AdjacentSpaceIds.Add(hcSurface.Space.Id);
                 }
             }
 
