@@ -44,7 +44,11 @@ namespace WelviVio.HCLoad.Export
             return false;
         }
 
-        /// <summary>The face is parallel to the wall's line, at half the wall's width from it, and its corner lies along the wall.</summary>
+        /// <summary>
+        /// The face is parallel to the wall's line, within half the wall's width of it, and lies
+        /// along the wall just past its first corner (along its lower edge, anticlockwise seen from
+        /// above).
+        /// </summary>
         private bool IsOnWall(Wall wall)
         {
             Line line = (wall?.Location as LocationCurve)?.Curve as Line;
@@ -52,12 +56,12 @@ namespace WelviVio.HCLoad.Export
             XYZ start = line.get_EndPoint(0), end = line.get_EndPoint(1);
             XYZ direction = new XYZ(end.X - start.X, end.Y - start.Y, 0).Normalize();
             if (Math.Abs(direction.DotProduct(m_face.Normal)) > dTolerance) return false;
-            XYZ corner = m_face.Origin;
-            XYZ offset = new XYZ(corner.X - start.X, corner.Y - start.Y, 0);
+            XYZ probe = m_face.Origin + XYZ.BasisZ.CrossProduct(m_face.Normal) * (10 * dTolerance);
+            XYZ offset = new XYZ(probe.X - start.X, probe.Y - start.Y, 0);
             double dAlong = offset.DotProduct(direction);
             double dLength = new XYZ(end.X - start.X, end.Y - start.Y, 0).GetLength();
             double dAcross = Math.Abs(offset.DotProduct(m_face.Normal));
-            return dAlong > -dTolerance && dAlong < dLength + dTolerance && dAcross < dTolerance + wall.Width / 2;
+            return dAlong > 0 && dAlong < dLength && dAcross < dTolerance + wall.Width / 2;
         }
 
         /// <summary>A floor or roof on the level at the face's height.</summary>
