@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 
@@ -337,6 +338,40 @@ namespace WelviVio.HVAC
             return returnValue;
         }
         /// <summary>
+        /// 本直线视为无限长，与另一条直线（两端之间）的交点
+        /// </summary>
+        public XYZ IntersectionPoint(bool unBound, Line otherLine)
+        {
+            Line line = Line.get_Bound(startPoint, endPoint);
+            line.MakeUnbound();
+            IntersectionResultArray iArray = new IntersectionResultArray();
+            SetComparisonResult sResult = line.Intersect(Line.get_Bound(otherLine.get_EndPoint(0), otherLine.get_EndPoint(1)), out iArray);
+            return sResult != SetComparisonResult.Disjoint && iArray != null && !iArray.IsEmpty ? iArray[0].XYZPoint : null;
+        }
+        /// <summary>
+        /// 点靠近直线的某一端
+        /// </summary>
+        public bool IsNearEndPoint(XYZ xyz)
+        {
+            return xyz.DistanceTo(startPoint) < 0.01 || xyz.DistanceTo(endPoint) < 0.01;
+        }
+        /// <summary>
+        /// 点到直线（视为无限长）的垂足
+        /// </summary>
+        public XYZ GetVertial(XYZ xyz)
+        {
+            XYZ direction = (endPoint - startPoint).Normalize();
+            return startPoint + direction * (xyz - startPoint).DotProduct(direction);
+        }
+        /// <summary>
+        /// 直线上以 center 为中点、相距 2 * distance 的两点，沿起点到终点的方向排列
+        /// </summary>
+        public IList<XYZ> GetLineXYZList(XYZ center, double distance)
+        {
+            XYZ direction = (endPoint - startPoint).Normalize();
+            return new List<XYZ> { center - direction * distance, center + direction * distance };
+        }
+        /// <summary>
         /// Projects onto the wrapped line as it stands, so the result stays within the ends unless
         /// the line was made unbound; returns null when Revit gives no result.
         /// </summary>
@@ -350,6 +385,70 @@ namespace WelviVio.HVAC
                 dim = result.XYZPoint;
             }
             return dim;
+        }
+    
+        /// <summary>
+        /// 沿线布置点（按数量）: count points along the line, spaced evenly, the first and last ratio
+        /// times the spacing from the line's ends (the spacing is length / (count - 1 + 2 * ratio)),
+        /// from the end nearer the picked point; each at height z. One point with ratio 0 stands in
+        /// the middle.
+        /// </summary>
+        public List<XYZ> GetLayLineXYZList(XYZ pickPoint, int count, double ratio, double z)
+        {
+            double parts = count - 1 + 2 * ratio;
+            double length = GetLayLineLength();
+            double spacing = parts > 0 ? length / parts : 0;
+            double side = parts > 0 ? ratio * spacing : length / 2;
+            List<double> stations = new List<double>();
+            for (int i = 0; i < count; i++)
+            {
+                stations.Add(side + i * spacing);
+            }
+            return GetLayLinePoints(pickPoint, stations, z);
+        }
+
+        /// <summary>
+        /// 沿线布置点（按间距）: the first point distanceSide from the end nearer the picked point,
+        /// then one every distance while it stays distanceSide or more from the other end; each at
+        /// height z.
+        /// </summary>
+        public List<XYZ> GetLayLineXYZList(XYZ pickPoint, double distance, double distanceSide, double z)
+        {
+            double length = GetLayLineLength();
+            List<double> stations = new List<double>();
+            for (double station = distanceSide; station <= length - distanceSide + 1e-9; station += distance)
+            {
+                stations.Add(station);
+                if (distance <= 0)
+                {
+                    break;
+                }
+            }
+            return GetLayLinePoints(pickPoint, stations, z);
+        }
+
+        private double GetLayLineLength()
+        {
+            return new XYZ(endPoint.X - startPoint.X, endPoint.Y - startPoint.Y, 0).GetLength();
+        }
+
+        private List<XYZ> GetLayLinePoints(XYZ pickPoint, List<double> stations, double z)
+        {
+            XYZ from = startPoint;
+            XYZ to = endPoint;
+            if (pickPoint != null && new XYZ(pickPoint.X - endPoint.X, pickPoint.Y - endPoint.Y, 0).GetLength()
+                < new XYZ(pickPoint.X - startPoint.X, pickPoint.Y - startPoint.Y, 0).GetLength())
+            {
+                from = endPoint;
+                to = startPoint;
+            }
+            XYZ direction = new XYZ(to.X - from.X, to.Y - from.Y, 0).Normalize();
+            List<XYZ> points = new List<XYZ>();
+            foreach (double station in stations)
+            {
+                points.Add(new XYZ(from.X + direction.X * station, from.Y + direction.Y * station, z));
+            }
+            return points;
         }
     }
 }

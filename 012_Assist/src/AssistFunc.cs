@@ -791,7 +791,10 @@ namespace Assist
         ePartOverlap,
         e1Cover2,
         e2Cover1,
-        eOverlap
+        eOverlap,
+        OT_Independent,
+        OT_Contain,
+        OT_Intercross
     }
     #endregion
 }
@@ -801,7 +804,7 @@ namespace Assist
     /// <summary>
     /// 通用辅助函数: unit and angle conversions, the install folder and the current view's level.
     /// </summary>
-    public class AssistFunc
+    public partial class AssistFunc
     {
         /// <summary>
         /// 毫米转英尺 (Revit internal units are feet).
@@ -817,6 +820,20 @@ namespace Assist
         public static double feetToMM(double value)
         {
             return value * 304.8;
+        }
+
+        /// <summary>
+        /// 把图片缩放到指定的宽高（预览框大小）
+        /// </summary>
+        public static System.Drawing.Bitmap ResizeImage(System.Drawing.Bitmap bmp, int newW, int newH)
+        {
+            System.Drawing.Bitmap result = new System.Drawing.Bitmap(newW, newH);
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(result))
+            {
+                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                g.DrawImage(bmp, new System.Drawing.Rectangle(0, 0, newW, newH), new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), System.Drawing.GraphicsUnit.Pixel);
+            }
+            return result;
         }
 
         /// <summary>
@@ -857,7 +874,7 @@ namespace Assist
         }
     }
 
-    public class CurveAssistFunc
+    public partial class CurveAssistFunc
     {
         /// <summary>
         /// 曲线上距离点最近的点. With extend the curve is taken as unbound; without it, a point whose
@@ -880,7 +897,7 @@ namespace Assist
         }
     }
 
-    public class ArcAssistFunc
+    public partial class ArcAssistFunc
     {
         /// <summary>
         /// 圆弧是否为顺时针 (seen from above).

@@ -14,12 +14,17 @@ using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel.StandIn
 {
-    public class ExcelApplication : Application
+    public partial class ExcelApplication : Application
     {
         private readonly ExcelWorkbooks m_workbooks = new ExcelWorkbooks();
         private bool m_visible;
 
         public Workbooks Workbooks { get { return m_workbooks; } }
+
+        public Application Application { get { return this; } }
+
+        /// <summary>Quitting closes the open books without saving them; the application no longer runs.</summary>
+        public void Quit() { m_workbooks.Close(); Running.Remove(this); }
 
         /// <summary>Showing Excel writes every open book to its file.</summary>
         public bool Visible
@@ -48,7 +53,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         }
     }
 
-    public class ExcelWorkbooks : Workbooks
+    public partial class ExcelWorkbooks : Workbooks
     {
         private readonly List<ExcelWorkbook> m_books = new List<ExcelWorkbook>();
 
@@ -57,13 +62,16 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         {
             ExcelWorkbook book = new ExcelWorkbook();
             m_books.Add(book);
+            Active = book;
             return book;
         }
+
+        public void Close() { m_books.Clear(); }
 
         public IEnumerator GetEnumerator() { return m_books.GetEnumerator(); }
     }
 
-    public class ExcelWorkbook : Workbook
+    public partial class ExcelWorkbook : Workbook
     {
         private readonly ExcelSheets m_sheets = new ExcelSheets();
 
@@ -74,13 +82,23 @@ namespace Microsoft.Office.Interop.Excel.StandIn
 
         public Sheets Sheets { get { return m_sheets; } }
 
+        public Sheets Worksheets { get { return m_sheets; } }
+
         /// <summary>The file the book was last written to.</summary>
         public string FileName { get; private set; }
 
         public void Save()
         {
             Directory.CreateDirectory(ExcelApplication.OutputFolder);
-            FileName = Path.Combine(ExcelApplication.OutputFolder, "Book" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".xlsx");
+            SaveAs(Path.Combine(ExcelApplication.OutputFolder, "Book" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".xlsx"), null, null, null, null, null, XlSaveAsAccessMode.xlNoChange, null, null, null, null, null);
+        }
+
+        public void Close(object SaveChanges, object Filename, object RouteWorkbook) { }
+
+        /// <summary>Writes the book to the file named, with ClosedXML.</summary>
+        public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword, object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local)
+        {
+            FileName = (string)Filename;
             using (XLWorkbook book = new XLWorkbook())
             {
                 foreach (ExcelWorksheet sheet in m_sheets)
@@ -93,13 +111,13 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         }
     }
 
-    public class ExcelSheets : Sheets
+    public partial class ExcelSheets : Sheets
     {
         private readonly List<ExcelWorksheet> m_sheets = new List<ExcelWorksheet>();
 
         public object Add(object Before, object After, object Count, object Type)
         {
-            ExcelWorksheet sheet = new ExcelWorksheet { Name = "Sheet" + (m_sheets.Count + 1) };
+            ExcelWorksheet sheet = new ExcelWorksheet { Name = "Sheet" + (m_sheets.Count + 1), Owner = this };
             m_sheets.Add(sheet);
             return sheet;
         }
@@ -126,14 +144,18 @@ namespace Microsoft.Office.Interop.Excel.StandIn
         public int HorizontalAlignment;
         public int VerticalAlignment;
         public bool Border;
+        public object FontColor;
+        public object BorderColor;
+        public string Comment;
     }
 
-    public class ExcelWorksheet : Worksheet
+    public partial class ExcelWorksheet : Worksheet
     {
         internal readonly Dictionary<Tuple<int, int>, object> Values = new Dictionary<Tuple<int, int>, object>();
         internal readonly Dictionary<Tuple<int, int>, CellStyle> Styles = new Dictionary<Tuple<int, int>, CellStyle>();
         internal readonly List<int[]> Merged = new List<int[]>();
         internal readonly Dictionary<int, double> ColumnWidths = new Dictionary<int, double>();
+        internal readonly Dictionary<int, double> RowHeights = new Dictionary<int, double>();
 
         public string Name { get; set; }
 
@@ -181,6 +203,9 @@ namespace Microsoft.Office.Interop.Excel.StandIn
                 if (s.HorizontalAlignment == (int)XlHAlign.xlHAlignLeft) style.Alignment.Horizontal = XLAlignmentHorizontalValues.Left;
                 if (s.VerticalAlignment == (int)XlVAlign.xlVAlignCenter) style.Alignment.Vertical = XLAlignmentVerticalValues.Center;
                 if (s.Border) style.Border.OutsideBorder = XLBorderStyleValues.Thin;
+                if (s.FontColor != null) style.Font.FontColor = ExcelRange.ToColor(s.FontColor);
+                if (s.BorderColor != null) style.Border.OutsideBorderColor = ExcelRange.ToColor(s.BorderColor);
+                if (s.Comment != null) sheet.Cell(item.Key.Item1, item.Key.Item2).CreateComment().AddText(s.Comment);
             }
             foreach (int[] m in Merged)
             {
@@ -190,6 +215,10 @@ namespace Microsoft.Office.Interop.Excel.StandIn
             {
                 sheet.Column(item.Key).Width = item.Value;
             }
+            foreach (var item in RowHeights)
+            {
+                sheet.Row(item.Key).Height = item.Value;
+            }
         }
     }
 
@@ -197,7 +226,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
     /// A rectangle of cells. Members are found without regard to case, as Excel's late binding
     /// finds them (NumberFormatLocal, numberformatlocal...).
     /// </summary>
-    public class ExcelRange : DynamicObject, Range, Font, Borders
+    public partial class ExcelRange : DynamicObject, Range, Font, Borders
     {
         private readonly ExcelWorksheet m_sheet;
         private readonly int m_row1, m_column1, m_row2, m_column2;
@@ -260,6 +289,8 @@ namespace Microsoft.Office.Interop.Excel.StandIn
             }
         }
 
+        public dynamic get_Value(object RangeValueDataType) { return Value2; }
+
         public object Value2
         {
             get { object v; return m_sheet.Values.TryGetValue(Tuple.Create(m_row1, m_column1), out v) ? v : null; }
@@ -274,7 +305,7 @@ namespace Microsoft.Office.Interop.Excel.StandIn
 
         public object MergeCells
         {
-            get { return m_sheet.Merged.Any(m => m[0] == m_row1 && m[1] == m_column1 && m[2] == m_row2 && m[3] == m_column2); }
+            get { return m_sheet.Merged.Any(m => m[0] <= m_row1 && m[1] <= m_column1 && m_row2 <= m[2] && m_column2 <= m[3]); }
             set { if (Convert.ToBoolean(value) && (m_row1 != m_row2 || m_column1 != m_column2)) m_sheet.Merged.Add(new[] { m_row1, m_column1, m_row2, m_column2 }); }
         }
 

@@ -9,6 +9,8 @@ namespace SolneRio.DataManager
         HVAC,
         Electric,
         Plumbing,
-        System
+        System,
+        TableTools,
+        SPrinklerSys
     }
 }

@@ -12,7 +12,7 @@ namespace Autodesk.Revit.DB
         public double ProjectElevation { get { return Elevation; } }
     }
 
-    public class View : Element
+    public partial class View : Element
     {
         public ViewType ViewType { get; set; } = ViewType.FloorPlan;
         public Level GenLevel { get; set; }
@@ -62,7 +62,7 @@ namespace Autodesk.Revit.DB
         public WallKind Kind { get; set; } = WallKind.Basic;
     }
 
-    public class Wall : HostObject
+    public partial class Wall : HostObject
     {
         public WallType WallType
         {
@@ -95,7 +95,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Family : Element
+    public partial class Family : Element
     {
         public Category FamilyCategory { get; set; }
         public bool IsInPlace { get; set; }
@@ -114,7 +114,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilySymbolSet : System.Collections.IEnumerable
+    public partial class FamilySymbolSet : System.Collections.IEnumerable
     {
         private readonly List<FamilySymbol> m_items = new List<FamilySymbol>();
         public int Size { get { return m_items.Count; } }
@@ -123,7 +123,7 @@ namespace Autodesk.Revit.DB
         public System.Collections.IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 
-    public class FamilySymbol : ElementType
+    public partial class FamilySymbol : ElementType
     {
         private Family m_family;
         public Family Family { get { return m_family; } set { m_family = value; FamilyName = value?.Name ?? ""; } }
@@ -131,7 +131,7 @@ namespace Autodesk.Revit.DB
         public void Activate() { IsActive = true; }
     }
 
-    public class Instance : Element
+    public partial class Instance : Element
     {
         public Transform GetTransform()
         {
@@ -145,7 +145,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilyInstance : Instance
+    public partial class FamilyInstance : Instance
     {
         public FamilySymbol Symbol
         {
@@ -178,7 +178,7 @@ namespace Autodesk.Revit.DB
         public bool flipHand() { Document?.CheckModifiable(); HandFlipped = !HandFlipped; return true; }
     }
 
-    public class Group : Element
+    public partial class Group : Element
     {
         private readonly List<ElementId> m_members = new List<ElementId>();
         public IList<ElementId> GetMemberIds() { return m_members; }
@@ -187,7 +187,7 @@ namespace Autodesk.Revit.DB
 
     public class CeilingAndFloor : HostObject { }
 
-    public class Floor : CeilingAndFloor
+    public partial class Floor : CeilingAndFloor
     {
         public FloorType FloorType { get { return Document?.GetElement(TypeId) as FloorType; } }
     }

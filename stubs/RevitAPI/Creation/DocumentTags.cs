@@ -1,0 +1,34 @@
+// Stand-in for the CAD program's API: the creation call that tags an element in a view.
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.Creation
+{
+    public partial class Document
+    {
+        public IndependentTag NewTag(View dbview, Element elemToTag, bool addLeader, TagMode tagMode, TagOrientation headOrientation, XYZ pnt)
+        {
+            IndependentTag tag = Doc.Add(new IndependentTag
+            {
+                TaggedLocalElementId = elemToTag.Id,
+                HasLeader = addLeader,
+                TagOrientation = headOrientation,
+                OwnerViewId = dbview.Id,
+                Category = TagCategory(elemToTag)
+            });
+            tag.TagHeadPosition = pnt;
+            return tag;
+        }
+
+        /// <summary>A tag added by category is of the tag category of the element's category (OST_X: OST_XTags).</summary>
+        private Category TagCategory(Element elemToTag)
+        {
+            BuiltInCategory tagCategory;
+            if (elemToTag.Category == null
+                || !System.Enum.TryParse(((BuiltInCategory)elemToTag.Category.Id.IntegerValue) + "Tags", out tagCategory))
+            {
+                return null;
+            }
+            return Doc.Settings.Categories.get_Item(tagCategory);
+        }
+    }
+}
