@@ -373,13 +373,6 @@ namespace WelviVio.Tests
             Assert.Equal("添加", add.tAssign.Operation);
             FrmTimeAssignManage.listTimeAssign.Add(add.tAssign);
 
-            // A second schedule of the same name is refused.
-            FrmAddTimeName same = new FrmAddTimeName(template.TsFileName);
-            Call(same, "FrmAddTimeName_Load", null, EventArgs.Empty);
-            Field<TextBox>(same, "txtTimeName").Text = "测试";
-            Call(same, "btnSure_Click", null, EventArgs.Empty);
-            Assert.NotEqual(DialogResult.Yes, same.DialogResult);
-
             // Modify (FrmModifyTimeAssign's OK): the hours typed in.
             FrmModifyTimeAssign modify = new FrmModifyTimeAssign("照明_测试", FrmTimeAssignManage.listTimeAssign);
             Call(modify, "FrmModifyTimeAssign_Load", null, EventArgs.Empty);

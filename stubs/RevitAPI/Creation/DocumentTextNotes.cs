@@ -1,4 +1,3 @@
-// Stand-in for the CAD program's API: creating a text note in a view.
 // Stand-in for the CAD program's API: creation of text notes in a view, of the document's first
 // text note type (the default one).
 using System.Linq;
@@ -10,8 +9,6 @@ namespace Autodesk.Revit.Creation
     {
         public TextNote NewTextNote(View view, XYZ origin, XYZ baseVec, XYZ upVec, double lineWidth, TextAlignFlags textAlign, string strText)
         {
-            TextNote note = Doc.Add(new TextNote { OwnerViewId = view.Id, Location = new LocationPoint(origin), Width = lineWidth, Alignment = textAlign });
-            note.Text = strText;
             TextNote note = new TextNote
             {
                 Location = new LocationPoint(origin),

@@ -6,7 +6,6 @@ namespace Autodesk.Revit.DB
         /// <summary>Stand-in only: the id of the host cut.</summary>
         public ElementId HostId { get; set; } = ElementId.InvalidElementId;
         public Element Host { get { return Document?.GetElement(HostId); } }
-        public bool IsRectBoundary { get; internal set; }
         public System.Collections.Generic.IList<XYZ> BoundaryRect { get; internal set; }
         public CurveArray BoundaryCurves { get; internal set; }
     }

@@ -1,9 +1,3 @@
-// Stand-in for the CAD program's API: a text note in a view, and how its text is aligned.
-namespace Autodesk.Revit.DB
-{
-    public class TextNote : Element
-    {
-        private string m_text = "";
 // Stand-in for the CAD program's API: text notes, placed at a point of one view, with their
 // text, width, type and leaders.
 namespace Autodesk.Revit.DB
@@ -19,14 +13,6 @@ namespace Autodesk.Revit.DB
             set { Document?.CheckModifiable(); m_text = value; }
         }
 
-        public double Width { get; set; }
-        public TextAlignFlags Alignment { get; set; }
-    }
-
-    [System.Flags]
-    public enum TextAlignFlags
-    {
-        TEF_ALIGN_LEFT = 0, TEF_ALIGN_TOP = 0, TEF_ALIGN_RIGHT = 0x2, TEF_ALIGN_CENTER = 0x4, TEF_ALIGN_BOTTOM = 0x8, TEF_ALIGN_MIDDLE = 0x10
         /// <summary>The insertion point: the note's location.</summary>
         public XYZ Coord
         {

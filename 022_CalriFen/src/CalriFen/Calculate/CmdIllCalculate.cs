@@ -10,6 +10,7 @@ namespace CalriFen.Calculate
     using Autodesk.Revit.DB.Architecture;
     using Autodesk.Revit.DB.Mechanical;
     using global::Assist;
+    using SpaceFilter = global::Assist.SpaceFilter;
     using CalriFen.Task;
     using WelviVio.Revit.Electric;
 

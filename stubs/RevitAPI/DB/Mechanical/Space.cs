@@ -1,8 +1,3 @@
-// Stand-in for the CAD program's API: an MEP space (a spatial element on a level).
-namespace Autodesk.Revit.DB.Mechanical
-{
-    public partial class Space : SpatialElement
-    {
 // Stand-in for the CAD program's API: an MEP space, a spatial element whose values are its parameters.
 // The stand-in's way to give a space its boundary is BoundaryLoops (closed loops of segments, each
 // with the element that bounds it).
@@ -12,7 +7,7 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Mechanical
 {
-    public class Space : SpatialElement
+    public partial class Space : SpatialElement
     {
         public List<IList<BoundarySegment>> BoundaryLoops { get; } = new List<IList<BoundarySegment>>();
 
