@@ -193,6 +193,8 @@ namespace WelviVio.Tests
             Assert.Equal(1000 / 0.09290304, office.get_Parameter(new Guid("3239cf8a-9866-5a90-bb8b-6c2281cb10f1")).AsDouble(), 6);
             Assert.Equal(14, office.get_Parameter(new Guid("abbe5958-0161-582e-ab8a-c68fbbafc04f")).AsInteger());
             Assert.Equal(1500 / 0.09290304, office.get_Parameter(new Guid("f3f6144c-8980-5e13-93d1-cbd39bd8c76a")).AsDouble(), 6);
+            // The summer design temperature of the room's parameters, 26 °C, in kelvin.
+            Assert.Equal(299.15, office.get_Parameter(new Guid("46deebcc-de8d-595b-9d33-fc369ddaa77e")).AsDouble(), 9);
             Assert.False(DatabaseBinding.DataChanged);
             TextNote note = (TextNote)doc.GetElement(new ElementId(office.get_Parameter(SpaceSharedParameters.AnnotateParamName).AsInteger()));
             Assert.Equal(doc.ActiveView.Id, note.OwnerViewId);
@@ -204,7 +206,10 @@ namespace WelviVio.Tests
         public void Import_FailsForAFileOfAnotherProject_AndRecordsChangedConstructions()
         {
             Document doc = OfficeModel(out Space office, out Wall south);
+            Transaction transaction = new Transaction(doc, "delete");
+            transaction.Start();
             doc.Delete(office.Id);
+            transaction.Commit();
             UIApplication uiApp = TestHost.Open(doc);
             SpaceAttributeFile attributes = new SpaceAttributeFile();
             attributes.Load(HcUtils.SpaceParametersFile);
