@@ -10,19 +10,20 @@ using Autodesk.Revit.DB.Structure;
 
 using CydaRio.Assist;
 using CydaRioKernel;
+using CydaRio.LeadToLeader;
 
 namespace CydaRio.BalAndStepModule
 {
     [TransactionAttribute(TransactionMode.Manual)]
     [RegenerationAttribute(RegenerationOption.Manual)]
     [JournalingAttribute(JournalingMode.NoCommandData)]
-    public class CreateBalcony : HYCommandManual
+    public class CreateBalcony : global::Assist.HYCommandManual
     {
         /// <summary>
         /// Cached for the process lifetime. It is set from the Revit main window handle on the
         /// first run only and reused as the owner of the modeless form.
         /// </summary>
-        public static WindowHandle _hWndRevit = null;
+        public static HYTools.WindowHandle _hWndRevit = null;
         [System.Runtime.InteropServices.DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern int SendMessage(System.IntPtr hwnd, int wMsg, System.IntPtr wParam, System.IntPtr lParam);
         /// <summary>
@@ -40,7 +41,7 @@ namespace CydaRio.BalAndStepModule
                 Process currentProcess = System.Diagnostics.Process.GetCurrentProcess();
                 IntPtr hWndRevit = currentProcess.MainWindowHandle;
 
-                _hWndRevit = new WindowHandle(hWndRevit);
+                _hWndRevit = new HYTools.WindowHandle(hWndRevit);
             }
             Autodesk.Revit.DB.View doView = doc.ActiveView;
             Level level = doView.GenLevel;
@@ -87,12 +88,12 @@ namespace CydaRio.BalAndStepModule
 
                 // Form values are in Revit internal feet; they are converted to millimetres only
                 // for these minimum checks.
-                if (Assist.AssistFunc.feetToMM(createBalconyForm.wallHeight) < 100.0)
+                if (global::Assist.AssistFunc.feetToMM(createBalconyForm.wallHeight) < 100.0)
                 {
                     MessageBox.Show("栏板高度最低为“100”");
                     trans.RollBack();
                 }
-                else if (Assist.AssistFunc.feetToMM(createBalconyForm.outDistince) < 500.0)
+                else if (global::Assist.AssistFunc.feetToMM(createBalconyForm.outDistince) < 500.0)
                 {
                     MessageBox.Show("伸出距离最少为“500”");
                     trans.RollBack();

@@ -13,7 +13,7 @@ namespace CydaRio.BalAndStepModule
     //创建台阶
     [Journaling(JournalingMode.UsingCommandData)]
     [Transaction(TransactionMode.Manual), Regeneration(RegenerationOption.Manual)]
-    public class CreateStairStep : HYCommandManual
+    public class CreateStairStep : global::Assist.HYCommandManual
     {
         /// <summary>
         /// Allowed only in floor plan views; other views report and fail before the designer

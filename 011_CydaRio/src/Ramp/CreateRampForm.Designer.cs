@@ -17,14 +17,14 @@ namespace CydaRio.Ramp
         {
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             this.label1 = new System.Windows.Forms.Label();
-            this.cmbBoardStyle = new Assist.HYComboBox();
+            this.cmbBoardStyle = new global::Assist.HYComboBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.label5 = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.tbBottomElevation = new System.Windows.Forms.TextBox();
             this.tbTopElevation = new System.Windows.Forms.TextBox();
-            this.cmbBottomLevel = new Assist.HYComboBox();
-            this.cmbTopLevel = new Assist.HYComboBox();
+            this.cmbBottomLevel = new global::Assist.HYComboBox();
+            this.cmbTopLevel = new global::Assist.HYComboBox();
             this.label3 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
@@ -482,14 +482,14 @@ namespace CydaRio.Ramp
         }
 
         private System.Windows.Forms.Label label1;
-        private Assist.HYComboBox cmbBoardStyle;
+        private global::Assist.HYComboBox cmbBoardStyle;
         private System.Windows.Forms.GroupBox groupBox1;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.TextBox tbBottomElevation;
         private System.Windows.Forms.TextBox tbTopElevation;
-        private Assist.HYComboBox cmbBottomLevel;
-        private Assist.HYComboBox cmbTopLevel;
+        private global::Assist.HYComboBox cmbBottomLevel;
+        private global::Assist.HYComboBox cmbTopLevel;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.GroupBox groupBox2;

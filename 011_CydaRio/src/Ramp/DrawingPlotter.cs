@@ -5,7 +5,7 @@ namespace CydaRio.Ramp
     using System;
     using System.Collections.Generic;
     using Autodesk.Revit.DB;
-    using AutoAndUTils = CydaRio.Ramp.Utils.Geometry;
+    using AutoAndUTils = TableTools.Utilities.Geometry;
     using System.Drawing;
     using System.Drawing.Drawing2D;
     using System.Windows.Forms;

@@ -6,10 +6,12 @@ using System.IO;
 using Autodesk.Revit.UI;
 using CydaRio.BalAndStepModule.CreateFootstep.Utils;
 using Winform = System.Windows.Forms;
-using Assist = CydaRio.BalAndStepModule.CreateFootstep.Assist;
+using Geometry = CydaRio.Ramp.Utils.Geometry;
 
 namespace CydaRio.BalAndStepModule.CreateFootstep
 {
+    using Assist = global::Assist;
+
     public partial class CreateFootstepForm : Form
     {
         /// <summary>

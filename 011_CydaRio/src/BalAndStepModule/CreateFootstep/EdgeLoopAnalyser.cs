@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using CydaRio.BalAndStepModule.CreateFootstep.Utils.Generics;
 using CydaRio.BalAndStepModule.CreateFootstep.Utils;
+using Geometry = CydaRio.Ramp.Utils.Geometry;
 
 namespace CydaRio.BalAndStepModule.CreateFootstep
 {

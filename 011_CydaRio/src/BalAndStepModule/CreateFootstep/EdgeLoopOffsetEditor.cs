@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.ApplicationServices;
 using CydaRio.BalAndStepModule.CreateFootstep.Utils;
+using Geometry = CydaRio.Ramp.Utils.Geometry;
 
 namespace CydaRio.BalAndStepModule.CreateFootstep
 {

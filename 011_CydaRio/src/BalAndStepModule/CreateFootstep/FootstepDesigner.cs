@@ -8,6 +8,7 @@ using Autodesk.Revit.UI.Selection;
 using Assist;
 using CydaRio;
 using CydaRio.BalAndStepModule.CreateFootstep.Utils;
+using Geometry = CydaRio.Ramp.Utils.Geometry;
 
 
 namespace CydaRio.BalAndStepModule.CreateFootstep

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.DB.Analysis;
 using CydaRio.BalAndStepModule.CreateFootstep.Utils;
+using Geometry = CydaRio.Ramp.Utils.Geometry;
 
 
 namespace CydaRio.BalAndStepModule.CreateFootstep
@@ -188,7 +188,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 // dimensioning.
                 opt.ComputeReferences = true;
                 opt.View = view;
-                GeometryObjectArray geometryObjects = Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(opt));
+                GeometryObjectArray geometryObjects = global::Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(opt));
                 foreach (GeometryObject geometryObj in geometryObjects)
                 {
                     // If the geometry holds several solids, only the faces of the last one are

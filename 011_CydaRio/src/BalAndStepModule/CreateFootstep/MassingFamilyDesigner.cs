@@ -5,8 +5,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Creation;
 using System.Windows.Forms;
-using CydaRio.BalAndStepModule.FamilyCreate;
-using CydaRio.BalAndStepModule.UI;
 using System.IO;
 
 namespace CydaRio.BalAndStepModule.CreateFootstep
@@ -151,7 +149,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
         /// <returns>返回执行生成结果</returns>
         private Result OpenAndActiveFamilyTemplateDocument(ref string message)
         {
-            string templatePath = Assist.AssistFunc.GetAppRootPath();
+            string templatePath = global::Assist.AssistFunc.GetAppRootPath();
             string revitVersion = m_Revit.Application.Application.VersionNumber;
 
             // Only versions 2012 to 2014 have a template; any other version throws instead of
@@ -198,7 +196,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 System.IO.File.Delete(familyFilePath);
             }
 
-            Assist.RevitVersionFuncs.SaveAs(m_FamilyDocument, familyFilePath);
+            global::Assist.RevitVersionFuncs.SaveAs(m_FamilyDocument, familyFilePath);
 
             m_FamilyDocument.Close(true);
 
