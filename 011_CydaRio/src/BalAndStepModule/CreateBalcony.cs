@@ -183,16 +183,16 @@ namespace CydaRio.BalAndStepModule
                                 // gets only the front wall ln3.
                                 if (createBalconyForm.BalconyType == "凸阳台")
                                 {
-                                    Autodesk.Revit.DB.Wall balconyWall1 = RevitVersionFuncs.NewWall(doc, ln2, wallType, level, createBalconyForm.wallHeight, createBalconyForm.levelElevation, true, true);
-                                    Autodesk.Revit.DB.Wall balconyWall2 = RevitVersionFuncs.NewWall(doc, ln3, wallType, level, createBalconyForm.wallHeight, createBalconyForm.levelElevation, true, true);
-                                    Autodesk.Revit.DB.Wall balconyWall3 = RevitVersionFuncs.NewWall(doc, ln4, wallType, level, createBalconyForm.wallHeight, createBalconyForm.levelElevation, true, true);
+                                    Autodesk.Revit.DB.Wall balconyWall1 = global::Assist.RevitVersionFuncs.NewWall(doc, ln2, wallType, level, createBalconyForm.wallHeight, createBalconyForm.levelElevation, true, true);
+                                    Autodesk.Revit.DB.Wall balconyWall2 = global::Assist.RevitVersionFuncs.NewWall(doc, ln3, wallType, level, createBalconyForm.wallHeight, createBalconyForm.levelElevation, true, true);
+                                    Autodesk.Revit.DB.Wall balconyWall3 = global::Assist.RevitVersionFuncs.NewWall(doc, ln4, wallType, level, createBalconyForm.wallHeight, createBalconyForm.levelElevation, true, true);
                                     baconyEles.Insert(balconyWall1);
                                     baconyEles.Insert(balconyWall2);
                                     baconyEles.Insert(balconyWall3);
                                 }
                                 else
                                 {
-                                    Autodesk.Revit.DB.Wall balconyWall4 = RevitVersionFuncs.NewWall(doc, ln3, wallType, level, createBalconyForm.wallHeight, 0, true, true);
+                                    Autodesk.Revit.DB.Wall balconyWall4 = global::Assist.RevitVersionFuncs.NewWall(doc, ln3, wallType, level, createBalconyForm.wallHeight, 0, true, true);
                                     baconyEles.Insert(balconyWall4);
                                 }
                                 ////创建过道
@@ -230,7 +230,7 @@ namespace CydaRio.BalAndStepModule
                         trans1.Start();
                         try
                         {
-                            RevitVersionFuncs.NewGroup(doc, baconyEles);
+                            global::Assist.RevitVersionFuncs.NewGroup(doc, baconyEles);
                             trans1.Commit();
                         }
                         catch (Exception)

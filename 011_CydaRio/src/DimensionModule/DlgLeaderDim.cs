@@ -24,6 +24,9 @@ namespace CydaRio.DimensionModule
         public string ckbfixAngleSelect;            //固定角度值
         public bool isCheckedShareLeader;           //多点共用引线 (共指定点)
         public bool isMorePointShareLine;           //多点共线
+        public string LineUpmaxLenth;               //线上文字最长行
+        public string LineDownmaxLent;              //线下文字最长行
+        public int lineUpRows;                      //线上文字行数
         #endregion
 
         public DlgLeaderDim()
@@ -51,6 +54,9 @@ namespace CydaRio.DimensionModule
             alignStyle = cboAlign.SelectedItem?.ToString();
             LineUpText = txtLineUp.Text;
             LineDownText = txtLineDown.Text;
+            LineUpmaxLenth = Helper.ReadTextMaxLenth(txtLineUp);
+            LineDownmaxLent = Helper.ReadTextMaxLenth(txtLineDown);
+            lineUpRows = txtLineUp.Lines.Length;
             ckbFixAngle = chkFixAngle.Checked;
             ckbfixAngleSelect = cboFixAngle.Text;
             isCheckedShareLeader = rdoShareLeader.Checked;

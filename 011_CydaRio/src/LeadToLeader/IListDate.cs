@@ -136,5 +136,11 @@ namespace CydaRio.LeadToLeader
             get { return arrowType; }
             set { arrowType = value; }
         }
+
+        /// <summary>The names of the project's wall types, which the balcony window lists.</summary>
+        public static List<string> WallTypeList { get; set; }
+
+        /// <summary>The names of the project's floor types, which the balcony window lists.</summary>
+        public static List<string> FloorTypeList { get; set; }
     }
 }

@@ -31,7 +31,7 @@ namespace CydaRio.LeadToLeader
         /// Static, so the handle found on the first run is reused on later runs while the add-in
         /// stays loaded.
         /// </summary>
-        public static WindowHandle _hWndRevit;
+        public static HYTools.WindowHandle _hWndRevit;
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
             //获得Revit窗口
@@ -43,7 +43,7 @@ namespace CydaRio.LeadToLeader
                 if (0 < processes.Length)
                 {
                     IntPtr HWND = processes[0].MainWindowHandle;//获取Revit窗口
-                    _hWndRevit = new WindowHandle(HWND);
+                    _hWndRevit = new HYTools.WindowHandle(HWND);
                 }
             }
             UIApplication uiapp = commandData.Application;
@@ -61,7 +61,7 @@ namespace CydaRio.LeadToLeader
             #region 隔线引出
             // The text types and arrow names are stored in IListDate before the form is
             // constructed.
-            IListDate.FontFamily = Helper.GetSystemFamilyElementList<TextNoteType>(document);//获得所有文字类型
+            DimensionModule.DimDate.FontFamily = Helper.GetSystemFamilyElementList<TextNoteType>(document);//获得所有文字类型
             FilteredElementCollector collector = new FilteredElementCollector(document);
             IList<Element> elements1 = collector.OfClass(typeof(ElementType)).ToElements();
             List<string> _ft = new List<string>();
@@ -74,8 +74,8 @@ namespace CydaRio.LeadToLeader
                     _ft.Add(item.Name);
                 }
             }
-            IListDate.ArrowType = _ft;
-            LeadToLeaderForm leadToLeaderForm = new LeadToLeaderForm();
+            DimensionModule.DimDate.ArrowType = _ft;
+            DimensionModule.DlgLeaderDim leadToLeaderForm = new DimensionModule.DlgLeaderDim();
             // The form is modeless, so the loop below keeps picking points while it stays open.
             leadToLeaderForm.Show(_hWndRevit);
             //Revit主窗口获得焦点
@@ -200,7 +200,7 @@ namespace CydaRio.LeadToLeader
 
                     }
 
-                    ElementType selectType = Helper.GetSelectType<ElementType>(document, leadToLeaderForm.arrowType);//获得选择的箭头样式
+                    ElementType selectType = Helper.GetSelectType<ElementType>(document, leadToLeaderForm.arrowType) as ElementType;//获得选择的箭头样式
                     XYZ y = null;
                     XYZ baseVec = null;
                     XYZ upVec = null;
@@ -233,7 +233,7 @@ namespace CydaRio.LeadToLeader
                     {
                         alignPoint = secondPoint;
                     }
-                    ElementType selectType2 = Helper.GetSelectType<TextNoteType>(document, leadToLeaderForm.fontType);//获得“TextNoteType”类型
+                    ElementType selectType2 = Helper.GetSelectType<TextNoteType>(document, leadToLeaderForm.fontType) as ElementType;//获得“TextNoteType”类型
                     XYZ tp = null;
                     XYZ tp2 = null;
                     byte[] bytes = null;

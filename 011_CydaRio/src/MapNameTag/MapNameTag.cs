@@ -4,7 +4,7 @@ using System;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using CydaRio.Kernel;
+using CydaRio.LeadToLeader;
 using System.Runtime.InteropServices;
 using TaskDialog = Autodesk.Revit.UI.TaskDialog;
 using System.Text;
@@ -19,7 +19,7 @@ namespace CydaRio.MapNameTag
     [Journaling(JournalingMode.UsingCommandData)]
     public class MapNameTag : IExternalCommand
     {
-        public static WindowHandle _hWndRevit;
+        public static HYTools.WindowHandle _hWndRevit;
         [DllImport("user32.dll", EntryPoint = "SendMessageA")]
         public static extern int SendMessage(IntPtr hwnd, int wMsg,
         IntPtr wParam, IntPtr lParam);
@@ -40,12 +40,12 @@ namespace CydaRio.MapNameTag
                 if (0 < processes.Length)
                 {
                     IntPtr pointer = processes[0].MainWindowHandle;
-                    _hWndRevit = new WindowHandle(pointer);
+                    _hWndRevit = new HYTools.WindowHandle(pointer);
                 }
             }
             // The text type list must be filled before the form is created.
-            IListDate.FontFamily = Helper.GetSystemFamilyElementList<TextNoteType>(doc);
-            MapNameTagForm MapNameTagWin = new MapNameTagForm();
+            DimensionModule.DimDate.FontFamily = Helper.GetSystemFamilyElementList<TextNoteType>(doc);
+            DimensionModule.DlgMapNameDim MapNameTagWin = new DimensionModule.DlgMapNameDim();
             MapNameTagWin.Show(_hWndRevit);
             const int WM_SYSCOMMAND = 0x0007;
             SendMessage(_hWndRevit.Handle, WM_SYSCOMMAND, IntPtr.Zero, IntPtr.Zero);

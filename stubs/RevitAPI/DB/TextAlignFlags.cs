@@ -13,5 +13,5 @@ namespace Autodesk.Revit.DB
 
     public enum TextNoteLeaderTypes { TNLT_ARC_L, TNLT_ARC_R, TNLT_STRAIGHT_L, TNLT_STRAIGHT_R }
 
-    public enum TextNoteLeaderStyles { TNLS_NONE, TNLS_LINE, TNLS_ARC, TNL_FREEFORM }
+    public enum TextNoteLeaderStyles { TNLS_NONE, TNLS_LINE, TNLS_ARC, TNL_FREEFORM, TNLS_TwoSegments }
 }

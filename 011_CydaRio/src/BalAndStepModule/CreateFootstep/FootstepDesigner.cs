@@ -832,7 +832,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                                             new XYZ(pt.X - sideLength, pt.Y - sideLength, 0));
                 perimeter.Append(line2);
 
-                View lView = this.m_Revit.Application.ActiveUIDocument.ActiveView;
+                Autodesk.Revit.DB.View lView = this.m_Revit.Application.ActiveUIDocument.ActiveView;
                 DetailCurveArray detailLinecurves = this.m_Revit.Application.ActiveUIDocument.Document.Create.NewDetailCurveArray(lView, perimeter);
                 foreach (DetailCurve dc in detailLinecurves)
                 {
@@ -897,7 +897,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             Line arrow3 = Line.get_Bound(PTMiddle, PTMiddle + leftOffset);
             arrows.Append(arrow3);
 
-            View lView = this.m_Revit.Application.ActiveUIDocument.ActiveView;
+            Autodesk.Revit.DB.View lView = this.m_Revit.Application.ActiveUIDocument.ActiveView;
             DetailCurveArray detailLinecurves = this.m_Revit.Application.ActiveUIDocument.Document.Create.NewDetailCurveArray(lView, arrows);
 
             List<ElementId> lstIds = new List<ElementId>();

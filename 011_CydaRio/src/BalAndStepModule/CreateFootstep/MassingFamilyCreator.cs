@@ -19,7 +19,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
         protected Document m_FamilyDocument;
         protected ElementId m_MaterialId;
         protected Autodesk.Revit.ApplicationServices.Application m_RevitApp;
-        protected FamilyItemFactory m_FamilyItemFactory;
+        protected Autodesk.Revit.Creation.FamilyItemFactory m_FamilyItemFactory;
 
         // view
         protected View m_FrontView;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
@@ -94,6 +96,16 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             }
 
             return skp;
+        }
+        #endregion
+
+        #region 获取文档中某类的全部元素
+        /// <summary>
+        /// 获取文档中某类的全部元素
+        /// </summary>
+        public static List<T> GetElements<T>(Document doc) where T : Element
+        {
+            return new FilteredElementCollector(doc).OfClass(typeof(T)).Cast<T>().ToList();
         }
         #endregion
 

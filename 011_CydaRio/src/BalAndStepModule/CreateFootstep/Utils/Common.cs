@@ -52,7 +52,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep.Utils
                 }
             }
             //排序
-            lstLevel.Sort(new LevelComparer());
+            lstLevel.Sort(new BraleZa.LevelComparer());
             return lstLevel;
         }
 
