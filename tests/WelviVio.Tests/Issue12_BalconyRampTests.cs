@@ -1,0 +1,102 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Xunit;
+using View = Autodesk.Revit.DB.View;
+
+namespace WelviVio.Tests
+{
+    /// <summary>
+    /// Part 011, balconies, stair steps, ramps, leaders, map name tags and room numbering: each
+    /// command run from its ribbon class on a stand-in plan, its modeless window opening on its
+    /// defaults, with the picks given.
+    /// </summary>
+    public class Issue12_BalconyRampTests
+    {
+        private static readonly System.Windows.Forms.Form HostWindow = new System.Windows.Forms.Form();
+
+        /// <summary>A plan view of level 1F (at 0), a 200 mm wall type, a floor type and a 3.5 mm text type.</summary>
+        private static Document Plan()
+        {
+            Document doc = new Document();
+            Level level = (Level)doc.AddElement(new Level { Name = "1F", Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Levels) });
+            doc.ActiveView = (View)doc.AddElement(new ViewPlan { Name = "一层平面图", GenLevel = level, SketchPlane = new SketchPlane(), ViewType = ViewType.FloorPlan });
+            WallType wallType = new WallType { Name = "栏板 200" };
+            wallType.Width = 200 / 304.8;
+            doc.AddElement(wallType);
+            doc.AddElement(new FloorType { Name = "楼板 120" });
+            TextNoteType textType = new TextNoteType { Name = "3.5mm 仿宋" };
+            textType.AddParameter("Text Size", StorageType.Double, 3.5 / 304.8, BuiltInParameter.TEXT_SIZE);
+            textType.AddParameter("Width Factor", StorageType.Double, 0.7, BuiltInParameter.TEXT_WIDTH_SCALE);
+            textType.AddParameter("Leader Arrowhead", StorageType.ElementId, ElementId.InvalidElementId, BuiltInParameter.LEADER_ARROWHEAD);
+            textType.AddParameter("Line Spacing", StorageType.Double, 0.01, BuiltInParameter.TEXT_LINE_SPACING);
+            doc.AddElement(textType);
+            return doc;
+        }
+
+        private static void Run(IExternalCommand command, Document doc, params object[] picks)
+        {
+            string message;
+            Result result = TestHost.Run(command, doc, out message, picks);
+            Assert.True(result == Result.Succeeded, command.GetType().Name + ": " + result + " " + message);
+        }
+
+        private static void AssertPoint(XYZ expected, XYZ actual)
+        {
+            Assert.True(expected.IsAlmostEqualTo(actual, 1e-6), "expected " + expected + ", got " + actual);
+        }
+
+        [Fact]
+        public void CreateBalcony_ProjectingBalconyGetsThreeRailWallsAndAFloorOutToThePickedSideInOneGroup()
+        {
+            CydaRio.BalAndStepModule.CreateBalcony._hWndRevit = new HYTools.WindowHandle(HostWindow.Handle);
+            Document doc = Plan();
+
+            // The edge from (0,0) to (10,0), the balcony on the +Y side; then Esc.
+            Run(new CydaRio.BalAndStepModule.CreateBalcony(), doc, new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(5, 3, 0));
+
+            Wall[] walls = doc.Elements.OfType<Wall>().ToArray();
+            Assert.Equal(3, walls.Length);
+            double outDistance = 1500 / 304.8, halfWidth = 100 / 304.8;
+            // The front rail's centre line runs 1400 mm out, between the side rails' centre lines.
+            Line front = (Line)((LocationCurve)walls[1].Location).Curve;
+            AssertPoint(new XYZ(10 - halfWidth, outDistance - halfWidth, 0), front.get_EndPoint(0));
+            AssertPoint(new XYZ(halfWidth, outDistance - halfWidth, 0), front.get_EndPoint(1));
+            Floor floor = doc.Elements.OfType<Floor>().Single();
+            Group group = doc.Elements.OfType<Group>().Single();
+            Assert.Equal(walls.Select(w => w.Id).Concat(new[] { floor.Id }).OrderBy(id => id.IntegerValue), group.GetMemberIds().OrderBy(id => id.IntegerValue));
+        }
+
+        [Fact]
+        public void LeadToLeader_DrawsALeaderNoteFromTheFirstPickWithItsElbowAtTheSecondAndItsTextAboveTheThird()
+        {
+            CydaRio.LeadToLeader.LeadToLeader._hWndRevit = new HYTools.WindowHandle(HostWindow.Handle);
+            Document doc = Plan();
+            ElementType arrow = new ElementType { Name = "实心箭头 30度", FamilyName = "箭头" };
+            doc.AddElement(arrow);
+
+            Run(new CydaRio.LeadToLeader.LeadToLeader(), doc, new XYZ(1, 1, 0), new XYZ(4, 3, 0), new XYZ(7, 3, 0));
+
+            TextNote note = doc.Elements.OfType<TextNote>().Single();
+            AssertPoint(new XYZ(1, 1, 0), note.Leaders[0].End);
+            AssertPoint(new XYZ(4, 3, 0), note.Leaders[0].Elbow);
+            AssertPoint(new XYZ(7, 3.8, 0), note.Coord);
+            Assert.Equal(arrow.Id, note.TextNoteType.get_Parameter(BuiltInParameter.LEADER_ARROWHEAD).AsElementId());
+            // The model line shown while the third point was picked is gone.
+            Assert.Empty(doc.Elements.OfType<ModelCurve>());
+        }
+
+        [Fact]
+        public void MapNameTag_WithNoTitlePlacesNothingAndEndsOnEsc()
+        {
+            System.IO.File.Delete(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dmnd.dat"));
+            CydaRio.MapNameTag.MapNameTag._hWndRevit = new HYTools.WindowHandle(HostWindow.Handle);
+            Document doc = Plan();
+
+            Run(new CydaRio.MapNameTag.MapNameTag(), doc, new XYZ(10, 10, 0));
+
+            Assert.Empty(doc.Elements.OfType<TextNote>());
+            Assert.Empty(doc.Elements.OfType<DetailCurve>());
+        }
+    }
+}
