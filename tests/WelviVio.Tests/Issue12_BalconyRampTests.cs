@@ -98,5 +98,31 @@ namespace WelviVio.Tests
             Assert.Empty(doc.Elements.OfType<TextNote>());
             Assert.Empty(doc.Elements.OfType<DetailCurve>());
         }
+
+        [Fact]
+        public void FootstepDesigner_OneSideRectangleStepIsAnExtrudedFamilyOfOneLayerPerStepPlacedAtTheLoopsFirstPoint()
+        {
+            Document doc = Plan();
+            ExternalCommandData data = new ExternalCommandData(TestHost.Open(doc));
+            CydaRio.BalAndStepModule.CreateFootstep.FootstepDesigner designer = new CydaRio.BalAndStepModule.CreateFootstep.FootstepDesigner(data);
+            // The reference edge from (2,1) to (12,1), the platform on its +Y side: what the step
+            // window's one-side rectangle button runs (1.5 m platform, 3 steps of 300 x 150 mm).
+            foreach (XYZ pick in new[] { new XYZ(2, 1, 0), new XYZ(12, 1, 0), new XYZ(7, 4, 0) }) Autodesk.Revit.UI.Selection.Selection.Picks.Enqueue(pick);
+            object[] arguments = { 0.0, true, 1500 / 304.8, 3, 300 / 304.8, 150 / 304.8, "" };
+
+            bool created = (bool)typeof(CydaRio.BalAndStepModule.CreateFootstep.FootstepDesigner)
+                .GetMethod("CreateRectOneSideFootstep", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(designer, arguments);
+
+            Assert.True(created, (string)arguments[6]);
+            FamilyInstance step = doc.Elements.OfType<FamilyInstance>().Single();
+            Assert.Equal("type1", step.Symbol.Name);
+            Assert.StartsWith("JalvaRio", step.Symbol.Family.Name);
+            // The outline is walked from the reference edge's start, so its first edge runs back from the edge's end.
+            AssertPoint(new XYZ(12, 1, 0), ((LocationPoint)step.Location).Point);
+            Document family = ModelFile.Load(System.IO.Path.Combine(System.IO.Path.GetTempPath(), step.Symbol.Family.Name + ".rfa"));
+            Assert.Equal(3, family.Elements.OfType<Extrusion>().Count());
+            Assert.Single(family.Elements.OfType<GeomCombination>());
+        }
     }
 }

@@ -23,6 +23,7 @@ namespace Autodesk.Revit.DB
             Family loaded = source.Elements.OfType<Family>().First();
             family = (Family)loaded.Duplicate();
             family.Name = name;
+            family.FamilyCategory = family.FamilyCategory ?? loaded.Category;
             Add(family);
             foreach (FamilySymbol symbol in source.Elements.OfType<FamilySymbol>().ToList())
             {
