@@ -124,5 +124,25 @@ namespace WelviVio.Tests
             Assert.Equal(3, family.Elements.OfType<Extrusion>().Count());
             Assert.Single(family.Elements.OfType<GeomCombination>());
         }
+
+        [Fact]
+        public void CmdPickNumberRoom_MakesTheRoomOfThePickedRegionAndTagsItWithTheNumber()
+        {
+            CydaRio.NumberRoom.CmdPickNumberRoom._hWndRevit = new HYTools.WindowHandle(HostWindow.Handle);
+            Document doc = Plan();
+            XYZ[] corners = { new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(10, 10, 0), new XYZ(0, 10, 0) };
+            for (int i = 0; i < 4; i++)
+            {
+                doc.AddElement(new Wall { LevelId = doc.ActiveView.GenLevel.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls), Location = new LocationCurve(Line.CreateBound(corners[i], corners[(i + 1) % 4])) });
+            }
+
+            Run(new CydaRio.NumberRoom.CmdPickNumberRoom(), doc, new XYZ(5, 5, 0));
+
+            Autodesk.Revit.DB.Architecture.Room room = doc.Elements.OfType<Autodesk.Revit.DB.Architecture.Room>().Single();
+            Assert.Equal("1", room.get_Parameter(BuiltInParameter.ROOM_NAME).AsString());
+            Autodesk.Revit.DB.Architecture.RoomTag tag = doc.Elements.OfType<Autodesk.Revit.DB.Architecture.RoomTag>().Single();
+            Assert.Same(room, tag.Room);
+            Assert.Equal(doc.ActiveView.Id, tag.OwnerViewId);
+        }
     }
 }

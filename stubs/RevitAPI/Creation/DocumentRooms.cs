@@ -1,5 +1,5 @@
-// Stand-in for the CAD program's API: creation of rooms, unplaced in a phase, then placed in a
-// plan circuit (at its centre, on its level, with its area).
+// Stand-in for the CAD program's API: creation of rooms (named 房间), unplaced in a phase, then placed in a
+// plan circuit (at its centre, on its level, with its area); a new one when none is given.
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 
@@ -11,12 +11,14 @@ namespace Autodesk.Revit.Creation
         {
             Room room = new Room { Category = Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Rooms) };
             room.AddParameter("Phase", StorageType.ElementId, phase?.Id ?? ElementId.InvalidElementId);
+            room.AddParameter("Name", StorageType.String, "房间", BuiltInParameter.ROOM_NAME);
             return Doc.Add(room);
         }
 
         public Room NewRoom(Room room, PlanCircuit circuit)
         {
             Doc.CheckModifiable();
+            room = room ?? NewRoom((Phase)null);
             if (circuit.IsRoomLocated) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The circuit already holds a room.");
             room.Location = new LocationPoint(circuit.Centre);
             room.Area = circuit.Area;
