@@ -1,15 +1,8 @@
-// Stand-in for the CAD program's API: a type of a family document, which the stand-in holds as
-// the document's FamilySymbol element (see FamilyManager.NewType and CurrentType).
+// Stand-in for the CAD program's API: a type of the family being edited. A family document of the
+// stand-in holds its types as FamilySymbols, and a type made through the manager is one of them.
 namespace Autodesk.Revit.DB
 {
-    public class FamilyType
+    public class FamilyType : FamilySymbol
     {
-        private readonly FamilySymbol m_symbol;
-        private FamilyType(FamilySymbol symbol) { m_symbol = symbol; }
-
-        public string Name { get { return m_symbol.Name; } }
-
-        public static implicit operator FamilyType(FamilySymbol symbol) { return symbol == null ? null : new FamilyType(symbol); }
-        public static implicit operator FamilySymbol(FamilyType type) { return type == null ? null : type.m_symbol; }
     }
 }

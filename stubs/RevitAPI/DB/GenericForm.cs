@@ -3,6 +3,5 @@ namespace Autodesk.Revit.DB
 {
     public class GenericForm : CombinableElement
     {
-        public bool IsSolid { get; set; } = true;
     }
 }
