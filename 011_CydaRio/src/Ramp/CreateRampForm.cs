@@ -8,6 +8,7 @@ using CydaRio.Ramp.Utils;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using Assist;
+using Color = System.Drawing.Color;
 
 namespace CydaRio.Ramp
 {

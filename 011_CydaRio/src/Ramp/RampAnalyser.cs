@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using CydaRio.Ramp.Utils;
 using CydaRio.Ramp.Utils.Generics;
+using XYZComparer = CydaRio.BalAndStepModule.CreateFootstep.Utils.XYZComparer;
 
 
 namespace CydaRio.Ramp
@@ -274,7 +275,7 @@ namespace CydaRio.Ramp
                 KeyValuePair<XYZ, double> keyValuePair = elevationMap[index];
                 // Elevations are converted from Revit's internal feet to millimetres, while the
                 // points stay in internal units.
-                firstElevation = Assist.AssistFunc.feetToMM(keyValuePair.Value);
+                firstElevation = global::Assist.AssistFunc.feetToMM(keyValuePair.Value);
             }
 
             // If either end of the whole path has no recorded elevation, an empty list is
@@ -288,7 +289,7 @@ namespace CydaRio.Ramp
             if (index != -1)
             {
                 KeyValuePair<XYZ, double> keyValuePair = elevationMap[index];
-                lastElevation = Assist.AssistFunc.feetToMM(keyValuePair.Value);
+                lastElevation = global::Assist.AssistFunc.feetToMM(keyValuePair.Value);
             }
 
             if (index == -1)
@@ -320,12 +321,12 @@ namespace CydaRio.Ramp
                 if (index != -1)
                 {
                     KeyValuePair<XYZ, double> keyValuePair = elevationMap[index];
-                    startPointElevation = Assist.AssistFunc.feetToMM(keyValuePair.Value);
+                    startPointElevation = global::Assist.AssistFunc.feetToMM(keyValuePair.Value);
 
                     index = elevationMap.FindIndex(s2 => IsEqualWidth2dPoint(s2.Key, endPoint));
                     if (index != -1)
                     {
-                        endPointElevation = Assist.AssistFunc.feetToMM(elevationMap[index].Value);
+                        endPointElevation = global::Assist.AssistFunc.feetToMM(elevationMap[index].Value);
                         double startWidth = 0;
                         double endWidth = 0;
                         // Width lists are indexed from the low end of the ramp. When the path
@@ -364,7 +365,7 @@ namespace CydaRio.Ramp
             op.ComputeReferences = true;
             op.DetailLevel = ViewDetailLevel.Medium;
             GeometryElement geometry = floor.get_Geometry(op);
-            var geometryObjectArray = Assist.RevitVersionFuncs.GetGeometryObjectArray(geometry);
+            var geometryObjectArray = global::Assist.RevitVersionFuncs.GetGeometryObjectArray(geometry);
             foreach (GeometryObject geometryObject in geometryObjectArray)
             {
                 var solid = geometryObject as Solid;

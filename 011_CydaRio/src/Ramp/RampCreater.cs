@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Forms;
 
 using CydaRio.Ramp.Utils;
+using Common = CydaRio.BalAndStepModule.CreateFootstep.Utils.Common;
 
 namespace CydaRio.Ramp
 {
@@ -68,8 +69,8 @@ namespace CydaRio.Ramp
                     rightWidthList.Insert(0, segmentDataList[thrLine.RefObjectIndex].RightWidth);
                 }
 
-                double startZ = Assist.AssistFunc.mmToFeet(segmentDataList[n].StartElevation);
-                double endZ = Assist.AssistFunc.mmToFeet(segmentDataList[n].EndElevation);
+                double startZ = global::Assist.AssistFunc.mmToFeet(segmentDataList[n].StartElevation);
+                double endZ = global::Assist.AssistFunc.mmToFeet(segmentDataList[n].EndElevation);
 
                 XYZ leftStartPoint = thrLine.LeftLine.get_EndPoint(0);
                 XYZ rightStartPoint = thrLine.RightLine.get_EndPoint(0);
@@ -272,8 +273,8 @@ namespace CydaRio.Ramp
             List<Autodesk.Revit.DB.Curve> ListCurve = new List<Autodesk.Revit.DB.Curve>();
             foreach (SegmentData data in segmentDataList)
             {
-                listData1.Add(Assist.AssistFunc.mmToFeet(data.LeftWidth));
-                listData2.Add(Assist.AssistFunc.mmToFeet(data.RightWidth));
+                listData1.Add(global::Assist.AssistFunc.mmToFeet(data.LeftWidth));
+                listData2.Add(global::Assist.AssistFunc.mmToFeet(data.RightWidth));
                 ListCurve.Add(data.GetCurve(m_Revit.Application.Application.Create));
             }
             DoubleLineCliper pDoubleLine = new DoubleLineCliper(m_Revit.Application.Application);

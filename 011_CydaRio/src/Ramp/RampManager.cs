@@ -11,6 +11,7 @@ using Autodesk.Revit.Attributes;
 
 using CydaRio.Ramp;
 using CydaRio.Ramp.Utils;
+using Common = CydaRio.BalAndStepModule.CreateFootstep.Utils.Common;
 using Autodesk.Revit.UI.Events;
 
 namespace CydaRio.Ramp
@@ -69,7 +70,7 @@ namespace CydaRio.Ramp
                     Level l = e as Level;
                     // Elevations come back in metres: feet are turned into millimetres, then
                     // divided by 1000. A level at 11.48 ft gives about 3.5.
-                    levelsEv.Add(Assist.AssistFunc.feetToMM(l.Elevation) / 1000.00);
+                    levelsEv.Add(global::Assist.AssistFunc.feetToMM(l.Elevation) / 1000.00);
                 }
 
                 return levelsEv;
