@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -143,6 +144,46 @@ namespace WelviVio.Tests
             Autodesk.Revit.DB.Architecture.RoomTag tag = doc.Elements.OfType<Autodesk.Revit.DB.Architecture.RoomTag>().Single();
             Assert.Same(room, tag.Room);
             Assert.Equal(doc.ActiveView.Id, tag.OwnerViewId);
+        }
+
+        [Fact]
+        public void RampCreater_MakesTheRampAsTwoHalvesEachSlopedByItsShapePointsAndKeepingItsWidths()
+        {
+            Document doc = Plan();
+            FloorType floorType = doc.Elements.OfType<FloorType>().Single();
+            ExternalCommandData data = new ExternalCommandData(TestHost.Open(doc));
+            // What the ramp window's OK hands on: one straight segment 20 ft along X, rising from 0
+            // to 1000 mm, 1500 mm each side of its centre line.
+            List<CydaRio.Ramp.SegmentData> segments = new List<CydaRio.Ramp.SegmentData>
+            {
+                new CydaRio.Ramp.SegmentData(new XYZ(0, 0, 0), new XYZ(20, 0, 0), 0, 0, 1000, 1500, 1500)
+            };
+            bool created;
+            using (Transaction transaction = new Transaction(doc, "ramp"))
+            {
+                transaction.Start();
+                created = new CydaRio.Ramp.RampCreater(data).CreateFloorBySegementDataList(segments, floorType);
+                transaction.Commit();
+            }
+
+            Assert.True(created);
+            Floor[] halves = doc.Elements.OfType<Floor>().ToArray();
+            Assert.Equal(2, halves.Length);
+            double width = 1500 / 304.8, top = System.Math.Round(1000 / 304.8, 6);
+            BoundingBoxXYZ left = halves[0].get_BoundingBox(null), right = halves[1].get_BoundingBox(null);
+            Assert.Equal(width, left.Max.Y, 6);
+            Assert.Equal(-width, right.Min.Y, 6);
+            // Each half's shape rises from the start edge at 0 to the end edge at 1000 mm.
+            Assert.Equal(new[] { 0.0, 0.0, top, top }, halves[0].SlabShapeEditor.Vertices.Select(v => System.Math.Round(v.Position.Z, 6)).OrderBy(z => z));
+            // The widths (mm) are kept on each half, for the ramp to be edited later.
+            Assert.All(halves, half => Assert.Equal(new[] { 1500.0 }, ReadWidths(half)));
+        }
+
+        private static List<double> ReadWidths(Floor ramp)
+        {
+            List<double> widths = new List<double>();
+            Assert.True(CydaRio.Ramp.ExtensibleStorageManager.ReadRampExtensibleStorage(ramp, ref widths));
+            return widths;
         }
     }
 }
