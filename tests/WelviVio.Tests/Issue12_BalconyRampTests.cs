@@ -185,5 +185,35 @@ namespace WelviVio.Tests
             Assert.True(CydaRio.Ramp.ExtensibleStorageManager.ReadRampExtensibleStorage(ramp, ref widths));
             return widths;
         }
+
+        [Fact]
+        public void DrawingKit_ExpandedViewUnfoldsTheRampAtThePickedPointWithItsSlopeAndDimensions()
+        {
+            Document doc = Plan();
+            DimensionType dimensionType = (DimensionType)doc.AddElement(new DimensionType { Name = "线性尺寸标注样式" });
+            TextNoteType textType = doc.Elements.OfType<TextNoteType>().Single();
+            // Two segments of 20 ft and 10 ft: up 1000 mm, then level.
+            List<CydaRio.Ramp.SegmentData> segments = new List<CydaRio.Ramp.SegmentData>
+            {
+                new CydaRio.Ramp.SegmentData(new XYZ(0, 0, 0), new XYZ(20, 0, 0), 0, 0, 1000, 1500, 1500),
+                new CydaRio.Ramp.SegmentData(new XYZ(20, 0, 0), new XYZ(20, 10, 0), 0, 1000, 1000, 1500, 1500)
+            };
+            List<ElementId> ids;
+            using (Transaction transaction = new Transaction(doc, "expanded view"))
+            {
+                transaction.Start();
+                ids = CydaRio.Ramp.DrawingKit.CreateExpandedView(segments, new XYZ(100, 50, 0), dimensionType, textType, 0, doc.Create, doc.ActiveView, true, true);
+                transaction.Commit();
+            }
+
+            Assert.Equal(ids.OrderBy(id => id.IntegerValue), doc.Elements.Select(e => e.Id).Where(id => ids.Contains(id)).OrderBy(id => id.IntegerValue));
+            Curve[] lines = doc.Elements.OfType<DetailCurve>().Select(c => ((LocationCurve)c.Location).Curve).ToArray();
+            double top = 1000 / 304.8;
+            Assert.Contains(lines, l => l.get_EndPoint(0).IsAlmostEqualTo(new XYZ(100, 50, 0)) && l.get_EndPoint(1).IsAlmostEqualTo(new XYZ(120, 50 + top, 0)));
+            Assert.Contains(lines, l => l.get_EndPoint(0).IsAlmostEqualTo(new XYZ(120, 50 + top, 0)) && l.get_EndPoint(1).IsAlmostEqualTo(new XYZ(130, 50 + top, 0)));
+            Assert.Equal(new[] { "i=16.4%", "i=0.0%", "0.000" }, doc.Elements.OfType<TextNote>().Select(n => n.Text));
+            // The lengths along the top (three ticks) and the height on the left.
+            Assert.Equal(new[] { 3, 2 }, doc.Elements.OfType<Dimension>().Select(d => d.References.Size));
+        }
     }
 }

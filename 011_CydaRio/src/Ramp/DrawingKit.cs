@@ -74,12 +74,12 @@ namespace CydaRio.Ramp
             bottomNote.TextNoteType = noteType;
             ids.Add(bottomNote.Id);
 
-            // Ticks at each segment's end: their references carry the dimensions of the
-            // lengths (along the top) and of the heights (on the left).
+            // Ticks up from each segment's end: their references carry the dimensions of the
+            // lengths along the top.
             List<DetailCurve> verticalTicks = new List<DetailCurve>();
             foreach (XYZ point in points)
             {
-                DetailCurve tick = creDoc.NewDetailCurve(view, Line.CreateBound(new XYZ(point.X, ptBase.Y, 0), point));
+                DetailCurve tick = creDoc.NewDetailCurve(view, Line.CreateBound(point, point + new XYZ(0, textHeight, 0)));
                 ids.Add(tick.Id);
                 verticalTicks.Add(tick);
             }
