@@ -16,23 +16,13 @@ namespace WelviVio.Tests
     {
         private static readonly System.Windows.Forms.Form HostWindow = new System.Windows.Forms.Form();
 
-        /// <summary>A plan view of level 1F (at 0), a 200 mm wall type, a floor type and a 3.5 mm text type.</summary>
+        /// <summary>
+        /// The host's model: a plan view of level 1F (at 0), a 200 mm wall type, a floor type, a
+        /// 3.5 mm text type and an arrowhead.
+        /// </summary>
         private static Document Plan()
         {
-            Document doc = new Document();
-            Level level = (Level)doc.AddElement(new Level { Name = "1F", Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Levels) });
-            doc.ActiveView = (View)doc.AddElement(new ViewPlan { Name = "一层平面图", GenLevel = level, SketchPlane = new SketchPlane(), ViewType = ViewType.FloorPlan });
-            WallType wallType = new WallType { Name = "栏板 200" };
-            wallType.Width = 200 / 304.8;
-            doc.AddElement(wallType);
-            doc.AddElement(new FloorType { Name = "楼板 120" });
-            TextNoteType textType = new TextNoteType { Name = "3.5mm 仿宋" };
-            textType.AddParameter("Text Size", StorageType.Double, 3.5 / 304.8, BuiltInParameter.TEXT_SIZE);
-            textType.AddParameter("Width Factor", StorageType.Double, 0.7, BuiltInParameter.TEXT_WIDTH_SCALE);
-            textType.AddParameter("Leader Arrowhead", StorageType.ElementId, ElementId.InvalidElementId, BuiltInParameter.LEADER_ARROWHEAD);
-            textType.AddParameter("Line Spacing", StorageType.Double, 0.01, BuiltInParameter.TEXT_LINE_SPACING);
-            doc.AddElement(textType);
-            return doc;
+            return ModelFile.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Issue12_BalconyRampTests).Assembly.Location), "Models", "Issue12_Balconies.model.xml"));
         }
 
         private static void Run(IExternalCommand command, Document doc, params object[] picks)
@@ -73,8 +63,7 @@ namespace WelviVio.Tests
         {
             CydaRio.LeadToLeader.LeadToLeader._hWndRevit = new HYTools.WindowHandle(HostWindow.Handle);
             Document doc = Plan();
-            ElementType arrow = new ElementType { Name = "实心箭头 30度", FamilyName = "箭头" };
-            doc.AddElement(arrow);
+            ElementType arrow = doc.Elements.OfType<ElementType>().Single(t => t.Name == "实心箭头 30度");
 
             Run(new CydaRio.LeadToLeader.LeadToLeader(), doc, new XYZ(1, 1, 0), new XYZ(4, 3, 0), new XYZ(7, 3, 0));
 
