@@ -7,6 +7,7 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Exceptions;
 using CydaRio.Assist;
+using Assist;
 using SolneRio.DataManager;
 using System.Collections;
 

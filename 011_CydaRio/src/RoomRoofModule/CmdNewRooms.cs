@@ -4,7 +4,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using CydaRio.Assist;
 using Autodesk.Revit.DB.Architecture;
-using HYRevitAPI;
+using Assist;
 using Autodesk.Revit.UI.Selection;
 using System.Windows.Forms;
 

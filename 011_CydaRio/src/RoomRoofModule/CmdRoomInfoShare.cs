@@ -8,7 +8,7 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 
 using CydaRio.Assist;
-using CydaRioKernel;
+
 using System.Xml.XPath;
 using System.Xml.Serialization;
 

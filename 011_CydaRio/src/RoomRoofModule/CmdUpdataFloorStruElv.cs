@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using CydaRio.Assist;
+using Assist;
 
 
 

@@ -7,7 +7,8 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using DBService;
 using Assist;
-using CydaRioKernel;
+using TextBox = System.Windows.Forms.TextBox;
+
 namespace CydaRio.RoomRoofModule
 {
 	public class DlgRoomInfo : Form

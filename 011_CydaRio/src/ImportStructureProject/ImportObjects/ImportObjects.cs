@@ -1,3 +1,4 @@
+using CydaRio.AxisModule;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB.Structure;

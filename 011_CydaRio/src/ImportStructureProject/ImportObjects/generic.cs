@@ -2,9 +2,9 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using DotNet;
+
 using CydaRio.Assist;
-using CydaRio.Model;
+
 
 
 using View = Autodesk.Revit.DB.View;
