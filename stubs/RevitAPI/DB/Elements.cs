@@ -52,7 +52,7 @@ namespace Autodesk.Revit.DB
 
     public enum WallKind { Unknown, Basic, Curtain, Stacked }
 
-    public class WallType : HostObjAttributes
+    public partial class WallType : HostObjAttributes
     {
         public double Width
         {
@@ -192,7 +192,7 @@ namespace Autodesk.Revit.DB
         public FloorType FloorType { get { return Document?.GetElement(TypeId) as FloorType; } }
     }
 
-    public class FloorType : HostObjAttributes { }
+    public partial class FloorType : HostObjAttributes { }
 
     public class SpatialElement : Element
     {
