@@ -13,12 +13,13 @@ CREATE TABLE tbEdge (Id INTEGER PRIMARY KEY AUTOINCREMENT, EdgeLoopId int NOT NU
 CREATE TABLE tbopening (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RacId int, ModelId int, EdgeLoopId int, OpeningType int);
 -- Openings to be cut where ducts, pipes and cable trays cross walls and floors (025's DbWallToBeOpened, DbFloorToBeOpened); sizes in mm, point in feet.
 CREATE TABLE tbOpeningToBeOpened (Id INTEGER PRIMARY KEY AUTOINCREMENT, Guid nvarchar(36) NOT NULL, ProjectId int NOT NULL, HostId int, PtX float, PtY float, PtZ float, SectionType int, Parameter1 float, Parameter2 float, BoxSectionType int, BoxParameter1 float, BoxParameter2 float, BoxParameter3 float, BoxParameter4 float, CutType int, HostType int, Level nvarchar(100), Status int NOT NULL DEFAULT 0, Remark nvarchar(200));
-CREATE TABLE tbBeam (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
-CREATE TABLE tbColumn (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
-CREATE TABLE tbStruWall (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
-CREATE TABLE tbSlab (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
+-- Members of the structure model to build in the architectural model (011's structure import): RacId names the old element there; points in feet.
+CREATE TABLE tbBeam (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RacId int, StartX float, StartY float, StartZ float, EndX float, EndY float, EndZ float, Bulge float, SectionType int, Parameter1 float, Parameter2 float);
+CREATE TABLE tbColumn (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RacId int, LocationX float, LocationY float, LocationZ float, Angle float, Height float, SectionType int, Parameter1 float, Parameter2 float);
+CREATE TABLE tbStruWall (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RacId int, StartX float, StartY float, StartZ float, EndX float, EndY float, EndZ float, Bulge float, Height float, Thick float);
+CREATE TABLE tbSlab (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RacId int, EdgeLoopId int, Thick float);
 CREATE TABLE tbDitch (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
-CREATE TABLE tbElementForRemove (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
+CREATE TABLE tbElementForRemove (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, ElementId int, Category int);
 
 INSERT INTO tbRight (Name) VALUES ('系统管理'), ('项目管理'), ('创建项目'), ('删除项目'), ('修改项目'), ('加入项目'), ('族库管理'), ('添加'), ('删除'), ('修改'), ('导入'), ('导出');
 INSERT INTO tbRole (Name, Description, RoleGroup) VALUES ('系统管理员', '全部权限', 'PM'), ('项目经理', '创建、修改、删除项目', 'PM'), ('工程师', '加入项目', 'PM');

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Autodesk.Revit.DB;
 using SolneRio.DataManager;
 
 namespace DBService
@@ -10,15 +11,29 @@ namespace DBService
     /// </summary>
     public class DbBeam : DbObject
     {
+        private SectionParameter mSectionParameter;
+
+        /// <summary>建筑模型中原构件的Id</summary>
+        public int RacId { get; private set; }
+        public XYZ StartPt { get; private set; }
+        public XYZ EndPt { get; private set; }
+        public double Bulge { get; private set; }
+        public SectionParameter SectionParameter { get { return mSectionParameter; } }
+
         public static List<DbBeam> GetByProject(DbProject project)
         {
             List<DbBeam> list = new List<DbBeam>();
-            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id FROM tbBeam WHERE ProjectId=@p0", project.Id);
+            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id,RacId,StartX,StartY,StartZ,EndX,EndY,EndZ,Bulge,SectionType,Parameter1,Parameter2 FROM tbBeam WHERE ProjectId=@p0", project.Id);
             foreach (DataRow row in table.Rows)
             {
                 DbBeam item = new DbBeam();
                 item.mId = Convert.ToInt32(row["Id"]);
                 item.mDatabase = project.Database;
+                item.RacId = Convert.ToInt32(row["RacId"]);
+                item.StartPt = new XYZ(Convert.ToDouble(row["StartX"]), Convert.ToDouble(row["StartY"]), Convert.ToDouble(row["StartZ"]));
+                item.EndPt = new XYZ(Convert.ToDouble(row["EndX"]), Convert.ToDouble(row["EndY"]), Convert.ToDouble(row["EndZ"]));
+                item.Bulge = Convert.ToDouble(row["Bulge"]);
+                item.mSectionParameter = Convert.ToInt32(row["SectionType"]) == (int)SectionType.SectionType_Rectang ? new SectionParameter(Convert.ToDouble(row["Parameter1"]), Convert.ToDouble(row["Parameter2"])) : new SectionParameter(Convert.ToDouble(row["Parameter1"]));
                 list.Add(item);
             }
             return list;

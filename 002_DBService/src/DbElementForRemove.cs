@@ -10,15 +10,21 @@ namespace DBService
     /// </summary>
     public class DbElementForRemove : DbObject
     {
+        /// <summary>待删除构件在建筑模型中的Id</summary>
+        public int ElementId { get; private set; }
+        public ElementCategory Category { get; private set; }
+
         public static List<DbElementForRemove> GetByProject(DbProject project)
         {
             List<DbElementForRemove> list = new List<DbElementForRemove>();
-            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id FROM tbElementForRemove WHERE ProjectId=@p0", project.Id);
+            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id,ElementId,Category FROM tbElementForRemove WHERE ProjectId=@p0", project.Id);
             foreach (DataRow row in table.Rows)
             {
                 DbElementForRemove item = new DbElementForRemove();
                 item.mId = Convert.ToInt32(row["Id"]);
                 item.mDatabase = project.Database;
+                item.ElementId = Convert.ToInt32(row["ElementId"]);
+                item.Category = (ElementCategory)Convert.ToInt32(row["Category"]);
                 list.Add(item);
             }
             return list;

@@ -122,6 +122,20 @@ namespace DBService
             }
         }
 
+        /// <summary>
+        /// 构件上的洞口: the project's openings cut in the element of the architectural model.
+        /// </summary>
+        public static List<DbOpening> GetByHost(IDatabase db, int projectId, int racId)
+        {
+            List<DbOpening> ls = new List<DbOpening>();
+            DataTable dt = ((SqlServerDb)db).ExecQuery("SELECT Id FROM tbopening WHERE ProjectId=@p0 AND RacId=@p1", projectId, racId);
+            foreach (DataRow row in dt.Rows)
+            {
+                ls.Add(GetFromDB(Convert.ToInt32(row["Id"]), db));
+            }
+            return ls;
+        }
+
         public static DbOpening GetFromDB(int id, IDatabase db)
         {
             try

@@ -10,15 +10,37 @@ namespace DBService
     /// </summary>
     public class DbSlab : DbObject
     {
+        private DbEdgeLoop mEdgeLoop;
+
+        private int mProjectId;
+
+        /// <summary>建筑模型中原构件的Id</summary>
+        public int RacId { get; private set; }
+        public double Thick { get; private set; }
+        /// <summary>楼板边界</summary>
+        public DbEdgeLoop EdgeLoop { get { return mEdgeLoop; } }
+
+        /// <summary>
+        /// 楼板上的洞口: the project's openings cut in this slab's element of the architectural model.
+        /// </summary>
+        public List<DbOpening> OpeningList
+        {
+            get { return DbOpening.GetByHost(mDatabase, mProjectId, RacId); }
+        }
+
         public static List<DbSlab> GetByProject(DbProject project)
         {
             List<DbSlab> list = new List<DbSlab>();
-            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id FROM tbSlab WHERE ProjectId=@p0", project.Id);
+            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id,RacId,EdgeLoopId,Thick FROM tbSlab WHERE ProjectId=@p0", project.Id);
             foreach (DataRow row in table.Rows)
             {
                 DbSlab item = new DbSlab();
                 item.mId = Convert.ToInt32(row["Id"]);
                 item.mDatabase = project.Database;
+                item.mProjectId = project.Id;
+                item.RacId = Convert.ToInt32(row["RacId"]);
+                item.Thick = Convert.ToDouble(row["Thick"]);
+                item.mEdgeLoop = DbEdgeLoop.GetFromDB(Convert.ToInt32(row["EdgeLoopId"]), project.Database);
                 list.Add(item);
             }
             return list;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using Autodesk.Revit.DB;
 using SolneRio.DataManager;
 
 namespace DBService
@@ -10,15 +11,40 @@ namespace DBService
     /// </summary>
     public class DbWall : DbObject
     {
+        private int mProjectId;
+
+        /// <summary>建筑模型中原构件的Id</summary>
+        public int RacId { get; private set; }
+        public XYZ StartPt { get; private set; }
+        public XYZ EndPt { get; private set; }
+        public double Bulge { get; private set; }
+        public double Height { get; private set; }
+        public double Thick { get; private set; }
+
+        /// <summary>
+        /// 墙上的洞口: the project's openings cut in this wall's element of the architectural model.
+        /// </summary>
+        public List<DbOpening> OpeningList
+        {
+            get { return DbOpening.GetByHost(mDatabase, mProjectId, RacId); }
+        }
+
         public static List<DbWall> GetByProject(DbProject project)
         {
             List<DbWall> list = new List<DbWall>();
-            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id FROM tbStruWall WHERE ProjectId=@p0", project.Id);
+            DataTable table = ((SqlServerDb)project.Database).ExecQuery("SELECT Id,RacId,StartX,StartY,StartZ,EndX,EndY,EndZ,Bulge,Height,Thick FROM tbStruWall WHERE ProjectId=@p0", project.Id);
             foreach (DataRow row in table.Rows)
             {
                 DbWall item = new DbWall();
                 item.mId = Convert.ToInt32(row["Id"]);
                 item.mDatabase = project.Database;
+                item.mProjectId = project.Id;
+                item.RacId = Convert.ToInt32(row["RacId"]);
+                item.StartPt = new XYZ(Convert.ToDouble(row["StartX"]), Convert.ToDouble(row["StartY"]), Convert.ToDouble(row["StartZ"]));
+                item.EndPt = new XYZ(Convert.ToDouble(row["EndX"]), Convert.ToDouble(row["EndY"]), Convert.ToDouble(row["EndZ"]));
+                item.Bulge = Convert.ToDouble(row["Bulge"]);
+                item.Height = Convert.ToDouble(row["Height"]);
+                item.Thick = Convert.ToDouble(row["Thick"]);
                 list.Add(item);
             }
             return list;

@@ -7,7 +7,7 @@ namespace CydaRio.AxisModule
     /// 几何计算: comparisons with a tolerance, mid and foot points, rotation, and the merging of
     /// two collinear segments or of two arcs of one circle.
     /// </summary>
-    public class Geometry
+    public partial class Geometry
     {
         private const double Epsilon = 1e-9;
 

@@ -13,6 +13,7 @@ using System.Xml.XPath;
 using CydaRio.ImportStructureProject.ImportObjects;
 
 using Assist;
+using CydaRio.AxisModule;
 
 namespace CydaRio.ImportStructureProject
 {
