@@ -1,10 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI;
+using CydaRio.ImportStructureProject;
+using CydaRio.ImportStructureProject.ImportObjects;
 using CydaRio.RoomRoofModule;
+using DBService;
+using WelviVio.LIB;
 using Xunit;
 using View = Autodesk.Revit.DB.View;
 
@@ -86,6 +92,122 @@ namespace WelviVio.Tests
             Assert.Equal("(3070)", floor.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
             Assert.Equal(" 3000 ", floor.get_Parameter(BuiltInParameter.ALL_MODEL_MARK).AsString());
             Assert.Equal("(0)", bare.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
+        }
+
+        // ---- the structure import ----
+
+        private static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>The importer (internal to the plug-in) the import commands make for the document.</summary>
+        private static object NewImporter(Document doc)
+        {
+            Type importer = typeof(StructureImport).Assembly.GetType("CydaRio.ImportStructureProject.Importer", true);
+            return Activator.CreateInstance(importer, new ExternalCommandData(TestHost.Open(doc)));
+        }
+
+        /// <summary>What the import runs once its option dialog has chosen walls and the default wall type.</summary>
+        private static void RunImport(object importer, Document doc, ElementId defaultWallTypeId)
+        {
+            importer.GetType().GetField("m_ImportOption", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(importer, new ImportOptions(ImportComponentStyleOption.ICS_WALL, null, null, null, defaultWallTypeId, null));
+            Call(importer, "GetLevelList");
+            object[] args = { "" };
+            using (Transaction t = new Transaction(doc, "import"))
+            {
+                t.Start();
+                Assert.Equal(Result.Succeeded, Call(importer, "ImportData", args));
+                Call(importer, "EreaseOldElements");
+                t.Commit();
+            }
+        }
+
+        private static Document WallPlan(out Wall oldWall)
+        {
+            Document doc = Plan();
+            WallType type = (WallType)doc.AddElement(new WallType { Name = "常规 - 200mm", Width = 200 / 304.8 });
+            oldWall = AddWall(doc, 0, 0, 20, 0);
+            oldWall.TypeId = type.Id;
+            return doc;
+        }
+
+        [Fact]
+        public void StructureImport_FromXmlFile_ReplacesTheOldWallByTheStructureWallOfItsThickness()
+        {
+            Document doc = WallPlan(out Wall oldWall);
+            string file = Path.Combine(Path.GetTempPath(), "issue16_structure.xml");
+            File.WriteAllText(file, "<TSZStructData><梁信息><梁数量>0</梁数量></梁信息><结构柱信息><结构柱数量>0</结构柱数量></结构柱信息>"
+                + "<剪力墙信息><剪力墙数量>1</剪力墙数量><墙><Rac_ID>" + oldWall.Id.IntegerValue + "</Rac_ID><起点>0,0,0</起点><终点>6000,0,0</终点><凸度>0</凸度><墙高>3000</墙高><墙厚>300</墙厚></墙></剪力墙信息>"
+                + "<板信息><板数量>0</板数量></板信息></TSZStructData>");
+            object importer = NewImporter(doc);
+            string message = "";
+            object[] args = { file, message };
+            Assert.True((bool)Call(importer, "ReadStructureInfo", args));
+
+            RunImport(importer, doc, null);
+
+            Assert.Null(doc.GetElement(oldWall.Id));
+            Wall wall = doc.Elements.OfType<Wall>().Single();
+            Assert.Equal("HY_300.00mm", wall.WallType.Name);
+            Line line = (Line)((LocationCurve)wall.Location).Curve;
+            Assert.Equal(6000 / 304.8, line.get_EndPoint(1).X, 6);
+        }
+
+        [Fact]
+        public void StructureXml_OfAnotherFormat_IsRefusedWithItsReason()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "issue16_other.xml");
+            File.WriteAllText(file, "<Other/>");
+            string message = "";
+            object importer = NewImporter(Plan());
+            object[] args = { file, message };
+            Assert.False((bool)Call(importer, "ReadStructureInfo", args));
+            Assert.Equal("结构输出文件格式不符！", args[1]);
+            args = new object[] { "structure.txt", "" };
+            Assert.False((bool)Call(importer, "ReadStructureInfo", args));
+            Assert.Equal("不是合法的结构输出文件！", args[1]);
+        }
+
+        [Fact]
+        public void ImportFromXMLFileCommand_NamesNoFileAndFailsLeavingTheModel()
+        {
+            Document doc = WallPlan(out Wall oldWall);
+
+            Result result = TestHost.Run(new ImportFromXMLFileCommand(), doc, out string message);
+
+            Assert.Equal(Result.Failed, result);
+            Assert.NotEqual("", message);
+            Assert.NotNull(doc.GetElement(oldWall.Id));
+        }
+
+        [Fact]
+        public void ImportCommand_FromTheDatabase_ReadsTheProjectsWallsAndReplacesTheOldOnes()
+        {
+            File.Delete(Path.Combine(Product.DataLocation, "bimdbservice.db"));
+            Document doc = WallPlan(out Wall oldWall);
+            doc.PathName = Path.Combine(Path.GetTempPath(), "issue16_arch.rvt");
+
+            // No project of the service holds this model: the command says so.
+            Assert.Equal(Result.Failed, TestHost.Run(new ImportCommand(), doc, out string message));
+            Assert.Equal("未找到当前工程的结构数据。", message);
+
+            SqlServerDb db = SqlServerDb.Default;
+            new DbProject("Tower", "", doc.PathName, "", "").AddToDb(db);
+            int projectId = DbProject.GetProjectByCurrentDoc(doc).Id;
+            db.ExecuteCommand("INSERT INTO tbStruWall (ProjectId,RacId,StartX,StartY,StartZ,EndX,EndY,EndZ,Bulge,Height,Thick) VALUES (@p0,@p1,0,0,0,@p2,0,0,0,@p3,@p4)",
+                projectId, oldWall.Id.IntegerValue, 5.0, 10.0, 250 / 304.8);
+            object importer = NewImporter(doc);
+            object[] args = { "" };
+            Assert.True((bool)Call(importer, "ReadStructureInfoFromDbService", args));
+
+            RunImport(importer, doc, null);
+
+            Assert.Null(doc.GetElement(oldWall.Id));
+            Wall wall = doc.Elements.OfType<Wall>().Single();
+            Assert.Equal("HY_250.00mm", wall.WallType.Name);
+            Assert.Equal(5.0, ((Line)((LocationCurve)wall.Location).Curve).get_EndPoint(1).X, 6);
         }
     }
 }
