@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 using Autodesk.Revit.Creation;
 using Autodesk.Revit.ApplicationServices;
 using CydaRio.ColumnModule.DataDefine;
@@ -257,7 +259,7 @@ namespace CydaRio.ColumnModule
                 geoOption.ComputeReferences = true;
                 geoOption.View = view;
 
-                GeometryObjectArray geoArray = Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(geoOption));
+                GeometryObjectArray geoArray = global::Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(geoOption));
 
                 // When the geometry holds several solids, only the last solid's faces are
                 // searched.
