@@ -20,6 +20,8 @@ CREATE TABLE tbStruWall (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT
 CREATE TABLE tbSlab (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RacId int NOT NULL DEFAULT 0, EdgeLoopId int NOT NULL DEFAULT 0, Thick float NOT NULL DEFAULT 0);
 CREATE TABLE tbDitch (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL);
 CREATE TABLE tbElementForRemove (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, ElementId int NOT NULL DEFAULT 0, Category int NOT NULL DEFAULT 0);
+-- Rooms of the architectural model shared with the other disciplines (011's room information sharing).
+CREATE TABLE tbRoomInfo (Id INTEGER PRIMARY KEY AUTOINCREMENT, ProjectId int NOT NULL, RoomId int NOT NULL, Name nvarchar(100), Number nvarchar(50), Area float NOT NULL DEFAULT 0);
 
 INSERT INTO tbRight (Name) VALUES ('系统管理'), ('项目管理'), ('创建项目'), ('删除项目'), ('修改项目'), ('加入项目'), ('族库管理'), ('添加'), ('删除'), ('修改'), ('导入'), ('导出');
 INSERT INTO tbRole (Name, Description, RoleGroup) VALUES ('系统管理员', '全部权限', 'PM'), ('项目经理', '创建、修改、删除项目', 'PM'), ('工程师', '加入项目', 'PM');

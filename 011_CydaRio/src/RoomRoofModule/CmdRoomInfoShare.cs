@@ -13,6 +13,9 @@ using System.Xml.XPath;
 using System.Xml.Serialization;
 
 using DBService;
+using Assist;
+using HYTools;
+using XmlUtils = WelviVio.Revit.MEP.Opening.XmlUtils;
 
 
 

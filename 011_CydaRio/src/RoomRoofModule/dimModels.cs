@@ -10,7 +10,8 @@ namespace CydaRio.RoomRoofModule
     public enum DimType
     {
         Struct,
-        ArchStruct
+        ArchStruct,
+        Arch
     }
 
     public enum SelectType

@@ -11,6 +11,7 @@ namespace SolneRio.DataManager
         Plumbing,
         System,
         TableTools,
-        SPrinklerSys
+        SPrinklerSys,
+        结构
     }
 }
