@@ -209,5 +209,115 @@ namespace WelviVio.Tests
             Assert.Equal("HY_250.00mm", wall.WallType.Name);
             Assert.Equal(5.0, ((Line)((LocationCurve)wall.Location).Curve).get_EndPoint(1).X, 6);
         }
+
+        // ---- floor elevation tags, behind their dialog ----
+
+        /// <summary>The command as its base sets it up for the document, before its dialog opens.</summary>
+        private static CmdDimFloorStruElv DimFloorCommand(Document doc)
+        {
+            CmdDimFloorStruElv command = new CmdDimFloorStruElv();
+            UIApplication uiApp = TestHost.Open(doc);
+            foreach (KeyValuePair<string, object> field in new Dictionary<string, object> { { "m_uiApp", uiApp }, { "m_uiDoc", uiApp.ActiveUIDocument }, { "m_doc", doc } })
+            {
+                typeof(global::Assist.HYCommandManual).GetField(field.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(command, field.Value);
+            }
+            return command;
+        }
+
+        [Fact]
+        public void CmdDimFloorStruElv_TagsAFloorWithItsElevationsOnceAndOnlyFloorsOfThePlanLevel()
+        {
+            Document doc = Plan();
+            Level upper = (Level)doc.AddElement(new Level { Name = "2F", Elevation = 10 });
+            FamilySymbol symbol = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "标高标记—标高1", Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_FloorTags) });
+            FloorType type = (FloorType)doc.AddElement(new FloorType { Name = "楼板" });
+            CurveArray profile = new CurveArray();
+            XYZ[] corners = { new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(10, 6, 0), new XYZ(0, 6, 0) };
+            for (int i = 0; i < 4; i++) profile.Append(Line.CreateBound(corners[i], corners[(i + 1) % 4]));
+            Floor floor, other;
+            using (Transaction t = new Transaction(doc, "floors"))
+            {
+                t.Start();
+                floor = doc.Create.NewFloor(profile, type, doc.ActiveView.GenLevel, false);
+                other = doc.Create.NewFloor(profile, type, upper, false);
+                t.Commit();
+            }
+            foreach (Floor f in new[] { floor, other })
+            {
+                f.AddParameter("Height Offset From Level", StorageType.Double, 0.0, BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM);
+                f.AddParameter("Comments", StorageType.String, "", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
+                f.AddParameter("Mark", StorageType.String, "", BuiltInParameter.ALL_MODEL_MARK);
+            }
+            CmdDimFloorStruElv command = DimFloorCommand(doc);
+
+            Assert.Equal(new[] { floor }, (List<Floor>)Call(command, "SearchFloor"));
+            MethodInfo dimFloor = typeof(CmdDimFloorStruElv).GetMethod("DimFloor", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Floor), typeof(FamilySymbol) }, null);
+            dimFloor.Invoke(command, new object[] { floor, symbol });
+            dimFloor.Invoke(command, new object[] { floor, symbol });
+
+            Assert.Equal("(0)", floor.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
+            IndependentTag tag = doc.Elements.OfType<IndependentTag>().Single();
+            Assert.Equal(floor.Id, tag.GetTaggedLocalElement().Id);
+            Assert.Equal(symbol.Id, tag.GetTypeId());
+            Assert.Equal(5.0, tag.TagHeadPosition.X, 6);
+        }
+
+        // ---- room information sharing, behind the synergy dialog ----
+
+        private static void LoadRoomInfo(Document doc, bool service, string fileName)
+        {
+            DlgRoomInfo dlg = new DlgRoomInfo(new ExternalCommandData(TestHost.Open(doc)), service, fileName);
+            Call(dlg, "DlgRoomInfo_Load", null, EventArgs.Empty);
+            dlg.Dispose();
+        }
+
+        private static Room AddRoom(Document doc, string name, string number)
+        {
+            Room room = (Room)doc.AddElement(new Room { Name = name, Number = number, Area = 20, Location = new LocationPoint(new XYZ(1, 1, 0), 0), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Rooms) });
+            return room;
+        }
+
+        [Fact]
+        public void CmdRoomInfoShare_ByFile_ListsEachRoomOnceAndDropsRoomsGoneFromTheModel()
+        {
+            Document doc = Plan();
+            Room kitchen = AddRoom(doc, "厨房", "101");
+            Room hall = AddRoom(doc, "客厅", "102");
+            string file = Path.Combine(Path.GetTempPath(), "issue16_rooms.xml");
+            File.Delete(file);
+            WelviVio.Revit.MEP.Opening.XmlUtils.CreateDataFile(file);
+
+            LoadRoomInfo(doc, false, file);
+            LoadRoomInfo(doc, false, file);
+            Assert.Equal(new[] { "101", "102" }, DbRoomInfo.ReadFromXML(file).Select(r => r.Number).OrderBy(n => n));
+
+            using (Transaction t = new Transaction(doc, "delete"))
+            {
+                t.Start();
+                doc.Delete(hall.Id);
+                t.Commit();
+            }
+            LoadRoomInfo(doc, false, file);
+            Assert.Equal("厨房", DbRoomInfo.ReadFromXML(file).Single().Name);
+        }
+
+        [Fact]
+        public void CmdRoomInfoShare_ByService_StoresTheProjectsRoomsAndTheirEdits()
+        {
+            File.Delete(Path.Combine(Product.DataLocation, "bimdbservice.db"));
+            Document doc = Plan();
+            doc.PathName = Path.Combine(Path.GetTempPath(), "issue16_rooms.rvt");
+            Room kitchen = AddRoom(doc, "厨房", "101");
+            new DbProject("Tower", "", doc.PathName, "", "").AddToDb(SqlServerDb.Default);
+            DbProject project = DbProject.GetProjectByCurrentDoc(doc);
+
+            LoadRoomInfo(doc, true, "");
+            DbRoomInfo info = DbRoomInfo.GetByProject(project, kitchen.Id.IntegerValue);
+            info.Name = "餐厅";
+            info.UpdateToDb();
+            LoadRoomInfo(doc, true, "");
+
+            Assert.Equal("餐厅", DbRoomInfo.GetByProject(project).Single().Name);
+        }
     }
 }

@@ -19,12 +19,18 @@ namespace Autodesk.Revit.Creation
             return tag;
         }
 
-        /// <summary>A tag added by category is of the tag category of the element's category (OST_X: OST_XTags).</summary>
+        /// <summary>A tag added by category is of the tag category of the element's category (OST_X: OST_XTags, or OST_XsTags: OST_XTags).</summary>
         private Category TagCategory(Element elemToTag)
         {
             BuiltInCategory tagCategory;
-            if (elemToTag.Category == null
-                || !System.Enum.TryParse(((BuiltInCategory)elemToTag.Category.Id.IntegerValue) + "Tags", out tagCategory))
+            if (elemToTag.Category == null)
+            {
+                return null;
+            }
+            // A plural category's tags are of its singular (OST_Floors: OST_FloorTags, OST_Doors: OST_DoorTags).
+            string category = ((BuiltInCategory)elemToTag.Category.Id.IntegerValue).ToString();
+            if (!System.Enum.TryParse(category + "Tags", out tagCategory)
+                && !(category.EndsWith("s") && System.Enum.TryParse(category.Substring(0, category.Length - 1) + "Tags", out tagCategory)))
             {
                 return null;
             }

@@ -1,6 +1,6 @@
 // Stand-in for the CAD program's API: a floor's box and geometry, from the profile it was made with,
 // its level, its height above the level and its type's "Default Thickness"; the solid holds its top and
-// bottom faces.
+// bottom faces and their edges.
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
@@ -44,6 +44,10 @@ namespace Autodesk.Revit.DB
             Solid solid = new Solid();
             solid.Faces.Append(new PlanarFace(XYZ.BasisZ, Corners(true)));
             solid.Faces.Append(new PlanarFace(XYZ.BasisZ.Negate(), Corners(false)));
+            // The solid's edges are its faces' boundary edges.
+            foreach (Face face in solid.Faces)
+                foreach (EdgeArray loop in face.EdgeLoops)
+                    foreach (Edge edge in loop) solid.Edges.Append(edge);
             GeometryElement g = new GeometryElement();
             g.Add(solid);
             return g;
