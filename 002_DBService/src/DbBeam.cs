@@ -20,6 +20,32 @@ namespace DBService
         public double Bulge { get; private set; }
         public SectionParameter SectionParameter { get { return mSectionParameter; } }
 
+        private int mProjectId;
+        private int mModelId;
+
+        private DbBeam()
+        {
+        }
+
+        public DbBeam(int projectId, int racId, int modelId, XYZ startPt, XYZ endPt, double bulge, SectionParameter sectionParameter)
+        {
+            mProjectId = projectId;
+            RacId = racId;
+            mModelId = modelId;
+            StartPt = startPt;
+            EndPt = endPt;
+            Bulge = bulge;
+            mSectionParameter = sectionParameter;
+        }
+
+        /// <summary>
+        /// Removes the project's rows.
+        /// </summary>
+        public static void Clear(DbProject project)
+        {
+            ((SqlServerDb)project.Database).ExecuteCommand("DELETE FROM tbBeam WHERE ProjectId=@p0", project.Id);
+        }
+
         public static List<DbBeam> GetByProject(DbProject project)
         {
             List<DbBeam> list = new List<DbBeam>();
@@ -27,6 +53,7 @@ namespace DBService
             foreach (DataRow row in table.Rows)
             {
                 DbBeam item = new DbBeam();
+                item.mProjectId = project.Id;
                 item.mId = Convert.ToInt32(row["Id"]);
                 item.mDatabase = project.Database;
                 item.RacId = Convert.ToInt32(row["RacId"]);
@@ -41,8 +68,11 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            // Rows are read and removed through the project here; they are not added through this class.
-            throw new NotSupportedException();
+            SqlServerDb server = (SqlServerDb)db;
+            server.ExecuteCommand("INSERT INTO tbBeam (ProjectId,RacId,ModelId,StartX,StartY,StartZ,EndX,EndY,EndZ,Bulge,SectionType,Parameter1,Parameter2) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12)",
+                mProjectId, RacId, mModelId, StartPt.X, StartPt.Y, StartPt.Z, EndPt.X, EndPt.Y, EndPt.Z, Bulge, (int)mSectionParameter.SectionType, mSectionParameter.Parameter1, mSectionParameter.Parameter2);
+            mId = Convert.ToInt32(server.ExecQuery("SELECT MAX(Id) FROM tbBeam").Rows[0][0]);
+            mDatabase = db;
         }
 
         public override void UpdateToDb()

@@ -20,6 +20,32 @@ namespace DBService
         public double Height { get; private set; }
         public SectionParameter SectionParameter { get { return mSectionParameter; } }
 
+        private int mProjectId;
+        private int mModelId;
+
+        private DbColumn()
+        {
+        }
+
+        public DbColumn(int projectId, int racId, int modelId, XYZ location, double height, double angle, SectionParameter sectionParameter)
+        {
+            mProjectId = projectId;
+            RacId = racId;
+            mModelId = modelId;
+            Location = location;
+            Height = height;
+            Angle = angle;
+            mSectionParameter = sectionParameter;
+        }
+
+        /// <summary>
+        /// Removes the project's rows.
+        /// </summary>
+        public static void Clear(DbProject project)
+        {
+            ((SqlServerDb)project.Database).ExecuteCommand("DELETE FROM tbColumn WHERE ProjectId=@p0", project.Id);
+        }
+
         public static List<DbColumn> GetByProject(DbProject project)
         {
             List<DbColumn> list = new List<DbColumn>();
@@ -27,6 +53,7 @@ namespace DBService
             foreach (DataRow row in table.Rows)
             {
                 DbColumn item = new DbColumn();
+                item.mProjectId = project.Id;
                 item.mId = Convert.ToInt32(row["Id"]);
                 item.mDatabase = project.Database;
                 item.RacId = Convert.ToInt32(row["RacId"]);
@@ -41,8 +68,11 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            // Rows are read and removed through the project here; they are not added through this class.
-            throw new NotSupportedException();
+            SqlServerDb server = (SqlServerDb)db;
+            server.ExecuteCommand("INSERT INTO tbColumn (ProjectId,RacId,ModelId,LocationX,LocationY,LocationZ,Angle,Height,SectionType,Parameter1,Parameter2) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10)",
+                mProjectId, RacId, mModelId, Location.X, Location.Y, Location.Z, Angle, Height, (int)mSectionParameter.SectionType, mSectionParameter.Parameter1, mSectionParameter.Parameter2);
+            mId = Convert.ToInt32(server.ExecQuery("SELECT MAX(Id) FROM tbColumn").Rows[0][0]);
+            mDatabase = db;
         }
 
         public override void UpdateToDb()

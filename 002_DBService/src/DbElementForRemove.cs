@@ -14,6 +14,29 @@ namespace DBService
         public int ElementId { get; private set; }
         public ElementCategory Category { get; private set; }
 
+        private int mProjectId;
+        private ElementType mElementType;
+
+        private DbElementForRemove()
+        {
+        }
+
+        public DbElementForRemove(int projectId, int elementId, ElementType elementType, ElementCategory category)
+        {
+            mProjectId = projectId;
+            ElementId = elementId;
+            mElementType = elementType;
+            Category = category;
+        }
+
+        /// <summary>
+        /// Removes the project's rows.
+        /// </summary>
+        public static void Clear(DbProject project)
+        {
+            ((SqlServerDb)project.Database).ExecuteCommand("DELETE FROM tbElementForRemove WHERE ProjectId=@p0", project.Id);
+        }
+
         public static List<DbElementForRemove> GetByProject(DbProject project)
         {
             List<DbElementForRemove> list = new List<DbElementForRemove>();
@@ -32,8 +55,10 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            // Rows are read and removed through the project here; they are not added through this class.
-            throw new NotSupportedException();
+            SqlServerDb server = (SqlServerDb)db;
+            server.ExecuteCommand("INSERT INTO tbElementForRemove (ProjectId,ElementId,ElementType,Category) VALUES (@p0,@p1,@p2,@p3)", mProjectId, ElementId, (int)mElementType, (int)Category);
+            mId = Convert.ToInt32(server.ExecQuery("SELECT MAX(Id) FROM tbElementForRemove").Rows[0][0]);
+            mDatabase = db;
         }
 
         public override void UpdateToDb()

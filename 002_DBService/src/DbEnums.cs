@@ -34,6 +34,7 @@ namespace DBService
     public enum OpeningType
     {
         Rst,
-        Rme
+        Rme,
+        OT_FIX
     }
 }

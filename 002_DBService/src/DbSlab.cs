@@ -28,6 +28,31 @@ namespace DBService
             get { return DbOpening.GetByHost(mDatabase, mProjectId, RacId); }
         }
 
+        private int mModelId;
+        private List<DbOpening> mOpenings = new List<DbOpening>();
+
+        private DbSlab()
+        {
+        }
+
+        public DbSlab(int projectId, int racId, int modelId, double thick, DbEdgeLoop edgeLoop, List<DbOpening> openings)
+        {
+            mProjectId = projectId;
+            RacId = racId;
+            mModelId = modelId;
+            Thick = thick;
+            mEdgeLoop = edgeLoop;
+            mOpenings = openings;
+        }
+
+        /// <summary>
+        /// Removes the project's rows.
+        /// </summary>
+        public static void Clear(DbProject project)
+        {
+            ((SqlServerDb)project.Database).ExecuteCommand("DELETE FROM tbSlab WHERE ProjectId=@p0", project.Id);
+        }
+
         public static List<DbSlab> GetByProject(DbProject project)
         {
             List<DbSlab> list = new List<DbSlab>();
@@ -48,8 +73,15 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            // Rows are read and removed through the project here; they are not added through this class.
-            throw new NotSupportedException();
+            SqlServerDb server = (SqlServerDb)db;
+            mEdgeLoop.AddToDb(db);
+            server.ExecuteCommand("INSERT INTO tbSlab (ProjectId,RacId,ModelId,EdgeLoopId,Thick) VALUES (@p0,@p1,@p2,@p3,@p4)", mProjectId, RacId, mModelId, mEdgeLoop.Id, Thick);
+            mId = Convert.ToInt32(server.ExecQuery("SELECT MAX(Id) FROM tbSlab").Rows[0][0]);
+            mDatabase = db;
+            foreach (DbOpening opening in mOpenings)
+            {
+                opening.AddToDb(db);
+            }
         }
 
         public override void UpdateToDb()

@@ -29,6 +29,34 @@ namespace DBService
             get { return DbOpening.GetByHost(mDatabase, mProjectId, RacId); }
         }
 
+        private int mModelId;
+        private List<DbOpening> mOpenings = new List<DbOpening>();
+
+        private DbWall()
+        {
+        }
+
+        public DbWall(int projectId, int racId, int modelId, XYZ startPt, XYZ endPt, double bulge, double thick, double height, List<DbOpening> openings)
+        {
+            mProjectId = projectId;
+            RacId = racId;
+            mModelId = modelId;
+            StartPt = startPt;
+            EndPt = endPt;
+            Bulge = bulge;
+            Thick = thick;
+            Height = height;
+            mOpenings = openings;
+        }
+
+        /// <summary>
+        /// Removes the project's rows.
+        /// </summary>
+        public static void Clear(DbProject project)
+        {
+            ((SqlServerDb)project.Database).ExecuteCommand("DELETE FROM tbStruWall WHERE ProjectId=@p0", project.Id);
+        }
+
         public static List<DbWall> GetByProject(DbProject project)
         {
             List<DbWall> list = new List<DbWall>();
@@ -52,8 +80,15 @@ namespace DBService
 
         public override void AddToDb(IDatabase db)
         {
-            // Rows are read and removed through the project here; they are not added through this class.
-            throw new NotSupportedException();
+            SqlServerDb server = (SqlServerDb)db;
+            server.ExecuteCommand("INSERT INTO tbStruWall (ProjectId,RacId,ModelId,StartX,StartY,StartZ,EndX,EndY,EndZ,Bulge,Height,Thick) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11)",
+                mProjectId, RacId, mModelId, StartPt.X, StartPt.Y, StartPt.Z, EndPt.X, EndPt.Y, EndPt.Z, Bulge, Height, Thick);
+            mId = Convert.ToInt32(server.ExecQuery("SELECT MAX(Id) FROM tbStruWall").Rows[0][0]);
+            mDatabase = db;
+            foreach (DbOpening opening in mOpenings)
+            {
+                opening.AddToDb(db);
+            }
         }
 
         public override void UpdateToDb()

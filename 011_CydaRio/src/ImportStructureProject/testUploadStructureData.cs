@@ -291,25 +291,25 @@ namespace CydaRio.ImportStructureProject
         {
             foreach (var oldElementId in m_OldBeamsId)
             {
-                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.BEAM);
+                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.ElementCategory_Beam);
                 efr.AddToDb(m_Db);
             }
 
             foreach (var oldElementId in m_OldColumnsId)
             {
-                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.COLUMN);
+                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.ElementCategory_Column);
                 efr.AddToDb(m_Db);
             }
 
             foreach (var oldElementId in m_OldWallsId)
             {
-                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.WALL);
+                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.ElementCategory_Wall);
                 efr.AddToDb(m_Db);
             }
 
             foreach (var oldElementId in m_OldFloorsId)
             {
-                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.FLOOR);
+                DbElementForRemove efr = new DbElementForRemove(m_ProjectId, oldElementId.IntegerValue, ElementType.OLD_ELEMENT, ElementCategory.ElementCategory_Slab);
                 efr.AddToDb(m_Db);
             }
         }  
