@@ -210,6 +210,36 @@ namespace WelviVio.Tests
             Assert.Equal(5.0, ((Line)((LocationCurve)wall.Location).Curve).get_EndPoint(1).X, 6);
         }
 
+        [Fact]
+        public void StructureRows_AsTheUploadWritesThem_AreWhatTheDatabaseImportReads()
+        {
+            File.Delete(Path.Combine(Product.DataLocation, "bimdbservice.db"));
+            Document doc = Plan();
+            doc.PathName = Path.Combine(Path.GetTempPath(), "issue16_upload.rvt");
+            SqlServerDb db = SqlServerDb.Default;
+            new DbProject("Tower", "", doc.PathName, "", "").AddToDb(db);
+            DbProject project = DbProject.GetProjectByCurrentDoc(doc);
+            List<DbEdge> edges = new List<DbEdge> { new DbEdge(new XYZ(0, 0, 0), new XYZ(4, 0, 0), 0), new DbEdge(new XYZ(4, 0, 0), new XYZ(0, 3, 0), 0), new DbEdge(new XYZ(0, 3, 0), new XYZ(0, 0, 0), 0) };
+            new DbSlab(project.Id, 77, 0, 0.5, new DbEdgeLoop(edges), new List<DbOpening>()).AddToDb(db);
+            new DbBeam(project.Id, 0, 0, new XYZ(0, 0, 3), new XYZ(6, 0, 3), 0, new SectionParameter(0.8, 1.5)).AddToDb(db);
+            new DbElementForRemove(project.Id, 88, DBService.ElementType.OLD_ELEMENT, ElementCategory.ElementCategory_Wall).AddToDb(db);
+
+            object importer = NewImporter(doc);
+            object[] args = { "" };
+            Assert.True((bool)Call(importer, "ReadStructureInfoFromDbService", args));
+
+            FieldInfo Field(string name) => importer.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+            FloorInfos floor = ((List<FloorInfos>)Field("m_FloorStructureData").GetValue(importer)).Single();
+            Assert.Equal(3, floor.LoopEdges.Count);
+            Assert.Equal(0.5, floor.Thickness);
+            BeamInfos beam = ((List<BeamInfos>)Field("m_BeamStructureData").GetValue(importer)).Single();
+            Assert.Equal(PoleSectionStyle.CSS_RECTANG, beam.SectionStyle);
+            Assert.Equal(new[] { 88 }, ((List<ElementId>)Field("m_OldWallsId").GetValue(importer)).Select(id => id.IntegerValue));
+
+            DbSlab.Clear(project);
+            Assert.Empty(project.SlabToModify());
+        }
+
         // ---- floor elevation tags, behind their dialog ----
 
         /// <summary>The command as its base sets it up for the document, before its dialog opens.</summary>
