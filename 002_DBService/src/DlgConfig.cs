@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Assist;
+using XmlUtils = WelviVio.Revit.MEP.Opening.XmlUtils;
 
 namespace DBService
 {

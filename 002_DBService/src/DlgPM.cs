@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Assist;
+using XmlUtils = WelviVio.Revit.MEP.Opening.XmlUtils;
 
 namespace DBService
 {

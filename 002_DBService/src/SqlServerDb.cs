@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using Assist;
+using XmlUtils = WelviVio.Revit.MEP.Opening.XmlUtils;
 
 namespace DBService
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Assist;
+using XmlUtils = WelviVio.Revit.MEP.Opening.XmlUtils;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using DBService;
