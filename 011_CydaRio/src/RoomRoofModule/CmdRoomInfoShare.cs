@@ -8,11 +8,14 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.Attributes;
 
 using CydaRio.Assist;
-using CydaRioKernel;
+
 using System.Xml.XPath;
 using System.Xml.Serialization;
 
 using DBService;
+using Assist;
+using HYTools;
+using XmlUtils = WelviVio.Revit.MEP.Opening.XmlUtils;
 
 
 
