@@ -204,5 +204,34 @@ namespace WelviVio.Tests
             // The lengths along the top (three ticks) and the height on the left.
             Assert.Equal(new[] { 3, 2 }, doc.Elements.OfType<Dimension>().Select(d => d.References.Size));
         }
+
+        [Fact]
+        public void EdgeLoopOffsetEditor_BowStepsUpperLayerIsTheOutlineMovedInByTheStepWidthItsEdgesMeetingOnTheArc()
+        {
+            // A bow step's outline: the reference edge along X and a half circle of radius 5 on its
+            // +Y side (bulge -1: clockwise from the edge's start to its end).
+            List<CydaRio.BalAndStepModule.CreateFootstep.LoopEdge> edges = new List<CydaRio.BalAndStepModule.CreateFootstep.LoopEdge>
+            {
+                new CydaRio.BalAndStepModule.CreateFootstep.LoopEdge(new XYZ(-5, 0, 0), new XYZ(5, 0, 0), 0, null, CydaRio.BalAndStepModule.CreateFootstep.LoopEdge.EdgeType.ET_Fixed),
+                new CydaRio.BalAndStepModule.CreateFootstep.LoopEdge(new XYZ(-5, 0, 0), new XYZ(5, 0, 0), -1, null, CydaRio.BalAndStepModule.CreateFootstep.LoopEdge.EdgeType.ET_Extensible)
+            };
+            List<CydaRio.BalAndStepModule.CreateFootstep.LoopEdge> loop = new List<CydaRio.BalAndStepModule.CreateFootstep.LoopEdge>();
+            string message = "";
+            Assert.True(CydaRio.BalAndStepModule.CreateFootstep.EdgeLoopAnalyser.SerializeEdgesToLoop(edges, ref loop, ref message), message);
+
+            List<CydaRio.BalAndStepModule.CreateFootstep.LoopEdge> layer = new CydaRio.BalAndStepModule.CreateFootstep.EdgeLoopOffsetEditor(new Autodesk.Revit.ApplicationServices.Application()).OffsetEdgeLoop(loop, 1.0);
+
+            // The arc keeps its centre, its radius 1 less; the reference edge moves 1 in, to y = 1,
+            // and both end where it meets the arc (x = ±√15).
+            CydaRio.BalAndStepModule.CreateFootstep.LoopEdge arc = layer.Single(e => e.IsArc);
+            AssertPoint(XYZ.Zero, arc.Center());
+            CydaRio.BalAndStepModule.CreateFootstep.LoopEdge line = layer.Single(e => !e.IsArc);
+            double x = System.Math.Sqrt(15);
+            AssertPoint(new XYZ(-x, 1, 0), line.StartPoint);
+            AssertPoint(new XYZ(x, 1, 0), line.EndPoint);
+            AssertPoint(line.EndPoint, arc.StartPoint);
+            AssertPoint(line.StartPoint, arc.EndPoint);
+            Assert.True(arc.ConvertToCurve(new Autodesk.Revit.Creation.Application()).Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(0, 4, 0), 1e-6));
+        }
     }
 }

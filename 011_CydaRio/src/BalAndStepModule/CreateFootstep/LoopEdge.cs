@@ -5,7 +5,8 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
 {
     /// <summary>
     /// One edge of a footstep's outline: a line (bulge 0) or an arc given by its bulge, the model
-    /// curve it came from, and whether the step may grow out from it.
+    /// curve it came from, and whether the step may grow out from it. An arc keeps its circle when
+    /// an end is moved (to where it meets its neighbour): its bulge follows its ends.
     /// </summary>
     public class LoopEdge
     {
@@ -16,9 +17,11 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             ET_AuxEdge,
         }
 
+        private XYZ m_Center;
+        private double m_Bulge;
+
         public XYZ StartPoint { get; set; }
         public XYZ EndPoint { get; set; }
-        public double Bulge { get; set; }
         public ElementId CurveId { get; set; }
         public EdgeType TheEdgeType { get; set; }
 
@@ -31,6 +34,20 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             TheEdgeType = edgeType;
         }
 
+        public double Bulge
+        {
+            get
+            {
+                if (!IsArc) return 0;
+                return Geometry.GetBulge(StartPoint, EndPoint, m_Center, m_Bulge > 0);
+            }
+            set
+            {
+                m_Bulge = value;
+                if (IsArc) Geometry.GetCenterWithBulge(StartPoint, EndPoint, value, ref m_Center);
+            }
+        }
+
         public LoopEdge(LoopEdge rhs)
             : this(rhs.StartPoint, rhs.EndPoint, rhs.Bulge, rhs.CurveId, rhs.TheEdgeType)
         {
@@ -38,20 +55,18 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
 
         public bool IsArc
         {
-            get { return !Geometry.IsEqual(Bulge, 0); }
+            get { return !Geometry.IsEqual(m_Bulge, 0); }
         }
 
         public XYZ Center()
         {
-            XYZ center = null;
-            Geometry.GetCenterWithBulge(StartPoint, EndPoint, Bulge, ref center);
-            return center;
+            return m_Center;
         }
 
         /// <summary>Up for a counter-clockwise arc, down for a clockwise one.</summary>
         public XYZ Normal()
         {
-            return Bulge > 0 ? XYZ.BasisZ : -XYZ.BasisZ;
+            return m_Bulge > 0 ? XYZ.BasisZ : -XYZ.BasisZ;
         }
 
         public Curve ConvertToCurve(Autodesk.Revit.Creation.Application creApp)
@@ -67,12 +82,14 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
         {
             StartPoint = StartPoint + offset;
             EndPoint = EndPoint + offset;
+            if (m_Center != null) m_Center = m_Center + offset;
         }
 
         public void SetElevation(double elevation)
         {
             StartPoint = new XYZ(StartPoint.X, StartPoint.Y, elevation);
             EndPoint = new XYZ(EndPoint.X, EndPoint.Y, elevation);
+            if (m_Center != null) m_Center = new XYZ(m_Center.X, m_Center.Y, elevation);
         }
     }
 }
