@@ -46,6 +46,8 @@ namespace CydaRio.LeadToLeader
                     _hWndRevit = new HYTools.WindowHandle(HWND);
                 }
             }
+            // The leader window is DimensionModule's, which hands the focus back to the window it knows.
+            DimensionModule.CmdLeaderDim._hWndRevit = DimensionModule.CmdLeaderDim._hWndRevit ?? _hWndRevit;
             UIApplication uiapp = commandData.Application;
             UIDocument uidoc = uiapp.ActiveUIDocument;
             Document document = uidoc.Document;

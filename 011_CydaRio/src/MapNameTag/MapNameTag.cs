@@ -43,6 +43,8 @@ namespace CydaRio.MapNameTag
                     _hWndRevit = new HYTools.WindowHandle(pointer);
                 }
             }
+            // The map name window is DimensionModule's, which hands the focus back to the window it knows.
+            DimensionModule.CmdMapNameDim._hWndRevit = DimensionModule.CmdMapNameDim._hWndRevit ?? _hWndRevit;
             // The text type list must be filled before the form is created.
             DimensionModule.DimDate.FontFamily = Helper.GetSystemFamilyElementList<TextNoteType>(doc);
             DimensionModule.DlgMapNameDim MapNameTagWin = new DimensionModule.DlgMapNameDim();
