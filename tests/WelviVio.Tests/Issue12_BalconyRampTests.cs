@@ -233,5 +233,26 @@ namespace WelviVio.Tests
             AssertPoint(line.StartPoint, arc.EndPoint);
             Assert.True(arc.ConvertToCurve(new Autodesk.Revit.Creation.Application()).Evaluate(0.5, true).IsAlmostEqualTo(new XYZ(0, 4, 0), 1e-6));
         }
+
+        [Fact]
+        public void CreateFootstepForm_PlatformTakesEveryTreadButTheLastAndTheBottomIsMetresAboveTheViewsLevel()
+        {
+            Document doc = Plan();
+            ExternalCommandData data = new ExternalCommandData(TestHost.Open(doc));
+            // The levels as the step designer lists them: names and elevations in metres.
+            CydaRio.BalAndStepModule.CreateFootstep.CreateFootstepForm form = new CydaRio.BalAndStepModule.CreateFootstep.CreateFootstepForm(new List<string> { "1F", "2F" }, new List<double> { 0.0, 3.0 }, data);
+            Control(form, "tbPlatformWidth").Text = "1500";
+            Control(form, "tbStepWidth").Text = "300";
+            Control(form, "tbBottomElevation").Text = "0.45";
+            ((System.Windows.Forms.NumericUpDown)Control(form, "nudStepCount")).Value = 3;
+
+            Assert.Equal(2100 / 304.8, form.PlatformWidth, 9);
+            Assert.Equal(450 / 304.8, form.Offset, 9);
+        }
+
+        private static System.Windows.Forms.Control Control(System.Windows.Forms.Form form, string name)
+        {
+            return (System.Windows.Forms.Control)form.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form);
+        }
     }
 }
