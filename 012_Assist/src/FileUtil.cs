@@ -5,7 +5,7 @@ namespace Assist
     /// <summary>
     /// Files read and written whole.
     /// </summary>
-    public class FileUtil
+    public partial class FileUtil
     {
         public static byte[] ReadFile(string fileName)
         {

@@ -18,6 +18,7 @@ namespace Assist
         protected UIDocument m_uiDoc;
         protected Document m_doc;
         protected Application m_app;
+        protected ExternalCommandData m_cmdData;
 
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {

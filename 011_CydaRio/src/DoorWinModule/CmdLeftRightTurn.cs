@@ -27,9 +27,9 @@ namespace CydaRio.DoorWinModule
                     {
                         tran.Start();
                         Selection selection = cmdData.Application.ActiveUIDocument.Selection;
-                        ISelectionFilter selFilter = new Assist.DoorWinFilter();
+                        ISelectionFilter selFilter = new global::Assist.DoorWinFilter();
                         ElementId eid = selection.PickObject(ObjectType.Element, selFilter, "请选择要左右翻转的门窗").ElementId;
-                        FamilyInstance fi = Assist.RevitVersionFuncs.GetElement(m_doc, eid) as FamilyInstance;
+                        FamilyInstance fi = global::Assist.RevitVersionFuncs.GetElement(m_doc, eid) as FamilyInstance;
 
                         Parameter offsetO = fi.get_Parameter(BuiltInParameter.INSTANCE_ELEVATION_PARAM);
                         // Only an offset of exactly 0 is accepted. continue leaves the using block
@@ -49,20 +49,20 @@ namespace CydaRio.DoorWinModule
                         // wall's tangent there. The copy therefore lands in place, reversed along
                         // the wall.
                         Plane pl = new Plane(
-                        Assist.CurveAssistFunc.GetCurveTangentVector(lc.Curve,
-                              Assist.DoorWinAssistFunc.GetInsertPt(fi)),
-                              Assist.DoorWinAssistFunc.GetInsertPt(fi));
+                        global::Assist.CurveAssistFunc.GetCurveTangentVector(lc.Curve,
+                              global::Assist.DoorWinAssistFunc.GetInsertPt(fi)),
+                              global::Assist.DoorWinAssistFunc.GetInsertPt(fi));
 
                         // Instance lists taken before and after the mirror let SubCollection pick
                         // out the instances it added.
-                        List<ElementId> list1 = Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList();
+                        List<ElementId> list1 = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList();
 
                         ElementTransformUtils.MirrorElement(cmdData.Application.ActiveUIDocument.Document,
                                 eid, pl);//镜像
 
-                        List<ElementId> list2 = Assist.AssistFunc.GetAllFamilyInstance(m_doc ,bc).ToList();
+                        List<ElementId> list2 = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc ,bc).ToList();
 
-                        var flags = Assist.AssistFunc.SubCollection(list2, list1);
+                        var flags = global::Assist.AssistFunc.SubCollection(list2, list1);
 
                         #region 标记处理
 
@@ -77,7 +77,7 @@ namespace CydaRio.DoorWinModule
                             totc = BuiltInCategory.OST_WindowTags;
                         }
 
-                        var eles = Assist.ElementFiltering.FindSpecialElements(m_doc, typeof(IndependentTag), totc);
+                        var eles = global::Assist.ElementFiltering.FindSpecialElements(m_doc, typeof(IndependentTag), totc);
                         bool bIsTag = false;
                         ElementId tagId = null;
                         foreach (Element e in eles)
@@ -101,7 +101,7 @@ namespace CydaRio.DoorWinModule
                         {
                             foreach (ElementId item in flags)
                             {
-                                Element ele = Assist.RevitVersionFuncs.GetElement(m_doc,item);
+                                Element ele = global::Assist.RevitVersionFuncs.GetElement(m_doc,item);
                                 ImpDoorWinTagInsert.Do(m_uiDoc,ele,tagId);
                             }
                         }

@@ -41,9 +41,9 @@ namespace CydaRio.DoorWinModule
         public System.Windows.Forms.ComboBox cbxType;
         private ToolStripButton radioBtnEqul;
         private System.Windows.Forms.Label labelPrompt;
-        public SyviRen cbxHeight;
-        public SyviRen cbxDis;
-        public SyviRen cbxPrompt;
+        public WelviVio.Controls.HYComboBox cbxHeight;
+        public WelviVio.Controls.HYComboBox cbxDis;
+        public WelviVio.Controls.HYComboBox cbxPrompt;
         private System.Windows.Forms.Label label2;
         public System.Windows.Forms.TextBox tbxStart;
         private System.Windows.Forms.Label label4;
@@ -95,8 +95,8 @@ namespace CydaRio.DoorWinModule
                 m_datum = new DoorWinDatum();
                 // Door and window families come from the architecture library. Tag families come
                 // from the system library, which InitType uses.
-                this.archDB = SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(SolneRio.DataManager.SubjectType.建筑, m_application.Application.VersionNumber);
-                this.sysDB = SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(SolneRio.DataManager.SubjectType.系统, m_application.Application.VersionNumber);
+                this.archDB = SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(SolneRio.DataManager.SubjectType.Architecture, m_application.Application.VersionNumber);
+                this.sysDB = SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(SolneRio.DataManager.SubjectType.System, m_application.Application.VersionNumber);
                 this.tempInfo = FileUtil.GetTempDataFile();
                 // Project config is tied to this document. The temp file holds the last values
                 // used in the dialog.
@@ -527,9 +527,9 @@ namespace CydaRio.DoorWinModule
             this.cbxSymbol = new System.Windows.Forms.ComboBox();
             this.tbxTag = new System.Windows.Forms.TextBox();
             this.chbAddTag = new System.Windows.Forms.CheckBox();
-            this.cbxHeight = new WelviVio.Controls.SyviRen();
-            this.cbxDis = new WelviVio.Controls.SyviRen();
-            this.cbxPrompt = new WelviVio.Controls.SyviRen();
+            this.cbxHeight = new WelviVio.Controls.HYComboBox();
+            this.cbxDis = new WelviVio.Controls.HYComboBox();
+            this.cbxPrompt = new WelviVio.Controls.HYComboBox();
             ((System.ComponentModel.ISupportInitialize)(this.pbPreview)).BeginInit();
             this.toolStrip1.SuspendLayout();
             this.SuspendLayout();

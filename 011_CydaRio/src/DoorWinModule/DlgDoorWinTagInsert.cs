@@ -33,10 +33,10 @@ namespace CydaRio.DoorWinModule
                 m_application = uiApp;
                 m_document = uiApp.ActiveUIDocument.Document;
 
-                fInfo = CydaRio.Assist.FileUtil.GetTempDataFile();
+                fInfo = global::Assist.FileUtil.GetTempDataFile();
 
-                archDB = FamilyLibDatabase.GetSqliteDB(SubjectType.建筑, m_application.Application.VersionNumber);
-                sysDB = FamilyLibDatabase.GetSqliteDB(SubjectType.系统, m_application.Application.VersionNumber);
+                archDB = FamilyLibDatabase.GetSqliteDB(SubjectType.Architecture, m_application.Application.VersionNumber);
+                sysDB = FamilyLibDatabase.GetSqliteDB(SubjectType.System, m_application.Application.VersionNumber);
 
                 InitializeComponent();
 
@@ -58,13 +58,13 @@ namespace CydaRio.DoorWinModule
         /// </summary>
         void InitSelect()
         {
-            string isSelect = CydaRio.Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "是否选择集编号");
+            string isSelect = global::Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "是否选择集编号");
             if (isSelect == "是")
             {
                 // Checking rbSelection raises rbSelection_CheckedChanged, which clears cbByType,
                 // so the saved filter has to be applied after this line.
                 rbSelection.Checked = true;
-                string blTypeFilter = CydaRio.Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "类型过滤");
+                string blTypeFilter = global::Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "类型过滤");
                 if (blTypeFilter == "是")
                 {
                     cbByType.Checked = true;
@@ -84,7 +84,7 @@ namespace CydaRio.DoorWinModule
         /// </summary>
         void InitType()
         {
-            string isWin = CydaRio.Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "是否窗编号");
+            string isWin = global::Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "是否窗编号");
 
             if (isWin == "是")
             {
@@ -107,7 +107,7 @@ namespace CydaRio.DoorWinModule
                     }
                 }
 
-                string lastType = CydaRio.Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "窗标记样式");
+                string lastType = global::Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "窗标记样式");
 
                 // An entry is matched when its ToString equals the saved text. The OK handler
                 // saves cbxSymbol.Text, so these must stay the same. If no entry matches, the
@@ -147,7 +147,7 @@ namespace CydaRio.DoorWinModule
                     }
                 }
 
-                string lastType = CydaRio.Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "门标记样式");
+                string lastType = global::Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "门标记样式");
 
                 foreach (var item in cbxSymbol.Items)
                 {
@@ -244,7 +244,7 @@ namespace CydaRio.DoorWinModule
             {
                 tagValueList.Add("类型过滤", "否");
             }
-            CydaRio.Assist.FileUtil.WriteTempData(fInfo.FullName, "门窗编号", CydaRio.Assist.ConfigData.DoorWinTagData, tagValueList);
+            global::Assist.FileUtil.WriteTempData(fInfo.FullName, "门窗编号", global::Assist.ConfigData.DoorWinTagData, tagValueList);
         }
 
 
@@ -267,7 +267,7 @@ namespace CydaRio.DoorWinModule
                         cbxSymbol.Items.Add(item2);
                     }
 
-                    string lastType = CydaRio.Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "门标记样式");
+                    string lastType = global::Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "门标记样式");
 
                     foreach (var item in cbxSymbol.Items)
                     {
@@ -301,7 +301,7 @@ namespace CydaRio.DoorWinModule
                         cbxSymbol.Items.Add(item2);
                     }
 
-                    string lastType = CydaRio.Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "窗标记样式");
+                    string lastType = global::Assist.FileUtil.GetDataFromTempFile(fInfo.FullName, "门窗编号", "窗标记样式");
 
                     foreach (var item in cbxSymbol.Items)
                     {

@@ -68,13 +68,13 @@ namespace CydaRio.DoorWinModule
             // direction scale the values twice. m_nEqualNum is a count and stays unchanged.
             if (mmToFeet)
             {
-                m_dButtressWidth = Assist.AssistFunc.mmToFeet(m_dButtressWidth);
-                m_dOrderDist = Assist.AssistFunc.mmToFeet(m_dOrderDist);
+                m_dButtressWidth = global::Assist.AssistFunc.mmToFeet(m_dButtressWidth);
+                m_dOrderDist = global::Assist.AssistFunc.mmToFeet(m_dOrderDist);
             }
             else
             {
-                m_dButtressWidth = Assist.AssistFunc.feetToMM(m_dButtressWidth);
-                m_dOrderDist = Assist.AssistFunc.feetToMM(m_dOrderDist);
+                m_dButtressWidth = global::Assist.AssistFunc.feetToMM(m_dButtressWidth);
+                m_dOrderDist = global::Assist.AssistFunc.feetToMM(m_dOrderDist);
             }
         }
     }

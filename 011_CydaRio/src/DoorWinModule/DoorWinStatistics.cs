@@ -62,7 +62,7 @@ namespace CydaRio.DoorWinModule
         {
             // Levels are visited in the order GetAllLevel returns them, and that order becomes the
             // row order within each category.
-            List<Level> listLevel = Assist.AssistFunc.GetAllLevel(doc);
+            List<Level> listLevel = global::Assist.AssistFunc.GetAllLevel(doc);
             foreach (Level level in listLevel)
             {
                 DoorStatistics(doc, level);
@@ -75,7 +75,7 @@ namespace CydaRio.DoorWinModule
         /// <param name="doc"></param>
         private void WinStatistics(Document doc)
         {
-            List<Level> listLevel = Assist.AssistFunc.GetAllLevel(doc);
+            List<Level> listLevel = global::Assist.AssistFunc.GetAllLevel(doc);
             foreach (Level level in listLevel)
             {
                 WinStatistics(doc, level);

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB.Structure;
 using System.Collections;
 using Autodesk.Revit.Exceptions;
 using CydaRio.Assist;
+using Assist;
 
 namespace CydaRio.DoorWinModule
 {
@@ -83,10 +84,10 @@ namespace CydaRio.DoorWinModule
         {
             // New instances are found as the difference of the category's instance ids before and
             // after the placement prompt, so every instance placed there is handled.
-            List<ElementId> eids_ori = Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
+            List<ElementId> eids_ori = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
             m_uiDoc.PromptForFamilyInstancePlacement(type);
-            List<ElementId> eids_now = Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
-            List<ElementId> ins_new = Assist.AssistFunc.SubCollection(eids_now, eids_ori).ToList();
+            List<ElementId> eids_now = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
+            List<ElementId> ins_new = global::Assist.AssistFunc.SubCollection(eids_now, eids_ori).ToList();
             foreach (ElementId eid in ins_new)
             {
                 using (Transaction trans = new Transaction(m_doc, "SET"))

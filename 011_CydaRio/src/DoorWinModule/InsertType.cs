@@ -1,15 +1,6 @@
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using DotNet;
 using CydaRio.Assist;
-using CydaRio.DoorWin;
-using CydaRio.DoorWinModule.Dims;
-using CydaRio.DoorWinModule.Dims.Utils;
-using CydaRio.DoorWinModule.Views;
-using CydaRio.DoorWinModule.Models;
-using CydaRio.DoorWinModule.Utils;
-using AssistFunc;
-using HYRouteUtils;
 
 namespace CydaRio.DoorWinModule
 {

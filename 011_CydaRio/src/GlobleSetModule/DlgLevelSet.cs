@@ -95,7 +95,7 @@ namespace CydaRio.GlobleSetModule
             {
 
                 //获取长度单位
-                UnitType = Assist.RevitVersionFuncs.GetDisplayUnitType(m_docment, Autodesk.Revit.DB.UnitType.UT_Length);
+                UnitType = global::Assist.RevitVersionFuncs.GetDisplayUnitType(m_docment, Autodesk.Revit.DB.UnitType.UT_Length);
 
                 FilteredElementCollector levels = new FilteredElementCollector(m_docment);
                 ICollection<Element> eles = levels.OfClass(typeof(Level)).ToElements();
@@ -109,7 +109,7 @@ namespace CydaRio.GlobleSetModule
 
                     lds.Name = level.Name;
                     Parameter para = level.get_Parameter(BuiltInParameter.LEVEL_ELEV);
-                    double value = Unit.CovertFromAPI(UnitType, para.AsDouble());
+                    double value = WelviVio.Revit.UnitConvert.CovertFromAPI(UnitType, para.AsDouble());
                     // This rounds to one decimal the way the edit box shows it, so 3000.04 becomes
                     // 3000. Values read back from the dialog then match the stored ones.
                     double v = double.Parse(value.ToString("#.0"));//保证它和界面上是一致的
@@ -362,7 +362,7 @@ namespace CydaRio.GlobleSetModule
         private void btnApply_Click(object sender, EventArgs e)
         {
             //判断高度是否合法
-            if (!Assist.StringUtil.isNumberic2(tbHeight.Text))
+            if (!global::Assist.StringUtil.isNumberic2(tbHeight.Text))
             {
                 MessageBox.Show("楼层高度只能是正实数！");
                 tbHeight.Focus();
@@ -703,7 +703,7 @@ namespace CydaRio.GlobleSetModule
 
 
                 // The level of the floor plan open in the active view cannot be deleted.
-                if (Assist.AssistFunc.GetCurrentViewType(m_docment) == ViewType.FloorPlan && lds.LevelIDValue == Assist.AssistFunc.GetCurrentViewLevel(m_docment).Id.IntegerValue)
+                if (global::Assist.AssistFunc.GetCurrentViewType(m_docment) == ViewType.FloorPlan && lds.LevelIDValue == global::Assist.AssistFunc.GetCurrentViewLevel(m_docment).Id.IntegerValue)
                 {
                     MessageBox.Show("不允许删除当前打开的楼层！");
                     return;

@@ -4,16 +4,13 @@ using Autodesk.Revit;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.DB.Structure.StructuralSections;
 using Autodesk.Revit.UI;
 using System.Windows.Forms;
 using System.Data.OleDb;
 using Autodesk.Revit.UI.Selection;
-using HYRevitAPI;
 using DBService;
 using Assist;
 using SolneRio.DataManager;
-using CydaRio.NumberRoom;
 
 namespace CydaRio.GlobleSetModule
 {
@@ -103,7 +100,7 @@ namespace CydaRio.GlobleSetModule
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {
             m_cmdData = cmdData;
-            UnitType = Assist.RevitVersionFuncs.GetDisplayUnitType(m_doc, Autodesk.Revit.DB.UnitType.UT_Length);
+            UnitType = global::Assist.RevitVersionFuncs.GetDisplayUnitType(m_doc, Autodesk.Revit.DB.UnitType.UT_Length);
 
             try
             {
@@ -125,7 +122,7 @@ namespace CydaRio.GlobleSetModule
                     // Internal units are converted to display units, then rounded to one decimal
                     // through the "#.0" format. For example, 3000.04 and 2999.96 both become
                     // 3000.0.
-                    double m_eleLevel = Unit.CovertFromAPI(UnitType, eleLevel.AsDouble());
+                    double m_eleLevel = WelviVio.Revit.UnitConvert.CovertFromAPI(UnitType, eleLevel.AsDouble());
                     double num = double.Parse(m_eleLevel.ToString("#.0"));
                     levelsDatumSource.Elevation = num;
 
@@ -166,7 +163,7 @@ namespace CydaRio.GlobleSetModule
             try
             {
                 ElementId leveId = new ElementId(levelIDValue);
-                Level level = Assist.RevitVersionFuncs.GetElement(m_doc, leveId) as Level;
+                Level level = global::Assist.RevitVersionFuncs.GetElement(m_doc, leveId) as Level;
 
                 Parameter eleLevel = level.get_Parameter(BuiltInParameter.LEVEL_ELEV);
 
@@ -197,7 +194,7 @@ namespace CydaRio.GlobleSetModule
             newLevel.Name = levelName;
 
             // The floor plan view gets the same name as the level.
-            Assist.RevitVersionFuncs.NewViewPlan(m_doc, levelName, newLevel, ViewPlanType.FloorPlan);
+            global::Assist.RevitVersionFuncs.NewViewPlan(m_doc, levelName, newLevel, ViewPlanType.FloorPlan);
         }
 
         //删除标高参数
@@ -211,10 +208,10 @@ namespace CydaRio.GlobleSetModule
         //重新设置标高属性（标高线独立样式）
         public void ResetLevelType(ElementId firstId, ElementId standardId)
         {
-            LevelType firstLevel = Assist.RevitVersionFuncs.GetElement(m_doc, firstId) as LevelType;
-            LevelType standardLevel = Assist.RevitVersionFuncs.GetElement(m_doc, standardId) as LevelType;
+            LevelType firstLevel = global::Assist.RevitVersionFuncs.GetElement(m_doc, firstId) as LevelType;
+            LevelType standardLevel = global::Assist.RevitVersionFuncs.GetElement(m_doc, standardId) as LevelType;
 
-            IList<Element> levelCollector = Assist.ElementFiltering.FindSpecialElements(m_doc, typeof(Level), BuiltInCategory.OST_Levels);
+            IList<Element> levelCollector = global::Assist.ElementFiltering.FindSpecialElements(m_doc, typeof(Level), BuiltInCategory.OST_Levels);
             // "First" means the first level returned by FindSpecialElements, not necessarily the
             // lowest one. Every other level gets standardLevel.
             Int32 c = 0;

@@ -33,7 +33,7 @@ namespace CydaRio.GlobleSetModule
             this.sysDB = sdb;
             // fInfo must be set before the Init calls below, since each reads the config file
             // through fInfo.FullName. InitializeComponent must also run first so the combos exist.
-            this.fInfo= Assist.FileUtil.GetProjConfigFile(m_document);
+            this.fInfo= global::Assist.FileUtil.GetProjConfigFile(m_document);
             InitializeComponent();
             this.InitCmbGridType();
             this.InitComboColFamily();
@@ -67,7 +67,7 @@ namespace CydaRio.GlobleSetModule
             }
             if (cmbDefaultAxis.Items.Count > 0)
             {
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "轴线样式").Trim();
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "轴线样式").Trim();
                 if (cmbDefaultAxis.Items.Contains(strCfg))
                 {
                     cmbDefaultAxis.SelectedItem = strCfg;
@@ -95,7 +95,7 @@ namespace CydaRio.GlobleSetModule
             }
             if (this.cmbDefaultCol.Items.Count > 0)
             {
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "柱样式").Trim();
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "柱样式").Trim();
                 if (cmbDefaultCol.Items.Contains(strCfg))
                 {
                     cmbDefaultCol.SelectedItem = strCfg;
@@ -121,7 +121,7 @@ namespace CydaRio.GlobleSetModule
             }
             if (this.cmbDefaultDoor.Items.Count > 0)
             {
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "门样式").Trim();
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "门样式").Trim();
                 if (cmbDefaultDoor.Items.Contains(strCfg))
                 {
                     cmbDefaultDoor.SelectedItem = strCfg;
@@ -147,7 +147,7 @@ namespace CydaRio.GlobleSetModule
             }
             if (this.cmbDefaultWin.Items.Count > 0)
             {
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "窗样式").Trim();
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "窗样式").Trim();
                 if (cmbDefaultWin.Items.Contains(strCfg))
                 {
                     cmbDefaultWin.SelectedItem = strCfg;
@@ -176,7 +176,7 @@ namespace CydaRio.GlobleSetModule
             }
             if (cmbLineDim.Items.Count > 0)
             {
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "直线标注").Trim();
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "直线标注").Trim();
                 if (cmbLineDim.Items.Contains(strCfg))
                 {
                     cmbLineDim.SelectedItem = strCfg;
@@ -200,7 +200,7 @@ namespace CydaRio.GlobleSetModule
             }
             if (cmbArcDim.Items.Count > 0)
             {
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "弧线标注").Trim();
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "弧线标注").Trim();
                 if (cmbArcDim.Items.Contains(strCfg))
                 {
                     cmbArcDim.SelectedItem = strCfg;
@@ -229,7 +229,7 @@ namespace CydaRio.GlobleSetModule
             {
                 // Unlike the other lists, tag names and the stored value are not trimmed, so the
                 // match here is exact, spaces included.
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "门标注");
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "门标注");
                 if (cmbDoorTag.Items.Contains(strCfg))
                 {
                     cmbDoorTag.SelectedItem = strCfg;
@@ -253,7 +253,7 @@ namespace CydaRio.GlobleSetModule
             }
             if (this.cmbWinTag.Items.Count > 0)
             {
-                string strCfg = Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "窗标注");
+                string strCfg = global::Assist.FileUtil.GetDataFromConfigFile(this.fInfo.FullName, "全局配置", "窗标注");
                 if (cmbWinTag.Items.Contains(strCfg))
                 {
                     cmbWinTag.SelectedItem = strCfg;
@@ -267,7 +267,7 @@ namespace CydaRio.GlobleSetModule
 
         private void btnOk_Click(object sender, EventArgs e)
         {
-            Assist.FileUtil.WriteGlobleConfig(this.fInfo.FullName, getConfigDict());
+            global::Assist.FileUtil.WriteGlobleConfig(this.fInfo.FullName, getConfigDict());
 
         }
         /// <summary>
@@ -305,7 +305,7 @@ namespace CydaRio.GlobleSetModule
             if (this.btnAppliance.Enabled)
                 if (MessageBox.Show("是否保存修改？", string.Format("项目设置"), MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    Assist.FileUtil.WriteGlobleConfig(this.fInfo.FullName, getConfigDict());
+                    global::Assist.FileUtil.WriteGlobleConfig(this.fInfo.FullName, getConfigDict());
                 }
         }
 
@@ -355,7 +355,7 @@ namespace CydaRio.GlobleSetModule
 
         private void btnAppliance_Click(object sender, EventArgs e)
         {
-            Assist.FileUtil.WriteGlobleConfig(this.fInfo.FullName, getConfigDict());
+            global::Assist.FileUtil.WriteGlobleConfig(this.fInfo.FullName, getConfigDict());
             // Disabling Apply here keeps Cancel from asking again about values already written.
             this.btnAppliance.Enabled = false;
         }
@@ -364,7 +364,7 @@ namespace CydaRio.GlobleSetModule
         {
             try
             {
-                System.IO.FileInfo fi = Assist.FileUtil.GetTempDataFile();
+                System.IO.FileInfo fi = global::Assist.FileUtil.GetTempDataFile();
                 String tempDir = System.IO.Path.GetTempPath();
                 System.IO.FileInfo fi_ArcAxis = new System.IO.FileInfo(tempDir + "ArcAxis.dat");
                 System.IO.FileInfo fi_RectAxis = new System.IO.FileInfo(tempDir + "RectAxis.dat");
@@ -382,7 +382,7 @@ namespace CydaRio.GlobleSetModule
                 fi_CP.Delete();
                 fi.Delete();
                 // The temp data file is recreated empty, not just removed.
-                CydaRio.Assist.FileUtil.CreateTempXmlFile(fi.FullName);
+                global::Assist.FileUtil.CreateTempXmlFile(fi.FullName);
 
                 // Setting SelectedIndex to 0 on an empty combo throws ArgumentOutOfRangeException.
                 // That lands in the catch and reports failure after the files are already deleted.

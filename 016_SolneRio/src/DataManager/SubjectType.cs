@@ -9,6 +9,11 @@ namespace SolneRio.DataManager
         HVAC,
         Electric,
         Plumbing,
-        System
+        System,
+        RootDB,
+        FamilyDB,
+        BasicModel,
+        WallDB,
+        DoorAndWindow
     }
 }

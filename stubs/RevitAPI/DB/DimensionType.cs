@@ -1,5 +1,9 @@
-// Stand-in for the CAD program's API: a dimension type.
+// Stand-in for the CAD program's API: a dimension type and its style (linear when the model gives
+// none).
 namespace Autodesk.Revit.DB
 {
-    public class DimensionType : ElementType { }
+    public class DimensionType : ElementType
+    {
+        public DimensionStyleType StyleType { get; set; } = DimensionStyleType.Linear;
+    }
 }

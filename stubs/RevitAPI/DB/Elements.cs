@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB
 {
     public enum ViewType { Undefined, FloorPlan, CeilingPlan, Elevation, ThreeD, Schedule, DrawingSheet, Report, DraftingView, Legend, EngineeringPlan, AreaPlan, Section, Detail, CostReport, LoadsReport, PresureLossReport, ColumnSchedule, PanelSchedule, Walkthrough, Rendering, SystemBrowser, ProjectBrowser, Internal }
 
-    public class Level : Element
+    public partial class Level : Element
     {
         public double Elevation { get; set; }
         public double ProjectElevation { get { return Elevation; } }
