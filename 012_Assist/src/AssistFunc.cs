@@ -823,20 +823,6 @@ namespace Assist
         }
 
         /// <summary>
-        /// 把图片缩放到指定的宽高（预览框大小）
-        /// </summary>
-        public static System.Drawing.Bitmap ResizeImage(System.Drawing.Bitmap bmp, int newW, int newH)
-        {
-            System.Drawing.Bitmap result = new System.Drawing.Bitmap(newW, newH);
-            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(result))
-            {
-                g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-                g.DrawImage(bmp, new System.Drawing.Rectangle(0, 0, newW, newH), new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height), System.Drawing.GraphicsUnit.Pixel);
-            }
-            return result;
-        }
-
-        /// <summary>
         /// 角度转弧度
         /// </summary>
         public static double AngleToRadian(double angle)

@@ -5,10 +5,10 @@ using System.Windows.Forms;
 namespace WelviVio.Controls
 {
     /// <summary>整数或小数</summary>
-    public enum NumberType { None, Integer, Int, Double, Float, ALLINT, _Float, All, Number, NoInt, UnInt, Positive, FractionNum, FractionNumber, Decimal }
+    public enum NumberType { None, True, Integer, Int, Double, Float, ALLINT, _Float, All, Number, NoInt, UnInt, Positive, FractionNum, FractionNumber, Decimal }
 
     /// <summary>是否只能输入数字</summary>
-    public enum InputSelection { Number, Short, Double, Input, ONLY, _Number, Yes, No, OnlyNumber, Numeric, Decimals, Bilateral, EnglishNumber, NumberContain, Char }
+    public enum InputSelection { Number, True, Short, Double, Input, ONLY, _Number, Yes, No, OnlyNumber, Numeric, Decimals, Bilateral, EnglishNumber, NumberContain, Char }
 
     /// <summary>正负号</summary>
     public enum SymbolSelect { None, Int, Positive, All, OnlyPositive, POSITIVE, _Positive, No, Yes, NoPositive, Both, Null, Negative, Whatever }

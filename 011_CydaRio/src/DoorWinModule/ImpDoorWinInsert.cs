@@ -809,7 +809,7 @@ namespace CydaRio.DoorWinModule
             // otherwise. The offset is the clearance plus half the column width, both in mm. For
             // example, a 100 mm clearance and a 400 mm width put the centre 300 mm away, so the
             // column's near edge sits 100 mm off the blocked point.
-            if ((WallAssistFunc.GetWallCurveType(host) == WallCurveType.Line))//墙为直线
+            if ((WallAssistFunc.GetWallCurveType(host) == WallCurveType.eLineWall))//墙为直线
             {
                 // The pick is first projected onto the wall curve, so the direction test compares
                 // positions along the axis.
@@ -829,7 +829,7 @@ namespace CydaRio.DoorWinModule
 
                 ptInsert = pt + ptOffset * AssistFunc.mmToFeet(dButtWidth + inswidth / 2);
             }
-            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.Curve)
+            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.eArcWall)
             {
                 Arc arc = WallAssistFunc.GetWallCurve(host) as Arc;
                 ptPick = CurveAssistFunc.GetClosestPointTo(m_uiApp, arc, ptPick, false);

@@ -114,7 +114,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilySymbolSet : System.Collections.IEnumerable
+    public partial class FamilySymbolSet : System.Collections.IEnumerable
     {
         private readonly List<FamilySymbol> m_items = new List<FamilySymbol>();
         public int Size { get { return m_items.Count; } }
