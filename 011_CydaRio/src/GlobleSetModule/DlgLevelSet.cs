@@ -323,7 +323,7 @@ namespace CydaRio.GlobleSetModule
                 typeName = levelType.Name;
                 if (typeName.Equals(levelTypeName))
                 {
-                    typeId = levelType.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_NAME).AsElementId();
+                    typeId = levelType.Id;
                     break;
                 }
             }

@@ -19,12 +19,13 @@ namespace Autodesk.Revit.Creation
             return tag;
         }
 
-        /// <summary>A tag added by category is of the tag category of the element's category (OST_X: OST_XTags).</summary>
+        /// <summary>A tag added by category is of the tag category of the element's category (OST_X: OST_XTags; OST_Doors: OST_DoorTags).</summary>
         private Category TagCategory(Element elemToTag)
         {
             BuiltInCategory tagCategory;
+            string name = elemToTag.Category == null ? "" : ((BuiltInCategory)elemToTag.Category.Id.IntegerValue).ToString();
             if (elemToTag.Category == null
-                || !System.Enum.TryParse(((BuiltInCategory)elemToTag.Category.Id.IntegerValue) + "Tags", out tagCategory))
+                || !System.Enum.TryParse(name + "Tags", out tagCategory) && !System.Enum.TryParse(name.TrimEnd('s') + "Tags", out tagCategory))
             {
                 return null;
             }

@@ -91,7 +91,7 @@ namespace Autodesk.Revit.DB
                 m_elements.Remove(id.IntegerValue);
                 deleted.Add(id);
                 // What stands on the deleted element goes with it, as in the program.
-                foreach (Element dependent in m_elements.Values.Where(x => x.TypeId == id || (x is FamilyInstance fi && fi.HostId == id)).ToList())
+                foreach (Element dependent in m_elements.Values.Where(x => x.TypeId == id || (x is FamilyInstance fi && fi.HostId == id) || (x is IndependentTag tag && tag.TaggedLocalElementId == id)).ToList())
                     deleted.AddRange(Delete(dependent.Id));
             }
             IsModified = true;
