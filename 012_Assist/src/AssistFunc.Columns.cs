@@ -1,4 +1,3 @@
-using System.Drawing;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -40,14 +39,6 @@ namespace Assist
                     return e as Level;
             }
             return null;
-        }
-
-        /// <summary>
-        /// 缩放图片到指定大小
-        /// </summary>
-        public static Image ResizeImage(Bitmap image, int width, int height)
-        {
-            return new Bitmap(image, width, height);
         }
     }
 }

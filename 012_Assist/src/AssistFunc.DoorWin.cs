@@ -7,14 +7,6 @@ namespace Assist
     public partial class AssistFunc
     {
         /// <summary>
-        /// 当前视图类型
-        /// </summary>
-        public static ViewType GetCurrentViewType(Document doc)
-        {
-            return doc.ActiveView.ViewType;
-        }
-
-        /// <summary>
         /// 文档中该类别的全部族实例
         /// </summary>
         public static ICollection<ElementId> GetAllFamilyInstance(Document doc, BuiltInCategory category)

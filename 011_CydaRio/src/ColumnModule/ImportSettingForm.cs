@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Windows.Forms;
+using TextBox = System.Windows.Forms.TextBox;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.ApplicationServices;
 using System.IO;

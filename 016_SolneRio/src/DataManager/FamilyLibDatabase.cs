@@ -81,9 +81,11 @@ namespace SolneRio.DataManager
             switch (type)
             {
                 case SubjectType.Electric: return ElectricDbFileName;
-                case SubjectType.Plumbing: return PlumbingDbFileName;
+                case SubjectType.Plumbing:
+                case SubjectType.SPrinklerSys: return PlumbingDbFileName;
                 case SubjectType.HVAC: return HvacDbFileName;
-                case SubjectType.System: return SystemDbFileName;
+                case SubjectType.System:
+                case SubjectType.TableTools: return SystemDbFileName;
                 default: return ArchDbFileName;
             }
         }

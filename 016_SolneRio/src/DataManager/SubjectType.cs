@@ -14,6 +14,8 @@ namespace SolneRio.DataManager
         FamilyDB,
         BasicModel,
         WallDB,
-        DoorAndWindow
+        DoorAndWindow,
+        TableTools,
+        SPrinklerSys
     }
 }

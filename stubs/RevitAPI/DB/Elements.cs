@@ -95,9 +95,8 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Family : Element
+    public partial class Family : FamilyBase
     {
-        public Category FamilyCategory { get; set; }
         public bool IsInPlace { get; set; }
         public IEnumerable<ElementId> GetFamilySymbolIds()
         {
@@ -178,7 +177,7 @@ namespace Autodesk.Revit.DB
         public bool flipHand() { Document?.CheckModifiable(); HandFlipped = !HandFlipped; return true; }
     }
 
-    public class Group : Element
+    public partial class Group : Element
     {
         private readonly List<ElementId> m_members = new List<ElementId>();
         public IList<ElementId> GetMemberIds() { return m_members; }

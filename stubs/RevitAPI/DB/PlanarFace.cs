@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class PlanarFace : Face
+    public partial class PlanarFace : Face
     {
         private readonly IList<XYZ> m_boundary;
 
@@ -13,6 +13,7 @@ namespace Autodesk.Revit.DB
             Normal = normal.Normalize();
             m_boundary = boundary;
             Origin = boundary[0];
+            EdgeLoops.Append(BoundaryLoop());
         }
 
         public XYZ Normal { get; }
