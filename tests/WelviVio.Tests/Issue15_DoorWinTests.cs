@@ -29,7 +29,9 @@ namespace WelviVio.Tests
             WallType wallType = new WallType { Name = "240" };
             wallType.Width = 0.8;
             doc.AddElement(wallType);
-            Wall wall = (Wall)doc.AddElement(new Wall { LevelId = level.Id, TypeId = wallType.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls), Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(20, 0, 0))) });
+            Wall wall = new Wall { LevelId = level.Id, TypeId = wallType.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls), Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(20, 0, 0))) };
+            wall.AddParameter("Unconnected Height", StorageType.Double, 10.0);
+            doc.AddElement(wall);
             door = AddDoor(doc, level, wall, new XYZ(5, 0, 0), "M1");
             return doc;
         }
@@ -141,6 +143,39 @@ namespace WelviVio.Tests
             string message;
             Assert.Equal(Result.Succeeded, TestHost.Run(new CmdLeftRightTurn(), doc, out message, door.HostId));
             Assert.True(door.IsValidObject);
+        }
+
+        [Fact]
+        public void DoorInsert_ByButtress_PlacesTheDoorAPierAwayFromTheNearestWallEnd()
+        {
+            FamilyInstance door;
+            Document doc = Plan(out door);
+            Level level = door.Level;
+            level.AddParameter("Base Level", StorageType.ElementId, level.Id, BuiltInParameter.SCHEDULE_BASE_LEVEL_PARAM);
+            Wall wall = (Wall)door.Host;
+            wall.AddParameter("Host Id", StorageType.ElementId, wall.Id, BuiltInParameter.HOST_ID_PARAM);
+            level.AddParameter("Host Id", StorageType.ElementId, level.Id, BuiltInParameter.HOST_ID_PARAM);
+            FamilySymbol symbol = door.Symbol;
+            InTransaction(doc, () => symbol.get_Parameter(BuiltInParameter.DOOR_WIDTH).Set(900 / 304.8));
+            symbol.AddParameter("Rough Width", StorageType.Double, 900 / 304.8, BuiltInParameter.GENERIC_WIDTH);
+
+            // What the insert window's OK hands on: insertion by a 300 mm pier, then the wall
+            // face picked near its end x = 20.
+            Assembly part = typeof(CmdDoorInsert).Assembly;
+            object datum = Activator.CreateInstance(part.GetType("CydaRio.DoorWinModule.DoorWinDatum"), true);
+            object insert = Activator.CreateInstance(part.GetType("CydaRio.DoorWinModule.ImpDoorWinInsert"), TestHost.Open(doc), datum);
+            Autodesk.Revit.UI.Selection.Selection.Picks.Clear();
+            Autodesk.Revit.UI.Selection.Selection.Picks.Enqueue(new Reference(wall) { GlobalPoint = new XYZ(18, 0.4, 0) });
+            object[] args = { BuiltInCategory.OST_Doors, symbol, 0.0, "" };
+            // Esc at the next wall pick ends the insertion (as a failed pick: the placed door stays).
+            Call(insert, "ButtressInsert", args);
+
+            FamilyInstance placed = doc.Elements.OfType<FamilyInstance>().Single(d => d.Id != door.Id);
+            Assert.Equal(wall.Id, placed.HostId);
+            Assert.Equal(level.Id, placed.LevelId);
+            XYZ point = ((LocationPoint)placed.Location).Point;
+            Assert.Equal(20 - (300 + 450) / 304.8, point.X, 6);
+            Assert.Equal(0, point.Y, 6);
         }
 
         [Fact]
