@@ -179,6 +179,33 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ProSet_OkWritesTheChosenStylesBesideTheProject()
+        {
+            FamilyInstance door;
+            Document doc = Plan(out door);
+            doc.PathName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Issue15_ProSet_" + Guid.NewGuid().ToString("N") + ".rvt");
+            doc.AddElement(new GridType { Name = "6.5mm 编号" });
+            doc.AddElement(new DimensionType { Name = "线性尺寸", StyleType = DimensionStyleType.Linear });
+            SolneRio.DataManager.FamilyLibDatabase arch = SolneRio.DataManager.FamilyLibDatabase.GetSqliteDB(SolneRio.DataManager.SubjectType.DoorAndWindow, "2014");
+            string config;
+            using (DlgProSet dlg = new DlgProSet(doc, arch, arch, arch, arch, arch))
+            {
+                Call(dlg, "btnOk_Click", dlg, EventArgs.Empty);
+                config = Field<System.IO.FileInfo>(dlg, "fInfo").FullName;
+            }
+            try
+            {
+                Assert.Equal("6.5mm 编号", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "轴线样式"));
+                Assert.Equal("单扇平开门", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "门样式"));
+                Assert.Equal("线性尺寸", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "直线标注"));
+            }
+            finally
+            {
+                System.IO.File.Delete(config);
+            }
+        }
+
+        [Fact]
         public void DoorWinSchedule_CountsDoorsByLevelFamilySizeAndMark()
         {
             FamilyInstance door;
