@@ -115,9 +115,8 @@ namespace WelviVio.Tests
         [Fact]
         public void UpDownTurn_MirrorsThePickedDoorsAcrossTheirWall_OneAfterAnother()
         {
-            FamilyInstance door;
-            Document doc = Plan(out door);
-            FamilyInstance second = AddDoor(doc, door.Level, (Wall)door.Host, new XYZ(12, 0, 0), "M2");
+            Document doc = ModelFile.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Issue15_DoorWinTests).Assembly.Location), "Models", "Issue15_DoorWin.model.xml"));
+            Element door = doc.GetElement(new ElementId(8)), second = doc.GetElement(new ElementId(9));
 
             string message;
             Result result = TestHost.Run(new CmdUpDownTurn(), doc, out message, door.Id, second.Id);
