@@ -16,6 +16,7 @@ namespace SolneRio.DataManager
         WallDB,
         DoorAndWindow,
         TableTools,
-        SPrinklerSys
+        SPrinklerSys,
+        结构
     }
 }
