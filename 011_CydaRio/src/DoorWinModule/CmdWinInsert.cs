@@ -5,6 +5,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
 using Assist;
+using CalriFen.Task;
 using System.Windows.Forms;
 
 namespace CydaRio.DoorWinModule

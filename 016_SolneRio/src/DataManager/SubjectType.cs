@@ -10,6 +10,11 @@ namespace SolneRio.DataManager
         Electric,
         Plumbing,
         System,
+        RootDB,
+        FamilyDB,
+        BasicModel,
+        WallDB,
+        DoorAndWindow,
         TableTools,
         SPrinklerSys,
         结构

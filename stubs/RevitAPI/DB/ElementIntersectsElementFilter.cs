@@ -8,6 +8,8 @@ namespace Autodesk.Revit.DB
         private readonly Element m_element;
         private readonly bool m_inverted;
 
+        public ElementIntersectsElementFilter(Element element) : this(element, false) { }
+
         public ElementIntersectsElementFilter(Element element, bool inverted)
         {
             m_element = element;
