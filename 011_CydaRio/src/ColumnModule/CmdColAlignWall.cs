@@ -7,11 +7,13 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using CydaRio.Assist;
+using Assist;
+using CydaRio.WallModule;
 
 namespace CydaRio.ColumnModule
 {
     [TransactionAttribute(TransactionMode.Manual), RegenerationAttribute(RegenerationOption.Manual)]
-    public class CmdColAlignWall : HYCommandAuto
+    public class CmdColAlignWall : global::Assist.HYCommandAuto
     {
         /// <summary>
         /// Moves every column from the first pick by one vector so the picked column edge lands on

@@ -7,9 +7,10 @@ using System.Windows.Forms;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
+using CydaRio.AxisModule;
+using CydaRio.ImportStructureProject;
 using Autodesk.Revit.DB.Structure;
 
-using VSTOAPI = HYRevitAPI;
 using CydaRio;
 using CydaRio.ColumnModule.DataDefine;
 
