@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: the shared parameters that the document binds to an
-// element's category stand on the element, found by their GUID or name.
+// element's category stand on the element, given to it when first asked for.
 using System;
 using System.Linq;
 
@@ -7,11 +7,6 @@ namespace Autodesk.Revit.DB
 {
     public partial class Element
     {
-        public Parameter get_Parameter(Guid guid)
-        {
-            return m_named.Values.FirstOrDefault(p => p.GUID == guid) ?? BoundParameter(d => d.GUID == guid);
-        }
-
         /// <summary>The parameter of the first bound shared definition that matches, given to the element on first use.</summary>
         protected Parameter BoundParameter(Func<ExternalDefinition, bool> match)
         {
@@ -21,15 +16,22 @@ namespace Autodesk.Revit.DB
             if (definition == null) return null;
             StorageType type = definition.ParameterType == ParameterType.Integer || definition.ParameterType == ParameterType.YesNo ? StorageType.Integer
                 : definition.ParameterType == ParameterType.Text ? StorageType.String : StorageType.Double;
-            Parameter p = AddParameter(definition.Name, type, null);
-            p.GUID = definition.GUID;
-            p.IsShared = true;
+            Parameter p = new Parameter(this, definition, type);
+            m_named[definition.Name] = p;
             return p;
         }
     }
 
     public partial class Parameter
     {
-        public Guid GUID { get; internal set; }
+        /// <summary>A shared parameter of the element, of the definition bound to its category.</summary>
+        internal Parameter(Element element, ExternalDefinition definition, StorageType storageType)
+        {
+            Element = element;
+            StorageType = storageType;
+            Definition = definition;
+            IsShared = true;
+            m_value = Default(storageType);
+        }
     }
 }

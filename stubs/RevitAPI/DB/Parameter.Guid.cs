@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: a shared parameter's GUID (its definition's), and an
-// element's shared parameter found by it.
+// element's shared parameter found by it (or bound to its category: Element.SharedParameters.cs).
 using System;
 using System.Linq;
 
@@ -21,7 +21,7 @@ namespace Autodesk.Revit.DB
     {
         public Parameter get_Parameter(Guid guid)
         {
-            return Parameters.Cast<Parameter>().FirstOrDefault(p => p.IsShared && p.GUID == guid);
+            return Parameters.Cast<Parameter>().FirstOrDefault(p => p.IsShared && p.GUID == guid) ?? BoundParameter(d => d.GUID == guid);
         }
     }
 }
