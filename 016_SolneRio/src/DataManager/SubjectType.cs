@@ -10,7 +10,13 @@ namespace SolneRio.DataManager
         Electric,
         Plumbing,
         System,
+        RootDB,
+        FamilyDB,
+        BasicModel,
+        WallDB,
+        DoorAndWindow,
         TableTools,
-        SPrinklerSys
+        SPrinklerSys,
+        结构
     }
 }

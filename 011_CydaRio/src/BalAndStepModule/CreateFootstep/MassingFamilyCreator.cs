@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Windows;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.DB.Analysis;
 using CydaRio.BalAndStepModule.CreateFootstep.Utils;
+using Geometry = CydaRio.Ramp.Utils.Geometry;
 
 
 namespace CydaRio.BalAndStepModule.CreateFootstep
@@ -19,7 +19,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
         protected Document m_FamilyDocument;
         protected ElementId m_MaterialId;
         protected Autodesk.Revit.ApplicationServices.Application m_RevitApp;
-        protected FamilyItemFactory m_FamilyItemFactory;
+        protected Autodesk.Revit.Creation.FamilyItemFactory m_FamilyItemFactory;
 
         // view
         protected View m_FrontView;
@@ -188,7 +188,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 // dimensioning.
                 opt.ComputeReferences = true;
                 opt.View = view;
-                GeometryObjectArray geometryObjects = Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(opt));
+                GeometryObjectArray geometryObjects = global::Assist.RevitVersionFuncs.GetGeometryObjectArray(extrusion.get_Geometry(opt));
                 foreach (GeometryObject geometryObj in geometryObjects)
                 {
                     // If the geometry holds several solids, only the faces of the last one are
