@@ -97,5 +97,17 @@ namespace WelviVio.Tests
             Assert.True(new ConduitFilter().AllowElement(conduit));
             Assert.False(new ConduitFilter().AllowElement(lamp1));
         }
+
+        [Fact]
+        public void PanelConnection_PicksOnlyElectricalEquipmentWithACableTrayOrConduitConnector()
+        {
+            Document doc = Plan(out FamilyInstance panel, out FamilyInstance lamp);
+            panel.Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_ElectricalEquipment);
+            ISelectionFilter filter = (ISelectionFilter)System.Activator.CreateInstance(typeof(CmdPanelConnection).Assembly.GetType("CalriFen.WirePlace.NewPanelFilter"));
+            Assert.False(filter.AllowElement(panel));
+            panel.MEPModel.ConnectorManager.Add(new Connector(panel, 1, XYZ.Zero, XYZ.BasisZ, Domain.DomainCableTrayConduit));
+            Assert.True(filter.AllowElement(panel));
+            Assert.False(filter.AllowElement(lamp));
+        }
     }
 }

@@ -7,7 +7,7 @@ using Autodesk.Revit.UI.Selection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB.Electrical;
-using CalriFen.Assist;
+using Assist;
 using View = Autodesk.Revit.DB.View;
 
 namespace CalriFen.WirePlace
