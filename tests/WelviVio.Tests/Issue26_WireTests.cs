@@ -109,5 +109,24 @@ namespace WelviVio.Tests
             Assert.True(filter.AllowElement(panel));
             Assert.False(filter.AllowElement(lamp));
         }
+
+        [Fact]
+        public void ConduitByWireDialog_FailsWithoutAConduitTypeAndOffersTheProjectsElbowsAsDefault()
+        {
+            Document doc = Plan(out FamilyInstance lamp1, out FamilyInstance lamp2);
+            using (DlgCreateConduitByWire dialog = new DlgCreateConduitByWire(doc))
+            {
+                Assert.Equal(Result.Failed, dialog.ResultDlg);
+            }
+            doc.AddElement(new ConduitType { Name = "JDG" });
+            FamilySymbol elbow = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "弯头" });
+            elbow.Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_ConduitFitting);
+            using (DlgCreateConduitByWire dialog = new DlgCreateConduitByWire(doc))
+            {
+                Assert.Equal(Result.Succeeded, dialog.ResultDlg);
+                Assert.Equal(new[] { elbow.Id }, dialog.DefaultValue);
+                Assert.Equal(0, dialog.ClickEx);
+            }
+        }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the CAD program's API: an element's id in its document.
 namespace Autodesk.Revit.DB
 {
-    public class ElementId : System.IComparable<ElementId>
+    public partial class ElementId : System.IComparable<ElementId>
     {
         public static ElementId InvalidElementId { get { return new ElementId(-1); } }
 

@@ -14,18 +14,10 @@ using Autodesk.Revit.DB.Mechanical;
 using WelviVio.Revit;
 
 using HYElectricCommon;
-using HYElectricKernel;
-using HYElectrical.Engine;
-using HYElectricKernel.DataAccess;
-using CET = HYElectricCommon.CET;
 
-using DA = HYElectricKernel.DataAccess;
-using Common = HYElectricCommon.Common;
-using ST = HYElectricKernel.Settings.ES_Text;
 using RM = Autodesk.Revit.DB.ReferenceArray;
 using Rvt = Autodesk.Revit.DB;
 
-using Assist = CalriFen.Assist;
 
 namespace CalriFen.WirePlace
 {
@@ -58,7 +50,7 @@ namespace CalriFen.WirePlace
             UIDocument uiDoc = cmdData.Application.ActiveUIDocument;
             Document doc = uiDoc.ActiveView.Document;
             Selection sel = uiDoc.Selection;
-            View currentView = uiDoc.ActiveView.Document.ActiveView;
+            Autodesk.Revit.DB.View currentView = uiDoc.ActiveView.Document.ActiveView;
             Level level = currentView.GenLevel;
             using (dlgcreate = new DlgCreateConduitByWire(doc))
             {
@@ -95,7 +87,7 @@ namespace CalriFen.WirePlace
 
                         while (true)
                         {
-                            Reference pickWire = sel.PickObject(ObjectType.Element, new Assist.WireFilter(), "请选择要过滤选择的导线");
+                            Reference pickWire = sel.PickObject(ObjectType.Element, new WireFilter(), "请选择要过滤选择的导线");
                             currentWire = doc.GetElement(pickWire) as Wire;
                             // Conduits tagged with this wire's id, and their fittings, are deleted
                             // before the new ones are made, so picking the same wire twice
