@@ -72,6 +72,25 @@ namespace WelviVio.Revit
             idCol = revitDocument.Delete(elem.Id);
             return idCol;
         }
+
+        /// <summary>
+        ///  删除一组元素
+        /// </summary>
+        public static void DeleteElement(this Document revitDocument, ElementSet elemSet)
+        {
+            foreach (Element elem in elemSet)
+            {
+                revitDocument.Delete(elem.Id);
+            }
+        }
+
+        /// <summary>
+        ///  创建电气系统
+        /// </summary>
+        public static Autodesk.Revit.DB.Electrical.ElectricalSystem CreateHyElectricalSystem(this Document revitDocument, ElementSet elemSet, Autodesk.Revit.DB.Electrical.ElectricalSystemType systemType)
+        {
+            return revitDocument.Create.NewElectricalSystem(elemSet, systemType);
+        }
         /// <summary>
         ///  创建墙
         /// </summary>

@@ -843,15 +843,15 @@ namespace WelviVio.HVAC
                         // record index, so it counts the merged rows that are actually output.
                         if (dt.Columns[j].ColumnName == SEQUENCENUM)
                         {
-                            m_tableCell = new ImportTableCell(_Tag_ImportCellValueType.Tag_Normal, dt.Columns[j].ColumnName, (indexRecord + 1).ToString());
+                            m_tableCell = new ImportTableCell(_Tag_ImportCellValueType.CVT_NORMAL, dt.Columns[j].ColumnName, (indexRecord + 1).ToString());
                         }
                         else if (dt.Columns[j].ColumnName == UINTATTRIBUTE)
                         {
-                            m_tableCell = new ImportTableCell(_Tag_ImportCellValueType.Tag_Normal, dt.Columns[j].ColumnName, dt.Rows[i][j].ToString());
+                            m_tableCell = new ImportTableCell(_Tag_ImportCellValueType.CVT_NORMAL, dt.Columns[j].ColumnName, dt.Rows[i][j].ToString());
                         }
                         else
                         {
-                            m_tableCell = new ImportTableCell(_Tag_ImportCellValueType.Tag_Normal, dt.Columns[j].ColumnName, dt.Rows[i][j].ToString());
+                            m_tableCell = new ImportTableCell(_Tag_ImportCellValueType.CVT_NORMAL, dt.Columns[j].ColumnName, dt.Rows[i][j].ToString());
                         }
                         rowColumn.Add(m_tableCell);
                         m_tableRow = new ImportTableRow(dt.TableName, rowColumn);

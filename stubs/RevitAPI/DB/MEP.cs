@@ -139,7 +139,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class MEPModel
+    public partial class MEPModel
     {
         public MEPModel(Element owner) { ConnectorManager = new ConnectorManager(owner); }
         public ConnectorManager ConnectorManager { get; }

@@ -4,14 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
-using WelviVio.Revit.MEP.Modeling;
-using WelviVio.Revit.MEP.Space;
-using WelviVio.Revit.MEP.View;
-using WelviVio.Revit.RevitExtend.Presentation;
-using WelviVio.Revit.RevitExtend.SharedParameter;
-using WelviVio.Revit.Utility;
 using SolneRio.DataManager;
-using MEP_Space;
 using System.Windows.Forms;
 using WelviVio.Revit;
 

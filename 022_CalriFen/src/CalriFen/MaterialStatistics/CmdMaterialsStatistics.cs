@@ -16,7 +16,7 @@ namespace CalriFen.MaterialStatistics
             // Statistics are gathered using the electrical-material template.
             StatisticsItems sts = new StatisticsItems(cmdData);
             // The false flag is passed through unchanged.
-            return sts.HYExcute(ref message, DataDefine.eElectricalMaterial, false);
+            return sts.HYExcute(ref message, DataDefine.NoExcelTempFile, false);
         }
 
 

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Windows.Forms;
 using System.Data;
 using TableTools;
-using HYControls;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
@@ -45,7 +44,7 @@ namespace CalriFen.MaterialStatistics
         {
             this.cmdData = cmdData;
             ui_doc = cmdData.Application.ActiveUIDocument;
-            string path = HYElectricCommon.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\ElectricCategoryInfos.xml";
+            string path = Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\ElectricCategoryInfos.xml";
 
             try
             {
@@ -389,11 +388,11 @@ namespace CalriFen.MaterialStatistics
                             // anything else is treated as a category name.
                             if (dt.Rows[rowIndex][LEGENDTYPE].ToString().Trim() == LEGENDVALUE)
                             {
-                                cell = new ImportTableCell(_Tag_ImportCellValueType.FamilyLegend, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
+                                cell = new ImportTableCell(_Tag_ImportCellValueType.CVT_LEGEND_NAME, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
                             }
                             else
                             {
-                                cell = new ImportTableCell(_Tag_ImportCellValueType.CategoryLegend, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
+                                cell = new ImportTableCell(_Tag_ImportCellValueType.CVT_SYSFAMILY_LEGEND_NAME, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
                             }
                         }
                         else if (dt.Columns[colIndex].ColumnName == SEQUENCENUM)
@@ -401,15 +400,15 @@ namespace CalriFen.MaterialStatistics
                             // The sequence number is a running count across all tables, not the
                             // stored cell value, so numbering continues from one category to the
                             // next.
-                            cell = new ImportTableCell(_Tag_ImportCellValueType.Text, dt.Columns[colIndex].ColumnName, (index + 1).ToString());
+                            cell = new ImportTableCell(_Tag_ImportCellValueType.CVT_NORMAL, dt.Columns[colIndex].ColumnName, (index + 1).ToString());
                         }
                         else if (dt.Columns[colIndex].ColumnName == UINTATTRIBUTE)
                         {
-                            cell = new ImportTableCell(_Tag_ImportCellValueType.Text, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
+                            cell = new ImportTableCell(_Tag_ImportCellValueType.CVT_NORMAL, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
                         }
                         else
                         {
-                            cell = new ImportTableCell(_Tag_ImportCellValueType.Text, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
+                            cell = new ImportTableCell(_Tag_ImportCellValueType.CVT_NORMAL, dt.Columns[colIndex].ColumnName, dt.Rows[rowIndex][colIndex].ToString());
                         }
                         cells.Add(cell);
                         // The row is rebuilt after every cell so that the final instance holds all

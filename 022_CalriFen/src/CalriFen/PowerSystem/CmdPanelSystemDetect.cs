@@ -9,7 +9,6 @@ using Autodesk.Revit.UI.Selection;
 
 using WelviVio.Revit;
 using WelviVio.Revit.Electric.Common;
-using WelviVio.Revit.Electric.ElectricKernel;
 
 using Assist;
 

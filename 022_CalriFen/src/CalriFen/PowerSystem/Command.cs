@@ -4,7 +4,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB;
 using System.Windows.Forms;
 using SolneRio;
-using HYElectricCommon.Utility;
 using Autodesk.Revit.Attributes;
 using WelviVio.Revit;
 using WelviVio.Revit.Electric;

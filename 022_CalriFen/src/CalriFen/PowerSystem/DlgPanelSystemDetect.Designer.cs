@@ -211,7 +211,7 @@ namespace CalriFen.PowerSystem
         private void DlgPanelSystemDetect_Load(object sender, EventArgs e)
         {
 
-            Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            Icon = WelviVio.LIB.Resources.WelviVioIcon;
             lvwViewName.Columns[0].Width = lvwViewName.Width;
             lvwDeviceName.Columns[0].Width = lvwDeviceName.Width;
             if (WindowState != FormWindowState.Minimized)

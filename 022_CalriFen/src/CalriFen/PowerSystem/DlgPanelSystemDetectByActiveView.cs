@@ -8,13 +8,10 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI.Selection;
 
-using SelsaNo;
 
 using WelviVio.LIB;
 using WelviVio.Revit;
 
-using DorvoZaCommon;
-using DorvoZaBaseLib;
 
 namespace CalriFen.PowerSystem
 {
@@ -60,7 +57,7 @@ namespace CalriFen.PowerSystem
         int FrmH;
         private void DlgPanelSystemDetectByActiveView_Load(object sender, EventArgs e)
         {
-            Icon = WelviVio.LIB.Resource.WelviVioIcon;
+            Icon = WelviVio.LIB.Resources.WelviVioIcon;
             FrmW = Width;
             FrmH = Height;
 

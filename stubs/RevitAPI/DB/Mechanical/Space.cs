@@ -7,7 +7,7 @@ using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Mechanical
 {
-    public class Space : SpatialElement
+    public partial class Space : SpatialElement
     {
         public List<IList<BoundarySegment>> BoundaryLoops { get; } = new List<IList<BoundarySegment>>();
 
