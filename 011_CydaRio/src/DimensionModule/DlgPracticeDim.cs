@@ -106,11 +106,11 @@ namespace CydaRio.DimensionModule
         private void btnLexicon_Click(object sender, EventArgs e)
         {
             // 打开“专业词库”窗体
-            DlgDictForm dlg = new DlgDictForm();
+            CydaRio.DictModule.DlgDict dlg = CydaRio.DictModule.DlgDict.GetInstance(m_Revit);
             if (dlg.ShowDialog(this) == DialogResult.OK)
             {
                 // The chosen term replaces the whole text rather than being inserted at the caret.
-                txtArea.Text = dlg.text;
+                txtArea.Text = dlg.richTextBox1.Text;
             }
             // This runs whether the term dialog was confirmed or cancelled.
             this.SetFocusWithTextBox();
@@ -427,7 +427,7 @@ namespace CydaRio.DimensionModule
             this.btnSymbol1 = new System.Windows.Forms.Button();
             this.txtArea = new System.Windows.Forms.TextBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.cboFontType = new Assist.HYComboBox();
+            this.cboFontType = new global::Assist.HYComboBox();
             this.rdoLineEndText = new System.Windows.Forms.RadioButton();
             this.rdoLineUptext = new System.Windows.Forms.RadioButton();
             this.SuspendLayout();
@@ -623,7 +623,7 @@ namespace CydaRio.DimensionModule
         private System.Windows.Forms.Button btnSymbol1;
         private System.Windows.Forms.TextBox txtArea;
         private System.Windows.Forms.Label label1;
-        private Assist.HYComboBox cboFontType;
+        private global::Assist.HYComboBox cboFontType;
         private System.Windows.Forms.RadioButton rdoLineEndText;
         private System.Windows.Forms.RadioButton rdoLineUptext;
         #endregion
