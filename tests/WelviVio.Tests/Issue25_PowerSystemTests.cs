@@ -181,6 +181,37 @@ namespace WelviVio.Tests
             Assert.Null(loose.MEPModel.ElectricalSystems);
         }
 
+        /// <summary>What the data manager's OK runs: a circuit's edited row into its shared parameters.</summary>
+        [Fact]
+        public void SystemDataManager_WritesACircuitsEditedRowIntoItsParameters()
+        {
+            Document doc = Plan();
+            FamilyInstance panel = Panel(doc);
+            FamilyInstance light = Device(doc, BuiltInCategory.OST_LightingFixtures, "吸顶灯", 5);
+            ElectricalSystem circuit;
+            using (Transaction t = new Transaction(doc, "manage"))
+            {
+                t.Start();
+                panel.get_Parameter(BuiltInParameter.RBS_ELEC_PANEL_NAME).Set("AL1");
+                ElementSet set = new ElementSet();
+                set.Insert(light);
+                circuit = doc.Create.NewElectricalSystem(set, ElectricalSystemType.Other);
+                circuit.SelectPanel(panel);
+                DlgElectricSysManage dialog = new DlgElectricSysManage(new UIDocument(doc), null);
+                Assert.Equal(Result.Succeeded, dialog.Result);
+                Assert.Equal(new[] { "AL1", "1" }, dialog.DataBlocks.Select(b => b.StrNum));
+                Assert.Equal(panel.UniqueId, dialog.DataBlocks[1].StrParentGUID);
+                dialog.dgvSystemData.Rows[1].Cells[1].Value = "BV";
+                dialog.dgvSystemData.Rows[1].Cells[2].Value = "4";
+                Call(dialog, "btnOK_Click", null, null);
+                t.Commit();
+            }
+
+            Assert.Equal("BV", circuit.get_Parameter("导线类别").AsString());
+            Assert.Equal("4", circuit.get_Parameter("导线截面").AsString());
+            Assert.Equal("", panel.get_Parameter("导线类别").AsString());
+        }
+
         /// <summary>What the update runs behind its message: the room's data into the space's comment.</summary>
         [Fact]
         public void UpdateSpaceInfo_WritesTheRoomsDataIntoTheSpacesComment()
