@@ -288,6 +288,28 @@ namespace WelviVio.Tests
             Assert.Equal(7, new StatisticsItems(new ExternalCommandData(TestHost.Open(Plan()))).GetWirelenth(wire), 2);
         }
 
+        /// <summary>
+        /// 024's HVAC statistics (its window first, then HVACData's category infos, which ship
+        /// nowhere): the range its window sets keeps out the pipes of levels above it.
+        /// </summary>
+        [Fact]
+        public void HVACMaterialsStatistics_CountsOnlyThePipesOfTheLevelsInTheRange()
+        {
+            Document doc = Plan();
+            foreach (string level in new[] { "1F", "2F" })
+            {
+                Autodesk.Revit.DB.Plumbing.Pipe pipe = new Autodesk.Revit.DB.Plumbing.Pipe { Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_PipeCurves), Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) };
+                doc.AddElement(pipe);
+                pipe.AddParameter("RBS_START_LEVEL_PARAM", StorageType.ElementId, Level(doc, level).Id, BuiltInParameter.RBS_START_LEVEL_PARAM);
+            }
+            StatisticsRange.Max = 0;
+
+            List<Element> pipes = WelviVio.HVAC.StatisticsItems.searchSystemObject<Autodesk.Revit.DB.Plumbing.Pipe>(doc, BuiltInCategory.OST_PipeCurves);
+            StatisticsRange.Max = double.MaxValue;
+
+            Assert.Equal(new[] { Level(doc, "1F").Id }, pipes.Select(p => p.get_Parameter(BuiltInParameter.RBS_START_LEVEL_PARAM).AsElementId()));
+        }
+
         [Fact]
         public void CableBridge_HandsTheTrayShortcutToTheHost()
         {
