@@ -73,5 +73,13 @@ namespace WelviVio.LIB
             }
             return GetFirstNode(tn.Nodes[0]);
         }
+
+        /// <summary>
+        /// A node showing the text, with the key in its Tag.
+        /// </summary>
+        public static TreeNode CreatTreeViewNode(string text, string tag)
+        {
+            return new TreeNode(text) { Tag = tag };
+        }
     }
 }

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB.Structure;
 using System.Collections;
 using Autodesk.Revit.Exceptions;
 using CydaRio.Assist;
+using Assist;
 
 namespace CydaRio.DoorWinModule
 {
@@ -83,10 +84,10 @@ namespace CydaRio.DoorWinModule
         {
             // New instances are found as the difference of the category's instance ids before and
             // after the placement prompt, so every instance placed there is handled.
-            List<ElementId> eids_ori = Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
+            List<ElementId> eids_ori = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
             m_uiDoc.PromptForFamilyInstancePlacement(type);
-            List<ElementId> eids_now = Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
-            List<ElementId> ins_new = Assist.AssistFunc.SubCollection(eids_now, eids_ori).ToList();
+            List<ElementId> eids_now = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
+            List<ElementId> ins_new = global::Assist.AssistFunc.SubCollection(eids_now, eids_ori).ToList();
             foreach (ElementId eid in ins_new)
             {
                 using (Transaction trans = new Transaction(m_doc, "SET"))
@@ -808,7 +809,7 @@ namespace CydaRio.DoorWinModule
             // otherwise. The offset is the clearance plus half the column width, both in mm. For
             // example, a 100 mm clearance and a 400 mm width put the centre 300 mm away, so the
             // column's near edge sits 100 mm off the blocked point.
-            if ((WallAssistFunc.GetWallCurveType(host) == WallCurveType.Line))//墙为直线
+            if ((WallAssistFunc.GetWallCurveType(host) == WallCurveType.eLineWall))//墙为直线
             {
                 // The pick is first projected onto the wall curve, so the direction test compares
                 // positions along the axis.
@@ -828,7 +829,7 @@ namespace CydaRio.DoorWinModule
 
                 ptInsert = pt + ptOffset * AssistFunc.mmToFeet(dButtWidth + inswidth / 2);
             }
-            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.Curve)
+            else if (WallAssistFunc.GetWallCurveType(host) == WallCurveType.eArcWall)
             {
                 Arc arc = WallAssistFunc.GetWallCurve(host) as Arc;
                 ptPick = CurveAssistFunc.GetClosestPointTo(m_uiApp, arc, ptPick, false);

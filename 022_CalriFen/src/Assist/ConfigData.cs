@@ -5,6 +5,8 @@ namespace Assist
     /// </summary>
     public enum ConfigData
     {
-        WireTagData
+        WireTagData,
+        DoorWinData,
+        DoorWinTagData
     }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class Extrusion : Element
+    public class Extrusion : GenericForm
     {
         /// <summary>Stand-in only: as a family file gives it (its shape is not kept in the file).</summary>
         public Extrusion() { }
