@@ -1,4 +1,5 @@
 // Stand-in for the CAD program's API: conduits, MEP curves of the cable tray and conduit domain.
+// Stand-in for the CAD program's API: a conduit, an MEP curve of the cable tray and conduit domain.
 namespace Autodesk.Revit.DB.Electrical
 {
     public class Conduit : MEPCurve
