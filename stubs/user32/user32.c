@@ -1,5 +1,5 @@
 /* Stand-in for the Windows system library user32: the window calls that the project makes
-   (035's GetForegroundWindow; 011's and 037's keybd_event and SendMessage). The host here draws
+   (035's GetForegroundWindow; 011's and 037's keybd_event and SendMessage; 022's ShowScrollBar). The host here draws
    no top-level window of its own and there is no Windows desktop, so no window is in the
    foreground: the handle is 0 (NULL), as Windows returns when no window is active. */
 #include <stdint.h>
@@ -26,4 +26,11 @@ intptr_t SendMessage(intptr_t hwnd, int wMsg, intptr_t wParam, intptr_t lParam)
 intptr_t SendMessageA(intptr_t hwnd, int wMsg, intptr_t wParam, intptr_t lParam)
 {
     return SendMessage(hwnd, wMsg, wParam, lParam);
+}
+
+/* 022's detection lists hide their horizontal scroll bar on every message: the stand-in's lists
+   are drawn by Mono's own toolkit, so there is no native scroll bar to hide; done. */
+int ShowScrollBar(intptr_t hWnd, int wBar, int bShow)
+{
+    return 1;
 }
