@@ -8,3 +8,17 @@ intptr_t GetForegroundWindow(void)
 {
     return 0;
 }
+
+/* 011's dimension commands and their windows hand the focus back to the host's window
+   (WM_SETFOCUS/WM_ACTIVATE) through SendMessageA: there is no host window here to take it, so
+   the message is not handled and the result is 0, as Windows gives for an unhandled message. */
+intptr_t SendMessageA(intptr_t hwnd, unsigned int msg, intptr_t wparam, intptr_t lparam)
+{
+    return 0;
+}
+
+/* 011's practice-dimension window presses Esc (keybd_event) when it closes to end the host's
+   pick: there is no keyboard input queue here, so the key goes nowhere. */
+void keybd_event(unsigned char vk, unsigned char scan, unsigned int flags, uintptr_t extra)
+{
+}

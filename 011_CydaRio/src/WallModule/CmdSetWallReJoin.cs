@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using Autodesk.Revit.UI;
+using HYTools;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using System.Runtime.InteropServices;

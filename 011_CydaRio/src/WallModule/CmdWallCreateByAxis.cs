@@ -3,7 +3,9 @@ using System.Windows.Forms;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using HYTools;
 using Autodesk.Revit.UI.Selection;
+using Assist;
 using CydaRio.Assist;
 using CydaRio.WallModule.SearchExternalLoop;
 
@@ -87,7 +89,7 @@ namespace CydaRio.WallModule
                 // that.
                 DisconnectMultiSegmentGrid(cmdData.Application.ActiveUIDocument.Document, ref arAxis);
 
-                Assist.AssistFunc.CompressArray(arAxis);
+                global::Assist.AssistFunc.CompressArray(arAxis);
 
                 // 外墙生成参数
                 axisToWall.GetWallData(ref m_data);

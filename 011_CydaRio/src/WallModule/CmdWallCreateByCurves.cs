@@ -2,6 +2,7 @@ using Assist;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
+using HYTools;
 using Autodesk.Revit.UI.Selection;
 using CydaRio.WallModule.SearchExternalLoop;
 using CydaRio.WallModule.Utils;

@@ -5,7 +5,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using DBService;
 using System.Runtime.InteropServices;
-using HYRevitAPI;
 
 namespace CydaRio.WallModule
 {
