@@ -794,7 +794,8 @@ namespace Assist
         eOverlap,
         OT_Independent,
         OT_Contain,
-        OT_Intercross
+        OT_Intercross,
+        None = OT_Independent
     }
     #endregion
 }

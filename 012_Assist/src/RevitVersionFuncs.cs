@@ -6,7 +6,7 @@ namespace Assist
     /// <summary>
     /// Calls whose form changed between versions of the program's interface, in one place.
     /// </summary>
-    public class RevitVersionFuncs
+    public partial class RevitVersionFuncs
     {
         public static Element GetElement(Document doc, ElementId id)
         {

@@ -46,7 +46,12 @@ namespace CydaRio.WallModule
 
                 m_Revit = cmdData;
 
-                SetWallReJoinForm myForm = new SetWallReJoinForm(cmdData);
+                // The window's buttons hand the focus back through CmdSetWallJoin's handle.
+                if (null == CmdSetWallJoin._hWndRevit)
+                {
+                    CmdSetWallJoin._hWndRevit = _hWndRevit;
+                }
+                SetWallJoinForm myForm = new SetWallJoinForm(cmdData);
                 // The form is modeless, so it stays open while the picking loop below runs.
                 // TheType is read again on every pass.
                 myForm.Show(_hWndRevit);

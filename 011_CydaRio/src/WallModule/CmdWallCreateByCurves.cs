@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using HYTools;
 using Autodesk.Revit.UI.Selection;
+using CydaRio.Assist;
 using CydaRio.WallModule.SearchExternalLoop;
 using CydaRio.WallModule.Utils;
 using System;

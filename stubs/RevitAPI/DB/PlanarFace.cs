@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
 {
-    public class PlanarFace : Face
+    public partial class PlanarFace : Face
     {
         private readonly IList<XYZ> m_boundary;
 
