@@ -17,7 +17,7 @@ namespace CydaRio.WallModule
     /// Command for picking walls whose ends should stop joining. Same flow as CmdSetWallReJoin
     /// except it passes JoinType.UnJoin.
     /// </summary>
-    [Transaction(TransactionMode.Automatic)]
+    [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
     public class CmdSetWallJoin : IExternalCommand
     {

@@ -17,7 +17,7 @@ namespace CydaRio.WallModule
     /// Command for picking walls whose ends should rejoin automatically. It follows the same flow
     /// as CmdSetWallJoin but passes JoinType.ReJoin.
     /// </summary>
-    [Transaction(TransactionMode.Automatic)]
+    [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
     public class CmdSetWallReJoin : IExternalCommand
     {

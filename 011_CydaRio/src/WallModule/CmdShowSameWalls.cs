@@ -14,14 +14,25 @@ namespace CydaRio.WallModule
         public Wall m_refWall = null;
 
         /// <summary>
-        /// Opens and commits an empty transaction, so nothing in the document changes.
+        /// Picks the reference wall when none is given, and selects the walls of its type.
         /// </summary>
         public Result Execute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {
             UIDocument uiDoc = cmdData.Application.ActiveUIDocument;
+            if (null == m_refWall)
+            {
+                try
+                {
+                    m_refWall = uiDoc.Document.GetElement(uiDoc.Selection.PickObject(ObjectType.Element, new WallFilter(), "请选择墙体：")) as Wall;
+                }
+                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                {
+                    return Result.Cancelled;
+                }
+            }
             Transaction transaction = new Transaction(uiDoc.Document, this.ToString());
             transaction.Start();
-
+            FindSpecialWalls(uiDoc, m_refWall);
             transaction.Commit();
 
             return Result.Succeeded;
