@@ -1,7 +1,7 @@
 /* Stand-in for the Windows system library user32: the window calls that the project makes
-   (035's GetForegroundWindow). The host here draws no top-level window of its own and there is
-   no Windows desktop, so no window is in the foreground: the handle is 0 (NULL), as Windows
-   returns when no window is active. */
+   (035's GetForegroundWindow; 011's and 037's keybd_event and SendMessage). The host here draws
+   no top-level window of its own and there is no Windows desktop, so no window is in the
+   foreground: the handle is 0 (NULL), as Windows returns when no window is active. */
 #include <stdint.h>
 
 intptr_t GetForegroundWindow(void)
@@ -9,16 +9,21 @@ intptr_t GetForegroundWindow(void)
     return 0;
 }
 
-/* 011's dimension commands and their windows hand the focus back to the host's window
-   (WM_SETFOCUS/WM_ACTIVATE) through SendMessageA: there is no host window here to take it, so
-   the message is not handled and the result is 0, as Windows gives for an unhandled message. */
-intptr_t SendMessageA(intptr_t hwnd, unsigned int msg, intptr_t wparam, intptr_t lparam)
+/* No keyboard here and no other program to receive a keystroke (011's practice-dimension window
+   presses Esc when it closes): a key event goes nowhere. */
+void keybd_event(unsigned char bVk, unsigned char bScan, int dwFlags, intptr_t dwExtraInfo)
+{
+}
+
+/* No Windows message queue here (the windows hand the focus back to the host's window with
+   WM_SETFOCUS/WM_ACTIVATE): no window receives the message, and 0 is returned, as for a message
+   that no window procedure handles. */
+intptr_t SendMessage(intptr_t hwnd, int wMsg, intptr_t wParam, intptr_t lParam)
 {
     return 0;
 }
 
-/* 011's practice-dimension window presses Esc (keybd_event) when it closes to end the host's
-   pick: there is no keyboard input queue here, so the key goes nowhere. */
-void keybd_event(unsigned char vk, unsigned char scan, unsigned int flags, uintptr_t extra)
+intptr_t SendMessageA(intptr_t hwnd, int wMsg, intptr_t wParam, intptr_t lParam)
 {
+    return SendMessage(hwnd, wMsg, wParam, lParam);
 }

@@ -9,6 +9,14 @@ namespace SolneRio.DataManager
         HVAC,
         Electric,
         Plumbing,
-        System
+        System,
+        RootDB,
+        FamilyDB,
+        BasicModel,
+        WallDB,
+        DoorAndWindow,
+        TableTools,
+        SPrinklerSys,
+        结构
     }
 }

@@ -6,7 +6,7 @@ namespace Autodesk.Revit.DB
 {
     public enum ViewType { Undefined, FloorPlan, CeilingPlan, Elevation, ThreeD, Schedule, DrawingSheet, Report, DraftingView, Legend, EngineeringPlan, AreaPlan, Section, Detail, CostReport, LoadsReport, PresureLossReport, ColumnSchedule, PanelSchedule, Walkthrough, Rendering, SystemBrowser, ProjectBrowser, Internal }
 
-    public class Level : Element
+    public partial class Level : Element
     {
         public double Elevation { get; set; }
         public double ProjectElevation { get { return Elevation; } }
@@ -52,7 +52,7 @@ namespace Autodesk.Revit.DB
 
     public enum WallKind { Unknown, Basic, Curtain, Stacked }
 
-    public class WallType : HostObjAttributes
+    public partial class WallType : HostObjAttributes
     {
         public double Width
         {
@@ -95,9 +95,8 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class Family : Element
+    public partial class Family : FamilyBase
     {
-        public Category FamilyCategory { get; set; }
         public bool IsInPlace { get; set; }
         public IEnumerable<ElementId> GetFamilySymbolIds()
         {
@@ -114,7 +113,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilySymbolSet : System.Collections.IEnumerable
+    public partial class FamilySymbolSet : System.Collections.IEnumerable
     {
         private readonly List<FamilySymbol> m_items = new List<FamilySymbol>();
         public int Size { get { return m_items.Count; } }
@@ -178,7 +177,7 @@ namespace Autodesk.Revit.DB
         public bool flipHand() { Document?.CheckModifiable(); HandFlipped = !HandFlipped; return true; }
     }
 
-    public class Group : Element
+    public partial class Group : Element
     {
         private readonly List<ElementId> m_members = new List<ElementId>();
         public IList<ElementId> GetMemberIds() { return m_members; }
@@ -192,7 +191,7 @@ namespace Autodesk.Revit.DB
         public FloorType FloorType { get { return Document?.GetElement(TypeId) as FloorType; } }
     }
 
-    public class FloorType : HostObjAttributes { }
+    public partial class FloorType : HostObjAttributes { }
 
     public class SpatialElement : Element
     {

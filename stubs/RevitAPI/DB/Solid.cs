@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB
         public Reference Reference { get; set; }
     }
 
-    public class Edge : GeometryObject
+    public partial class Edge : GeometryObject
     {
         private readonly Curve m_curve;
         public Edge(Curve curve) { m_curve = curve; }
@@ -32,7 +32,9 @@ namespace Autodesk.Revit.DB
         public int Size { get { return m_items.Count; } }
         public bool IsEmpty { get { return m_items.Count == 0; } }
         public void Append(Face face) { m_items.Add(face); }
+        [System.Runtime.CompilerServices.IndexerName("Items")]
         public Face this[int index] { get { return m_items[index]; } }
+        public Face get_Item(int index) { return m_items[index]; }
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 
@@ -63,7 +65,7 @@ namespace Autodesk.Revit.DB
         public GeometryElement GetInstanceGeometry() { return m_symbol.GetTransformed(Transform); }
     }
 
-    public class ReferenceArray : IEnumerable
+    public partial class ReferenceArray : IEnumerable
     {
         private readonly List<Reference> m_items = new List<Reference>();
         public int Size { get { return m_items.Count; } }

@@ -1,5 +1,4 @@
-// Stand-in for the CAD program's API: a family instance placed in a host element (a door or window
-// in a wall) on a level.
+// Stand-in for the CAD program's API: an instance of a type at a point, in a host, on a level.
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
@@ -9,9 +8,8 @@ namespace Autodesk.Revit.Creation
     {
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, Level level, StructuralType structuralType)
         {
-            FamilyInstance instance = NewFamilyInstance(location, symbol, level, structuralType);
-            instance.HostId = host.Id;
-            instance.StructuralType = structuralType;
+            FamilyInstance instance = NewFamilyInstance(location, symbol, host, structuralType);
+            instance.LevelId = level.Id;
             return instance;
         }
     }
