@@ -31,9 +31,13 @@ namespace WelviVio.Tests
 
         private static Wall AddWall(Document doc, double x0, double y0, double x1, double y1, WallType type = null)
         {
-            Wall wall = (Wall)doc.AddElement(new Wall { LevelId = doc.ActiveView.GenLevel.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls), Location = new LocationCurve(Line.CreateBound(new XYZ(x0, y0, 0), new XYZ(x1, y1, 0))) });
-            wall.TypeId = (type ?? doc.Elements.OfType<WallType>().First()).Id;
-            return wall;
+            using (Transaction t = new Transaction(doc, "wall"))
+            {
+                t.Start();
+                Wall wall = Wall.Create(doc, Line.CreateBound(new XYZ(x0, y0, 0), new XYZ(x1, y1, 0)), (type ?? doc.Elements.OfType<WallType>().First()).Id, doc.ActiveView.GenLevel.Id, 10, 0, false, false);
+                t.Commit();
+                return wall;
+            }
         }
 
         /// <summary>A 20 x 10 rectangle split in two at x = 10, each line running past the others.</summary>
@@ -258,6 +262,54 @@ namespace WelviVio.Tests
             Assert.True(corner.IsAlmostEqualTo(new XYZ(11, -1, 0)));
             Assert.Null(CydaRio.WallModule.Utils.Geometry.IntersectWithTwoCurves(
                 Line.CreateBound(new XYZ(0, 0, 0), new XYZ(1, 0, 0)), Line.CreateBound(new XYZ(0, 1, 0), new XYZ(1, 1, 0)), XYZ.Zero, true, true, null));
+        }
+
+        [Fact]
+        public void LayerAnalyzer_FinishStructureFinish_LocationLinesFromTheExteriorFace()
+        {
+            Document doc = Plan();
+            Wall wall = AddWall(doc, 0, 0, 10, 0);
+            CompoundStructure structure = new CompoundStructure();
+            structure.SetLayers(new List<CompoundStructureLayer>
+            {
+                new CompoundStructureLayer(0.1, MaterialFunctionAssignment.Finish1, ElementId.InvalidElementId),
+                new CompoundStructureLayer(0.6, MaterialFunctionAssignment.Structure, ElementId.InvalidElementId),
+                new CompoundStructureLayer(0.2, MaterialFunctionAssignment.Finish2, ElementId.InvalidElementId),
+            });
+            using (Transaction t = new Transaction(doc, "layers"))
+            {
+                t.Start();
+                wall.WallType.SetCompoundStructure(structure);
+                t.Commit();
+            }
+
+            var offsets = CompoundStructureLayerAnalyzer.AnalyzerOffset(wall);
+
+            Assert.Equal(0.45, CompoundStructureLayerAnalyzer.GetOffsetForLocationLine(WallLocationLine.WallCenterline, offsets), 9);
+            Assert.Equal(0.4, CompoundStructureLayerAnalyzer.GetOffsetForLocationLine(WallLocationLine.CoreCenterline, offsets), 9);
+            Assert.Equal(0.7, CompoundStructureLayerAnalyzer.GetOffsetForLocationLine(WallLocationLine.CoreInterior, offsets), 9);
+            Assert.Equal(0.9, CompoundStructureLayerAnalyzer.GetOffsetForLocationLine(WallLocationLine.FinishFaceInterior, offsets), 9);
+        }
+
+        [Fact]
+        public void OutWallEditor_Offset_ReplacesTheWallBetweenTheNewCorners()
+        {
+            Document doc = Plan();
+            Wall wall = AddWall(doc, 0, 0, 10, 0);
+            OutWallEditor editor = new OutWallEditor(new ExternalCommandData(TestHost.Open(doc)));
+
+            using (Transaction t = new Transaction(doc, "offset"))
+            {
+                t.Start();
+                Assert.True(editor.Offset(wall, new XYZ(0, -0.4, 0), new XYZ(-0.4, -0.4, 0), new XYZ(10.4, -0.4, 0)));
+                t.Commit();
+            }
+
+            Wall moved = doc.Elements.OfType<Wall>().Single();
+            Assert.NotEqual(wall.Id, moved.Id);
+            Curve curve = (moved.Location as LocationCurve).Curve;
+            Assert.True(curve.get_EndPoint(0).IsAlmostEqualTo(new XYZ(-0.4, -0.4, 0)));
+            Assert.True(curve.get_EndPoint(1).IsAlmostEqualTo(new XYZ(10.4, -0.4, 0)));
         }
     }
 }
