@@ -57,14 +57,6 @@ namespace WelviVio.Tests
             return (IExternalCommand)Activator.CreateInstance(type, true);
         }
 
-        private static void CloseForms()
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                form.Close();
-            }
-        }
-
         private static int JoinAllowed(Wall wall, int end)
         {
             return wall.get_Parameter("Join Allowed At End " + end)?.AsInteger() ?? 1;
@@ -136,7 +128,7 @@ namespace WelviVio.Tests
             Assert.True(result == Result.Succeeded, message);
             Assert.Equal(0, JoinAllowed(wall, 0));
             Assert.Equal(1, JoinAllowed(wall, 1));
-            CloseForms();
+            Assert.Empty(Application.OpenForms.OfType<SetWallJoinForm>());
         }
 
         [Fact]
@@ -157,7 +149,7 @@ namespace WelviVio.Tests
             Assert.True(result == Result.Succeeded, message);
             Assert.Equal(0, JoinAllowed(wall, 0));
             Assert.Equal(1, JoinAllowed(wall, 1));
-            CloseForms();
+            Assert.Empty(Application.OpenForms.OfType<SetWallJoinForm>());
         }
 
         [Fact]
