@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using Autodesk.Revit.UI;
+using HYTools;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using System.Runtime.InteropServices;
@@ -16,7 +17,7 @@ namespace CydaRio.WallModule
     /// Command for picking walls whose ends should stop joining. Same flow as CmdSetWallReJoin
     /// except it passes JoinType.UnJoin.
     /// </summary>
-    [Transaction(TransactionMode.Automatic)]
+    [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
     public class CmdSetWallJoin : IExternalCommand
     {

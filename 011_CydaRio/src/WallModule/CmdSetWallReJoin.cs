@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using Autodesk.Revit.UI;
+using HYTools;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using System.Runtime.InteropServices;
@@ -16,7 +17,7 @@ namespace CydaRio.WallModule
     /// Command for picking walls whose ends should rejoin automatically. It follows the same flow
     /// as CmdSetWallJoin but passes JoinType.ReJoin.
     /// </summary>
-    [Transaction(TransactionMode.Automatic)]
+    [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
     public class CmdSetWallReJoin : IExternalCommand
     {
@@ -45,7 +46,12 @@ namespace CydaRio.WallModule
 
                 m_Revit = cmdData;
 
-                SetWallReJoinForm myForm = new SetWallReJoinForm(cmdData);
+                // The window's buttons hand the focus back through CmdSetWallJoin's handle.
+                if (null == CmdSetWallJoin._hWndRevit)
+                {
+                    CmdSetWallJoin._hWndRevit = _hWndRevit;
+                }
+                SetWallJoinForm myForm = new SetWallJoinForm(cmdData);
                 // The form is modeless, so it stays open while the picking loop below runs.
                 // TheType is read again on every pass.
                 myForm.Show(_hWndRevit);
