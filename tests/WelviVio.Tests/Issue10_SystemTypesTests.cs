@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
+using TableTools;
+using TableTools.DataDefine;
 using WelviVio.HVAC;
 using Xunit;
 
@@ -171,6 +174,51 @@ namespace WelviVio.Tests
             Assert.Equal(MEPSystemClassification.UndefinedSystemClassification, AssistSystemType.GetMEPSystemClassificationByName("Nothing"));
             Assert.Equal("空调水系统", AssistSystemType.accordPiingSystemTypeNameGetSystemClass(new PipingSystemType { SystemClassification = MEPSystemClassification.Vent }));
             Assert.Equal("", AssistSystemType.accordMechanicalSystemTypeNameGetSystemClass(new MechanicalSystemType { SystemClassification = MEPSystemClassification.OtherAir }));
+        }
+
+        /// <summary>
+        /// 024's HVAC statistics: what its window's OK runs (the shipped HVAC program), then the count
+        /// behind it: the duct and the pipe of the levels, each in metres under its size.
+        /// </summary>
+        [Fact]
+        public void HVACMaterialsStatistics_CountsTheDuctAndThePipeInMetresBySize()
+        {
+            Document doc = new Document();
+            Level level = (Level)doc.AddElement(new Level { Name = "1F", Elevation = 0 });
+            MEPCurve duct = new Duct { Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_DuctCurves), Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(10, 0, 0))) };
+            MEPCurve pipe = new Pipe { Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_PipeCurves), Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(20, 0, 0))) };
+            foreach (var curve in new[] { Tuple.Create(duct, "630x320"), Tuple.Create(pipe, "DN50") })
+            {
+                doc.AddElement(curve.Item1);
+                curve.Item1.AddParameter("RBS_START_LEVEL_PARAM", StorageType.ElementId, level.Id, BuiltInParameter.RBS_START_LEVEL_PARAM);
+                curve.Item1.AddParameter("RBS_CALCULATED_SIZE", StorageType.String, curve.Item2, BuiltInParameter.RBS_CALCULATED_SIZE);
+            }
+            Autodesk.Revit.UI.ExternalCommandData cmdData = new Autodesk.Revit.UI.ExternalCommandData(TestHost.Open(doc));
+            string programName, programId;
+            using (CalriFen.MaterialStatistics.MaterialsStatisticsForm form = new CalriFen.MaterialStatistics.MaterialsStatisticsForm(cmdData, MaterialProgramInfos._Tag_TemplateType._Tag_Revit, false))
+            {
+                form.GetType().GetMethod("btnOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, null });
+                programName = form.selectName;
+                programId = form.ProgramIdIndex;
+            }
+
+            List<CombinationOfAttributes> attributes = new List<CombinationOfAttributes>();
+            List<MaterialProgramInfos.FilterType> filters = null;
+            string message = "";
+            TableInterface.GetStatisticsDetailsWithMaterialTable(SolneRio.DataManager.SubjectType.HVAC, cmdData, programName, programId, ref attributes, ref filters, ref message);
+            StatisticsItems statistics = new StatisticsItems(cmdData);
+            List<CalriFen.MaterialStatistics.ElementDate> found = new List<CalriFen.MaterialStatistics.ElementDate>();
+            foreach (CombinationOfAttributes combination in attributes)
+            {
+                statistics.StatisticsItemsMethod(doc, combination.CategoryName, ref found);
+            }
+            ImportMaterialTableInfos table = (ImportMaterialTableInfos)typeof(StatisticsItems).GetMethod("MaterialTableStatistics", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(statistics, new object[] { attributes, found, filters });
+            CalriFen.MaterialStatistics.StatisticsRange.Min = double.MinValue;
+            CalriFen.MaterialStatistics.StatisticsRange.Max = double.MaxValue;
+
+            Assert.Equal("暖通材料表", programName);
+            Assert.Equal(new[] { "风管 630x320 3.05 米", "水管 DN50 6.1 米" },
+                table.TableData.Select(row => string.Join(" ", new[] { row.Category }.Concat(new[] { "尺寸", StatisticsItems._EQUIPMENTNUM, StatisticsItems.UINTATTRIBUTE }.Select(cell => row.Row[row.FindCellByCellName(cell)].CellValue)))));
         }
     }
 }

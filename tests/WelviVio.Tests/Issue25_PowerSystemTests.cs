@@ -289,8 +289,8 @@ namespace WelviVio.Tests
         }
 
         /// <summary>
-        /// 024's HVAC statistics (its window first, then HVACData's category infos, which ship
-        /// nowhere): the range its window sets keeps out the pipes of levels above it.
+        /// 024's HVAC statistics (its window first, then 024_WelviVioHVAC/Data/HVACData):
+        /// the range its window sets keeps out the pipes of levels above it.
         /// </summary>
         [Fact]
         public void HVACMaterialsStatistics_CountsOnlyThePipesOfTheLevelsInTheRange()

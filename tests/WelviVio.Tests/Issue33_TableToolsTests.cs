@@ -90,10 +90,10 @@ namespace WelviVio.Tests
             Selection.Picks.Clear();
             string message = "";
 
-            Result result = TableInterface.DrawMaterialTable(cmdData, "", "1", new ImportMaterialTableInfos(SubjectType.HVAC), ref message);
+            Result result = TableInterface.DrawMaterialTable(cmdData, "", "1", new ImportMaterialTableInfos(SubjectType.Plumbing), ref message);
 
             Assert.Equal(Result.Cancelled, result);
-            Assert.Equal("暖通专业未进行材料表表头设置，请先完成相应设置。", message);
+            Assert.Equal("给排水专业未进行材料表表头设置，请先完成相应设置。", message);
             Assert.Empty(doc.Elements.OfType<TextNote>());
         }
 
