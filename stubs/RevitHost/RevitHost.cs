@@ -84,7 +84,8 @@ public static class RevitHost
     /// <summary>
     /// Runs a command on the active document as a ribbon button does: the picks are what the user
     /// will pick; with TransactionMode.Automatic the host opens a transaction around Execute and
-    /// commits it when the command succeeds, else rolls it back.
+    /// commits it when the command succeeds, else rolls it back. Then, as the program does when
+    /// idle, it runs the external events that the command's windows raised.
     /// </summary>
     public static Result RunCommand(IExternalCommand command, UIApplication application, ref string message, params object[] picks)
     {
@@ -101,6 +102,7 @@ public static class RevitHost
                 if (result == Result.Succeeded) transaction.Commit();
                 else transaction.RollBack();
             }
+            ExternalEvent.RunPending(application);
             return result;
         }
     }

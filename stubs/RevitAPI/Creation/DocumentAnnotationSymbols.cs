@@ -7,12 +7,12 @@ namespace Autodesk.Revit.Creation
     {
         public AnnotationSymbol NewAnnotationSymbol(XYZ location, AnnotationSymbolType annotationSymbolType, View specView)
         {
-            return Doc.Add(new AnnotationSymbol
+            return Doc.Add(WithFamilyParameters(new AnnotationSymbol
             {
                 Location = new LocationPoint(location),
                 TypeId = annotationSymbolType.Id,
                 OwnerViewId = specView.Id
-            });
+            }, annotationSymbolType));
         }
     }
 }

@@ -1,4 +1,6 @@
-// Stand-in for the CAD program's API: family instances placed by point.
+// Stand-in for the CAD program's API: family instances placed by point; a placed instance takes its
+// family's instance parameters (those its family file gives the Family element).
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 
@@ -17,7 +19,14 @@ namespace Autodesk.Revit.Creation
                 LevelId = Doc.ActiveView?.GenLevel?.Id ?? ElementId.InvalidElementId
             };
             instance.Name = symbol.Name;
-            return Doc.Add(instance);
+            return Doc.Add(WithFamilyParameters(instance, symbol));
+        }
+
+        private static T WithFamilyParameters<T>(T instance, FamilySymbol symbol) where T : FamilyInstance
+        {
+            foreach (Parameter p in symbol.Family?.Parameters.Cast<Parameter>() ?? Enumerable.Empty<Parameter>())
+                instance.AddParameter(p.Definition.Name, p.StorageType, p.StorageType == StorageType.Double ? (object)p.AsDouble() : p.StorageType == StorageType.Integer ? (object)p.AsInteger() : p.StorageType == StorageType.ElementId ? (object)p.AsElementId() : p.AsString());
+            return instance;
         }
     }
 }
