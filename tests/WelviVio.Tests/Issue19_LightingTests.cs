@@ -259,26 +259,27 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void CreateRoomTag_PlacedTagTakesTheFamilysParametersAndTheRoomsValues()
+        public void CreateRoomTag_PlacedTagTakesTheFamilysParametersAndItsValues()
         {
             Document doc = Model();
-            Autodesk.Revit.DB.Architecture.Room room = (Autodesk.Revit.DB.Architecture.Room)doc.GetElement(new ElementId(3));
+            UIApplication uiApp = TestHost.Open(doc);
             Family family = FamilyLibDatabase.GetSqliteDB(SubjectType.Electric, "2014").CategoryTable["电气标记"]["房间照明标记"].GetAllFamilies(false)[0].Load(doc);
             AnnotationSymbol tag;
-            using (DlgCreateRoomTag dlg = new DlgCreateRoomTag(new ExternalCommandData(TestHost.Open(doc))))
             using (Transaction transaction = new Transaction(doc, "tag"))
             {
                 transaction.Start();
-                tag = Assist.RevitVersionFuncs.NewAnnotationSymbol(doc, ((LocationPoint)room.Location).Point, (AnnotationSymbolType)family.Symbols.Cast<FamilySymbol>().Single(), (View)doc.GetElement(new ElementId(2)));
-                typeof(DlgCreateRoomTag).GetMethod("SetTagParam", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                    .Invoke(dlg, new object[] { doc, tag, room, Common.CreatSpace(doc, room), "2" });
+                tag = Assist.RevitVersionFuncs.NewAnnotationSymbol(doc, new XYZ(10, 20, 0), (AnnotationSymbolType)family.Symbols.Cast<FamilySymbol>().Single(), (View)doc.GetElement(new ElementId(2)));
                 transaction.Commit();
             }
+            IllCalData data = Office();
+            new DlgIllCalData(uiApp).Calculate(data);
+            data.roomData.RoomTagID = tag.Id;
 
-            Assert.Equal("办公室", tag.get_Parameter("房间名称").AsString());
-            Assert.Equal("3", tag.get_Parameter("房间ID").AsString());
-            Assert.Equal(0, tag.get_Parameter("房间计算状态").AsInteger());
-            Assert.Equal(500, tag.get_Parameter("标准照度").AsDouble());
+            new SelectionTagUtility(uiApp).WriteTag(data);
+
+            Assert.Equal(1, tag.get_Parameter("房间计算状态").AsInteger());
+            Assert.Equal(5, tag.get_Parameter("灯具套数").AsInteger());
+            Assert.Equal(data.calResultData.Lux, tag.get_Parameter("照度").AsDouble(), 6);
         }
 
         [Fact]
