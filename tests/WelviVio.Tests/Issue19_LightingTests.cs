@@ -259,6 +259,30 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void CreateRoomTag_PlacedTagTakesTheFamilysParametersAndItsValues()
+        {
+            Document doc = Model();
+            UIApplication uiApp = TestHost.Open(doc);
+            Family family = FamilyLibDatabase.GetSqliteDB(SubjectType.Electric, "2014").CategoryTable["电气标记"]["房间照明标记"].GetAllFamilies(false)[0].Load(doc);
+            AnnotationSymbol tag;
+            using (Transaction transaction = new Transaction(doc, "tag"))
+            {
+                transaction.Start();
+                tag = Assist.RevitVersionFuncs.NewAnnotationSymbol(doc, new XYZ(10, 20, 0), (AnnotationSymbolType)family.Symbols.Cast<FamilySymbol>().Single(), (View)doc.GetElement(new ElementId(2)));
+                transaction.Commit();
+            }
+            IllCalData data = Office();
+            new DlgIllCalData(uiApp).Calculate(data);
+            data.roomData.RoomTagID = tag.Id;
+
+            new SelectionTagUtility(uiApp).WriteTag(data);
+
+            Assert.Equal(1, tag.get_Parameter("房间计算状态").AsInteger());
+            Assert.Equal(5, tag.get_Parameter("灯具套数").AsInteger());
+            Assert.Equal(data.calResultData.Lux, tag.get_Parameter("照度").AsDouble(), 6);
+        }
+
+        [Fact]
         public void RoomTypeManager_OkTakesTheStandardsRow()
         {
             using (CaculatRoomTypeManage dlg = new CaculatRoomTypeManage(""))
