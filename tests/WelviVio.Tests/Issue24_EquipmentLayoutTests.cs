@@ -1,9 +1,12 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using CalriFen.EquipmentLayout;
+using SolneRio.DataManager;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -62,6 +65,96 @@ namespace WelviVio.Tests
             Assert.Equal(4, cabinets.Count);
             Assert.Equal(new[] { 1.0, 1.8, 2.6, 3.4 }, cabinets.Select(c => System.Math.Round((c.Location as LocationPoint).Point.X, 6)));
             Assert.Equal(new[] { "AP1", "AP2", "AP3", "AP4" }, cabinets.Select(c => c.get_Parameter(BuiltInParameter.RBS_ELEC_PANEL_NAME).AsString()));
+        }
+
+        private static FamilyLibDatabase Library()
+        {
+            return FamilyLibDatabase.GetSqliteDB(SubjectType.Electric, "2014");
+        }
+
+        /// <summary>The layout dialog as LayoutAnyType builds it for a command, loaded (its saved choice restored) and OK pressed.</summary>
+        private static DlgLampLayoutForm DialogOk(ExternalCommandData cmdData, string category, List<string> layouts, EquipmentType type, Action<DlgLampLayoutForm> beforeOk = null)
+        {
+            DlgLampLayoutForm dlg = new DlgLampLayoutForm(Library().CategoryTable[category], cmdData, category + "布置", layouts, type);
+            typeof(DlgLampLayoutForm).GetMethod("DlgLampLayoutForm_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { dlg, EventArgs.Empty });
+            beforeOk?.Invoke(dlg);
+            typeof(DlgLampLayoutForm).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { dlg, EventArgs.Empty });
+            return dlg;
+        }
+
+        [Theory]
+        [InlineData("消防", EquipmentType.fire, "手动报警按钮", "标准")]
+        [InlineData("插座", EquipmentType.Socket, "单相插座", "10A")]
+        [InlineData("开关", EquipmentType.Switch, "单联开关", "10A")]
+        public void FireSocketSwitch_OkPlacesTheLibrarysTypeAtEachPickUntilEsc(string category, EquipmentType type, string family, string typeName)
+        {
+            ExternalCommandData cmdData = Plan(out Document doc, out _);
+            DlgLampLayoutForm dlg = DialogOk(cmdData, category, new List<string> { "Any" }, type);
+            Assert.Equal((int)EquipmentLayoutMethod.自由布置, dlg.LayoutType);
+            Selection.Picks.Clear();
+            Selection.Picks.Enqueue(new XYZ(1, 2, 0));
+            Selection.Picks.Enqueue(new XYZ(3, 4, 0));
+
+            // Esc ends the placement with the host's cancel, which LayoutAnyType turns into false.
+            Assert.Throws<Autodesk.Revit.Exceptions.OperationCanceledException>(() => new RandomLayOut(cmdData, dlg.m_equipSym, dlg.subType, type));
+
+            List<FamilyInstance> placed = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
+            Assert.Equal(2, placed.Count);
+            Assert.All(placed, f => Assert.Equal("HY_" + family + ":" + typeName, f.Symbol.Family.Name + ":" + f.Symbol.Name));
+            Assert.True((placed[1].Location as LocationPoint).Point.IsAlmostEqualTo(new XYZ(3, 4, 0)));
+        }
+
+        [Fact]
+        public void SwitchBoxes_OkLinesUpTheLibrarysCabinetsByTheirWidth()
+        {
+            ExternalCommandData cmdData = Plan(out Document doc, out _);
+            DlgLampLayoutForm dlg = DialogOk(cmdData, "配电柜", new List<string>(), EquipmentType.SwitchBoxes);
+            Selection.Picks.Clear();
+            Selection.Picks.Enqueue(new XYZ(0, 0, 0));
+
+            new CmdVolumeArrange(cmdData, dlg.m_equipSym, 0);
+
+            List<FamilyInstance> cabinets = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
+            Assert.Equal(4, cabinets.Count);
+            Assert.All(cabinets, c => Assert.Equal("800x600", c.Symbol.Name));
+            Assert.Equal(new[] { 0, 800, 1600, 2400 }, cabinets.Select(c => (int)Math.Round((c.Location as LocationPoint).Point.X * 304.8)));
+        }
+
+        [Fact]
+        public void Ok_ToolStripsButtonsAreTheMethodsLayoutAnyTypeDispatchesOn()
+        {
+            ExternalCommandData cmdData = Plan(out _, out _);
+            foreach (var button in new Dictionary<string, EquipmentLayoutMethod> { { "tsBtnArc", EquipmentLayoutMethod.弧形布置 }, { "tsBtnRect", EquipmentLayoutMethod.矩形布置 }, { "tsBtnLine", EquipmentLayoutMethod.拖拽布线 }, { "tsBtnAny", EquipmentLayoutMethod.自由布置 } })
+            {
+                DlgLampLayoutForm dlg = DialogOk(cmdData, "插座", new List<string> { "Any" }, EquipmentType.Socket, d =>
+                {
+                    d.ResetSelectType(new List<string> { "Any", "Arc", "Rect", "Line" });
+                    System.Windows.Forms.ToolStrip strip = (System.Windows.Forms.ToolStrip)typeof(DlgLampLayoutForm).GetField("toolStrip1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
+                    strip.PerformLayout();
+                    strip.Items[button.Key].PerformClick();
+                });
+                Assert.Equal((int)button.Value, dlg.LayoutType);
+            }
+        }
+
+        [Fact]
+        public void CreateQuickly_TakesTheLoadedTypeAsItIs_CreateRewritesTheLibrarysValues()
+        {
+            Plan(out Document doc, out _);
+            DbFamily cabinet = Library().CategoryTable["配电柜"].GetAllFamilies(false)[0];
+            DbFamilySymbol type = Library().TypeTable[cabinet, "800x600"];
+            FamilySymbol loaded = type.CreateQuickly(doc);
+            using (Transaction t = new Transaction(doc, "edit"))
+            {
+                t.Start();
+                loaded.get_Parameter("配电柜宽度").Set(1.0);
+                t.Commit();
+            }
+
+            Assert.Same(loaded, type.CreateQuickly(doc));
+            Assert.Equal(1.0, loaded.get_Parameter("配电柜宽度").AsDouble());
+            Assert.Same(loaded, type.Create(doc));
+            Assert.Equal(800 / 304.8, loaded.get_Parameter("配电柜宽度").AsDouble(), 6);
         }
     }
 }

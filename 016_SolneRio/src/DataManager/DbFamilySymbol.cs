@@ -43,6 +43,26 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
+        /// 快速创建：载入族，已有同名类型时直接取用（不重写参数），否则同 Create。族载入失败时返回 null。
+        /// </summary>
+        public FamilySymbol CreateQuickly(Document doc)
+        {
+            Family family = mFamily.Load(doc);
+            if (family == null)
+            {
+                return null;
+            }
+            foreach (FamilySymbol s in family.Symbols)
+            {
+                if (s.Name == mName)
+                {
+                    return s;
+                }
+            }
+            return Create(doc);
+        }
+
+        /// <summary>
         /// 载入族，取同名类型（没有则复制第一个类型并改名），把类型表中的参数值写入；
         /// host 为族的主体方式（族参数“Host”，5 为基于面）。族载入失败时返回 null。
         /// </summary>

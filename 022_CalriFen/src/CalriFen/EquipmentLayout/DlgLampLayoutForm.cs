@@ -177,7 +177,7 @@ namespace CalriFen.EquipmentLayout
             {
                 GetFamilyTypeParameter();
 
-                DlgParameterDisplayForms fromsedit = new DlgParameterDisplayForms();
+                WelviVio.HVAC.ParameterDisplayForm fromsedit = new WelviVio.HVAC.ParameterDisplayForm();
                 fromsedit.Show();
             }
             else
@@ -910,7 +910,7 @@ namespace CalriFen.EquipmentLayout
             {
                 GetFamilyTypeParameter();
 
-                DlgParameterDisplayForms fromsedit = new DlgParameterDisplayForms(hyPropertys);
+                WelviVio.HVAC.ParameterDisplayForm fromsedit = new WelviVio.HVAC.ParameterDisplayForm(hyPropertys);
                 fromsedit.ShowDialog();
             }
             else

@@ -83,4 +83,15 @@ namespace CalriFen.EquipmentLayout {
         Wall,
         Ceiling
     }
+
+    /// <summary>
+    /// 设备布置方式（取值同 CmdPlaceParent.m_insertType：0 点取，1 弧形，2 矩形，3 拉线）
+    /// </summary>
+    public enum EquipmentLayoutMethod
+    {
+        自由布置 = 0,
+        弧形布置 = 1,
+        矩形布置 = 2,
+        拖拽布线 = 3
+    }
 }
