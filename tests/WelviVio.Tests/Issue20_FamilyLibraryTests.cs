@@ -40,8 +40,7 @@ namespace WelviVio.Tests
             FamilySymbol symbol = dlg.DbFamilySymbo.Create(doc);
             Selection.Picks.Clear();
             Selection.Picks.Enqueue(new XYZ(10, 5, 0));
-            Assert.Throws<Autodesk.Revit.Exceptions.OperationCanceledException>(
-                () => uiApp.ActiveUIDocument.PromptForFamilyInstancePlacement(symbol));
+            uiApp.ActiveUIDocument.PromptForFamilyInstancePlacement(symbol);
 
             FamilyInstance placed = doc.Elements.OfType<FamilyInstance>().Single();
             Assert.Equal("M1021", placed.Symbol.Name);

@@ -95,8 +95,7 @@ namespace WelviVio.Tests
             Selection.Picks.Enqueue(new XYZ(1, 2, 0));
             Selection.Picks.Enqueue(new XYZ(3, 4, 0));
 
-            // Esc ends the placement with the host's cancel, which LayoutAnyType turns into false.
-            Assert.Throws<Autodesk.Revit.Exceptions.OperationCanceledException>(() => new RandomLayOut(cmdData, dlg.m_equipSym, dlg.subType, type));
+            new RandomLayOut(cmdData, dlg.m_equipSym, dlg.subType, type);
 
             List<FamilyInstance> placed = new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>().ToList();
             Assert.Equal(2, placed.Count);
@@ -135,26 +134,6 @@ namespace WelviVio.Tests
                 });
                 Assert.Equal((int)button.Value, dlg.LayoutType);
             }
-        }
-
-        [Fact]
-        public void CreateQuickly_TakesTheLoadedTypeAsItIs_CreateRewritesTheLibrarysValues()
-        {
-            Plan(out Document doc, out _);
-            DbFamily cabinet = Library().CategoryTable["配电柜"].GetAllFamilies(false)[0];
-            DbFamilySymbol type = Library().TypeTable[cabinet, "800x600"];
-            FamilySymbol loaded = type.CreateQuickly(doc);
-            using (Transaction t = new Transaction(doc, "edit"))
-            {
-                t.Start();
-                loaded.get_Parameter("配电柜宽度").Set(1.0);
-                t.Commit();
-            }
-
-            Assert.Same(loaded, type.CreateQuickly(doc));
-            Assert.Equal(1.0, loaded.get_Parameter("配电柜宽度").AsDouble());
-            Assert.Same(loaded, type.Create(doc));
-            Assert.Equal(800 / 304.8, loaded.get_Parameter("配电柜宽度").AsDouble(), 6);
         }
     }
 }

@@ -141,12 +141,13 @@ namespace WelviVio.Tests
             form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
-        /// <summary>Runs what a layout command does after its window, with the picks given, until they run out (Esc).</summary>
+        /// <summary>Runs what a layout command does after its window, with the picks given, until they run out (Esc: a pick
+        /// loop ends in the cancel, the placement prompt returns).</summary>
         private void Lay(LayCommand command, FamilySymbol symbol, ILayForm layForm, params object[] picks)
         {
             Selection.Picks.Clear();
             foreach (object pick in picks) Selection.Picks.Enqueue(pick);
-            Assert.Throws<Autodesk.Revit.Exceptions.OperationCanceledException>(() => command.Lay(uiDoc, symbol, layForm));
+            try { command.Lay(uiDoc, symbol, layForm); } catch (Autodesk.Revit.Exceptions.OperationCanceledException) { }
         }
 
         [Fact]

@@ -9,11 +9,12 @@ namespace Autodesk.Revit.UI
     {
         /// <summary>
         /// Places one instance of the type at each point the user picks, each in its own transaction,
-        /// until the user presses Esc (the picks run out), which ends it with OperationCanceledException.
+        /// until the user ends the placement (the picks run out); then it returns, as its callers read
+        /// the placed instances afterwards.
         /// </summary>
         public void PromptForFamilyInstancePlacement(FamilySymbol familySymbol)
         {
-            while (true)
+            while (Autodesk.Revit.UI.Selection.Selection.Picks.Count > 0)
             {
                 XYZ point = Selection.PickPoint();
                 using (Transaction t = new Transaction(Document, "Place " + familySymbol.Name))
