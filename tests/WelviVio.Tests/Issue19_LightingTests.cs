@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using DocumentFormat.OpenXml.Packaging;
@@ -10,13 +11,15 @@ using WelviVio.Revit.MEP.Calculator;
 using WelviVio.Revit.MEP.Electric.Calculator;
 using WelviVio.Revit.MEP.Electric.Calculator.Command;
 using Xunit;
+using Forms = System.Windows.Forms;
 
 namespace WelviVio.Tests
 {
     /// <summary>
-    /// 015's lighting calculation. CmdIllCalculate, CmdRoomTypeManager and CmdLightSourceLibrary
-    /// open a modal window first, so their jobs run from the code behind it: the level page's
-    /// calculation (its 计算 button), the tag write-back (on closing), the room type's OK.
+    /// 015's lighting calculation. CmdIllCalculate, CmdCreateRoomTag, CmdRoomTypeManager and
+    /// CmdLightSourceLibrary open a modal window first, so their jobs run from the code behind it: the
+    /// level page's calculation (its 计算 button), the tag write-back (on closing), the room tags'
+    /// 创建标记, the room type's OK.
     /// CmdCaculateCheck opens a modeless window and runs through its external event.
     /// </summary>
     public class Issue19_LightingTests
@@ -42,7 +45,7 @@ namespace WelviVio.Tests
             return data;
         }
 
-        /// <summary>A plan of level 1F with two rooms and their lighting tags: 10 calculated, 11 not.</summary>
+        /// <summary>A plan of level 1F with three rooms, two with their lighting tags: 10 calculated, 11 not.</summary>
         private static Document Model()
         {
             return ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue19_LightingTests).Assembly.Location), "Models", "Issue19_Lighting.model.xml"));
@@ -201,85 +204,48 @@ namespace WelviVio.Tests
         }
 
         /// <summary>
-        /// CmdCreateRoomTag's dialog reports its outcome in a message box, so its rules are run:
-        /// the room keywords (shipped, then the user's copy) and the space made for a room.
+        /// CmdCreateRoomTag's dialog: the user adds 工作室 to the office keywords and presses 创建标记.
+        /// Its OK reports in a message box, which a timer closes.
         /// </summary>
         [Fact]
-        public void CreateRoomTag_RoomKeywordsAreCopiedForTheUserAndSaved()
+        public void CreateRoomTag_OkTagsEachMatchedRoomWithItsValuesAndSavesTheKeywords()
         {
             string userFile = Path.Combine(Path.Combine(Assist.AssistFunc.GetAppRootPath(), "UserWork"), "RoomKeyword.xml");
             File.Delete(userFile);
+            Document doc = Model();
             try
             {
-                List<RoomType> shipped = new XmlInfo().LoadRoomTypeData();
-                Assert.Equal("办公室,办公", shipped[0].KeyName);
-                Assert.Equal("1", shipped[0].TypeID);
+                using (DlgCreateRoomTag dialog = new DlgCreateRoomTag(new ExternalCommandData(TestHost.Open(doc))))
+                using (Forms.Timer closer = new Forms.Timer { Interval = 100 })
+                {
+                    closer.Tick += (s, e) => { foreach (Forms.Form box in Forms.Application.OpenForms.Cast<Forms.Form>().Where(f => f.Text == "鸿业提示").ToList()) box.Close(); };
+                    closer.Start();
+                    typeof(DlgCreateRoomTag).GetMethod("DlgCreateRoomTag_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                    ((Forms.DataGridView)dialog.Controls["dgvRoomKeyInfo"]).Rows[0].Cells["KeyName"].Value = "办公室,办公,工作室";
+                    typeof(DlgCreateRoomTag).GetMethod("btnSure_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                }
 
-                shipped[0].KeyName = "办公室,办公,工作室";
-                new XmlInfo().SaveSpaceKeyword(shipped);
+                // Rooms 101 and 102 keep their tags (rewritten, not yet calculated); 103 gets a new one.
+                List<AnnotationSymbol> tags = doc.Elements.OfType<AnnotationSymbol>().ToList();
+                Assert.Equal(3, tags.Count);
+                Assert.Equal(0, doc.GetElement(new ElementId(10)).get_Parameter("房间计算状态").AsInteger());
+                AnnotationSymbol placed = tags.Single(t => t.get_Parameter("房间ID").AsString() == "5");
+                Assert.True(new XYZ(70, 20, 0).IsAlmostEqualTo(((LocationPoint)placed.Location).Point));
+                Assert.Equal(2, placed.OwnerViewId.IntegerValue);
+                Assert.Equal(placed.Id.ToString(), placed.get_Parameter("房间照明标记ID").AsString());
+                Assert.Equal("工作室", placed.get_Parameter("房间名称").AsString());
+                Assert.Equal("103", placed.get_Parameter("房间编号").AsString());
+                Assert.Equal(20, placed.get_Parameter("房间面积").AsDouble(), 6);
+                Assert.Equal(300, placed.get_Parameter("标准照度").AsDouble(), 6);
+                Assert.Equal(11, placed.get_Parameter("标准功率密度").AsDouble(), 6);
+                // The spaces made to read the rooms' heights are gone again.
+                Assert.Empty(doc.Elements.OfType<Autodesk.Revit.DB.Mechanical.Space>());
                 Assert.Equal("办公室,办公,工作室", new XmlInfo().LoadRoomTypeData()[0].KeyName);
             }
             finally
             {
                 File.Delete(userFile);
             }
-        }
-
-        [Fact]
-        public void CreateRoomTag_SpaceIsMadeForTheRoomAndFoundByItsId()
-        {
-            Document doc = Model();
-            Autodesk.Revit.DB.Architecture.Room room = (Autodesk.Revit.DB.Architecture.Room)doc.GetElement(new ElementId(3));
-
-            Autodesk.Revit.DB.Mechanical.Space space;
-            using (Transaction transaction = new Transaction(doc, "space"))
-            {
-                transaction.Start();
-                space = Common.CreatSpace(doc, room);
-                transaction.Commit();
-            }
-
-            Assert.Equal("办公室", space.Name);
-            Assert.Equal("3", space.get_Parameter("房间ID").AsString());
-            Assert.Equal(10, ((LocationPoint)space.Location).Point.X, 6);
-            List<AnnotationSymbol> tags = doc.Elements.OfType<AnnotationSymbol>().Reverse().ToList();
-            Assert.Equal(10, Common.IsExsitTag(room, tags).Id.IntegerValue);
-        }
-
-        [Fact]
-        public void CreateRoomTag_TagFamilyComesFromTheElectricLibrary()
-        {
-            Document doc = Model();
-            DbFamily family = FamilyLibDatabase.GetSqliteDB(SubjectType.Electric, "2014").CategoryTable["电气标记"]["房间照明标记"].GetAllFamilies(false)[0];
-
-            Family loaded = family.Load(doc);
-
-            Assert.Equal("HY_房间照明标记", loaded.Name);
-            Assert.IsType<AnnotationSymbolType>(loaded.Symbols.Cast<FamilySymbol>().Single());
-        }
-
-        [Fact]
-        public void CreateRoomTag_PlacedTagTakesTheFamilysParametersAndItsValues()
-        {
-            Document doc = Model();
-            UIApplication uiApp = TestHost.Open(doc);
-            Family family = FamilyLibDatabase.GetSqliteDB(SubjectType.Electric, "2014").CategoryTable["电气标记"]["房间照明标记"].GetAllFamilies(false)[0].Load(doc);
-            AnnotationSymbol tag;
-            using (Transaction transaction = new Transaction(doc, "tag"))
-            {
-                transaction.Start();
-                tag = Assist.RevitVersionFuncs.NewAnnotationSymbol(doc, new XYZ(10, 20, 0), (AnnotationSymbolType)family.Symbols.Cast<FamilySymbol>().Single(), (View)doc.GetElement(new ElementId(2)));
-                transaction.Commit();
-            }
-            IllCalData data = Office();
-            new DlgIllCalData(uiApp).Calculate(data);
-            data.roomData.RoomTagID = tag.Id;
-
-            new SelectionTagUtility(uiApp).WriteTag(data);
-
-            Assert.Equal(1, tag.get_Parameter("房间计算状态").AsInteger());
-            Assert.Equal(5, tag.get_Parameter("灯具套数").AsInteger());
-            Assert.Equal(data.calResultData.Lux, tag.get_Parameter("照度").AsDouble(), 6);
         }
 
         [Fact]

@@ -420,8 +420,8 @@ namespace WelviVio.Revit.MEP.Calculator
                 try
                 {
                     List<AnnotationSymbol> listAnnotationSymbol = new List<AnnotationSymbol>();
-                    // Existing lighting tags are recognised by name among the room tags.
-                    IList<Element> annotationSymbols = RevitFilter.GetElementByCategory(document, BuiltInCategory.OST_RoomTags).ToElements();
+                    // Existing lighting tags are recognised by name among the generic annotations.
+                    IList<Element> annotationSymbols = RevitFilter.GetElementByCategory(document, BuiltInCategory.OST_GenericAnnotation).ToElements();
                     foreach (Element element in annotationSymbols)
                     {
                         AnnotationSymbol annotationSymbol = element as AnnotationSymbol;
