@@ -420,8 +420,8 @@ namespace WelviVio.Revit.MEP.Calculator
                 try
                 {
                     List<AnnotationSymbol> listAnnotationSymbol = new List<AnnotationSymbol>();
-                    // Existing lighting tags are recognised by name among the room tags.
-                    IList<Element> annotationSymbols = RevitFilter.GetElementByCategory(document, BuiltInCategory.OST_RoomTags).ToElements();
+                    // Existing lighting tags are recognised by name among the generic annotations.
+                    IList<Element> annotationSymbols = RevitFilter.GetElementByCategory(document, BuiltInCategory.OST_GenericAnnotation).ToElements();
                     foreach (Element element in annotationSymbols)
                     {
                         AnnotationSymbol annotationSymbol = element as AnnotationSymbol;
@@ -687,7 +687,7 @@ namespace WelviVio.Revit.MEP.Calculator
 
                 // The mounting height is 3 m, or the room height when the room is lower, e.g. 2.8
                 // for a 2.8 m room.
-                annotationSymbol.get_Parameter("安装高度").Set(3);
+                annotationSymbol.get_Parameter("安装高度").Set(3.0);
                 if (height1 < 3)
                 {
                     annotationSymbol.get_Parameter("安装高度").Set(height1);//安装高度
@@ -698,7 +698,7 @@ namespace WelviVio.Revit.MEP.Calculator
 
                 // The window factor is fixed at 20. The finish values below are multiplied by 100
                 // onto the same scale, so a stored 0.7 becomes 70.
-                annotationSymbol.get_Parameter("窗反射系数").Set(20);//窗反射系数
+                annotationSymbol.get_Parameter("窗反射系数").Set(20.0);//窗反射系数
                 double ceilingValue = space.get_Parameter(BuiltInParameter.ROOM_FINISH_CEILING).AsDouble() * 100;//顶棚反射系数
                 annotationSymbol.get_Parameter("顶棚反射系数").Set(ceilingValue);
 
