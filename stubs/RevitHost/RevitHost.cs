@@ -24,6 +24,7 @@ public static class RevitHost
 {
     public static int Main(string[] args)
     {
+        GiveWindowsFolders();
         UIControlledApplication controlled = new UIControlledApplication(new ControlledApplication());
         UIApplication application = new UIApplication(new Application());
         string folder = AddInFolder();
@@ -104,6 +105,20 @@ public static class RevitHost
             }
             ExternalEvent.RunPending(application);
             return result;
+        }
+    }
+
+    /// <summary>
+    /// Windows gives every program its folders' variables (%WINDIR%, %ProgramData%); this machine has
+    /// none, so the host gives each that is unset a folder of the install tree (beside Bin2014).
+    /// </summary>
+    public static void GiveWindowsFolders()
+    {
+        string root = Path.GetDirectoryName(Path.GetFullPath(AppDomain.CurrentDomain.BaseDirectory).TrimEnd(Path.DirectorySeparatorChar));
+        foreach (string[] folder in new[] { new[] { "WINDIR", "Windows" }, new[] { "ProgramData", "ProgramData" } })
+        {
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable(folder[0]))) continue;
+            Environment.SetEnvironmentVariable(folder[0], Directory.CreateDirectory(Path.Combine(root, folder[1])).FullName);
         }
     }
 
