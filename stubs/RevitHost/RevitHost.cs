@@ -110,7 +110,8 @@ public static class RevitHost
 
     /// <summary>
     /// Windows gives every program its folders' variables (%WINDIR%, %ProgramData%); this machine has
-    /// none, so the host gives each that is unset a folder of the install tree (beside Bin2014).
+    /// none, so the host gives each that is unset a folder of the install tree (beside Bin2014),
+    /// and the Windows folder has its fonts folder.
     /// </summary>
     public static void GiveWindowsFolders()
     {
@@ -120,6 +121,7 @@ public static class RevitHost
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable(folder[0]))) continue;
             Environment.SetEnvironmentVariable(folder[0], Directory.CreateDirectory(Path.Combine(root, folder[1])).FullName);
         }
+        Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("WINDIR"), "fonts"));
     }
 
     /// <summary>The add-in folder that the add-in utility lists for the program in this folder.</summary>

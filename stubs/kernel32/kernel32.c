@@ -1,5 +1,6 @@
 /* Stand-in for the Windows system library kernel32: the private-profile (INI file) calls that
-   the project makes (IniHelper and the parts' own INI readers), and opening a file to see that it
+   the project makes (IniHelper and the parts' own INI readers), the system profile win.ini in
+   %WINDIR% (WriteProfileString, 011's font registration), and opening a file to see that it
    can be written (_lopen, CloseHandle). Sections and keys match without
    regard to case; values are trimmed. */
 #include <ctype.h>
@@ -91,6 +92,16 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     fclose(f);
     free(text);
     return 1;
+}
+
+/* Writes key=value into section of win.ini, the profile in the Windows folder (%WINDIR%). */
+long WriteProfileString(const char *section, const char *key, const char *value)
+{
+    char file[4096];
+    const char *windir = getenv("WINDIR");
+    if (!windir) return 0;
+    snprintf(file, sizeof file, "%s/win.ini", windir);
+    return WritePrivateProfileString(section, key, value, file);
 }
 
 /* Opens the file with the access asked (OF_READ 0, OF_WRITE 1, OF_READWRITE 2); the share flags

@@ -218,7 +218,8 @@ namespace WelviVio.Tests
                 catch (ReflectionTypeLoadException ex) { types = ex.Types.Where(t => t != null).ToArray(); }
                 withoutButton.AddRange(types.Where(isCommand).Where(t => !buttons.Contains(Tuple.Create(dll, t.FullName))).Select(t => dll + " " + t.FullName));
             }
-            Assert.Empty(withoutButton);
+            // 011's CmdSetNewThick is run by the insulation window of ChangeThick, which sets its wall.
+            Assert.Empty(withoutButton.Except(new[] { "WelviVio.dll CydaRio.WallModule.CmdSetNewThick" }));
         }
     }
 }

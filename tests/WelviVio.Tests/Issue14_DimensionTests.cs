@@ -109,15 +109,6 @@ namespace WelviVio.Tests
             return (FamilyInstance)doc.AddElement(door);
         }
 
-        /// <summary>The font the note commands draw special symbols in, found in the Windows fonts folder (WINDIR).</summary>
-        private static void InstallSymbolFont()
-        {
-            string windows = Path.Combine(Path.GetTempPath(), "Issue14_Windows");
-            Directory.CreateDirectory(Path.Combine(windows, "fonts"));
-            File.WriteAllBytes(Path.Combine(windows, "fonts", "HY_ARIALUNI .TTF"), new byte[0]);
-            Environment.SetEnvironmentVariable("WINDIR", windows);
-        }
-
         /// <summary>Removes the settings a dialog saved in an earlier run, so that it opens on its defaults.</summary>
         private static void ForgetSettings(string fileName)
         {
@@ -248,7 +239,7 @@ namespace WelviVio.Tests
         public void CmdLeaderDim_DrawsALeaderNoteOfTheArrowTypeFromTheFirstPickToTheSecond()
         {
             CmdLeaderDim._hWndRevit = HostHandle();
-            InstallSymbolFont();
+            RevitHost.GiveWindowsFolders();
             Document doc = Plan();
             ElementType arrow = AddArrow(doc);
 
@@ -263,9 +254,12 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void SpecialCharactorDrawingKit_DrawsARowInPiecesTheRebarSymbolsInTheSymbolType()
+        public void SpecialCharactorDrawingKit_InstallsTheSymbolFontAndDrawsARowInPiecesTheRebarSymbolsInTheSymbolType()
         {
-            InstallSymbolFont();
+            RevitHost.GiveWindowsFolders();
+            string windows = Environment.GetEnvironmentVariable("WINDIR"), font = Path.Combine(windows, "fonts", "HY_ARIALUNI .TTF");
+            File.Delete(font);
+            File.Delete(Path.Combine(windows, "win.ini"));
             Document doc = Plan();
             ExternalCommandData data = new ExternalCommandData(TestHost.Open(doc));
             List<Element> notes = null;
@@ -277,6 +271,9 @@ namespace WelviVio.Tests
                 tran.Commit();
             }
 
+            // The shipped font is copied into the Windows fonts folder and registered in win.ini.
+            Assert.True(File.Exists(font));
+            Assert.Contains("FENVEVEX Arial Unicode MS(TrueType)=HY_ARIALUNI .TTF", File.ReadAllLines(Path.Combine(windows, "win.ini")));
             Assert.Equal(new[] { "8", "\u00c0", "200" }, notes.Cast<TextNote>().Select(n => n.Text));
             Assert.Equal(new[] { "3.5mm 仿宋", "HY_Arial-3.5mm-0.7", "3.5mm 仿宋" }, notes.Cast<TextNote>().Select(n => n.TextNoteType.Name));
             Assert.Equal("FENVEVEX Arial Unicode MS", ((TextNote)notes[1]).TextNoteType.get_Parameter(BuiltInParameter.TEXT_FONT).AsString());
@@ -305,7 +302,7 @@ namespace WelviVio.Tests
         [Fact]
         public void CmdPracticeDim_DrawsTheSavedTextOnALeaderToThePickedSides()
         {
-            InstallSymbolFont();
+            RevitHost.GiveWindowsFolders();
             File.WriteAllLines(Path.Combine(Path.GetTempPath(), "PracticeDimForm.dat"), new[] { "2", "C20混凝土", "100厚", "0", "1", "0" });
             CmdPracticeDim._hWndRevit = HostHandle();
             Document doc = Plan();

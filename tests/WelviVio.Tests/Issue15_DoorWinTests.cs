@@ -266,6 +266,10 @@ namespace WelviVio.Tests
             command.SystemLevelsDatum = new List<LevelsDataSource>();
             using (LevelsForm form = new LevelsForm(command))
             {
+                // Its buttons' panel holds them all, 关闭 too.
+                form.Show();
+                Button close = form.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == "关闭");
+                Assert.True(close.Parent.ClientRectangle.Contains(close.Bounds));
                 Field<System.Windows.Forms.TextBox>(form, "tbName").Text = "3F";
                 Field<System.Windows.Forms.TextBox>(form, "tbElevation").Text = "6000";
                 InTransaction(doc, () => Call(form, "btnAdd_Click", form, EventArgs.Empty));

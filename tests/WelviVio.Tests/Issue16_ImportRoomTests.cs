@@ -259,7 +259,6 @@ namespace WelviVio.Tests
         {
             Document doc = Plan();
             Level upper = (Level)doc.AddElement(new Level { Name = "2F", Elevation = 10 });
-            FamilySymbol symbol = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "标高标记—标高1", Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_FloorTags) });
             FloorType type = (FloorType)doc.AddElement(new FloorType { Name = "楼板" });
             CurveArray profile = new CurveArray();
             XYZ[] corners = { new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(10, 6, 0), new XYZ(0, 6, 0) };
@@ -279,6 +278,9 @@ namespace WelviVio.Tests
                 f.AddParameter("Mark", StorageType.String, "", BuiltInParameter.ALL_MODEL_MARK);
             }
             CmdDimFloorStruElv command = DimFloorCommand(doc);
+            // The structure and finished elevation tag of the library's floor tags.
+            FamilySymbol symbol = (FamilySymbol)Call(command, "getDimSymbol", "2014", DimType.ArchStruct);
+            Assert.Equal("HY_标高标记—标高1", symbol.Family.Name);
 
             Assert.Equal(new[] { floor }, (List<Floor>)Call(command, "SearchFloor"));
             MethodInfo dimFloor = typeof(CmdDimFloorStruElv).GetMethod("DimFloor", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Floor), typeof(FamilySymbol) }, null);

@@ -1481,7 +1481,7 @@ namespace CydaRio.DoorWinModule
         }
 
 
-        private void DoInsertTag(FamilyInstance familyInstance)
+        internal void DoInsertTag(FamilyInstance familyInstance)
         {
             // Tagging runs only when AddTag is set. Every exception inside is swallowed, so a
             // failed tag never undoes a placement. TagFamilysymbol must be set whenever

@@ -21,7 +21,7 @@ namespace CydaRio.GlobleSetModule
             lvLevels.Columns.Add("名称", 120);
             lvLevels.Columns.Add("标高", 100);
             lvLevels.SelectedIndexChanged += lvLevels_SelectedIndexChanged;
-            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 60 };
+            FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
             panel.Controls.Add(tbName);
             panel.Controls.Add(tbElevation);
             AddButton(panel, "添加", btnAdd_Click);

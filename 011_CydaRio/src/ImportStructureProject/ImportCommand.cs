@@ -10,7 +10,7 @@ using Assist;
 
 namespace CydaRio.ImportStructureProject
 {
-	[Autodesk.Revit.Attributes.Transaction(TransactionMode.Automatic)]
+	[Autodesk.Revit.Attributes.Transaction(TransactionMode.Manual)]
 	[Autodesk.Revit.Attributes.Regeneration(RegenerationOption.Manual)]
     public class ImportCommand : IExternalCommand
     {

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace CydaRio.ImportStructureProject
 {
-	[Autodesk.Revit.Attributes.Transaction(TransactionMode.Automatic)]
+	[Autodesk.Revit.Attributes.Transaction(TransactionMode.Manual)]
 	[Autodesk.Revit.Attributes.Regeneration(RegenerationOption.Manual)]
     public class ImportFromXMLFileCommand : IExternalCommand
     {

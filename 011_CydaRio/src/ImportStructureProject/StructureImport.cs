@@ -15,7 +15,7 @@ namespace CydaRio.ImportStructureProject
     #region Command
 
 
-    [Autodesk.Revit.Attributes.Transaction(TransactionMode.Automatic)]
+    [Autodesk.Revit.Attributes.Transaction(TransactionMode.Manual)]
     [Autodesk.Revit.Attributes.Regeneration(RegenerationOption.Manual)]
     public class StructureImport : IExternalCommand
     {

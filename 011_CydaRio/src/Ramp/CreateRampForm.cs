@@ -207,9 +207,9 @@ namespace CydaRio.Ramp
                 AddTextCellToRow(strProjectiveLength, ref row);
                 //“7”-“8”列
                 double heightDif = Math.Abs(data.EndElevation - data.StartElevation);
-                // The angle is in degrees from the arctangent of rise over length. A zero-length
-                // segment gives 90 degrees, or NaN when the rise is also zero.
-                double tan = Math.Atan(heightDif / length);
+                // The angle is in degrees from the arctangent of rise over length, both in mm. A
+                // zero-length segment gives 90 degrees, or NaN when the rise is also zero.
+                double tan = Math.Atan(heightDif / mmProjectiveLength);
                 double degree = tan * 180.0 / Math.PI;
                 string strGradient = degree.ToString("f2");
                 AddTextCellToRow(strGradient, ref row);
