@@ -87,24 +87,11 @@ namespace WelviVio.Tests
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, arguments);
         }
 
+        /// <summary>On a model file: the panel wires a lamp in its circuit and a switch in none; a socket is loose.</summary>
         [Fact]
         public void PanelSystemDetectByActiveView_ListsTheDevicesOfThePlanWithoutWireOrCircuit()
         {
-            Document doc = Plan();
-            FamilyInstance panel = Panel(doc);
-            FamilyInstance wired = Device(doc, BuiltInCategory.OST_LightingFixtures, "吸顶灯", 5);
-            FamilyInstance loose = Device(doc, BuiltInCategory.OST_ElectricalFixtures, "插座", 10);
-            FamilyInstance wiredOnly = Device(doc, BuiltInCategory.OST_LightingDevices, "开关", 15);
-            Wire(doc, panel, wired);
-            Wire(doc, panel, wiredOnly);
-            using (Transaction t = new Transaction(doc, "circuit"))
-            {
-                t.Start();
-                ElementSet set = new ElementSet();
-                set.Insert(wired);
-                doc.Create.NewElectricalSystem(set, ElectricalSystemType.Other).SelectPanel(panel);
-                t.Commit();
-            }
+            Document doc = ModelFile.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Issue25_PowerSystemTests).Assembly.Location), "Models", "Issue25_PowerSystem.model.xml"));
 
             Assert.Equal(Result.Succeeded, TestHost.Run(new CmdPanelSystemDetectByActiveView(), doc, out string message));
 

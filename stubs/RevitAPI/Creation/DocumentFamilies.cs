@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: family instances placed by point; a placed instance takes its
-// family's instance parameters (those its family file gives the Family element).
+// family's instance parameters and connectors (those its family file gives the Family element).
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
@@ -26,6 +26,8 @@ namespace Autodesk.Revit.Creation
         {
             foreach (Parameter p in symbol.Family?.Parameters.Cast<Parameter>() ?? Enumerable.Empty<Parameter>())
                 instance.AddParameter(p.Definition.Name, p.StorageType, p.StorageType == StorageType.Double ? (object)p.AsDouble() : p.StorageType == StorageType.Integer ? (object)p.AsInteger() : p.StorageType == StorageType.ElementId ? (object)p.AsElementId() : p.AsString());
+            foreach (Connector c in symbol.Family?.Connectors ?? Enumerable.Empty<Connector>())
+                (instance.MEPModel ?? (instance.MEPModel = MEPModel.For(instance))).ConnectorManager.Add(c.PlaceOn(instance));
             return instance;
         }
     }

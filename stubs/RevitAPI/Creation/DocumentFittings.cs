@@ -1,7 +1,8 @@
 // Stand-in for the CAD program's API: creating MEP fittings. A fitting is a family instance of the
 // fitting category of the connectors' domain, standing where the connectors' lines meet; the ends
 // of the curves are brought to that point, and the fitting holds one connector joined to each
-// connector given. Connectors that cannot be joined so make the call throw, as in the program.
+// connector given (in place of their joins to one another). Connectors that cannot be joined so
+// make the call throw, as in the program.
 using System.Linq;
 using Autodesk.Revit.DB;
 
@@ -66,8 +67,10 @@ namespace Autodesk.Revit.Creation
         private FamilyInstance NewFitting(XYZ point, params Connector[] connectors)
         {
             Doc.CheckModifiable();
-            if (connectors.Any(c => c == null || c.IsConnected))
+            // Connectors joined to one another are joined through the fitting instead.
+            if (connectors.Any(c => c == null || c.m_refs.Except(connectors).Any()))
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("A connector is missing or already connected.");
+            foreach (Connector c in connectors) c.m_refs.Clear();
             if (point != null)
                 foreach (Connector c in connectors.Where(c => c.Curve != null)) c.Origin = point;
             Domain domain = connectors[0].Domain;

@@ -1,5 +1,6 @@
 // Stand-in for the CAD program's API: connectors and MEP curves. A curve's end connectors stand
-// at its location curve's ends and point outwards.
+// at its location curve's ends and point outwards; a family's connectors, on an instance of it, and
+// an instance's from the model file stand in the instance's coordinates and follow it.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,9 +14,10 @@ namespace Autodesk.Revit.DB
 
     public partial class Connector
     {
-        internal readonly List<Connector> m_refs = new List<Connector>();
+        internal List<Connector> m_refs = new List<Connector>();
         private XYZ m_origin;
         private XYZ m_direction;
+        private Instance m_instance;
 
         /// <summary>Stand-in only: a fixed connector of a family instance.</summary>
         public Connector(Element owner, int id, XYZ origin, XYZ direction, Domain domain)
@@ -23,9 +25,30 @@ namespace Autodesk.Revit.DB
             Owner = owner; Id = id; m_origin = origin; m_direction = direction; Domain = domain;
         }
 
+        /// <summary>Where the connector is followed from: the instance's transform (none: fixed where given).</summary>
+        private Transform Placement { get { return m_instance?.GetTransform() ?? Transform.Identity; } }
+
+        /// <summary>Henceforth the connector follows the instance, standing where it stands now.</summary>
+        internal void Follow(Instance instance)
+        {
+            Transform inverse = instance.GetTransform().Inverse;
+            m_origin = inverse.OfPoint(m_origin);
+            m_direction = inverse.OfVector(m_direction);
+            m_instance = instance;
+        }
+
+        /// <summary>A family's connector (in the family's coordinates) on an instance of the family, joined to nothing.</summary>
+        internal Connector PlaceOn(FamilyInstance instance)
+        {
+            Connector c = (Connector)MemberwiseClone();
+            c.Owner = c.m_instance = instance;
+            c.m_refs = new List<Connector>();
+            return c;
+        }
+
         internal MEPCurve Curve { get; set; }
 
-        public Element Owner { get; }
+        public Element Owner { get; private set; }
         public int Id { get; }
         public Domain Domain { get; }
         public ConnectorType ConnectorType { get; set; } = ConnectorType.End;
@@ -41,10 +64,10 @@ namespace Autodesk.Revit.DB
 
         public XYZ Origin
         {
-            get { return Curve != null ? Curve.EndOf(Id) : m_origin; }
+            get { return Curve != null ? Curve.EndOf(Id) : Placement.OfPoint(m_origin); }
             set
             {
-                if (Curve != null) Curve.MoveEnd(Id, value); else m_origin = value;
+                if (Curve != null) Curve.MoveEnd(Id, value); else m_origin = Placement.Inverse.OfPoint(value);
             }
         }
 
@@ -52,7 +75,7 @@ namespace Autodesk.Revit.DB
         {
             get
             {
-                XYZ z = Curve != null ? Curve.OutwardOf(Id) : m_direction;
+                XYZ z = Curve != null ? Curve.OutwardOf(Id) : Placement.OfVector(m_direction);
                 XYZ x = System.Math.Abs(z.Z) < 0.9 ? XYZ.BasisZ.CrossProduct(z).Normalize() : XYZ.BasisX;
                 Transform t = Transform.Identity;
                 t.BasisZ = z; t.BasisX = x; t.BasisY = z.CrossProduct(x); t.Origin = Origin;
@@ -143,6 +166,21 @@ namespace Autodesk.Revit.DB
     {
         public MEPModel(Element owner) { ConnectorManager = new ConnectorManager(owner); }
         public ConnectorManager ConnectorManager { get; }
+
+        /// <summary>The MEP model that the program gives an instance of the instance's category.</summary>
+        internal static MEPModel For(FamilyInstance instance)
+        {
+            switch ((BuiltInCategory)(instance.Category?.Id.IntegerValue ?? 0))
+            {
+                case BuiltInCategory.OST_ElectricalEquipment: return new Electrical.ElectricalEquipment(instance);
+                case BuiltInCategory.OST_MechanicalEquipment: return new Mechanical.MechanicalEquipment(instance);
+                case BuiltInCategory.OST_DuctFitting:
+                case BuiltInCategory.OST_PipeFitting:
+                case BuiltInCategory.OST_CableTrayFitting:
+                case BuiltInCategory.OST_ConduitFitting: return new Mechanical.MechanicalFitting(instance);
+                default: return new MEPModel(instance);
+            }
+        }
     }
 
     public partial class MEPSystem : Element

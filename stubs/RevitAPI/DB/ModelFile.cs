@@ -1,9 +1,15 @@
 // Stand-in for the CAD program's API: the stand-in's own model file, plain XML with one element a
 // line. Attributes: Id, Class (a class of this assembly), Name, Category (a BuiltInCategory),
 // Type, Level, Host (ids), Point (x,y,z), Rotation, Curve (two points for a line, three for an arc
-// through its middle point), and any other settable property of the class; child <P> elements are
-// parameters: Name, BuiltIn (a BuiltInParameter), Type (a StorageType) and Value.
+// through its middle point), and any other settable property of the class (an element by its id, a
+// set of elements by their ids joined by '+', each given on an earlier line); child <P> elements are
+// parameters: Name, BuiltIn (a BuiltInParameter), Type (a StorageType) and Value; child <C> elements
+// are MEP connectors (a family instance's make its MEP model, of the kind its category has; a
+// family's are in the family's coordinates, for its instances): Id, Domain, Origin, BasisZ (where it
+// faces), any other settable property of the connector, and Connected (the connectors it is joined
+// to, each element id:connector id, joined by '+').
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -20,6 +26,7 @@ namespace Autodesk.Revit.DB
         {
             XElement root = XElement.Load(fileName);
             Document doc = new Document { PathName = fileName, Title = Path.GetFileNameWithoutExtension(fileName) };
+            Dictionary<XElement, Element> loaded = new Dictionary<XElement, Element>();
             foreach (XElement line in root.Elements("Element"))
             {
                 string className = (string)line.Attribute("Class");
@@ -41,9 +48,11 @@ namespace Autodesk.Revit.DB
                 }
                 foreach (XAttribute a in line.Attributes().Where(a => !Core.Contains(a.Name.LocalName)))
                 {
-                    PropertyInfo prop = type.GetProperty(a.Name.LocalName);
-                    if (prop == null || !prop.CanWrite) throw new InvalidDataException(className + " has no settable " + a.Name);
-                    prop.SetValue(e, Convert(a.Value, prop.PropertyType, doc));
+                    PropertyInfo prop = type.GetProperties().FirstOrDefault(p => p.Name == a.Name.LocalName && (p.CanWrite || p.PropertyType == typeof(ElementSet)));
+                    if (prop == null) throw new InvalidDataException(className + " has no settable " + a.Name);
+                    if (!prop.CanWrite)
+                        foreach (string id in a.Value.Split('+')) ((ElementSet)prop.GetValue(e)).Insert(doc.GetElement(new ElementId(int.Parse(id))));
+                    else prop.SetValue(e, Convert(a.Value, prop.PropertyType, doc));
                 }
                 foreach (XElement p in line.Elements("P"))
                 {
@@ -53,11 +62,53 @@ namespace Autodesk.Revit.DB
                     e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, Convert((string)p.Attribute("Value"), st), bip);
                 }
                 // Added last: what the file gives is the element's state, not a change to the model.
-                doc.AddElement(e, (int?)line.Attribute("Id") ?? 0);
+                loaded[line] = doc.AddElement(e, (int?)line.Attribute("Id") ?? 0);
             }
+            // Connectors last: they may name systems and connectors of any line.
+            foreach (KeyValuePair<XElement, Element> line in loaded)
+                foreach (XElement c in line.Key.Elements("C")) LoadConnector(line.Value, c, doc);
             // The model opens on its first view, as the program opens on the view last shown.
             doc.ActiveView = doc.Elements.OfType<View>().FirstOrDefault();
             return doc;
+        }
+
+        private static readonly string[] ConnectorCore = { "Id", "Domain", "Origin", "BasisZ", "Connected" };
+
+        private static void LoadConnector(Element e, XElement line, Document doc)
+        {
+            int id = (int)line.Attribute("Id");
+            Connector c = Connectors(e)?.Lookup(id);
+            if (c == null)
+            {
+                Connector made = new Connector(e, id, ParsePoint((string)line.Attribute("Origin")), ParsePoint((string)line.Attribute("BasisZ")),
+                    (Domain)Enum.Parse(typeof(Domain), (string)line.Attribute("Domain")));
+                if (e is Family family) { family.Connectors.Add(made); c = made; }
+                else if (e is FamilyInstance fi)
+                {
+                    if (fi.MEPModel == null) fi.MEPModel = MEPModel.For(fi);
+                    c = fi.MEPModel.ConnectorManager.Add(made);
+                    made.Follow(fi);
+                }
+                else c = ((MEPCurve)e).ConnectorManager.Add(made);
+            }
+            foreach (XAttribute a in line.Attributes().Where(a => !ConnectorCore.Contains(a.Name.LocalName)))
+            {
+                PropertyInfo prop = typeof(Connector).GetProperty(a.Name.LocalName);
+                if (prop == null || prop.GetSetMethod() == null) throw new InvalidDataException("A connector has no settable " + a.Name);
+                prop.SetValue(c, Convert(a.Value, prop.PropertyType, doc));
+            }
+            foreach (string joined in ((string)line.Attribute("Connected") ?? "").Split(new[] { '+' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] ids = joined.Split(':');
+                Connector other = Connectors(doc.GetElement(new ElementId(int.Parse(ids[0])))).Lookup(int.Parse(ids[1]));
+                if (!c.m_refs.Contains(other)) c.m_refs.Add(other);
+                if (!other.m_refs.Contains(c)) other.m_refs.Add(c);
+            }
+        }
+
+        private static ConnectorManager Connectors(Element e)
+        {
+            return (e as MEPCurve)?.ConnectorManager ?? (e as FamilyInstance)?.MEPModel?.ConnectorManager;
         }
 
         private static object Convert(string text, StorageType type)
@@ -120,6 +171,28 @@ namespace Autodesk.Revit.DB
                     : p.StorageType == StorageType.ElementId ? p.AsElementId().IntegerValue.ToString() : p.AsString();
                 if (value != null) px.Add(new XAttribute("Value", value));
                 x.Add(px);
+            }
+            if (e is MEPSystem system)
+            {
+                if (system.BaseEquipment != null) x.Add(new XAttribute("BaseEquipment", system.BaseEquipment.Id.IntegerValue));
+                if (!system.Elements.IsEmpty) x.Add(new XAttribute("Elements", string.Join("+", system.Elements.Cast<Element>().Select(m => m.Id.IntegerValue))));
+            }
+            foreach (Connector c in (e as Family)?.Connectors ?? Connectors(e)?.Connectors.Cast<Connector>() ?? Enumerable.Empty<Connector>())
+            {
+                XElement cx = new XElement("C", new XAttribute("Id", c.Id));
+                // A curve's end connectors stand at its ends, facing out: the curve says where.
+                if (c.Curve == null)
+                    cx.Add(new XAttribute("Domain", c.Domain), new XAttribute("Origin", Format(c.Origin)), new XAttribute("BasisZ", Format(c.CoordinateSystem.BasisZ)));
+                Connector plain = new Connector(null, 0, null, null, Domain.Undefined);
+                foreach (PropertyInfo prop in typeof(Connector).GetProperties().Where(p => p.GetSetMethod() != null && !ConnectorCore.Contains(p.Name)).OrderBy(p => p.Name))
+                {
+                    object value = prop.GetValue(c);
+                    if (Equals(value, prop.GetValue(plain))) continue;
+                    cx.Add(new XAttribute(prop.Name, value is Element element ? element.Id.IntegerValue.ToString()
+                        : value is double d ? d.ToString("R", CultureInfo.InvariantCulture) : value.ToString()));
+                }
+                if (c.IsConnected) cx.Add(new XAttribute("Connected", string.Join("+", c.m_refs.Select(r => r.Owner.Id.IntegerValue + ":" + r.Id))));
+                if (cx.Attributes().Count() > 1) x.Add(cx);
             }
             return x.ToString(SaveOptions.DisableFormatting);
         }
