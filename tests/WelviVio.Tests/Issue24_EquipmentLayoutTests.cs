@@ -101,6 +101,10 @@ namespace WelviVio.Tests
             Assert.Equal(2, placed.Count);
             Assert.All(placed, f => Assert.Equal("HY_" + family + ":" + typeName, f.Symbol.Family.Name + ":" + f.Symbol.Name));
             Assert.True((placed[1].Location as LocationPoint).Point.IsAlmostEqualTo(new XYZ(3, 4, 0)));
+            // The library's family gives each placed device its electrical connector, where it stands, for wiring.
+            Connector connector = placed[1].MEPModel.ConnectorManager.Lookup(0);
+            Assert.Equal(Domain.DomainElectrical, connector.Domain);
+            Assert.True(connector.Origin.IsAlmostEqualTo(new XYZ(3, 4, 0)));
         }
 
         [Fact]
