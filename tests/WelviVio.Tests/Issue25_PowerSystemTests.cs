@@ -223,6 +223,7 @@ namespace WelviVio.Tests
             room.AddParameter("ROOM_DEPARTMENT", StorageType.String, "行政", BuiltInParameter.ROOM_DEPARTMENT);
             room.AddParameter("ALL_MODEL_INSTANCE_COMMENTS", StorageType.String, "南向", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
             room.Location = new LocationPoint(new XYZ(4, 6, 0));
+            room.Boundary = new[] { XYZ.Zero, new XYZ(8, 0, 0), new XYZ(8, 12, 0), new XYZ(0, 12, 0) };
             doc.AddElement(room);
             Space space = new Space { LevelId = room.LevelId, Location = new LocationPoint(new XYZ(4, 6, 0)) };
             space.AddParameter("ALL_MODEL_INSTANCE_COMMENTS", StorageType.String, "", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);

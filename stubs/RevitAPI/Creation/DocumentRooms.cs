@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: creation of rooms (named 房间), unplaced in a phase, then placed in a
-// plan circuit (at its centre, on its level, with its area); a new one when none is given.
+// plan circuit (at its centre, on its level, with its area and its corners as boundary); a new one when none is given.
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Architecture;
 
@@ -22,6 +22,7 @@ namespace Autodesk.Revit.Creation
             if (circuit.IsRoomLocated) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The circuit already holds a room.");
             room.Location = new LocationPoint(circuit.Centre);
             room.Area = circuit.Area;
+            room.Boundary = circuit.Corners;
             room.LevelId = circuit.Level.Id;
             circuit.IsRoomLocated = true;
             return room;

@@ -193,7 +193,7 @@ namespace Autodesk.Revit.DB
 
     public partial class FloorType : HostObjAttributes { }
 
-    public class SpatialElement : Element
+    public partial class SpatialElement : Element
     {
         public double Area { get; set; }
         public string Number { get; set; } = "";

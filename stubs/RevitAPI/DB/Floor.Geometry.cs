@@ -1,7 +1,9 @@
 // Stand-in for the CAD program's API: a floor's box and geometry, from the profile it was made with,
-// its level, its height above the level and its type's "Default Thickness"; the solid holds its top and
-// bottom faces and their edges.
+// its level, its height above the level, its type's "Default Thickness" and the points of its shape
+// (a point drawn at a corner raises the top there by its Z); the solid holds its top and bottom faces,
+// a side face on each straight edge of the profile, and their edges.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -20,7 +22,12 @@ namespace Autodesk.Revit.DB
             double z = ((Document?.GetElement(LevelId) as Level)?.Elevation ?? 0) + (get_Parameter(BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM)?.AsDouble() ?? 0);
             if (!top) z -= FloorType?.get_Parameter("Default Thickness")?.AsDouble() ?? 0;
             List<XYZ> corners = new List<XYZ>();
-            foreach (Curve c in Profile) corners.Add(new XYZ(c.get_EndPoint(0).X, c.get_EndPoint(0).Y, z));
+            foreach (Curve c in Profile)
+            {
+                XYZ p = c.get_EndPoint(0);
+                SlabShapeVertex shaped = top ? m_slabShapeEditor?.Vertices.LastOrDefault(v => new XYZ(v.Position.X - p.X, v.Position.Y - p.Y, 0).GetLength() < 1e-6) : null;
+                corners.Add(new XYZ(p.X, p.Y, z + (shaped?.Position.Z ?? 0)));
+            }
             return corners;
         }
 
@@ -42,12 +49,26 @@ namespace Autodesk.Revit.DB
         {
             if (Profile == null) return base.get_Geometry(options);
             Solid solid = new Solid();
-            solid.Faces.Append(new PlanarFace(XYZ.BasisZ, Corners(true)));
-            solid.Faces.Append(new PlanarFace(XYZ.BasisZ.Negate(), Corners(false)));
-            // The solid's edges are its faces' boundary edges.
+            List<XYZ> top = Corners(true), bottom = Corners(false);
+            solid.Faces.Append(new PlanarFace(XYZ.BasisZ, top));
+            solid.Faces.Append(new PlanarFace(XYZ.BasisZ.Negate(), bottom));
+            // The solid's edges are its faces' boundary edges: the top's, the bottom's and each side's upright edge.
             foreach (Face face in solid.Faces)
                 foreach (EdgeArray loop in face.EdgeLoops)
                     foreach (Edge edge in loop) solid.Edges.Append(edge);
+            // A side's outward normal is its edge's direction turned right when the profile runs anticlockwise.
+            double twiceArea = 0;
+            for (int i = 0; i < bottom.Count; i++) twiceArea += bottom[i].X * bottom[(i + 1) % bottom.Count].Y - bottom[(i + 1) % bottom.Count].X * bottom[i].Y;
+            int n = 0;
+            foreach (Curve c in Profile)
+            {
+                int i = n++, j = n % bottom.Count;
+                if (!(c is Line) || bottom[i].IsAlmostEqualTo(bottom[j]) || top[i].Z - bottom[i].Z < 1e-9 || top[j].Z - bottom[j].Z < 1e-9) continue;
+                XYZ outward = (bottom[j] - bottom[i]).CrossProduct(XYZ.BasisZ);
+                PlanarFace side = new PlanarFace(twiceArea > 0 ? outward : outward.Negate(), new List<XYZ> { bottom[i], bottom[j], top[j], top[i] });
+                solid.Faces.Append(side);
+                solid.Edges.Append(side.EdgeLoops[0][3]);
+            }
             GeometryElement g = new GeometryElement();
             g.Add(solid);
             return g;

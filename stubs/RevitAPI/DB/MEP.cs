@@ -163,7 +163,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>A pipe, duct, cable tray or conduit: two end connectors on its location line.</summary>
-    public class MEPCurve : HostObject
+    public partial class MEPCurve : HostObject
     {
         private readonly Domain m_domain;
 

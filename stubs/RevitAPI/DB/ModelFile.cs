@@ -1,9 +1,12 @@
 // Stand-in for the CAD program's API: the stand-in's own model file, plain XML with one element a
 // line. Attributes: Id, Class (a class of this assembly), Name, Category (a BuiltInCategory),
 // Type, Level, Host (ids), Point (x,y,z), Rotation, Curve (two points for a line, three for an arc
-// through its middle point), and any other settable property of the class; child <P> elements are
-// parameters: Name, BuiltIn (a BuiltInParameter), Type (a StorageType) and Value.
+// through its middle point), and any other settable property of the class (a space's or room's
+// Boundary: its corners, x,y,z;x,y,z;...); child <P> elements are parameters: Name, BuiltIn (a
+// BuiltInParameter), Type (a StorageType), Value and ParameterType (what the value means, e.g.
+// Length: shown in the document's length units).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -50,7 +53,9 @@ namespace Autodesk.Revit.DB
                     StorageType st = (StorageType)Enum.Parse(typeof(StorageType), (string)p.Attribute("Type"));
                     BuiltInParameter bip = p.Attribute("BuiltIn") != null
                         ? (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), (string)p.Attribute("BuiltIn")) : BuiltInParameter.INVALID;
-                    e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, Convert((string)p.Attribute("Value"), st), bip);
+                    Parameter added = e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, Convert((string)p.Attribute("Value"), st), bip);
+                    if (p.Attribute("ParameterType") != null)
+                        added.Definition.ParameterType = (ParameterType)Enum.Parse(typeof(ParameterType), (string)p.Attribute("ParameterType"));
                 }
                 // Added last: what the file gives is the element's state, not a change to the model.
                 doc.AddElement(e, (int?)line.Attribute("Id") ?? 0);
@@ -74,6 +79,7 @@ namespace Autodesk.Revit.DB
         private static object Convert(string text, Type type, Document doc)
         {
             if (type == typeof(XYZ)) return ParsePoint(text);
+            if (type == typeof(IList<XYZ>)) return text.Split(';').Select(ParsePoint).ToList();
             if (type.IsEnum) return Enum.Parse(type, text);
             if (typeof(Element).IsAssignableFrom(type)) return doc.GetElement(new ElementId(int.Parse(text)));
             if (type == typeof(ElementId)) return new ElementId(int.Parse(text));
@@ -89,6 +95,17 @@ namespace Autodesk.Revit.DB
         private static string Format(XYZ p)
         {
             return string.Join(",", new[] { p.X, p.Y, p.Z }.Select(v => Math.Round(v, 6).ToString(CultureInfo.InvariantCulture)));
+        }
+
+        /// <summary>A settable property's value as Load reads it; null for a kind that Load does not read.</summary>
+        private static string Text(object value)
+        {
+            if (value is XYZ p) return Format(p);
+            if (value is IList<XYZ> points) return string.Join(";", points.Select(Format));
+            if (value is Element e) return e.Id.IntegerValue.ToString();
+            if (value is ElementId id) return id.IntegerValue.ToString();
+            if (value is double d) return d.ToString("R", CultureInfo.InvariantCulture);
+            return value is IConvertible c ? c.ToString(CultureInfo.InvariantCulture) : null;
         }
 
         /// <summary>One element as its line in the file: what the host compares before and after a command.</summary>
@@ -109,12 +126,25 @@ namespace Autodesk.Revit.DB
                 x.Add(new XAttribute("Curve", string.Join(";", (lc.Curve is Arc
                     ? new[] { lc.Curve.Evaluate(0, true), lc.Curve.Evaluate(0.5, true), lc.Curve.Evaluate(1, true) }
                     : new[] { lc.Curve.get_EndPoint(0), lc.Curve.get_EndPoint(1) }).Select(Format))));
+            // Every other settable property, where it differs from what the line's type, level, host and parameters give.
+            Element given = (Element)Activator.CreateInstance(e.GetType());
+            given.TypeId = e.TypeId;
+            given.LevelId = e.LevelId;
+            if (given is FamilyInstance gi) gi.HostId = ((FamilyInstance)e).HostId;
+            foreach (Parameter p in e.Parameters) given.AddParameter(p.Definition.Name, p.StorageType, p.Value, (p.Definition as InternalDefinition)?.BuiltInParameter ?? BuiltInParameter.INVALID);
+            given.Document = e.Document;
+            foreach (PropertyInfo prop in e.GetType().GetProperties().Where(q => q.CanWrite && q.GetIndexParameters().Length == 0 && !Core.Contains(q.Name)))
+            {
+                string value = Text(prop.GetValue(e));
+                if (value != null && value != Text(prop.GetValue(given))) x.Add(new XAttribute(prop.Name, value));
+            }
             foreach (Parameter p in e.Parameters.Cast<Parameter>().OrderBy(p => p.Definition.Name))
             {
-                BuiltInParameter bip = ((InternalDefinition)p.Definition).BuiltInParameter;
+                BuiltInParameter bip = (p.Definition as InternalDefinition)?.BuiltInParameter ?? BuiltInParameter.INVALID;
                 XElement px = new XElement("P", new XAttribute("Name", p.Definition.Name));
                 if (bip != BuiltInParameter.INVALID) px.Add(new XAttribute("BuiltIn", bip.ToString()));
                 px.Add(new XAttribute("Type", p.StorageType.ToString()));
+                if (p.Definition.ParameterType != Parameter.TypeOf(p.StorageType)) px.Add(new XAttribute("ParameterType", p.Definition.ParameterType.ToString()));
                 string value = p.StorageType == StorageType.Double ? p.AsDouble().ToString("R", CultureInfo.InvariantCulture)
                     : p.StorageType == StorageType.Integer ? p.AsInteger().ToString(CultureInfo.InvariantCulture)
                     : p.StorageType == StorageType.ElementId ? p.AsElementId().IntegerValue.ToString() : p.AsString();

@@ -10,7 +10,7 @@ namespace Autodesk.Revit.DB
     {
         public Definition(string name, ParameterType type) { Name = name; ParameterType = type; }
         public string Name { get; }
-        public ParameterType ParameterType { get; }
+        public ParameterType ParameterType { get; internal set; }
     }
 
     public class InternalDefinition : Definition
@@ -28,11 +28,16 @@ namespace Autodesk.Revit.DB
         {
             Element = element;
             StorageType = storageType;
-            ParameterType type = storageType == StorageType.Double ? ParameterType.Number
+            Definition = new InternalDefinition(name, TypeOf(storageType), builtIn);
+            m_value = Default(storageType);
+        }
+
+        /// <summary>Stand-in only: what a value of the storage type means when nothing else says.</summary>
+        internal static ParameterType TypeOf(StorageType storageType)
+        {
+            return storageType == StorageType.Double ? ParameterType.Number
                 : storageType == StorageType.Integer ? ParameterType.Integer
                 : storageType == StorageType.String ? ParameterType.Text : ParameterType.Invalid;
-            Definition = new InternalDefinition(name, type, builtIn);
-            m_value = Default(storageType);
         }
 
         private static object Default(StorageType storageType)
@@ -60,13 +65,16 @@ namespace Autodesk.Revit.DB
         public string AsString() { return m_value as string; }
         public ElementId AsElementId() { return m_value as ElementId ?? ElementId.InvalidElementId; }
 
-        /// <summary>The value as the program's interface would show it; lengths are shown in millimetres.</summary>
+        /// <summary>The value as the program's interface would show it: a length, load or temperature in the document's units, to their accuracy.</summary>
         public string AsValueString()
         {
             switch (StorageType)
             {
-                case StorageType.Double: return Definition.ParameterType == ParameterType.Length
-                    ? System.Math.Round(AsDouble() * 304.8, 2).ToString() : AsDouble().ToString();
+                case StorageType.Double:
+                    if (UnitType == UnitType.UT_Undefined) return AsDouble().ToString();
+                    FormatOptions f = Format;
+                    double shown = System.Math.Round(UnitUtils.ConvertFromInternalUnits(AsDouble(), f.DisplayUnits) / f.Accuracy) * f.Accuracy + 0.0;
+                    return shown.ToString("F" + System.Math.Max(0, (int)System.Math.Ceiling(-System.Math.Log10(f.Accuracy) - 1e-9)));
                 case StorageType.Integer: return AsInteger().ToString();
                 case StorageType.ElementId:
                     Element e = Element?.Document?.GetElement(AsElementId());
@@ -87,7 +95,7 @@ namespace Autodesk.Revit.DB
                 case StorageType.Double:
                     double d;
                     if (!double.TryParse(text, out d)) return false;
-                    return Set(Definition.ParameterType == ParameterType.Length ? d / 304.8 : d);
+                    return Set(UnitType == UnitType.UT_Undefined ? d : UnitUtils.ConvertToInternalUnits(d, Format.DisplayUnits));
                 case StorageType.Integer:
                     int i;
                     return int.TryParse(text, out i) && Set(i);
@@ -102,6 +110,7 @@ namespace Autodesk.Revit.DB
             Element?.Document?.CheckModifiable();
             m_value = value;
             HasValue = true;
+            Element?.ParameterChanged(this);
             return true;
         }
 
@@ -111,6 +120,8 @@ namespace Autodesk.Revit.DB
         }
 
         internal Parameter Copy() { return (Parameter)MemberwiseClone(); }
+
+        internal object Value { get { return m_value; } }
     }
 
     public class ParameterSet : IEnumerable

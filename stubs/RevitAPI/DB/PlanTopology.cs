@@ -1,6 +1,6 @@
 // Stand-in for the CAD program's API: the plan topology of a level: the closed regions that the
 // straight walls of the level enclose, found as the faces of the graph of their location lines
-// (walls meeting end to end).
+// (walls meeting end to end; a wall that ends on another's line splits it there).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,16 +20,28 @@ namespace Autodesk.Revit.DB
                 nodes.Add(flat);
                 return nodes.Count - 1;
             };
-            // Each wall line gives an edge both ways.
-            List<Tuple<int, int>> edges = new List<Tuple<int, int>>();
-            foreach (Wall wall in document.Elements.OfType<Wall>().Where(w => w.LevelId == level.Id))
+            List<Line> lines = document.Elements.OfType<Wall>().Where(w => w.LevelId == level.Id)
+                .Select(w => (w.Location as LocationCurve)?.Curve as Line).Where(l => l != null).ToList();
+            foreach (Line line in lines)
             {
-                Line line = (wall.Location as LocationCurve)?.Curve as Line;
-                if (line == null) continue;
-                int a = node(line.get_EndPoint(0)), b = node(line.get_EndPoint(1));
-                if (a == b) continue;
-                edges.Add(Tuple.Create(a, b));
-                edges.Add(Tuple.Create(b, a));
+                node(line.get_EndPoint(0));
+                node(line.get_EndPoint(1));
+            }
+            // Each piece of a wall line between the nodes on it gives an edge both ways.
+            List<Tuple<int, int>> edges = new List<Tuple<int, int>>();
+            foreach (Line line in lines)
+            {
+                XYZ start = nodes[node(line.get_EndPoint(0))], along = nodes[node(line.get_EndPoint(1))] - start;
+                if (along.IsZeroLength()) continue;
+                List<int> onLine = Enumerable.Range(0, nodes.Count)
+                    .Where(i => along.CrossProduct(nodes[i] - start).GetLength() / along.GetLength() < 1e-6)
+                    .Select(i => Tuple.Create(i, (nodes[i] - start).DotProduct(along) / along.DotProduct(along)))
+                    .Where(t => t.Item2 > -1e-9 && t.Item2 < 1 + 1e-9).OrderBy(t => t.Item2).Select(t => t.Item1).ToList();
+                for (int k = 1; k < onLine.Count; k++)
+                {
+                    edges.Add(Tuple.Create(onLine[k - 1], onLine[k]));
+                    edges.Add(Tuple.Create(onLine[k], onLine[k - 1]));
+                }
             }
             Func<int, int, double> angle = (from, to) => Math.Atan2(nodes[to].Y - nodes[from].Y, nodes[to].X - nodes[from].X);
             HashSet<Tuple<int, int>> used = new HashSet<Tuple<int, int>>();

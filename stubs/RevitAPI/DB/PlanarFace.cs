@@ -36,9 +36,15 @@ namespace Autodesk.Revit.DB
             return SetComparisonResult.Overlap;
         }
 
-        /// <summary>Whether a point of the face's plane lies inside its boundary (crossings counted along the plane).</summary>
+        /// <summary>Whether a point of the face's plane lies inside its boundary or on an edge (crossings counted along the plane).</summary>
         private bool Contains(XYZ point)
         {
+            for (int i = 0, j = m_boundary.Count - 1; i < m_boundary.Count; j = i++)
+            {
+                XYZ edge = m_boundary[i] - m_boundary[j];
+                double t = (point - m_boundary[j]).DotProduct(edge) / edge.DotProduct(edge);
+                if (t >= -1e-9 && t <= 1 + 1e-9 && (m_boundary[j] + edge * t).DistanceTo(point) < 1e-6) return true;
+            }
             XYZ u = (m_boundary[1] - m_boundary[0]).Normalize(), v = Normal.CrossProduct(u);
             bool inside = false;
             for (int i = 0, j = m_boundary.Count - 1; i < m_boundary.Count; j = i++)

@@ -12,7 +12,12 @@ namespace Autodesk.Revit.DB
             { UnitType.UT_Area, new FormatOptions(DisplayUnitType.DUT_SQUARE_METERS, UnitSymbolType.UST_M_SUP_2, 0.01) },
             { UnitType.UT_Volume, new FormatOptions(DisplayUnitType.DUT_CUBIC_METERS, UnitSymbolType.UST_M_SUP_3, 0.01) },
             { UnitType.UT_Piping_Flow, new FormatOptions(DisplayUnitType.DUT_LITERS_PER_SECOND, UnitSymbolType.UST_LPS, 0.01) },
-            { UnitType.UT_Piping_Pressure, new FormatOptions(DisplayUnitType.DUT_PASCALS, UnitSymbolType.UST_PASCAL, 0.1) }
+            { UnitType.UT_Piping_Pressure, new FormatOptions(DisplayUnitType.DUT_PASCALS, UnitSymbolType.UST_PASCAL, 0.1) },
+            { UnitType.UT_HVAC_Cooling_Load, new FormatOptions(DisplayUnitType.DUT_WATTS, UnitSymbolType.UST_NONE, 1) },
+            { UnitType.UT_HVAC_Heating_Load, new FormatOptions(DisplayUnitType.DUT_WATTS, UnitSymbolType.UST_NONE, 1) },
+            { UnitType.UT_HVAC_Cooling_Load_Divided_By_Area, new FormatOptions(DisplayUnitType.DUT_WATTS_PER_SQUARE_METER, UnitSymbolType.UST_NONE, 0.1) },
+            { UnitType.UT_HVAC_Heating_Load_Divided_By_Area, new FormatOptions(DisplayUnitType.DUT_WATTS_PER_SQUARE_METER, UnitSymbolType.UST_NONE, 0.1) },
+            { UnitType.UT_HVAC_Temperature, new FormatOptions(DisplayUnitType.DUT_CELSIUS, UnitSymbolType.UST_NONE, 1) }
         };
 
         public FormatOptions GetFormatOptions(UnitType unitType)

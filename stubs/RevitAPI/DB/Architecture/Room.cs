@@ -1,16 +1,25 @@
 // Stand-in for the CAD program's API: rooms.
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Architecture
 {
     public partial class Room : SpatialElement
     {
+        /// <summary>The room's name is its name parameter: one value.</summary>
+        public override string Name
+        {
+            get { return get_Parameter(BuiltInParameter.ROOM_NAME)?.AsString() ?? base.Name; }
+            set { (get_Parameter(BuiltInParameter.ROOM_NAME) ?? AddParameter("Name", StorageType.String, null, BuiltInParameter.ROOM_NAME)).Set(value); }
+        }
+
         public double Volume { get; set; }
         public double UnboundedHeight { get; set; }
+        /// <summary>In plan: inside the outer loop of its boundary.</summary>
         public bool IsPointInRoom(XYZ point)
         {
-            BoundingBoxXYZ box = get_BoundingBox(null);
-            return box != null && point.X >= box.Min.X && point.X <= box.Max.X && point.Y >= box.Min.Y && point.Y <= box.Max.Y;
+            IList<IList<BoundarySegment>> loops = GetBoundarySegments(null);
+            return loops.Count > 0 && Inside(loops[0], point);
         }
     }
 }

@@ -7,9 +7,6 @@ namespace Autodesk.Revit.DB.Mechanical
 {
     public partial class Space
     {
-        /// <summary>Stand-in only: the corners of the space's footprint, anticlockwise, at its base.</summary>
-        public IList<XYZ> Boundary { get; set; }
-
         /// <summary>Stand-in only: the height from the footprint to the ceiling.</summary>
         public double Height { get; set; }
 
