@@ -181,17 +181,21 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void UpgradeFileSavesEveryProjectAndFamilyFileOfTheFolder()
+        public void UpgradeFileSavesEveryProjectAndFamilyFileOfTheFolder_WithTheLinesItOpenedWith()
         {
-            // What the upgrade dialog's button runs.
-            File.WriteAllText(Path.Combine(m_Dir, "a.rvt"), "<Model><Element Id='1' Class='Level' Name='Level 1' /></Model>");
-            File.WriteAllText(Path.Combine(m_Dir, "b.rfa"), "<Model><Element Id='7' Class='Level' Name='Top' /></Model>");
+            // What the upgrade dialog's button runs, on two of the tests' models and a file that is none.
+            string models = Path.Combine(Path.GetDirectoryName(typeof(Issue03_StartTests).Assembly.Location), "Models");
+            File.Copy(Path.Combine(models, "Issue38_Plan.model.xml"), Path.Combine(m_Dir, "a.rvt"));
+            File.Copy(Path.Combine(models, "Issue15_DoorWin.model.xml"), Path.Combine(m_Dir, "b.rfa"));
             File.WriteAllText(Path.Combine(m_Dir, "c.txt"), "not a model");
+            Func<string, string[]> opened = name => new[] { "<Model>" }.Concat(ModelFile.Load(Path.Combine(m_Dir, name)).Elements.Select(e => "  " + ModelFile.Line(e))).Concat(new[] { "</Model>" }).ToArray();
+            string[] a = opened("a.rvt"), b = opened("b.rfa");
             UpgradeFileForm form = new UpgradeFileForm(new ExternalCommandData(TestHost.Open(new Document())));
 
             Assert.Equal(2, form.UpgradeFolder(m_Dir));
-            Assert.Equal(new[] { "<Model>", "  <Element Id=\"1\" Class=\"Level\" Name=\"Level 1\" />", "</Model>" }, File.ReadAllLines(Path.Combine(m_Dir, "a.rvt")));
-            Assert.Equal("  <Element Id=\"7\" Class=\"Level\" Name=\"Top\" />", File.ReadAllLines(Path.Combine(m_Dir, "b.rfa"))[1]);
+            Assert.Equal(a, File.ReadAllLines(Path.Combine(m_Dir, "a.rvt")));
+            Assert.Equal(b, File.ReadAllLines(Path.Combine(m_Dir, "b.rfa")));
+            Assert.Equal("  <Element Id=\"3\" Class=\"ViewPlan\" Name=\"1F\" GenLevel=\"2\" />", b[3]);
             Assert.Equal("not a model", File.ReadAllText(Path.Combine(m_Dir, "c.txt")));
         }
 

@@ -181,6 +181,7 @@ namespace WelviVio.Tests
             UIApplication uiApp = TestHost.Open(doc);
             SpaceAttributeFile attributes = new SpaceAttributeFile();
             attributes.Load(HcUtils.SpaceParametersFile);
+            attributes.Groups.SelectMany(g => g.Attributes).Single(a => a.CnName == "夏季设计温度").Cheked = true;
             DataBase db = new DataBase();
 
             // What the import window's update runs, in its order.
@@ -198,8 +199,10 @@ namespace WelviVio.Tests
             Assert.False(DatabaseBinding.DataChanged);
             TextNote note = (TextNote)doc.GetElement(new ElementId(office.get_Parameter(SpaceSharedParameters.AnnotateParamName).AsInteger()));
             Assert.Equal(doc.ActiveView.Id, note.OwnerViewId);
-            Assert.StartsWith("冷负荷:", note.Text);
-            Assert.Contains("热负荷:", note.Text);
+            // The note shows the loads in W and the temperature in °C, as the document's units give them.
+            Assert.Equal("冷负荷:1000\n夏季设计温度:26\n热负荷:1500", note.Text);
+            // The host's printout of the space holds its shared parameters, of their kind.
+            Assert.Contains("<P Name=\"冷负荷\" Type=\"Double\" ParameterType=\"HVACCoolingLoad\"", ModelFile.Line(office));
         }
 
         [Fact]

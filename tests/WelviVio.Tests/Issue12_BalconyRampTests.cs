@@ -136,7 +136,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void RampCreater_MakesTheRampAsTwoHalvesEachSlopedByItsShapePointsAndKeepingItsWidths()
+        public void RampCreater_MakesTheRampAsTwoHalvesEachSlopedByItsShapePointsAndKeepingItsWidths_WhichTheEditMatches()
         {
             Document doc = Plan();
             FloorType floorType = doc.Elements.OfType<FloorType>().Single();
@@ -166,6 +166,12 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { 0.0, 0.0, top, top }, halves[0].SlabShapeEditor.Vertices.Select(v => System.Math.Round(v.Position.Z, 6)).OrderBy(z => z));
             // The widths (mm) are kept on each half, for the ramp to be edited later.
             Assert.All(halves, half => Assert.Equal(new[] { 1500.0 }, ReadWidths(half)));
+            // What the edit and the expanded view match first: the two halves, by their sides, as the ramp made.
+            List<CydaRio.Ramp.SegmentData> found = new List<CydaRio.Ramp.SegmentData>();
+            string error = "";
+            Assert.True(new CydaRio.Ramp.RampAnalyser(data).AnalyserRamp(halves[0], halves[1], ref found, ref error));
+            CydaRio.Ramp.SegmentData matched = Assert.Single(found);
+            Assert.Equal(new[] { 0.0, 1000.0, 1500.0, 1500.0 }, new[] { matched.StartElevation, matched.EndElevation, matched.LeftWidth, matched.RightWidth }.Select(v => System.Math.Round(v, 3)));
         }
 
         private static List<double> ReadWidths(Floor ramp)

@@ -59,7 +59,7 @@ namespace WelviVio.Tests
             return (ElementType)doc.AddElement(arrow);
         }
 
-        /// <summary>A 240 mm wall along the curve, from 100 mm below the level to 1 m high.</summary>
+        /// <summary>A 240 mm wall along the curve, from its level to 1 m high.</summary>
         private static Wall AddWall(Document doc, Curve curve)
         {
             WallType type = doc.Elements.OfType<WallType>().FirstOrDefault();
@@ -76,8 +76,7 @@ namespace WelviVio.Tests
                 Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls),
                 Location = new LocationCurve(curve)
             };
-            wall.AddParameter("Unconnected Height", StorageType.Double, 1100 / 304.8);
-            wall.AddParameter("Base Offset", StorageType.Double, -100 / 304.8);
+            wall.AddParameter("Unconnected Height", StorageType.Double, 1000 / 304.8);
             wall.AddParameter("Host Id", StorageType.ElementId, ElementId.InvalidElementId, BuiltInParameter.HOST_ID_PARAM);
             return (Wall)doc.AddElement(wall);
         }

@@ -205,12 +205,11 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void DoorWinSchedule_CountsDoorsByLevelFamilySizeAndMark()
+        public void DoorWinSchedule_CountsDoorsByLevelFamilySizeInMillimetresAndMark()
         {
-            FamilyInstance door;
-            Document doc = Plan(out door);
+            Document doc = ModelFile.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Issue15_DoorWinTests).Assembly.Location), "Models", "Issue15_DoorWin.model.xml"));
+            FamilyInstance door = (FamilyInstance)doc.GetElement(new ElementId(8));
             AddDoor(doc, door.Level, (Wall)door.Host, new XYZ(9, 0, 0), "M1");
-            AddDoor(doc, door.Level, (Wall)door.Host, new XYZ(14, 0, 0), "M2");
 
             DoorWinStatistics statistics = new DoorWinStatistics();
             statistics.StatisticsByDoc(doc);
@@ -219,6 +218,7 @@ namespace WelviVio.Tests
             DoorWinStatisticsResult m1 = statistics.arResults.Single(r => r.Num == "M1");
             Assert.Equal(2, m1.Quantity);
             Assert.Equal("1F", m1.Level);
+            Assert.Equal(new[] { "2100", "900" }, new[] { m1.Height, m1.Width });
             Assert.Equal(1, statistics.arResults.Single(r => r.Num == "M2").Quantity);
         }
 

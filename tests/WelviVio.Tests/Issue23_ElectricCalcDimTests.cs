@@ -167,6 +167,24 @@ namespace WelviVio.Tests
             Assert.Null(Call(cmd, "SelectSpaces"));
         }
 
+        /// <summary>选取全部 on a model file whose spaces are bounded by their corners, inside 200 mm walls.</summary>
+        [Fact]
+        public void CmdIllCalculate_AllSpacesOfAModelFileComeWithTheirWallsAndWindows()
+        {
+            Document doc = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(Issue23_ElectricCalcDimTests).Assembly.Location), "Models", "Issue38_Plan.model.xml"));
+            CmdIllCalculate cmd = Command(doc, out DlgIllCalMain dlg);
+
+            DGVRowData[] rows = ((System.Collections.Generic.List<Space>)Call(cmd, "SelectAllSpaces")).Select(space =>
+            {
+                Call(cmd, "AddSpaceToDlg", space);
+                return dlg.m_illCalData.activeDGVRowData;
+            }).ToArray();
+            Assert.Equal(new[] { 101, 102 }, rows.Select(r => r.nFJBH));
+            // Four sides of 19.34 ft, 23.58 m, all along walls; the 1.5 m by 1.8 m window opens into 101 only.
+            Assert.All(rows, r => Assert.Equal(new[] { 23.584, 23.584 }, new[] { r.dPerimeter, r.dWallPerimeter }.Select(v => Math.Round(v, 3))));
+            Assert.Equal(new[] { 2.7, 0 }, rows.Select(r => r.dCMJ));
+        }
+
         [Fact]
         public void Calculation_CountsLampsForTheRequiredIlluminanceAndChecksLayoutAndPower()
         {
