@@ -179,7 +179,7 @@ namespace WelviVio.Tests
                 WallInfoOperate.SetWallTypeDefaultName(doc, 1.5);
 
                 IList<HeatRatio> ratios = WallInfoOperate.GetAllWallHeatRatio();
-                Assert.Equal(3, ratios.Count);
+                Assert.Equal(4, ratios.Count);
                 Assert.Equal(1.25, ratios.Single(r => r.WallName == "外墙 240").KValue);
                 Assert.Equal(1.1, ratios.Single(r => r.WallName == "幕墙").KValue);
 

@@ -345,16 +345,34 @@ namespace WelviVio.Tests
             Assert.Equal(0, FrmSetInsulationLayer.GetLayerThick(0.5, 0.6, 0.04));
             Assert.Equal(5, FrmSetInsulationLayer.GetLayerThick(0.61, 0.6, 0.04));
 
-            // What the window's "设置厚度" runs for a ticked row.
+            // The window's row for the outer wall type (its K the default 1.1), with the insulation
+            // conductivity that ships in WallHeatRatio.xml; then what its "设置厚度" runs for the row.
             Document doc = WallTypesModel(out WallType outer, out Wall wall);
+            outer.AddParameter("Function", StorageType.Integer, 1, BuiltInParameter.FUNCTION_PARAM);
+            string ratios = Path.Combine(WelviVio.LIB.Product.DataLocation, "WallHeatRatio.xml");
+            byte[] kept = File.ReadAllBytes(ratios);
+            HeatRatio row;
+            try
+            {
+                FrmSetInsulationLayer form = new FrmSetInsulationLayer(TestHost.Open(doc).ActiveUIDocument);
+                Call(form, "FrmSetInsulationLayer_Load", null, EventArgs.Empty);
+                row = Field<IList<HeatRatio>>(form, "listNeedHR").Single();
+            }
+            finally
+            {
+                File.WriteAllBytes(ratios, kept);
+            }
+            // 0.04 × (1.1 − 0.55) / (0.55 × 1.1) m = 36 mm (without the conductivity, the 5 mm minimum).
+            Assert.Equal(0.55, row.StandardValue, 6);
+            Assert.Equal(36, row.LayerThick);
             Transaction transaction = new Transaction(doc, "设置保温层厚度");
             transaction.Start();
-            HYRevitTools.SetWallLayerThick(outer, 40, HYRevitTools.GetAllMaterial(doc));
+            HYRevitTools.SetWallLayerThick(outer, row.LayerThick, HYRevitTools.GetAllMaterial(doc));
             transaction.Commit();
             CompoundStructureLayer layer = outer.GetCompoundStructure().GetLayers()[0];
             Assert.Equal(MaterialFunctionAssignment.Insulation, layer.Function);
             Assert.Equal("聚苯板保温", doc.GetElement(layer.MaterialId).Name);
-            Assert.Equal(40, Insulation(outer), 6);
+            Assert.Equal(row.LayerThick, Insulation(outer), 6);
             transaction.Start();
             HYRevitTools.SetWallLayerThick(outer, 50, HYRevitTools.GetAllMaterial(doc));
             transaction.Commit();

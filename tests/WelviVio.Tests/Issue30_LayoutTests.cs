@@ -28,12 +28,11 @@ namespace WelviVio.Tests
     /// layout command opens its window first, so its job is run from what the window's OK hands
     /// on (the ILayForm fields and the chosen type) through the command's Lay.
     /// </summary>
-    public class Issue30_LayoutTests : IDisposable
+    public class Issue30_LayoutTests
     {
         private readonly Document doc = new Document();
         private readonly Level level;
         private readonly UIDocument uiDoc;
-        private readonly string libraryVersion = "T30-" + Guid.NewGuid().ToString("N");
 
         public Issue30_LayoutTests()
         {
@@ -58,66 +57,6 @@ namespace WelviVio.Tests
         private static void AssertAt(double x, double y, double z, XYZ point) { Assert.True(point.IsAlmostEqualTo(new XYZ(x, y, z), 1e-6), point.ToString()); }
 
 
-
-        private static readonly string[] FittingSetCategories = { "矩形弯头", "矩形三通", "矩形四通", "矩形变径", "矩形接头", "风管天圆地方", "圆形弯头", "圆形三通", "圆形四通", "圆形变径" };
-
-        /// <summary>
-        /// Family libraries of a version of their own: the 2014 HVAC and plumbing libraries with a
-        /// category for each window tried here, each holding one family (a stand-in family file)
-        /// and its types.
-        /// </summary>
-        private void UseTestLibrary()
-        {
-            doc.Application.VersionNumber = libraryVersion;
-            SqliteDatabase hvac = CopyLibrary(SubjectType.HVAC);
-            AddFamily(hvac, "散热设施", "散热器", BuiltInCategory.OST_MechanicalEquipment, "800", "600");
-            AddFamily(hvac, "风管三通", "矩形三通", BuiltInCategory.OST_DuctFitting, "T1");
-            AddFamily(hvac, "风管设备", "风机", BuiltInCategory.OST_MechanicalEquipment, "F1");
-            AddFamily(hvac, "管件", "弯头", BuiltInCategory.OST_PipeFitting, "DN20");
-            AddFamily(hvac, "风管附件", "防火阀", BuiltInCategory.OST_DuctAccessory, "70");
-            AddFamily(hvac, "风口", "侧送风口", BuiltInCategory.OST_DuctTerminal, "400x200");
-            foreach (string category in FittingSetCategories) AddFamily(hvac, category, "HY" + category, BuiltInCategory.OST_DuctFitting, "1");
-            hvac.dbCon.Close();
-            SqliteDatabase plumbing = CopyLibrary(SubjectType.Plumbing);
-            AddFamily(plumbing, "消火栓", "室内消火栓", BuiltInCategory.OST_MechanicalEquipment, "SN65");
-            AddFamily(plumbing, "喷头", "下垂型喷头", BuiltInCategory.OST_Sprinklers, "K80");
-            AddFamily(plumbing, "卫浴装置", "坐便器", BuiltInCategory.OST_PlumbingFixtures, "W1");
-            plumbing.dbCon.Close();
-        }
-
-        private SqliteDatabase CopyLibrary(SubjectType type)
-        {
-            string target = FamilyLibDatabase.GetSqliteFileName(type, libraryVersion);
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(FamilyLibDatabase.GetSqliteFileName(type, "2014"), target, true);
-            return new SqliteDatabase(target);
-        }
-
-        private static void AddFamily(SqliteDatabase db, string categoryName, string familyName, BuiltInCategory category, params string[] types)
-        {
-            DbCategory dbCategory = db.CategoryTable[categoryName];
-            if (dbCategory == null)
-            {
-                dbCategory = new DbCategory(categoryName);
-                db.CategoryTable.Add(db.SubjectTable.AllSubject()[0], dbCategory);
-            }
-            string file = Path.Combine(Path.GetTempPath(), familyName + ".rfa");
-            File.WriteAllText(file, "<Model>\n  <Element Id=\"1\" Class=\"Family\" Name=\"" + familyName + "\" />\n  <Element Id=\"2\" Class=\"FamilySymbol\" Name=\""
-                + types[0] + "\" Category=\"" + category + "\" />\n</Model>\n");
-            DbFamily family = new DbFamily(familyName, new System.Drawing.Bitmap(4, 4));
-            dbCategory.AddFamily(family, new FileInfo(file));
-            File.Delete(file);
-            DataTable typeTable = new DataTable();
-            typeTable.Columns.Add("规格名");
-            foreach (string type in types) typeTable.Rows.Add(type);
-            family.AddType(typeTable);
-        }
-
-        public void Dispose()
-        {
-            string folder = Path.GetDirectoryName(FamilyLibDatabase.GetSqliteFileName(SubjectType.HVAC, libraryVersion));
-            if (Directory.Exists(folder)) Directory.Delete(folder, true);
-        }
 
         /// <summary>Keeps the user settings file and puts it back afterwards.</summary>
         private class SettingsKept : IDisposable
@@ -174,7 +113,10 @@ namespace WelviVio.Tests
         [Fact]
         public void EquipmentCoilCentredLayout_CentresTheGroupInsideTheEdgeDistances()
         {
-            FamilySymbol symbol = AddSymbol(BuiltInCategory.OST_MechanicalEquipment, "风机盘管");
+            // The library's fan coil, loaded as the coil window's OK loads the chosen row (Mono can't build that window).
+            WelviVio.DataModel.HVACDataReader reader = new WelviVio.DataModel.HVACDataReader(doc);
+            FamilySymbol symbol = reader.FamilyLoad(reader.GetFamilyAllInfoList("风机盘管").Single(), "FP-68", doc);
+            Assert.Equal(680, symbol.get_Parameter("风量").AsDouble());
             ILayForm layForm = new ILayForm(doc)
             {
                 layTerminalType = 4,
@@ -463,7 +405,6 @@ namespace WelviVio.Tests
         {
             using (new SettingsKept())
             {
-                UseTestLibrary();
                 LayRadiatorForms form = new LayRadiatorForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("散热设施"), doc);
                 Handle(form, "btnOk_Click");
 
@@ -477,21 +418,27 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void DuctFittingWindow_PlaceAnswersOkAndConnectAnswersRetryWithTheTypeLoaded()
+        public void DuctFittingWindows_PlaceAnswersOkAndConnectAnswersRetryWithTheLibrarysFittingLoaded()
         {
             using (new SettingsKept())
             {
-                UseTestLibrary();
-                LayDuctFittingForms place = new LayDuctFittingForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("风管三通"), doc, "风管三通");
+                WelviVio.DataModel.HVACDataReader reader = new WelviVio.DataModel.HVACDataReader(doc);
+                LayDuctFittingForms place = new LayDuctFittingForms(reader.GetFamilyAllInfoTree("风管管件"), doc, "风管管件");
                 Handle(place, "btnOk_Click");
-                LayDuctFittingForms connect = new LayDuctFittingForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("风管三通"), doc, "风管三通");
-                Handle(connect, "btnConnect_Click");
-
                 Assert.Equal(DialogResult.OK, place.DialogResult);
-                Assert.Equal(DialogResult.Retry, connect.DialogResult);
-                Assert.Equal("T1", connect.fs.Name);
-                Assert.Equal(place.fs.Id, connect.fs.Id);
-                Assert.Equal("风管管件 - 风管三通", place.Text);
+                Assert.Equal("HY_矩形弧形弯头", place.fs.Family.Name);
+
+                // The windows of 004's elbow, tee, cross and take-off connections.
+                string[] categories = { "风管弯头", "风管三通", "风管四通", "风管接头" };
+                string[] families = { "矩形弧形弯头", "矩形Y形三通", "矩形标准四通", "矩形侧接头" };
+                for (int i = 0; i < categories.Length; i++)
+                {
+                    LayDuctFittingForms connect = new LayDuctFittingForms(reader.GetFamilyAllInfoTree(categories[i]), doc, categories[i]);
+                    Handle(connect, "btnConnect_Click");
+                    Assert.Equal(DialogResult.Retry, connect.DialogResult);
+                    Assert.Equal("HY_" + families[i], connect.fs.Family.Name);
+                    Assert.Equal((int)BuiltInCategory.OST_DuctFitting, connect.fs.Category.Id.IntegerValue);
+                }
             }
         }
 
@@ -500,7 +447,6 @@ namespace WelviVio.Tests
         {
             using (new SettingsKept())
             {
-                UseTestLibrary();
                 WelviVio.DataModel.HVACDataReader reader = new WelviVio.DataModel.HVACDataReader(doc);
                 LayDuctEquipmentForms equipment = new LayDuctEquipmentForms(reader.GetFamilyAllInfoTree("风管设备"), doc);
                 Handle(equipment, "btnOk_Click");
@@ -509,11 +455,11 @@ namespace WelviVio.Tests
                 DuctAccessoryForm accessory = new DuctAccessoryForm(reader.GetFamilyAllInfoTree("风管附件"), doc, "duct", "lay");
                 Handle(accessory, "btnOk_Click");
 
-                Assert.Equal("F1", equipment.fs.Name);
+                Assert.Equal("4000", equipment.fs.Name);
                 Assert.Equal(0, equipment.equipmentPara.OffSet);
-                Assert.Equal("DN20", pipeFitting.fs.Name);
+                Assert.Equal("HY_管道弯头", pipeFitting.fs.Family.Name);
                 Assert.Equal(DialogResult.OK, pipeFitting.DialogResult);
-                Assert.Equal("70", accessory.fs.Name);
+                Assert.Equal("400x200", accessory.fs.Name);
                 Assert.Equal("风管阀件", accessory.Text);
             }
         }
@@ -523,11 +469,10 @@ namespace WelviVio.Tests
         {
             using (new SettingsKept())
             {
-                UseTestLibrary();
                 WelviVio.DataModel.PlumbingDataReader reader = new WelviVio.DataModel.PlumbingDataReader(doc);
                 LayFireHydrantForms hydrant = new LayFireHydrantForms(reader.GetFamilyAllInfoTree("消火栓"), doc, "消火栓");
                 Handle(hydrant, "btnOk_Click");
-                LayPlumbingFixturesForms fixture = new LayPlumbingFixturesForms(reader.GetFamilyAllInfoTree("卫浴装置"), doc);
+                LayPlumbingFixturesForms fixture = new LayPlumbingFixturesForms(reader.GetFamilyAllInfoTree("卫浴"), doc);
                 Handle(fixture, "btnOk_Click");
                 System.Windows.Forms.TreeView tree = reader.GetFamilyAllInfoTree("喷头");
                 LaySprinklersForms sprinklers = new LaySprinklersForms(tree, doc);
@@ -538,7 +483,7 @@ namespace WelviVio.Tests
 
                 Assert.Equal("SN65", hydrant.fs.Name);
                 Assert.Equal(DialogResult.OK, hydrant.DialogResult);
-                Assert.Equal("W1", fixture.fs.Name);
+                Assert.Equal("550x450", fixture.fs.Name);
                 Assert.Equal(0, fixture.layType);
                 Assert.Equal(0, fixture.plumbingFixturesPara.OffSet);
                 Assert.Equal("K80", sprinklers.fs.Name);
@@ -552,7 +497,6 @@ namespace WelviVio.Tests
         {
             using (new SettingsKept())
             {
-                UseTestLibrary();
                 DuctFittingSetForm form = new DuctFittingSetForm(doc);
                 Handle(form, "DuctFittingSetForm_Load");
                 foreach (FieldInfo box in typeof(DuctFittingSetForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.Name.StartsWith("hycmb")))
@@ -565,7 +509,7 @@ namespace WelviVio.Tests
 
                 Assert.Equal(DialogResult.OK, form.DialogResult);
                 Assert.Equal(10, doc.Elements.OfType<Family>().Count());
-                Assert.Equal("HY矩形弯头", new HVACUserSetting().GetDuctFittingSetText().RectFitting.Elbow);
+                Assert.Equal("矩形弧形弯头", new HVACUserSetting().GetDuctFittingSetText().RectFitting.Elbow);
             }
         }
 
@@ -574,10 +518,9 @@ namespace WelviVio.Tests
         {
             using (new SettingsKept())
             {
-                UseTestLibrary();
                 LayAirTerminalForms form = new LayAirTerminalForms(new System.Windows.Forms.TreeView(), doc);
                 Field<ComboBox>(form, "cmbSystemType").SelectedItem = "全部";
-                System.Windows.Forms.TreeNode terminal = WelviVio.LIB.TreeViewTools.GetSelectedNode(Field<System.Windows.Forms.TreeView>(form, "treeView"), "侧送风口");
+                System.Windows.Forms.TreeNode terminal = WelviVio.LIB.TreeViewTools.GetSelectedNode(Field<System.Windows.Forms.TreeView>(form, "treeView"), "单层百叶风口");
                 form.GetType().GetMethod("DisPlayImgAndParameter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { terminal, null });
                 form.GetType().GetField("treeSelectedNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, terminal);
                 Handle(form, "btnOk_Click");
@@ -588,7 +531,7 @@ namespace WelviVio.Tests
                 Assert.Equal(0, form.layType);
                 Assert.Equal(2.7, form.airTerminalPara.OffSet);
                 Assert.Equal(300, form.airTerminalPara.Flow);
-                Assert.Equal("全部|侧送风口|400x200", new UserSetting().GetValue("laysetting", "airterminal"));
+                Assert.Equal("全部|单层百叶风口|400x200", new UserSetting().GetValue("laysetting", "airterminal"));
             }
         }
 
