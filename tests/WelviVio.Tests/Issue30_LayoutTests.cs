@@ -17,8 +17,6 @@ using TextBox = System.Windows.Forms.TextBox;
 using WelviVio.DataModel;
 using WelviVio.HVAC;
 using WelviVio.LIB;
-using SolneRio.DataManager;
-using System.Data;
 using Xunit;
 
 namespace WelviVio.Tests
@@ -55,8 +53,6 @@ namespace WelviVio.Tests
         private static XYZ At(Element element) { return ((LocationPoint)element.Location).Point; }
 
         private static void AssertAt(double x, double y, double z, XYZ point) { Assert.True(point.IsAlmostEqualTo(new XYZ(x, y, z), 1e-6), point.ToString()); }
-
-
 
         /// <summary>Keeps the user settings file and puts it back afterwards.</summary>
         private class SettingsKept : IDisposable
