@@ -198,7 +198,8 @@ namespace WelviVio.Tests
         [Fact]
         public void EveryRibbonButtonIsACommandAndEveryCommandHasAButton()
         {
-            Func<Type, bool> isCommand = t => t.IsClass && !t.IsAbstract && typeof(IExternalCommand).IsAssignableFrom(t);
+            // A command the host can start (a default constructor); the layouts that the layout window's OK creates have none.
+            Func<Type, bool> isCommand = t => t.IsClass && !t.IsAbstract && typeof(IExternalCommand).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
             XElement ribbon = XElement.Load(Path.Combine(Product.DataLocation, "Ribbon.xml"));
             List<Tuple<string, string>> buttons = ribbon.Descendants().Where(e => e.Attribute("ClassName") != null)
                 .Select(e => Tuple.Create((string)e.Attribute("DllName"), (string)e.Attribute("ClassName"))).ToList();
@@ -216,7 +217,8 @@ namespace WelviVio.Tests
                 Type[] types;
                 try { types = Assembly.LoadFrom(file).GetTypes(); }
                 catch (ReflectionTypeLoadException ex) { types = ex.Types.Where(t => t != null).ToArray(); }
-                withoutButton.AddRange(types.Where(isCommand).Where(t => !buttons.Contains(Tuple.Create(dll, t.FullName))).Select(t => dll + " " + t.FullName));
+                // A base of other commands (CmdEquipmentDim, the tags') is started through them.
+                withoutButton.AddRange(types.Where(isCommand).Where(t => !types.Any(d => d.BaseType == t)).Where(t => !buttons.Contains(Tuple.Create(dll, t.FullName))).Select(t => dll + " " + t.FullName));
             }
             Assert.Empty(withoutButton);
         }

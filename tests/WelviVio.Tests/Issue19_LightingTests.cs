@@ -75,7 +75,9 @@ namespace WelviVio.Tests
         {
             Document doc = Model();
             UIApplication uiApp = TestHost.Open(doc);
-            DlgIllCalData page = new DlgIllCalData(uiApp);
+            DlgIllCalMain dlg = new DlgIllCalMain(uiApp);
+            dlg.Show();
+            DlgIllCalData page = (DlgIllCalData)dlg.tabLevels.TabPages["1F"].Controls["DlgIllCalData"];
             SelectionTagUtility utility = new SelectionTagUtility(uiApp);
 
             utility.InsertNewRow(page, (AnnotationSymbol)doc.GetElement(new ElementId(10)));
@@ -86,6 +88,7 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { 1, 2 }, page.illCalDataSet.listIllCalData.Select(d => d.roomData.RoomIndex));
             Assert.Equal(RoomCalState.eCaled, page.illCalDataSet.listIllCalData[0].roomData.CalState);
             Assert.Same(page.illCalDataSet.listIllCalData[1], page.illCalDataSet.activeIllCalData);
+            dlg.Close();
         }
 
         [Fact]

@@ -173,10 +173,17 @@ namespace WelviVio.Tests
             Document doc = Plan();
             Space space = AddSpace(doc, 10, 10, "201");
             CmdIllCalculate cmd = Command(doc, out DlgIllCalMain dlg);
-            DGVRowData row = PickSpace(cmd, dlg, space);
+            PickSpace(cmd, dlg, space);
 
-            Assert.True(dlg.SetLamp(row, "FAC-228"));
-            Assert.True(dlg.Calculate());
+            // The window shown again after the pick: its row chosen, the lamp set and 计算 pressed.
+            dlg.Show();
+            var buttons = dlg.Controls.OfType<System.Windows.Forms.FlowLayoutPanel>().Single();
+            buttons.Controls.OfType<System.Windows.Forms.ComboBox>().Single().SelectedItem = "FAC-228";
+            buttons.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "设置灯具").PerformClick();
+            buttons.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "计算").PerformClick();
+            Assert.True(buttons.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "退出").Bottom <= buttons.Height);
+            dlg.Close();
+            DGVRowData row = dlg.m_illCalData.arDGVData.Single();
 
             // RCR = 2.5 × 40 m × 3 m / 100 m² = 3 with reflectances 70/50/20: the table's 0.67.
             Assert.Equal(0.67, row.djcsData.dLYXS, 6);

@@ -34,22 +34,6 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void RectLayout_PlacesRowsByColumnsInsideTheCornersWithHalfAStepMargin()
-        {
-            ExternalCommandData cmdData = Plan(out Document doc, out FamilySymbol lamp);
-            Selection.Picks.Clear();
-            Selection.Picks.Enqueue(new XYZ(0, 0, 0));
-            Selection.Picks.Enqueue(new XYZ(10, 10, 0));
-
-            new RectLayout(cmdData, lamp, Subject.None, 0);
-
-            List<XYZ> points = Placed(doc);
-            Assert.Equal(4, points.Count);
-            Assert.True(points[0].IsAlmostEqualTo(new XYZ(2.5, 2.5, 0)));
-            Assert.True(points[3].IsAlmostEqualTo(new XYZ(7.5, 7.5, 0)));
-        }
-
-        [Fact]
         public void VolumeArrange_LinesUpNamedCabinetsByTheirWidthFromThePickedPoint()
         {
             ExternalCommandData cmdData = Plan(out Document doc, out FamilySymbol cabinet);
@@ -75,7 +59,8 @@ namespace WelviVio.Tests
         /// <summary>The layout dialog as LayoutAnyType builds it for a command, loaded (its saved choice restored) and OK pressed.</summary>
         private static DlgLampLayoutForm DialogOk(ExternalCommandData cmdData, string category, List<string> layouts, EquipmentType type, Action<DlgLampLayoutForm> beforeOk = null)
         {
-            DlgLampLayoutForm dlg = new DlgLampLayoutForm(Library().CategoryTable[category], cmdData, category + "布置", layouts, type);
+            DlgLampLayoutForm dlg = type == EquipmentType.Lamp ? new DlgLampLayoutForm(Library().CategoryTable[category], cmdData, layouts, type)
+                : new DlgLampLayoutForm(Library().CategoryTable[category], cmdData, category + "布置", layouts, type);
             typeof(DlgLampLayoutForm).GetMethod("DlgLampLayoutForm_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { dlg, EventArgs.Empty });
             beforeOk?.Invoke(dlg);
             typeof(DlgLampLayoutForm).GetMethod("btnOk_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { dlg, EventArgs.Empty });
@@ -119,19 +104,39 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { 0, 800, 1600, 2400 }, cabinets.Select(c => (int)Math.Round((c.Location as LocationPoint).Point.X * 304.8)));
         }
 
+        private static void Click(DlgLampLayoutForm dlg, string button)
+        {
+            System.Windows.Forms.ToolStrip strip = (System.Windows.Forms.ToolStrip)typeof(DlgLampLayoutForm).GetField("toolStrip1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dlg);
+            strip.PerformLayout();
+            strip.Items[button].PerformClick();
+        }
+
         [Fact]
-        public void Ok_ToolStripsButtonsAreTheMethodsLayoutAnyTypeDispatchesOn()
+        public void LampLayout_OkWithTheRectangleLaysTheLibrarysLampInRowsByColumnsInsideTheCorners()
+        {
+            ExternalCommandData cmdData = Plan(out Document doc, out _);
+            DlgLampLayoutForm dlg = DialogOk(cmdData, "灯具", new List<string>(), EquipmentType.Lamp, d => Click(d, "tsBtnRect"));
+            Assert.Equal((int)EquipmentLayoutMethod.矩形布置, dlg.LayoutType);
+            Selection.Picks.Clear();
+            Selection.Picks.Enqueue(new XYZ(0, 0, 0));
+            Selection.Picks.Enqueue(new XYZ(10, 10, 0));
+
+            new RectLayout(cmdData, dlg.m_equipSym, dlg.subType, dlg.m_intType);
+
+            List<XYZ> points = Placed(doc);
+            Assert.Equal(4, points.Count);
+            Assert.True(points[0].IsAlmostEqualTo(new XYZ(2.5, 2.5, 0)));
+            Assert.True(points[3].IsAlmostEqualTo(new XYZ(7.5, 7.5, 0)));
+            Assert.All(new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)).Cast<FamilyInstance>(), f => Assert.Equal("HY_吸顶灯:D300", f.Symbol.Family.Name + ":" + f.Symbol.Name));
+        }
+
+        [Fact]
+        public void Ok_LampToolStripsButtonsAreTheMethodsLayoutAnyTypeDispatchesOn()
         {
             ExternalCommandData cmdData = Plan(out _, out _);
             foreach (var button in new Dictionary<string, EquipmentLayoutMethod> { { "tsBtnArc", EquipmentLayoutMethod.弧形布置 }, { "tsBtnRect", EquipmentLayoutMethod.矩形布置 }, { "tsBtnLine", EquipmentLayoutMethod.拖拽布线 }, { "tsBtnAny", EquipmentLayoutMethod.自由布置 } })
             {
-                DlgLampLayoutForm dlg = DialogOk(cmdData, "插座", new List<string> { "Any" }, EquipmentType.Socket, d =>
-                {
-                    d.ResetSelectType(new List<string> { "Any", "Arc", "Rect", "Line" });
-                    System.Windows.Forms.ToolStrip strip = (System.Windows.Forms.ToolStrip)typeof(DlgLampLayoutForm).GetField("toolStrip1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(d);
-                    strip.PerformLayout();
-                    strip.Items[button.Key].PerformClick();
-                });
+                DlgLampLayoutForm dlg = DialogOk(cmdData, "灯具", new List<string>(), EquipmentType.Lamp, d => Click(d, button.Key));
                 Assert.Equal((int)button.Value, dlg.LayoutType);
             }
         }

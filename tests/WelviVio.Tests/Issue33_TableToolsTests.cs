@@ -134,7 +134,7 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { "宽度", "高度" }, attributes[1].AttributesName.Distinct());
             Assert.Empty(filters);
             Assert.Equal("电气材料表", TableInterface.GetProgramInfoList(SubjectType.Electric, false, cmdData).Single().m_Name);
-            Assert.Empty(TableInterface.GetProgramInfoList(SubjectType.Electric, true, cmdData));
+            Assert.Equal("电气材料表(Excel)", TableInterface.GetProgramInfoList(SubjectType.Electric, true, cmdData).Single().m_Name);
         }
 
         [Fact]
@@ -148,17 +148,17 @@ namespace WelviVio.Tests
             {
                 form.SaveProgram("照明材料表", "灯具");
             }
-            using (MaterialTableForm form = new MaterialTableForm(cmdData, file, MaterialProgramInfos._Tag_TemplateType._Tag_Revit, SubjectType.Electric, "2"))
+            using (MaterialTableForm form = new MaterialTableForm(cmdData, file, MaterialProgramInfos._Tag_TemplateType._Tag_Revit, SubjectType.Electric, "3"))
             {
                 form.SaveProgram("新方案", "");
             }
 
             List<MaterialProgramInfos.BasicInfo> programs = new TableCreator().GetProgramInfoList(file, false);
-            Assert.Equal(new[] { "1", "2" }, programs.Select(p => p.m_Id));
+            Assert.Equal(new[] { "1", "3" }, programs.Select(p => p.m_Id));
             Assert.Equal(new[] { "照明材料表", "新方案" }, programs.Select(p => p.m_Name));
             Assert.Contains("<Value>规格</Value>", File.ReadAllText(file, System.Text.Encoding.GetEncoding("GB2312")));
             new TableCreator().RemoveProgram(file, "1");
-            Assert.Equal(new[] { "2" }, new TableCreator().GetProgramInfoList(file, false).Select(p => p.m_Id));
+            Assert.Equal(new[] { "3" }, new TableCreator().GetProgramInfoList(file, false).Select(p => p.m_Id));
             File.Delete(file);
         }
 

@@ -39,7 +39,7 @@ namespace CalriFen.Calculate
             Text = "照度计算";
             Width = 900;
             Height = 500;
-            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 32 };
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
             AddButton(buttons, "单个选取", delegate { CloseForPick(0); });
             AddButton(buttons, "批量选取", delegate { CloseForPick(2); });
             AddButton(buttons, "选取全部", delegate { CloseForPick(3); });
@@ -105,8 +105,17 @@ namespace CalriFen.Calculate
             }
         }
 
+        /// <summary>
+        /// The grid shows the list; the active row is read back from it, since 设置灯具 and 批量修改
+        /// set the list's rows.
+        /// </summary>
         private void RefreshGrid()
         {
+            DGVRowData active = m_illCalData.activeDGVRowData;
+            if (active.nIndex < m_illCalData.arDGVData.Count)
+            {
+                active.Set(m_illCalData.arDGVData[active.nIndex]);
+            }
             dgvRooms.Rows.Clear();
             foreach (DGVRowData row in m_illCalData.arDGVData)
             {

@@ -52,7 +52,8 @@ namespace CalriFen.MaterialStatistics
         public MaterialsStatisticsForm(ExternalCommandData cmdData, MaterialProgramInfos._Tag_TemplateType templateType, bool isExcelTemp)
         {
             m_cmdData = cmdData;
-            m_templateType = templateType;
+            // The programs of an Excel export are set up on an Excel template (the table page's template button).
+            m_templateType = isExcelTemp ? MaterialProgramInfos._Tag_TemplateType.TT_EXCEL : templateType;
             m_isExcelTemp = isExcelTemp;
             m_subjectType = templateType == MaterialProgramInfos._Tag_TemplateType._Tag_Revit ? SubjectType.HVAC : SubjectType.Electric;
             InitializeComponent();
