@@ -2,16 +2,19 @@
 // loads every .addin manifest in its add-in folder (the AllUsersAddInFolder that the add-in
 // utility lists for this program), creates each application named there and calls OnStartup;
 // opens a model file (ModelFile); runs one command as a ribbon button would, by assembly and
-// class, with picks from the command line; prints the Result, the message and what changed in
-// the document; then calls OnShutdown.
+// class, with picks from the command line; prints the Result and the message; while a window of
+// the plug-in is open it goes on as the program does (message loop, Idling, external events);
+// then prints what changed in the document and calls OnShutdown.
 //   RevitHost.exe [model.xml [Assembly.dll Full.ClassName [pick ...]]]
-//   a pick is an element id (12), a point (x,y,z in feet) or several element ids (12+13+14).
+//   a pick is an element id (12, picked at its location), an element picked at a point
+//   (12@1.5,2,0), a point (x,y,z in feet) or several element ids (12+13+14).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Xml.Linq;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
@@ -57,9 +60,10 @@ public static class RevitHost
                 {
                     Dictionary<int, string> before = doc.Elements.ToDictionary(e => e.Id.IntegerValue, ModelFile.Line);
                     string message = "";
-                    Result result = RunCommand((IExternalCommand)Create(args[1], args[2]), application, ref message, args.Skip(3).Select(ParsePick).ToArray());
+                    Result result = RunCommand((IExternalCommand)Create(args[1], args[2]), application, ref message, args.Skip(3).Select(a => ParsePick(a, doc)).ToArray());
                     Console.WriteLine("Result: " + result);
                     Console.WriteLine("Message: " + message);
+                    KeepRunning(application);
                     Dictionary<int, string> after = doc.Elements.ToDictionary(e => e.Id.IntegerValue, ModelFile.Line);
                     foreach (int id in before.Keys.Union(after.Keys).OrderBy(id => id))
                     {
@@ -109,6 +113,21 @@ public static class RevitHost
     }
 
     /// <summary>
+    /// The program goes on while a window of the plug-in is open: it handles the windows' messages,
+    /// raises Idling when they are done and runs the external events that they raised.
+    /// </summary>
+    private static void KeepRunning(UIApplication application)
+    {
+        while (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Visible))
+        {
+            System.Windows.Forms.Application.DoEvents();
+            application.RaiseIdling();
+            ExternalEvent.RunPending(application);
+            Thread.Sleep(20);
+        }
+    }
+
+    /// <summary>
     /// Windows gives every program its folders' variables (%WINDIR%, %ProgramData%); this machine has
     /// none, so the host gives each that is unset a folder of the install tree (beside Bin2014).
     /// </summary>
@@ -136,8 +155,10 @@ public static class RevitHost
         return Activator.CreateInstance(type, true);
     }
 
-    private static object ParsePick(string text)
+    private static object ParsePick(string text, Document doc)
     {
+        if (text.Contains('@'))
+            return new Reference(doc.GetElement(new ElementId(int.Parse(text.Split('@')[0])))) { GlobalPoint = (XYZ)ParsePick(text.Split('@')[1], doc) };
         if (text.Contains(','))
         {
             double[] v = text.Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();

@@ -116,23 +116,25 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void CmdPickNumberRoom_MakesTheRoomOfThePickedRegionAndTagsItWithTheNumber()
+        public void CmdPickNumberRoom_MakesTheRoomOfEachPickedRegionAndTagsItWithTheNextNumber()
         {
             CydaRio.NumberRoom.CmdPickNumberRoom._hWndRevit = new HYTools.WindowHandle(HostWindow.Handle);
             Document doc = Plan();
-            XYZ[] corners = { new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(10, 10, 0), new XYZ(0, 10, 0) };
-            for (int i = 0; i < 4; i++)
+            // Two rooms side by side, sharing the wall at x = 10.
+            XYZ[] corners = { new XYZ(10, 0, 0), new XYZ(10, 10, 0), new XYZ(0, 10, 0), new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(20, 0, 0), new XYZ(20, 10, 0), new XYZ(10, 10, 0) };
+            for (int i = 0; i < 7; i++)
             {
-                doc.AddElement(new Wall { LevelId = doc.ActiveView.GenLevel.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls), Location = new LocationCurve(Line.CreateBound(corners[i], corners[(i + 1) % 4])) });
+                doc.AddElement(new Wall { LevelId = doc.ActiveView.GenLevel.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls), Location = new LocationCurve(Line.CreateBound(corners[i], corners[i + 1])) });
             }
 
-            Run(new CydaRio.NumberRoom.CmdPickNumberRoom(), doc, new XYZ(5, 5, 0));
+            Run(new CydaRio.NumberRoom.CmdPickNumberRoom(), doc, new XYZ(5, 5, 0), new XYZ(15, 5, 0));
 
-            Autodesk.Revit.DB.Architecture.Room room = doc.Elements.OfType<Autodesk.Revit.DB.Architecture.Room>().Single();
-            Assert.Equal("1", room.get_Parameter(BuiltInParameter.ROOM_NAME).AsString());
-            Autodesk.Revit.DB.Architecture.RoomTag tag = doc.Elements.OfType<Autodesk.Revit.DB.Architecture.RoomTag>().Single();
-            Assert.Same(room, tag.Room);
-            Assert.Equal(doc.ActiveView.Id, tag.OwnerViewId);
+            // After each tag the controller's message moves the window's number on.
+            Autodesk.Revit.DB.Architecture.Room[] rooms = doc.Elements.OfType<Autodesk.Revit.DB.Architecture.Room>().ToArray();
+            Assert.Equal(new[] { "1", "2" }, rooms.Select(r => r.get_Parameter(BuiltInParameter.ROOM_NAME).AsString()));
+            Autodesk.Revit.DB.Architecture.RoomTag[] tags = doc.Elements.OfType<Autodesk.Revit.DB.Architecture.RoomTag>().ToArray();
+            Assert.Equal(rooms, tags.Select(t => t.Room));
+            Assert.Equal(doc.ActiveView.Id, tags[1].OwnerViewId);
         }
 
         [Fact]

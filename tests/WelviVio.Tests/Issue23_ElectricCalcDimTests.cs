@@ -513,7 +513,8 @@ namespace WelviVio.Tests
             Document doc = ElectricModel();
             Element wire = doc.GetElement(new ElementId(10));
 
-            Result result = TestHost.Run(new CmdWireDim(), doc, out string message, new Reference(wire) { GlobalPoint = new XYZ(5, 0, 0) }, new XYZ(7, 3, 0));
+            // Picked by its id alone: at the middle of its curve, (5, 0, 0).
+            Result result = TestHost.Run(new CmdWireDim(), doc, out string message, wire.Id, new XYZ(7, 3, 0));
 
             Assert.Equal(Result.Succeeded, result);
             Assert.Equal("3×4", wire.get_Parameter("规格").AsString());

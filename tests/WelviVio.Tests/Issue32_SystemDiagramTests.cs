@@ -173,6 +173,13 @@ namespace WelviVio.Tests
             TreeView legends = Field<TreeView>(form, "treeViewLegend");
             legends.SelectedNode = Node(legends, "闸阀");
             Field<RadioButton>(form, "rb90").Checked = true;
+            // The preview asks the window for the legend's curves by a message, then draws them.
+            PictureBox preview = form.Controls.OfType<PictureBox>().Single();
+            using (System.Drawing.Bitmap shot = new System.Drawing.Bitmap(preview.Width, preview.Height))
+            {
+                preview.DrawToBitmap(shot, preview.ClientRectangle);
+                Assert.Contains(Enumerable.Range(0, shot.Width * shot.Height), i => shot.GetPixel(i % shot.Width, i / shot.Width).GetBrightness() > 0);
+            }
             Call(form, "btnDrawing_Click", form, EventArgs.Empty);
             Assert.Equal(LegendManageForm.ResultType.RT_OnDrawing, form.theResultType);
             Assert.Same(form.CurrentSelectedLegendGroup.TopLink, form.CurrentSelectedLegend);

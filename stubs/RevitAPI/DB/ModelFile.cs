@@ -100,7 +100,7 @@ namespace Autodesk.Revit.DB
             if (e.TypeId != ElementId.InvalidElementId) x.Add(new XAttribute("Type", e.TypeId.IntegerValue));
             if (e.LevelId != ElementId.InvalidElementId) x.Add(new XAttribute("Level", e.LevelId.IntegerValue));
             if (e is FamilyInstance fi && fi.HostId != ElementId.InvalidElementId) x.Add(new XAttribute("Host", fi.HostId.IntegerValue));
-            if (e.Location is LocationPoint lp)
+            if (e.Location is LocationPoint lp && lp.Point != null)
             {
                 x.Add(new XAttribute("Point", Format(lp.Point)));
                 if (lp.Rotation != 0) x.Add(new XAttribute("Rotation", Math.Round(lp.Rotation, 6)));

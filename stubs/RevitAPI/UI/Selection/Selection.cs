@@ -1,5 +1,6 @@
 // Stand-in for the CAD program's API: picking takes the next item from a queue that the host
-// fills; an empty queue throws OperationCanceledException, as the user's Esc would.
+// fills; an empty queue throws OperationCanceledException, as the user's Esc would. A picked
+// element carries the point where it was picked (given, or else its location).
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
@@ -34,7 +35,7 @@ namespace Autodesk.Revit.UI.Selection
         private Reference NextReference(ISelectionFilter filter)
         {
             object item = Next();
-            Reference r = item as Reference ?? new Reference(m_doc.GetElement((ElementId)item));
+            Reference r = item as Reference ?? Picked(m_doc.GetElement((ElementId)item));
             Element e = m_doc.GetElement(r.ElementId);
             if (filter != null && !filter.AllowElement(e))
                 throw new Autodesk.Revit.Exceptions.OperationCanceledException("The picked element is not allowed.");
@@ -47,7 +48,14 @@ namespace Autodesk.Revit.UI.Selection
             IEnumerable<ElementId> ids = item as IEnumerable<ElementId> ?? new[] { (ElementId)item };
             return ids.Select(id => m_doc.GetElement(id))
                 .Where(e => filter == null || filter.AllowElement(e))
-                .Select(e => new Reference(e)).ToList();
+                .Select(Picked).ToList();
+        }
+
+        /// <summary>An element picked by id alone: picked at its location (its point, or its curve's middle).</summary>
+        private static Reference Picked(Element e)
+        {
+            Location location = e.Location;
+            return new Reference(e) { GlobalPoint = location is LocationPoint lp ? lp.Point : location is LocationCurve lc ? lc.Curve.Evaluate(0.5, true) : null };
         }
 
         public Reference PickObject(ObjectType type) { return NextReference(null); }
