@@ -66,8 +66,9 @@ namespace WelviVio.Tests
         }
 
         /// <summary>
-        /// An office (20 x 10 ft, 200 sq ft) on level 1 under a roof on level 2, its four walls, a
-        /// window in its south wall, and a corridor north of it behind the shared wall.
+        /// An office (20 x 10 ft, 200 sq ft) on level 1 under a roof on level 2, its four walls (the
+        /// south one runs on 20 ft east), a window in its south wall, and a corridor north of it
+        /// behind the shared wall.
         /// </summary>
         private static Document OfficeModel(out Space office, out Wall south)
         {
@@ -79,14 +80,14 @@ namespace WelviVio.Tests
             plan.AddParameter("Phase", StorageType.ElementId, phase.Id, BuiltInParameter.VIEW_PHASE);
             doc.ActiveView = (View)doc.AddElement(plan);
             WallType type = (WallType)doc.AddElement(new WallType { Name = "外墙 240" });
-            south = AddWall(doc, type, level1, level2, new XYZ(0, 0, 0), new XYZ(20, 0, 0));
+            south = AddWall(doc, type, level1, level2, new XYZ(0, 0, 0), new XYZ(40, 0, 0));
             AddWall(doc, type, level1, level2, new XYZ(20, 0, 0), new XYZ(20, 10, 0));
             AddWall(doc, type, level1, level2, new XYZ(0, 10, 0), new XYZ(20, 10, 0));
             AddWall(doc, type, level1, level2, new XYZ(0, 10, 0), new XYZ(0, 0, 0));
             doc.AddElement(new Floor { Name = "楼板", LevelId = level1.Id });
             doc.AddElement(new RoofBase { Name = "屋顶", LevelId = level2.Id });
             FamilySymbol windowType = (FamilySymbol)doc.AddElement(new FamilySymbol { Name = "C1518" });
-            doc.AddElement(new FamilyInstance { Name = "窗", TypeId = windowType.Id, HostId = south.Id, LevelId = level1.Id });
+            doc.AddElement(new FamilyInstance { Name = "窗", TypeId = windowType.Id, HostId = south.Id, LevelId = level1.Id, Location = new LocationPoint(new XYZ(10, 0, 0)) });
             office = AddSpace(doc, level1, "Office 101", 200, 70, new XYZ(0, 0, 0), new XYZ(20, 0, 0), new XYZ(20, 10, 0), new XYZ(0, 10, 0));
             AddSpace(doc, level1, "Corridor", 120, 80, new XYZ(0, 10, 0), new XYZ(20, 10, 0), new XYZ(20, 16, 0), new XYZ(0, 16, 0));
             return doc;
@@ -108,6 +109,9 @@ namespace WelviVio.Tests
         public void Export_WritesTheFilteredSpacesWithTheirSurfacesAndOpenings()
         {
             Document doc = OfficeModel(out Space office, out Wall south);
+            // A meeting room east of the office, on the same side of the south wall, with its own window.
+            AddSpace(doc, (Level)doc.GetElement(office.LevelId), "Meeting 102", 200, 90, new XYZ(20, 0, 0), new XYZ(40, 0, 0), new XYZ(40, 10, 0), new XYZ(20, 10, 0));
+            doc.AddElement(new FamilyInstance { Name = "窗", TypeId = doc.AddElement(new FamilySymbol { Name = "C0915" }).Id, HostId = south.Id, Location = new LocationPoint(new XYZ(30, 0, 0)) });
             HcDataManager dataManager = new HcDataManager(doc);
             dataManager.SetSpaceFilter(NameAndAreaFilter(doc, "office", StringFilterType.eInclude, 3));
             string file = Path.Combine(Path.GetTempPath(), "issue09_export.hcXml");
@@ -128,8 +132,9 @@ namespace WelviVio.Tests
             Assert.Equal("6096", southSurface.GetAttribute("width"));
             Assert.Equal("3048", southSurface.GetAttribute("height"));
             Assert.Equal("C1518", ((XmlElement)southSurface.SelectSingleNode("Opening")).GetAttribute("openingType"));
-            // The north wall has the corridor behind it.
-            Assert.Equal(new[] { "ExteriorWall", "ExteriorWall", "InteriorWall", "ExteriorWall", "Floor", "Roof" },
+            Assert.Single(southSurface.SelectNodes("Opening"));
+            // The east wall has the meeting room behind it, the north wall the corridor.
+            Assert.Equal(new[] { "ExteriorWall", "InteriorWall", "InteriorWall", "ExteriorWall", "Floor", "Roof" },
                 xml.SelectNodes("/hcXML/Surface").Cast<XmlElement>().Select(s => s.GetAttribute("surfaceType")).OrderBy(s => s == "Floor" ? 1 : s == "Roof" ? 2 : 0).ToArray());
         }
 

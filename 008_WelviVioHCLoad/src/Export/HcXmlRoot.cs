@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Xml;
 using Autodesk.Revit.DB;
 using WelviVio.HCLoad.Utils;
@@ -8,8 +9,8 @@ namespace WelviVio.HCLoad.Export
 {
     /// <summary>
     /// Writes the hcXML root: the levels, the spaces that passed the filter with the ids of their
-    /// surfaces, and their surfaces (type, host, and for walls the azimuth, width, height and the
-    /// doors and windows they hold).
+    /// surfaces, and their surfaces (type, host, and for walls the azimuth, the face's width along
+    /// the wall, the wall's height and the doors and windows within the face).
     /// </summary>
     public class HcXmlRoot : HcXmlElement
     {
@@ -23,6 +24,22 @@ namespace WelviVio.HCLoad.Export
         private static string ToText(double dValue)
         {
             return dValue.ToString("0.###", CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>How far a point lies along a wall from its start, in feet.</summary>
+        private static double Along(Wall wall, XYZ point)
+        {
+            Curve curve = ((LocationCurve)wall.Location).Curve;
+            XYZ start = curve.get_EndPoint(0);
+            return (point - start).DotProduct((curve.get_EndPoint(1) - start).Normalize());
+        }
+
+        /// <summary>Where a face of the wall begins and ends along it: its edges' ends nearest and farthest.</summary>
+        private static double[] Span(PlanarFace face, Wall wall)
+        {
+            List<double> listAlong = new List<double>();
+            foreach (Edge edge in face.EdgeLoops[0]) listAlong.Add(Along(wall, edge.AsCurve().get_EndPoint(0)));
+            return new[] { listAlong.Min(), listAlong.Max() };
         }
 
         public override bool WriteElementData(ref XmlElement xmlRoot)
@@ -46,9 +63,10 @@ namespace WelviVio.HCLoad.Export
                 xmlRoot.AppendChild(xmlLevel);
             }
 
-            // Surfaces of the spaces exported, numbered in order; a wall collects the spaces on
-            // either side (exported or not), which makes it interior or exterior.
+            // Surfaces of the spaces exported, numbered in order; a wall collects one space for
+            // each side its faces lie on (exported or not), which makes it interior or exterior.
             HashSet<ElementId> setSpaceIds = new HashSet<ElementId>();
+            HashSet<string> setWallSides = new HashSet<string>();
             foreach (HcSpaceData hcSpace in m_dataManager.HcSpaces)
             {
                 setSpaceIds.Add(hcSpace.Space.Id);
@@ -62,7 +80,8 @@ namespace WelviVio.HCLoad.Export
                 if (wall != null)
                 {
                     if (!dictWalls.ContainsKey(wall.Id)) dictWalls.Add(wall.Id, new HcWallData(wall));
-                    dictWalls[wall.Id].AdjacentSpaceIds.Add(hcSurface.Space.Id);
+                    if (setWallSides.Add(wall.Id + (hcSurface.Face.Normal.DotProduct(wall.Orientation) > 0 ? "+" : "-")))
+                        dictWalls[wall.Id].AdjacentSpaceIds.Add(hcSurface.Space.Id);
                 }
 
                 if (!setSpaceIds.Contains(hcSurface.Space.Id) || hcSurface.Host == null)
@@ -112,12 +131,15 @@ namespace WelviVio.HCLoad.Export
                 {
                     xmlSurface.SetAttribute("surfaceType", wallData.GetSurfaceTypeStr());
                     xmlSurface.SetAttribute("azimuth", ToText(wallData.Azimuth * 180 / System.Math.PI));
-                    xmlSurface.SetAttribute("width", ToText(wallData.Width));
+                    double[] span = Span(hcSurface.Face, wallData.Wall);
+                    xmlSurface.SetAttribute("width", ToText(doc.LengthConverFromAPI(span[1] - span[0])));
                     xmlSurface.SetAttribute("height", ToText(wallData.Height));
                     foreach (Element elem in new FilteredElementCollector(doc).OfClass(typeof(FamilyInstance)))
                     {
                         FamilyInstance opening = elem as FamilyInstance;
-                        if (opening.HostId != wallData.Id) continue;
+                        if (opening.HostId != wallData.Id || !(opening.Location is LocationPoint at)) continue;
+                        double dAlong = Along(wallData.Wall, at.Point);
+                        if (dAlong < span[0] || dAlong > span[1]) continue;
                         XmlElement xmlOpening = xmlDoc.CreateElement("Opening");
                         if (new HcXmlOpening(opening).WriteElementData(ref xmlOpening)) xmlSurface.AppendChild(xmlOpening);
                     }
