@@ -356,12 +356,12 @@ namespace WelviVio.HVAC
             return xyz.DistanceTo(startPoint) < 0.01 || xyz.DistanceTo(endPoint) < 0.01;
         }
         /// <summary>
-        /// 点到直线（视为无限长）的垂足
+        /// 直线（视为无限长）上与点平面位置相同的点：点在平面上到直线的垂足，按直线的坡度取高
         /// </summary>
         public XYZ GetVertial(XYZ xyz)
         {
-            XYZ direction = (endPoint - startPoint).Normalize();
-            return startPoint + direction * (xyz - startPoint).DotProduct(direction);
+            XYZ direction = endPoint - startPoint, plan = new XYZ(direction.X, direction.Y, 0);
+            return startPoint + direction * ((xyz - startPoint).DotProduct(plan) / plan.DotProduct(plan));
         }
         /// <summary>
         /// 直线上以 center 为中点、相距 2 * distance 的两点，沿起点到终点的方向排列

@@ -271,8 +271,8 @@ namespace WelviVio.HVAC
         {
             XYZ xyz1 = OnPipeIntersectionPoint(pipes[0], pnt);
             XYZ xyz2 = OnPipeIntersectionPoint(pipes[1], pnt);
-            // The new pipe spans from the foot of the perpendicular on the first pipe to that on
-            // the second, and then takes the first pipe's diameter.
+            // The new pipe rises from the first pipe's point above or below pnt to the second's,
+            // and then takes the first pipe's diameter.
             Pipe newPipe = pipes[0].NewPipe(xyz1, xyz2);
 
             Parameter para = pipes[0].get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM);
@@ -418,7 +418,8 @@ namespace WelviVio.HVAC
 
             IList<XYZ> firstPipePoints = HYRevitTools.GetElementEndPoint(pipes[connectIndex]);
 
-            Line secondPipeLine = doc.CreatHYLine(firstPipePoints[0], firstPipePoints[1], true);
+            // The other pipe raised or lowered to meet this one where they cross in plan.
+            Line secondPipeLine = HYRevitTools.getIntersectLine(firstPipelLine.Line, doc.CreatHYLine(firstPipePoints[0], firstPipePoints[1], true));
             XYZ tempPoint = firstPipelLine.IntersectionPoint(secondPipeLine, true);
             IList<XYZ> topPoints = HYRevitTools.OrderPipePoint(pipes[index], tempPoint);
             IList<XYZ> topPoints2 = HYRevitTools.OrderPipePoint(pipes[connectIndex], tempPoint);
@@ -452,8 +453,9 @@ namespace WelviVio.HVAC
             HYLine line1 = new HYLine(pnts1[0], pnts1[1]);
 
             IList<XYZ> pnts2 = HYRevitTools.GetElementEndPoint(secondPipe);
-            HYLine line2 = new HYLine(pnts2[0], pnts2[1]);
-            Line hline2 = doc.CreatHYLine(pnts2[0], pnts2[1], true);
+            // The second pipe raised or lowered to meet the first where they cross in plan.
+            Line hline2 = HYRevitTools.getIntersectLine(line1.Line, doc.CreatHYLine(pnts2[0], pnts2[1], true));
+            HYLine line2 = new HYLine(hline2);
 
             XYZ pnt = line1.IntersectionPoint(hline2, true);
 
@@ -529,8 +531,8 @@ namespace WelviVio.HVAC
         public XYZ OnPipeIntersectionPoint(Pipe pipe, XYZ interPipe)
         {
             XYZ outcome = null;
-            // Curve end 0 and end 1 define the line; the result is the foot of the perpendicular
-            // from the given point.
+            // Curve end 0 and end 1 define the line; the result is its point above or below the
+            // given one, on the pipe's slope.
             HYLine HL = new HYLine(pipe.GetElementCurve(0), pipe.GetElementCurve(1));
             outcome = HL.GetVertial(interPipe);
             return outcome;
@@ -594,7 +596,7 @@ namespace WelviVio.HVAC
 
             IList<XYZ> pnts2 = HYRevitTools.GetElementEndPoint(secondPipe);
 
-            Line hline2 = doc.CreatHYLine(pnts2[0], pnts2[1], true);
+            Line hline2 = HYRevitTools.getIntersectLine(line1.Line, doc.CreatHYLine(pnts2[0], pnts2[1], true));
 
             XYZ pnt = line1.IntersectionPoint(hline2);
             if (pnt == null)
@@ -634,11 +636,13 @@ namespace WelviVio.HVAC
 
             Document Doc = firstPipe.Document;
 
-            IList<XYZ> pnts1 = HYRevitTools.GetElementEndPoint(firstPipe);
+            // The pipes are compared in plan (their ends at height 0): sloped pipes that cross in
+            // plan seldom meet in space. The crossing found is the plan point, at height 0.
+            IList<XYZ> pnts1 = HYRevitTools.GetElementEndPoint(firstPipe).Select(p => new XYZ(p.X, p.Y, 0)).ToList();
             HYLine line1 = new HYLine(pnts1[0], pnts1[1]);
             Line lineFirst = Doc.CreatHYLine(pnts1[0], pnts1[1], true);
 
-            IList<XYZ> pnts2 = HYRevitTools.GetElementEndPoint(secondPipe);
+            IList<XYZ> pnts2 = HYRevitTools.GetElementEndPoint(secondPipe).Select(p => new XYZ(p.X, p.Y, 0)).ToList();
             HYLine line2 = new HYLine(pnts2[0], pnts2[1]);
             Line lineSecond = Doc.CreatHYLine(pnts2[0], pnts2[1], true);
 

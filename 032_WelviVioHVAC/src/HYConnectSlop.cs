@@ -115,7 +115,7 @@ namespace WelviVio.HVAC
                             string slopStyle = pipeConn.GetSlopConnStyle(pipeSel, ref dirBase);
                             // A pair whose plan projections are parallel or collinear has no plan
                             // intersection point, so no fitting can be placed.
-                            if (slopStyle == "平行" || slopStyle == "直线")
+                            if (slopStyle == "平行" || slopStyle == "直线" || dirBase == null)
                             {
                                 MessageBox.Show("选择水管投影平面直线\n平行或在一条直线上\n不能连接！", "鸿业提示");
                                 continue;

@@ -160,12 +160,14 @@ namespace WelviVio.Tests
         [Fact]
         public void SlopeConnectionReslopesBothPipesToMeetAtAnElbow()
         {
+            // They cross in plan at (5, 0), the first at 9.95 there, the second at 9.85: both meet
+            // the lower one.
             Pipe first = AddPipe(0, 0, 10, 4, 0, 9.96);
-            Pipe second = AddPipe(5, 5, 10, 5, 1, 9.96);
+            Pipe second = AddPipe(5, 5, 9.9, 5, 1, 9.86);
             RunUntilEsc(new HYConnectSlop(), new List<ElementId> { first.Id, second.Id });
             AssertFittings(2);
-            AssertAt(5, 0, 9.95, End(first, 1));
-            AssertAt(5, 0, 9.95, End(second, 1));
+            AssertAt(5, 0, 9.85, End(first, 1));
+            AssertAt(5, 0, 9.85, End(second, 1));
         }
 
         [Fact]

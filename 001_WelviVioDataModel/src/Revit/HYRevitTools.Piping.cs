@@ -105,13 +105,13 @@ namespace WelviVio.Revit
         }
 
         /// <summary>
-        /// 水管的远端，和点在水管坡度上的对应点
+        /// 水管的远端，和水管改坡经过点后的近端：从远端经过点的直线上，平面位置同原近端
         /// </summary>
         public static IList<XYZ> GetSlopPoint(Pipe pipe, XYZ point)
         {
             IList<XYZ> points = OrderPipePoint(pipe, point);
-            double slopValue = GetSlopValue(points[0], points[1], point);
-            return new List<XYZ> { points[0], new XYZ(point.X, point.Y, points[0].Z + slopValue) };
+            double run = DistanceXY(points[0], point);
+            return new List<XYZ> { points[0], run < 1e-9 ? points[1] : points[0] + (point - points[0]) * (DistanceXY(points[0], points[1]) / run) };
         }
 
         /// <summary>
