@@ -192,6 +192,8 @@ namespace WelviVio.Tests
                 Assert.True((bool)Call(Field<object>(form, "m_document"), "OnDesign"));
                 Call(view, "UpdateData", false);
                 Assert.Equal("400", grid.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Tag == main.Id.IntegerValue).Cells["Width"].Value);
+                // The grid shows the flow per hour; the duct keeps it per second.
+                Assert.Equal(1500.0 / 3600, Straight(Field<object>(form, "m_document"), main).Flow, 6);
             }
         }
 

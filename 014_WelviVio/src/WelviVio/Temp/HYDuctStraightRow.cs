@@ -108,7 +108,7 @@ namespace WelviVio.Temp
 
         /// <summary>
         /// Writes an edited Width, Height or Flow back to the duct and returns true. Other columns
-        /// return false. A Flow entered here is stored as typed, with no division by 3600.
+        /// return false. A Flow is shown per hour and stored per second.
         /// </summary>
         public bool OnCellValueChange(string colName)
         {
@@ -125,7 +125,7 @@ namespace WelviVio.Temp
             }
             else if (colName == "Flow")
             {
-                this.MEPObject.Flow = cell.GetDoubleValue();
+                this.MEPObject.Flow = cell.GetDoubleValue() / 3600;
                 return true;
             }
 
