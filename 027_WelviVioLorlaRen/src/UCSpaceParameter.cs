@@ -41,6 +41,8 @@ namespace WelviVio.LorlaRen
         public UCSpaceParameter()
         {
             SuspendLayout();
+            // The window gives the panel less height than its rows take: it scrolls.
+            AutoScroll = true;
             for (int i = 0; i < m_keys.Length; i++)
             {
                 string key = m_keys[i];

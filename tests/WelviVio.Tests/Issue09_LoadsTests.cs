@@ -368,6 +368,18 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void RoomParameterWindow_ScrollsToItsLastScheduleButton()
+        {
+            using (FrmShowInfo form = new FrmShowInfo())
+            {
+                form.Show();
+                UCSpaceParameter panel = Field<UCSpaceParameter>(form, "ucSpaceParameter1");
+                panel.ScrollControlIntoView(panel.btnDianReSBSJB);
+                Assert.True(panel.ClientRectangle.Contains(panel.btnDianReSBSJB.Bounds));
+            }
+        }
+
+        [Fact]
         public void TimeAssigns_AddModifyRenameAndSave()
         {
             FrmTimeAssignManage.listTimeAssign = SpaceParameterOperate.GetAllTimeInfo();
