@@ -18,9 +18,9 @@ using Xunit;
 namespace WelviVio.Tests
 {
     /// <summary>
-    /// 038's table tools. Both commands open the material table program window first
-    /// (TestMaterialInterfaceForm); its draw and export end in TableInterface, which the tests call
-    /// with the program that ships in Data/ElectricalData and rows as the electrical statistics give them.
+    /// 038's table tools. The material table is drawn and exported by 022's and 024's statistics
+    /// (their program window's OK) through TableInterface, which the tests call with the program
+    /// that ships in Data/ElectricalData and rows as the electrical statistics give them.
     /// </summary>
     public class Issue33_TableToolsTests
     {
@@ -162,16 +162,18 @@ namespace WelviVio.Tests
             File.Delete(file);
         }
 
-        /// <summary>A custom head of one row whose columns take the parameters named (TableCommonForm's drawn head).</summary>
-        private static TableInfos CustomHead(Document doc, params string[] columns)
+        /// <summary>The table a window hands on when 绘制 is pressed: its head as the shipped table settings give it.</summary>
+        private static TableInfos Drawn(System.Windows.Forms.Form form)
         {
-            System.Windows.Forms.TreeNode root = new System.Windows.Forms.TreeNode();
-            foreach (string column in columns)
+            using (form)
             {
-                root.Nodes.Add(new System.Windows.Forms.TreeNode(column) { Tag = column });
+                form.Show();
+                TableInfos tableInfos = (TableInfos)form.GetType().GetProperty("TheTableInfos").GetValue(form);
+                Assert.False(tableInfos.IsNull());
+                ((System.Windows.Forms.Button)form.GetType().GetField("btDrawing", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form)).PerformClick();
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                return tableInfos;
             }
-            TableHead head = new CustomTableHeadAnalyser().Analyser(root.Nodes);
-            return new TableInfos(head, null, doc.Elements.OfType<TextNoteType>().First(), 1, 1, false);
         }
 
         /// <summary>What the designers' drawing runs after the window's OK: the table's drafting view, the pick, the drawing.</summary>
@@ -204,13 +206,13 @@ namespace WelviVio.Tests
             doc.AddElement(new FamilyInstance { Category = doors, TypeId = m1021.Id, LevelId = level1.Id });
             doc.AddElement(new FamilyInstance { Category = doors, TypeId = m1021.Id, LevelId = level1.Id });
             ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
-            TableInfos tableInfos = CustomHead(doc, "序号", "编号", "族名", "规格", "宽度", "楼层", "数量", "单位");
+            TableInfos tableInfos = Drawn(new DoorWindowDetailedStatementForm(cmdData));
 
             tableInfos.Body = new DoorWindowDetailedStatementCreator(cmdData).CreateTableBody(tableInfos.EffectiveColumnParameterList());
             Draw(cmdData, tableInfos, ViewControler.TableViewType.TVT_DOORWINDOWDETAILEDSTATEMENT);
 
             List<string> rows = tableInfos.Body.BodyData.Select(r => string.Join("|", r.RowData.Select(c => c.DataValue))).ToList();
-            Assert.Equal(new[] { "|M1|单扇平开门|M1021|1000.00|1F|2|樘", "|M1|单扇平开门|M1021|1000.00|2F|1|樘", "||推拉窗|C1515||1F|1|樘" }, rows);
+            Assert.Equal(new[] { "|M1|单扇平开门|M1021|1000.00||1F|2|樘", "|M1|单扇平开门|M1021|1000.00||2F|1|樘", "||推拉窗|C1515|||1F|1|樘" }, rows);
             Assert.Equal("门窗详表", doc.ActiveView.Name);
             List<string> texts = doc.Elements.OfType<TextNote>().Select(n => n.Text).ToList();
             Assert.Contains("推拉窗", texts);
@@ -228,14 +230,14 @@ namespace WelviVio.Tests
                 viewSheet.AddParameter("图纸名称", StorageType.String, sheet[1]);
             }
             ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
-            TableInfos tableInfos = CustomHead(doc, "序号", "图纸编号", "图纸名称", "图幅");
+            TableInfos tableInfos = Drawn(new GraphPaperDirectoryForm(cmdData));
 
             List<ViewSheet> sheets = GraphPaperDirectoryCreator.GetViewSheetList(cmdData);
             tableInfos.Body = new GraphPaperDirectoryCreator(cmdData).CreateTableBody(tableInfos.EffectiveColumnParameterList(), sheets);
             Draw(cmdData, tableInfos, ViewControler.TableViewType.TVT_GRAPHPAPERDIRECTORY);
 
             List<string> rows = tableInfos.Body.BodyData.Select(r => string.Join("|", r.RowData.Select(c => c.DataValue))).ToList();
-            Assert.Equal(new[] { "1|建施-01|首层平面图|", "2|建施-02|二层平面图|" }, rows);
+            Assert.Equal(new[] { "1|建施-01|首层平面图||", "2|建施-02|二层平面图||" }, rows);
             Assert.Equal("图纸目录", doc.ActiveView.Name);
             Assert.Contains("二层平面图", doc.Elements.OfType<TextNote>().Select(n => n.Text));
         }
