@@ -83,7 +83,8 @@ namespace WelviVio.Temp
             }
 
             // Writing the cell raises grid_CellValueChanged, which calls back here with setDn
-            // false, so only the combo path writes the DN and the call does not loop.
+            // false; the row's refresh writes the same DN again, which .NET's grid takes as no
+            // change, so the call does not loop (Mono's grid raises it again: see the README).
             if (setDn)
             {
                 stRow.DNCell.Value = dn;
