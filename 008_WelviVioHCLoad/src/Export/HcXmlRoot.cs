@@ -34,12 +34,12 @@ namespace WelviVio.HCLoad.Export
             return (point - start).DotProduct((curve.get_EndPoint(1) - start).Normalize());
         }
 
-        /// <summary>Where a face of the wall begins and ends along it: its edges' ends nearest and farthest.</summary>
+        /// <summary>Where a face of the wall begins and ends along it, and its bottom and top: from its edges' ends.</summary>
         private static double[] Span(PlanarFace face, Wall wall)
         {
-            List<double> listAlong = new List<double>();
-            foreach (Edge edge in face.EdgeLoops[0]) listAlong.Add(Along(wall, edge.AsCurve().get_EndPoint(0)));
-            return new[] { listAlong.Min(), listAlong.Max() };
+            List<XYZ> listEnds = new List<XYZ>();
+            foreach (Edge edge in face.EdgeLoops[0]) listEnds.Add(edge.AsCurve().get_EndPoint(0));
+            return new[] { listEnds.Min(p => Along(wall, p)), listEnds.Max(p => Along(wall, p)), listEnds.Min(p => p.Z), listEnds.Max(p => p.Z) };
         }
 
         public override bool WriteElementData(ref XmlElement xmlRoot)
@@ -139,7 +139,7 @@ namespace WelviVio.HCLoad.Export
                         FamilyInstance opening = elem as FamilyInstance;
                         if (opening.HostId != wallData.Id || !(opening.Location is LocationPoint at)) continue;
                         double dAlong = Along(wallData.Wall, at.Point);
-                        if (dAlong < span[0] || dAlong > span[1]) continue;
+                        if (dAlong < span[0] || dAlong > span[1] || at.Point.Z < span[2] || at.Point.Z >= span[3]) continue;
                         XmlElement xmlOpening = xmlDoc.CreateElement("Opening");
                         if (new HcXmlOpening(opening).WriteElementData(ref xmlOpening)) xmlSurface.AppendChild(xmlOpening);
                     }
