@@ -171,6 +171,21 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void SlopeConnectionTeesABranchAndCrossesTwoPipesAtTheLowerOnesHeight()
+        {
+            // The branch stops short of the main (a tee at 9.85); the through pipe crosses the
+            // other 0.05 above it (a cross at 9.9), re-sloped over its whole length.
+            Pipe main = AddPipe(20, -5, 9.9, 20, 5, 9.8);
+            Pipe branch = AddPipe(10, 0, 10, 19, 0, 9.91);
+            Pipe through = AddPipe(30, -5, 10, 30, 5, 9.9);
+            Pipe other = AddPipe(25, 0, 9.95, 35, 0, 9.85);
+            RunUntilEsc(new HYConnectSlop(), new List<ElementId> { main.Id, branch.Id }, new List<ElementId> { through.Id, other.Id });
+            AssertFittings(3, 4);
+            AssertAt(20, 0, 9.85, End(branch, 1));
+            Assert.Contains(Pipes(), p => End(p, 0).IsAlmostEqualTo(new XYZ(30, 0, 9.9)) && End(p, 1).IsAlmostEqualTo(new XYZ(30, 5, 9.8)));
+        }
+
+        [Fact]
         public void FireHydrantIsJoinedByARiserTurnedTowardsThePipe()
         {
             // Behind FireHydrantTypeForm's OK (the default "1": the riser turns toward the pipe).
