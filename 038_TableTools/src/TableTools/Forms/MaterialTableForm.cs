@@ -79,10 +79,11 @@ namespace TableTools.Forms
             }
             using (MaterialTableCommonForm form = new MaterialTableCommonForm(m_Revit, m_TableInfos, clbCategory, categoryInfos, m_TemplateType, m_TableInfos.Head.TableSourceInfo.Name, m_SubjectType))
             {
-                if (form.ShowDialog() == DialogResult.OK)
-                {
-                    m_TableInfos = form.TheTableInfos;
-                }
+                // The page has no OK of its own: shown alone it is closed by its frame, and what it set is kept.
+                form.FormBorderStyle = FormBorderStyle.FixedDialog;
+                form.Text = this.Text;
+                form.ShowDialog();
+                m_TableInfos = form.TheTableInfos;
             }
         }
 
