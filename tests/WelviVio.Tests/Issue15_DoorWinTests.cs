@@ -205,7 +205,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void DoorWinSchedule_CountsDoorsByLevelFamilySizeInMillimetresAndMark()
+        public void DoorWinSchedule_CountsDoorsAndWindowsByLevelFamilySizeInMillimetresAndMark()
         {
             Document doc = ModelFile.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Issue15_DoorWinTests).Assembly.Location), "Models", "Issue15_DoorWin.model.xml"));
             FamilyInstance door = (FamilyInstance)doc.GetElement(new ElementId(8));
@@ -220,6 +220,11 @@ namespace WelviVio.Tests
             Assert.Equal("1F", m1.Level);
             Assert.Equal(new[] { "2100", "900" }, new[] { m1.Height, m1.Width });
             Assert.Equal(1, statistics.arResults.Single(r => r.Num == "M2").Quantity);
+
+            // A window whose type gives its sizes under the window's names is listed by them.
+            statistics.StatisticsByDoc(ModelFile.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Issue15_DoorWinTests).Assembly.Location), "Models", "Issue38_Plan.model.xml")));
+            DoorWinStatisticsResult c1 = statistics.arResults.Single(r => r.Num == "C1");
+            Assert.Equal(new[] { "1800", "1500" }, new[] { c1.Height, c1.Width });
         }
 
         [Fact]

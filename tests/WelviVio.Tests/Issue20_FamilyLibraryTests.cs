@@ -38,13 +38,17 @@ namespace WelviVio.Tests
             dlg.SelectSymbol(door, "M1021");
 
             FamilySymbol symbol = dlg.DbFamilySymbo.Create(doc);
+            WallType wallType = (WallType)doc.AddElement(new WallType { Name = "200", Width = 200 / 304.8 });
+            Wall wall = (Wall)doc.AddElement(new Wall { TypeId = wallType.Id, Location = new LocationCurve(Line.CreateBound(new XYZ(0, 5, 0), new XYZ(20, 5, 0))) });
             Selection.Picks.Clear();
-            Selection.Picks.Enqueue(new XYZ(10, 5, 0));
+            Selection.Picks.Enqueue(new XYZ(10, 5.2, 0));
             uiApp.ActiveUIDocument.PromptForFamilyInstancePlacement(symbol);
 
+            // The door goes into the wall clicked, on its line.
             FamilyInstance placed = doc.Elements.OfType<FamilyInstance>().Single();
             Assert.Equal("M1021", placed.Symbol.Name);
-            Assert.Equal(10, ((LocationPoint)placed.Location).Point.X, 6);
+            Assert.Equal(wall.Id, placed.HostId);
+            Assert.True(((LocationPoint)placed.Location).Point.IsAlmostEqualTo(new XYZ(10, 5, 0)));
             Assert.Equal(1000 / 304.8, symbol.get_Parameter("宽度").AsDouble(), 6);
             Assert.Equal("HY_单扇平开门", symbol.Family.Name);
             Assert.Equal(symbol.Id, dlg.DbFamilySymbo.Create(doc).Id);

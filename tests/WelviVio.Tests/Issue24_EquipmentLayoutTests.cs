@@ -135,6 +135,23 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void LampLayout_OkWithTheDragLineLaysTheLibrarysLampAlongThePickedLineAndWiresThemInARow()
+        {
+            ExternalCommandData cmdData = Plan(out Document doc, out _);
+            DlgLampLayoutForm dlg = DialogOk(cmdData, "灯具", new List<string>(), EquipmentType.Lamp, d => Click(d, "tsBtnLine"));
+            Selection.Picks.Clear();
+            Selection.Picks.Enqueue(new XYZ(0, 0, 0));
+            Selection.Picks.Enqueue(new XYZ(20, 0, 0));
+
+            new DragLineLayout(cmdData, dlg.m_equipSym, dlg.subType, dlg.m_intType);
+
+            Assert.Equal(new[] { 2.0, 6, 10, 14, 18 }, Placed(doc).Select(p => Math.Round(p.X, 6)));
+            // 连线, on as the window opens: a wire from each lamp to the next.
+            Assert.Equal(4, doc.Elements.OfType<Autodesk.Revit.DB.Electrical.Wire>().Count());
+            Assert.All(doc.Elements.OfType<FamilyInstance>(), lamp => Assert.True(lamp.MEPModel.ConnectorManager.Lookup(0).IsConnected));
+        }
+
+        [Fact]
         public void Ok_LampToolStripsButtonsAreTheMethodsLayoutAnyTypeDispatchesOn()
         {
             ExternalCommandData cmdData = Plan(out _, out _);

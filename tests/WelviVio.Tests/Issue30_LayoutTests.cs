@@ -397,7 +397,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void RadiatorWindow_OkLoadsTheFirstTypeOfTheLibrarysRadiatorForPlacingByPoint()
+        public void RadiatorWindow_OkLoadsTheFirstTypeOfTheLibrarysRadiatorPlacedByPointAtItsHeight()
         {
             using (new SettingsKept())
             {
@@ -410,6 +410,21 @@ namespace WelviVio.Tests
                 Assert.Equal(0, form.layType);
                 Assert.Equal(0.15, form.radiatorPara.OffSet);
                 Assert.Equal("散热器|600", new UserSetting().GetValue("laysetting", "radiator"));
+
+                // Then, as the command goes on: one placed where clicked, given the window's height and distance from the wall.
+                Selection.Picks.Clear();
+                Selection.Picks.Enqueue(new XYZ(3, 4, 0));
+                uiDoc.PromptForFamilyInstancePlacement(form.fs);
+                ElementSet placed = new ElementSet();
+                placed.Insert(Placed(form.fs).Single());
+                using (Transaction t = new Transaction(doc, "设置单个布置散热器参数"))
+                {
+                    t.Start();
+                    typeof(LayRadiator).GetMethod("SettingParameter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new LayRadiator(), new object[] { doc, placed, new List<Element>(), form.radiatorPara, true, 2 });
+                    t.Commit();
+                }
+                FamilyInstance radiator = Placed(form.fs).Single();
+                Assert.Equal(new[] { 150.0, 100.0 }, new[] { radiator.get_Parameter(BuiltInParameter.INSTANCE_ELEVATION_PARAM), radiator.get_Parameter("离墙距离") }.Select(p => Math.Round(p.AsDouble() * 304.8, 6)));
             }
         }
 

@@ -36,8 +36,13 @@ namespace WelviVio.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        /// <summary>The library's type that the insert window's 确定 hands on, created in the document as its command creates it.</summary>
         private static FamilySymbol LibraryType(Document doc, bool door)
+        {
+            return LibraryType(doc, door, out _);
+        }
+
+        /// <summary>The library's type that the insert window's 确定 hands on, created in the document as its command creates it, and the first type of the tag family it names, loaded as its command loads it.</summary>
+        private static FamilySymbol LibraryType(Document doc, bool door, out FamilySymbol tag)
         {
             Type dialog = typeof(CmdDoorInsert).Assembly.GetType("CydaRio.DoorWinModule.DlgDoorWinInsert", true);
             using (Form dlg = (Form)Activator.CreateInstance(dialog, TestHost.Open(doc), door))
@@ -45,7 +50,9 @@ namespace WelviVio.Tests
                 dlg.Show();
                 Find<Button>(dlg, "btnOK").PerformClick();
                 object datum = dialog.GetField("m_datum").GetValue(dlg);
-                return ((SolneRio.DataManager.DbFamilySymbol)datum.GetType().GetField("m_symbol").GetValue(datum)).Create(doc);
+                FamilySymbol type = ((SolneRio.DataManager.DbFamilySymbol)datum.GetType().GetField("m_symbol").GetValue(datum)).Create(doc);
+                tag = ((SolneRio.DataManager.DbFamily)dialog.GetProperty("TagDbFamily").GetValue(dlg)).Load(doc).Symbols.Cast<FamilySymbol>().First();
+                return type;
             }
         }
 
@@ -83,6 +90,32 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { 1500.0, 1500.0 }, new[] { mm(window, BuiltInParameter.DOOR_WIDTH), mm(window, BuiltInParameter.DOOR_HEIGHT) });
         }
 
+        /// <summary>What CmdDoorInsert runs after 确定 placing by points, its threshold at 100 mm, each door numbered and tagged.</summary>
+        [Fact]
+        public void DoorInsert_ByPointsPutsTheDoorsIntoThePickedWallTaggedAwayFromTheirSwing_AndDropsOneOverlapping()
+        {
+            Document doc = Plan(out Wall wall);
+            FamilySymbol door = LibraryType(doc, true, out FamilySymbol tag);
+            Type insert = typeof(CmdDoorInsert).Assembly.GetType("CydaRio.DoorWinModule.ImpDoorWinInsert", true);
+            object imp = Activator.CreateInstance(insert, TestHost.Open(doc), Activator.CreateInstance(insert.Assembly.GetType("CydaRio.DoorWinModule.DoorWinDatum"), true));
+            insert.GetProperty("AddTag").SetValue(imp, true);
+            insert.GetProperty("TagFamilysymbol").SetValue(imp, tag);
+            insert.GetProperty("FirstTagString").SetValue(imp, "M");
+            insert.GetProperty("SecondTagString").SetValue(imp, "<默认编号>");
+            // Picked: x = 8 on the wall, a point beside it, x = 20 just off its line, x = 9 overlapping the first.
+            Selection.Picks.Clear();
+            foreach (XYZ pick in new[] { new XYZ(8, 0, 0), new XYZ(14, 3, 0), new XYZ(20, 0.3, 0), new XYZ(9, 0, 0) }) Selection.Picks.Enqueue(pick);
+            insert.GetMethod("PickPtInsert").Invoke(imp, new object[] { BuiltInCategory.OST_Doors, door, "100" });
+
+            FamilyInstance[] doors = doc.Elements.OfType<FamilyInstance>().Where(d => d.Symbol == door).ToArray();
+            Assert.Equal(new[] { 20.0, 9.0 }, doors.Select(d => ((LocationPoint)d.Location).Point.X));
+            Assert.All(doors, d => Assert.Equal(new object[] { wall.Id, 0.0, 100.0, "M0921" }, new object[] { d.HostId, ((LocationPoint)d.Location).Point.Y, Math.Round(d.get_Parameter(BuiltInParameter.INSTANCE_SILL_HEIGHT_PARAM).AsDouble() * 304.8), d.get_Parameter(BuiltInParameter.ALL_MODEL_MARK).AsString() }));
+            // Each tag stands 3 ft out of the wall's face, on the side the door does not open to.
+            IndependentTag[] tags = doc.Elements.OfType<IndependentTag>().ToArray();
+            Assert.Equal(doors.Select(d => d.Id), tags.Select(t => t.TaggedLocalElementId));
+            Assert.All(tags, t => Assert.True(t.TagHeadPosition.IsAlmostEqualTo(((LocationPoint)doc.GetElement(t.TaggedLocalElementId).Location).Point - new XYZ(0, 120 / 304.8 + 3, 0))));
+        }
+
         [Fact]
         public void CmdDoorWinTagInsert_OkNumbersAndTagsThePickedWindowsOfTheFirstOnesType()
         {
@@ -117,6 +150,8 @@ namespace WelviVio.Tests
             IndependentTag[] tags = doc.Elements.OfType<IndependentTag>().ToArray();
             Assert.Equal(new[] { first.Id, second.Id }, tags.Select(t => t.TaggedLocalElementId));
             Assert.All(tags, t => Assert.Equal("HY_窗标记", ((FamilySymbol)doc.GetElement(t.GetTypeId())).Family.Name));
+            // Each tag is over its window in the plan.
+            Assert.All(tags, t => Assert.True(new XYZ(t.TagHeadPosition.X, t.TagHeadPosition.Y, 0).IsAlmostEqualTo(((LocationPoint)doc.GetElement(t.TaggedLocalElementId).Location).Point)));
         }
 
         [Fact]

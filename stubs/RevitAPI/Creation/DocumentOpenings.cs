@@ -40,19 +40,20 @@ namespace Autodesk.Revit.Creation
             });
         }
 
-        /// <summary>An instance of the type at the point, on the host (none for a null host), with the instance parameters every one has (Mark, Comments).</summary>
+        /// <summary>An instance of the type at the point, on the host (none for a null host; in a straight wall, facing as the wall does), with the instance parameters every one has (Mark, Comments) and its elevation above its level.</summary>
         public FamilyInstance NewFamilyInstance(XYZ location, FamilySymbol symbol, Element host, StructuralType structuralType)
         {
             FamilyInstance instance = new FamilyInstance
             {
                 TypeId = symbol.Id,
                 Category = symbol.Category,
-                Location = new LocationPoint(location, 0),
+                Location = new LocationPoint(location, (host as Wall)?.Location is LocationCurve wallLine && wallLine.Curve is Line line ? System.Math.Atan2(line.Direction.Y, line.Direction.X) : 0),
                 LevelId = host?.LevelId ?? ElementId.InvalidElementId,
                 HostId = host?.Id ?? ElementId.InvalidElementId
             };
             instance.AddParameter("Mark", StorageType.String, "", BuiltInParameter.ALL_MODEL_MARK);
             instance.AddParameter("Comments", StorageType.String, "", BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
+            instance.AddParameter("Elevation", StorageType.Double, location.Z - ((Doc.GetElement(instance.LevelId) as Level)?.Elevation ?? location.Z), BuiltInParameter.INSTANCE_ELEVATION_PARAM).Definition.ParameterType = ParameterType.Length;
             return Doc.Add(instance);
         }
     }

@@ -5,8 +5,10 @@ namespace Autodesk.Revit.Creation
 {
     public partial class Document
     {
+        /// <summary>As in the program, an element no longer in the document (deleted) can't be tagged.</summary>
         public IndependentTag NewTag(View dbview, Element elemToTag, bool addLeader, TagMode tagMode, TagOrientation headOrientation, XYZ pnt)
         {
+            if (!elemToTag.IsValidObject) throw new Autodesk.Revit.Exceptions.ArgumentException("The element is not in the document.");
             IndependentTag tag = Doc.Add(new IndependentTag
             {
                 TaggedLocalElementId = elemToTag.Id,

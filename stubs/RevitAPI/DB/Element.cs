@@ -52,7 +52,7 @@ namespace Autodesk.Revit.DB
         public virtual Parameter get_Parameter(BuiltInParameter parameterId)
         {
             Parameter p;
-            if (m_builtIn.TryGetValue(parameterId, out p)) return p;
+            if (m_builtIn.TryGetValue(parameterId, out p) || (p = Synonym(parameterId)) != null) return p;
             switch (parameterId)
             {
                 case BuiltInParameter.ELEM_TYPE_PARAM:

@@ -48,7 +48,7 @@ namespace Autodesk.Revit.DB
         public override BoundingBoxXYZ get_BoundingBox(View view)
         {
             List<XYZ> c = ColumnCorners();
-            if (c == null) return base.get_BoundingBox(view);
+            if (c == null) return DoorWindowBox() ?? base.get_BoundingBox(view);
             XYZ min = c[0], max = c[0];
             foreach (XYZ p in c)
             {
