@@ -12,7 +12,7 @@ using WelviVio.LIB;
 namespace WelviVio.DataModel
 {
 	/// <summary>
-	/// 标注操作: tags duct terminals and pipes in the active view, and keeps the tag dialogs'
+	/// 标注操作: tags duct terminals, pipes and ducts in the active view, and keeps the tag dialogs'
 	/// settings (Data\HYTagSetting.xml, one element per dialog, a setting per attribute).
 	/// Distances are given in millimetres.
 	/// </summary>
@@ -156,6 +156,39 @@ namespace WelviVio.DataModel
 		private XYZ OffsetOf(Line line, double tagDis)
 		{
 			return XYZ.BasisZ.CrossProduct(line.Direction).Normalize() * (tagDis / 304.8);
+		}
+		#endregion
+
+		#region 风管标注
+		/// <summary>
+		/// 风管标注: by hand one picked duct is tagged at its middle; automatically (isAuto) each
+		/// picked duct every markDistance of its length (at least once), in the middle of each
+		/// stretch. There each tag type of tagNames gives one tag, the first tagDis to the left of
+		/// the duct (on it for the style 管线中) and each next one tagDis further; the leader styles
+		/// (引出线…, 引线…) draw a leader.
+		/// </summary>
+		public void MarkDuct(List<string> tagNames, string style, bool isAuto, double tagDis, double markDistance)
+		{
+			CategorySelectionFilter filter = new CategorySelectionFilter(BuiltInCategory.OST_DuctCurves);
+			IList<Reference> references = isAuto ? sel.PickObjects(ObjectType.Element, filter, "请选择要标注的风管")
+				: new List<Reference> { sel.PickObject(ObjectType.Element, filter, "请选择要标注的风管") };
+			bool hasLeader = !style.StartsWith("管线");
+			double firstDis = style == "管线中" ? 0 : tagDis;
+			foreach (Reference reference in references)
+			{
+				Element duct = doc.GetElement(reference);
+				Line line = (Line)((LocationCurve)duct.Location).Curve;
+				int count = isAuto ? Math.Max(1, (int)(line.Length * 304.8 / markDistance)) : 1;
+				for (int i = 0; i < count; i++)
+				{
+					for (int j = 0; j < tagNames.Count; j++)
+					{
+						XYZ point = line.Evaluate((i + 0.5) / count, true) + OffsetOf(line, firstDis + j * tagDis);
+						IndependentTag tag = doc.Create.NewTag(view, duct, hasLeader, TagMode.TM_ADDBY_CATEGORY, TagOrientation.Horizontal, point);
+						SetTagType(tag, tagNames[j]);
+					}
+				}
+			}
 		}
 		#endregion
 

@@ -185,16 +185,16 @@ namespace WelviVio.HVAC
             }
 
             var filePath = tbFilePath.Text.Trim();
-            // Only a backslash counts as a separator, so a path written with forward slashes is
-            // rejected here.
-            if (filePath.LastIndexOf("\\") < 0)
+            // Either separator splits the folder from the file name; a path with none is rejected.
+            var split = filePath.LastIndexOfAny(new[] { '\\', '/' });
+            if (split < 0)
             {
                 MessageBox.Show("请选择正确的文件夹！", "鸿业提示", MessageBoxButtons.OK,
                     MessageBoxIcon.Asterisk);
                 return;
             }
-            var directoryName = filePath.Substring(0, filePath.LastIndexOf("\\"));
-            var fileName = filePath.Substring(filePath.LastIndexOf("\\") + 1);
+            var directoryName = filePath.Substring(0, split);
+            var fileName = filePath.Substring(split + 1);
             var uiDwgFile = "";
             // The target folder must already exist; it is never created.
             if (!Directory.Exists(directoryName))
@@ -1200,7 +1200,7 @@ namespace WelviVio.HVAC
                 else
                 {
                     fileName = doc.PathName.Substring(0, doc.PathName.LastIndexOf("."));
-                    fileName = fileName.Substring(fileName.LastIndexOf("\\") + 1);
+                    fileName = fileName.Substring(fileName.LastIndexOfAny(new[] { '\\', '/' }) + 1);
                 }
 
                 // Only the folder changes; the name still comes from the model. Folder "E:\out"

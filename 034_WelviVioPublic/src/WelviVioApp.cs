@@ -6,13 +6,14 @@ using WelviVio.Public.Encrypt;
 namespace WelviVio.Public
 {
     /// <summary>
-    /// The plug-in's main application: the licence check, then the ribbon of every part from
-    /// Data\Ribbon.xml, with its images in Res\.
+    /// The plug-in's main application: the user's working folder (Product.Init), the licence check,
+    /// then the ribbon of every part from Data\Ribbon.xml, with its images in Res\.
     /// </summary>
     public class WelviVioApp : IExternalApplication
     {
         public Result OnStartup(UIControlledApplication application)
         {
+            Product.Init();
             TrialLicenseChecker licenseChecker = new TrialLicenseChecker();
             if (!licenseChecker.GetLicense())
             {

@@ -220,7 +220,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void CmdDrawBoostLine_BoostLineDialogKeepsMillimetresAndGivesFeet()
+        public void CmdDrawBoostLine_WindowsRectangularLinesAreDrawnInThePickedBoxAndKeptInMillimetres()
         {
             string file = Path.Combine(Product.DataLocation, "HYMarkCheck.xml");
             byte[] saved = File.ReadAllBytes(file);
@@ -229,18 +229,25 @@ namespace WelviVio.Tests
                 FrmDrawBoostLine frm = new FrmDrawBoostLine();
                 Call(frm, "FrmDrawBoostLine_Load", frm, EventArgs.Empty);
                 Assert.Equal("3000", Field<TextBox>(frm, "txtXDis").Text);
-                Field<RadioButton>(frm, "rdoHAngle").Checked = true;
-                Field<RadioButton>(frm, "rdoArc").Checked = true;
+                Field<RadioButton>(frm, "rdoNAngle").Checked = true;
+                Field<RadioButton>(frm, "rdoLine").Checked = true;
                 Field<TextBox>(frm, "txtXSide").Text = "1000";
                 Call(frm, "btnDraw_Click", frm, EventArgs.Empty);
-
                 Assert.Equal(DialogResult.Yes, frm.DialogResult);
-                Assert.Equal(1000 / 304.8, frm.xSide, 9);
-                Assert.Equal(3000 / 304.8, frm.yDis, 9);
-                System.Collections.Generic.Dictionary<string, int> kept = new AuxiliaryLineOperate().GetBoostSetting();
-                Assert.Equal(1000, kept["xSide"]);
-                Assert.Equal(1, kept["beSelect"]);
-                Assert.Equal(1, kept["beStyle"]);
+                Assert.Equal(1000, new AuxiliaryLineOperate().GetBoostSetting()["xSide"]);
+
+                Document doc = Plan();
+                Selection.Picks.Clear();
+                Selection.Picks.Enqueue(new XYZ(0, 0, 0));
+                Selection.Picks.Enqueue(new XYZ(30, 20, 0));
+                string message = "";
+                Assert.Equal(Result.Succeeded, new CmdDrawBoostLine().Draw(new ExternalCommandData(TestHost.Open(doc)), frm, ref message));
+
+                // 1000 mm in from the box's left and right sides, lines every 3000 mm each way.
+                Line[] lines = doc.Elements.OfType<DetailLine>().Select(d => (Line)((LocationCurve)d.Location).Curve).ToArray();
+                Assert.Equal(new[] { 1000.0, 4000, 7000 }, lines.Where(l => l.Length == 20).Select(l => Math.Round(l.get_EndPoint(0).X * 304.8)));
+                Assert.Equal(new[] { 0.0, 3000, 6000 }, lines.Where(l => l.Length != 20).Select(l => Math.Round(l.get_EndPoint(0).Y * 304.8)));
+                Assert.Empty(doc.Elements.OfType<DetailArc>());
             }
             finally
             {
@@ -248,8 +255,22 @@ namespace WelviVio.Tests
             }
         }
 
+        private static Connector End(Element element, int index)
+        {
+            return element is MEPCurve curve ? curve.ConnectorManager.Lookup(index) : ((FamilyInstance)element).MEPModel.ConnectorManager.Lookup(index);
+        }
+
+        private static FamilyInstance AddFamilyInstance(Document doc, BuiltInCategory category, XYZ at, params XYZ[] directions)
+        {
+            FamilyInstance instance = new FamilyInstance { Category = doc.Settings.Categories.get_Item(category), Location = new LocationPoint(at) };
+            instance.MEPModel = new MEPModel(instance);
+            for (int i = 0; i < directions.Length; i++)
+                instance.MEPModel.ConnectorManager.Add(new Connector(instance, i, at, directions[i], Domain.DomainPiping));
+            return (FamilyInstance)doc.AddElement(instance);
+        }
+
         [Fact]
-        public void CmdDefinePipes_DefinePipesDialogShowsTheSavedLevelsTableAndGivesItsLargestDiameter()
+        public void CmdDefinePipes_PickedMainPipesBranchesTakeTheLevelsDiameterForTheSprinklersTheyFeed()
         {
             string file = Path.Combine(Product.DataLocation, "HYMarking.xml");
             byte[] saved = File.ReadAllBytes(file);
@@ -261,9 +282,42 @@ namespace WelviVio.Tests
                 Assert.Equal(new[] { 25, 32, 40, 50, 65, 80, 100 }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells["colDiameter"].Value)));
                 Assert.Equal(new[] { 1, 3, 4, 8, 12, 32, 64 }, grid.Rows.Cast<DataGridViewRow>().Select(r => Convert.ToInt32(r.Cells["colPtnum"].Value)));
                 Call(frm, "btnModify_Click", frm, EventArgs.Empty);
-
                 Assert.Equal(DialogResult.Yes, frm.DialogResult);
-                Assert.Equal(100, frm.maxDiameter);
+
+                // The main pipe feeds a tee: straight on a pipe with two sprinklers, to the side a
+                // pipe with one.
+                Document doc = Plan();
+                Pipe main = AddPipe(doc, new XYZ(0, 0, 0), new XYZ(10, 0, 0));
+                FamilyInstance tee = AddFamilyInstance(doc, BuiltInCategory.OST_PipeFitting, new XYZ(10, 0, 0), new XYZ(-1, 0, 0), new XYZ(0, 1, 0), new XYZ(1, 0, 0));
+                Pipe straight = AddPipe(doc, new XYZ(10, 0, 0), new XYZ(20, 0, 0));
+                Pipe side = AddPipe(doc, new XYZ(10, 0, 0), new XYZ(10, 10, 0));
+                FamilyInstance end = AddFamilyInstance(doc, BuiltInCategory.OST_PipeFitting, new XYZ(20, 0, 0), new XYZ(-1, 0, 0), new XYZ(0, 1, 0), new XYZ(0, -1, 0));
+                Connector[] joints = { End(main, 1), End(tee, 0), End(tee, 2), End(straight, 0), End(tee, 1), End(side, 0), End(straight, 1), End(end, 0),
+                    End(end, 1), End(AddFamilyInstance(doc, BuiltInCategory.OST_Sprinklers, new XYZ(20, 0, 0), new XYZ(0, -1, 0)), 0),
+                    End(end, 2), End(AddFamilyInstance(doc, BuiltInCategory.OST_Sprinklers, new XYZ(20, 0, 0), new XYZ(0, 1, 0)), 0),
+                    End(side, 1), End(AddFamilyInstance(doc, BuiltInCategory.OST_Sprinklers, new XYZ(10, 10, 0), new XYZ(0, -1, 0)), 0) };
+                foreach (Pipe pipe in new[] { main, straight, side })
+                    pipe.AddParameter("Diameter", StorageType.Double, 0.5, BuiltInParameter.RBS_PIPE_DIAMETER_PARAM);
+                using (Transaction t = new Transaction(doc, "connect"))
+                {
+                    t.Start();
+                    for (int i = 0; i < joints.Length; i += 2) joints[i].ConnectTo(joints[i + 1]);
+                    t.Commit();
+                }
+                Selection.Picks.Clear();
+                Selection.Picks.Enqueue(new Reference(main) { GlobalPoint = new XYZ(1, 0, 0) });
+                string message = "";
+                Result result;
+                using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    closer.Tick += (o, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == WelviVio.LIB.Resources.MessageBoxTitle).ToList()) box.Close(); };
+                    closer.Start();
+                    result = new CmdDefinePipes().ChangeDiameter(new ExternalCommandData(TestHost.Open(doc)), frm, ref message);
+                }
+
+                Assert.Equal(Result.Succeeded, result);
+                // Three sprinklers and two take the 3-sprinkler row's 32 mm, one the 25 mm row.
+                Assert.Equal(new[] { 32, 32, 25 }, new[] { main, straight, side }.Select(p => (int)Math.Round(p.get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM).AsDouble() * 304.8)));
             }
             finally
             {
@@ -325,7 +379,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void CmdMarkDuctTag_DuctTagDialogKeepsTheChosenContentAndStyle()
+        public void CmdMarkDuctTag_WindowsAutomaticLeaderTagsOfEachContentEveryDistanceAlongThePickedDuct()
         {
             byte[] saved = File.ReadAllBytes(TagSettingFile);
             try
@@ -341,16 +395,27 @@ namespace WelviVio.Tests
                 Field<CheckBox>(frm, "ckbFlow").Checked = true;
                 Field<TextBox>(frm, "txtDistance").Text = "2000";
                 Call(frm, "btnMark_Click", frm, EventArgs.Empty);
-
                 Assert.Equal(DialogResult.Yes, frm.DialogResult);
-                Assert.Equal("Auto", frm.markMode);
-                Assert.Equal("引线中", frm.markStyle);
-                Assert.Equal(new[] { "风管尺寸标注", "风管流量标注" }, frm.markContentList);
-                Assert.Equal(2000, frm.autoDistance);
                 HYTagOperate reread = new HYTagOperate();
                 Assert.Equal("auto", reread.GetNodeValue("DuctTag", "method"));
-                Assert.Equal("No", reread.GetNodeValue("DuctTag", "velocity"));
                 Assert.Equal("2000", reread.GetNodeValue("DuctTag", "distance"));
+
+                Document doc = Plan();
+                FamilySymbol sizeTag = AddTagType(doc, "风管尺寸标注");
+                FamilySymbol flowTag = AddTagType(doc, "风管流量标注");
+                Duct duct = (Duct)doc.AddElement(new Duct { Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(6000 / 304.8, 0, 0))), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_DuctCurves) });
+                Selection.Picks.Clear();
+                Selection.Picks.Enqueue(new[] { duct.Id });
+                string message = "";
+                Assert.Equal(Result.Succeeded, new CmdMarkDuctTag().Mark(new ExternalCommandData(TestHost.Open(doc)), frm, ref message));
+
+                // 6000 mm every 2000 mm: three stretches, each with the size tag 500 mm off the duct
+                // and the flow tag 500 mm further, all with leaders.
+                IndependentTag[] tags = doc.Elements.OfType<IndependentTag>().ToArray();
+                Assert.All(tags, t => Assert.True(t.HasLeader && t.TaggedLocalElementId == duct.Id));
+                Assert.Equal(new[] { 1000.0, 3000, 5000 }, tags.Where(t => t.GetTypeId() == sizeTag.Id).Select(t => Math.Round(t.TagHeadPosition.X * 304.8)));
+                Assert.All(tags.Where(t => t.GetTypeId() == flowTag.Id), t => Assert.Equal(1000, t.TagHeadPosition.Y * 304.8, 6));
+                Assert.Equal(6, tags.Length);
             }
             finally
             {

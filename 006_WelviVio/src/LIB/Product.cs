@@ -120,14 +120,14 @@ namespace WelviVio.LIB
         {
             get
             {
-                // Cached only once a non-empty value is read, so an empty INI entry is read again
-                // on each call.
+                // Read once and cached.
                 if (String.IsNullOrEmpty(workingLocation))
                 {
                     string configLocation = IniHelper.GetSetting("System", "WorkingLocation", ConfigFileName, "");
                     // Environment variables in the INI value are expanded, e.g. %APPDATA%\Work
-                    // becomes the full profile path.
-                    workingLocation = Environment.ExpandEnvironmentVariables(configLocation);
+                    // becomes the full profile path; a relative value is a folder of the install
+                    // folder.
+                    workingLocation = Path.Combine(InstallLocation, Environment.ExpandEnvironmentVariables(configLocation));
                 }
                 return workingLocation;
             }

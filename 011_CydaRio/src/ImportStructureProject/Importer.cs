@@ -63,7 +63,7 @@ namespace CydaRio.ImportStructureProject
             string OrignPath = this.m_Revit.Application.ActiveUIDocument.Document.PathName;
             if (OrignPath.CompareTo("") != 0)
             {
-                int OrignPathNum = OrignPath.LastIndexOf(@"\");
+                int OrignPathNum = OrignPath.LastIndexOfAny(new[] { '\\', '/' });
                 OrignPath = OrignPath.Substring(0, OrignPathNum);
             }
             //读取文件结构数据
