@@ -135,6 +135,32 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void DWGExportForm_ExportPacksTheDrawingBesideTheModelWhateverItsPathsSeparator()
+        {
+            Document doc = Model();
+            doc.PathName = Path.Combine(m_work, "大楼.rvt");
+            DWGExportForm form = new DWGExportForm(doc);
+            Assert.Equal(Path.Combine(m_work, "大楼.dat"), Field<TextBox>(form, "tbFilePath").Text);
+            using (Timer closer = new Timer { Interval = 100 })
+            {
+                closer.Tick += (o, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "鸿业提示").ToList()) box.Close(); };
+                closer.Start();
+                Call(form, "btnExport_Click", form, EventArgs.Empty);
+            }
+            Assert.Equal(new[] { Path.Combine(m_work, "大楼.dat") }, Directory.GetFiles(m_work));
+        }
+
+        [Fact]
+        public void ProductInit_TheStartMakesTheShippedWorkingFolderOfTheInstallTreeWithTheUsersFiles()
+        {
+            WorkingLocation = "";
+            Assert.True(Product.Init());
+            Assert.Equal(Path.Combine(Product.InstallLocation, "Work", "User"), Product.UserDataLocation);
+            Assert.True(File.Exists(Path.Combine(Product.UserDataLocation, "HYMEPDatasource.db")));
+            Assert.True(File.Exists(Path.Combine(Product.UserDataLocation, "HYShared Parameters.txt")));
+        }
+
+        [Fact]
         public void DWGExportForm_ListsPrintableViewsWithTheActiveOneTickedAndFindsTheTickedViewsAgain()
         {
             Document doc = Model();

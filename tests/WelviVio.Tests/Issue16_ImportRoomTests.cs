@@ -174,11 +174,13 @@ namespace WelviVio.Tests
         public void ImportFromXMLFileCommand_NamesNoFileAndFailsLeavingTheModel()
         {
             Document doc = WallPlan(out Wall oldWall);
+            doc.PathName = "/models/tower.rvt";
 
             Result result = TestHost.Run(new ImportFromXMLFileCommand(), doc, out string message);
 
+            // The model's folder is taken from its path; then the empty name fails to be read.
             Assert.Equal(Result.Failed, result);
-            Assert.NotEqual("", message);
+            Assert.StartsWith("StartIndex", message);
             Assert.NotNull(doc.GetElement(oldWall.Id));
         }
 
