@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 using ComboBox = System.Windows.Forms.ComboBox;
@@ -240,8 +241,8 @@ namespace WelviVio.Tests
             FamilySymbol ductFitting = AddSymbol(BuiltInCategory.OST_DuctFitting, "矩形弯头");
             FamilySymbol pipeFitting = AddSymbol(BuiltInCategory.OST_PipeFitting, "弯头");
             Lay(new CmdLayDuctAccessory(), accessory, new ILayForm(doc), new XYZ(1, 0, 0), new XYZ(2, 0, 0));
-            Lay(new CmdLayDuctFitting(), ductFitting, new ILayForm(doc), new XYZ(3, 0, 0));
-            Lay(new CmdLayPipeFitting(), pipeFitting, new ILayForm(doc), new XYZ(4, 0, 0));
+            Lay(new CmdLayDuctFitting(), ductFitting, new ILayForm(doc) { ductFittingFlag = 1 }, new XYZ(3, 0, 0));
+            Lay(new CmdLayPipeFitting(), pipeFitting, new ILayForm(doc) { pipeFittingFlag = 1 }, new XYZ(4, 0, 0));
 
             Assert.Equal(2, Placed(accessory).Count);
             AssertAt(3, 0, 0, At(Placed(ductFitting).Single()));
@@ -459,6 +460,51 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void PlaneWindow_ANewNamedPlaneAtItsHeightHostsTheFixturesTurnedByTheirAngle()
+        {
+            FamilySymbol symbol = AddSymbol(BuiltInCategory.OST_PlumbingFixtures, "洗脸盆");
+            SelectPlaneForm form = new SelectPlaneForm(0, "2.5", doc);
+            Handle(form, "SelectPlaneForm_Load");
+            Field<RadioButton>(form, "rdoCustom").Checked = true;
+            Field<TextBox>(form, "hytbPlaneName").Text = "台面";
+            Field<TextBox>(form, "hytbPlaneOffset").Text = "0.9144";
+            Handle(form, "btnOk_Click");
+
+            ILayForm layForm = new ILayForm(doc) { planeParam = form.planeParam, plumbingFixturesPara = new PlumbingFixturesParam { Angle = 90 } };
+            Lay(new CmdLayPlumbingFixtures(), symbol, layForm, new XYZ(1, 2, 0), new XYZ(4, 5, 0));
+
+            // On the plane 3 ft above the level at 10 ft, a quarter turn each.
+            ReferencePlane plane = doc.Elements.OfType<ReferencePlane>().Single();
+            Assert.Equal("台面", plane.Name);
+            Assert.All(Placed(symbol), f => Assert.Equal(plane.Id, f.HostId));
+            Assert.All(Placed(symbol), f => Assert.Equal(Math.PI / 2, ((LocationPoint)f.Location).Rotation, 6));
+            AssertAt(4, 5, 13, At(Placed(symbol)[1]));
+        }
+
+        [Fact]
+        public void FittingWindowsConnect_JoinsThePickedDuctsOrPipesWithTheChosenFitting()
+        {
+            FamilySymbol ductTee = AddSymbol(BuiltInCategory.OST_DuctFitting, "矩形三通");
+            FamilySymbol pipeElbow = AddSymbol(BuiltInCategory.OST_PipeFitting, "弯头");
+            Duct[] ducts = { AddCurve(new Duct(), 0, 0, 10, 0), AddCurve(new Duct(), 10, 0, 20, 0), AddCurve(new Duct(), 10, 0, 10, 10) };
+            Pipe[] pipes = { AddCurve(new Pipe(), 0, 20, 10, 20), AddCurve(new Pipe(), 10, 20, 10, 30) };
+            Lay(new CmdLayDuctFitting(), ductTee, new ILayForm(doc) { ductFittingFlag = 0 }, (object)ducts.Select(d => d.Id).ToArray());
+            Lay(new CmdLayPipeFitting(), pipeElbow, new ILayForm(doc) { pipeFittingFlag = 0 }, (object)pipes.Select(p => p.Id).ToArray());
+
+            Assert.Single(Placed(ductTee));
+            Assert.All(ducts, d => Assert.Contains(d.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
+            Assert.Single(Placed(pipeElbow));
+            Assert.All(pipes, p => Assert.Contains(p.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
+        }
+
+        private T AddCurve<T>(T curve, double x1, double y1, double x2, double y2) where T : MEPCurve
+        {
+            curve.Location = new LocationCurve(Line.CreateBound(new XYZ(x1, y1, 0), new XYZ(x2, y2, 0)));
+            curve.LevelId = level.Id;
+            return (T)doc.AddElement(curve);
+        }
+
+        [Fact]
         public void RadiatorWindow_OkLoadsTheFirstTypeOfTheLibrarysRadiatorForPlacingByPoint()
         {
             using (new SettingsKept())
@@ -589,6 +635,14 @@ namespace WelviVio.Tests
                 Assert.Equal(2.7, form.airTerminalPara.OffSet);
                 Assert.Equal(300, form.airTerminalPara.Flow);
                 Assert.Equal("全部|侧送风口|400x200", new UserSetting().GetValue("laysetting", "airterminal"));
+
+                // The command places it with the window's values, where its family has them.
+                foreach (string name in new[] { "风口风量", "风口风速", "局部阻力" }) form.fs.Family.AddParameter(name, StorageType.Double, 0.0);
+                Lay(new CmdLayAirTerminal(), form.fs, new ILayForm(doc) { airTerminalPara = form.airTerminalPara, layTerminalType = form.layType }, new XYZ(1, 2, 0));
+                FamilyInstance placed = Placed(form.fs).Single();
+                Assert.Equal(300, UnitUtils.ConvertFromInternalUnits(placed.get_Parameter("风口风量").AsDouble(), DisplayUnitType.DUT_CUBIC_METERS_PER_HOUR), 6);
+                Assert.Equal(form.airTerminalPara.Speed, UnitUtils.ConvertFromInternalUnits(placed.get_Parameter("风口风速").AsDouble(), DisplayUnitType.DUT_METERS_PER_SECOND), 6);
+                Assert.Equal(form.airTerminalPara.Drop, UnitUtils.ConvertFromInternalUnits(placed.get_Parameter("局部阻力").AsDouble(), DisplayUnitType.DUT_PASCALS), 6);
             }
         }
 
