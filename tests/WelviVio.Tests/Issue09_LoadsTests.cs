@@ -136,6 +136,16 @@ namespace WelviVio.Tests
             // The east wall has the meeting room behind it, the north wall the corridor.
             Assert.Equal(new[] { "ExteriorWall", "InteriorWall", "InteriorWall", "ExteriorWall", "Floor", "Roof" },
                 xml.SelectNodes("/hcXML/Surface").Cast<XmlElement>().Select(s => s.GetAttribute("surfaceType")).OrderBy(s => s == "Floor" ? 1 : s == "Roof" ? 2 : 0).ToArray());
+
+            // An office above, on 2F, with a south wall of its own: its south surface lies on that wall, not on 1F's below.
+            Level level2 = doc.Elements.OfType<Level>().Single(l => l.Name == "2F");
+            Wall south2 = AddWall(doc, doc.Elements.OfType<WallType>().First(), level2, level2, new XYZ(0, 0, 10), new XYZ(20, 0, 10));
+            AddSpace(doc, level2, "Office 201", 200, 100, new XYZ(0, 0, 10), new XYZ(20, 0, 10), new XYZ(20, 10, 10), new XYZ(0, 10, 10));
+            dataManager = new HcDataManager(doc);
+            dataManager.SetSpaceFilter(NameAndAreaFilter(doc, "201", StringFilterType.eInclude, 3));
+            Assert.True(dataManager.Export(file));
+            xml.Load(file);
+            Assert.Equal(new[] { south2.Id.ToString() }, xml.SelectNodes("/hcXML/Surface[@azimuth='0' and @surfaceType!='Floor' and @surfaceType!='Roof']").Cast<XmlElement>().Select(s => s.GetAttribute("hostIdRef")).ToArray());
         }
 
         [Fact]

@@ -45,14 +45,14 @@ namespace WelviVio.HCLoad.Export
         }
 
         /// <summary>
-        /// The face is parallel to the wall's line, within half the wall's width of it, and lies
-        /// along the wall just past its first corner (along its lower edge, anticlockwise seen from
-        /// above).
+        /// The wall stands on the space's level, the face is parallel to the wall's line, within half
+        /// the wall's width of it, and lies along the wall just past its first corner (along its
+        /// lower edge, anticlockwise seen from above).
         /// </summary>
         private bool IsOnWall(Wall wall)
         {
             Line line = (wall?.Location as LocationCurve)?.Curve as Line;
-            if (line == null) return false;
+            if (line == null || wall.LevelId != m_space.LevelId) return false;
             XYZ start = line.get_EndPoint(0), end = line.get_EndPoint(1);
             XYZ direction = new XYZ(end.X - start.X, end.Y - start.Y, 0).Normalize();
             if (Math.Abs(direction.DotProduct(m_face.Normal)) > dTolerance) return false;
