@@ -1289,14 +1289,13 @@ namespace WelviVio.HVAC
                 }
                 Document doc = pipes[0].Document;
                 IList<Pipe> orderdPipes = new List<Pipe>();
-                // This call reorders xyzs in place. The pipes below are still read from the
-                // caller's order, while the points are taken from the reordered list.
+                // This call reorders xyzs in place, as it orders the pipes: the branch first.
                 orderdPipes = OrderPipePosition(pipes, ref xyzs);//跟三通放置方式无关
                 // Each pipe is paired with its insertion point so that connector choices use the
                 // picked points and not just the pipe ends.
-                Revit.HYPiping<Pipe> hyPipeOne = new Revit.HYPiping<Pipe>(pipes[0], xyzs[2]);//接头处交点
-                Revit.HYPiping<Pipe> hyPipeTwo = new Revit.HYPiping<Pipe>(pipes[1], xyzs[0]);
-                Revit.HYPiping<Pipe> hyPipeTree = new Revit.HYPiping<Pipe>(pipes[2], xyzs[1]);
+                Revit.HYPiping<Pipe> hyPipeOne = new Revit.HYPiping<Pipe>(orderdPipes[0], xyzs[2]);//接头处交点
+                Revit.HYPiping<Pipe> hyPipeTwo = new Revit.HYPiping<Pipe>(orderdPipes[1], xyzs[0]);
+                Revit.HYPiping<Pipe> hyPipeTree = new Revit.HYPiping<Pipe>(orderdPipes[2], xyzs[1]);
                 Revit.HYPiping<Pipe> hyPipeOther = null;
 
                 // The chosen symbol is set as the tee for each pipe before the subtransaction
@@ -1315,15 +1314,15 @@ namespace WelviVio.HVAC
                 {
                     // The same pipe in the second and third places is split at the intersection,
                     // and the piece after the cut becomes the other main side.
-                    if (pipes[1].UniqueId == pipes[2].UniqueId)
+                    if (orderdPipes[1].UniqueId == orderdPipes[2].UniqueId)
                     {
                         IList<Pipe> pipesSplit = new List<Pipe>();
                         pipesSplit = hyPipeTwo.Separate(intersectPoint);//intersectPoint
                         hyPipeOther = new Revit.HYPiping<Pipe>(pipesSplit[1], xyzs[2]);
                     }
-                    else if (hyPipeTwo.IsPipingOnLine(pipes[2]))
+                    else if (hyPipeTwo.IsPipingOnLine(orderdPipes[2]))
                     {
-                        hyPipeOther = new Revit.HYPiping<Pipe>(pipes[2], xyzs[2]);
+                        hyPipeOther = new Revit.HYPiping<Pipe>(orderdPipes[2], xyzs[2]);
                     }
 
                     if (null != hyPipeOther)

@@ -426,13 +426,21 @@ namespace WelviVio.Tests
             FamilySymbol pipeElbow = AddSymbol(BuiltInCategory.OST_PipeFitting, "弯头");
             Duct[] ducts = { AddCurve(new Duct(), 0, 0, 10, 0), AddCurve(new Duct(), 10, 0, 20, 0), AddCurve(new Duct(), 10, 0, 10, 10) };
             Pipe[] pipes = { AddCurve(new Pipe(), 0, 20, 10, 20), AddCurve(new Pipe(), 10, 20, 10, 30) };
+            // The tee's pipes picked main first: the branch is found among them.
+            Pipe[] teePipes = { AddCurve(new Pipe(), 20, 20, 30, 20), AddCurve(new Pipe(), 30, 20, 40, 20), AddCurve(new Pipe(), 30, 20, 30, 30) };
             Lay(new CmdLayDuctFitting(), ductTee, new ILayForm(doc) { ductFittingFlag = 0 }, (object)ducts.Select(d => d.Id).ToArray());
-            Lay(new CmdLayPipeFitting(), pipeElbow, new ILayForm(doc) { pipeFittingFlag = 0 }, (object)pipes.Select(p => p.Id).ToArray());
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                // A failed join's 连接失败 box is closed, as the user would.
+                closer.Tick += (o, e) => { foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Text == "鸿业提示").ToList()) box.Close(); };
+                closer.Start();
+                Lay(new CmdLayPipeFitting(), pipeElbow, new ILayForm(doc) { pipeFittingFlag = 0 }, pipes.Select(p => p.Id).ToArray(), teePipes.Select(p => p.Id).ToArray());
+            }
 
             Assert.Single(Placed(ductTee));
             Assert.All(ducts, d => Assert.Contains(d.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
-            Assert.Single(Placed(pipeElbow));
-            Assert.All(pipes, p => Assert.Contains(p.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
+            Assert.Equal(2, Placed(pipeElbow).Count);
+            Assert.All(pipes.Concat(teePipes), p => Assert.Contains(p.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
         }
 
         private T AddCurve<T>(T curve, double x1, double y1, double x2, double y2) where T : MEPCurve
