@@ -18,7 +18,7 @@ namespace WelviVio.Tests
 
         /// <summary>
         /// The host's model: a plan view of level 1F (at 0), a 200 mm wall type, a floor type, a
-        /// 3.5 mm text type and an arrowhead.
+        /// 3.5 mm text type, a linear dimension type and an arrowhead.
         /// </summary>
         private static Document Plan()
         {
@@ -138,7 +138,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void RampCreater_MakesTheRampAsTwoHalvesEachSlopedByItsShapePointsAndKeepingItsWidths_WhichTheEditMatches()
+        public void RampCreater_MakesTheRampAsTwoHalvesEachSlopedByItsShapePointsAndKeepingItsWidths_WhichOpenedFromItsFileTheEditMatchesAndTheExpandedViewDraws()
         {
             Document doc = Plan();
             FloorType floorType = doc.Elements.OfType<FloorType>().Single();
@@ -168,12 +168,23 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { 0.0, 0.0, top, top }, halves[0].SlabShapeEditor.Vertices.Select(v => System.Math.Round(v.Position.Z, 6)).OrderBy(z => z));
             // The widths (mm) are kept on each half, for the ramp to be edited later.
             Assert.All(halves, half => Assert.Equal(new[] { 1500.0 }, ReadWidths(half)));
-            // What the edit and the expanded view match first: the two halves, by their sides, as the ramp made.
+
+            // Saved and opened again, as the edit and the expanded view find it in the host: first they match the
+            // two halves, by their sides, as the ramp made.
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Issue12_Ramp.model.xml");
+            ModelFile.Save(doc, file);
+            doc = ModelFile.Load(file);
+            data = new ExternalCommandData(TestHost.Open(doc));
+            halves = doc.Elements.OfType<Floor>().ToArray();
             List<CydaRio.Ramp.SegmentData> found = new List<CydaRio.Ramp.SegmentData>();
             string error = "";
             Assert.True(new CydaRio.Ramp.RampAnalyser(data).AnalyserRamp(halves[0], halves[1], ref found, ref error));
             CydaRio.Ramp.SegmentData matched = Assert.Single(found);
             Assert.Equal(new[] { 0.0, 1000.0, 1500.0, 1500.0 }, new[] { matched.StartElevation, matched.EndElevation, matched.LeftWidth, matched.RightWidth }.Select(v => System.Math.Round(v, 3)));
+            // The expanded view of both halves at the picked point, then Esc: its sloped line rises 1000 mm over the 20 ft.
+            CydaRio.Ramp.DrawExpandedViewForm._hWndRevit = new HYTools.WindowHandle(HostWindow.Handle);
+            Run(new CydaRio.Ramp.CmdDrawRampExpandedView(), doc, halves.Select(h => h.Id).ToArray(), new XYZ(100, 50, 0));
+            Assert.Contains(doc.Elements.OfType<DetailCurve>(), c => ((LocationCurve)c.Location).Curve.get_EndPoint(1).IsAlmostEqualTo(new XYZ(120, 50 + 1000 / 304.8, 0), 1e-6));
         }
 
         private static List<double> ReadWidths(Floor ramp)
@@ -187,7 +198,7 @@ namespace WelviVio.Tests
         public void DrawingKit_ExpandedViewUnfoldsTheRampAtThePickedPointWithItsSlopeAndDimensions()
         {
             Document doc = Plan();
-            DimensionType dimensionType = (DimensionType)doc.AddElement(new DimensionType { Name = "线性尺寸标注样式" });
+            DimensionType dimensionType = doc.Elements.OfType<DimensionType>().Single();
             TextNoteType textType = doc.Elements.OfType<TextNoteType>().Single();
             // Two segments of 20 ft and 10 ft: up 1000 mm, then level.
             List<CydaRio.Ramp.SegmentData> segments = new List<CydaRio.Ramp.SegmentData>

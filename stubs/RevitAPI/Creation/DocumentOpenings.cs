@@ -29,15 +29,18 @@ namespace Autodesk.Revit.Creation
             });
         }
 
+        /// <summary>A floor of the type on the level, with its height offset from the level (0).</summary>
         public Floor NewFloor(CurveArray profile, FloorType floorType, Level level, bool structural)
         {
-            return Doc.Add(new Floor
+            Floor floor = new Floor
             {
                 TypeId = floorType.Id,
                 LevelId = level.Id,
                 Profile = profile,
                 Category = Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Floors)
-            });
+            };
+            floor.AddParameter("Height Offset From Level", StorageType.Double, 0.0, BuiltInParameter.FLOOR_HEIGHTABOVELEVEL_PARAM).Definition.ParameterType = ParameterType.Length;
+            return Doc.Add(floor);
         }
 
         /// <summary>An instance of the type at the point, on the host (none for a null host; in a straight wall, facing as the wall does), with the instance parameters every one has (Mark, Comments) and its elevation above its level.</summary>

@@ -8,7 +8,7 @@ namespace Autodesk.Revit.DB
 {
     public partial class Element
     {
-        private Dictionary<Guid, Entity> m_entities;
+        internal Dictionary<Guid, Entity> m_entities;
 
         public void SetEntity(Entity entity)
         {

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>Stand-in only: the boundary the floor was created with.</summary>
-        internal CurveArray Profile { get; set; }
+        public CurveArray Profile { get; set; }
 
         private List<XYZ> Corners(bool top)
         {

@@ -3,9 +3,12 @@
 // Type, Level, Host (ids), Point (x,y,z), Rotation, Curve (two points for a line, three for an arc
 // through its middle point), and any other settable property of the class (an element by its id, a
 // set of elements by their ids joined by '+', each given on an earlier line; a space's or room's
-// Boundary: its corners, x,y,z;x,y,z;...); child <P> elements are parameters: Name, BuiltIn (a
-// BuiltInParameter), Type (a StorageType), Value and ParameterType (what the value means, e.g.
-// Length: shown in the document's length units); child <C> elements are MEP connectors (a family
+// Boundary and a floor's Profile: its corners, x,y,z;x,y,z;...; a floor's ShapePoints: the points
+// drawn on its shape); child <P> elements are parameters: Name, BuiltIn (a BuiltInParameter), Type
+// (a StorageType), Value and ParameterType (what the value means, e.g. Length: shown in the
+// document's length units); child <E> elements are extensible storage entities: Schema (its GUID),
+// Name (the schema's) and child <F> array fields of numbers: Name, UnitType and Value (in feet for
+// a length, joined by ';'); child <C> elements are MEP connectors (a family
 // instance's make its MEP model, of the kind its category has; a family's are in the family's
 // coordinates, for its instances): Id, Domain, Origin, BasisZ (where it faces), any other settable
 // property of the connector, and Connected (the connectors it is joined to, each element
@@ -17,6 +20,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Linq;
+using Autodesk.Revit.DB.ExtensibleStorage;
 
 namespace Autodesk.Revit.DB
 {
@@ -64,6 +68,16 @@ namespace Autodesk.Revit.DB
                     Parameter added = e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, Convert((string)p.Attribute("Value"), st), bip);
                     if (p.Attribute("ParameterType") != null)
                         added.Definition.ParameterType = (ParameterType)Enum.Parse(typeof(ParameterType), (string)p.Attribute("ParameterType"));
+                }
+                foreach (XElement entityLine in line.Elements("E"))
+                {
+                    SchemaBuilder builder = new SchemaBuilder(new Guid((string)entityLine.Attribute("Schema"))).SetSchemaName((string)entityLine.Attribute("Name"));
+                    foreach (XElement f in entityLine.Elements("F"))
+                        builder.AddArrayField((string)f.Attribute("Name"), typeof(double)).SetUnitType((UnitType)Enum.Parse(typeof(UnitType), (string)f.Attribute("UnitType")));
+                    Entity entity = new Entity(builder.Finish());
+                    foreach (XElement f in entityLine.Elements("F"))
+                        entity.m_values[(string)f.Attribute("Name")] = ((string)f.Attribute("Value")).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToList();
+                    e.SetEntity(entity);
                 }
                 // Added last: what the file gives is the element's state, not a change to the model.
                 loaded[line] = doc.AddElement(e, (int?)line.Attribute("Id") ?? 0);
@@ -130,6 +144,13 @@ namespace Autodesk.Revit.DB
         {
             if (type == typeof(XYZ)) return ParsePoint(text);
             if (type == typeof(IList<XYZ>)) return text.Split(';').Select(ParsePoint).ToList();
+            if (type == typeof(CurveArray))
+            {
+                XYZ[] corners = text.Split(';').Select(ParsePoint).ToArray();
+                CurveArray profile = new CurveArray();
+                for (int i = 0; i < corners.Length; i++) profile.Append(Autodesk.Revit.DB.Line.CreateBound(corners[i], corners[(i + 1) % corners.Length]));
+                return profile;
+            }
             if (type.IsEnum) return Enum.Parse(type, text);
             if (typeof(Element).IsAssignableFrom(type)) return doc.GetElement(new ElementId(int.Parse(text)));
             if (type == typeof(ElementId)) return new ElementId(int.Parse(text));
@@ -152,6 +173,7 @@ namespace Autodesk.Revit.DB
         {
             if (value is XYZ p) return Format(p);
             if (value is IList<XYZ> points) return string.Join(";", points.Select(Format));
+            if (value is CurveArray profile) return string.Join(";", profile.Cast<Curve>().Select(c => Format(c.get_EndPoint(0))));
             if (value is Element e) return e.Id.IntegerValue.ToString();
             if (value is ElementId id) return id.IntegerValue.ToString();
             if (value is double d) return d.ToString("R", CultureInfo.InvariantCulture);
@@ -201,6 +223,10 @@ namespace Autodesk.Revit.DB
                 if (value != null) px.Add(new XAttribute("Value", value));
                 x.Add(px);
             }
+            foreach (Entity entity in e.m_entities?.Values ?? Enumerable.Empty<Entity>())
+                x.Add(new XElement("E", new XAttribute("Schema", entity.Schema.GUID), new XAttribute("Name", entity.Schema.SchemaName), entity.m_values.Select(f => new XElement("F",
+                    new XAttribute("Name", f.Key), new XAttribute("UnitType", entity.Schema.GetField(f.Key).UnitType),
+                    new XAttribute("Value", string.Join(";", ((List<double>)f.Value).Select(v => v.ToString("R", CultureInfo.InvariantCulture))))))));
             if (e is MEPSystem system)
             {
                 if (system.BaseEquipment != null) x.Add(new XAttribute("BaseEquipment", system.BaseEquipment.Id.IntegerValue));

@@ -7,7 +7,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 {
     public class Entity
     {
-        private readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
 
         public Entity() { }
         public Entity(Schema schema) { Schema = schema; }
