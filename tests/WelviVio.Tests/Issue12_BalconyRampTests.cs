@@ -187,6 +187,40 @@ namespace WelviVio.Tests
             Assert.Contains(doc.Elements.OfType<DetailCurve>(), c => ((LocationCurve)c.Location).Curve.get_EndPoint(1).IsAlmostEqualTo(new XYZ(120, 50 + 1000 / 304.8, 0), 1e-6));
         }
 
+        [Fact]
+        public void RampCreater_ARampThatTurnsIsMadeAsTwoHalvesThatOnlyShareAnEdge_AndOneOverAnotherIsRefused()
+        {
+            Document doc = Plan();
+            FloorType floorType = doc.Elements.OfType<FloorType>().Single();
+            ExternalCommandData data = new ExternalCommandData(TestHost.Open(doc));
+            // 20 ft along X, then 10 ft along Y: the two halves' boxes overlap at the turn, their outlines don't.
+            List<CydaRio.Ramp.SegmentData> segments = new List<CydaRio.Ramp.SegmentData>
+            {
+                new CydaRio.Ramp.SegmentData(new XYZ(0, 0, 0), new XYZ(20, 0, 0), 0, 0, 1000, 1500, 1500),
+                new CydaRio.Ramp.SegmentData(new XYZ(20, 0, 0), new XYZ(20, 10, 0), 0, 1000, 1500, 1500, 1500)
+            };
+            List<bool> created = new List<bool>();
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                // The refusal's "插入点已有其他坡道存在！" box is closed, as the user would.
+                closer.Tick += (o, e) => { foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) box.Close(); };
+                closer.Start();
+                for (int i = 0; i < 2; i++)
+                {
+                    using (Transaction transaction = new Transaction(doc, "ramp"))
+                    {
+                        // As the command does: what a refused ramp made is rolled back.
+                        transaction.Start();
+                        created.Add(new CydaRio.Ramp.RampCreater(data).CreateFloorBySegementDataList(segments, floorType));
+                        if (created.Last()) transaction.Commit(); else transaction.RollBack();
+                    }
+                }
+            }
+
+            Assert.Equal(new[] { true, false }, created);
+            Assert.Equal(2, doc.Elements.OfType<Floor>().Count());
+        }
+
         private static List<double> ReadWidths(Floor ramp)
         {
             List<double> widths = new List<double>();
