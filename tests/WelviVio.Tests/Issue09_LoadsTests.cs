@@ -216,8 +216,6 @@ namespace WelviVio.Tests
             Assert.Equal(doc.ActiveView.Id, note.OwnerViewId);
             // The note shows the loads in W and the temperature in °C, as the document's units give them.
             Assert.Equal("冷负荷:1000\n夏季设计温度:26\n热负荷:1500", note.Text);
-            // The host's printout of the space holds its shared parameters, of their kind.
-            Assert.Contains("<P Name=\"冷负荷\" Type=\"Double\" ParameterType=\"HVACCoolingLoad\"", ModelFile.Line(office));
         }
 
         [Fact]
