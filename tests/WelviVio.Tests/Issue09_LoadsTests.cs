@@ -169,7 +169,7 @@ namespace WelviVio.Tests
         }
 
         /// <summary>The project file zlib-compressed, as the load program saves it (.hclx).</summary>
-        private static string HclxFile()
+        internal static string HclxFile()
         {
             byte[] xml = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Issue09_LoadProject.xml"));
             string file = Path.Combine(Path.GetTempPath(), "issue09_project.hclx");

@@ -1,11 +1,9 @@
 // Stand-in for the CAD program's API: a level's type, and its elevation as the parameter the
-// program gives every level (a length, kept once asked for).
+// program gives every level (a length: setting it moves the level).
 namespace Autodesk.Revit.DB
 {
     public partial class Level
     {
-        private Parameter m_elevation;
-
         public LevelType LevelType
         {
             get { return Document?.GetElement(TypeId) as LevelType; }
@@ -16,12 +14,14 @@ namespace Autodesk.Revit.DB
         {
             Parameter p = base.get_Parameter(parameterId);
             if (p != null || parameterId != BuiltInParameter.LEVEL_ELEV) return p;
-            if (m_elevation == null)
-            {
-                m_elevation = new Parameter(this, parameterId, ParameterType.Length, Elevation);
-                m_elevation.IsReadOnly = false;
-            }
-            return m_elevation;
+            p = new Parameter(this, parameterId, ParameterType.Length, Elevation);
+            p.IsReadOnly = false;
+            return p;
+        }
+
+        internal override void ParameterChanged(Parameter parameter)
+        {
+            if ((parameter.Definition as InternalDefinition)?.BuiltInParameter == BuiltInParameter.LEVEL_ELEV) Elevation = parameter.AsDouble();
         }
     }
 }

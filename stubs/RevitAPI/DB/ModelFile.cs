@@ -227,11 +227,9 @@ namespace Autodesk.Revit.DB
                 x.Add(new XElement("E", new XAttribute("Schema", entity.Schema.GUID), new XAttribute("Name", entity.Schema.SchemaName), entity.m_values.Select(f => new XElement("F",
                     new XAttribute("Name", f.Key), new XAttribute("UnitType", entity.Schema.GetField(f.Key).UnitType),
                     new XAttribute("Value", string.Join(";", ((List<double>)f.Value).Select(v => v.ToString("R", CultureInfo.InvariantCulture))))))));
-            if (e is MEPSystem system)
-            {
-                if (system.BaseEquipment != null) x.Add(new XAttribute("BaseEquipment", system.BaseEquipment.Id.IntegerValue));
-                if (!system.Elements.IsEmpty) x.Add(new XAttribute("Elements", string.Join("+", system.Elements.Cast<Element>().Select(m => m.Id.IntegerValue))));
-            }
+            // A system's panel is a settable property, written above; its members are not.
+            if (e is MEPSystem system && !system.Elements.IsEmpty)
+                x.Add(new XAttribute("Elements", string.Join("+", system.Elements.Cast<Element>().Select(m => m.Id.IntegerValue))));
             foreach (Connector c in (e as Family)?.Connectors ?? Connectors(e)?.Connectors.Cast<Connector>() ?? Enumerable.Empty<Connector>())
             {
                 XElement cx = new XElement("C", new XAttribute("Id", c.Id));
