@@ -30,6 +30,9 @@ namespace Autodesk.Revit.Creation
             Group group = new Group();
             foreach (ElementId id in elementIds) group.GetMemberIds().Add(id);
             group.TypeId = Doc.Add(new GroupType { Name = "Group " + (Doc.Elements.OfType<GroupType>().Count() + 1) }).Id;
+            // A group of detail elements (each owned by a view) is a detail group.
+            if (elementIds.Count > 0 && elementIds.All(id => Doc.GetElement(id).OwnerViewId != ElementId.InvalidElementId))
+                group.Category = Doc.Settings.Categories.get_Item(BuiltInCategory.OST_IOSDetailGroups);
             Doc.Add(group);
             foreach (ElementId id in elementIds) Doc.GetElement(id).GroupId = group.Id;
             return group;

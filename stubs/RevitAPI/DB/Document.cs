@@ -91,8 +91,8 @@ namespace Autodesk.Revit.DB
             {
                 m_elements.Remove(id.IntegerValue);
                 deleted.Add(id);
-                // What stands on the deleted element goes with it, as in the program.
-                foreach (Element dependent in m_elements.Values.Where(x => x.TypeId == id || (x is FamilyInstance fi && fi.HostId == id) || (x is IndependentTag tag && tag.TaggedLocalElementId == id)).ToList())
+                // What stands on the deleted element goes with it, as in the program, and a group's members with the group.
+                foreach (Element dependent in m_elements.Values.Where(x => x.TypeId == id || x.GroupId == id || (x is FamilyInstance fi && fi.HostId == id) || (x is IndependentTag tag && tag.TaggedLocalElementId == id)).ToList())
                     deleted.AddRange(Delete(dependent.Id));
             }
             IsModified = true;

@@ -146,6 +146,7 @@ namespace Autodesk.Revit.DB
             Element copy = Snapshot();
             copy.Id = ElementId.InvalidElementId;
             copy.Document = null;
+            copy.GroupId = ElementId.InvalidElementId;
             foreach (Parameter p in copy.m_builtIn.Values.Concat(copy.m_named.Values)) p.Element = copy;
             copy.AfterDuplicate();
             return copy;

@@ -181,7 +181,12 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<ElementId> m_members = new List<ElementId>();
         public IList<ElementId> GetMemberIds() { return m_members; }
-        public ICollection<ElementId> UngroupMembers() { Document?.Delete(Id); return m_members; }
+        public ICollection<ElementId> UngroupMembers()
+        {
+            foreach (ElementId id in m_members) Document.GetElement(id).GroupId = ElementId.InvalidElementId;
+            Document.Delete(Id);
+            return m_members;
+        }
     }
 
     public class CeilingAndFloor : HostObject { }

@@ -1,6 +1,7 @@
 // Stand-in for the CAD program's API: connectors and MEP curves. A curve's end connectors stand
-// at its location curve's ends and point outwards; a family's connectors, on an instance of it, and
-// an instance's from the model file stand in the instance's coordinates and follow it.
+// at its location curve's ends, point outwards and have its size; a family's connectors, on an
+// instance of it, and an instance's from the model file stand in the instance's coordinates and
+// follow it.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,9 +54,11 @@ namespace Autodesk.Revit.DB
         public Domain Domain { get; }
         public ConnectorType ConnectorType { get; set; } = ConnectorType.End;
         public ConnectorProfileType Shape { get; set; } = ConnectorProfileType.Round;
-        public double Radius { get; set; }
-        public double Width { get; set; }
-        public double Height { get; set; }
+        // A curve's end connector has the curve's size.
+        private double m_radius, m_width, m_height;
+        public double Radius { get { return Curve != null ? Curve.Diameter / 2 : m_radius; } set { m_radius = value; } }
+        public double Width { get { return Curve != null ? Curve.Width : m_width; } set { m_width = value; } }
+        public double Height { get { return Curve != null ? Curve.Height : m_height; } set { m_height = value; } }
         public double Flow { get; set; }
         public string Description { get; set; } = "";
         public FlowDirectionType Direction { get; set; }

@@ -91,6 +91,7 @@ namespace Autodesk.Revit.DB
         }
 
         private static readonly string[] ConnectorCore = { "Id", "Domain", "Origin", "BasisZ", "Connected" };
+        private static readonly string[] CurveSize = { "Radius", "Width", "Height" };
 
         private static void LoadConnector(Element e, XElement line, Document doc)
         {
@@ -235,14 +236,14 @@ namespace Autodesk.Revit.DB
             foreach (Connector c in (e as Family)?.Connectors ?? Connectors(e)?.Connectors.Cast<Connector>() ?? Enumerable.Empty<Connector>())
             {
                 XElement cx = new XElement("C", new XAttribute("Id", c.Id));
-                // A curve's end connectors stand at its ends, facing out: the curve says where.
+                // A curve's end connectors stand at its ends, facing out, of its size: the curve says where and how large.
                 if (c.Curve == null)
                     cx.Add(new XAttribute("Domain", c.Domain), new XAttribute("Origin", Format(c.Origin)), new XAttribute("BasisZ", Format(c.CoordinateSystem.BasisZ)));
                 Connector plain = new Connector(null, 0, null, null, Domain.Undefined);
                 foreach (PropertyInfo prop in typeof(Connector).GetProperties().Where(p => p.GetSetMethod() != null && !ConnectorCore.Contains(p.Name)).OrderBy(p => p.Name))
                 {
                     object value = prop.GetValue(c);
-                    if (Equals(value, prop.GetValue(plain))) continue;
+                    if (Equals(value, prop.GetValue(plain)) || c.Curve != null && CurveSize.Contains(prop.Name)) continue;
                     cx.Add(new XAttribute(prop.Name, value is Element element ? element.Id.IntegerValue.ToString()
                         : value is double d ? d.ToString("R", CultureInfo.InvariantCulture) : value.ToString()));
                 }

@@ -1,4 +1,4 @@
-// Stand-in for the CAD program's API: ducts, their types and systems.
+// Stand-in for the CAD program's API: ducts, their types (with their connection type) and systems.
 using Autodesk.Revit.DB;
 
 namespace Autodesk.Revit.DB.Mechanical
@@ -11,7 +11,14 @@ namespace Autodesk.Revit.DB.Mechanical
         public DuctType DuctType { get { return Document?.GetElement(TypeId) as DuctType; } set { ChangeTypeId(value.Id); } }
     }
 
-    public class DuctType : MEPCurveType { }
+    public class DuctType : MEPCurveType
+    {
+        /// <summary>A duct type has its connection type (0, the first kind, until set).</summary>
+        public DuctType()
+        {
+            AddParameter("Connection Type", StorageType.Integer, 0, BuiltInParameter.RBS_DUCT_CONNECTION_TYPE);
+        }
+    }
 
     public partial class MechanicalSystemType : MEPSystemType { }
 }
