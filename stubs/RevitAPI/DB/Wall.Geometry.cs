@@ -1,6 +1,6 @@
 // Stand-in for the CAD program's API: a straight wall's box, from its location line, width, level,
-// base offset and unconnected height; its geometry is a solid with its two side faces and their
-// lower and upper edges.
+// base offset and unconnected height; its geometry is a solid with its two side faces (an arc wall's:
+// cylinders about its centre) and their lower and upper edges.
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB
@@ -49,8 +49,16 @@ namespace Autodesk.Revit.DB
             List<XYZ[]> sides = Sides();
             if (sides == null) return base.get_Geometry(options);
             Solid solid = new Solid();
-            solid.Faces.Append(new PlanarFace(Orientation, sides[0]));
-            solid.Faces.Append(new PlanarFace(Orientation.Negate(), sides[1]));
+            Arc arc = ((LocationCurve)Location).Curve as Arc;
+            if (arc != null)
+                foreach (double side in new[] { 0.5, -0.5 })
+                    solid.Faces.Append(new CylindricalFace(Arc.Create(new XYZ(arc.Center.X, arc.Center.Y, sides[0][0].Z), arc.Radius + Width * side,
+                        arc.get_EndParameter(0), arc.get_EndParameter(1), arc.XDirection, arc.YDirection), sides[0][3].Z - sides[0][0].Z));
+            else
+            {
+                solid.Faces.Append(new PlanarFace(Orientation, sides[0]));
+                solid.Faces.Append(new PlanarFace(Orientation.Negate(), sides[1]));
+            }
             foreach (XYZ[] side in sides)
             {
                 solid.Edges.Append(new Edge(Line.get_Bound(side[0], side[1])));
