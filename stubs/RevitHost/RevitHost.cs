@@ -113,18 +113,31 @@ public static class RevitHost
     }
 
     /// <summary>
-    /// The program goes on while a window of the plug-in is open: it handles the windows' messages,
+    /// The program goes on while a window of the plug-in is shown: it handles the windows' messages,
     /// raises Idling when they are done and runs the external events that they raised.
     /// </summary>
     private static void KeepRunning(UIApplication application)
     {
-        while (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Visible))
+        HashSet<System.Windows.Forms.Form> owned = new HashSet<System.Windows.Forms.Form>();
+        while (AnyShown(owned))
         {
             System.Windows.Forms.Application.DoEvents();
             application.RaiseIdling();
             ExternalEvent.RunPending(application);
             Thread.Sleep(20);
         }
+    }
+
+    /// <summary>
+    /// In the program a window closes with its owner. Mono instead takes the owner away and keeps
+    /// the owned window Visible, moved off the screen: a window seen owned that has lost its owner
+    /// is no longer shown.
+    /// </summary>
+    private static bool AnyShown(HashSet<System.Windows.Forms.Form> owned)
+    {
+        List<System.Windows.Forms.Form> open = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList();
+        owned.UnionWith(open.Where(f => f.Owner != null));
+        return open.Any(f => f.Visible && (f.Owner != null || !owned.Contains(f)));
     }
 
     /// <summary>
