@@ -108,7 +108,7 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void EquipmentCoilCentredLayout_CentresTheGroupInsideTheEdgeDistances()
+        public void EquipmentCoilCentredLayout_CentresTheGroupInThePickedBox()
         {
             // The library's fan coil, loaded as the coil window's OK loads the chosen row (Mono can't build that window).
             WelviVio.DataModel.HVACDataReader reader = new WelviVio.DataModel.HVACDataReader(doc);
@@ -122,14 +122,37 @@ namespace WelviVio.Tests
             };
             Lay(new CmdLayEquipmentCoil(), symbol, layForm, new XYZ(0, 0, 0), new XYZ(27, 5, 0));
 
-            // 25 ft between the edge distances holds three columns 10 ft apart, centred on x = 13.5;
-            // 5 ft holds one row, in the middle.
+            // By spacing the edge distances are not taken off: 27 ft holds three columns 10 ft apart,
+            // centred on x = 13.5; 5 ft holds one row, in the middle.
             List<XYZ> points = Placed(symbol).Select(At).ToList();
             Assert.Equal(3, points.Count);
             AssertAt(3.5, 2.5, 10, points[0]);
             AssertAt(13.5, 2.5, 10, points[1]);
             AssertAt(23.5, 2.5, 10, points[2]);
             Assert.Empty(doc.Elements.OfType<IndependentTag>());
+        }
+
+        [Fact]
+        public void AirTerminalCentredWindowBySpacing_OkAndTheCommandFillTheBoxItsMarginsFollowingTheSpacing()
+        {
+            using (new SettingsKept())
+            {
+                LayAirTerminalMidForm form = new LayAirTerminalMidForm(new UserSetting(), "风口");
+                Handle(form, "LayAirTerminalAreaForm_Load");
+                Field<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tpDistance");
+                Handle(form, "btnOk_Click");
+                FamilySymbol symbol = AddSymbol(BuiltInCategory.OST_DuctTerminal, "方形散流器");
+                ILayForm layForm = new ILayForm(doc) { layTerminalType = 4, layMidParas = form.layMidParameter, airTerminalPara = new AirTerminalParam() };
+                Lay(new CmdLayAirTerminal(), symbol, layForm, new XYZ(0, 0, 0), new XYZ(24, 16, 0));
+
+                // The shipped 3000 mm spacing: three columns about x = 12 and two rows about y = 8 in 24 x 16 ft
+                // (the count's 1500 mm edge distances would leave room for two by one).
+                double spacing = 3000 / 304.8;
+                List<XYZ> points = Placed(symbol).Select(At).ToList();
+                Assert.Equal(6, points.Count);
+                AssertAt(12 - spacing, 8 - spacing / 2, 10, points[0]);
+                AssertAt(12 + spacing, 8 + spacing / 2, 10, points[5]);
+            }
         }
 
         [Fact]
@@ -441,6 +464,29 @@ namespace WelviVio.Tests
             Assert.All(ducts, d => Assert.Contains(d.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
             Assert.Equal(2, Placed(pipeElbow).Count);
             Assert.All(pipes.Concat(teePipes), p => Assert.Contains(p.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
+        }
+
+        [Fact]
+        public void PipeFittingWindowConnect_AWrongPickShowsConnectFailedAndThePickingGoesOn()
+        {
+            using (new SettingsKept())
+            {
+                LayPipeFittingForms form = new LayPipeFittingForms(new WelviVio.DataModel.HVACDataReader(doc).GetFamilyAllInfoTree("管件"), doc, "管件");
+                Handle(form, "btnConnect_Click");
+                Pipe[] pipes = { AddCurve(new Pipe(), 0, 0, 10, 0), AddCurve(new Pipe(), 10, 0, 10, 10) };
+                int boxes = 0;
+                using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    closer.Tick += (o, e) => { foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Text == "鸿业提示").ToList()) { boxes++; box.Close(); } };
+                    closer.Start();
+                    // One pipe picked first: no elbow can be made of it.
+                    Lay(new CmdLayPipeFitting(), form.fs, new ILayForm(doc) { pipeFittingFlag = 0 }, new[] { pipes[0].Id }, pipes.Select(p => p.Id).ToArray());
+                }
+
+                Assert.Equal(1, boxes);
+                Assert.Single(Placed(form.fs));
+                Assert.All(pipes, p => Assert.Contains(p.ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected));
+            }
         }
 
         private T AddCurve<T>(T curve, double x1, double y1, double x2, double y2) where T : MEPCurve
