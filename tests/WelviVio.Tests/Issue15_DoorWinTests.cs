@@ -197,6 +197,8 @@ namespace WelviVio.Tests
                 Assert.Equal("6.5mm 编号", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "轴线样式"));
                 Assert.Equal("单扇平开门", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "门样式"));
                 Assert.Equal("线性尺寸", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "直线标注"));
+                Assert.Equal("门标记", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "门标注"));
+                Assert.Equal("窗标记", global::Assist.FileUtil.GetDataFromConfigFile(config, "全局配置", "窗标注"));
             }
             finally
             {

@@ -56,6 +56,15 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void FamilyManager_TreeListsEachLibraryOnce()
+        {
+            DlgMain dlg = DlgMain.GetInstance(TestHost.Open(Project()));
+            System.Windows.Forms.TreeView tree = dlg.Controls.OfType<System.Windows.Forms.TreeView>().Single();
+            // Several subjects share a library file (the architecture library serves seven).
+            Assert.Equal(new[] { "建筑", "暖通", "电气", "给排水", "系统" }, tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Select(n => n.Text));
+        }
+
+        [Fact]
         public void FamilySymbol_TypeOnlyInTheLibraryIsCopiedFromTheFirstTypeAndGivenItsValues()
         {
             Document doc = Project();

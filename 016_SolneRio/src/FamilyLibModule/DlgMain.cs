@@ -70,17 +70,19 @@ namespace SolneRio.FamilyLibModule
         }
 
         /// <summary>
-        /// 各专业的本地族库：专业为根节点，其下为分类树；没有族库文件的专业不列出
+        /// 各专业的本地族库：专业为根节点，其下为分类树；没有族库文件的专业不列出，几个专业同用的库只列一次
         /// </summary>
         private void LoadLibraries()
         {
+            List<string> names = new List<string>();
             foreach (SubjectType type in Enum.GetValues(typeof(SubjectType)))
             {
                 FamilyLibDatabase db = FamilyLibDatabase.GetSqliteDB(type, m_uiApp.Application.VersionNumber);
-                if (db == null)
+                if (db == null || names.Contains(db.Name))
                 {
                     continue;
                 }
+                names.Add(db.Name);
                 foreach (DbSubject subject in db.SubjectTable.AllSubject())
                 {
                     TreeNode node = new TreeNode(subject.Name) { Tag = subject };
