@@ -533,13 +533,14 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void CmdWireDim_TagsThePickedWireWithItsSpecificationAndAnArrowedLeader()
+        public void CmdWireDim_TagsThePickedWireWithItsSpecificationAndAnArrowedLeader_ReplacingItsOldTag()
         {
             Document doc = ElectricModel();
             Element wire = doc.GetElement(new ElementId(10));
 
-            // Picked by its id alone: at the middle of its curve, (5, 0, 0).
-            Result result = TestHost.Run(new CmdWireDim(), doc, out string message, wire.Id, new XYZ(7, 3, 0));
+            // Picked by its id alone: at the middle of its curve, (5, 0, 0); tagged twice, the second
+            // tag and leader replace the first.
+            Result result = TestHost.Run(new CmdWireDim(), doc, out string message, wire.Id, new XYZ(4, 3, 0), wire.Id, new XYZ(7, 3, 0));
 
             Assert.Equal(Result.Succeeded, result);
             Assert.Equal("3×4", wire.get_Parameter("规格").AsString());

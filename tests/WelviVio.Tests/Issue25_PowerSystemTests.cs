@@ -54,10 +54,6 @@ namespace WelviVio.Tests
         private static FamilyInstance Panel(Document doc)
         {
             FamilyInstance panel = Device(doc, BuiltInCategory.OST_ElectricalEquipment, "配电箱", 0);
-            panel.AddParameter("RBS_ELEC_PANEL_NAME", StorageType.String, "", BuiltInParameter.RBS_ELEC_PANEL_NAME);
-            panel.AddParameter("RBS_ELEC_CIRCUIT_NAMING", StorageType.Integer, 0, BuiltInParameter.RBS_ELEC_CIRCUIT_NAMING);
-            panel.AddParameter("RBS_ELEC_CIRCUIT_PREFIX", StorageType.String, "", BuiltInParameter.RBS_ELEC_CIRCUIT_PREFIX);
-            panel.AddParameter("RBS_ELEC_CIRCUIT_PREFIX_SEPARATOR", StorageType.String, "", BuiltInParameter.RBS_ELEC_CIRCUIT_PREFIX_SEPARATOR);
             DistributionSysType system = (DistributionSysType)doc.AddElement(new DistributionSysType { Name = "220/380" });
             panel.AddParameter("RBS_FAMILY_CONTENT_DISTRIBUTION_SYSTEM", StorageType.ElementId, system.Id, BuiltInParameter.RBS_FAMILY_CONTENT_DISTRIBUTION_SYSTEM);
             return panel;

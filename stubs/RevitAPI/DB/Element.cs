@@ -38,10 +38,13 @@ namespace Autodesk.Revit.DB
 
         public ElementId GetTypeId() { return TypeId; }
 
+        /// <summary>A tag is of its tag family's category (a wire tagged by a circuit tag's type is a circuit tag).</summary>
         public void ChangeTypeId(ElementId typeId)
         {
             Document?.CheckModifiable();
             TypeId = typeId;
+            Element type = Document?.GetElement(typeId);
+            if (this is IndependentTag && type?.Category != null) Category = type.Category;
         }
 
         public ParameterSet Parameters
