@@ -76,7 +76,8 @@ namespace WelviVio.Tests
             Assert.Equal(22.97, doc.Elements.OfType<Level>().Single(l => l.Name == "3F").Elevation, 2);
         }
 
-        /// <summary>The import's update in one run; in the next (a new application) the annotation puts back the office's note taken away.</summary>
+        /// <summary>The import's update in one run; in the next (a new application, on the model as saved: its loads are
+        /// shared parameters, issue 51.1) the annotation puts back the office's note taken away.</summary>
         [Fact]
         public void HcLoadAnnotate_InTheRunAfterTheImport_NotesTheSpaces()
         {
@@ -94,6 +95,10 @@ namespace WelviVio.Tests
                 doc.Delete(new ElementId(office.get_Parameter(SpaceSharedParameters.AnnotateParamName).AsInteger()));
                 t.Commit();
             }
+            string saved = Path.GetTempFileName();
+            ModelFile.Save(doc, saved);
+            doc = ModelFile.Load(saved);
+            office = (Space)doc.GetElement(new ElementId(70));
 
             using (ImportForm annotate = new ImportForm(TestHost.Open(doc), true))
             {

@@ -1,5 +1,5 @@
 // Stand-in for the CAD program's API: the shared parameters that the document binds to an
-// element's category stand on the element, given to it when first asked for.
+// element's category stand on the element, given to it when first asked for (or by a model file).
 using System;
 using System.Linq;
 
@@ -14,8 +14,13 @@ namespace Autodesk.Revit.DB
             ExternalDefinition definition = Document.ParameterBindings.Definitions.OfType<ExternalDefinition>().FirstOrDefault(d =>
                 match(d) && Document.ParameterBindings.get_Item(d) is ElementBinding b && b.Categories.Cast<Category>().Any(c => c.Id == Category.Id));
             if (definition == null) return null;
-            StorageType type = definition.ParameterType == ParameterType.Integer || definition.ParameterType == ParameterType.YesNo ? StorageType.Integer
-                : definition.ParameterType == ParameterType.Text ? StorageType.String : StorageType.Double;
+            return AddSharedParameter(definition, definition.ParameterType == ParameterType.Integer || definition.ParameterType == ParameterType.YesNo ? StorageType.Integer
+                : definition.ParameterType == ParameterType.Text ? StorageType.String : StorageType.Double);
+        }
+
+        /// <summary>Gives the element a shared parameter of the definition (as bound, or as a model file gives it).</summary>
+        internal Parameter AddSharedParameter(ExternalDefinition definition, StorageType type)
+        {
             Parameter p = new Parameter(this, definition, type);
             m_named[definition.Name] = p;
             return p;

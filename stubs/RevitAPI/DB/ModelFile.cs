@@ -4,14 +4,14 @@
 // through its middle point), and any other settable property of the class (an element by its id, a
 // set of elements by their ids joined by '+', each given on an earlier line; a space's or room's
 // Boundary and a floor's Profile: its corners, x,y,z;x,y,z;...; a floor's ShapePoints: the points
-// drawn on its shape); child <P> elements are parameters: Name, BuiltIn (a BuiltInParameter), Type
-// (a StorageType), Value and ParameterType (what the value means, e.g. Length: shown in the
-// document's length units); child <E> elements are extensible storage entities: Schema (its GUID),
-// Name (the schema's) and child <F> array fields of numbers: Name, UnitType and Value (in feet for
-// a length, joined by ';'); child <C> elements are MEP connectors (a family
-// instance's make its MEP model, of the kind its category has; a family's are in the family's
-// coordinates, for its instances): Id, Domain, Origin, BasisZ (where it faces), any other settable
-// property of the connector, and Connected (the connectors it is joined to, each element
+// drawn on its shape); child <P> elements are parameters: Name, BuiltIn (a BuiltInParameter), Guid
+// (a shared parameter's), Type (a StorageType), Value and ParameterType (what the value means, e.g.
+// Length: shown in the document's length units); child <E> elements are extensible storage
+// entities: Schema (its GUID), Name (the schema's) and child <F> array fields of numbers: Name,
+// UnitType and Value (in feet for a length, joined by ';'); child <C> elements are MEP connectors
+// (a family instance's make its MEP model, of the kind its category has; a family's are in the
+// family's coordinates, for its instances): Id, Domain, Origin, BasisZ (where it faces), any other
+// settable property of the connector, and Connected (the connectors it is joined to, each element
 // id:connector id, joined by '+').
 using System;
 using System.Collections.Generic;
@@ -65,7 +65,10 @@ namespace Autodesk.Revit.DB
                     StorageType st = (StorageType)Enum.Parse(typeof(StorageType), (string)p.Attribute("Type"));
                     BuiltInParameter bip = p.Attribute("BuiltIn") != null
                         ? (BuiltInParameter)Enum.Parse(typeof(BuiltInParameter), (string)p.Attribute("BuiltIn")) : BuiltInParameter.INVALID;
-                    Parameter added = e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, Convert((string)p.Attribute("Value"), st), bip);
+                    object value = Convert((string)p.Attribute("Value"), st);
+                    Parameter added = p.Attribute("Guid") == null ? e.AddParameter((string)p.Attribute("Name") ?? bip.ToString(), st, value, bip)
+                        : e.AddSharedParameter(new ExternalDefinition((string)p.Attribute("Name"), Parameter.TypeOf(st), new Guid((string)p.Attribute("Guid")), null, true), st);
+                    added.Init(value);
                     if (p.Attribute("ParameterType") != null)
                         added.Definition.ParameterType = (ParameterType)Enum.Parse(typeof(ParameterType), (string)p.Attribute("ParameterType"));
                 }
@@ -216,6 +219,7 @@ namespace Autodesk.Revit.DB
                 BuiltInParameter bip = (p.Definition as InternalDefinition)?.BuiltInParameter ?? BuiltInParameter.INVALID;
                 XElement px = new XElement("P", new XAttribute("Name", p.Definition.Name));
                 if (bip != BuiltInParameter.INVALID) px.Add(new XAttribute("BuiltIn", bip.ToString()));
+                if (p.IsShared) px.Add(new XAttribute("Guid", p.GUID));
                 px.Add(new XAttribute("Type", p.StorageType.ToString()));
                 if (p.Definition.ParameterType != Parameter.TypeOf(p.StorageType)) px.Add(new XAttribute("ParameterType", p.Definition.ParameterType.ToString()));
                 string value = p.StorageType == StorageType.Double ? p.AsDouble().ToString("R", CultureInfo.InvariantCulture)
