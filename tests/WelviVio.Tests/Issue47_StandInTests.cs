@@ -197,7 +197,8 @@ namespace WelviVio.Tests
                 t.Commit();
             }
 
-            double z = 3000 / 304.8;
+            double z = 10 + 3000 / 304.8; // the level is at 10 ft: the bottom elevation is an elevation, the offset the height above the level
+            Assert.Equal(3000 / 304.8, top.LevelOffset, 6);
             Curve run = ((LocationCurve)top.Location).Curve;
             Assert.True(run.get_EndPoint(0).IsAlmostEqualTo(new XYZ(0, 0, z)) && run.get_EndPoint(1).IsAlmostEqualTo(new XYZ(0, 20, z)));
             Curve[] drops = doc.Elements.OfType<CableTray>().Where(c => c != top).Select(c => ((LocationCurve)c.Location).Curve).ToArray();

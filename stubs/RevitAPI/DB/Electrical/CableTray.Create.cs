@@ -3,7 +3,7 @@ namespace Autodesk.Revit.DB.Electrical
 {
     public partial class CableTray
     {
-        /// <summary>A cable tray of the type from start to end on the level, with its width and height, its offset (and bottom elevation) its start's height above the level.</summary>
+        /// <summary>A cable tray of the type from start to end on the level, with its width and height, its offset its start's height above the level, its bottom elevation its start's Z.</summary>
         public static CableTray Create(Document document, ElementId cableTrayType, XYZ startPoint, XYZ endPoint, ElementId levelId)
         {
             CableTray cableTray = new CableTray
@@ -18,7 +18,7 @@ namespace Autodesk.Revit.DB.Electrical
             cableTray.AddParameter("Height", StorageType.Double, 0.0, BuiltInParameter.RBS_CABLETRAY_HEIGHT_PARAM);
             Level level = document.GetElement(levelId) as Level;
             cableTray.LevelOffset = startPoint.Z - (level == null ? 0 : level.Elevation);
-            cableTray.AddParameter("Bottom Elevation", StorageType.Double, cableTray.LevelOffset, BuiltInParameter.RBS_CABLETRAY_RISER_BOTTOM_ELEVATION_PARAM);
+            cableTray.AddParameter("Bottom Elevation", StorageType.Double, startPoint.Z, BuiltInParameter.RBS_CABLETRAY_RISER_BOTTOM_ELEVATION_PARAM);
             return cableTray;
         }
     }
