@@ -109,11 +109,15 @@ namespace WelviVio.Tests
         public void CmdCableTrayDim_TaggingATrayAgainReplacesItsTagAndLeader()
         {
             Document doc = Model("Issue23_Electric.model.xml");
+            Type cmd = typeof(CmdEquipmentDim).Assembly.GetType("CalriFen.Dimension.CmdCableTrayDim");
+            TestHost.Run((IExternalCommand)Activator.CreateInstance(cmd), doc, out string message, new Reference(doc.GetElement(new ElementId(9))) { GlobalPoint = new XYZ(5, 0, 0) }, new XYZ(8, 3, 0));
+            // The next run, on the model as the first left it (its tag family, loaded then, with what it draws).
+            string file = Path.GetTempFileName();
+            ModelFile.Save(doc, file);
+            doc = ModelFile.Load(file);
             Element tray = doc.GetElement(new ElementId(9));
-            Reference pick = new Reference(tray) { GlobalPoint = new XYZ(5, 0, 0) };
-            IExternalCommand cmd = (IExternalCommand)Activator.CreateInstance(typeof(CmdEquipmentDim).Assembly.GetType("CalriFen.Dimension.CmdCableTrayDim"));
 
-            Result result = TestHost.Run(cmd, doc, out string message, pick, new XYZ(8, 3, 0), pick, new XYZ(12, 3, 0));
+            Result result = TestHost.Run((IExternalCommand)Activator.CreateInstance(cmd), doc, out message, new Reference(tray) { GlobalPoint = new XYZ(5, 0, 0) }, new XYZ(12, 3, 0));
 
             Assert.Equal(Result.Succeeded, result);
             IndependentTag tag = doc.Elements.OfType<IndependentTag>().Single();

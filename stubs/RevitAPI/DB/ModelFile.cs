@@ -12,7 +12,8 @@
 // instance's make its MEP model, of the kind its category has; a family's are in the family's
 // coordinates, for its instances): Id, Domain, Origin, BasisZ (where it faces), any other settable
 // property of the connector, and Connected (the connectors it is joined to, each element
-// id:connector id, joined by '+').
+// id:connector id, joined by '+'); a family's child <Element> lines are what it draws (its lines,
+// as its family file holds them, each a line of its own: Class and Curve in the family's coordinates).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -30,8 +31,16 @@ namespace Autodesk.Revit.DB
 
         public static Document Load(string fileName)
         {
-            XElement root = XElement.Load(fileName);
-            Document doc = new Document { PathName = fileName, Title = Path.GetFileNameWithoutExtension(fileName) };
+            Document doc = Load(XElement.Load(fileName));
+            doc.PathName = fileName;
+            doc.Title = Path.GetFileNameWithoutExtension(fileName);
+            return doc;
+        }
+
+        /// <summary>The elements of a model, or of a family's drawing (its line's child lines).</summary>
+        private static Document Load(XElement root)
+        {
+            Document doc = new Document();
             Dictionary<XElement, Element> loaded = new Dictionary<XElement, Element>();
             foreach (XElement line in root.Elements("Element"))
             {
@@ -45,6 +54,7 @@ namespace Autodesk.Revit.DB
                 if (line.Attribute("Type") != null) e.TypeId = new ElementId((int)line.Attribute("Type"));
                 if (line.Attribute("Level") != null) e.LevelId = new ElementId((int)line.Attribute("Level"));
                 if (line.Attribute("Host") != null && e is FamilyInstance fi) fi.HostId = new ElementId((int)line.Attribute("Host"));
+                if (e is Family family) family.Drawing.AddRange(Load(line).Elements.OfType<CurveElement>());
                 if (line.Attribute("Point") != null)
                     e.Location = new LocationPoint(ParsePoint((string)line.Attribute("Point")), (double?)line.Attribute("Rotation") ?? 0);
                 if (line.Attribute("Curve") != null)
@@ -248,6 +258,7 @@ namespace Autodesk.Revit.DB
                 if (c.IsConnected) cx.Add(new XAttribute("Connected", string.Join("+", c.m_refs.Select(r => r.Owner.Id.IntegerValue + ":" + r.Id))));
                 if (cx.Attributes().Count() > 1) x.Add(cx);
             }
+            foreach (Element drawn in (e as Family)?.Drawing ?? Enumerable.Empty<Element>()) x.Add(XElement.Parse(Line(drawn)));
             return x.ToString(SaveOptions.DisableFormatting);
         }
 
