@@ -4,17 +4,8 @@
 // through its middle point), and any other settable property of the class (an element by its id, a
 // set of elements by their ids joined by '+', each given on an earlier line; a space's or room's
 // Boundary and a floor's Profile: its corners, x,y,z;x,y,z;...; a floor's ShapePoints: the points
-// drawn on its shape); child <P> elements are parameters: Name, BuiltIn (a BuiltInParameter), Guid
-// (a shared parameter's), Type (a StorageType), Value and ParameterType (what the value means, e.g.
-// Length: shown in the document's length units); child <E> elements are extensible storage
-// entities: Schema (its GUID), Name (the schema's) and child <F> array fields of numbers: Name,
-// UnitType and Value (in feet for a length, joined by ';'); child <C> elements are MEP connectors
-// (a family instance's make its MEP model, of the kind its category has; a family's are in the
-// family's coordinates, for its instances): Id, Domain, Origin, BasisZ (where it faces), any other
-// settable property of the connector, and Connected (the connectors it is joined to, each element
-// id:connector id, joined by '+').
-// drawn on its shape); child <P> elements are parameters: Name, BuiltIn (a BuiltInParameter), Type
-// (a StorageType), Value and ParameterType (what the value means, e.g. Length: shown in the
+// drawn on its shape); child <P> elements are parameters: Name, BuiltIn (a BuiltInParameter), Guid (a shared
+// parameter's), Type (a StorageType), Value and ParameterType (what the value means, e.g. Length: shown in the
 // document's length units); child <E> elements are extensible storage entities: Schema (its GUID),
 // Name (the schema's) and child <F> array fields of numbers: Name, UnitType and Value (in feet for
 // a length, joined by ';'); child <C> elements are MEP connectors (a family
