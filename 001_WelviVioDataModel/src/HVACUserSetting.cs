@@ -449,10 +449,9 @@ namespace WelviVio.DataModel
             lmPara.Count = int.Parse(XMLOperating.GetNodeText(xmlDoc, "pipelayline", "count"));
             lmPara.Ratio = double.Parse(XMLOperating.GetNodeText(xmlDoc, "pipelayline", "ratio"));
             lmPara.Distance = double.Parse(XMLOperating.GetNodeText(xmlDoc, "pipelayline", "distance"));
-            // The stored text is parsed as an int before widening to double, so a value such as
-            // "1.5" written by WriteLaySprinklersLine from a fractional DistanceSide will not
-            // parse back here.
-            lmPara.DistanceSide = (double)int.Parse(XMLOperating.GetNodeText(xmlDoc, "pipelayline", "sidedistance"));
+            // The stored text is parsed as a double, so a value such as "1.5" written by
+            // WriteLaySprinklersLine from a fractional DistanceSide parses back here.
+            lmPara.DistanceSide = double.Parse(XMLOperating.GetNodeText(xmlDoc, "pipelayline", "sidedistance"));
             lmPara.LimitFlag = int.Parse(XMLOperating.GetNodeText(xmlDoc, "pipelayline", "limit"));
             return lmPara;
         }
@@ -465,8 +464,8 @@ namespace WelviVio.DataModel
             XMLOperating.EditNodeText(xmlPath, "pipelayline", "count", lmPara.Count.ToString());
             XMLOperating.EditNodeText(xmlPath, "pipelayline", "ratio", lmPara.Ratio.ToString());
             XMLOperating.EditNodeText(xmlPath, "pipelayline", "distance", lmPara.Distance.ToString());
-            // DistanceSide is a double, so a fractional value is saved as such, but
-            // GetLaySprinklersLine reads it back through int.Parse.
+            // DistanceSide is a double, so a fractional value is saved as such, and
+            // GetLaySprinklersLine reads it back through double.Parse.
             XMLOperating.EditNodeText(xmlPath, "pipelayline", "sidedistance", lmPara.DistanceSide.ToString());
             XMLOperating.EditNodeText(xmlPath, "pipelayline", "limit", lmPara.LimitFlag.ToString());
         }
