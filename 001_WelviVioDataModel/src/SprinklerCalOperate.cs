@@ -189,8 +189,7 @@ namespace WelviVio.DataModel
 
 		/// <summary>
 		/// Index 0 collects pipes with no downstream sprinklers. Index 1 collects every pipe
-		/// visited, whether or not Set succeeded. Pipes with 0 sprinklers still get sized, often to
-		/// 0.
+		/// visited, whether or not Set succeeded. Pipes with 0 sprinklers are not resized.
 		/// </summary>
 		public IList<Element>[] ChangeDiameter(ElementNode eNode, List<BIM.Fire_PtDn> listPtNum, int maxDiameter)
 		{
@@ -211,6 +210,8 @@ namespace WelviVio.DataModel
 					if (sNum < 1)
 					{
 						listReturnError[0].Add(pInfo.ENode.Element);
+						listReturnError[1].Add(pInfo.ENode.Element);
+						continue;
 					}
 					int diaFeet =GetPDiameterBySprinklers(sNum, listPtNum, maxDiameter);
 					Parameter pa = p.get_Parameter(BuiltInParameter.RBS_PIPE_DIAMETER_PARAM);
