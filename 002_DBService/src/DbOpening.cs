@@ -155,8 +155,6 @@ namespace DBService
                 // is cast back here.
                 OpeningType openingType = (OpeningType)Convert.ToInt32(dt.Rows[0]["OpeningType"]);
                 DbOpening dbOpening = new DbOpening(projectId, dbEdgeLoop, racId, modelId, openingType);
-                DbEdgeLoop del = DbEdgeLoop.GetFromDB(edgeLoopId, db);
-                dbOpening.EdgeLoop.AddLoop(del);
                 dbOpening.mId = id;
                 dbOpening.mDatabase = db;
                 return dbOpening;
@@ -173,7 +171,7 @@ namespace DBService
             {
                 List<DbOpening> ls = new List<DbOpening>();
                 //搜索语句
-                string cmd = string.Format(@"SELECT ProjectId,RacId, ModelId,EdgeLoopId,OpeningType FROM tbopening WHERE ProjectId={0}",  project.Id);
+                string cmd = string.Format(@"SELECT Id,ProjectId,RacId, ModelId,EdgeLoopId,OpeningType FROM tbopening WHERE ProjectId={0}",  project.Id);
                 DataTable dt = project.Database.ExecQuery(cmd);
                 // A null result gives null, while a project with no openings gives an empty list.
                 if (dt == null)
@@ -188,6 +186,8 @@ namespace DBService
                     DbEdgeLoop dbEdgeLoop = DbEdgeLoop.GetFromDB(edgeLoopId, project.Database);
                     OpeningType openingType = (OpeningType)Convert.ToInt32(dt.Rows[i]["OpeningType"]);
                     DbOpening dbOpening = new DbOpening(projectId, dbEdgeLoop, racId, modelId, openingType);
+                    dbOpening.mId = Convert.ToInt32(dt.Rows[i]["Id"]);
+                    dbOpening.mDatabase = project.Database;
                     ls.Add(dbOpening);
                 }
                 return ls;
