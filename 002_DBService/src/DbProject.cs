@@ -283,7 +283,7 @@ namespace DBService
             {
                 string sqlQuery = string.Format("SELECT Name,Infomation, RacPath,RstPath,RmePath FROM tbproject WHERE Id={0}", id);
                 DataTable table = db.ExecQuery(sqlQuery);
-                if (table == null)
+                if (table == null || table.Rows.Count <= 0)
                 {
                     return null;
                 }
