@@ -251,6 +251,11 @@ namespace DBService
                 sqlStr = string.Format("INSERT INTO tbUSER (Name,Password,Email,Status) VALUES ('{0}','{1}','{2}',{3})", EscapeSql(name), EscapeSql(password), EscapeSql(email), 1);
                 db.ExecuteCommand(sqlStr);
                 mDatabase = db;
+                var idTable = ((SqlServerDb)db).ExecQuery("select max(Id) from tbUSER where Name=@p0", name);
+                if (idTable != null && idTable.Rows.Count > 0 && idTable.Rows[0][0] != DBNull.Value)
+                {
+                    mId = Convert.ToInt32(idTable.Rows[0][0]);
+                }
             }
             catch (Exception ex)
             {
