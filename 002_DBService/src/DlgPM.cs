@@ -212,6 +212,7 @@ namespace DBService
                 string userName = XmlUtils.GetDataFromConfigFile(fileName, "AutoUser", "value");
                 DbUser dbuser = DbUser.GetUser(userName, SqlServerDb.Default);
                 if (dbuser == null) return;
+                if (dbuser.Stsaus == UserStatus.NoCheck) return;
                 string pwd = XmlUtils.GetDataFromConfigFile(fileName, "AutoPwd", "value");
                 if (!dbuser.Password.Equals(DbUser.ToMd5(pwd))) return;
                 currentUser = dbuser;
