@@ -99,6 +99,7 @@ namespace DBService
             {
                 SqlCommand myCommand = new SqlCommand("set names utf8", conn);
                 myCommand.CommandText = sql;
+                myCommand.Transaction = (SqlTransaction)tr;
                 myCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -155,7 +156,7 @@ namespace DBService
             }
             catch
             {
-                return datatable;
+                throw;
             }
         }
         private static SqlConnection tConn = new SqlConnection();
