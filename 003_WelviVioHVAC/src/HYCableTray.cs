@@ -561,7 +561,7 @@ namespace WelviVio.HVAC
                     }
                     catch (Exception)
                     {
-
+                        throw;
                     }
                 }
             }
@@ -699,6 +699,8 @@ namespace WelviVio.HVAC
         {
             SubTransaction transaction = new SubTransaction(document);
             transaction.Start();
+            try
+            {
             foreach (Parameter para in newfi.Parameters)
             {
                 switch (para.StorageType)
@@ -735,6 +737,12 @@ namespace WelviVio.HVAC
             // The free-host offset parameter must exist on the new fitting; if it is missing,
             // get_Parameter yields null and this line throws.
             pOffSet.Set(sourcefi.get_Parameter(pOffSet.Definition).AsDouble());
+            }
+            catch
+            {
+                transaction.RollBack();
+                throw;
+            }
 
             if (transaction.Commit() == TransactionStatus.Error)
             {
@@ -995,8 +1003,7 @@ namespace WelviVio.HVAC
 
                 transaction = new SubTransaction(document);
                 transaction.Start();
-                // isChange is never set to true, so Combine returns false even after a successful
-                // merge.
+                // isChange is set to true only once the other tray has been merged and deleted.
                 bool isChange = false; XYZ endPoint = null; XYZ startPoint = null;
 
                 #region 先断开要删除的构件的连接 然后重新绘制之后再连接
@@ -1051,6 +1058,7 @@ namespace WelviVio.HVAC
                     #region 删除另一构件
                     document.Delete(otherCableTray);
                     document.Regenerate();
+                    isChange = true;
                     #endregion
                 }
                 transaction.Commit();
