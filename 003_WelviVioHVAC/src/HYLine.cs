@@ -193,6 +193,10 @@ namespace WelviVio.HVAC
                 {
                     returnVector = (returnVector - start).Normalize();
                 }
+                else
+                {
+                    returnVector = new XYZ(0, 0, 0);
+                }
             }
             return returnVector;
         }
