@@ -123,11 +123,11 @@ namespace WelviVio.HVAC
                         {
                             TransactionStatus status = new TransactionStatus();
                             status = subTrans.GetStatus();
-                            // A sub-transaction left Started by an exception is committed, so its
-                            // partial changes become part of the batch.
+                            // A sub-transaction left Started by an exception is rolled back, so its
+                            // partial changes do not become part of the batch.
                             if (status == TransactionStatus.Started)
                             {
-                                subTrans.Commit();
+                                subTrans.RollBack();
                             }
                             else if (status == TransactionStatus.Error)
                             {
