@@ -233,6 +233,10 @@ namespace WelviVio.HVAC
                     {
                         // Other errors end only the current pass; the loop continues with a fresh
                         // pick.
+                        if (sub.GetStatus() == TransactionStatus.Started)
+                        {
+                            sub.RollBack();
+                        }
                         MessageBox.Show(ex.Message, "鸿业提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     finally
