@@ -171,6 +171,10 @@ namespace WelviVio.HVAC
                     }
                     catch (System.Exception ex)
                     {
+                        if (sub.GetStatus() == TransactionStatus.Started)
+                        {
+                            sub.RollBack();
+                        }
                         // A failed pass is shown to the user, and the loop goes on to the next
                         // pick.
                         MessageBox.Show(ex.Message, "鸿业提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
