@@ -983,9 +983,10 @@ namespace WelviVio.HVAC
             }
             else if (elem is FamilyInstance)
             {
-                setIterator =
-                    (elem as FamilyInstance).MEPModel
-                                            .ConnectorManager.Connectors.ForwardIterator();
+                var mepModel = (elem as FamilyInstance).MEPModel;
+                if (mepModel == null || mepModel.ConnectorManager == null)
+                    return ret;
+                setIterator = mepModel.ConnectorManager.Connectors.ForwardIterator();
             }
 
             if (setIterator != null)
