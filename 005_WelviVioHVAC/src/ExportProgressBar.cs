@@ -128,6 +128,10 @@ namespace WelviVio.HVAC
         /// </summary>
         private void excelWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, "蓝桥提示");
+            }
             this.Close();
         }
 
