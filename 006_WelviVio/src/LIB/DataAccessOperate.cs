@@ -81,7 +81,7 @@ namespace WelviVio.LIB
         {
             // Passing the current path again keeps the open connection as it is and does not
             // reopen it.
-            if (dataSource == m_DataSource)
+            if (dataSource == m_DataSource && m_Connection != null && m_Connection.State == System.Data.ConnectionState.Open)
                 return;
             m_DataSource = dataSource;
             // 根据系统位数判断, 连接字符串不同
