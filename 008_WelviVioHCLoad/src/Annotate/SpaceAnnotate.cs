@@ -117,7 +117,8 @@ namespace WelviVio.HCLoad.Annotate
             try
             {
            
-                Transaction ts = new Transaction(doc, "WelviVio_HCLoad_Annotate");
+                using (Transaction ts = new Transaction(doc, "WelviVio_HCLoad_Annotate"))
+                {
                 // All spaces change inside one transaction, so any exception rolls back every note
                 // made in this run, because the transaction is disposed without a commit.
                 ts.Start();
@@ -132,6 +133,7 @@ namespace WelviVio.HCLoad.Annotate
                 // transaction ends.
                 doc.Regenerate();
                 ts.Commit();
+                }
             }
             catch (System.Exception errinfo)
             {
@@ -203,12 +205,15 @@ namespace WelviVio.HCLoad.Annotate
                     // Nothing to remove when no linked note exists.
                     return true;
                 }
+                if (viewPlanFor2DAnno == null)
+                {
+                    return true;
+                }
                 XYZ ptOffset = new XYZ(1.0, 1.0, 0);
                 // Offset of one internal unit in X and Y from the space location point, so the
                 // note sits down and to the left of it.
                 XYZ rptPlacePt = spPoint.Point - ptOffset;
-                // Requires a plan view on the space's level; with none, this line throws and the
-                // whole annotate transaction fails.
+                // Requires a plan view on the space's level; with none, the space is skipped above.
                 XYZ rvtPlaceViewDir = viewPlanFor2DAnno.ViewDirection;
                 XYZ rvtviewUpDir = viewPlanFor2DAnno.UpDirection;
                 // Note width of 0.1 m converted to internal units.
