@@ -41,6 +41,7 @@ namespace WelviVio.HCLoad.DataBinding
                 {
                     return true;
                 }
+                return false;
             }
 
             string constructionNameRvt = rvtConstruction.Name;
@@ -54,7 +55,7 @@ namespace WelviVio.HCLoad.DataBinding
             }
 
 
-            return false;
+            return true;
         }
         /// <summary>
         /// 检查房间中的建筑构件是否有水棒改变
