@@ -95,7 +95,8 @@ namespace WelviVio.HCLoad.Export
             // is ignored.
             UV northUv = new UV(1,0);
             UV HCUv= new UV(end.X - begin.X, end.Y-begin.Y);
-            m_dAzimuth = HCUv.AngleTo(northUv);
+            m_dAzimuth = System.Math.Atan2(northUv.V, northUv.U) - System.Math.Atan2(HCUv.V, HCUv.U);
+            if (m_dAzimuth < 0) m_dAzimuth += 2 * System.Math.PI;
             // Width is the straight plan distance between the endpoints. For a curved wall this is
             // the chord. Example: begin (0,0), end (3,4) gives 5 before unit conversion.
             m_dWidth = (m_wall.Document.LengthConverFromAPI(HCUv.GetLength()));
