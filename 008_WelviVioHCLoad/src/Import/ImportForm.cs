@@ -48,8 +48,8 @@ namespace WelviVio.HCLoad.Import
         /// </summary>
         private void ImportForm_Layout(object sender, LayoutEventArgs e)
         {
-            System.Drawing.Rectangle rc1 = label_SelectFile.DisplayRectangle;
-            System.Drawing.Rectangle rc2 = groupBox_annotate_options.DisplayRectangle;
+            System.Drawing.Rectangle rc1 = label_SelectFile.Bounds;
+            System.Drawing.Rectangle rc2 = groupBox_annotate_options.Bounds;
             
 
             if (m_bAnnotate)
