@@ -123,8 +123,8 @@ namespace WelviVio.HCLoad.Parameters
             }
             else
             {
-                // propid is not written back, so a group saved and then reloaded gets whatever
-                // HcUtils.ToInt returns for an empty string.
+                // propid is written back so a group saved and then reloaded keeps its id.
+                elem.SetAttribute(SpaceAttributeGroupDefines.sAttribute_propid, m_nPropId.ToString());
                 elem.SetAttribute(SpaceAttributeGroupDefines.sAttribute_cnname, m_sCnName);
                 elem.SetAttribute(SpaceAttributeGroupDefines.sAttribute_enname, m_sEnName);
                 elem.SetAttribute(SpaceAttributeGroupDefines.sAttribute_datacategory, m_sDataCategory);
