@@ -170,6 +170,11 @@ namespace WelviVio.HCLoad.Parameters
             }
             catch (System.Exception e)
             {
+                if (trans.GetStatus() == TransactionStatus.Started)
+                {
+                    trans.RollBack();
+                }
+                trans.Dispose();
                 e.ToString();
                 return false;
             }
