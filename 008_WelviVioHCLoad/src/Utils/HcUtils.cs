@@ -286,8 +286,8 @@ namespace WelviVio.HCLoad.Utils
             int rvalue = GetPrivateProfileString("ServicePack", "URL", "",
                 pRetValue, CAPTION_LENGTH, InstallDirectory + "\\Data\\HCLoad.ini");
 
-            // Any return counts as success, so an empty URL still reaches Process.Start.
-            bool bSuccessed = (rvalue >= 0);
+            // An empty value counts as failure, so only a non-empty URL reaches Process.Start.
+            bool bSuccessed = (rvalue > 0);
             if (!bSuccessed) { return false; }
 
             string url = pRetValue.ToString();
@@ -303,7 +303,7 @@ namespace WelviVio.HCLoad.Utils
             ConstructionType ct = ConstructionType.kRoof;
             switch (hcot)
             {
-                case HcObjectType.hotRoof: ct = ConstructionType.kCeiling; break;
+                case HcObjectType.hotRoof: ct = ConstructionType.kRoof; break;
                 case HcObjectType.hotEwall: ct = ConstructionType.kWallEast; break;
                 // Both south wall types map to kFloor.
                 case HcObjectType.hotSwall: case HcObjectType.hotMswall: ct = ConstructionType.kFloor; break;
