@@ -39,8 +39,8 @@ namespace WelviVio.HVAC
         private bool isValid = false;//控制控件初始化事件触发
         string type = "";//区分风水
         /// <summary>
-        /// Static name of the style shown last. It carries into the next opening of the dialog,
-        /// where the first style selection replaces that style's entry in the freshly read bigList.
+        /// Static name of the style shown last. Load resets it to the default style, so the first
+        /// style selection of each opening replaces the default style's entry in bigList.
         /// </summary>
         public static string systemFirstStyle = "默认样式";//设定默认值
         public bool isMoveNextItem = false;
@@ -122,6 +122,7 @@ namespace WelviVio.HVAC
             structList.Clear();
             bigList.Clear();
             structListMOren.Clear();
+            systemFirstStyle = "默认样式";
             #region 管道属性绑定数据
             for (int i = 0; i < listPipingSystemType.Count; i++)
             {
@@ -504,7 +505,7 @@ namespace WelviVio.HVAC
                 {
                     // Creation is tried as a mechanical type first. Any exception there, including
                     // a failed Enum.Parse, falls through to creating a piping type instead.
-                    MEPSystemClassification meps = (MEPSystemClassification)Enum.Parse(typeof(MEPSystemClassification), AssistSystemType.GetPipeSystemTypeUS(systemType), true);
+                    MEPSystemClassification meps = (MEPSystemClassification)Enum.Parse(typeof(MEPSystemClassification), AssistSystemType.GetDuctSystemTypeUS(systemType), true);
 
                     MechanicalSystemType mechanicalSystemType = MechanicalSystemType.Create(doc, meps, systemName);
                     mechanicalSystemType.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).Set(abbreviationName);
@@ -528,7 +529,7 @@ namespace WelviVio.HVAC
                 }
                 catch
                 {
-                    MEPSystemClassification meps = (MEPSystemClassification)Enum.Parse(typeof(MEPSystemClassification), AssistSystemType.GetDuctSystemTypeUS(systemName), true);
+                    MEPSystemClassification meps = (MEPSystemClassification)Enum.Parse(typeof(MEPSystemClassification), AssistSystemType.GetPipeSystemTypeUS(systemType), true);
                     Autodesk.Revit.DB.Plumbing.PipingSystemType pipingSystemType = PipingSystemType.Create(doc, meps, systemName);
                     pipingSystemType.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).Set(abbreviationName);
                     if (clor != "无")
@@ -872,6 +873,7 @@ namespace WelviVio.HVAC
                             structList.RemoveAt(selectedRow);
                             dataGridView1.Rows.RemoveAt(selectedRow);
                             listPipingSystemType.RemoveAt(selectedRow);
+                            structListMOren.RemoveAt(selectedRow);
                         }
                         else
                         {
@@ -895,6 +897,7 @@ namespace WelviVio.HVAC
                             structList.RemoveAt(selectedRow);
                             dataGridView1.Rows.RemoveAt(selectedRow);
                             listMechanicalSystemType.RemoveAt(selectedRow - listPipingSystemType.Count);
+                            structListMOren.RemoveAt(selectedRow);
                         }
                         else
                         {
