@@ -160,7 +160,11 @@ namespace WelviVio.HVAC
 					{
 						XmlNode xmlNode2 = (XmlNode)obj;
 						XmlElement xmlElement2 = (XmlElement)xmlNode2;
-						list.Add(xmlElement2.Attributes["pipingSystemType"].Value.ToString());
+						foreach (object obj4 in xmlElement2.ChildNodes)
+						{
+							XmlElement xmlElement4 = (XmlElement)obj4;
+							list.Add(xmlElement4.Attributes["pipingSystemType"].Value.ToString());
+						}
 					}
 				}
 			}
