@@ -336,9 +336,14 @@ namespace CydaRio.AxisModule
 
             int newFindIndex = -1;
             // When the new label is not taken among lines of the same kind, including when it is
-            // of the other kind, the old line is renamed directly and nothing is renumbered.
+            // of the other kind, the old line is renamed directly and nothing is renumbered,
+            // unless another grid in the document already has that name.
             if (!FindGridInfos(newName, gridInfosList, ref newFindIndex))
             {
+                if (IsGridNameInDocument(newName))
+                {
+                    return;
+                }
                 gridInfosList[oldFindIndex].SetName(newName, m_Revit.Application.ActiveUIDocument.Document);
                 return;
             }
@@ -360,6 +365,19 @@ namespace CydaRio.AxisModule
             oldGridInfos.Set(charTypeTemp, mainGenericCodeTemp, secondNumberTemp);
 
             ChangeGridName(gridInfosList);
+        }
+
+        private bool IsGridNameInDocument(string name)
+        {
+            FilteredElementCollector collector = new FilteredElementCollector(m_Revit.Application.ActiveUIDocument.Document);
+            foreach (Element ele in collector.OfClass(typeof(Grid)).ToElements())
+            {
+                if (ele.Name.CompareTo(name) == 0)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void RemoveOneAxixName(string name, _tagCharType charType)
