@@ -69,15 +69,17 @@ namespace CydaRio.AxisModule
                     {
                         Autodesk.Revit.DB.Arc arc = grid.Curve as Autodesk.Revit.DB.Arc;
                         // The line from the centre through the pick, made unbound, is intersected
-                        // with the full circle. The first intersection is taken.
+                        // with the full circle. The intersection nearer the pick is taken.
                         Line dirctionLine = app.Create.NewLineBound(arc.Center, newLocation);
                         dirctionLine.MakeUnbound();
                         Arc arcCurve = app.Create.NewArc(arc.Center, arc.Radius, 0, 2 * Math.PI, XYZ.BasisX, XYZ.BasisY);
                         IntersectionResultArray IntersectionPoints = new IntersectionResultArray();
                         dirctionLine.Intersect(arcCurve, out IntersectionPoints);
                         XYZ intersectionPoint = IntersectionPoints.get_Item(0).XYZPoint;
-                        // Both branches keep the old arc's midpoint, so the new arc passes through
-                        // it.
+                        if (IntersectionPoints.Size > 1 && IntersectionPoints.get_Item(1).XYZPoint.DistanceTo(newLocation) < intersectionPoint.DistanceTo(newLocation))
+                            intersectionPoint = IntersectionPoints.get_Item(1).XYZPoint;
+                        // The new arc passes through the midpoint of its own span, taken in the
+                        // old arc's direction.
                         XYZ midPoint = ArcAssistFunc.GetArcMidPoint(arc);
                         double distanceStart = locationStart.DistanceTo(intersectionPoint);
                         double distanceEnd = locationEnd.DistanceTo(intersectionPoint);
@@ -96,6 +98,7 @@ namespace CydaRio.AxisModule
                             startPoint = intersectionPoint;
                             midLocation = midPoint;
                         }
+                        midLocation = GetSpanMidPoint(arc, startPoint, endPoint);
                         Autodesk.Revit.DB.Grid newGrid = doc.Create.NewGrid(app.Create.NewArc(endPoint, startPoint, midLocation));
                         newGrid.ExtendToAllLevels();
                         newGrid.GridType = grid.GridType;
@@ -110,6 +113,18 @@ namespace CydaRio.AxisModule
                 
             }
             return base.HYExcute(cmdData, ref message, elements);
+        }
+
+        private static XYZ GetSpanMidPoint(Arc arc, XYZ start, XYZ end)
+        {
+            XYZ c = arc.Center;
+            double a0 = Math.Atan2(start.Subtract(c).DotProduct(arc.YDirection), start.Subtract(c).DotProduct(arc.XDirection));
+            double a1 = Math.Atan2(end.Subtract(c).DotProduct(arc.YDirection), end.Subtract(c).DotProduct(arc.XDirection));
+            double sweep = a1 - a0;
+            while (sweep <= 0)
+                sweep += 2 * Math.PI;
+            double mid = a0 + sweep / 2;
+            return c.Add(arc.XDirection.Multiply(arc.Radius * Math.Cos(mid))).Add(arc.YDirection.Multiply(arc.Radius * Math.Sin(mid)));
         }
     }
 }
