@@ -121,6 +121,11 @@ namespace CydaRio.AxisModule
 
                 m_doc.Create.NewGrid(curLine);
             }
+
+            foreach (Arc curArc in laArc)
+            {
+                m_doc.Create.NewGrid(curArc);
+            }
         }
 
         /// <summary>
