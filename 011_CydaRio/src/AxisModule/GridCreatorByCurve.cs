@@ -163,7 +163,7 @@ namespace CydaRio.AxisModule
             }
 
             Document doc = m_Revit.Application.ActiveUIDocument.Document;
-            ElementId sketchPlaneId = m_Revit.Application.ActiveUIDocument.ActiveView.SketchPlane.Id;
+            SketchPlane sketchPlane = m_Revit.Application.ActiveUIDocument.ActiveView.SketchPlane;
 
             for (int i = 0; i < parallelArcInfoList.Count; i++)
             {
@@ -183,6 +183,10 @@ namespace CydaRio.AxisModule
                         if (null != grid)
                         {
                             grid.Name = AddNewNumberName(false);
+                            if (null != m_GridType)
+                            {
+                                grid.GridType = m_GridType;
+                            }
                         }
                     }
                     else
@@ -211,7 +215,7 @@ namespace CydaRio.AxisModule
                         CurveLoop curveLoop = CurveLoop.Create(lstCurve);
                         // MultiSegmentGrid takes its type and a sketch plane when it is created,
                         // so the active view's sketch plane is used here.
-                        ElementId gridElementId = MultiSegmentGrid.Create(doc, m_GridType.Id, curveLoop, sketchPlaneId);
+                        ElementId gridElementId = MultiSegmentGrid.Create(doc, m_GridType.Id, curveLoop, sketchPlane.Id);
                         if (null != gridElementId)
                         {
                             MultiSegmentGrid grid = doc.GetElement(gridElementId) as MultiSegmentGrid;
