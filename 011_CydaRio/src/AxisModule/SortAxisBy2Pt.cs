@@ -160,9 +160,10 @@ namespace CydaRio.AxisModule
                     return SortMultiSegmentGrid(newName, gridStart, gridEnd, renameType, ref message);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                return Result.Succeeded;
+                message = ex.Message;
+                return Result.Failed;
             }
             // Reached when the start grid's curve is neither a Line nor an Arc.
             return Result.Failed;
