@@ -643,6 +643,13 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             }
 
             string value = this.tbBottomElevation.Text;
+            double parsed;
+            if (!double.TryParse(value, out parsed) || !double.TryParse(this.tbTopElevation.Text, out parsed))
+            {
+                Winform.MessageBox.Show("标高输入值无效.");
+                e.Cancel = true;
+                return;
+            }
             double bt = Assist.AssistFunc.mmToFeet(Convert.ToDouble(value) * 1000.0);
 
             string str_tv = this.tbTopElevation.Text;
