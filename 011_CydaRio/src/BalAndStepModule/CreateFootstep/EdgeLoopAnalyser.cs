@@ -118,7 +118,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                     // First pass only: the far end of the first edge stands in as the previous
                     // point, so that edge is the first one added.
                     previousNodePos = GetOtherPoint(linkedEdges[0], traveler);
-                    previousEdgeBugle = linkedEdges[0].Bulge;
+                    previousEdgeBugle = SerializeEdge(linkedEdges[0], traveler).Bulge;
                 }
 
                 //下一个边缘线的起点
@@ -152,7 +152,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 //迭代，查找下一对点
                 previousNodePos = traveler;
                 traveler = ptNext;
-                previousEdgeBugle = nextEdge.Bulge;
+                previousEdgeBugle = SerializeEdge(nextEdge, traveler).Bulge;
             }
 
             #endregion
@@ -171,7 +171,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
         /// <returns>如果集合顶点集合数目少于3个，则返回false，否则true</returns>
         public static bool JudgeRightHandwise(List<XYZ> loopEdgeVertex, ref RightHandwise direction)
         {
-            // Counts the turn normals that point along +Z or -Z over all vertices. direction is
+            // Uses the sign of the loop's signed area in the XY plane. direction is
             // written only when true is returned.
             int cnt = loopEdgeVertex.Count;
             if(cnt < 3)
@@ -181,6 +181,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
 
             int clockBase = 0;      // 统计基数 - 顺时针
             int anticlockBase = 0;  // 统计基数 - 逆时针
+            double signedArea = 0.0;
 
             XYZ point0 = null;
             XYZ point1 = null;
@@ -208,21 +209,19 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                     point2 = loopEdgeVertex[i + 1];
                 }
 
-                // For the square (0,0), (1,0), (1,1), (0,1) every vertex gives +Z, which counts
-                // toward clockBase and yields _AntiClockwise. Normals matching neither +Z nor -Z
-                // count for neither side.
-                XYZ normal = (point2 - point1).CrossProduct(point0 - point1).Normalize();
-                if(normal.IsAlmostEqualTo(XYZ.BasisZ))
-                {
-                    clockBase++;
-                }
-                else 
-                {
-                    if(normal.IsAlmostEqualTo(-XYZ.BasisZ))
-                    {
-                        anticlockBase++;
-                    }
-                }
+                // For the square (0,0), (1,0), (1,1), (0,1) the signed area is positive, which
+                // counts toward clockBase and yields _AntiClockwise. A zero area counts for
+                // neither side.
+                signedArea += point1.X * point2.Y - point2.X * point1.Y;
+            }
+
+            if (signedArea > 0)
+            {
+                clockBase++;
+            }
+            else if (signedArea < 0)
+            {
+                anticlockBase++;
             }
 
             // 缺省情况为凹凸角各一个
@@ -327,10 +326,10 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             if (previousNodePos.IsAlmostEqualTo(pt1, 0.0001) && previousNodePos.IsAlmostEqualTo(pt2, 0.0001))
             {
                 //徆度相同，  判定为真链点
-                if (Geometry.IsEqual(previousEdgeBugle, nodeLinkedEdges[0].Bulge))
+                if (Geometry.IsEqual(previousEdgeBugle, SerializeEdge(nodeLinkedEdges[0], currentNodePos).Bulge))
                 {
                     // Both edges run between the same two points, so the bulge decides: edges[0]
-                    // is passed over when its bulge equals the previous edge's. If both bulges
+                    // is passed over when its bulge, taken from currentNodePos, equals the previous edge's. If both bulges
                     // match that value, edges[1] is always taken.
                     nextEdge = nodeLinkedEdges[1];
                     return pt1;
