@@ -619,6 +619,8 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             Transaction trans = null;
             trans = new Transaction(this.m_Revit.Application.ActiveUIDocument.Document);
             trans.Start("create element");
+            try
+            {
 
             #region 放置
 
@@ -648,6 +650,15 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             #endregion
 
             trans.Commit();
+            }
+            catch (Exception)
+            {
+                if (trans.GetStatus() == TransactionStatus.Started)
+                {
+                    trans.RollBack();
+                }
+                throw;
+            }
             return true;
         }
 
