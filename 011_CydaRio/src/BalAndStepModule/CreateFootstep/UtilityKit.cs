@@ -50,7 +50,8 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                     freeEnd = host.FreeEnd.Add(offSet);
 
                     //创建参照平面
-                    SubTransaction subTransaction = new SubTransaction(doc);
+                    using (SubTransaction subTransaction = new SubTransaction(doc))
+                    {
                     // This sub-transaction needs a transaction already open on doc.
                     subTransaction.Start();
                     refPlane = doc.FamilyCreate.NewReferencePlane(
@@ -58,6 +59,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
 
                     refPlane.Name = name;
                     subTransaction.Commit();
+                    }
                 }
                 return refPlane;
             }
