@@ -74,7 +74,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep.Utils
             }
             else if (a > 0)
             {
-                AA = a + 0.9999999999999999;
+                AA = Math.Ceiling(a);
             }
             else
             {
