@@ -81,6 +81,7 @@ namespace CydaRio. DimensionModule
 					startPoint = uiDoc. Selection. PickPoint ( "请选择一个点" ) ; 
 					dlg. Enabled = false ;
 					endPoint = uiDoc. Selection. PickPoint ( "请选择一个点" ) ; 
+					dlg. Enabled = true ;
 					trans. Commit();
 				}
 				catch(Exception ex)
