@@ -69,8 +69,8 @@ namespace CydaRio.ColumnModule
                 XYZ basePoint = null;
                 double baseRotation = 0;
                 string baseComponentName = "";
-                // The reference position is set only if the picked column is also inside the
-                // rectangle selection.
+                // The reference position comes from the picked column, whether or not it is
+                // inside the rectangle selection.
                 foreach (FamilyInstance fi in moveColumns)
                 {
                     if (fi.Id.IntegerValue == selElement.Id.IntegerValue)
@@ -80,6 +80,19 @@ namespace CydaRio.ColumnModule
                         baseRotation = oriPoint.Rotation;
                         baseComponentName = fi.Symbol.Family.Name + fi.Symbol.Name;
                     }
+                }
+                if (basePoint == null)
+                {
+                    FamilyInstance selFi = selElement as FamilyInstance;
+                    LocationPoint selPoint = selFi != null ? selFi.Location as LocationPoint : null;
+                    if (selPoint == null)
+                    {
+                        message = "无法得到柱子位置！";
+                        return Result.Failed;
+                    }
+                    basePoint = selPoint.Point;
+                    baseRotation = selPoint.Rotation;
+                    baseComponentName = selFi.Symbol.Family.Name + selFi.Symbol.Name;
                 }
                 XYZ operatVec = footPoint - columnPoint;
                 // This is a line through the reference column's location, parallel to the wall.
@@ -188,6 +201,11 @@ namespace CydaRio.ColumnModule
             {
                 Autodesk.Revit.DB.Arc wallOriLine = curve as Autodesk.Revit.DB.Arc;
                 CylindricalFace tempFace = wallFace as CylindricalFace;
+                if (tempFace == null)
+                {
+                    message = "无法得到墙体边线！";
+                    return Autodesk.Revit.UI.Result.Failed;
+                }
                 // The radius is taken from the picked face, not the location line, so the arc
                 // follows the chosen side of the wall.
                 double radius = tempFace.get_Radius(0).GetLength();
