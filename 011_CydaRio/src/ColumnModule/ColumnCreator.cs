@@ -218,6 +218,10 @@ namespace CydaRio.ColumnModule
                 foreach (Element e1 in ariAxis)
                 {
                     grid1 = e1 as Grid;
+                    if (null == grid1)
+                    {
+                        continue;
+                    }
                     ptZZ1 = grid1.Curve;
                     foreach (Element e2 in ariAxis)
                     {
@@ -225,6 +229,10 @@ namespace CydaRio.ColumnModule
                         if (!e1.Equals(e2))
                         {
                             grid2 = e2 as Grid;
+                            if (null == grid2)
+                            {
+                                continue;
+                            }
                             ptZZ2 = grid2.Curve;
                             ptZZ1.Intersect(ptZZ2, out results);
                             if (results != null)
@@ -619,6 +627,7 @@ namespace CydaRio.ColumnModule
                                 continue;
                             }
                             isFound = true;
+                            break;
                         }
                     }
                 }
@@ -629,7 +638,7 @@ namespace CydaRio.ColumnModule
                     break;
                 }
             }
-            return angle;
+            return isFound ? angle : 0.0;
         }
     }
 }
