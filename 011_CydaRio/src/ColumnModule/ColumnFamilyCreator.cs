@@ -153,7 +153,7 @@ namespace CydaRio.ColumnModule
                     continue;
                 }
 
-                if (level.Name.CompareTo("高于参照标高") == 0 || level.Name.CompareTo("Upper Ref Level") == 0)
+                if (level.Name.CompareTo("高于参照标高") == 0 || level.Name.CompareTo("Upper Ref. Level") == 0)
                 {
                     m_UpperLevel = level;
                     continue;
@@ -350,8 +350,9 @@ namespace CydaRio.ColumnModule
                 refArray.Append(r2);
             }
 
-            XYZ startPoint = new XYZ(pFace1.Origin.X, pFace1.Origin.Z, pFace1.Origin.Y);
-            XYZ endPoint = new XYZ(startPoint.X, pFace2.Origin.Z, startPoint.Z);
+            XYZ startPoint = new XYZ(pFace1.Origin.X, pFace1.Origin.Y, pFace1.Origin.Z);
+            XYZ faceNormal = Utility.GetNormalWithFace(pFace1);
+            XYZ endPoint = startPoint + faceNormal * (pFace2.Origin - startPoint).DotProduct(faceNormal);
 
             SubTransaction transDim = new SubTransaction(m_FamilyDocument);
             transDim.Start();
