@@ -362,6 +362,7 @@ namespace CydaRio.ColumnModule
                         {
                             wallInfosList.RemoveAt(j);
                             wallInfosList.AddRange(resultInfoList);
+                            j--;
                             continue;
                         }
                     }
@@ -513,8 +514,10 @@ namespace CydaRio.ColumnModule
                 ColumnElement element = new ColumnElement(position, 0, Common.MMtoIntch(3500), 0, familyName, "type1");
                 m_ElementList.Add(element);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                message = ex.Message;
+                return Result.Failed;
             }
             return Result.Succeeded;
         }
@@ -552,7 +555,12 @@ namespace CydaRio.ColumnModule
             transaction.Start("load families");
             foreach (string path in familiyPathList)
             {
-                m_Revit.Application.ActiveUIDocument.Document.LoadFamily(path);
+                if (!m_Revit.Application.ActiveUIDocument.Document.LoadFamily(path))
+                {
+                    transaction.RollBack();
+                    message = "载入族文件失败";
+                    return Result.Failed;
+                }
             }
             transaction.Commit();
             return Result.Succeeded;
@@ -659,7 +667,11 @@ namespace CydaRio.ColumnModule
                                                 m_BottomLevel,
                                                 stype);
             //设置柱样式
-            instance.get_Parameter(BuiltInParameter.SLANTED_COLUMN_TYPE_PARAM).Set(SlantedOrVerticalColumnType.CT_EndPoint.ToString());
+            Parameter paraColumnType = instance.get_Parameter(BuiltInParameter.SLANTED_COLUMN_TYPE_PARAM);
+            if (paraColumnType != null)
+            {
+                paraColumnType.Set(SlantedOrVerticalColumnType.CT_EndPoint.ToString());
+            }
             //设置相应参数
             if (instance != null)
             {
