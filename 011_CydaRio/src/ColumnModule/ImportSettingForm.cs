@@ -205,7 +205,7 @@ namespace CydaRio.ColumnModule {
                             checkNum++;
                     }
 
-                    if (checkNum < 2) {
+                    if (checkNum <= 2) {
                         currentCell.EditingCellFormattedValue = !newChecked;
                         return;
                     }
@@ -239,10 +239,13 @@ namespace CydaRio.ColumnModule {
                 string text = ((TextBox)sender).Text;
 
                 int value = 0;
+                if (text.Length == 0) {
+                    return;
+                }
                 try {
                     value = Convert.ToInt32(text);
                 } catch (Exception) {
-                    ((TextBox)sender).Text = Common.IntchtoMM(m_CurrentPartList[index].ExtendLength).ToString();
+                    ((TextBox)sender).Text = ((int)(Common.IntchtoMM(m_CurrentPartList[index].ExtendLength) * 10 + 0.5) / 10).ToString();
                     return;
                 }
 
@@ -306,8 +309,8 @@ namespace CydaRio.ColumnModule {
                     return;
                 }
 
-                topLevelHeight += Convert.ToInt32(tbTopOffset.Text);
-                bottomLevelHeight += Convert.ToInt32(tbBottomOffset.Text);
+                topLevelHeight += Convert.ToDouble(tbTopOffset.Text);
+                bottomLevelHeight += Convert.ToDouble(tbBottomOffset.Text);
 
                 if (Geometry.IsEqual(topLevelHeight, bottomLevelHeight) || Geometry.LessThan(topLevelHeight, bottomLevelHeight)) {
                     MessageBox.Show("顶标部高度需要大于底部！");
