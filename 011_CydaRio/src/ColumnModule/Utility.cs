@@ -53,14 +53,16 @@ namespace CydaRio.ColumnModule
                     freeEnd = host.FreeEnd.Add(offSet);
 
                     //创建参照平面
-                    SubTransaction subTransaction = new SubTransaction(doc);
-                    // A sub-transaction can only start inside a transaction already open on doc.
-                    subTransaction.Start();
-                    refPlane = doc.FamilyCreate.NewReferencePlane(
-                        bubbleEnd, freeEnd, cutVec, pView);
+                    using (SubTransaction subTransaction = new SubTransaction(doc))
+                    {
+                        // A sub-transaction can only start inside a transaction already open on doc.
+                        subTransaction.Start();
+                        refPlane = doc.FamilyCreate.NewReferencePlane(
+                            bubbleEnd, freeEnd, cutVec, pView);
 
-                    refPlane.Name = name;
-                    subTransaction.Commit();
+                        refPlane.Name = name;
+                        subTransaction.Commit();
+                    }
                 }
                 return refPlane;
             }
