@@ -62,7 +62,7 @@ namespace CydaRio.DictModule
                                     // this note, and the loop goes on to the next pick.
                                     try
                                     {
-                                        TextNote textNote= m_doc.Create.NewTextNote(m_doc.ActiveView, xyz, new XYZ(1, 0, 1), new XYZ(0, 1, 1), 1,dlg.alignFlags, text);
+                                        TextNote textNote= m_doc.Create.NewTextNote(m_doc.ActiveView, xyz, m_doc.ActiveView.RightDirection, m_doc.ActiveView.UpDirection, 1,dlg.alignFlags, text);
                                         if (text != null && text.Length > 0)
                                         {
                                           int textWidth= System.Text.Encoding.Default.GetBytes(ReadTextMaxLenth(dlg.richTextBox1)).Length;
@@ -137,9 +137,9 @@ namespace CydaRio.DictModule
                                     try
                                     {
                                         trans.Start();
-                                        // Text that matches none of the three labels keeps center
-                                        // alignment.
-                                        TextAlignFlags alignFlags = TextAlignFlags.TEF_ALIGN_CENTER;
+                                        // Text that matches none of the three labels keeps the
+                                        // alignment chosen in the dialog.
+                                        TextAlignFlags alignFlags = dlg.alignFlags;
 
                                         switch (dlg.cbxStyle.Text)
                                         {
