@@ -207,7 +207,7 @@ namespace CydaRio.DictModule
         {
             try
             {
-                if (GetAllDirectory(node).Contains(name))
+                if (name != node.Attributes["name"].Value && GetAllDirectory(node.ParentNode).Contains(name))
                 {
                     return false;
                 }
