@@ -130,8 +130,9 @@ namespace CydaRio.DimensionModule
 				}
 				else
 				{
-					// Points are dimensioned in collection order, not sorted along the line. n
+					// Points are sorted along the line from the first pick before dimensioning. n
 					// points give n−1 dimensions.
+					lstPoint.Sort((a, b) => a.DistanceTo(p1).CompareTo(b.DistanceTo(p1)));
 					for (int i = 0; i < lstPoint.Count - 1; i++)
 					{
 						CreateLinearDimension(doc, uiapp, lstPoint[i], lstPoint[i + 1]);
