@@ -85,8 +85,10 @@ namespace CydaRio.DimensionModule
             {
                 // Collects arrow type names from the arrowhead family in either language. A type
                 // named exactly like the family is left out, and repeated names are stored once.
-                if (item.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM).AsString() == "箭头"
-                    || item.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM).AsString() == "Arrowhead")
+                Parameter famParam = item.get_Parameter(BuiltInParameter.SYMBOL_FAMILY_NAME_PARAM);
+                string famName = famParam != null ? famParam.AsString() : null;
+                if (famName == "箭头"
+                    || famName == "Arrowhead")
                 {
                     if (item.Name != "Arrowhead" && item.Name != "箭头"
                         && !sysArrows.Contains(item.Name))
@@ -313,6 +315,8 @@ namespace CydaRio.DimensionModule
                 // Rolls back the note together with all rows drawn in this transaction, then
                 // restarts the note.
                 trans.RollBack();
+                newgrpElements = new ElementSet();
+                ltf.Enabled = true;
                 return _FuncResultMode.FRM_CONTINUE;
             }
             //移动点
@@ -503,6 +507,17 @@ namespace CydaRio.DimensionModule
                     }
                 }//if
             }//if
+            else
+            {
+                ltf.Enabled = true;
+                //组
+                Transaction _grptrans = new Transaction(m_doc, "group");
+                _grptrans.Start();
+                global::Assist.RevitVersionFuncs.NewGroup(m_doc, newgrpElements);
+                _grptrans.Commit();
+
+                newgrpElements = new ElementSet();
+            }
             return _FuncResultMode.FRM_TRUE;
         }
     }
