@@ -59,7 +59,7 @@ namespace CydaRio.DimensionModule
             // rather than to the dialog.
             SendMessage(_hWndRevit.Handle, WM_SETFOCUS, IntPtr.Zero, IntPtr.Zero);
             // Each pass has its own transaction, so every commit is a separate undo step. The loop
-            // leaves only through the break taken when Create does not return Succeeded.
+            // leaves through the break taken when Create does not return Succeeded or throws.
             while (true)
             {
                 Transaction transaction = new Transaction(doc);
@@ -90,6 +90,7 @@ namespace CydaRio.DimensionModule
                         dlg.Close();
                     }
                     transaction.RollBack();
+                    break;
                 }
             }
             // Success is returned even when Create ended with a cancel or a failure.
