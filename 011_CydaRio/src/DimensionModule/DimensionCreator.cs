@@ -238,7 +238,7 @@ namespace CydaRio.DimensionModule
                                 // The dimension line is drawn through its dimPos, turned 90
                                 // degrees about Z from that wall.
                                 line1 = curve as Line;
-                                ar.Append(curve.Reference);
+                                ar.Append(m_docCreator.NewModelCurve(curve, m_document.ActiveView.SketchPlane).GeometryCurve.Reference);
                                 dimDirect = line1.GetVector();
                                 Transform rotation = Transform.get_Rotation(XYZ.Zero, XYZ.BasisZ, System.Math.PI / 2);
                                 dimDirect = rotation.OfVector(dimDirect);
@@ -256,7 +256,7 @@ namespace CydaRio.DimensionModule
                                 // dimension needs parallel references. Arc walls are never added.
                                 if (GeoUtil.IsParallel(line1.GetVector(), currLine.GetVector()))
                                 {
-                                    ar.Append(curve.Reference);
+                                    ar.Append(m_docCreator.NewModelCurve(curve, m_document.ActiveView.SketchPlane).GeometryCurve.Reference);
                                 }
                             }
                         }
