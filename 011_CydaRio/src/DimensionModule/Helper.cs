@@ -66,9 +66,9 @@ namespace CydaRio.DimensionModule
                 {
                     try
                     {
-                        // A slice that would reach or pass the end takes only what is left, so
-                        // Substring never runs past the string.
-                        if (startIndex + count < s.Length)
+                        // The last slice, or one that would reach or pass the end, takes all that
+                        // is left, so Substring never runs past the string.
+                        if (startIndex + count < s.Length && i < lineCount - 1)
                         {
                             string strSubstring = s.Substring(startIndex, count);
                             arrayStrSpilit.Add(strSubstring);
