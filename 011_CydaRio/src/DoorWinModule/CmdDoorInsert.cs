@@ -50,7 +50,8 @@ namespace CydaRio.DoorWinModule
                             FamilySymbol fs = dlg.m_datum.m_symbol.Create(m_doc);
 
                             // 将名称修改为 门窗高/门窗宽
-                            Transaction transds = new Transaction(m_doc, "Tag");
+                            using (Transaction transds = new Transaction(m_doc, "Tag"))
+                            {
                             transds.Start();
                             Autodesk.Revit.DB.Parameter pp = fs.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
                             // The type name is M + height + width. Each part is the feetToMM value
@@ -72,6 +73,7 @@ namespace CydaRio.DoorWinModule
                             }
                             pp.Set("M" + heightStr1.ToString() + widthStr1.ToString());
                             transds.Commit();
+                            }
 
                             // 加载的标签
                             if (dlg.AddTag)
