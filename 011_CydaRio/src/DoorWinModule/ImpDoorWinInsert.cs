@@ -558,9 +558,8 @@ namespace CydaRio.DoorWinModule
             //连续添加，按ESC推出
             while (true)
             {
-                // The loop has no exit of its own. It ends only when ButtressInsert throws, and
-                // the exception's message is then returned with Failed.
-                this.ButtressInsert(bc, type, height, ref message);
+                // ButtressInsert places columns until the user stops, and its result is returned.
+                return this.ButtressInsert(bc, type, height, ref message);
             }
             }
             catch (Exception ex)
@@ -631,10 +630,10 @@ namespace CydaRio.DoorWinModule
                 double start = arc.get_EndParameter(0);
                 double end = arc.get_EndParameter(1);
                 // This is the arc form of the straight-wall split, worked in angles: the sweep
-                // plus the door width as an angle (width / radius), cut into count+1 steps. For a
-                // sweep of 1 rad, width/radius 0.2 and count 2: angle 0.4, with centres at 0.3 and
-                // 0.7 rad from pt1.
-                double dStep = end - start;
+                // from pt1 to pt2 plus the door width as an angle (width / radius), cut into
+                // count+1 steps. For a sweep of 1 rad, width/radius 0.2 and count 2: angle 0.4,
+                // with centres at 0.3 and 0.7 rad from pt1.
+                double dStep = (pt1 - pCenter).AngleOnPlaneTo(pt2 - pCenter, arc.Normal);
                 double angleStep = dDoorWidth / arc.Radius;
                 double angle = (dStep + angleStep) / (count + 1);
 
@@ -1167,7 +1166,7 @@ namespace CydaRio.DoorWinModule
             if (axisIsArc)
             {
                 XYZ ptTemp = (instance.Location as LocationPoint).Point;
-                plane = new Plane(XYZ.BasisY, ptTemp);
+                plane = new Plane(instance.HandOrientation, ptTemp);
             }
             else
             {
@@ -1193,7 +1192,7 @@ namespace CydaRio.DoorWinModule
             if (axisIsArc)
             {
                 XYZ ptTemp = (instance.Location as LocationPoint).Point;
-                plane = new Plane(XYZ.BasisX, ptTemp);
+                plane = new Plane(instance.FacingOrientation, ptTemp);
             }
             else
             {
