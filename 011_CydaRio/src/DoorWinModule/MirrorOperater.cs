@@ -40,6 +40,11 @@ namespace CydaRio.DoorWinModule
             for (int i = 0; i < newElements.Count; i++)
             {
                 Element elem = newElements[i];
+                if (elem.GetTypeId() != element.GetTypeId())
+                {
+                    continue;
+                }
+
                 // Parameters are copied before the source may be deleted, since they are read from
                 // it.
                 CopyParameters(element, ref elem);
