@@ -1113,17 +1113,24 @@ namespace CydaRio.ImportStructureProject
             // so the total grows by the difference. Example: a 0.8 total with a 0.5 structural
             // layer and a target of 0.6 gives 0.8 + (0.6 - 0.5) = 0.9.
             double newThickness = oldThickness + (wallInfo.Thickness - structureThickness);
-            // The name carries only the new total thickness, formatted with two decimals. An
-            // existing wall type with this exact name is reused instead of being duplicated again.
+            // The name carries the new total thickness, formatted with two decimals. An existing
+            // wall type with this name is reused instead of being duplicated again when its
+            // structural layer has the imported thickness; when another type holds the name, the
+            // structural thickness is added to it.
             string strWallTypeName = "HY_" + Common.IntchtoMM(newThickness).ToString("f") + "mm";
+            string strStructureTypeName = strWallTypeName + " " + Common.IntchtoMM(wallInfo.Thickness).ToString("f") + "mm";
             FilteredElementCollector Collector = new FilteredElementCollector(m_Revit.Application.ActiveUIDocument.Document);
             System.Collections.Generic.IList<Element> CollList = Collector.OfClass(typeof(WallType)).ToElements();
             foreach (Element elem in CollList)
             {
                 WallType wType = elem as WallType;
-                if (null != wType && wType.Name.CompareTo(strWallTypeName) == 0)
+                if (null != wType && (wType.Name.CompareTo(strWallTypeName) == 0 || wType.Name.CompareTo(strStructureTypeName) == 0))
                 {
-                    return wType;
+                    if (Geometry.IsEqual(GetWallStructureThickness(wType), wallInfo.Thickness))
+                    {
+                        return wType;
+                    }
+                    strWallTypeName = strStructureTypeName;
                 }
             }
 
@@ -1282,14 +1289,20 @@ namespace CydaRio.ImportStructureProject
             // of 0.55, and a target of 0.5 gives 0.55 + (0.5 - 0.4) = 0.65.
             double newThickness = oldThickness + (floorInfo.Thickness - structureThickness);
             string strFloorTypeName = "HY_" + Common.IntchtoMM(newThickness).ToString("f") + "mm";
+            string strStructureTypeName = strFloorTypeName + " " + Common.IntchtoMM(floorInfo.Thickness).ToString("f") + "mm";
             FilteredElementCollector Collector = new FilteredElementCollector(m_Revit.Application.ActiveUIDocument.Document);
             System.Collections.Generic.IList<Element> CollList = Collector.OfClass(typeof(FloorType)).ToElements();
             foreach (Element elem in CollList)
             {
                 FloorType fType = elem as FloorType;
-                if (null != fType && fType.Name.CompareTo(strFloorTypeName) == 0)
+                if (null != fType && (fType.Name.CompareTo(strFloorTypeName) == 0 || fType.Name.CompareTo(strStructureTypeName) == 0))
                 {
-                    return fType;
+                    double fTotal = 0.0;
+                    if (Geometry.IsEqual(GetFloorStructureThickness(fType, ref fTotal), floorInfo.Thickness))
+                    {
+                        return fType;
+                    }
+                    strFloorTypeName = strStructureTypeName;
                 }
             }
 
@@ -1577,6 +1590,10 @@ namespace CydaRio.ImportStructureProject
         /// </summary>
         private void NoteDownElement(ElementId oldId, ref List<ElementId> oldElementsId)
         {
+            if (null == oldId)
+            {
+                return;
+            }
             int rid = oldElementsId.FindIndex(s => s == oldId);
             if (rid >= 0)
             {
