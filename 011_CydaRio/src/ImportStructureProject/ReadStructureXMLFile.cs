@@ -209,7 +209,7 @@ namespace CydaRio.ImportStructureProject
                     XYZ locationPoint = GetPointInfoByString(nodeLocationPoint.InnerText);
 
                     XmlNode nodeAngle = node.SelectSingleNode("角度");
-                    double angle = Common.MMtoIntch(Convert.ToDouble(nodeAngle.InnerText));
+                    double angle = Convert.ToDouble(nodeAngle.InnerText);
 
                     XmlNode nodeHeight = node.SelectSingleNode("柱高");
                     double height = Common.MMtoIntch(Convert.ToDouble(nodeHeight.InnerText));
