@@ -209,19 +209,28 @@ namespace CydaRio.LeadToLeader
         /// <returns>当前项目中的【选择类型】应的系统族类型</returns>
         public static Element GetSelectType<T>(Document doc, string selectTypeStr)
         {
+            Element prefixMatch = null;
             try
             {
                 FilteredElementCollector fec = new FilteredElementCollector(doc);
                 IList<Element> targetFamilySymbols = fec.OfClass(typeof(T)).ToElements();
                 foreach (Element elem in targetFamilySymbols)
                 {
-                    // Prefix match: the first element in collector order whose name starts with
-                    // the text is returned, so a shorter entry can pick a longer-named type.
+                    // An element whose name equals the text wins; otherwise the first element in
+                    // collector order whose name starts with the text is returned.
                     // Returns null when none matches or on an exception.
-                    if (elem is T && elem.Name.StartsWith(selectTypeStr))
+                    if (elem is T && elem.Name == selectTypeStr)
                     {
                         return elem;
                     }
+                    if (prefixMatch == null && elem is T && elem.Name.StartsWith(selectTypeStr))
+                    {
+                        prefixMatch = elem;
+                    }
+                }
+                if (prefixMatch != null)
+                {
+                    return prefixMatch;
                 }
             }
             catch (Exception e)
