@@ -70,7 +70,8 @@ namespace CydaRio.LeadToLeader
             foreach (var item in elements1)
             {
                 // Only element types whose family name is exactly "箭头" are offered as arrows.
-                string ty = item.get_Parameter(BuiltInParameter.SYMBOL_FAMILY_NAME_PARAM).AsString();
+                Parameter familyParam = item.get_Parameter(BuiltInParameter.SYMBOL_FAMILY_NAME_PARAM);
+                string ty = familyParam != null ? familyParam.AsString() : null;
                 if (ty == "箭头")
                 {
                     _ft.Add(item.Name);
@@ -191,13 +192,21 @@ namespace CydaRio.LeadToLeader
                     catch (Exception) //如果没有选到第三个点，撤销tr1
                     {
                         tr1.RollBack();
+                        using (Transaction trDel = new Transaction(document))
+                        {
+                            trDel.Start("revit");
+                            document.Delete(_mc1.Id);
+                            trDel.Commit();
+                        }
                         if (leadToLeaderForm.Enabled)
                         {
                             leadToLeaderForm.Close();
+                            break;
                         }
                         else
                         {
                             leadToLeaderForm.Enabled = true;
+                            continue;
                         }
 
                     }
