@@ -151,7 +151,7 @@ namespace CydaRio.Ramp
             bool find = false;
             // Each unordered pair (i < j) is tried once with AnalyserRamp, in pick order. A fresh
             // segment list is created for every attempt.
-            for (int i = 0; i < ramps.Count; i++)
+            for (int i = 0; i < ramps.Count && !find; i++)
             {
                 Floor ramp1 = ramps[i];
                 for (int j = i + 1; j < ramps.Count; j++)
@@ -216,7 +216,7 @@ namespace CydaRio.Ramp
 
             double bottomElevation = 0;
             bool find = false;
-            for (int i = 0; i < ramps.Count; i++)
+            for (int i = 0; i < ramps.Count && !find; i++)
             {
                 Floor ramp1 = ramps[i];
                 for (int j = i + 1; j < ramps.Count; j++)
@@ -578,7 +578,8 @@ namespace CydaRio.Ramp
         private bool CreateFloorByRefCurves(List<Curve> refCurvesList)
         {
 
-            int currentLevelId = m_Revit.Application.ActiveUIDocument.ActiveView.GenLevel.Id.IntegerValue;
+            Level genLevel = m_Revit.Application.ActiveUIDocument.ActiveView.GenLevel;
+            int currentLevelId = genLevel == null ? -1 : genLevel.Id.IntegerValue;
             double bottomElevation = 0;
             double topElevation = 0;
             List<double> evs = LevelsElevation;
