@@ -427,7 +427,7 @@ namespace CydaRio.RoomRoofModule
 
                 t.Commit();
             }
-            catch (Autodesk.Revit.Exceptions.OperationCanceledException ex)
+            catch (Exception ex)
             {
                 t.RollBack();
                 throw ex;
