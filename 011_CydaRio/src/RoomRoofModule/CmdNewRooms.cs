@@ -38,7 +38,7 @@ namespace CydaRio.RoomRoofModule
                 int i = 101;
                 foreach (PlanCircuit planCircuit in curPlanTopology.Circuits)
                 {
-                    if (null != planCircuit)
+                    if (null != planCircuit && !planCircuit.IsRoomLocated)
                     {
 
                         // The room is created unplaced in the view's phase, then placed into the
