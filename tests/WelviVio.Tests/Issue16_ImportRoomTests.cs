@@ -80,7 +80,8 @@ namespace WelviVio.Tests
         {
             Document doc = Plan();
             Level upper = (Level)doc.AddElement(new Level { Name = "2F", Elevation = 3000 / 304.8 });
-            // 30 mm finish above 120 mm structure, raised 100 mm: structure top at 3000 + 100 - 30.
+            // 30 mm finish above 120 mm structure, raised 100 mm: structure top at 3000 + 100 - 30,
+            // finished top at 3000 + 100.
             Floor floor = AddFloor(doc, upper, 100 / 304.8,
                 new CompoundStructureLayer(30 / 304.8, MaterialFunctionAssignment.Finish1, ElementId.InvalidElementId),
                 new CompoundStructureLayer(120 / 304.8, MaterialFunctionAssignment.Structure, ElementId.InvalidElementId));
@@ -90,7 +91,7 @@ namespace WelviVio.Tests
 
             Assert.Equal(Result.Succeeded, result);
             Assert.Equal("(3070)", floor.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
-            Assert.Equal(" 3000 ", floor.get_Parameter(BuiltInParameter.ALL_MODEL_MARK).AsString());
+            Assert.Equal(" 3100 ", floor.get_Parameter(BuiltInParameter.ALL_MODEL_MARK).AsString());
             Assert.Equal("(0)", bare.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS).AsString());
         }
 

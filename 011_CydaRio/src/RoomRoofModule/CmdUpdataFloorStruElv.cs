@@ -62,10 +62,10 @@ namespace CydaRio.RoomRoofModule
 
                     string sElStruct = "(" + AssistFunc.feetToMM(dStruct).ToString("0") + ")";
 
-                    // The finished text again omits the height offset, while the structural text
-                    // includes it. Example: level 0, offset 100 mm, 30 mm finish gives "(70)" and
-                    // " 0 ".
-                    string sElArch = " " + AssistFunc.feetToMM(dbase).ToString("0")+" ";
+                    // The finished text includes the height offset, as does the structural text.
+                    // Example: level 0, offset 100 mm, 30 mm finish gives "(70)" and
+                    // " 100 ".
+                    string sElArch = " " + AssistFunc.feetToMM(dbase + uOffsetView).ToString("0")+" ";
 
 
                     Parameter UpperElevPara = floor.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
