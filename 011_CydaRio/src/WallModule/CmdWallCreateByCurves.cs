@@ -278,6 +278,7 @@ namespace CydaRio.WallModule
                     if (OverLapWithOtherWall(wall))
                     {
                         m_doc.Delete(wall);
+                        continue;
                     }
                     else
                     {
