@@ -155,7 +155,7 @@ namespace CydaRio.WallModule
         public DlgResetCorner()
         {
             InitializeComponent();
-            this.m_bChamfer = false;
+            this.m_bChamfer = true;
             this.m_dDist1 = 1000.0f;
             this.m_dDist2 = 1000.0f;
             this.m_dRadius = 1000.0f;
