@@ -331,6 +331,13 @@ namespace CydaRio.WallModule.EditOutWall
                 FilterOutWall(theAllSelectedWallsId, ref outWallDataList);
             }
 
+            // Keep only walls whose outward direction can be worked out, so every list shares one index.
+            outWallDataList.RemoveAll(w =>
+            {
+                XYZ orientation = null;
+                return !(m_Revit.Application.ActiveUIDocument.Document.GetElement(w.Id) is Wall) || !w.GetOrientation(ref orientation);
+            });
+
             Transaction theTransaction = null;
 
             // 检查搜索结果
