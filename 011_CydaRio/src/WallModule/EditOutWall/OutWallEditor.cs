@@ -200,13 +200,17 @@ namespace CydaRio.WallModule.EditOutWall
             CopyParametersOfWall(wall, ref newWall);
 
             // Instances are re-created while the original still exists, because their symbol,
-            // level, flips and parameters are read from the old instances. An instance that fails
-            // is skipped without notice.
+            // level, flips and parameters are read from the old instances. An instance that
+            // fails removes the replacement and leaves the original in place.
             foreach (ParasiticElementData per in newParasiticElements)
             {
                 Element fi = per.TheElement;
                 List<ElementId> newFiIdList = new List<ElementId>();
-                TransformParasiticElement(fi, newWall, per.Offset, ref newFiIdList);
+                if (!TransformParasiticElement(fi, newWall, per.Offset, ref newFiIdList))
+                {
+                    doc.Delete(newWall);
+                    return false;
+                }
             }
 
             // Deleting the original removes its hosted instances too, leaving only the copies on
@@ -427,7 +431,7 @@ namespace CydaRio.WallModule.EditOutWall
                 geoms.Append(iter.Current);
             }
 
-            double min_dis = 0.0;
+            double min_dis = double.MaxValue;
             Reference res = null;
 
             foreach (GeometryObject current in geoms)
