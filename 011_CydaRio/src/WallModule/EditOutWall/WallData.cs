@@ -128,12 +128,13 @@ namespace CydaRio.WallModule.EditOutWall
         /// <param name="rhs">用于复制的对象</param>
         public WallData(WallData rhs)
         {
-            // Copies the lines and the Id but not the found flags, so the copy starts with both
-            // flags false and IsOutWall reports OWO_None until they are set again.
+            // Copies the lines, the Id and the found flags.
             this.m_PositiveLine = rhs.m_PositiveLine;
             this.m_NegativeLine = rhs.m_NegativeLine;
             this.m_CenterLine = rhs.m_CenterLine;
             this.m_Id = rhs.m_Id;
+            this.m_FindedPositive = rhs.m_FindedPositive;
+            this.m_FindedNegative = rhs.m_FindedNegative;
         }
 
         /// <summary>
