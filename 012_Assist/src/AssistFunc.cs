@@ -25,7 +25,7 @@ namespace Assist
             // wall has an unconnected height.
             walldatum.idTopLevel = wall.get_Parameter(BuiltInParameter.WALL_HEIGHT_TYPE).AsElementId();//墙顶部关联的标高
             parawall = walltype.get_Parameter(BuiltInParameter.WALL_ATTR_WIDTH_PARAM);
-            double widthfoot = parawall.AsDouble();
+            double widthfoot = parawall == null ? 0 : parawall.AsDouble();
             // The width is stored in millimetres, while ptStart and ptEnd stay in Revit internal
             // feet.
             walldatum.width = AssistFunc.feetToMM(widthfoot);
@@ -71,11 +71,10 @@ namespace Assist
             {
                 FamilyInstance insta = ele as FamilyInstance;
                 Element host = insta.Host;
-                // The hosting wall is matched by the HOST_ID_PARAM of both elements, not by
-                // comparing ElementIds directly. An instance with no host makes host null and
-                // fails here.
-                ElementId idhost = host.get_Parameter(BuiltInParameter.HOST_ID_PARAM).AsElementId();
-                ElementId idwall = wall.get_Parameter(BuiltInParameter.HOST_ID_PARAM).AsElementId();
+                // The hosting wall is matched by comparing ElementIds. An instance with no host
+                // is skipped.
+                ElementId idhost = host == null ? ElementId.InvalidElementId : host.Id;
+                ElementId idwall = wall.Id;
                 if(idwall.Equals(idhost))
                 {
                     // The list is created only on the first match, so callers get null, not an
@@ -85,7 +84,7 @@ namespace Assist
                         lists = new List<FamilyInstance>();
                     }
                     // A null level keeps every hosted instance. Otherwise the instance's
-                    // FAMILY_LEVEL_PARAM must equal the value the level reports for HOST_ID_PARAM.
+                    // FAMILY_LEVEL_PARAM must equal the level's ElementId.
                     if(level == null)
                     {
                         lists.Add(insta);
@@ -93,7 +92,7 @@ namespace Assist
                     else
                     {
                         ElementId idLevel = insta.get_Parameter(BuiltInParameter.FAMILY_LEVEL_PARAM).AsElementId();
-                        ElementId idLevel2 = level.get_Parameter(BuiltInParameter.HOST_ID_PARAM).AsElementId();
+                        ElementId idLevel2 = level.Id;
                         if(idLevel.Equals(idLevel2))
                         {
                             lists.Add(insta);
