@@ -47,8 +47,8 @@ namespace Assist
             return arFaces;
         }
         /// <summary>
-        /// geoObject must be a GeometryInstance. When a nested instance is found, its result is
-        /// returned at once, and objects after it in the array are not visited.
+        /// geoObject must be a GeometryInstance. When a nested instance is found, its faces are
+        /// collected and the objects after it in the array are still visited.
         /// </summary>
         public static bool GetFaces(object geoObject, ref FaceArray arFaces)
         {
@@ -58,7 +58,7 @@ namespace Assist
             {
                 if (geoObj is GeometryInstance)
                 {
-                    return GetFaces(geoObj, ref arFaces);
+                    GetFaces(geoObj, ref arFaces);
                 }
                 else if (geoObj is Solid)
                 {
