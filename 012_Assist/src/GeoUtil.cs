@@ -399,6 +399,17 @@ namespace Assist
             arPts[i]  = arPts[k];  
             arPts[k]  = temp;  
           }  
+          int top = 0;
+          for (i = 1; i < iCount; i++)
+          {
+            while (top > 0 && multiply(arPts[top], arPts[i], arPts[top-1]) <= 0)
+            {
+              top--;
+            }
+            top++;
+            arPts[top] = arPts[i];
+          }
+          arPts.RemoveRange(top + 1, iCount - top - 1);
           return;
         }
         /// <summary>
@@ -441,7 +452,7 @@ namespace Assist
           {
               // Keeps the caller's Z, or uses 0 when no Center is passed in.
               Double dTempZ = (object)Center == null ? 0.0 : Center.Z;
-              XYZ temp1 = new XYZ((int)(x/(3.0*area2)), (int)(y/(3.0*area2)), dTempZ);
+              XYZ temp1 = new XYZ(x/(3.0*area2), y/(3.0*area2), dTempZ);
               Center    = temp1;
               length    = dLength;
               // The signed area is negative for clockwise input; only its magnitude is returned.
