@@ -15,6 +15,9 @@ namespace WelviVio.Temp
     {
         private HYDuctStraight m_DuctStraight;
         private HYDuctSystemDocument m_Document;
+        private double m_OrigFlow;
+        private int m_OrigWidth;
+        private int m_OrigHeight;
         private System.ComponentModel.IContainer components = null;
         private HYTextBox hyTextBoxFlow;
         private HYComboBox hyComboBoxHeight;
@@ -95,6 +98,9 @@ namespace WelviVio.Temp
             m_DuctStraight = new HYDuctStraight();
             //初始化变量
             m_DuctStraight = straight;
+            m_OrigFlow = m_DuctStraight.Flow;
+            m_OrigWidth = m_DuctStraight.Width;
+            m_OrigHeight = m_DuctStraight.Height;
             //将风量赋值到窗体风量文本框
             SetFlow(m_DuctStraight.Flow);
             //如果风管是圆形风管
@@ -172,6 +178,18 @@ namespace WelviVio.Temp
         }
 
         #region 窗体响应事件
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (DialogResult != DialogResult.OK && m_DuctStraight != null)
+            {
+                m_DuctStraight.Flow = m_OrigFlow;
+                m_DuctStraight.Width = m_OrigWidth;
+                m_DuctStraight.Height = m_OrigHeight;
+                m_DuctStraight.Cal(m_Document.Option);
+            }
+            base.OnFormClosed(e);
+        }
 
 
         private void hyTextBoxFlow_TextChanged(object sender, EventArgs e)
