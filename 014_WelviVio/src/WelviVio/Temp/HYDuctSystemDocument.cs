@@ -41,10 +41,9 @@ namespace WelviVio.Temp
         public string ErrorString { get; set; }
 
         /// <summary>
-        /// OnOpenFile requires this as the root name, but Save writes "HYDuctSystemDocument" as the
-        /// root.
+        /// OnOpenFile requires this as the root name, which is the root that Save writes.
         /// </summary>
-        readonly string XmlRootNode = "HYDuctSystem";
+        readonly string XmlRootNode = "HYDuctSystemDocument";
         private int m_Version = 1;
 
         /// <summary>
