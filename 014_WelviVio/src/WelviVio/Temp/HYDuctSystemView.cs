@@ -93,7 +93,7 @@ namespace WelviVio.Temp
                 return false;
             }
             ShowAllStraight();
-            return false;
+            return true;
         }
 
         /// <summary>
