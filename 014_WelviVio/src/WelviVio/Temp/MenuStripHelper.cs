@@ -118,9 +118,9 @@ namespace WelviVio.Temp
          
 
          Keys shortKeys1 = (Keys)Enum.Parse(typeof(Keys), s);
-         if (keyValues.Length > 1)
+         for (int i = 1; i < keyValues.Length; i++)
          {
-           Keys shortKeys2 = (Keys)Enum.Parse(typeof(Keys), keyValues[1]);
+           Keys shortKeys2 = (Keys)Enum.Parse(typeof(Keys), keyValues[i]);
            shortKeys1 = shortKeys1 | shortKeys2;
          }
          
