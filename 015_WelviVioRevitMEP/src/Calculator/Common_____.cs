@@ -100,22 +100,27 @@ namespace WelviVio.Revit.MEP.Calculator
             Space space = null;
             LocationPoint location = room.Location as LocationPoint;
             UV uv = new UV();
-            // location is used here before the null check further down.
-            XYZ pot = location.Point + tsForm.Origin;
-            uv = new UV(pot.X, pot.Y);
+            // The location point is offset only when the room is placed.
+            if (location != null)
+            {
+                XYZ pot = location.Point + tsForm.Origin;
+                uv = new UV(pot.X, pot.Y);
+            }
             Level level = room.Level;
+            string levelName = level != null ? level.Name : null;
+            level = null;
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             collector.OfClass(typeof(Autodesk.Revit.DB.Level)).OfCategory(Autodesk.Revit.DB.BuiltInCategory.OST_Levels);
             foreach (var item in collector)
             {
                 // Levels are matched by name only; if several share the name, the last one found
                 // wins.
-                if (item.Name == level.Name)
+                if (item.Name == levelName)
                 {
                     level = item as Autodesk.Revit.DB.Level;
                 }
             }
-            // If no host level has the name, level still refers to the linked model's level.
+            // If no host level has the name, level is null and no space is created.
             if (level != null && location != null)
             {
                 Space baseSpace = doc.Create.NewSpace(level, uv);
