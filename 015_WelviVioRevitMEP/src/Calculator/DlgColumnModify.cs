@@ -420,7 +420,8 @@ namespace WelviVio.Revit.MEP.Calculator
                 string worktHeight = tbWorkHeight.Text.Trim();
                 if (!string.IsNullOrEmpty(roomHeight) && !string.IsNullOrEmpty(worktHeight))
                 {
-                    if (Convert.ToDouble(roomHeight) < Convert.ToDouble(worktHeight))
+                    double work;
+                    if (double.TryParse(worktHeight, out work) && Convert.ToDouble(roomHeight) < work)
                     {
                         return false;
                     }
@@ -440,7 +441,8 @@ namespace WelviVio.Revit.MEP.Calculator
                 }
                 if (!string.IsNullOrEmpty(roomHeight) && !string.IsNullOrEmpty(worktHeight))
                 {
-                    if (Convert.ToDouble(roomHeight) < Convert.ToDouble(worktHeight))
+                    double work;
+                    if (double.TryParse(worktHeight, out work) && Convert.ToDouble(roomHeight) < work)
                     {
                         return false;
                     }
