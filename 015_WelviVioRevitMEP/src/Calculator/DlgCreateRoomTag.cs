@@ -158,9 +158,8 @@ namespace WelviVio.Revit.MEP.Calculator
             {
                 return;
             }
-            // Only rows after the first are checked here. Row 0 passes without the empty or
-            // duplicate checks.
-            if (dgvRoomKeyInfo.Columns[e.ColumnIndex].Name == "KeyName" && e.RowIndex > 0)
+            // Every row, the first included, gets the empty and duplicate checks.
+            if (dgvRoomKeyInfo.Columns[e.ColumnIndex].Name == "KeyName" && e.RowIndex >= 0)
             {
                 if (e.FormattedValue == null || string.IsNullOrEmpty(e.FormattedValue.ToString()))
                 {
@@ -206,7 +205,7 @@ namespace WelviVio.Revit.MEP.Calculator
         /// </summary>
         private void dgvRoomKeyInfo_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            if ((dgvRoomKeyInfo.Columns[e.ColumnIndex].Name == "TypeName" && e.RowIndex >= 0 && e.RowIndex < this.dgvRoomKeyInfo.Rows.Count))
+            if ((e.ColumnIndex >= 0 && dgvRoomKeyInfo.Columns[e.ColumnIndex].Name == "TypeName" && e.RowIndex >= 0 && e.RowIndex < this.dgvRoomKeyInfo.Rows.Count))
             {
                 // SelectedRows[0] is the double-clicked row, because the grid selects whole rows
                 // and allows only one. The dialog gets "type-id", and on OK the chosen type is
@@ -274,10 +273,11 @@ namespace WelviVio.Revit.MEP.Calculator
             {
                 rt.KeyName = "新房间";
             }
-            // The new row copies the type of the selected row. A row must be selected, or
-            // SelectedRows[0] throws.
-            rt.TypeName = Convert.ToString(dgvRoomKeyInfo.SelectedRows[0].Cells["TypeName"].Value);
-            rt.TypeID = Convert.ToString(dgvRoomKeyInfo.SelectedRows[0].Cells["TypeID"].Value);
+            // The new row copies the type of the selected row. With no row selected, the type is
+            // left empty.
+            DataGridViewRow srcRow = dgvRoomKeyInfo.SelectedRows.Count > 0 ? dgvRoomKeyInfo.SelectedRows[0] : null;
+            rt.TypeName = srcRow == null ? "" : Convert.ToString(srcRow.Cells["TypeName"].Value);
+            rt.TypeID = srcRow == null ? "" : Convert.ToString(srcRow.Cells["TypeID"].Value);
             listRoomType.Add(rt);
             DataBind();
             int index = 0;
@@ -653,6 +653,11 @@ namespace WelviVio.Revit.MEP.Calculator
             // "^会议.*$", so "会议室" matches but "小会议室" does not. A ? matches zero or one character.
             return "^" + Regex.Escape(pattern).Replace(@"\*", ".*").Replace(@"\?", ".?") + "$";
         }
+        private static double ParseFinishValue(Parameter p)
+        {
+            double v;
+            return p != null && double.TryParse(p.AsString(), out v) ? v : 0;
+        }
        /// <summary>
         /// 给房间照明标记的参数赋值
        /// </summary>
@@ -675,11 +680,10 @@ namespace WelviVio.Revit.MEP.Calculator
                 // feet2ToM2 converts square feet to square metres, e.g. 100 ft² gives 9.29.
                 annotationSymbol.get_Parameter("房间面积").Set(Math.Round(AssistFunc.feet2ToM2(areas), 2));//房间面积
 
-                double upper = space.get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL).AsDouble();
-                double offset = space.get_Parameter(BuiltInParameter.ROOM_UPPER_OFFSET).AsDouble();
+                double upper = space.UnboundedHeight;
                 // Feet become metres by way of millimetres, e.g. 10 ft gives 3048 mm and then
                 // 3.048 m.
-                double height1 = AssistFunc.feetToMM(upper - offset) / 1000;//房间高度
+                double height1 = AssistFunc.feetToMM(upper) / 1000;//房间高度
                 annotationSymbol.get_Parameter("房间高度").Set(height1);
 
                 double height2 = Math.Round(AssistFunc.feetToMM(space.get_Parameter(BuiltInParameter.ROOM_HEIGHT).AsDouble()) / 1000, 2);//工作面高度
@@ -699,14 +703,14 @@ namespace WelviVio.Revit.MEP.Calculator
                 // The window factor is fixed at 20. The finish values below are multiplied by 100
                 // onto the same scale, so a stored 0.7 becomes 70.
                 annotationSymbol.get_Parameter("窗反射系数").Set(20.0);//窗反射系数
-                double ceilingValue = space.get_Parameter(BuiltInParameter.ROOM_FINISH_CEILING).AsDouble() * 100;//顶棚反射系数
+                double ceilingValue = ParseFinishValue(space.get_Parameter(BuiltInParameter.ROOM_FINISH_CEILING)) * 100;//顶棚反射系数
                 annotationSymbol.get_Parameter("顶棚反射系数").Set(ceilingValue);
 
-                double wallValue = space.get_Parameter(BuiltInParameter.ROOM_FINISH_WALL).AsDouble() * 100;//墙体反射系数
+                double wallValue = ParseFinishValue(space.get_Parameter(BuiltInParameter.ROOM_FINISH_WALL)) * 100;//墙体反射系数
                 // The one wall value fills both the upper and the lower wall factor.
                 annotationSymbol.get_Parameter("墙上部反射系数").Set(wallValue);
                 annotationSymbol.get_Parameter("墙下部反射系数").Set(wallValue);
-                double flooeValue = space.get_Parameter(BuiltInParameter.ROOM_FINISH_FLOOR).AsDouble() * 100;//地面反射系数
+                double flooeValue = ParseFinishValue(space.get_Parameter(BuiltInParameter.ROOM_FINISH_FLOOR)) * 100;//地面反射系数
                 annotationSymbol.get_Parameter("地面反射系数").Set(flooeValue);
 
                 annotationSymbol.get_Parameter("房间周长").Set(AssistFunc.feetToMM(room.Perimeter) / 1000);

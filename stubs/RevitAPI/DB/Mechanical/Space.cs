@@ -8,6 +8,19 @@ namespace Autodesk.Revit.DB.Mechanical
 {
     public partial class Space : SpatialElement
     {
+        /// <summary>
+        /// From its level up to its upper limit: the upper limit level's elevation (its own level when
+        /// none is given) and the limit offset, less its own level's elevation.
+        /// </summary>
+        public double UnboundedHeight
+        {
+            get
+            {
+                Level upper = Document?.GetElement(get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL)?.AsElementId() ?? ElementId.InvalidElementId) as Level ?? Level;
+                double offset = get_Parameter(BuiltInParameter.ROOM_UPPER_OFFSET)?.AsDouble() ?? 0;
+                return (upper?.Elevation ?? 0) + offset - (Level?.Elevation ?? 0);
+            }
+        }
         /// <summary>In plan: inside the outer loop.</summary>
         public bool IsPointInSpace(XYZ point)
         {
