@@ -356,9 +356,17 @@ namespace WelviVio.Revit.MEP.Calculator
         {
             // Only one tab is kept per level name, and the default tab belongs to the active
             // view's level.
-            if (tabLevels.TabPages[activeView.GenLevel.Name] == null)
+            // Views without a level, such as 3D views or sheets, use the lowest level of the
+            // document.
+            Level level = activeView.GenLevel ?? new FilteredElementCollector(doc)
+                .OfClass(typeof(Level)).Cast<Level>().OrderBy(l => l.Elevation).FirstOrDefault();
+            if (level == null)
             {
-                CreateTabPage(activeView.GenLevel.Name);
+                return;
+            }
+            if (tabLevels.TabPages[level.Name] == null)
+            {
+                CreateTabPage(level.Name);
             }
         }
 
