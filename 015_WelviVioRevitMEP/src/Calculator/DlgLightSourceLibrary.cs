@@ -132,11 +132,12 @@ namespace WelviVio.Revit.MEP.Calculator
                 System.Data.DataTable dt = (System.Data.DataTable)dgvLightSourceLibrary.DataSource;
                 for(int i=0;i<dt.Rows.Count;i++)
                 {
+                    if (dt.Rows[i].RowState == System.Data.DataRowState.Deleted) continue;
                     //在LampType表中根据LampType查找LampTypeID
                     int lampTypeId = getLampTypeId(dt.Rows[i]["LampType"].ToString());
                     // A row with a non-empty ID already exists in Illuminant and is updated. A row
                     // with an empty ID was typed into the grid's new row and is inserted.
-                    if (dgvLightSourceLibrary.Rows[i].Cells["ID"].Value != null && dt.Rows[i]["ID"].ToString() != "") //ID不为NULL，执行修改操作
+                    if (dt.Rows[i]["ID"].ToString() != "") //ID不为NULL，执行修改操作
                     {
                         HYElectricCommon.Database.ExecQuery(string.Format("update [Illuminant] set [LampTypeID]='{0}',[LampStyle]='{1}',[LuminousFlux]='{2}',[LampPower]='{3}',[LampFactory]='{4}',[LampName]='{5}' where [ID]='{6}'", lampTypeId, EscapeSqlValue(dt.Rows[i]["LampStyle"].ToString()), EscapeSqlValue(dt.Rows[i]["LuminousFlux"].ToString()), EscapeSqlValue(dt.Rows[i]["LampPower"].ToString()), EscapeSqlValue(dt.Rows[i]["LampFactory"].ToString()), EscapeSqlValue(dt.Rows[i]["LampName"].ToString()), EscapeSqlValue(dt.Rows[i]["ID"].ToString())));
                     }
@@ -145,6 +146,7 @@ namespace WelviVio.Revit.MEP.Calculator
                         HYElectricCommon.Database.ExecQuery(string.Format("insert into [Illuminant] ([LampTypeID],[LampStyle],[LuminousFlux],[LampPower],[LampFactory],[LampName]) values('{0}','{1}','{2}','{3}','{4}','{5}')", lampTypeId, EscapeSqlValue(dt.Rows[i]["LampStyle"].ToString()), EscapeSqlValue(dt.Rows[i]["LuminousFlux"].ToString()), EscapeSqlValue(dt.Rows[i]["LampPower"].ToString()), EscapeSqlValue(dt.Rows[i]["LampFactory"].ToString()), EscapeSqlValue(dt.Rows[i]["LampName"].ToString())));
                     }
                 }
+                if (rdbType.Checked) cbxSelectByType_SelectedIndexChanged(sender, e); else cbxSelectByFactory_SelectedIndexChanged(sender, e);
                 MessageBox.Show("保存成功！", "系统提示");
             }
            catch(Exception)
@@ -198,6 +200,7 @@ namespace WelviVio.Revit.MEP.Calculator
                 {
                     foreach (DataGridViewRow dataRow in dgvLightSourceLibrary.SelectedRows)
                     {
+                        if (dataRow.IsNewRow) continue;
                         // Rows without an ID have not been saved yet. They are only removed from
                         // the grid, with no database call.
                         if (dataRow.Cells["ID"].Value != null && dataRow.Cells["ID"].Value.ToString() != "")
