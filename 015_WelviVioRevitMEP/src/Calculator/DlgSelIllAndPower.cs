@@ -198,11 +198,11 @@ namespace WelviVio.Revit.MEP.Calculator
                     string strBuildingType = pTn.Text;
                     string strPlace = node.Text;
 
-                    // Values come from the first row whose place matches; trade and building type
-                    // are taken from the tree, not from this row.
+                    // Values come from the first row whose building type and place match; trade and
+                    // building type are taken from the tree, not from this row.
                     DataTable result = Database.ExecQuery("select [ReferencePlane], [PowerDensityNowV], " +
                         "[PowerDensityObjV], [IlluminanceStandard], [GlareValue], [Ra] from [IllAndPower] " +
-                        "where [Place] ='" + strPlace.Replace("'", "''") + "'");
+                        "where [BuildingType] ='" + strBuildingType.Replace("'", "''") + "' and [Place] ='" + strPlace.Replace("'", "''") + "'");
 
                     // Requires at least one row for the place, since Rows[0] is read unguarded.
                     if (result != null)
