@@ -207,7 +207,7 @@ namespace WelviVio.Revit.MEP.Calculator
                 // Convert.ToInt32 turns a null into 0 and throws on non-numeric text.
                 int id = Convert.ToInt32(tag.get_Parameter("房间照明标记标高").AsString());
                 ElementId levelId = new ElementId(id);
-                Element level = doc.GetElementById(levelId);
+                Element level = doc.GetElementById(levelId) as Level;
 
                 bool isExsit = false;
 
@@ -220,7 +220,7 @@ namespace WelviVio.Revit.MEP.Calculator
                     }
                 }
 
-                if (!isExsit)
+                if (!isExsit && level != null)
                 {
                     listLevels.Add(level);
                 }
@@ -254,7 +254,7 @@ namespace WelviVio.Revit.MEP.Calculator
         {
             int id = Convert.ToInt32(tag.get_Parameter("房间照明标记标高").AsString());
             ElementId levelId = new ElementId(id);
-            Element level = doc.GetElementById(levelId);
+            Element level = doc.GetElementById(levelId) as Level;
 
             if (level != null)
             {
