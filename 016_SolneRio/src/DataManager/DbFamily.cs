@@ -335,20 +335,19 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
-        /// Commits in every case, including after an exception that returns false, so any rows
-        /// already written are kept.
+        /// Commits when the add completes; an exception rolls back any rows already written and
+        /// returns false.
         /// </summary>
         public bool AddType(DataTable typeTable) {
             DbTransaction tr = mDatabase.StartTransaction();
             try {
-                return mDatabase.TypeTable.Add(typeTable, this, tr);
+                bool added = mDatabase.TypeTable.Add(typeTable, this, tr);
+                tr.Commit();
+                return added;
             } 
             catch {
+                tr.Rollback();
                 return false;
-            }
-
-            finally {
-                tr.Commit();
             }
         }
 
@@ -476,8 +475,8 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
-        /// Equal only when both guid and date match, but the hash uses the name alone. Renaming a
-        /// family held in a hash set or dictionary will therefore make it impossible to find.
+        /// Equal only when both guid and date match; the hash uses the guid alone, so renaming a
+        /// family does not change its hash.
         /// </summary>
         public override bool Equals(object obj) {
             DbFamily family = obj as DbFamily;
@@ -495,7 +494,7 @@ namespace SolneRio.DataManager
         }
 
         public override int GetHashCode() {
-            return mName.GetHashCode();
+            return mGuid.GetHashCode();
         }
     }
 }
