@@ -197,8 +197,7 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
-        /// Equality is by GUID only, while the hash uses the name, so two equal nodes with
-        /// different names hash differently in sets and dictionaries.
+        /// Equality is by GUID only, and the hash uses the GUID as well.
         /// </summary>
         public override bool Equals( object obj )
         {
@@ -215,11 +214,11 @@ namespace SolneRio.DataManager
         }
 
         /// <summary>
-        /// Throws when the name is null.
+        /// Hashes the GUID, matching Equals.
         /// </summary>
         public override int GetHashCode()
         {
-            return mName.GetHashCode();
+            return mGuid.GetHashCode();
         }
     }
 }
