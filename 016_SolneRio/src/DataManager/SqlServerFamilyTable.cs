@@ -86,7 +86,8 @@ namespace SolneRio.DataManager
                     oleDbCommand.Parameters.AddWithValue("@tag1", family.ExData.Tag1 ?? string.Empty);
                     oleDbCommand.Parameters.AddWithValue("@tag2", family.ExData.Tag2 ?? string.Empty);
                     SqlParameter param = new SqlParameter("@img", DbType.Binary);
-                    param.Value = bFamilyImgs;
+                    param.DbType = DbType.Binary;
+                    param.Value = (object)bFamilyImgs ?? DBNull.Value;
                     oleDbCommand.Parameters.Add(param);
                     oleDbCommand.ExecuteNonQuery();
                     //设置数据库
@@ -160,7 +161,8 @@ namespace SolneRio.DataManager
                     family.Image.Save(ms, ImageFormat.Jpeg);
                     bFamilyImgs = ms.ToArray();
                 }
-                param.Value = bFamilyImgs;
+                param.DbType = DbType.Binary;
+                param.Value = (object)bFamilyImgs ?? DBNull.Value;
                 oleDbCommand.Parameters.Add(param);
                 // ExecuteNonQuery returns the affected row count, 0 when no GUID matches, so a
                 // missing row still yields true.
@@ -354,8 +356,8 @@ namespace SolneRio.DataManager
         public bool Remove(DbFamily family)
         {
             // All four deletions share one transaction and only reach Commit if none of them
-            // throws. On failure the method returns false without rolling back, which leaves
-            // rollback to whatever disposes or owns the transaction.
+            // throws. On failure the method returns false, and disposing the uncommitted
+            // transaction rolls it back.
             var tr = mDatabase.StartTransaction();
             try
             {
@@ -371,6 +373,7 @@ namespace SolneRio.DataManager
                 return true;
             }
             catch { return false; }
+            finally { tr.Dispose(); }
         }
         /// <summary>
         /// 获得族文件
