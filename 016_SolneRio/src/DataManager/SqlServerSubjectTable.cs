@@ -41,9 +41,8 @@ namespace SolneRio.DataManager
             {
                 DataTable subjectTable = this.mDatabase.ExecQuery(string.Format("select [SubjectName],[Version] from [SubjectTable] where [GUID]='{0}'", id.ToString()));
 
-                // A table that is not null but has no rows makes Rows[0] throw here; it does not
-                // produce null.
-                if (subjectTable != null)
+                // A table that is null or has no rows produces null.
+                if (subjectTable != null && subjectTable.Rows.Count > 0)
                 {
                     string name = subjectTable.Rows[0][0].ToString().Trim();
 
