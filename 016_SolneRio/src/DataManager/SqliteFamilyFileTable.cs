@@ -139,11 +139,11 @@ namespace SolneRio.DataManager
         /// <returns></returns>
         public bool Replace(DbFamily family, System.IO.FileInfo fi)
         {
-            // Unlike Add, this method opens and commits its own transaction. The rethrow in the
-            // catch leaves that transaction uncommitted.
-            DbTransaction tr = this.mDatabase.StartTransaction();
-
+            // Unlike Add, this method opens and commits its own transaction. The catch rolls that
+            // transaction back before rethrowing.
             byte[] ReadFile = Assist.FileUtil.ReadFile(fi.FullName);
+
+            DbTransaction tr = this.mDatabase.StartTransaction();
 
             try
             {
@@ -172,7 +172,12 @@ namespace SolneRio.DataManager
             }
             catch (Exception e)
             {
+                tr.Rollback();
                 throw e;
+            }
+            finally
+            {
+                tr.Dispose();
             }
         }
         #endregion
