@@ -136,16 +136,17 @@ namespace SolneRio.DataManager
                         // Enum.Parse throw and this lookup yield null.
                         ParameterType paramType = (ParameterType)Enum.Parse(typeof(ParameterType), dt.Rows[0]["ParamType"].ToString());
                         BuiltInParameterGroup paramGroup = (BuiltInParameterGroup)Enum.Parse(typeof(BuiltInParameterGroup), dt.Rows[0]["BuiltInParameterGroup"].ToString());
-                        // Rows written as instance parameters have no DisplayUnitType; parsing
-                        // that empty value throws, so such a lookup returns null.
-                        DisplayUnitType dunit = (DisplayUnitType)Enum.Parse(typeof(DisplayUnitType), dt.Rows[0]["DisplayUnitType"].ToString());
+                        // Rows written as instance parameters have no DisplayUnitType; that empty
+                        // value is not parsed and the definition keeps its own default.
+                        string _dut = dt.Rows[0]["DisplayUnitType"].ToString();
                         string _des = dt.Rows[0]["Description"].ToString().Trim();
                         paramDef = new DbParamDefinition(_name, paramType, _id);
                         paramDef.CustomName = _customname;
                         paramDef.SetOrder(_order);
                         paramDef.Unit = _unit;
                         paramDef.Limit = _limit;
-                        paramDef.DisplayUnitType = dunit;
+                        if (_dut.Length > 0)
+                            paramDef.DisplayUnitType = (DisplayUnitType)Enum.Parse(typeof(DisplayUnitType), _dut);
                         paramDef.BuiltInParameterGroup = paramGroup;
                         paramDef.Description = _des;
                     }
@@ -180,14 +181,15 @@ namespace SolneRio.DataManager
                         bool _limit = Convert.ToBoolean(dt.Rows[i]["Limit"]);
                         ParameterType paramType = (ParameterType)Enum.Parse(typeof(ParameterType), dt.Rows[i]["ParamType"].ToString());
                         BuiltInParameterGroup paramGroup = (BuiltInParameterGroup)Enum.Parse(typeof(BuiltInParameterGroup), dt.Rows[i]["BuiltInParameterGroup"].ToString());
-                        DisplayUnitType dunit = (DisplayUnitType)Enum.Parse(typeof(DisplayUnitType), dt.Rows[i]["DisplayUnitType"].ToString());
+                        string _dut = dt.Rows[i]["DisplayUnitType"].ToString();
                         string _des = dt.Rows[i]["Description"].ToString().Trim();
                         DbParamDefinition paramDef = new DbParamDefinition(_name, paramType, _id);
                         paramDef.CustomName = _customname;
                         paramDef.SetOrder(_order);
                         paramDef.Unit = _unit;
                         paramDef.Limit = _limit;
-                        paramDef.DisplayUnitType = dunit;
+                        if (_dut.Length > 0)
+                            paramDef.DisplayUnitType = (DisplayUnitType)Enum.Parse(typeof(DisplayUnitType), _dut);
                         paramDef.BuiltInParameterGroup = paramGroup;
                         paramDef.Description = _des;
                         // Sets the kind explicitly, which the single-name lookup does not do.
