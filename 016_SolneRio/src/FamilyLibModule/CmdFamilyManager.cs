@@ -68,11 +68,18 @@ namespace SolneRio.FamilyLibModule
                             if (dlgFamilyMng.ShowDialog(wHandle) == DialogResult.OK)
                             {
                                 // Each OK result creates the symbol in the active document before
-                                // placement prompting starts. Any exception here breaks out of the
-                                // loop and shows only its message.
+                                // placement prompting starts. Ending placement with Escape reopens the
+                                // browser; any other exception here breaks out of the loop and shows
+                                // only its message.
                                 FamilySymbol familySymbol = dlgFamilyMng.DbFamilySymbo.Create(cmdData.Application.ActiveUIDocument.Document);
 
-                                m_uiApp.ActiveUIDocument.PromptForFamilyInstancePlacement(familySymbol);
+                                try
+                                {
+                                    m_uiApp.ActiveUIDocument.PromptForFamilyInstancePlacement(familySymbol);
+                                }
+                                catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+                                {
+                                }
                             }
                             else
                             {
