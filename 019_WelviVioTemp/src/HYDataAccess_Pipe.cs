@@ -38,9 +38,8 @@ namespace WelviVio.Temp {
                           where ( int )xeMatl.Attribute( "Type" ) == ( int )pipeType
                           select xeMatl;
             HYMaterial matl;
-            // Elements() walks the children of each matching material, not the material itself, so
-            // each child is read as its own HYMaterial.
-            foreach(var xeMatl in xeMatls.Elements()) {
+            // Each matching material element is read as its own HYMaterial.
+            foreach(var xeMatl in xeMatls) {
                 matl = new HYMaterial();
                 matl.ReadXml( xeMatl );
                 hyMatls.Add( matl );
