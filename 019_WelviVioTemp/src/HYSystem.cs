@@ -306,7 +306,7 @@ namespace WelviVio.Temp
         public HYBranch GetMaxResistanceBranch()
         {
             // Unlike GetLongestBranch, this does not build branches and returns null until they
-            // exist. An empty list throws on First.
+            // exist. An empty list also gives null.
             if (m_Branches == null)
             {
                 return null;
@@ -316,7 +316,7 @@ namespace WelviVio.Temp
                         select branch;
             // The result is cached for MaxResistanceBranch. It is never cleared when the branches
             // are rebuilt.
-            m_maxResistanceBranch = query.First();
+            m_maxResistanceBranch = query.FirstOrDefault();
             return m_maxResistanceBranch;
         }
 
@@ -333,7 +333,7 @@ namespace WelviVio.Temp
             var query = from branch in m_Branches
                         orderby branch.UnbalanceRate descending
                         select branch;
-            return query.First();
+            return query.FirstOrDefault();
         }
     }
 }
