@@ -20,7 +20,7 @@ namespace WelviVio.Temp {
         /// <summary>
         /// 运动黏度
         /// </summary>
-        [Category( "自定义参数" ), DefaultValue( 1.57e-05 ), DisplayName( "运动黏度(㎡/s)" )]
+        [Category( "自定义参数" ), DefaultValue( 1.3e-06 ), DisplayName( "运动黏度(㎡/s)" )]
         public double Viscosity { get; set; }
 
         /// <summary>
@@ -37,9 +37,8 @@ namespace WelviVio.Temp {
 
 
         /// <summary>
-        /// The constructor sets viscosity to 1.3e-06, while the DefaultValue attribute says
-        /// 1.57e-05, so a property grid shows the value as modified and resets it to the attribute
-        /// value.
+        /// The constructor sets viscosity to 1.3e-06, matching the DefaultValue attribute, so a
+        /// property grid resets it to the same value.
         /// </summary>
         public PipeOption() {
             Roughness = 0.0002;	// 默认管壁糙率
