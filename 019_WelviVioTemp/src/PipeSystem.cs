@@ -573,11 +573,17 @@ namespace WelviVio.Temp
         /// <returns>指定为输出链接</returns>
         public static Connector GetOpenConnector(Element element, Connector inputConnector)
         {
+            return GetOpenConnector(element, inputConnector, new HashSet<int>());
+        }
+
+        private static Connector GetOpenConnector(Element element, Connector inputConnector, HashSet<int> visited)
+        {
             /// <see cref="GetElementConnectors()"/>: 取得连接集合，可能结果是管道的两个链接，也可能是管件的两个以上链接
             /// <see cref="GetConnectedConnector"/>：取得这个链接的另一半，而且，它的所有者 不能是当前遍历的元素
             /// <see cref="GetOpenConnector">：一直取得，直到开放链接为止
             
             Connector againstConnector = null; //返回的结果，一个链接
+            if (!visited.Add(element.Id.IntegerValue)) return null;
 
             // This is null when the element is neither a FamilyInstance nor an MEPCurve, and the
             // foreach then throws.
@@ -613,7 +619,7 @@ namespace WelviVio.Temp
                                 // Recurse into the neighbouring element, passing the connector it
                                 // was reached through so the neighbour skips the way back. The
                                 // first open connector found downstream ends the search.
-                                againstConnector = GetOpenConnector( refcon.Owner, conn); //递归
+                                againstConnector = GetOpenConnector( refcon.Owner, conn, visited); //递归
                                 if (againstConnector != null)
                                 {
                                     break;
@@ -621,6 +627,7 @@ namespace WelviVio.Temp
                             }
                         }
                     }
+                    if (againstConnector != null) break;
                 }
             }
 
