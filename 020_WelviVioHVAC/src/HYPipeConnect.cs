@@ -300,7 +300,7 @@ namespace WelviVio.HVAC
 
             // With both ends free, the end nearer the intersection moves to it; with one end
             // connected, the opposite end moves so the connected end stays in place. If both ends
-            // are connected, both move and only the intersection remains.
+            // are connected, the start stays in place and only the end moves.
             if (!startCon.IsConnected && !endCon.IsConnected)
             {
                 if (InterPnt.DistanceTo(startPnt) < InterPnt.DistanceTo(endPnt))
@@ -318,7 +318,7 @@ namespace WelviVio.HVAC
                 {
                     endPnt = InterPnt;
                 }
-                if (endCon.IsConnected)
+                else if (endCon.IsConnected)
                 {
                     startPnt = InterPnt;
                 }
