@@ -54,7 +54,10 @@ namespace WelviVio.Temp
 			// shift.
 			for (int i = rowsCount - 1; i > -1; i--)
 			{
-				grid.Rows.RemoveAt(i);
+				if (!grid.Rows[i].IsNewRow)
+				{
+					grid.Rows.RemoveAt(i);
+				}
 			}
 			grid.Rows.Clear();
 		}
