@@ -252,7 +252,7 @@ namespace WelviVio.Temp
 				}
 				else
 				{
-					return Hydrokinetics.DistributaryCLR_90Circle_B(plPre.Flow, plPre.Section.Area, plHost.Flow, plHost.Section.Area);
+					return Hydrokinetics.DistributaryCLR_90Circle_B(plPre.Flow, plPre.Section.Area, plSide.Flow, plSide.Section.Area);
 				}
 			}
 		}
@@ -472,7 +472,7 @@ namespace WelviVio.Temp
 			this.GetSide2HostPipeline();
 			HYPipeStraight plPre = this.GetPreviousPipeline() as HYPipeStraight;
 			HYPipeSpecification secPre = plPre.Section;
-			return Hydrokinetics.DistributaryCLR_90Circle_S(plPre.Flow, secPre.Area, plHost.Flow, secPre.Area);
+			return Hydrokinetics.DistributaryCLR_90Circle_S(plPre.Flow, secPre.Area, plHost.Flow, plHost.Section.Area);
 			
 		}
 		
