@@ -71,7 +71,7 @@ namespace WelviVio.Temp
             cellStatus.ToolTipText = FormUtils.GetStatusText(MEPObject.Status);
             DataGridViewCellExtern.SetValue(GetCell("Index"), MEPObject.Index);
             // Flow is shown multiplied by 3600, e.g. 0.002 per second shows as 7.2 per hour; edits
-            // read back in OnCellValueChange are stored without dividing.
+            // read back in OnCellValueChange are divided by 3600 before being stored.
             DataGridViewCellExtern.SetValue(FlowCell, MEPObject.Flow * 3600);
             DNCell.Style.BackColor = colorEdit;
             DataGridViewCellExtern.SetValue(DNCell, MEPObject.DN);
@@ -112,7 +112,7 @@ namespace WelviVio.Temp
             }
             else if (colName == "Flow")
             {
-                MEPObject.Flow = DataGridViewCellExtern.GetDoubleValue(dgvCell);
+                MEPObject.Flow = DataGridViewCellExtern.GetDoubleValue(dgvCell) / 3600;
                 return true;
             }
             return false;
