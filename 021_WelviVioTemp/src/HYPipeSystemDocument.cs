@@ -36,8 +36,8 @@ namespace WelviVio.Temp
         {
             get
             {
-                // Loaded lazily on first read. FilterSpecifications reads the field, not this
-                // property, so it fails until this property has been read at least once.
+                // Loaded lazily on first read. FilterSpecifications reads this property, so the
+                // data is loaded before filtering.
                 if (this.m_Specifications == null)
                 {
                     this.m_Specifications = HYDataAccess.GetPipeSpecifications();
@@ -139,7 +139,7 @@ namespace WelviVio.Temp
         }
         public bool FilterSpecifications()
         {
-            if (this.m_Specifications == null || this.m_Specifications.Count == 0)
+            if (this.Specifications == null || this.Specifications.Count == 0)
             {
                 this.ErrorString = "没有水管数据，请首先设置水管管径！";
                 return false;
