@@ -127,6 +127,8 @@ namespace WelviVio.Temp {
         /// </summary>
         public bool RunExcel() {
             rate = 0;
+            workbook = null;
+            excelApplication = null;
             try {
                 SetBkWorInfo(0, "启动Excel...");
                 excelApplication = new Microsoft.Office.Interop.Excel.Application();
@@ -165,6 +167,13 @@ namespace WelviVio.Temp {
                 return true;
             }
             catch(Exception ex) {
+                try {
+                    if(workbook != null) { workbook.Close(false); }
+                    if(excelApplication != null) { excelApplication.Quit(); }
+                }
+                catch(Exception) { }
+                workbook = null;
+                excelApplication = null;
                 // The exception message is overwritten by the fixed user-facing text on the next
                 // line, so callers see only that text in ErrorString.
                 this.ErrorString = ex.Message;

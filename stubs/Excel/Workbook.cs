@@ -11,6 +11,6 @@ namespace Microsoft.Office.Interop.Excel
 
         void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword, object ReadOnlyRecommended, object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local);
 
-        void Close(object SaveChanges, object Filename, object RouteWorkbook);
+        void Close(object SaveChanges = null, object Filename = null, object RouteWorkbook = null);
     }
 }
