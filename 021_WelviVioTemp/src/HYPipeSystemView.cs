@@ -177,7 +177,7 @@ namespace WelviVio.Temp
             if (tree.Attach(m_Document.PipeSystem))
             {
                 ShowAllStraight();
-                return false;
+                return true;
             }
             return false;
         }
