@@ -118,9 +118,22 @@ namespace WelviVio.Temp
 		/// <returns></returns>
 		public static Connector GetOpenConnector(Element element, Connector inputConnector)
 		{
+			return GetOpenConnector(element, inputConnector, new HashSet<int>());
+		}
+
+		private static Connector GetOpenConnector(Element element, Connector inputConnector, HashSet<int> visited)
+		{
 			Connector retVal = null;
+			if (!visited.Add(element.Id.IntegerValue))
+			{
+				return null;
+			}
 
 			List<Connector> connectors = RevitUtils.GetElementConnectors(element);
+			if (connectors == null)
+			{
+				return null;
+			}
 			// Depth-first walk: an unconnected connector on this element wins at once; otherwise
 			// it follows each connected neighbour and passes along the connector it came from, so
 			// that side is not searched again.
@@ -150,7 +163,7 @@ namespace WelviVio.Temp
 								}
 								// Recursion ends at the first open connector found; a null result
 								// moves on to the next neighbour.
-								retVal = GetOpenConnector(subConnector.Owner, connector);
+								retVal = GetOpenConnector(subConnector.Owner, connector, visited);
 								if (retVal != null)
 								{
 									break;
@@ -476,7 +489,7 @@ namespace WelviVio.Temp
 			ElementId id = parameter.AsElementId();
 			if (elem.Document.GetElementById(id) is Autodesk.Revit.DB.Plumbing.PipingSystem pipingSystem)
 			{
-				return false;
+				return true;
 			}
 			return false;
 		}
