@@ -300,9 +300,9 @@ namespace CalriFen.Calculate
             nCol = (int)System.Math.Floor(dKz);
             // Lights along the arc, rounded up. This value only feeds aa and is not returned.
             int nTempR = (int)System.Math.Ceiling(dK * dKz);//设置同心圆辅助圆弧尺寸
-            // nCol of 0 with the 0.5 margin makes this divisor 0, which gives an infinite spacing.
+            // nCol of 0 with the 0.5 margin makes this divisor 0, so both ratios are then left at 0.
             double dZIndex = dRb / (2d * dBDis + nCol - 1d);//计算相邻灯具间距
-            if (dInstallH > 0d)
+            if (dInstallH > 0d && nCol > 0)
             {
                 double dZNum = 0d;
                 dZNum = 2d * dBDis + nTempR - 1d;
