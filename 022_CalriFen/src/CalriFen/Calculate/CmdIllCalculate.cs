@@ -238,13 +238,10 @@ namespace CalriFen.Calculate
                 dataDM.dValue = space.get_Parameter(BuiltInParameter.ROOM_LIGHT_FLOOR_REFLECTANCE).AsDouble() * 100;
                 m_dlgIllCal.m_illCalData.activeDGVRowData.dDMFSXS = dataDM;
 
-                double upperLimint = space.get_Parameter(BuiltInParameter.ROOM_UPPER_LEVEL).AsDouble(); //上边界
-
-                double lowerLimint = space.get_Parameter(BuiltInParameter.ROOM_LOWER_LEVEL).AsDouble(); //下边界
-
-                // Room height is the difference between the upper and lower limit values, in
-                // metres. For example, 9.8425 ft becomes 3000 mm, which is 3.0.
-                double fjgd = (upperLimint - lowerLimint).feetToMM() / 1000; //房间高度
+                // Room height is the space's unbounded height, from its base to its upper limit
+                // level plus the limit offset, in metres. For example, 9.8425 ft becomes 3000 mm,
+                // which is 3.0.
+                double fjgd = space.UnboundedHeight.feetToMM() / 1000; //房间高度
 
                 m_dlgIllCal.m_illCalData.activeDGVRowData.dFJGD = fjgd;
 
@@ -259,7 +256,9 @@ namespace CalriFen.Calculate
                 string mianji = space.Area.feet2ToM2().ToString("0.00");
                 m_dlgIllCal.m_illCalData.activeDGVRowData.dFJMJ = System.Convert.ToDouble(mianji);
 
-                m_dlgIllCal.m_illCalData.activeDGVRowData.nFJBH = System.Convert.ToInt32(space.get_Parameter(BuiltInParameter.ROOM_NUMBER).AsString());
+                int nFJBH;
+                int.TryParse(space.get_Parameter(BuiltInParameter.ROOM_NUMBER).AsString(), out nFJBH);
+                m_dlgIllCal.m_illCalData.activeDGVRowData.nFJBH = nFJBH;
 
                 m_dlgIllCal.m_illCalData.activeDGVRowData.sFJMC = space.get_Parameter(BuiltInParameter.ROOM_NAME).AsString();
 
