@@ -371,7 +371,8 @@ namespace CalriFen.Calculate
         /// </summary>
         private void ValidGZGD(TextBox txt, string msg) 
         {
-            if (!string.IsNullOrEmpty(tbAZGD.Text.Trim()) && !string.IsNullOrEmpty(tbKJGD.Text.Trim()) && Convert.ToDouble(tbAZGD.Text.Trim()) > Convert.ToDouble(tbKJGD.Text.Trim()))
+            double dAZGD, dKJGD;
+            if (double.TryParse(tbAZGD.Text.Trim(), out dAZGD) && double.TryParse(tbKJGD.Text.Trim(), out dKJGD) && dAZGD > dKJGD)
             {
                 MessageBox.Show(msg, "星河提示");
                 txt.Focus();
@@ -403,8 +404,9 @@ namespace CalriFen.Calculate
             }
             double dValue;
             // Tests the current text with the key appended at the end, whatever the caret
-            // position. The key is accepted only if that parses to a number above zero.
-            if (double.TryParse(txt + e.KeyChar.ToString(), out dValue))
+            // position. The key is accepted only if that, alone or with a trailing digit, parses
+            // to a number above zero.
+            if (double.TryParse(txt + e.KeyChar.ToString() + "1", out dValue) || double.TryParse(txt + e.KeyChar.ToString(), out dValue))
             {
                 if (dValue > 0)
                     e.Handled = false;
