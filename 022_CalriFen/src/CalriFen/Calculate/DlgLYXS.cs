@@ -180,7 +180,12 @@ namespace CalriFen.Calculate
                 catch
                 {
                 }
-                LYXS lyxs = new LYXS(new FactorGroup(Convert.ToInt32(this.dt.Rows[i]["CeiRef"]), Convert.ToInt32(this.dt.Rows[i]["WallRef"]), Convert.ToInt32(this.dt.Rows[i]["GroundRef"])), Convert.ToDouble(this.dt.Rows[i]["RCR_RI"]), num2);
+                double rcrRi;
+                if (!double.TryParse(Convert.ToString(this.dt.Rows[i]["RCR_RI"]), out rcrRi))
+                {
+                    continue;
+                }
+                LYXS lyxs = new LYXS(new FactorGroup(Convert.ToInt32(this.dt.Rows[i]["CeiRef"]), Convert.ToInt32(this.dt.Rows[i]["WallRef"]), Convert.ToInt32(this.dt.Rows[i]["GroundRef"])), rcrRi, num2);
                 foreach (DataGridViewRow row in (IEnumerable)this.dataGridView.Rows)
                 {
                     // Both sides come from double.ToString(), so a row header built in the
