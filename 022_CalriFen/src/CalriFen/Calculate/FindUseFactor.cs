@@ -700,10 +700,12 @@ namespace CalriFen.Calculate
         /// <returns></returns>
         private bool FindEqualValue()
         {
-            // The match is on the RCR/RI column alone across all rows, not within the current
-            // ceiling, wall and floor group, so a value found elsewhere in the table counts as
-            // equal and a missing exact row makes Find return 0.
-            StuUseFactor stu = FindUseFactor.m_arUseFactor.Find(u => GeoUtil.IsEqual(u.dRCR_RI, FindUseFactor.m_stuUseFactor.dRCR_RI));
+            // Equal only when this ceiling, wall and floor group and the target RCR/RI value all
+            // match one row.
+            StuUseFactor stu = FindUseFactor.m_arUseFactor.Find(u => GeoUtil.IsEqual(u.dCeiling, dCeiling) &&
+                        GeoUtil.IsEqual(u.dWall, dWall) &&
+                        GeoUtil.IsEqual(u.dFloor, dFloor) &&
+                        GeoUtil.IsEqual(u.dRCR_RI, FindUseFactor.m_stuUseFactor.dRCR_RI));
             if (stu != null)
             {
                 return true;
@@ -727,10 +729,13 @@ namespace CalriFen.Calculate
             FindUseFactor.m_arUseFactor.Sort(classCompare);              //排序
             foreach (StuUseFactor su in FindUseFactor.m_arUseFactor)
             {
-                // Every row's value is collected, not only rows of this ceiling, wall and floor
-                // group; bounds that do not exist in this group make StuRCR_RI.Find return 0 for
-                // that side.
-                ls.Add(su.dRCR_RI);
+                // Only values recorded under this ceiling, wall and floor group are candidates.
+                if (GeoUtil.IsEqual(su.dCeiling, dCeiling) &&
+                            GeoUtil.IsEqual(su.dWall, dWall) &&
+                            GeoUtil.IsEqual(su.dFloor, dFloor))
+                {
+                    ls.Add(su.dRCR_RI);
+                }
             }
             return FindValue.FindClosedValue(ls, dFind, ref dLeft, ref dRight, ref InterType);
         }
