@@ -172,7 +172,7 @@ namespace CalriFen.Dimension
 
                     FamilySymbol fs = null;
                     fs = RevitDocumentExtension.GetElementById(uiDoc.Document, it.GetTypeId()) as FamilySymbol;
-                    if (fs.get_Parameter("标记类别").AsString() == "导线根数标记")
+                    if (fs.get_Parameter("标记类别") != null && fs.get_Parameter("标记类别").AsString() == "导线根数标记")
                     {
                         uiDoc.ActiveView.Document.Delete(it.Id);
                         // Regenerates right after the delete so later steps in the same
