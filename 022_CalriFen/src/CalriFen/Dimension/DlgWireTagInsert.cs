@@ -47,6 +47,7 @@ namespace CalriFen.Dimension
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
+                return;
             }
 
             DbCategory dbcat = db.CategoryTable["电气标记"]["电线标记"]["回路标记"];
@@ -67,7 +68,7 @@ namespace CalriFen.Dimension
         private void InitTagText()
         {
             cbxTag.Items.Clear();
-            // This entry stays last, because every later text is inserted at index 0, ahead of it.
+            // This entry stays last, because every later text is inserted ahead of it.
             cbxTag.Items.Add("<默认>");
         }
 
@@ -82,7 +83,7 @@ namespace CalriFen.Dimension
             // A stale index, e.g. 5 with three families, falls back to the first family.
             if (index < 0 || index >= cbxFamily.Items.Count)
             {
-                cbxFamily.SelectedIndex = 0;
+                cbxFamily.SelectedIndex = cbxFamily.Items.Count > 0 ? 0 : -1;
             }
             else
             {
@@ -96,9 +97,9 @@ namespace CalriFen.Dimension
             {
                 if (!cbxTag.Items.Contains(tag))
                 {
-                    // Inserting at 0 reverses the saved order. The list stops at 4 items: three
+                    // Inserting before "<默认>" keeps the saved order. The list stops at 4 items: three
                     // recent texts plus "<默认>".
-                    cbxTag.Items.Insert(0, tag);
+                    cbxTag.Items.Insert(cbxTag.Items.Count - 1, tag);
                     if (cbxTag.Items.Count >= 4)
                     {
                         break;
