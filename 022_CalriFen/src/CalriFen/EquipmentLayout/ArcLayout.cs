@@ -232,6 +232,7 @@ namespace CalriFen.EquipmentLayout
 
             private bool ArcInsertByRMiss()  //半径错位
             {
+                bool anyPlaced = false;
                 //选出两个圆弧,四条直线
                 List<Arc> arArc = new List<Arc>();
                 List<Line> arLine = new List<Line>();
@@ -292,6 +293,7 @@ namespace CalriFen.EquipmentLayout
                     //用圆弧与直线的交点来放置灯具形成连线
                     for (int i = 0; i < arLine.Count; i++)
                     {
+                        anyPlaced |= pts.Count > 0;
                         pts.Clear();
                         if (Assist.AssistFunc.IsOdd(i))
                         {
@@ -377,7 +379,7 @@ namespace CalriFen.EquipmentLayout
                         InsertLights(pts, true, ArcLayoutForm.elevator, ceiling, arcLayoutForm.cmbWireType.SelectedItem.ToString(), Angle);
                     }
                 }
-                return (pts.Count > 0);
+                return (pts.Count > 0 || anyPlaced);
             }
 
             private bool ArcInsertByAMiss()//角度错位
