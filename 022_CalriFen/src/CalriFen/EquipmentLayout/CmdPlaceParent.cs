@@ -63,12 +63,11 @@ namespace CalriFen.EquipmentLayout
                             FaceArray faces = solid.Faces;
                             for (int i = 0; i < faces.Size; i++)
                             {
-                                // The "as" cast yields null for curved faces, and the next line
-                                // dereferences it, so a non-planar face throws here.
+                                // The "as" cast yields null for curved faces, which are skipped.
                                 PlanarFace face = faces.get_Item(i) as PlanarFace;
                                 // Only faces whose normal is almost exactly +Z are tested; an
                                 // inclined or downward face never matches.
-                                if (face.Normal.IsAlmostEqualTo(new XYZ(0, 0, 1)) &&
+                                if (null != face && face.Normal.IsAlmostEqualTo(new XYZ(0, 0, 1)) &&
                                     SetComparisonResult.Overlap == face.Intersect(lin))
                                 {
                                     // The first hit wins; element order from the collector decides
