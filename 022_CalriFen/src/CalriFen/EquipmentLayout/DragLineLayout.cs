@@ -225,7 +225,7 @@ namespace CalriFen.EquipmentLayout
                     }
                 }
             }
-            else angle = Convert.ToDouble(dragLineLayoutForm.nudAngle.Value);
+            else angle = Convert.ToDouble(dragLineLayoutForm.nudAngle.Value) * Math.PI / 180;
             
             // 获取布置图中设备的记录的设备类型的参数对
             Dictionary<string, string> dicType = new Dictionary<string, string>();
