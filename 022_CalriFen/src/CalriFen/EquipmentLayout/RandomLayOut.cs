@@ -96,8 +96,8 @@ namespace CalriFen.EquipmentLayout
             Transaction t = new Transaction(m_document, "设置实例参数");
             t.Start();
             Element ele = null;
-            // Declared outside the loop, so a tag found for one instance is still set for the
-            // next; deleting it a second time can throw.
+            // Declared outside the loop and cleared after each deletion, so a tag found for one
+            // instance is not reused for the next.
             Element eleTag = null;
             foreach (ElementId id in insertDeviceIds)
             {
@@ -124,13 +124,6 @@ namespace CalriFen.EquipmentLayout
                         if ((tagItem as Autodesk.Revit.DB.IndependentTag).TaggedLocalElementId.IntegerValue == id.IntegerValue)
                         {
                             Line axis = m_uiapp.Application.Create.NewLineUnbound((ele.Location as LocationPoint).Point, XYZ.BasisZ);
-                            if (randomlayoutFrom != null && randomlayoutFrom.AngleForm != 0)
-                            {
-                                // Applied only when the instance has a matching tag, and in
-                                // addition to the combo-box rotation below, so a tagged instance
-                                // can turn twice.
-                                Autodesk.Revit.DB.ElementTransformUtils.RotateElement(m_document, ele.Id, axis, randomlayoutFrom.AngleForm);
-                            }
                             eleTag = tagItem;
                             elementTags.Remove(tagItem);
                             break;
@@ -141,6 +134,7 @@ namespace CalriFen.EquipmentLayout
                      if (eleTag != null)
                     {
                         m_document.Delete(eleTag);
+                        eleTag = null;
                     }
                     #endregion
 
