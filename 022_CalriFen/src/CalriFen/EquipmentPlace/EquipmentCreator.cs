@@ -360,7 +360,7 @@ namespace CalriFen.EquipmentPlace
                             string linkName = el.Name.Substring(0, el.Name.IndexOf(".rvt"));
                             string linkPath = GetLinkPath(files, linkName);
                             Autodesk.Revit.DB.Document doc = m_uiApplication.Application.OpenDocumentFile(linkPath);
-                            XYZ ptPick = m_uiDocument.Selection.PickPoint("点取点");
+                            XYZ ptPick = t.Inverse.OfPoint(m_uiDocument.Selection.PickPoint("点取点"));
                             Wall finalWall = null;
                             // Sentinel distance. Walls without a closest point are skipped.
                             double dDist = 1000000;
@@ -385,7 +385,14 @@ namespace CalriFen.EquipmentPlace
                                 }
 
                             }
-                            DoInsertByLink(doc, dButtWidth, type, finalWall, ptPick);
+                            Element placed = DoInsertByLink(doc, dButtWidth, type, finalWall, ptPick);
+                            if (placed != null && !t.IsIdentity)
+                            {
+                                XYZ ptLoc = (placed.Location as LocationPoint).Point;
+                                Line rotAxis = m_application.Create.NewLineUnbound(ptLoc, XYZ.BasisZ);
+                                ElementTransformUtils.RotateElement(m_document, placed.Id, rotAxis, XYZ.BasisX.AngleOnPlaneTo(t.BasisX, XYZ.BasisZ));
+                                ElementTransformUtils.MoveElement(m_document, placed.Id, t.OfPoint(ptLoc) - ptLoc);
+                            }
                         }
                     }
 
@@ -471,7 +478,13 @@ namespace CalriFen.EquipmentPlace
             ICollection<ElementId> originalSelection = GetAllFamilyInstance(m_document, (BuiltInCategory)colSym.Category.Id.IntegerValue);
 
             // Runs with no transaction open. The parameter transaction starts only afterwards.
-            m_uiDocument.PromptForFamilyInstancePlacement(colSym);
+            try
+            {
+                m_uiDocument.PromptForFamilyInstancePlacement(colSym);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
 
             ICollection<ElementId> afterPlaceSelection = GetAllFamilyInstance(m_document, (BuiltInCategory)colSym.Category.Id.IntegerValue);
             IList<Element> equiptagSelection = GetAllTag(m_document, (BuiltInCategory)colSym.Category.Id.IntegerValue);
