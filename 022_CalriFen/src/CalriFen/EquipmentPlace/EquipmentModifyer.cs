@@ -186,7 +186,10 @@ namespace CalriFen.EquipmentPlace
                     {
 
                         Wall wall = current2.Element as Wall;
-                        wallList.Add(wall);
+                        if (null != wall)
+                        {
+                            wallList.Add(wall);
+                        }
 
 
 
@@ -289,7 +292,7 @@ namespace CalriFen.EquipmentPlace
         /// </summary>
         Autodesk.Revit.DB.Wall GetWallByLink(Instance ins, Autodesk.Revit.DB.FamilyInstance fi)
         {
-            Autodesk.Revit.DB.Transform transf = null;
+            Autodesk.Revit.DB.Transform transf = ins.GetTotalTransform();
             System.Collections.Generic.List<Wall> walls = new System.Collections.Generic.List<Wall>();
 
 
@@ -304,16 +307,16 @@ namespace CalriFen.EquipmentPlace
             foreach (System.Collections.Generic.KeyValuePair<Autodesk.Revit.DB.Architecture.Room, Autodesk.Revit.DB.Transform> k in rooms)
             {
 
-                if (null == transf)
+                if (!transf.AlmostEqual(k.Value))
                 {
-                    transf = k.Value;
+                    continue;
                 }
 
                 this.GetWallPerimeter(k.Key, ref walls);
 
             }
 
-            // Only the first room's transform is used, and it is applied to every collected wall.
+            // Only rooms of this link instance are used, and its transform is applied to every collected wall.
             XYZ ptSwitchTrans = this.TransformPoint(ptSwitch, transf);
 
             foreach (Wall wall in walls)
@@ -321,6 +324,17 @@ namespace CalriFen.EquipmentPlace
                 Wall curWall = wall;
                 LocationCurve lc = curWall.Location as LocationCurve;
                 Autodesk.Revit.DB.Curve curCurve = lc.Curve;
+
+                if (!(curCurve is Line))
+                {
+                    XYZ ptLink = transf.Inverse.OfPoint(ptSwitch);
+                    ptLink = new XYZ(ptLink.X, ptLink.Y, curCurve.get_EndPoint(0).Z);
+                    if (Math.Abs(curCurve.Distance(ptLink) - curWall.Width / 2) < 0.01)
+                    {
+                        return curWall;
+                    }
+                    continue;
+                }
 
 
                 // Offsetting by half the width each way gives both faces of the wall. Each face is
@@ -392,6 +406,10 @@ namespace CalriFen.EquipmentPlace
 
             //得到链接文档中与这个墙实例最接近的墙
             Wall closeWall = this.GetWallByLink(ins, fi);
+            if (null == closeWall)
+            {
+                return;
+            }
             //得到链接文档
 
             Document linkFile = this.GetLinkFileDoc(ins);
@@ -455,7 +473,7 @@ namespace CalriFen.EquipmentPlace
 
                 //确定向量方向
 
-                XYZ wallDir = (WallAssistFunc.GetEndPt(closeWall) - WallAssistFunc.GetStartPt(closeWall)).Normalize();
+                XYZ wallDir = transf.OfVector(WallAssistFunc.GetEndPt(closeWall) - WallAssistFunc.GetStartPt(closeWall)).Normalize();
                 //该向量应该使一个DOOR的方向
 
                 //计算DOOR的方向,Door的排除如果Door的yAxis与该方向的夹角为锐角，则使用该方向
@@ -476,7 +494,7 @@ namespace CalriFen.EquipmentPlace
             }
             else if (WallAssistFunc.GetWallCurveType(closeWall) == WallCurveType.eArcWall)
             {
-                Arc arc = WallAssistFunc.GetWallCurve(closeWall) as Arc;
+                Arc arc = this.GetWallCurve(closeWall, transf) as Arc;
                 ptSwitch = CurveAssistFunc.GetClosestPointTo(m_uiApplication, this.GetWallCurve(closeWall, transf), ptSwitch, false);
                 // AngleOnPlaneTo gives an angle in [0, 2*PI) measured from the door edge to the
                 // switch around the arc normal. Only angles below PI/2 count as the positive side;
@@ -522,7 +540,7 @@ namespace CalriFen.EquipmentPlace
                 // example, with 9 points the middle index is 4.
                 IList<XYZ> points = cv.Tessellate();
                 int j = Convert.ToInt32(points.Count / 2);
-                c = m_uiApplication.Application.Create.NewArc(points[0], points[j], points[points.Count - 1]);
+                c = m_uiApplication.Application.Create.NewArc(this.TransformPoint(points[0], tf), this.TransformPoint(points[j], tf), this.TransformPoint(points[points.Count - 1], tf));
             }
 
             return c;
