@@ -60,8 +60,8 @@ namespace CalriFen.MEPSpace
             Autodesk.Revit.DB.Document doc = space.Document;       
             SubTransaction trans = new SubTransaction(doc);
             trans.Start();
-            // Any failure here, including a space with no room (null Room), rolls back quietly,
-            // and the caller still shows the success message.
+            // Any failure here, including a space with no room (null Room), rolls back and is
+            // rethrown, so the caller skips the success message.
             try
             {
                 //得到Space所对应的Room对象
@@ -82,6 +82,7 @@ namespace CalriFen.MEPSpace
             catch
             {
                 trans.RollBack();
+                throw;
             }
         }
     }
