@@ -467,6 +467,7 @@ namespace CalriFen.MaterialStatistics
                 string elemId = GetElementIds(lis, ed.TypeName, attributeName);
                 int lookupCount = 0;
                 DbFamily dbFamily = null;
+                string lookupFamilyName = null;
                 for (int i = 0; i < ed.TypeElementItems.Count; i++)
                 {
                     Element elem = ed.TypeElementItems[i];
@@ -502,11 +503,10 @@ namespace CalriFen.MaterialStatistics
                         if (fi != null)
                         {
                             string familyName = fi.Symbol.Family.Name;
-                            // The family database lookup runs only for the first fitting in the
-                            // loop and its result is reused for every later element of this
-                            // attribute, so all fittings take the legend outcome of the first
-                            // one's family.
-                            if (lookupCount == 0)
+                            // The family database lookup runs again whenever a fitting's family
+                            // differs from the one last looked up, so each fitting takes the
+                            // legend outcome of its own family.
+                            if (lookupCount == 0 || familyName != lookupFamilyName)
                             {
                                 if (dbIndustry == null)
                                 {
@@ -516,6 +516,7 @@ namespace CalriFen.MaterialStatistics
                                     continue;
                                 }
                                 dbFamily = dbIndustry.FamilyTable[familyName];
+                                lookupFamilyName = familyName;
                                 lookupCount++;
                             }
                             if (dbFamily == null)
