@@ -194,9 +194,9 @@ namespace CalriFen.PowerSystem
             try
             {
                 nId = int.Parse(DBhelper.GetReaderStr(szSql));
-                // This checks the input dS, not the parsed nId, so success depends only on
-                // int.Parse not throwing.
-                if (dS != -1)
+                // This checks the parsed nId, so a -1 result from the reader counts as not
+                // found.
+                if (nId != -1)
                     return true;
                 return false;
             }
