@@ -252,10 +252,9 @@ namespace CalriFen.PowerSystem
                     {
                         if (isWithPanel)
                         {
-                            // Prefix is the panel's generated name ("AL3"), even when the panel
-                            // kept an existing name and did not advance panelIndex, in which case
-                            // the last index is reused.
-                            panel.get_Parameter(BuiltInParameter.RBS_ELEC_CIRCUIT_PREFIX).Set(numPrefix + panelIndex.ToString());
+                            // Prefix is the panel's name: the existing one if kept, otherwise the
+                            // generated one ("AL3").
+                            panel.get_Parameter(BuiltInParameter.RBS_ELEC_CIRCUIT_PREFIX).Set(panel.get_Parameter(BuiltInParameter.RBS_ELEC_PANEL_NAME).AsString());
                         }
                         else
                         {
