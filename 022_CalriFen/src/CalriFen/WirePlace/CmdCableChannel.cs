@@ -284,10 +284,10 @@ namespace CalriFen.WirePlace
                             {
 						        LocationCurve lc = item.Location as LocationCurve;
 
-                                // Trays are offset to -channelWidth, so the crossing is moved to
+                                // Trays are offset to -channelWidth from the level, so the crossing is moved to
                                 // that height before the distance test. The connectors of the
                                 // adjoining trays lie on this point.
-                                if (lc.Curve.Distance(new XYZ(point.X, point.Y, AssistFunc.mmToFeet(-channelWidth))) < js)
+                                if (lc.Curve.Distance(new XYZ(point.X, point.Y, level.Elevation + AssistFunc.mmToFeet(-channelWidth))) < js)
                                 {
                                     allCableTrayByCurrentPoint.Add(item);
                                 }
@@ -302,10 +302,10 @@ namespace CalriFen.WirePlace
                                     CreateElbow(allCableTrayByCurrentPoint);
                                     break;
                                 case 3:
-                                    CreateTeeFitting(allCableTrayByCurrentPoint, new XYZ(point.X, point.Y, AssistFunc.mmToFeet(-channelWidth)));
+                                    CreateTeeFitting(allCableTrayByCurrentPoint, new XYZ(point.X, point.Y, level.Elevation + AssistFunc.mmToFeet(-channelWidth)));
                                     break;
                                 case 4:
-                                    CreateNewCrossFitting(allCableTrayByCurrentPoint, new XYZ(point.X, point.Y, AssistFunc.mmToFeet(-channelWidth)));
+                                    CreateNewCrossFitting(allCableTrayByCurrentPoint, new XYZ(point.X, point.Y, level.Elevation + AssistFunc.mmToFeet(-channelWidth)));
                                     break;
                                 default:
                                     break;
