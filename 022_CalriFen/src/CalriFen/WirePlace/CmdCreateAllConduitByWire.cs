@@ -201,6 +201,10 @@ namespace CalriFen.WirePlace
                                     // In this branch exactly one end is attached, and only the
                                     // first returned connector is used.
                                     List<Connector> gqConncetors = GetEquipmentConnector(w);
+                                    if (gqConncetors == null || gqConncetors.Count <= 0)
+                                    {
+                                        continue;
+                                    }
 
                                     XYZ creatConduitPoint = null;
                                     Connector conduitConnector = null;
