@@ -130,7 +130,7 @@ namespace CalriFen.WirePlace
 
                             //连接线程-过渡线管
                             ConnectorSet ctorSetWire = currentWire.ConnectorManager.UnusedConnectors;
-                            if (ctorSetWire != null && !ctorSetWire.IsEmpty)
+                            if (ctorSetWire == null || ctorSetWire.IsEmpty)
                             {
                                 List<Connector> connectors = GetEquConnector(currentWire);
                                 // Only a wire that ends at exactly two electrical connectors gets
