@@ -112,11 +112,23 @@ namespace CalriFen.WirePlace
                                 if (!CreateElbow(ct1, ct2, false))
                                     return Result.Cancelled;
                             }
-                            catch(Exception) { }
+                            catch(Exception ex)
+                            {
+                                message = ex.Message;
+                                return Result.Failed;
+                            }
                         }
                         #endregion
                     }
-                    catch(Exception) { }             
+                    catch(Autodesk.Revit.Exceptions.OperationCanceledException)
+                    {
+                        return Result.Cancelled;
+                    }
+                    catch(Exception ex)
+                    {
+                        message = ex.Message;
+                        return Result.Failed;
+                    }
                 }
                 return Result.Succeeded;
             }
@@ -149,7 +161,8 @@ namespace CalriFen.WirePlace
                 // Top runs ignore the Z of the picked points and sit at the entered elevation; the
                 // bottom elevation parameter is then set from the level elevation plus that value
                 // converted from millimetres.
-                ct = CableTray.Create(uiDoc.ActiveView.Document, this.ct.Id, new XYZ(pStart.X, pStart.Y, level), new XYZ(pEnd.X, pEnd.Y, level), m_Level.Id);
+                double z = m_Level.Elevation + AssistFunc.mmToFeet(level);
+                ct = CableTray.Create(uiDoc.ActiveView.Document, this.ct.Id, new XYZ(pStart.X, pStart.Y, z), new XYZ(pEnd.X, pEnd.Y, z), m_Level.Id);
                 ct.get_Parameter(BuiltInParameter.RBS_CABLETRAY_RISER_BOTTOM_ELEVATION_PARAM).Set(m_Level.Elevation + AssistFunc.mmToFeet(level));
             }
             else
