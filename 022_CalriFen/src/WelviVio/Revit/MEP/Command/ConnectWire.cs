@@ -54,6 +54,7 @@ namespace WelviVio.Revit.MEP.Command
                                 break;
                             }
                             EquipmentConnect.CreateWireBySelection(uiDoc, form);
+                            ts.Commit();
                         }
                         catch (Exception)
                         {
