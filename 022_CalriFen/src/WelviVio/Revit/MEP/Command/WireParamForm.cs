@@ -162,6 +162,8 @@ namespace WelviVio.Revit.MEP.Command
                 return;
             System.IO.FileStream fs = new System.IO.FileStream(path1, FileMode.Open);
             System.IO.StreamReader sr = new System.IO.StreamReader(fs);
+            try
+            {
             sr.BaseStream.Seek(0, System.IO.SeekOrigin.Begin);
             //导线类型(rvt中的)
             string buffer = sr.ReadLine();
@@ -208,8 +210,12 @@ namespace WelviVio.Revit.MEP.Command
                 // throws.
                 cbxWire.SelectedIndex = Convert.ToInt32(buffer);
             }
-            sr.Close();
-            fs.Close();
+            }
+            finally
+            {
+                sr.Close();
+                fs.Close();
+            }
         }
         //------------保存上次配置信息到UI上------------------------
         public void SaveDlgData()
