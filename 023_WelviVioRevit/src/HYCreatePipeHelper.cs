@@ -87,8 +87,8 @@ namespace WelviVio.Revit
             XYZ end = new XYZ(x, y, zEnd);
 
             // When the document holds no pipe, a new one is made from the type; otherwise an
-            // existing pipe is copied so its settings carry over. The system type is only applied
-            // on the copy path.
+            // existing pipe is copied so its settings carry over. The system type is applied on
+            // both paths.
             if (copyPipe(document) == null)
             {
                 //创建管道
@@ -99,6 +99,9 @@ namespace WelviVio.Revit
                 // the parameter takes feet; "100" gives about 0.328 ft. A non-integer string
                 // throws FormatException.
                 parameterDiameter.Set(int.Parse(paraDiameter) / 304.8);
+
+                Parameter parameterPipingSystemType = pipe.get_Parameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM);
+                parameterPipingSystemType.Set(pipingSystemType.Id);
             }
             else
             {
@@ -174,10 +177,9 @@ namespace WelviVio.Revit
             Parameter parameterLevelPipeNew = pipeNew.get_Parameter(BuiltInParameter.RBS_START_LEVEL_PARAM);
             Element elemPipeNew = document.GetElementById(parameterLevelPipeNew.AsElementId());
             var level = elemPipeNew as Level;
-            // levelOffset is in millimetres and is converted to feet, then added to the elevation
-            // of the level the copy currently references, read before that level is reassigned on
-            // the next line.
-            double offsetInternal = level.ProjectElevation + Double.Parse(levelOffset) / 304.8;
+            // levelOffset is in millimetres and is converted to feet, giving the offset above the
+            // level assigned on the next line.
+            double offsetInternal = Double.Parse(levelOffset) / 304.8;
             parameterLevelPipeNew.Set(parameterLevel.AsElementId());
             pipeNew.LevelOffset = offsetInternal;
 
