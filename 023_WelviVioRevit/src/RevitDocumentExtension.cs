@@ -124,12 +124,17 @@ namespace WelviVio.Revit
                        select type;
             ElementId viewFamilyTypeID = null;
             // With no 3D view family type, the id stays null and CreateIsometric will fail.
-            // viewDirection is not used.
+            // viewDirection sets the direction the new view looks in.
             if (vfts.Count() > 0)
             {
                 viewFamilyTypeID = vfts.First().Id;
             }
             view3d = View3D.CreateIsometric(doc, viewFamilyTypeID);
+            XYZ forward = viewDirection.Normalize();
+            XYZ right = forward.CrossProduct(XYZ.BasisZ);
+            if (right.IsZeroLength()) right = XYZ.BasisX;
+            XYZ up = right.CrossProduct(forward).Normalize();
+            view3d.SetOrientation(new ViewOrientation3D(view3d.GetOrientation().EyePosition, up, forward));
             return view3d;
         }
 

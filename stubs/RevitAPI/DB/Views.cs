@@ -19,6 +19,19 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.ArgumentException("viewFamilyTypeId is not a 3D view family type.");
             return document.Add(new View3D { ViewType = ViewType.ThreeD, TypeId = viewFamilyTypeId, Name = "{3D}" });
         }
+
+        /// <summary>A new isometric view looks from the south-east, above, as the program's default 3D view does.</summary>
+        private ViewOrientation3D m_orientation = new ViewOrientation3D(new XYZ(1, -1, 1), new XYZ(-1, 1, 2).Normalize(), new XYZ(-1, 1, -1).Normalize());
+        public ViewOrientation3D GetOrientation() { return m_orientation; }
+        public void SetOrientation(ViewOrientation3D orientation) { m_orientation = orientation; }
+    }
+
+    public class ViewOrientation3D
+    {
+        public ViewOrientation3D(XYZ eyePosition, XYZ upDirection, XYZ forwardDirection) { EyePosition = eyePosition; UpDirection = upDirection; ForwardDirection = forwardDirection; }
+        public XYZ EyePosition { get; }
+        public XYZ UpDirection { get; }
+        public XYZ ForwardDirection { get; }
     }
 
     public partial class Color
