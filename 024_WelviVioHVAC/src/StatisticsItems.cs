@@ -988,13 +988,14 @@ namespace WelviVio.HVAC
                     switch (m_FilterType.m_Type)
                     {
                         case "系统名称":
+                            string sysName = elem.get_Parameter(BuiltInParameter.RBS_SYSTEM_NAME_PARAM) == null ? null : elem.get_Parameter(BuiltInParameter.RBS_SYSTEM_NAME_PARAM).AsString();
                             if (m_FilterType.m_Condition == "等于")
                             {
                                 bFilter = false;
                             }
                             else
                             {
-                                if (elem.get_Parameter(BuiltInParameter.RBS_SYSTEM_NAME_PARAM).AsString().Contains(m_FilterType.m_Value))
+                                if (sysName != null && sysName.Contains(m_FilterType.m_Value))
                                 {
                                     bFilter = true;
                                 }
@@ -1016,7 +1017,12 @@ namespace WelviVio.HVAC
                             // The last two characters are cut off before parsing, which assumes
                             // the size text ends in a two-character unit. For example, "50mm"
                             // parses as 50.
-                            double value = double.Parse(pipeStr.Substring(0, pipeStr.Length - 2));
+                            double value;
+                            if (pipeStr == null || pipeStr.Length < 2 || !double.TryParse(pipeStr.Substring(0, pipeStr.Length - 2), out value))
+                            {
+                                bFilter = false;
+                                break;
+                            }
                             bFilter = Compare(m_FilterType.m_Condition, value, double.Parse(m_FilterType.m_Value));
                             break;
                         case "管长":
