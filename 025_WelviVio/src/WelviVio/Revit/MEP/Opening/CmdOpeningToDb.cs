@@ -422,9 +422,9 @@ namespace WelviVio.Revit.MEP.Opening
                                 pipeInterFloorPt = pipeInterFloorPt + transformOrigin;
                                 double pipeSpec = CmdTools.GetPipeSpec(pipe);
                                 SectionParameter floorSec = new SectionParameter(pipeSpec / 2);
-                                // The pipe clearance is looked up for an architectural wall even
-                                // though the record is labelled as a floor opening.
-                                double roundAdd = XmlUtils.GetCircleOutSize(CutType.ePipe, HostType.eArchWall);
+                                // The pipe clearance is looked up for a floor, matching the
+                                // floor opening record.
+                                double roundAdd = XmlUtils.GetCircleOutSize(CutType.ePipe, HostType.eFloor);
                                 BoxParameter circleAdd = new BoxParameter(roundAdd);
                                 DbFloorToBeOpened floorToBeOpenedDb = new DbFloorToBeOpened(
                                 proId,
@@ -456,12 +456,15 @@ namespace WelviVio.Revit.MEP.Opening
                         foreach (LinkFile link in linkFileList)
                         {
                             // The list is scanned a second time here, opening only RevitLink
-                            // entries. Walls found by both scans are added twice, so the same
-                            // crossing can give two openings.
+                            // entries. Walls already in the list are not added again, so each
+                            // crossing gives one opening.
                             if (link.FlieType == ExternalFileReferenceType.RevitLink)
                             {
                                 Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                                wallList.AddRange(CmdTools.FindCableTrayWallLink(examDoc, cableTray, transformOrigin));
+                                foreach (Wall linkWall in CmdTools.FindCableTrayWallLink(examDoc, cableTray, transformOrigin))
+                                {
+                                    if (!wallList.Exists(w => w.Id.IntegerValue == linkWall.Id.IntegerValue && w.Document.PathName == linkWall.Document.PathName)) wallList.Add(linkWall);
+                                }
                             }
                         }
 
