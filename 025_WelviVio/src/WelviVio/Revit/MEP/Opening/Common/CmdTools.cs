@@ -1889,8 +1889,8 @@ namespace WelviVio.Revit.MEP.Opening.Common
 
         /// <summary>
         /// The rectangle's axes come from the floor hits of the duct's long edges. x01 and x12
-        /// follow the enumeration order of those edges, so a different order gives a differently
-        /// oriented rectangle. Each side is extended by iLeft and iUp. Fewer than four edge hits
+        /// are the two sides that meet at the first hit, with x01 the side whose length is closer
+        /// to the duct width. Each side is extended by iLeft and iUp. Fewer than four edge hits
         /// make ElementAt throw, and the method returns Failed.
         /// </summary>
         public static Result Dis4FloorOpen(ExternalCommandData cmdData,Floor floor, Duct duct, int iUp, int iDown, int iLeft, int iRight)
@@ -1922,8 +1922,26 @@ namespace WelviVio.Revit.MEP.Opening.Common
                 XYZ x2 = pts.ElementAt(2) - xyzInter;
                 XYZ x3 = pts.ElementAt(3) - xyzInter;
 
-                XYZ x01 = pts.ElementAt(0) - pts.ElementAt(1);
-                XYZ x12 = pts.ElementAt(1) - pts.ElementAt(2);
+                // The hit farthest from the first one is its diagonal; the other two give the sides.
+                int iDiag = 1;
+                for (int i = 2; i < 4; i++)
+                {
+                    if (pts.ElementAt(i).DistanceTo(pts.ElementAt(0)) > pts.ElementAt(iDiag).DistanceTo(pts.ElementAt(0)))
+                    {
+                        iDiag = i;
+                    }
+                }
+                int iSideA = iDiag == 1 ? 2 : 1;
+                int iSideB = 6 - iDiag - iSideA;
+                XYZ x01 = pts.ElementAt(0) - pts.ElementAt(iSideA);
+                XYZ x12 = pts.ElementAt(iSideB) - pts.ElementAt(0);
+                double dWidthFeet = GetDuctWidth(duct) / 304.8;
+                if (Math.Abs(x12.GetLength() - dWidthFeet) < Math.Abs(x01.GetLength() - dWidthFeet))
+                {
+                    XYZ xSwap = x01;
+                    x01 = x12;
+                    x12 = xSwap;
+                }
                 XYZ x23 = pts.ElementAt(2) - pts.ElementAt(3);
                 XYZ x30 = pts.ElementAt(3) - pts.ElementAt(0);
 
