@@ -126,7 +126,7 @@ namespace WelviVio.HVAC
                         }
                         else
                         {
-                            newZ = ptOut.Z + dElevation / 304.8;
+                            newZ = ptIn.Z + dElevation / 304.8;
 
                             newOut = new XYZ(ptOut.X, ptOut.Y, newZ);
                             line2 = Line.get_Bound(newOut, ptIn);
@@ -176,15 +176,14 @@ namespace WelviVio.HVAC
 
         /// <summary>
         /// Sets newIn at the highest Z among the connected neighbours' connectors, and sets newOut
-        /// higher than that by slope × length. dMaxZ starts at 0, so if every neighbour sits below
-        /// zero, or none is connected, the inlet goes to 0.
+        /// higher than that by slope × length. If no neighbour is connected, the inlet goes to 0.
         /// </summary>
         private void GetNewPoint(Autodesk.Revit.DB.Plumbing.Pipe pipe)
         {
             double dLength = Double.Parse(pipe.get_Parameter(BuiltInParameter.CURVE_ELEM_LENGTH).AsValueString());
             double dZ = slope * dLength;
 
-            double dMaxZ = 0;
+            double dMaxZ = double.MinValue;
 
             // Each pipe connector is checked so the pipe can rise from the highest fitting joined
             // to it.
@@ -200,6 +199,11 @@ namespace WelviVio.HVAC
                         dMaxZ = GetConnectConnector(connector).Origin.Z;
                     }
                 }
+            }
+
+            if (dMaxZ == double.MinValue)
+            {
+                dMaxZ = 0;
             }
 
             newZ = dMaxZ + dZ / 304.8;
