@@ -60,6 +60,10 @@ namespace WelviVio.LorlaRen
             {
                 this.txtTimeName.Focus();
             }
+            else if (this.cmbTimeType.SelectedItem == null)
+            {
+                this.cmbTimeType.Focus();
+            }
             else
             {
                 // Builds the name in the same "type_name" form parsed by the constructor. For
