@@ -351,18 +351,17 @@ namespace WelviVio.LorlaRen
 
         private void InitialSurfaceInfo(IList<RegionArea> listRA, string pointName)
         {
-            int defaultRegion = 0;
+            int defaultRegion = -1;
             foreach (RegionArea r in listRA)
             {
                 if (r.Name == pointName || pointName.Contains(r.Name))
                 {
                     // RTypeId is used directly as the combo index, so it must lie within the five
-                    // regions. A match whose RTypeId is 0 looks the same as no match and falls
-                    // through to the fallback.
+                    // regions.
                     defaultRegion = Convert.ToInt32(r.RTypeId);
                 }
             }
-            if (defaultRegion == 0)
+            if (defaultRegion < 0)
             {
                 // Needs at least four entries in the list.
                 defaultRegion = Convert.ToInt32(listRA[3].RTypeId);
