@@ -50,7 +50,7 @@ namespace WelviVio.LorlaRen
                     // duplicate-name check can let the schedule keep its own name.
                     nodeText = ta.TsName;
                 }
-                if (str.Contains(ta.TsName))
+                if (ta.TsName == timeName && str.Contains(ta.TsName))
                 {
                     txtTimeName.ReadOnly = true;
                     txtTimeName.BackColor = System.Drawing.Color.AliceBlue;
@@ -125,9 +125,9 @@ namespace WelviVio.LorlaRen
         {
             foreach (TimeAssign ta in listTA)
             {
-                // Entries are matched by TsType from the hidden box, not by name. Every entry of
-                // that type is overwritten, and tAssign ends up as the last one matched.
-                if (ta.TsType == txtType.Text)
+                // Entries are matched by TsType from the hidden box and by the name the form was
+                // opened with, so only the edited entry is overwritten and tAssign refers to it.
+                if (ta.TsType == txtType.Text && ta.TsName == timeName)
                 {
                     ta.TsParent = txtTimeType.Text;
                     // This rebuilds the full name in the same type + "_" + name form that the load
