@@ -102,6 +102,7 @@ namespace WelviVio.LorlaRen
                         }
                     }
                 }
+                this.tvSpaceClass.Nodes.Clear();
                 InitialInterface(listSPI, parentNum, childNum);
             }
 
@@ -552,7 +553,10 @@ namespace WelviVio.LorlaRen
                             // record in listSPI serves as the template. Random.Next(10000) gives
                             // an id from 0 to 9999.
                             Random rd = new Random();
-                            spi.RoomId = rd.Next(10000);
+                            do
+                            {
+                                spi.RoomId = rd.Next(10000);
+                            } while (RoomIdExists(spi.RoomId));
                             spi.Operation = "添加";
                             spi.RoomName = frmAdd.roomName;
                             spi.Param = new List<SpacePara>();
@@ -589,6 +593,14 @@ namespace WelviVio.LorlaRen
                 }
             }
         }//end of fun
+        private static bool RoomIdExists(int id)
+        {
+            foreach (SpaceParameterInfo s in listSPI)
+            {
+                if (s.RoomId == id) return true;
+            }
+            return false;
+        }
         /// <summary>
         /// 参数框的值改变时触发
         /// </summary>
@@ -921,9 +933,12 @@ namespace WelviVio.LorlaRen
         private bool JudgeWDInfo()
         {
             bool noTrue = false;
-            double DJKTSJWD = Convert.ToDouble(ucSpaceParameter1.txtDongJiKTSJWD.Text);
-            double XJKTSJWD = Convert.ToDouble(ucSpaceParameter1.txtXiaJiKTSJWD.Text);
-            double DJCNSJWD = Convert.ToDouble(ucSpaceParameter1.txtDongJiCNSJWD.Text);
+            double DJKTSJWD;
+            double XJKTSJWD;
+            double DJCNSJWD;
+            double.TryParse(ucSpaceParameter1.txtDongJiKTSJWD.Text, out DJKTSJWD);
+            double.TryParse(ucSpaceParameter1.txtXiaJiKTSJWD.Text, out XJKTSJWD);
+            double.TryParse(ucSpaceParameter1.txtDongJiCNSJWD.Text, out DJCNSJWD);
             if (DJKTSJWD < 13 || DJKTSJWD > 113)
             {
                 HYMessageBox.Show("设计温度应该在13-113间");
