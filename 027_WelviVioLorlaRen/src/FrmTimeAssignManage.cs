@@ -638,6 +638,7 @@ namespace WelviVio.LorlaRen
                     e.Node.BeginEdit();
                 }
                 this.tvTimeAssign.LabelEdit = false;
+                if (e.CancelEdit) return;
             }
             foreach (var timeAssign in listTimeAssign)
             {
