@@ -137,9 +137,15 @@ namespace WelviVio.HVAC
             switch (markStyle)
             {
                 case "auto":
-                    // Empty or non-numeric text throws FormatException here, before anything is
-                    // saved.
-                    markDistance = Convert.ToDouble(this.txtAutoDis.Text);
+                    // Empty or non-numeric text shows a warning here and returns, before anything
+                    // is saved.
+                    double autoDis;
+                    if (!double.TryParse(this.txtAutoDis.Text, out autoDis))
+                    {
+                        MessageBox.Show("请输入有效的标注间距。", "提示");
+                        return;
+                    }
+                    markDistance = autoDis;
                     break;
 
                 // isHaveSlash is updated only in this mode; otherwise it keeps its previous value.
