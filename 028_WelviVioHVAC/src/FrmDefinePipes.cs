@@ -212,6 +212,7 @@ namespace WelviVio.HVAC
             {
                 HYMessageBox.Show("添加成功" + addrows + "数据！", MessageBoxButtons.OK);
                 editInfo = "";
+                rowIndex = -1;
             }
             List<Fire_PtDn> listinfo = ptCalOperate.GetListFirePtDn(dangerId);
             BindDGVInfo(listinfo,false);
@@ -472,8 +473,14 @@ namespace WelviVio.HVAC
         {
             // Yes tells the caller to go on to pipe picking. The diameter is taken from the text
             // box, so a value the user typed there replaces the table maximum.
+            int maxDia;
+            if (!int.TryParse(this.txtMaxDia.Text, out maxDia))
+            {
+                HYMessageBox.Show("管径尺寸为正整数！");
+                return;
+            }
             this.DialogResult = DialogResult.Yes;
-            maxDiameter = Convert.ToInt32(this.txtMaxDia.Text);
+            maxDiameter = maxDia;
         }
 
         /// <summary>
@@ -503,7 +510,7 @@ namespace WelviVio.HVAC
                 e.Cancel = false;
                 return;
             }
-            if (dgvFirePtNumInfo.Columns[e.ColumnIndex].Name == "colPtnum" && e.RowIndex > 0)
+            if (dgvFirePtNumInfo.Columns[e.ColumnIndex].Name == "colPtnum" && e.RowIndex >= 0)
             {
                 if (e.FormattedValue == null)
                 {
@@ -531,7 +538,7 @@ namespace WelviVio.HVAC
                 }
             }
 
-            if (dgvFirePtNumInfo.Columns[e.ColumnIndex].Name == "colDiameter" && e.RowIndex>0)
+            if (dgvFirePtNumInfo.Columns[e.ColumnIndex].Name == "colDiameter" && e.RowIndex>=0)
             {
                 if (!Regex.IsMatch(e.FormattedValue.ToString(), "^[0-9]\\d*$") || e.FormattedValue.ToString()=="0")
                 {
