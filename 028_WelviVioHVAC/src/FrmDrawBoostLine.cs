@@ -52,8 +52,8 @@ namespace WelviVio.HVAC
         //界面事件
         private void btnDraw_Click(object sender, EventArgs e)
         {
-            // Saving runs first and keeps whole millimetres, not feet. Text that Convert.ToInt32
-            // cannot parse throws here, so DialogResult is not set and the dialog stays open.
+            // Saving runs first and keeps whole millimetres, not feet. Text that is not a number
+            // throws here, so DialogResult is not set and the dialog stays open.
             SavePanelInfo();
             // Dividing by 304.8 (mm per foot) turns the entered millimetres into feet, e.g. 1000
             // mm / 304.8 ≈ 3.281 ft. Callers read these fields only after DialogResult.Yes.
@@ -125,10 +125,10 @@ namespace WelviVio.HVAC
             // These keys must match the case labels in InitialPanelInfo, or the saved value is not
             // restored.
             Dictionary<string, int> boostSetting = new Dictionary<string, int>();
-            boostSetting.Add("xDis", Convert.ToInt32(this.txtXDis.Text));
-            boostSetting.Add("yDis", Convert.ToInt32(this.txtYDis.Text));
-            boostSetting.Add("xSide", Convert.ToInt32(this.txtXSide.Text));
-            boostSetting.Add("ySide", Convert.ToInt32(this.txtYSide.Text));
+            boostSetting.Add("xDis", Convert.ToInt32(Convert.ToDouble(this.txtXDis.Text)));
+            boostSetting.Add("yDis", Convert.ToInt32(Convert.ToDouble(this.txtYDis.Text)));
+            boostSetting.Add("xSide", Convert.ToInt32(Convert.ToDouble(this.txtXSide.Text)));
+            boostSetting.Add("ySide", Convert.ToInt32(Convert.ToDouble(this.txtYSide.Text)));
             boostSetting.Add("beSelect", this.beSelect);
             boostSetting.Add("beStyle", this.beStyle);
             aulo.SaveBoostSetting(boostSetting);
