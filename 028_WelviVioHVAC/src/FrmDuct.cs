@@ -284,6 +284,8 @@ namespace WelviVio.HVAC
                 // step.
                 Transaction trans = new Transaction(uiDoc.Document, "修改风管");
                 trans.Start();
+                try
+                {
                 if (JudgeModifyParaInfo(listDuct, width, height, offset))
                 {
                     MessageBox.Show("修改成功！", "鸿业提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -298,6 +300,19 @@ namespace WelviVio.HVAC
                 // The commit runs in both branches, so every Set that did succeed is kept even
                 // when the failure message is shown.
                 trans.Commit();
+                }
+                catch
+                {
+                    if (trans.GetStatus() == TransactionStatus.Started)
+                    {
+                        trans.RollBack();
+                    }
+                    throw;
+                }
+                finally
+                {
+                    trans.Dispose();
+                }
             }
             catch (Exception ex)
             {
