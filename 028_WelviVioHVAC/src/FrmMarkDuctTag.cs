@@ -134,6 +134,20 @@ namespace WelviVio.HVAC
 
         private void btnMark_Click(object sender, EventArgs e)
         {
+            if (listView1.SelectedItems.Count == 0)
+            {
+                MessageBox.Show("请选择标注样式");
+                return;
+            }
+
+            int distance = 0;
+            bool distanceValid = int.TryParse(txtDistance.Text, out distance);
+            if (rbtnAutomatic.Checked == true && !distanceValid)
+            {
+                MessageBox.Show("请输入整数间距");
+                return;
+            }
+
             if (rbtnAutomatic.Checked == true)
             {
                 // The caller reads "Auto" or "Man", while the stored setting is "auto" or
@@ -174,12 +188,12 @@ namespace WelviVio.HVAC
             else
                 tagOperate.SetNodeValue("DuctTag", "velocity", "No");
 
-            // Needs a selected style; with no selection, SelectedItems[0] throws.
             tagOperate.SetNodeValue("DuctTag", "style", listView1.SelectedItems[0].ImageKey);
             markStyle = listView1.SelectedItems[0].ImageKey;
 
-            // Convert.ToInt32 throws on empty or non-integer text.
-            autoDistance = Convert.ToInt32(txtDistance.Text);
+            // Only an integer value is taken; automatic mode requires one.
+            if (distanceValid)
+                autoDistance = distance;
             tagOperate.SetNodeValue("DuctTag", "distance", txtDistance.Text);
             // Saved once, after every node is set.
             tagOperate.SaveXml();
