@@ -154,7 +154,10 @@ namespace HYTools
             if (handle != _hWndRevit.Handle)
             {
                 SetActiveWindow(_hWndRevit.Handle);
-                SetForegroundWindow(_hWndRevit.Handle);
+                if (!SetForegroundWindow(_hWndRevit.Handle))
+                {
+                    return;
+                }
             }
 
             SendSaveCommand sendCommand = new SendSaveCommand();
@@ -194,13 +197,13 @@ namespace HYTools
 
                 int index = -1;
                 // Picks the file with the smallest gap to the saved file's write time, i.e. the
-                // most recently written file whose path contains the pure name, excluding the
-                // saved file. A file written later than the saved file gives a negative span and
+                // most recently written file whose name starts with the pure name and a dot, excluding
+                // the saved file. A file written later than the saved file gives a negative span and
                 // wins.
                 for (int i = 0; i < result.Count; i++)
                 {
                     string filePath = result[i];
-                    if ((filePath.IndexOf(pureName) != -1) && (filePath.CompareTo(path) != 0))
+                    if (GetFileName(filePath).StartsWith(pureName + ".", StringComparison.OrdinalIgnoreCase) && (filePath.CompareTo(path) != 0))
                     {
                         FileInfo upperLocalFile = new FileInfo(filePath);
 
