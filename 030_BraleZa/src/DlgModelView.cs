@@ -169,8 +169,8 @@ namespace BraleZa
         public DlgModelView(UIApplication uiApp)
         {
             revit = uiApp;
-            // This captured document is what ShowByLevel searches. ShowByCategory and the level
-            // lookups read the active document again each time instead.
+            // The trees do not search this captured document. ShowByCategory, ShowByLevel and the
+            // level lookups read the active document again each time instead.
             doc = uiApp.ActiveUIDocument.Document;
             InitializeComponent();
             // Each form instance owns its own Request, which can only be replaced inside this
@@ -740,11 +740,12 @@ namespace BraleZa
         /// </summary>
         public void ShowByLevel()
         {
+            Document doc = revit.ActiveUIDocument.Document;
             tvByLevel.Nodes.Clear();
             //标高->类别_>实例列表的字典
             Dictionary<string, Dictionary<string, List<Element>>> mapCatToFam = new Dictionary<string, Dictionary<string, List<Element>>>();
-            // This search uses the document captured in the constructor, not the current active
-            // document.
+            // This search uses the current active document, not the one captured in the
+            // constructor.
             SearchDocumentByLevel(mapCatToFam, doc, typeof(FamilyInstance));
             SearchDocumentByLevel(mapCatToFam, doc, typeof(AnalyticalModelSurface));
             SearchDocumentByLevel(mapCatToFam, doc, typeof(AnalyticalModel));
