@@ -72,7 +72,8 @@ namespace BraleZa
                 if (cmbBoxSelFloor1.SelectedIndex == cmbBoxSelFloor1.Items.Count - 1)
                 {
                     //如果选择的是最高层则用本层高程+3000
-                    sFloor = this.BottomElevation() + AssistFunc.mmToFeet(3000);
+                    Level tlevel = m_SortedlevelList[cmbBoxSelFloor1.SelectedIndex];
+                    sFloor = tlevel.Elevation + AssistFunc.mmToFeet(3000);
                 }
                 else
                 {
@@ -284,6 +285,7 @@ namespace BraleZa
                 // FindIndex returns -1 when no level matches, which leaves the combo box with
                 // nothing selected.
                 this.cmbBoxSelFloor1.SelectedIndex = currentIndex;
+                this.cmbBoxSelFloor1.Enabled = false;
                 this.lbSelFloor2.Visible = false;
                 this.cmbBoxSelFloor2.Visible = false;
                 this.tbTopOffset.Text = "0";
