@@ -722,13 +722,16 @@ namespace WelviVio.HVAC
             {
                 DbFamily family = dgvEquipmentInfo.SelectedRows[0].Cells["DbFamily"].Value as DbFamily;
                 var typeName = dgvEquipmentInfo.SelectedRows[0].Cells["Name"].Value.ToString();
-                // When the type is not found in the library, FamilyLoad only shows a message and
-                // fs keeps its previous value. A failed load throws, and that throw happens
-                // outside the try below.
-                FamilyLoad(family, typeName);
-                initEquipmentCoilParam();
+                // When the type is not found in the library, FamilyLoad shows a message and
+                // clears fs. A failed load throws, and the catch below shows it.
                 try
                 {
+                    FamilyLoad(family, typeName);
+                    if (fs == null)
+                    {
+                        return;
+                    }
+                    initEquipmentCoilParam();
                     InitLayType();
                     // When isOnFace is 5, a plane is chosen in a second dialog. That dialog's
                     // result becomes this one's, so cancelling there also closes this dialog with
@@ -812,6 +815,7 @@ namespace WelviVio.HVAC
             else
             {
                 MessageBox.Show("读取族库失败", "星河提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                fs = null;
             }
         }
         /// <summary>
