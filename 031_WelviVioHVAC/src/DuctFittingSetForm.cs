@@ -157,50 +157,50 @@ namespace WelviVio.HVAC
            
         }
         /// <summary>
-        /// Each box must hold a selected DBFamilyListItem. A box whose text matched no item has a
-        /// null SelectedItem, and its load line dereferences that.
+        /// Loads the family of each box's selected DBFamilyListItem. A box whose text matched no
+        /// item has a null SelectedItem, and its load is skipped.
         /// </summary>
         private void FamilyLoad()
         {
             this.progressBar1.Visible = true;
             this.progressBar1.Value = 0;
             DBFamilyListItem listItem = this.hycmbElbowRect.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
             // The bar advances 9 per family. Eleven families give 99, so the last step sets 100
             // directly.
             this.progressBar1.Value = 9;
             listItem = this.hycmbTeeRect.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
             this.progressBar1.Value = 18;
             listItem = this.hycmbCrossRect.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
             this.progressBar1.Value = 27;
             listItem = this.hycmbTransRect.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
             this.progressBar1.Value = 36;
             listItem = this.hycmbTakeOffRect.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
             this.progressBar1.Value = 45;
             listItem = this.hycmbTydfRect.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
             this.progressBar1.Value = 54;
 
             // Round fittings have no side take-off box, so this half loads five families against
             // six for rectangular.
             listItem = this.hycmbElbowRound.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
             this.progressBar1.Value = 63;
             listItem = this.hycmbTeeRound.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
             this.progressBar1.Value = 72;
             listItem = this.hycmbCrossRound.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
             this.progressBar1.Value = 81;
             listItem = this.hycmbTransRound.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily,doc);
             this.progressBar1.Value = 90;
             listItem = this.hycmbTydfRound.SelectedItem as DBFamilyListItem;
-            hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
+            if (listItem != null) hvacDb.FamilyLoad(listItem.Family as SolneRio.DataManager.DbFamily, doc);
             this.progressBar1.Value = 100;
         }
         void hybtnCancel_Click(object sender, EventArgs e)
