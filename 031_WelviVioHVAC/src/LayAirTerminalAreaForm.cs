@@ -88,9 +88,18 @@ namespace WelviVio.HVAC
                 // LimitFlag is 1 for row and column counts and 2 for spacings. Only the chosen
                 // mode's fields are set; the other mode's fields keep their values.
                 layAreaParameter.LimitFlag = 1;
-                layAreaParameter.RowCount =Convert.ToInt32(hytbRowCount.Text.Trim());
-                layAreaParameter.ColCount = Convert.ToInt32(hytbColCount.Text.Trim());
-                layAreaParameter.Ratio = Convert.ToDouble(hytbRatio.Text.Trim());
+                int rowCount, colCount;
+                double ratio;
+                if (!int.TryParse(hytbRowCount.Text.Trim(), out rowCount)
+                    || !int.TryParse(hytbColCount.Text.Trim(), out colCount)
+                    || !double.TryParse(hytbRatio.Text.Trim(), out ratio))
+                {
+                    MessageBox.Show("请输入有效的数值。");
+                    return;
+                }
+                layAreaParameter.RowCount = rowCount;
+                layAreaParameter.ColCount = colCount;
+                layAreaParameter.Ratio = ratio;
                 limitstrs="1";
             }
             else if (this.rdoLimitDistance.Checked == true)
@@ -102,8 +111,8 @@ namespace WelviVio.HVAC
                 layAreaParameter.ColDistanceSide = Convert.ToDouble(hytbColDistanceSide.Text.Trim());
                 limitstrs="2";
             }
-            // This runs only after every parse above succeeds, because a FormatException from
-            // Convert stops the method before settings are written. All seven fields are stored
+            // This runs only after every parse above succeeds, because a failed parse leaves
+            // the method before settings are written. All seven fields are stored
             // whatever the mode, so both groups come back on the next open.
             LaySettingWrite(limitstrs);
             // Setting DialogResult closes the modal dialog with OK.
