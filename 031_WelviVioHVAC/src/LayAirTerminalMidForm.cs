@@ -75,14 +75,22 @@ namespace WelviVio.HVAC
                 //按间距
                 layMidParameter.Type = 1;
             }
-            layMidParameter.RowCount = Convert.ToInt32(hytbRowCount.Text.Trim());
-            layMidParameter.ColCount = Convert.ToInt32(hytbColCount.Text.Trim());
-            layMidParameter.TopDistance = Convert.ToDouble(hytbTopDistance.Text.Trim());
-            layMidParameter.BottomDistance = Convert.ToDouble(hytbBottomDistance.Text.Trim());
-            layMidParameter.LeftDistance = Convert.ToDouble(hytbLeftDistance.Text.Trim());
-            layMidParameter.RightDistance = Convert.ToDouble(hytbRightDistance.Text.Trim());
-            layMidParameter.RowDistance = double.Parse(hytbRow.Text.Trim());
-            layMidParameter.ColDistance = double.Parse(hytbCol.Text.Trim());
+            try
+            {
+                layMidParameter.RowCount = Convert.ToInt32(hytbRowCount.Text.Trim());
+                layMidParameter.ColCount = Convert.ToInt32(hytbColCount.Text.Trim());
+                layMidParameter.TopDistance = Convert.ToDouble(hytbTopDistance.Text.Trim());
+                layMidParameter.BottomDistance = Convert.ToDouble(hytbBottomDistance.Text.Trim());
+                layMidParameter.LeftDistance = Convert.ToDouble(hytbLeftDistance.Text.Trim());
+                layMidParameter.RightDistance = Convert.ToDouble(hytbRightDistance.Text.Trim());
+                layMidParameter.RowDistance = double.Parse(hytbRow.Text.Trim());
+                layMidParameter.ColDistance = double.Parse(hytbCol.Text.Trim());
+            }
+            catch (FormatException)
+            {
+                MessageBox.Show("参数必须为数字", "星禾提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
             // Settings are saved only after every parse has succeeded, so a format error leaves
             // them untouched. Setting DialogResult afterwards closes the modal dialog.
             LaySettingWrite();
