@@ -189,7 +189,7 @@ namespace WelviVio.DataModel
 
 		/// <summary>
 		/// Index 0 collects pipes with no downstream sprinklers. Index 1 collects every pipe
-		/// visited, whether or not Set succeeded. Pipes with 0 sprinklers are not resized.
+		/// visited, whether or not Set succeeded. Pipes and fittings with 0 sprinklers are not resized.
 		/// </summary>
 		public IList<Element>[] ChangeDiameter(ElementNode eNode, List<BIM.Fire_PtDn> listPtNum, int maxDiameter)
 		{
@@ -232,6 +232,10 @@ namespace WelviVio.DataModel
 					{
 						int sNum = 0;
 						GetSprinklerNum(fi.Id.ToString(), listInfo, ref sNum);
+						if (sNum < 1)
+						{
+							continue;
+						}
 						int diaFeet =GetPDiameterBySprinklers(sNum, listPtNum, maxDiameter);
 						foreach (Parameter pa in fi.Parameters)
 						{
