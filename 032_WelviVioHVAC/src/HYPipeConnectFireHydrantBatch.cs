@@ -186,15 +186,15 @@ namespace WelviVio.HVAC
                     finally
                     {
                         // Always true because subTran is created at the top of each round; an open
-                        // sub-transaction left by an exception is committed here rather than
-                        // thrown away.
+                        // sub-transaction left by an exception is rolled back here, so the failed
+                        // round's partial changes are thrown away.
                         if (subTran!=null)
                         {
                             TransactionStatus statusSub = TransactionStatus.Uninitialized;
                             statusSub = subTran.GetStatus();
                             if (statusSub== TransactionStatus.Started)
                             {
-                                subTran.Commit();
+                                subTran.RollBack();
                             }
                             else if (statusSub== TransactionStatus.RolledBack)
                             {
