@@ -245,16 +245,16 @@ namespace WelviVio.HVAC
                     }
                     finally
                     { 
-                        // A sub-transaction still open here (for example after an early continue
-                        // or an exception) is committed; only one in the error state is rolled
-                        // back.
+                        // A sub-transaction still open here was left by an exception and is
+                        // rolled back, as one in the error state is, so the failed pair's partial
+                        // changes are thrown away.
                         if (subTrans!=null)
                         {
                             TransactionStatus eTransStatus = TransactionStatus.Started;
                             eTransStatus = subTrans.GetStatus();
                             if (eTransStatus == TransactionStatus.Started)
                             {
-                                subTrans.Commit();
+                                subTrans.RollBack();
                             }
                             else if (eTransStatus == TransactionStatus.Error)
                             {
