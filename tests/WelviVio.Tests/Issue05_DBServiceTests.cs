@@ -153,6 +153,22 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void Projects_RemovingAProjectRemovesItsOpenings()
+        {
+            SqlServerDb db = SqlServerDb.Default;
+            DbProject project = new DbProject("Tower", "", "arch.rvt", "stru.rvt", "mep.rvt");
+            project.AddToDb(db);
+            DbEdgeLoop loop = new DbEdgeLoop(new List<DbEdge> { new DbEdge(new XYZ(0, 0, 0), new XYZ(2, 0, 0), 0), new DbEdge(new XYZ(2, 0, 0), new XYZ(0, 0, 0), 1) });
+            new DbOpening(project.Id, loop, 11, 22, OpeningType.Rme).AddToDb(db);
+
+            project.RemoveFromDb();
+
+            Assert.Empty(DbProject.GetFromDB(db));
+            Assert.Empty(project.OpeningToModify());
+            Assert.Equal(0, DbEdgeLoop.GetFromDB(loop.Id, db).Count);
+        }
+
+        [Fact]
         public void Messages_SendReadAndUnknownReceiver()
         {
             DbUser admin = DbUser.GetUser("admin", SqlServerDb.Default);
