@@ -118,6 +118,9 @@ namespace WelviVio.Tests
         [Fact]
         public void SystemTypeManage_DeleteRemovesTheSelectedTypeFromDocumentAndGrid()
         {
+            File.WriteAllText(m_settings, File.ReadAllText(m_settings).Replace("</systemTypeManage>",
+                "<styleNode name=\"样式1\"><System name=\"空调风系统\"><add pipingSystemType=\"送风\" PipingSystemTypeAbb=\"SF1\" PipeSystemType=\"SupplyAir\" color=\"0 255 0\" linePattern=\"Dash\" lineWeight=\"7\" /></System>"
+                + "<System name=\"空调水系统\" /><System name=\"消防系统\" /><System name=\"给排水系统\" /><System name=\"采暖系统\" /></styleNode></systemTypeManage>"));
             Document doc = Model();
             using (Transaction t = new Transaction(doc, "系统类型管理"))
             {
@@ -132,11 +135,16 @@ namespace WelviVio.Tests
                 Click(form, "buttonDelete");
                 Assert.Equal(1, grid.Rows.Count);
                 Assert.Equal("送风", grid.Rows[0].Cells[0].Value);
+                // Choosing a style afterwards does not bring the deleted type back.
+                ((ListBox)form.Controls["listBox1"]).SelectedItem = "样式1";
+                Assert.Equal(new object[] { "送风" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
                 Click(form, "buttonOK");
                 t.Commit();
             }
             Assert.Empty(doc.Elements.OfType<PipingSystemType>());
-            Assert.Single(doc.Elements.OfType<MechanicalSystemType>());
+            MechanicalSystemType duct = doc.Elements.OfType<MechanicalSystemType>().Single();
+            Assert.Equal("送风", duct.Name);
+            Assert.Equal("SF1", duct.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM).AsString());
         }
 
         [Fact]
