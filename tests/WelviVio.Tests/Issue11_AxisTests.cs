@@ -364,14 +364,15 @@ namespace WelviVio.Tests
             Result result = TestHost.Run(Command("CydaRio.AxisModule.CmdGridsAlignment"), doc, out string message, new List<ElementId> { arc.Id }, new XYZ(-5, 5, 0));
 
             Assert.Equal(Result.Succeeded, result);
-            // The end nearer the circle's first crossing with the line from the centre through the
-            // pick moves there; the other end stays, and the arc still runs through its old middle.
+            // The end nearer the circle's crossing, on the pick's side, with the line from the centre
+            // through the pick moves there; the other end stays, and the arc still runs through its
+            // old middle.
             Arc moved = (Arc)Grids(doc)["A"];
             Assert.Equal(10, moved.Radius, 6);
             Assert.True(moved.Center.IsAlmostEqualTo(XYZ.Zero, 1e-6));
             XYZ[] ends = { moved.get_EndPoint(0), moved.get_EndPoint(1) };
-            Assert.Contains(ends, p => p.IsAlmostEqualTo(new XYZ(0, 10, 0), 1e-6));
-            Assert.Contains(ends, p => p.IsAlmostEqualTo(new XYZ(10 / Math.Sqrt(2), -10 / Math.Sqrt(2), 0), 1e-6));
+            Assert.Contains(ends, p => p.IsAlmostEqualTo(new XYZ(10, 0, 0), 1e-6));
+            Assert.Contains(ends, p => p.IsAlmostEqualTo(new XYZ(-10 / Math.Sqrt(2), 10 / Math.Sqrt(2), 0), 1e-6));
             Assert.Equal(0, moved.Distance(new XYZ(10 / Math.Sqrt(2), 10 / Math.Sqrt(2), 0)), 6);
         }
 
