@@ -224,6 +224,21 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void CmdWallToAxis_OnACurvedWall_AddsAnArcGridAlongIt()
+        {
+            Document doc = Plan();
+            Wall curved = (Wall)doc.AddElement(new Wall { LevelId = doc.ActiveView.GenLevel.Id, Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Walls), Location = new LocationCurve(Arc.Create(XYZ.Zero, 10, 0, Math.PI / 2, XYZ.BasisX, XYZ.BasisY)) });
+
+            Result result = TestHost.Run(Command("CydaRio.AxisModule.CmdWallToAxis"), doc, out string message, new List<ElementId> { curved.Id });
+
+            Assert.Equal(Result.Succeeded, result);
+            Arc grid = Assert.IsType<Arc>(doc.Elements.OfType<Grid>().Single().Curve);
+            Assert.Equal(10, grid.Radius, 6);
+            Assert.True(grid.Center.IsAlmostEqualTo(XYZ.Zero, 1e-6));
+            Assert.Equal(0, grid.Distance(new XYZ(10 / Math.Sqrt(2), 10 / Math.Sqrt(2), 0)), 6);
+        }
+
+        [Fact]
         public void CmdHYTestRoom_PlacesANumberedRoomInEachClosedRegionOfTheLevel()
         {
             Document doc = Plan();
