@@ -198,19 +198,28 @@ namespace CydaRio.DimensionModule
         /// <returns></returns>
         public static Element GetSelectType<T>(Document doc, string selectTypeStr)
         {
-            // Prefix match, so "A" also matches "AB". When several names match, the collector
-            // order decides which one is returned. Returns null when nothing matches or the lookup
-            // throws.
+            // A name equal to the text wins; otherwise prefix match, so "A" also matches "AB".
+            // When several names match, the collector order decides which one is returned.
+            // Returns null when nothing matches or the lookup throws.
+            Element prefixMatch = null;
             try
             {
                 FilteredElementCollector FEC = new FilteredElementCollector(doc);
                 IList<Element> Elements = FEC.OfClass(typeof(T)).ToElements();
                 foreach (Element ele in Elements)
                 {
-                    if (ele is T && ele.Name.StartsWith(selectTypeStr))
+                    if (ele is T && ele.Name == selectTypeStr)
                     {
                         return ele;
                     }
+                    if (prefixMatch == null && ele is T && ele.Name.StartsWith(selectTypeStr))
+                    {
+                        prefixMatch = ele;
+                    }
+                }
+                if (prefixMatch != null)
+                {
+                    return prefixMatch;
                 }
             }
             catch (Exception ex)
