@@ -281,9 +281,8 @@ namespace CydaRio.RoomRoofModule
 
                     string sElStruct = "("+AssistFunc.feetToMM(dStruct).ToString("0") + ")";
 
-                    // The finished text uses the level elevation alone, without the height offset
-                    // that the structural value includes.
-                    string sElArch = " " + AssistFunc.feetToMM(dbase).ToString("0") + " ";
+                    // The finished text includes the height offset, as does the structural value.
+                    string sElArch = " " + AssistFunc.feetToMM(dbase + uOffsetView).ToString("0") + " ";
 
 
                     // Comments receives the structural text and Mark the finished text; both are
@@ -389,7 +388,7 @@ namespace CydaRio.RoomRoofModule
 
                     string sElStruct = "(" + AssistFunc.feetToMM(dStruct).ToString("0") + ")";
 
-                    string sElArch = " " + AssistFunc.feetToMM(dbase).ToString("0") + " ";
+                    string sElArch = " " + AssistFunc.feetToMM(dbase + uOffsetView).ToString("0") + " ";
 
                     Parameter UpperElevPara = floor.get_Parameter(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
 
