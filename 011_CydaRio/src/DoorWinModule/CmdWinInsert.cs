@@ -41,7 +41,8 @@ namespace CydaRio.DoorWinModule
                             FamilySymbol fs = dlg.m_datum.m_symbol.Create(m_doc);
 
                             // 将名称修改为 门窗高/门窗宽
-                            Transaction transds = new Transaction(m_doc, "Tag");
+                            using (Transaction transds = new Transaction(m_doc, "Tag"))
+                            {
                             transds.Start();
                             Autodesk.Revit.DB.Parameter pp = fs.get_Parameter(BuiltInParameter.SYMBOL_NAME_PARAM);
                             // The type name is C + height + width. Each part is the feetToMM value
@@ -62,6 +63,7 @@ namespace CydaRio.DoorWinModule
                             }
                             pp.Set("C" + heightStr1.ToString() + widthStr1.ToString());
                             transds.Commit();
+                            }
 
                             // 加载的标签
                             if (dlg.AddTag)
