@@ -157,6 +157,26 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void StructureImport_AWallWithNoOldElementIsBuiltOfTheDefaultTypeBesideTheOldWall()
+        {
+            Document doc = WallPlan(out Wall oldWall);
+            string file = Path.Combine(Path.GetTempPath(), "issue16_new_wall.xml");
+            File.WriteAllText(file, "<TSZStructData><梁信息><梁数量>0</梁数量></梁信息><结构柱信息><结构柱数量>0</结构柱数量></结构柱信息>"
+                + "<剪力墙信息><剪力墙数量>1</剪力墙数量><墙><Rac_ID></Rac_ID><起点>0,3000,0</起点><终点>6000,3000,0</终点><凸度>0</凸度><墙高>3000</墙高><墙厚>200</墙厚></墙></剪力墙信息>"
+                + "<板信息><板数量>0</板数量></板信息></TSZStructData>");
+            object importer = NewImporter(doc);
+            object[] args = { file, "" };
+            Assert.True((bool)Call(importer, "ReadStructureInfo", args));
+
+            RunImport(importer, doc, oldWall.WallType.Id);
+
+            Assert.NotNull(doc.GetElement(oldWall.Id));
+            Wall wall = doc.Elements.OfType<Wall>().Single(w => w.Id != oldWall.Id);
+            Assert.Equal("常规 - 200mm", wall.WallType.Name);
+            Assert.Equal(3000 / 304.8, ((Line)((LocationCurve)wall.Location).Curve).get_EndPoint(0).Y, 6);
+        }
+
+        [Fact]
         public void StructureXml_OfAnotherFormat_IsRefusedWithItsReason()
         {
             string file = Path.Combine(Path.GetTempPath(), "issue16_other.xml");
