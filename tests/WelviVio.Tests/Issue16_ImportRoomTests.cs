@@ -177,6 +177,44 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void StructureImport_WallsOfOneNewTotalButOtherStructuresEachGetATypeOfTheirStructure()
+        {
+            Document doc = Plan();
+            Func<string, double, double, WallType> layered = (name, finish, structure) =>
+            {
+                WallType type = (WallType)doc.AddElement(new WallType { Name = name });
+                CompoundStructure layers = new CompoundStructure();
+                layers.SetLayers(new[] { new CompoundStructureLayer(finish / 304.8, MaterialFunctionAssignment.Finish1, ElementId.InvalidElementId), new CompoundStructureLayer(structure / 304.8, MaterialFunctionAssignment.Structure, ElementId.InvalidElementId) });
+                using (Transaction t = new Transaction(doc, "type"))
+                {
+                    t.Start();
+                    type.SetCompoundStructure(layers);
+                    t.Commit();
+                }
+                return type;
+            };
+            Wall first = AddWall(doc, 0, 0, 20, 0), second = AddWall(doc, 0, 10, 20, 10);
+            first.TypeId = layered("甲", 50, 200).Id;
+            second.TypeId = layered("乙", 100, 100).Id;
+            // 50 + 250 and 100 + 200: both new types are 300 mm thick.
+            string file = Path.Combine(Path.GetTempPath(), "issue16_two_walls.xml");
+            File.WriteAllText(file, "<TSZStructData><梁信息><梁数量>0</梁数量></梁信息><结构柱信息><结构柱数量>0</结构柱数量></结构柱信息>"
+                + "<剪力墙信息><剪力墙数量>2</剪力墙数量><墙><Rac_ID>" + first.Id.IntegerValue + "</Rac_ID><起点>0,0,0</起点><终点>6000,0,0</终点><凸度>0</凸度><墙高>3000</墙高><墙厚>250</墙厚></墙>"
+                + "<墙><Rac_ID>" + second.Id.IntegerValue + "</Rac_ID><起点>0,3000,0</起点><终点>6000,3000,0</终点><凸度>0</凸度><墙高>3000</墙高><墙厚>200</墙厚></墙></剪力墙信息>"
+                + "<板信息><板数量>0</板数量></板信息></TSZStructData>");
+            object importer = NewImporter(doc);
+            object[] args = { file, "" };
+            Assert.True((bool)Call(importer, "ReadStructureInfo", args));
+
+            RunImport(importer, doc, null);
+
+            Wall[] walls = doc.Elements.OfType<Wall>().OrderBy(w => ((LocationCurve)w.Location).Curve.get_EndPoint(0).Y).ToArray();
+            Assert.Equal(new[] { 300.0, 300.0 }, walls.Select(w => Math.Round(w.WallType.Width * 304.8, 6)));
+            Assert.Equal(new[] { 250.0, 200.0 }, walls.Select(w => Math.Round(w.WallType.GetCompoundStructure().GetLayers().Single(l => l.Function == MaterialFunctionAssignment.Structure).Width * 304.8, 6)));
+            Assert.Equal("HY_300.00mm", walls[0].WallType.Name);
+        }
+
+        [Fact]
         public void StructureXml_OfAnotherFormat_IsRefusedWithItsReason()
         {
             string file = Path.Combine(Path.GetTempPath(), "issue16_other.xml");
