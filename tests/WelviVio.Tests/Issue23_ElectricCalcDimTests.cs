@@ -51,7 +51,8 @@ namespace WelviVio.Tests
             space.AddParameter("ROOM_LIGHT_WALL_OUTLET_REFLECTANCE", StorageType.Double, 0.5, BuiltInParameter.ROOM_LIGHT_WALL_OUTLET_REFLECTANCE);
             space.AddParameter("ROOM_LIGHT_CEILING_REFLECTANCE", StorageType.Double, 0.7, BuiltInParameter.ROOM_LIGHT_CEILING_REFLECTANCE);
             space.AddParameter("ROOM_LIGHT_FLOOR_REFLECTANCE", StorageType.Double, 0.2, BuiltInParameter.ROOM_LIGHT_FLOOR_REFLECTANCE);
-            space.AddParameter("ROOM_UPPER_LEVEL", StorageType.Double, 3 * Metre, BuiltInParameter.ROOM_UPPER_LEVEL);
+            space.AddParameter("ROOM_UPPER_LEVEL", StorageType.ElementId, level.Id, BuiltInParameter.ROOM_UPPER_LEVEL);
+            space.AddParameter("ROOM_UPPER_OFFSET", StorageType.Double, 3 * Metre, BuiltInParameter.ROOM_UPPER_OFFSET);
             space.AddParameter("ROOM_LOWER_LEVEL", StorageType.Double, 0.0, BuiltInParameter.ROOM_LOWER_LEVEL);
             space.AddParameter("照度", StorageType.Double, 300.0);
             doc.AddElement(space);
