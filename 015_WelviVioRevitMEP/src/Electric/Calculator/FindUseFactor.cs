@@ -668,10 +668,12 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
         //指南2.1.5
         private bool FindEqualValue()
         {
-            // This looks for the target RCR/RI anywhere in the table, not just in rows with this
-            // node's ceiling, wall and floor. A hit in another group sends the target value down
-            // unchanged.
-            StuUseFactor stuUF = FindUseFactor.m_UseFactorList.Find(u => GeoUtil.IsEqual(u.RCR_RI, FindUseFactor.m_CurUseFactor.RCR_RI, 0.0001));
+            // Equal only when this node's ceiling, wall and floor and the target RCR/RI all match
+            // one row.
+            StuUseFactor stuUF = FindUseFactor.m_UseFactorList.Find(u => GeoUtil.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
+                    GeoUtil.IsEqual(u.Wall, dWall, 0.0001) &&
+                    GeoUtil.IsEqual(u.Floor, dFloor, 0.0001) &&
+                    GeoUtil.IsEqual(u.RCR_RI, FindUseFactor.m_CurUseFactor.RCR_RI, 0.0001));
             if (stuUF != null)
             {
                 return true;
@@ -688,8 +690,13 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
             FindUseFactor.m_UseFactorList.Sort(objCompr);
             foreach (StuUseFactor u in FindUseFactor.m_UseFactorList)
             {
-                // RCR/RI bounds come from all rows, without filtering by ceiling, wall or floor.
-                lstRCR_RI.Add(u.RCR_RI);
+                // RCR/RI bounds come only from rows with this ceiling, wall and floor.
+                if (GeoUtil.IsEqual(u.Ceiling, dCeiling, 0.0001) &&
+                    GeoUtil.IsEqual(u.Wall, dWall, 0.0001) &&
+                    GeoUtil.IsEqual(u.Floor, dFloor, 0.0001))
+                {
+                    lstRCR_RI.Add(u.RCR_RI);
+                }
             }
             bool bRet = FindValue.FindClosedValue(lstRCR_RI, dWillFind, ref dLeft, ref dRight, ref InterType);
 
