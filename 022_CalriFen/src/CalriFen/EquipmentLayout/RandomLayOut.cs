@@ -89,7 +89,13 @@ namespace CalriFen.EquipmentLayout
             // Must be collected before the prompt; an id absent from this set marks an instance
             // created during placement.
             ICollection<ElementId> ids = GetAllFamilyInstance(m_document, (BuiltInCategory)colSym.Category.Id.IntegerValue);
-            m_UIdoc.PromptForFamilyInstancePlacement(colSym);
+            try
+            {
+                m_UIdoc.PromptForFamilyInstancePlacement(colSym);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
             ICollection<ElementId> insertDeviceIds = GetAllFamilyInstance(m_document, (BuiltInCategory)colSym.Category.Id.IntegerValue);
             // Only tags in the active view are found, so tags in other views are left in place.
             IList<Element> elementTags = GetAllTag(m_document, (BuiltInCategory)colSym.Category.Id.IntegerValue);
