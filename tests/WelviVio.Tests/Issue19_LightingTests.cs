@@ -232,6 +232,10 @@ namespace WelviVio.Tests
                 List<AnnotationSymbol> tags = doc.Elements.OfType<AnnotationSymbol>().ToList();
                 Assert.Equal(3, tags.Count);
                 Assert.Equal(0, doc.GetElement(new ElementId(10)).get_Parameter("房间计算状态").AsInteger());
+                // Room 101's height is its space's, from its level up to a new space's limit 8 ft above
+                // (2.438 m), and the mounting height, under 3 m, follows it.
+                Assert.Equal(8 * 0.3048, doc.GetElement(new ElementId(10)).get_Parameter("房间高度").AsDouble(), 6);
+                Assert.Equal(8 * 0.3048, doc.GetElement(new ElementId(10)).get_Parameter("安装高度").AsDouble(), 6);
                 AnnotationSymbol placed = tags.Single(t => t.get_Parameter("房间ID").AsString() == "5");
                 Assert.True(new XYZ(70, 20, 0).IsAlmostEqualTo(((LocationPoint)placed.Location).Point));
                 Assert.Equal(2, placed.OwnerViewId.IntegerValue);
