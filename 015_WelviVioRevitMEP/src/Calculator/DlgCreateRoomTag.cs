@@ -541,7 +541,7 @@ namespace WelviVio.Revit.MEP.Calculator
                                 Space spaceRT = Common.IsExsitSpace(dic.Key, listSpaceOld);
                                 if (spaceRT == null)//如果房间下没有关联的SPace就自动添加
                                 {
-                                    spaceRT = Common.CreatSpace(document, dic.Key);
+                                    spaceRT = Common.CreatSpace(document, dic.Key, dic.Value);
 
                                     listSpaceNew.Add(spaceRT);
                                 }
