@@ -116,8 +116,8 @@ namespace WelviVio.Temp
         static char[] sp = new char[] { '+' };
         /// <summary>
         /// Parses "Ctrl+S" style text: only the first token gets the CTRL/ALT/SHIFT/DEL aliases,
-        /// only the first two tokens are used, and each must parse as a Keys name or Enum.Parse
-        /// throws. "Ctrl+S" gives Keys.Control | Keys.S.
+        /// every token is used, and each must parse as a Keys name or Enum.Parse throws.
+        /// "Ctrl+S" gives Keys.Control | Keys.S.
         /// </summary>
         private static Keys GetShortKeys(XmlNode xn)
         {
@@ -146,9 +146,9 @@ namespace WelviVio.Temp
                     break;
             }
             Keys keys = (Keys)Enum.Parse(typeof(Keys), str0);
-            if (Values.Length > 1)
+            for (int i = 1; i < Values.Length; i++)
             {
-                Keys kk = (Keys)Enum.Parse(typeof(Keys), Values[1]);
+                Keys kk = (Keys)Enum.Parse(typeof(Keys), Values[i]);
                 keys |= kk;
             }
             return keys;
