@@ -16,15 +16,14 @@ namespace SolneRio.DataManager
         #region ISubjectTable 成员
 
         /// <summary>
-        /// Assumes a matching row exists; an unknown GUID yields an empty table and the row access
-        /// throws rather than returning null.
+        /// An unknown GUID yields an empty table and returns null.
         /// </summary>
         public DbSubject this[Guid id]
         {
             get
             {
                 DataTable dt = mDatabase.ExecQuery(string.Format("select [SubjectName],[Version] from [SubjectTable] where [GUID]='{0}'", id.ToString()));
-                if (dt != null)
+                if (dt != null && dt.Rows.Count > 0)
                 {
                     string name = dt.Rows[0][0].ToString().Trim();
                     DbSubject sub = new DbSubject(name, id);
