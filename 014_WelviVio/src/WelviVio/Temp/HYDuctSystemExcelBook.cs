@@ -192,6 +192,12 @@ namespace WelviVio.Temp
             }
             catch(Exception ex)
             {
+                try
+                {
+                    if (workbook != null) { workbook.Close(false); }
+                    if (excelApplication != null) { excelApplication.Quit(); }
+                }
+                catch(Exception) { }
                 ErrorString = ex.Message;
                 ErrorString = "启动Excel出错，请检查office是否正确安装。\n如有疑问，请与远帆客服人员联系解决。";
                 return false;
