@@ -251,9 +251,10 @@ namespace WelviVio.Temp
         private void StripItemOnClick_Save(System.Object sender, System.EventArgs e)
         {
             //设置默认路径为项目文件所在目录
-            string path = Path.GetDirectoryName(RevitUIDocument.Document.PathName);
+            string path = RevitUIDocument.Document.PathName;
             // The report's default folder is the one holding the Revit project file.
-            m_document.Path = path;
+            if (!string.IsNullOrEmpty(path))
+                m_document.Path = Path.GetDirectoryName(path);
             
             bool bSucceed = m_document.OnSaveFile();
             if (bSucceed)
@@ -277,8 +278,9 @@ namespace WelviVio.Temp
         private void StripItemOnClick_SaveAs(System.Object sender, System.EventArgs e)
         {
             //设置默认路径为项目文件所在目录
-            string path =  Path.GetDirectoryName(RevitUIDocument.Document.PathName);
-            m_document.Path = path;
+            string path =  RevitUIDocument.Document.PathName;
+            if (!string.IsNullOrEmpty(path))
+                m_document.Path = Path.GetDirectoryName(path);
 
             bool bSucceed = m_document.OnSaveAs();
             if (bSucceed)
@@ -353,7 +355,7 @@ namespace WelviVio.Temp
                 }
                 row.Refresh();
             }
-            m_document.Modified = (ductModifyForm.ModifyFlow || ductModifyForm.ModifyWidth || ductModifyForm.ModifyHeight);
+            m_document.Modified = (m_document.Modified || ductModifyForm.ModifyFlow || ductModifyForm.ModifyWidth || ductModifyForm.ModifyHeight);
         }
 
         /// <summary>
