@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.UI;
 using ClosedXML.Excel;
@@ -54,6 +55,52 @@ namespace WelviVio.Tests
             Transaction t = new Transaction(doc, "connect");
             t.Start();
             first.ConnectorManager.Lookup(1).ConnectTo(second.ConnectorManager.Lookup(0));
+            t.Commit();
+            return doc;
+        }
+
+        private static FamilyInstance AddInstance(Document doc, BuiltInCategory category, MEPModel model, FamilyInstance fi, XYZ at, double[] flows, params XYZ[] directions)
+        {
+            Family family = (Family)doc.AddElement(new Family { Name = category.ToString() });
+            fi.TypeId = doc.AddElement(new FamilySymbol { Name = "标准", Family = family }).Id;
+            fi.Category = doc.Settings.Categories.get_Item(category);
+            fi.Location = new LocationPoint(at);
+            fi.MEPModel = model;
+            for (int i = 0; i < directions.Length; i++)
+                model.ConnectorManager.Add(new Connector(fi, i, at, directions[i], Domain.DomainPiping) { Radius = 0.05, Flow = flows[i] });
+            doc.AddElement(fi);
+            return fi;
+        }
+
+        private static FamilyInstance AddEquipment(Document doc, XYZ at, XYZ direction, double flow)
+        {
+            FamilyInstance fi = new FamilyInstance();
+            return AddInstance(doc, BuiltInCategory.OST_MechanicalEquipment, new MechanicalEquipment(fi), fi, at, new[] { flow }, direction);
+        }
+
+        /// <summary>
+        /// The main pipe (10 m, 20 m³/h) into a tee; on from the tee 10 m at 14 m³/h to a
+        /// unit of equipment, and from its side 8 m at 6 m³/h to another.
+        /// </summary>
+        private static Document TeeBranch(out Pipe main, out Pipe straight, out Pipe side)
+        {
+            Document doc = new Document();
+            double m = 1 / 0.3048, q = 1 / 3600.0 / Math.Pow(0.3048, 3);
+            main = AddPipe(doc, new XYZ(0, 0, 0), new XYZ(10 * m, 0, 0), 20 * q);
+            straight = AddPipe(doc, new XYZ(10 * m, 0, 0), new XYZ(20 * m, 0, 0), 14 * q);
+            side = AddPipe(doc, new XYZ(10 * m, 0, 0), new XYZ(10 * m, 8 * m, 0), 6 * q);
+            FamilyInstance fi = new FamilyInstance();
+            FamilyInstance tee = AddInstance(doc, BuiltInCategory.OST_PipeFitting, new MechanicalFitting(fi) { PartType = PartType.Tee }, fi,
+                new XYZ(10 * m, 0, 0), new[] { 20 * q, 14 * q, 6 * q }, new XYZ(-1, 0, 0), new XYZ(1, 0, 0), new XYZ(0, 1, 0));
+            FamilyInstance end = AddEquipment(doc, new XYZ(20 * m, 0, 0), new XYZ(-1, 0, 0), 14 * q);
+            FamilyInstance sideEnd = AddEquipment(doc, new XYZ(10 * m, 8 * m, 0), new XYZ(0, -1, 0), 6 * q);
+            Transaction t = new Transaction(doc, "connect");
+            t.Start();
+            main.ConnectorManager.Lookup(1).ConnectTo(tee.MEPModel.ConnectorManager.Lookup(0));
+            tee.MEPModel.ConnectorManager.Lookup(1).ConnectTo(straight.ConnectorManager.Lookup(0));
+            tee.MEPModel.ConnectorManager.Lookup(2).ConnectTo(side.ConnectorManager.Lookup(0));
+            straight.ConnectorManager.Lookup(1).ConnectTo(end.MEPModel.ConnectorManager.Lookup(0));
+            side.ConnectorManager.Lookup(1).ConnectTo(sideEnd.MEPModel.ConnectorManager.Lookup(0));
             t.Commit();
             return doc;
         }
@@ -131,6 +178,22 @@ namespace WelviVio.Tests
             Assert.Equal(lambda / 0.0533 * 999.73 * v * v / 2, pipe.Rm, 6);
             Assert.Equal(pipe.Rm * 10, pipe.FrictionalResistance, 6);
             Assert.Equal(pipe.Resistance, system.Branches[0].Resistance, 6);
+        }
+
+        [Fact]
+        public void Design_rates_a_splitting_tees_side_run_by_the_side_pipes_flow_and_size()
+        {
+            Pipe main, straight, side;
+            Document doc = TeeBranch(out main, out straight, out side);
+            HYPipeSystem system = (HYPipeSystem)Get(DesignedDocument(doc, main), "PipeSystem");
+            HYPipeTee tee = system.Objects.OfType<HYPipeTee>().Single();
+            HYPipeStraight inlet = system.Pipelines.Cast<HYPipeStraight>().Single(p => p.Id == main.Id.IntegerValue);
+            HYPipeStraight run = system.Pipelines.Cast<HYPipeStraight>().Single(p => p.Id == straight.Id.IntegerValue);
+            HYPipeStraight branch = system.Pipelines.Cast<HYPipeStraight>().Single(p => p.Id == side.Id.IntegerValue);
+            Assert.NotEqual(run.Velocity, branch.Velocity, 6);
+            // ζ = (1 + (vb/vc)²) / (vb/vc)² with vb the side pipe's velocity.
+            double r = branch.Velocity / inlet.Velocity;
+            Assert.Equal((1 + r * r) / (r * r), tee.SideCofficient, 6);
         }
 
         [Fact]
