@@ -280,14 +280,14 @@ namespace WelviVio.Temp
                     // ducts always use the 90° one.
                     if (Angle > Math.PI / 2)
                         return Hydrokinetics.DistributaryCLR_45Circle_B(duct.Flow, duct.Section.Area,
-                        plDirect.Flow, plDirect.Section.Area);
+                        plSide.Flow, plSide.Section.Area);
                     return Hydrokinetics.DistributaryCLR_90Circle_B(duct.Flow, duct.Section.Area,
-                         plDirect.Flow, plDirect.Section.Area);
+                         plSide.Flow, plSide.Section.Area);
                 }
                 else
                 {
                     return Hydrokinetics.DistributaryCLR_90Rectangle_B(duct.Flow, duct.Section.Area,
-                             plDirect.Flow, plDirect.Section.Area);
+                             plSide.Flow, plSide.Section.Area);
                 }
             }
         }
@@ -584,9 +584,7 @@ namespace WelviVio.Temp
             base.CalCoefficient();
 
             HYDuctStraight plSide2 = GetSide2HostPipeline() as HYDuctStraight;
-            // The second branch reuses the tee's side-branch formula, which depends only on
-            // upstream and direct segments, so plSide2 affects the result only through its being
-            // non-null.
+            // The second branch reuses the tee's side-branch formula with its own segment.
             if (WelviVio.MEP.HYMathUtility.IsZero(m_UserSide2Coefficient))
                 m_Side2Coefficient = CalSideCoefficient(plSide2);
         }
