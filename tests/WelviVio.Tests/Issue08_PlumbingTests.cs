@@ -70,13 +70,13 @@ namespace WelviVio.Tests
             return ((LocationCurve)pipe.Location).Curve.get_EndPoint(index);
         }
 
-        /// <summary>Pipe a (0..10 ft) joined to pipe b (10..20 ft), b's end joined to an elbow.</summary>
-        private static Document Branch(out Pipe a, out Pipe b, out FamilyInstance elbow)
+        /// <summary>Pipe a (0..10 ft) joined to pipe b (10..20 ft), b's end joined to an elbow, all at height z.</summary>
+        private static Document Branch(out Pipe a, out Pipe b, out FamilyInstance elbow, double z = 0)
         {
             Document doc = new Document();
-            a = AddPipe(doc, new XYZ(0, 0, 0), new XYZ(10, 0, 0));
-            b = AddPipe(doc, new XYZ(10, 0, 0), new XYZ(20, 0, 0));
-            elbow = AddFitting(doc, new XYZ(20, 0, 0), new XYZ(-1, 0, 0), new XYZ(0, 1, 0));
+            a = AddPipe(doc, new XYZ(0, 0, z), new XYZ(10, 0, z));
+            b = AddPipe(doc, new XYZ(10, 0, z), new XYZ(20, 0, z));
+            elbow = AddFitting(doc, new XYZ(20, 0, z), new XYZ(-1, 0, 0), new XYZ(0, 1, 0));
             Connect(doc, End(a, 1), End(b, 0), End(b, 1), End(elbow, 0));
             return doc;
         }
@@ -97,6 +97,21 @@ namespace WelviVio.Tests
             Assert.Equal(0.2, Point(b, 0).Z, 6);
             Assert.Equal(0.4, Point(b, 1).Z, 6);
             Assert.Equal(0.4, elbow.get_Parameter(FittingOffset).AsDouble(), 6);
+        }
+
+        [Fact]
+        public void PipeSlope_BelowZero_EachPipeRisesFromThePipeBeforeIt()
+        {
+            Pipe a, b;
+            FamilyInstance elbow;
+            Document doc = Branch(out a, out b, out elbow, -10);
+
+            RunInTransaction(doc, uiDoc => new HYPipeSlope(2.0 / 100, "").MovePipe(uiDoc), new Reference(a) { GlobalPoint = new XYZ(0.5, 0, -10) });
+
+            Assert.Equal(-10, Point(a, 0).Z, 6);
+            Assert.Equal(-9.8, Point(a, 1).Z, 6);
+            Assert.Equal(-9.8, Point(b, 0).Z, 6);
+            Assert.Equal(-9.6, Point(b, 1).Z, 6);
         }
 
         [Fact]
