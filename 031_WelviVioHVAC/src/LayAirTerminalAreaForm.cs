@@ -105,10 +105,19 @@ namespace WelviVio.HVAC
             else if (this.rdoLimitDistance.Checked == true)
             {
                 layAreaParameter.LimitFlag = 2;
-                layAreaParameter.RowDistance = Convert.ToDouble(hytbRowDistance.Text.Trim());
-                layAreaParameter.ColDistance = Convert.ToDouble(hytbColDistance.Text.Trim());
-                layAreaParameter.RowDistanceSide = Convert.ToDouble(hytbRowDistanceSide.Text.Trim());
-                layAreaParameter.ColDistanceSide = Convert.ToDouble(hytbColDistanceSide.Text.Trim());
+                double rowDistance, colDistance, rowDistanceSide, colDistanceSide;
+                if (!double.TryParse(hytbRowDistance.Text.Trim(), out rowDistance)
+                    || !double.TryParse(hytbColDistance.Text.Trim(), out colDistance)
+                    || !double.TryParse(hytbRowDistanceSide.Text.Trim(), out rowDistanceSide)
+                    || !double.TryParse(hytbColDistanceSide.Text.Trim(), out colDistanceSide))
+                {
+                    MessageBox.Show("请输入有效的数值。");
+                    return;
+                }
+                layAreaParameter.RowDistance = rowDistance;
+                layAreaParameter.ColDistance = colDistance;
+                layAreaParameter.RowDistanceSide = rowDistanceSide;
+                layAreaParameter.ColDistanceSide = colDistanceSide;
                 limitstrs="2";
             }
             // This runs only after every parse above succeeds, because a failed parse leaves
