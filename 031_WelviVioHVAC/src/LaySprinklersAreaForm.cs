@@ -24,9 +24,18 @@ namespace WelviVio.HVAC
             if (rdoLimitNumber.Checked == true)      //限定个数
             {
                 layAreaParameter.LimitFlag = 1;
-                layAreaParameter.RowCount = Convert.ToInt32(hytbRowCount.Text.Trim());
-                layAreaParameter.ColCount = Convert.ToInt32(hytbColCount.Text.Trim());
-                layAreaParameter.Ratio = Convert.ToDouble(hytbRatio.Text.Trim());
+                int rowCount, colCount;
+                double ratio;
+                if (!int.TryParse(hytbRowCount.Text.Trim(), out rowCount)
+                    || !int.TryParse(hytbColCount.Text.Trim(), out colCount)
+                    || !double.TryParse(hytbRatio.Text.Trim(), out ratio))
+                {
+                    HYMessageBox.Information("所有参数均为数字");
+                    return;
+                }
+                layAreaParameter.RowCount = rowCount;
+                layAreaParameter.ColCount = colCount;
+                layAreaParameter.Ratio = ratio;
                 limitStr = "1";
             }
             else if (rdoLimitDistance.Checked)     //限定间距
