@@ -114,10 +114,18 @@ namespace WelviVio.HVAC
                 return;
             }
             layLineParameter.LimitFlag = rdoLimitDistance.Checked ? 2 : 1;
-            layLineParameter.Count = Convert.ToInt32(hytbCount.Text.Trim());
-            layLineParameter.Ratio = Convert.ToDouble(hytbRatio.Text.Trim());
-            layLineParameter.Distance = Convert.ToDouble(hytbDistance.Text.Trim());
-            layLineParameter.DistanceSide = Convert.ToDouble(hytbDistanceSide.Text.Trim());
+            try
+            {
+                layLineParameter.Count = Convert.ToInt32(hytbCount.Text.Trim());
+                layLineParameter.Ratio = Convert.ToDouble(hytbRatio.Text.Trim());
+                layLineParameter.Distance = Convert.ToDouble(hytbDistance.Text.Trim());
+                layLineParameter.DistanceSide = Convert.ToDouble(hytbDistanceSide.Text.Trim());
+            }
+            catch (FormatException)
+            {
+                MessageBox.Show("参数必须为数字", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
             userSettingS.WriteValue(xmlbootname, "count", hytbCount.Text.Trim());
             userSettingS.WriteValue(xmlbootname, "ratio", hytbRatio.Text.Trim());
             userSettingS.WriteValue(xmlbootname, "distance", hytbDistance.Text.Trim());
