@@ -72,7 +72,13 @@ namespace WelviVio.HVAC
         /// <param name="e"></param>
         private void btnOk_Click(object sender, EventArgs e)
         {
-            layWindowParameter.Distance = Convert.ToDouble(hytbDistance.Text.Trim());
+            double distance;
+            if (!double.TryParse(hytbDistance.Text.Trim(), out distance))
+            {
+                MessageBox.Show("参数必须为数字");
+                return;
+            }
+            layWindowParameter.Distance = distance;
 
             LaySettingWrite();
             DialogResult = DialogResult.OK;
