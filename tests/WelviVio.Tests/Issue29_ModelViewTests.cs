@@ -195,5 +195,14 @@ namespace WelviVio.Tests
             Assert.Equal("局部三维1", Ok(keeping).Name);
             Assert.True(replacing.IsValidObject);
         }
+
+        [Fact]
+        public void Partial3DView_OneFloorAtTheTopWithABottomOffsetKeepsItsTopThreeMetresAboveTheLevel()
+        {
+            Partial3DViewForm top = Form3D("rbSelectOneFloor", bottomOffset: "500");
+            ((ComboBox)top.Controls.Find("cmbBoxSelFloor1", true)[0]).SelectedIndex = 2;
+            BoundingBoxXYZ box = Ok(top).GetSectionBox();
+            Assert.Equal(new[] { 7200 + 500.0, 7200 + 3000.0 }, new[] { box.Min.Z / Mm, box.Max.Z / Mm }.Select(z => Math.Round(z, 6)));
+        }
     }
 }
