@@ -235,7 +235,8 @@ namespace WelviVio.HVAC
             // The saved value has the form "category|family node text|type name", as written by
             // UserSettingWrite. The parts are consumed by position, so they must keep this order.
             this.name = us.GetValue("laysetting", "airterminal").Split('|');
-            if (this.name.Count() > 0)
+            // Nothing saved yet (or a category no longer listed) starts on "全部".
+            if (this.cmbSystemType.Items.Contains(this.name[0]))
             {
                 // Changing the selection raises cmbSystemType_SelectedIndexChanged, which fills
                 // the tree that GetUserFamilyNode searches next.
