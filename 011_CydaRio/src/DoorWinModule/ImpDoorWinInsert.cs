@@ -85,7 +85,13 @@ namespace CydaRio.DoorWinModule
             // New instances are found as the difference of the category's instance ids before and
             // after the placement prompt, so every instance placed there is handled.
             List<ElementId> eids_ori = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
-            m_uiDoc.PromptForFamilyInstancePlacement(type);
+            try
+            {
+                m_uiDoc.PromptForFamilyInstancePlacement(type);
+            }
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
+            {
+            }
             List<ElementId> eids_now = global::Assist.AssistFunc.GetAllFamilyInstance(m_doc, bc).ToList(); 
             List<ElementId> ins_new = global::Assist.AssistFunc.SubCollection(eids_now, eids_ori).ToList();
             foreach (ElementId eid in ins_new)
