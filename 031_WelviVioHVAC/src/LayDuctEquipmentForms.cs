@@ -308,9 +308,9 @@ namespace WelviVio.HVAC
             // Settings are saved before validation and loading, so the offset, tag flag and
             // selection persist even if the user is then told to choose a type or loading fails.
             UserSettingWrite();
-            initEquipmentCoilParam();
             try
             {
+                initEquipmentCoilParam();
                 if (lsbFamilyType.SelectedItem != null && treeSelectedNode != null && ""!=lsbFamilyType.SelectedItem.ToString())
                 {
                     FamilyLoad();
@@ -350,8 +350,7 @@ namespace WelviVio.HVAC
             
             else
             {
-                MessageBox.Show("读取族库失败", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                return;
+                throw new Exception("读取族库失败");
             }
 
         }
