@@ -275,7 +275,7 @@ namespace WelviVio.HVAC
             }
             else
             {
-                MessageBox.Show("读取族库失败", "鸿业提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                throw new Exception("读取族库失败");
             }
         }
 
