@@ -453,9 +453,9 @@ namespace WelviVio.HVAC
                 // Offset and tag are saved before the type selection is checked. They are stored
                 // even when the dialog stays open asking for a type.
                 UserSettingWrite();
-                initEquipmentCoilParam();
                 try
                 {
+                    initEquipmentCoilParam();
                     if (lsbFamilyType.SelectedItem != null && treeSelectedNode != null && lsbFamilyType.SelectedItem.ToString() != "")
                     {
                         FamilyLoad();
@@ -492,7 +492,7 @@ namespace WelviVio.HVAC
             }
             else
             {
-                MessageBox.Show("读取族库失败", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                throw new Exception("读取族库失败");
             }
         }
         /// <summary>
