@@ -208,7 +208,7 @@ namespace WelviVio.HVAC
             btnConnect.Location = new System.Drawing.Point(69, 289);
             btnConnect.Size = new System.Drawing.Size(75, 23);
             btnConnect.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
-            btnConnect.MouseClick += new MouseEventHandler(btnConnect_Click);
+            btnConnect.Click += new EventHandler(btnConnect_Click);
             btnConnect.Text = "连接";
             btnConnect.TabIndex = 2;
             // Replaces the designer's AcceptButton, so Enter now targets Connect instead of place.
