@@ -402,7 +402,7 @@ namespace WelviVio.HVAC
         /// </summary>
         private void initParameterSetting()
         {
-            WelviVio.DataModel.UserSetting us = new WelviVio.DataModel.UserSetting();
+            us = new WelviVio.DataModel.UserSetting();
             hyTbOffSet.Text = us.GetValue("plumbingfixtures", "offset");
             hytbAngle.Text = us.GetValue("plumbingfixtures", "angle");
 
@@ -586,10 +586,10 @@ namespace WelviVio.HVAC
         private void btnOk_Click(object sender, EventArgs e)
         {
             UserSettingWrite();
-            initEquipmentCoilParam();
 
             try
             {
+                initEquipmentCoilParam();
                 if ((lsbFamilyType.SelectedItem != null) && (treeSelectedNode != null) && lsbFamilyType.SelectedItem.ToString() != "")
                 {
                     FamilyLoad();//加载族
@@ -690,7 +690,7 @@ namespace WelviVio.HVAC
             }
             else
             {
-                MessageBox.Show("读取族库失败", "恒远提示", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                throw new Exception("读取族库失败");
             }
         }
 
