@@ -331,16 +331,17 @@ namespace WelviVio.HVAC
             // remembered even if they fail to convert below.
             UserSettingWrite();
 
-            // This runs outside the try, so a conversion failure is not reported by the message
+            // This runs inside the try, so a conversion failure is reported by the message
             // box at the end of this method.
-            initEquipmentCoilParam();
             try
             {
+                initEquipmentCoilParam();
                 if (lsbFamilyType.SelectedItem != null
                     && treeSelectedNode != null
                     && "" != lsbFamilyType.SelectedItem.ToString())
                 {
                     FamilyLoad();
+                    if (this.fs == null) { return; }
 
                     InitLayType();
 
@@ -390,7 +391,8 @@ namespace WelviVio.HVAC
                 if (fs == null) { throw new Exception("加载族失败"); }
             }
             else
-            { MessageBox.Show("读取族库失败", "鸿业提示",
+            { this.fs = null;
+              MessageBox.Show("读取族库失败", "鸿业提示",
                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
         }
