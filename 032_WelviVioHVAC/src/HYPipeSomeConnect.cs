@@ -114,15 +114,15 @@ namespace WelviVio.HVAC
                     }
                     finally
                     {
-                        // An open sub-transaction left by an exception is committed rather than
-                        // rolled back.
+                        // An open sub-transaction left by an exception is rolled back, so the failed
+                        // round's partial changes are thrown away.
                         if (subTran!=null)
                         {
                             TransactionStatus statusSub = TransactionStatus.Uninitialized;
                             statusSub = subTran.GetStatus();
                             if (statusSub==TransactionStatus.Started)
                             {
-                                subTran.Commit();
+                                subTran.RollBack();
                             }
                             else if (statusSub==TransactionStatus.RolledBack)
                             {
