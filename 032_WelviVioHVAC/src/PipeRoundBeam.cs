@@ -226,9 +226,9 @@ namespace WelviVio.HVAC
                 }
                 else if (ishaveVulve.Count != 0)
                 {
-                    // Any count other than 0, 1 or 3 commits what has been done so far and then
+                    // Any count other than 0, 1 or 3 rolls back what has been done so far and then
                     // reports failure.
-                    transaction.Commit();
+                    transaction.RollBack();
                     HYMessageBox.Show("搜索带阀件的升降失败！请重新选择！");
                     return Result.Failed;
                 }
@@ -262,8 +262,8 @@ namespace WelviVio.HVAC
                     HYPipeConnect hyPipeConnect = new HYPipeConnect();
                     // The form gives the offset in millimetres, and the model works in feet.
                     hyPipeConnect.PipeRoundBeam(choosePipes, qiesuodian, mmToFeet(offSet), angle, delpipes);
+                    transaction.Commit();//此时的预提交，为了预提交
                 }
-                transaction.Commit();//此时的预提交，为了预提交
 
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
