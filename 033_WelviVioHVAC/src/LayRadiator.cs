@@ -428,7 +428,7 @@ namespace WelviVio.HVAC
         private List<XYZ> GetLayWindowXYZList(Document doc, IList<Element> elemSpace, FamilySymbol familySymbol, double offSet, double windowDistance)
         {
             // Each window hosted in a picked space gives one point, moved from the window along
-            // its host wall toward the nearer wall end by half the WINDOW_HEIGHT value plus
+            // its host wall toward the nearer wall end by half the WINDOW_WIDTH value plus
             // windowDistance. Example: if that value is 3 ft and the distance is 304.8 mm, the
             // point moves 1.5 + 1 = 2.5 ft.
             List<XYZ> ptsList = new List<XYZ>();
@@ -455,7 +455,7 @@ namespace WelviVio.HVAC
                         double y = 0;
                         // windowDistance is in millimetres; dividing by 304.8 gives feet, the
                         // internal length unit.
-                        double MoveDistance = item.Symbol.get_Parameter(BuiltInParameter.WINDOW_HEIGHT).AsDouble() / 2 + windowDistance / 304.8;
+                        double MoveDistance = item.Symbol.get_Parameter(BuiltInParameter.WINDOW_WIDTH).AsDouble() / 2 + windowDistance / 304.8;
                         XYZ ptEnd = (item.Host.Location as LocationCurve).Curve.get_EndPoint(0);
                         if (ptSpace.DistanceTo(ptEnd) > ptSpace.DistanceTo((item.Host.Location as LocationCurve).Curve.get_EndPoint(1)))
                         {

@@ -310,7 +310,7 @@ namespace WelviVio.Tests
             MethodInfo windowPoints = typeof(LayRadiator).GetMethod("GetLayWindowXYZList", BindingFlags.NonPublic | BindingFlags.Instance);
             List<XYZ> points = (List<XYZ>)windowPoints.Invoke(new LayRadiator(), new object[] { model, new List<Element> { model.GetElement(new ElementId(8)) }, null, 1.5, 304.8 });
 
-            // Only the window in the space; moved toward the nearer wall end (20) by half its height
+            // Only the window in the space; moved toward the nearer wall end (20) by half its width
             // plus 304.8 mm: 2 + 1 = 3 ft, at the offset height.
             AssertAt(17, 0, 1.5, points.Single());
         }
