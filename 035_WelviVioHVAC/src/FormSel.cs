@@ -527,7 +527,7 @@ namespace WelviVio.HVAC
             UIDocument uidoc = cmdDataForm.Application.ActiveUIDocument;
             if (Form.ActiveForm != null)//如果是插件窗口处于激活状态
             {
-                if (proTitle != uidoc.Document.Title || proPath != uidoc.Document.PathName)
+                if (uidoc == null || proTitle != uidoc.Document.Title || proPath != uidoc.Document.PathName)
                 { Hide(); }
                 else
                 { Show(); }
