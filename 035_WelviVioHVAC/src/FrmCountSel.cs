@@ -304,10 +304,11 @@ namespace WelviVio.HVAC
 
                 string newName = dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString();
                 XmlNode xmlNode = null;
+                XmlNode ownNode = xmlDoc.SelectNodes("Elements/Select").Item(e.RowIndex);
                 foreach (XmlNode selNode in xmlDoc.SelectNodes("Elements/Select"))
                 {
                     XmlAttribute nameAttr = selNode.Attributes["Name"];
-                    if (nameAttr != null && nameAttr.Value == newName)
+                    if (nameAttr != null && nameAttr.Value == newName && selNode != ownNode)
                     {
                         xmlNode = selNode;
                         break;
