@@ -308,7 +308,7 @@ namespace WelviVio.HVAC
         public static string ConvertSpaceInfoValue(string pName, string pValue)
         {
             string value = "";
-            if (pName.Contains("温度") || pName.Contains("湿度"))
+            if (pName.Contains("温度"))
             {
                 value = (Convert.ToDouble(pValue) - 273.15).ToString();
             }
@@ -351,7 +351,7 @@ namespace WelviVio.HVAC
             // id still resolve. Only the SpaceType named 默认 is then kept.
             docSpaceInfo.InnerXml = docSpaceType.InnerXml;
             XmlNodeList nodes = docSpaceInfo.SelectNodes("SpaceTypes/SpaceType");
-            foreach (XmlNode node in nodes)
+            foreach (XmlNode node in nodes.Cast<XmlNode>().ToList())
             {
                 if (node.Attributes["name"].Value != "默认")
                 {
