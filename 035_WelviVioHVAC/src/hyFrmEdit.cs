@@ -498,6 +498,8 @@ namespace WelviVio.HVAC
                 #region 写入过滤条件
 
                 XmlNode xFiltersNode = xNode.SelectSingleNode("Filters");
+                if (xFiltersNode == null)
+                    xFiltersNode = xNode.AppendChild(XmlInfo.hyXmlDoc.CreateElement("Filters"));
                 // UpdateFilter is called for all four slots. Incomplete slots are passed Valid
                 // "false" and empty fields.
                 xFiltersNode.RemoveAll();
