@@ -139,6 +139,7 @@ namespace SystemDiagram
 
             // 调整transitionPiece, transitionPiece链接了四根管段中的三根，或者仅有两根管段相连
             AdjustTransitionPiece(transitionPieceNodeList, ref pipingSysInfo);
+            pipefittingNodeList.RemoveAll(n => n.TheNodeType == Node.NodeType.NT_PIPE_TRANSITION_PIECE && !transitionPieceNodeList.Contains(n));
 
             // 调整pipefitting
             AdjustPipefitting(pipefittingNodeList, ref pipingSysInfo);
