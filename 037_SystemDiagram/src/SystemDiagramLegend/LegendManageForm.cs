@@ -790,9 +790,15 @@ namespace SystemDiagram.SystemDiagramLegend
 
             try
             {
-                // Removes the tree node, then the file entry for the group found by
-                // CurrentSelected.
+                // Removes the tree node and the group held in the list, then the file entry for
+                // the group found by CurrentSelected.
+                TreeNode parentNode = treeViewLegend.SelectedNode.Parent;
                 treeViewLegend.SelectedNode.Remove();
+                if (parentNode != null && parentNode.Nodes.Count == 0)
+                {
+                    parentNode.Remove();
+                }
+                m_LegendGroupList.Remove(m_CurrentSelectedLegendGroup);
 
                 //WriteXML
                 string legendFilePath = LegendInfoFilePathKit.LegendDataFilePath();
