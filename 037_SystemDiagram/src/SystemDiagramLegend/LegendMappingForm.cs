@@ -439,6 +439,14 @@ namespace SystemDiagram.SystemDiagramLegend
                                     }
                                  );
 
+                if (indexLegend == -1)
+                {
+                    lbMapping.Text = "";
+                    treeViewLegend.SelectedNode = null;
+                    this.Refresh();
+                    return;
+                }
+
                 DataDefine.LegendGroup legendGroup = m_LegendGroupList[indexLegend];
                 lbMapping.Text = legendGroup.TheName;
 
