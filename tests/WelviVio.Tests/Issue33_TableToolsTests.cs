@@ -212,7 +212,7 @@ namespace WelviVio.Tests
             Draw(cmdData, tableInfos, ViewControler.TableViewType.TVT_DOORWINDOWDETAILEDSTATEMENT);
 
             List<string> rows = tableInfos.Body.BodyData.Select(r => string.Join("|", r.RowData.Select(c => c.DataValue))).ToList();
-            Assert.Equal(new[] { "|M1|单扇平开门|M1021|1000.00||1F|2|樘", "|M1|单扇平开门|M1021|1000.00||2F|1|樘", "||推拉窗|C1515|||1F|1|樘" }, rows);
+            Assert.Equal(new[] { "1|M1|单扇平开门|M1021|1000.00||1F|2|樘", "1|M1|单扇平开门|M1021|1000.00||2F|1|樘", "2||推拉窗|C1515|||1F|1|樘" }, rows);
             Assert.Equal("门窗详表", doc.ActiveView.Name);
             List<string> texts = doc.Elements.OfType<TextNote>().Select(n => n.Text).ToList();
             Assert.Contains("推拉窗", texts);

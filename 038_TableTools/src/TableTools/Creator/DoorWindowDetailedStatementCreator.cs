@@ -192,6 +192,13 @@ namespace TableTools.Creator
                         string parameterName = temp.KeyName;
                         TableBodyCell rcd = null;
 
+                        if (parameterName.CompareTo("序号") == 0)
+                        {
+                            rcd = new TableBodyCell(TableBodyCell._tagDataType._DT_TEXT, index.ToString());
+                            recordDataCells.Add(rcd);
+                            continue;
+                        }
+
                         if (parameterName.CompareTo("族名") == 0)
                         {
                             string familyName = dataSymbol.Family.Name;
@@ -256,7 +263,7 @@ namespace TableTools.Creator
                                 parameter = AssistFunc.feetToMM(tmpValue).ToString("f");
                                 break;
                             case StorageType.Integer:
-                                parameter = AssistFunc.feetToMM(tmpPara.AsInteger()).ToString();
+                                parameter = tmpPara.AsInteger().ToString();
                                 break;
                             case StorageType.String:
                                 parameter = tmpPara.AsString();
