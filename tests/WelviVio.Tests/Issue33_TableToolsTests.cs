@@ -131,7 +131,7 @@ namespace WelviVio.Tests
             Assert.True(TableInterface.GetStatisticsDetailsWithMaterialTable(SubjectType.Electric, cmdData, "电气材料表", "1", ref attributes, ref filters, ref message));
 
             Assert.Equal(new[] { "导线", "桥架" }, attributes.Select(a => a.CategoryName));
-            Assert.Equal(new[] { "宽度", "高度" }, attributes[1].AttributesName.Distinct());
+            Assert.Equal(new[] { "宽度", "高度" }, attributes[1].AttributesName);
             Assert.Empty(filters);
             Assert.Equal("电气材料表", TableInterface.GetProgramInfoList(SubjectType.Electric, false, cmdData).Single().m_Name);
             Assert.Equal("电气材料表(Excel)", TableInterface.GetProgramInfoList(SubjectType.Electric, true, cmdData).Single().m_Name);

@@ -257,7 +257,7 @@ namespace TableTools.Creator
                                                                                     );
                             if (index == -1)
                             {
-                                combinationOfAttributesList.AddRange(targetCell.Key.CombinationOfAttributes);
+                                combinationOfAttributesList.Add(combiAttri);
                             }
                             else
                             {
