@@ -200,6 +200,7 @@ namespace TableTools.Forms
             {
                 // If the file cannot be opened, the sheet list stays empty and no sheet is
                 // selected.
+                btnOk.Enabled = false;
                 return;
             }
             List<string> sheets = new List<string>();
@@ -239,6 +240,7 @@ namespace TableTools.Forms
             m_ExcelTableAnalyser = new ExcelTableAnalyser();
             if (!m_ExcelTableAnalyser.Init(m_TemplateFilePath))
             {
+                btnOk.Enabled = false;
                 return;
             }
             List<string> sheets = new List<string>();
