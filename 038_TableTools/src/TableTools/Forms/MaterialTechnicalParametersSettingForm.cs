@@ -43,8 +43,8 @@ namespace TableTools.Forms
         public MaterialTechnicalParametersSettingForm(List<CombinationOfAttributes> allAttributesListOfCategory, 
                                                      List<CombinationOfAttributes> currentCombinationList,  string currentColumnName)
         {
-            // Categories without any attribute get no row. Grid row i is therefore
-            // m_AllCombinationOfAttributesList[i], which the double-click handler relies on.
+            // Categories without any attribute get no row. Each grid row keeps the index of its
+            // entry in m_AllCombinationOfAttributesList in its Tag, which the double-click handler relies on.
             foreach (CombinationOfAttributes attributesInCategory in allAttributesListOfCategory)
             {
                 if (attributesInCategory.AttributesName.Count >= 1)
@@ -67,6 +67,7 @@ namespace TableTools.Forms
             for (int i = 0; i < m_AllCombinationOfAttributesList.Count; i++)
             {
                 DataGridViewRow dataRow = new DataGridViewRow();
+                dataRow.Tag = i;
 
                 DataGridViewTextBoxCell categoryCell = new DataGridViewTextBoxCell();
                 string category = m_AllCombinationOfAttributesList[i].CategoryName;
@@ -122,9 +123,9 @@ namespace TableTools.Forms
         {
             DataGridView dataGridView = (DataGridView)sender;
 
-            // Uses the row position as an index, so it relies on the grid rows staying in the
-            // order InitializeData added them.
-            CombinationOfAttributes combinationOfAttributes = m_AllCombinationOfAttributesList[dataGridView.CurrentCell.RowIndex];
+            // Uses the list index that InitializeData stored in the row's Tag, so the grid rows
+            // may be reordered.
+            CombinationOfAttributes combinationOfAttributes = m_AllCombinationOfAttributesList[(int)dataGridView.CurrentRow.Tag];
 
             CombinationOfAttributes currentCombinationOfAttributes = null;
             // Stays null when the category has no saved combination yet. The dialog then starts
