@@ -168,11 +168,11 @@ namespace TableTools.Forms
 
         private void DGVComboBoxSelectionChanged(object sender, EventArgs e)
         {
-            int Row = dbgPropertiesMapping.CurrentCell.RowIndex;
+            int Row = (int)dbgPropertiesMapping.CurrentCell.OwningRow.Tag;
             string curvalue = ((ComboBox)sender).Text;
 
-            // Grid rows are added in GetEffectiveRow order, so the grid row index addresses the
-            // same header cell.
+            // Each grid row's Tag holds the index of its header cell in GetEffectiveRow, which
+            // stays valid when the grid is sorted.
             m_HeadList[m_SelectHeadIndex].GetEffectiveRow()[Row].Key = new TableHeadCellKey(curvalue);
         }
 
@@ -224,6 +224,7 @@ namespace TableTools.Forms
                 tableAnalyser.Analyse(curveElems, textElems, ref strErr);
 
                 m_HeadList[m_SelectHeadIndex] = tableAnalyser.TheTableHead;
+                familyDoc.Close(false);
             }
             this.Refresh();
         }
@@ -250,6 +251,7 @@ namespace TableTools.Forms
             for (; i < Rowlist.Count; ++i)
             {
                 DataGridViewRow dr = new DataGridViewRow();
+                dr.Tag = i;
                 DataGridViewTextBoxCell tCell = new DataGridViewTextBoxCell();
                 tCell.Value = Rowlist[i].Value;
                 dr.Cells.Add(tCell);
