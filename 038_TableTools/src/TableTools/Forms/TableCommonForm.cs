@@ -128,6 +128,7 @@ namespace TableTools.Forms
       // 
       // DGVColsWidth
       // 
+      this.DGVColsWidth.AllowUserToAddRows = false;
       this.DGVColsWidth.BackgroundColor = System.Drawing.SystemColors.Window;
       this.DGVColsWidth.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
       this.DGVColsWidth.ClipboardCopyMode = System.Windows.Forms.DataGridViewClipboardCopyMode.EnableWithoutHeaderText;
@@ -526,6 +527,9 @@ namespace TableTools.Forms
         if (this.cmbTextNoteType.Items.Count > 0)
           this.cmbTextNoteType.SelectedIndex = choicedIndex;
       }
+
+      if (!m_TableInfos.AutoCellsSize)
+        this.rdbSettingCellsSize.Checked = true;
     }
 
     /// <summary>
@@ -619,10 +623,9 @@ namespace TableTools.Forms
           this.DGVColsWidth.Rows[i].Cells[0].Value = names[i];
 
           double wl = Assist.AssistFunc.feetToMM(widths[i]);
-          // Rounds to one decimal and then drops the decimal through integer division. For
-          // example, 12.96 mm gives (int)130.1 = 130, then 130 / 10 = 13; 12.94 mm gives 129 / 10
-          // = 12.
-          int widthInt = (int)(wl * 10.0 + 0.5) / 10;   // 四舍五入
+          // Rounds to the nearest whole millimetre. For example, 12.96 mm and 12.94 mm both
+          // give 13.
+          int widthInt = (int)(wl + 0.5);   // 四舍五入
           this.DGVColsWidth.Rows[i].Cells[1].Value = widthInt.ToString();
         }
       }
