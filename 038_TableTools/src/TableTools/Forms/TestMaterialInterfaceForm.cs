@@ -159,6 +159,7 @@ namespace TableTools.Forms
         {
             if (lbProgramList.SelectedIndex < 0)
             {
+                this.DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
 
@@ -178,6 +179,7 @@ namespace TableTools.Forms
         {
             if (lbProgramList.SelectedIndex < 0)
             {
+                this.DialogResult = System.Windows.Forms.DialogResult.None;
                 return;
             }
 
