@@ -176,14 +176,14 @@ namespace TableTools.Forms
             {
                 // 检查名称合法性
                 string newName = tbNewName.Text;
-                if (newName.CompareTo("") == 0)
+                if (rbtnNewView.Checked && newName.CompareTo("") == 0)
                 {
                     MessageBox.Show("视图名称不能为空！");
                     // Cancelling the close keeps the dialog open for correction.
                     e.Cancel = true;
                     return;
                 }
-                else
+                else if (rbtnNewView.Checked)
                 {
                     // CompareTo is case-sensitive, so names that differ only in case are accepted.
                     int index = m_NameList.FindIndex(s => s.CompareTo(newName) == 0);
@@ -219,6 +219,11 @@ namespace TableTools.Forms
             // flag, then the index.
             rbtnNewView.Checked = Convert.ToBoolean(sr.ReadLine());
             rbtnSelectView.Checked = Convert.ToBoolean(sr.ReadLine());
+            if (m_NameList.Count == 0)
+            {
+                rbtnSelectView.Checked = false;
+                rbtnNewView.Checked = true;
+            }
             int index = Convert.ToInt32(sr.ReadLine());
             // The saved index can point past the current list, since the list may differ between
             // uses. In that case the constructor's selection (index 0) stays.
