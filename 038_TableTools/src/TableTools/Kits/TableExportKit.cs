@@ -113,7 +113,7 @@ namespace TableTools.Kits
                 int splitIndex = m_EndRowNumb - m_StartRowNumb;
                 if(splitIndex <=0)
                 {
-                    splitIndex = this.m_TableInfos.Body.BodyData.Count;
+                    splitIndex = Math.Max(1, this.m_TableInfos.Body.BodyData.Count);
                 }
 
                 int curRow = 0;
@@ -214,6 +214,10 @@ namespace TableTools.Kits
             try
             {
                 int splitIndex = m_EndRowNumb - m_StartRowNumb;
+                if (splitIndex <= 0)
+                {
+                    splitIndex = Math.Max(1, this.m_TableInfos.Body.BodyData.Count);
+                }
 
                 int curRow = 0;
                 int numberOfPages = this.m_TableInfos.Body.BodyData.Count / splitIndex;
