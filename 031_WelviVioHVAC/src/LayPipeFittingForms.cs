@@ -442,8 +442,8 @@ namespace WelviVio.HVAC
         /// </summary>
         private void FamilyLoad()
         {
-            // When the library lookup returns null, only a message is shown and no exception is
-            // thrown. The caller then still sets DialogResult, and fs keeps its previous value.
+            // A type missing from the library throws, as a failed load does, so the caller shows
+            // the message and keeps the dialog open.
             SolneRio.DataManager.DbFamily dbFamily = treeSelectedNode.Tag as SolneRio.DataManager.DbFamily;
             string symbolName = lsbFamilyType.SelectedItem.ToString();
             SolneRio.DataManager.DbFamilySymbol dbFamilySymbol = hvacDR.GetFamilySymbol(dbFamily, symbolName);
@@ -458,8 +458,7 @@ namespace WelviVio.HVAC
             }
             else
             {
-                MessageBox.Show("读取族库失败", "系统提示", MessageBoxButtons.OK,
-                    MessageBoxIcon.Asterisk);
+                throw new Exception("读取族库失败");
             }
         }
 
