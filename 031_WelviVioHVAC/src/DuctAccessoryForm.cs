@@ -428,8 +428,8 @@ namespace WelviVio.HVAC
 		}
 
 		/// <summary>
-		/// When no family symbol is found, only a message is shown and fs is left unchanged, while
-		/// btnOk_Click still returns OK, so callers must check fs for null.
+		/// When no family symbol is found, or it does not load, this throws, and btnOk_Click shows
+		/// the message and keeps the dialog open.
 		/// </summary>
 		private void FamilyLoad()
 		{
@@ -444,7 +444,7 @@ namespace WelviVio.HVAC
 			}
 			else
 			{
-				MessageBox.Show("读取族库失败", "系统提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
+				throw new Exception("读取族库失败");
 			}
 		}
 		
