@@ -170,9 +170,9 @@ namespace WelviVio.HVAC
 
         private void LaySettingInit()
         {
-            cmbDanger.Text = layAreaParameter.Danger;
             // Replaces the whole object with the saved one; the boxes below are filled from it.
             layAreaParameter = userSettingS.GetLaySprinklersArea();
+            cmbDanger.Text = layAreaParameter.Danger;
             hytbRowCount.Text = layAreaParameter.RowCount.ToString();
             hytbColCount.Text = layAreaParameter.ColCount.ToString();
             hytbRatio.Text = layAreaParameter.Ratio.ToString();
@@ -267,8 +267,9 @@ namespace WelviVio.HVAC
             cmbDanger.Items.Add(new DangerItem("中危险级II", 3400, 3400, 2400, 1700, 1700,2400));
             cmbDanger.Items.Add(new DangerItem("严重危险级I", 3000, 3000, 2400, 1500, 1500,2100));
             // Setting the selection raises SelectedIndexChanged, which fills every spacing box and
-            // the radius from the first preset. Load later overwrites the row, column and side
-            // boxes with saved values, so only the minimum spacing and radius keep the preset.
+            // the radius from the first preset. Load later selects the saved level the same way
+            // and overwrites the row, column and side boxes with saved values, so only the minimum
+            // spacing and radius keep the preset.
             this.cmbDanger.SelectedItem = this.cmbDanger.Items[0];
         }
 
