@@ -131,11 +131,14 @@ namespace TableTools.Analyser
 
         /// <summary>
         /// Turning off alerts before Quit keeps Excel from prompting to save unsaved workbooks;
-        /// Close throws NullReferenceException at that line if Excel is already gone, but the
-        /// finally block still clears the fields.
+        /// when Excel is already gone, or was never opened, Close does nothing.
         /// </summary>
         public void Close()
         {
+            if (m_App == null)
+            {
+                return;
+            }
             try
             {
                 m_App.DisplayAlerts = false;
