@@ -377,6 +377,13 @@ namespace WelviVio.Tests
                 Assert.Equal(3000, form.layAreaParameter.RowDistance);
                 Assert.Equal(3600, form.layAreaParameter.ColDistance);
                 Assert.Equal("中危险级I", new HVACUserSetting().GetLaySprinklersArea().Danger);
+
+                // The next window opens on that level, with its radius and the spacings kept.
+                LaySprinklersAreaForm next = new LaySprinklersAreaForm(new UserSetting());
+                Handle(next, "LayAirTerminalAreaForm_Load");
+                Assert.Equal("中危险级I", Field<ComboBox>(next, "cmbDanger").Text);
+                Assert.Equal("2500", Field<TextBox>(next, "hytbRadius").Text);
+                Assert.Equal("3000", Field<TextBox>(next, "hytbRowDistance").Text);
             }
         }
 
