@@ -211,6 +211,32 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void PipeRoundBeamCancelledAtItsDialogLeavesTheValveAndPipesAsTheyWere()
+        {
+            // A valve between two pipes, found past the picked pipe; then the offset dialog's 取消.
+            Pipe pipe = AddPipe(0, 0, 10, 10, 0, 10);
+            Pipe beyond = AddPipe(11, 0, 10, 20, 0, 10);
+            FamilyInstance valve = AddInstance(BuiltInCategory.OST_PipeAccessory, new XYZ(11, 0, 10), XYZ.BasisX);
+            valve.MEPModel.ConnectorManager.Add(new Connector(valve, 1, new XYZ(10, 0, 10), XYZ.BasisX.Negate(), Domain.DomainPiping) { Radius = 0.04 });
+            InTransaction(() =>
+            {
+                pipe.ConnectorManager.Lookup(1).ConnectTo(valve.MEPModel.ConnectorManager.Lookup(1));
+                beyond.ConnectorManager.Lookup(0).ConnectTo(valve.MEPModel.ConnectorManager.Lookup(0));
+            });
+            int elements = doc.Elements.Count();
+            using (System.Windows.Forms.Timer cancel = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                cancel.Tick += (s, e) => { foreach (PipeRoundBeamForm form in System.Windows.Forms.Application.OpenForms.OfType<PipeRoundBeamForm>().ToList()) form.DialogResult = System.Windows.Forms.DialogResult.Cancel; };
+                cancel.Start();
+                string message;
+                Assert.Equal(Result.Succeeded, TestHost.Run(new PipeRoundBeam(), doc, out message, pipe.Id, new XYZ(5, 0, 10), new XYZ(15, 0, 10)));
+            }
+            Assert.Same(valve, doc.GetElement(valve.Id));
+            Assert.Equal(elements, doc.Elements.Count());
+            AssertAt(10, 0, 10, End(pipe, 1));
+        }
+
+        [Fact]
         public void AutoRoundBeamTakesThePipeUnderTheCrossingDuct()
         {
             // Behind FormAutoRoungBeam's OK, as AutoPipeRoundBeam computes it: the crossing point on
