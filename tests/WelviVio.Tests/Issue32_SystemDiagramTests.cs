@@ -197,6 +197,27 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ALegendDeletedInTheManagerTakesItsEmptiedKindAlongAndItsFamilyShowsUnmapped()
+        {
+            Document doc = Model();
+            LegendManageForm manage = new LegendManageForm(new ExternalCommandData(TestHost.Open(doc)));
+            Call(manage, "LegendMappingForm_Load", manage, EventArgs.Empty);
+            TreeView legends = Field<TreeView>(manage, "treeViewLegend");
+            legends.SelectedNode = Node(legends, "洗脸盆");
+            Call(manage, "toolStripMenuItemDelete_Click", manage, EventArgs.Empty);
+            Assert.Equal(new[] { "阀件" }, legends.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "闸阀" }, Field<List<LegendGroup>>(manage, "m_LegendGroupList").Select(g => g.TheName));
+
+            // The wash basin's mapping still names the deleted legend.
+            LegendMappingForm mapping = new LegendMappingForm(new ExternalCommandData(TestHost.Open(doc)));
+            Call(mapping, "LegendMappingForm_Load", mapping, EventArgs.Empty);
+            TreeView families = Field<TreeView>(mapping, "treeViewFamily");
+            families.SelectedNode = Node(families, "洗脸盆");
+            Call(mapping, "treeViewFamily_AfterSelect", families, new TreeViewEventArgs(families.SelectedNode));
+            Assert.Equal("", Field<Label>(mapping, "lbMapping").Text);
+        }
+
+        [Fact]
         public void SetLegendGraphTakesTheViewsCurvesAndTextsAboutTheBasePointIntoTheLegendFile()
         {
             Document doc = Model();
