@@ -282,6 +282,17 @@ namespace WelviVio.Tests
             CellClick(sets, 0, 0);
             Assert.Equal(new[] { 30 }, Selected(doc, app));
             Assert.Equal(1, XmlInfo.GetCheckSelectSet(doc.PathName, doc.Title).Count);
+
+            // The set's name edited and left as it was: no "选择集名称已经存在！".
+            int boxes = 0;
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                closer.Tick += (o, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) { boxes++; box.Close(); } };
+                closer.Start();
+                CellClick(sets, 1, 0);
+                sets.GetType().GetMethod("dataGridView1_CellEndEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sets, new object[] { null, new DataGridViewCellEventArgs(1, 0) });
+            }
+            Assert.Equal(0, boxes);
             sets.Close();
             XmlInfo.DeleteSelSet(doc.PathName, doc.Title);
         }
