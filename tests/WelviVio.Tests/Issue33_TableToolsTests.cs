@@ -279,5 +279,21 @@ namespace WelviVio.Tests
             analyser.Close();
             File.Delete(file);
         }
+
+        [Fact]
+        public void ExcelHeadImport_AFileThatIsNoBookCanOnlyBeCancelled()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Issue33_" + Path.GetRandomFileName() + ".txt");
+            File.WriteAllText(file, "序号,编号");
+
+            using (ImportExcelTableHeadForm form = new ImportExcelTableHeadForm(file, new List<string> { "序号", "编号" }, "宋体", 3.5, 0.7))
+            {
+                form.Show();
+                form.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "确定").PerformClick();
+                Assert.NotEqual(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                form.Close();
+            }
+            File.Delete(file);
+        }
     }
 }
