@@ -162,6 +162,43 @@ namespace WelviVio.Tests
             File.Delete(file);
         }
 
+        [Fact]
+        public void TechnicalParameters_ADoubleClickedRowOfTheSortedGridSetsItsOwnCategory()
+        {
+            List<CombinationOfAttributes> all = new List<CombinationOfAttributes>
+            {
+                new CombinationOfAttributes("桥架", new List<string> { "宽度", "高度" }, new List<string> { "x" }),
+                new CombinationOfAttributes("导线", new List<string> { "截面" }, new List<string>())
+            };
+            List<CombinationOfAttributes> current = new List<CombinationOfAttributes>();
+            using (MaterialTechnicalParametersSettingForm form = new MaterialTechnicalParametersSettingForm(all, current, "规格"))
+            using (System.Windows.Forms.Timer chooser = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                form.Show();
+                System.Windows.Forms.DataGridView grid = form.Controls.OfType<System.Windows.Forms.DataGridView>().Single();
+                grid.Sort(grid.Columns[0], System.ComponentModel.ListSortDirection.Ascending);
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                // The attribute window: every attribute it lists is checked, then 确定.
+                chooser.Tick += (o, e) =>
+                {
+                    foreach (CombinationOfAttributesForm box in System.Windows.Forms.Application.OpenForms.OfType<CombinationOfAttributesForm>().ToList())
+                    {
+                        System.Windows.Forms.CheckedListBox list = box.Controls.OfType<System.Windows.Forms.CheckedListBox>().Single();
+                        for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
+                        ((System.Windows.Forms.Button)box.AcceptButton).PerformClick();
+                    }
+                };
+                chooser.Start();
+                form.GetType().GetMethod("dbg_CellDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { grid, new System.Windows.Forms.DataGridViewCellEventArgs(0, 0) });
+
+                Assert.Equal("导线", (string)grid.Rows[0].Cells[0].Value);
+                Assert.Equal("截面", (string)grid.Rows[0].Cells[1].Value);
+            }
+            Assert.Equal(new[] { "导线" }, current.Select(c => c.CategoryName));
+            Assert.Equal(new[] { "截面" }, current[0].AttributesName);
+        }
+
         /// <summary>The table a window hands on when 绘制 is pressed: its head as the shipped table settings give it.</summary>
         private static TableInfos Drawn(System.Windows.Forms.Form form)
         {
