@@ -280,6 +280,42 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ViewSelection_TheExistingViewOfTheDefaultNameIsChosen_AndWithNoViewANewOneIsMade()
+        {
+            string saved = Path.Combine(Path.GetTempPath(), "ViewSelectionForm.dat");
+            File.Delete(saved);
+            Document doc = Project();
+            View table = (View)doc.AddElement(new ViewDrafting { Name = "表格" });
+            Document other = Project();
+            string message;
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+            using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                // A message box is closed; in the window the user chooses 已有视图 where it can, then 确定, and
+                // cancels a window that stays open after that.
+                closer.Tick += (o, e) => { foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) box.Close(); };
+                user.Tick += (o, e) =>
+                {
+                    foreach (ViewSelectionForm f in System.Windows.Forms.Application.OpenForms.OfType<ViewSelectionForm>().ToList())
+                    {
+                        System.Windows.Forms.RadioButton existing = f.Controls.OfType<System.Windows.Forms.RadioButton>().Single(r => r.Text == "已有视图");
+                        if (existing.Enabled && !existing.Checked) { existing.Checked = true; continue; }
+                        f.Tag = f.Tag == null ? "确定" : "取消";
+                        f.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == (string)f.Tag).PerformClick();
+                    }
+                };
+                closer.Start();
+                user.Start();
+
+                Assert.Equal(Result.Succeeded, TestHost.Run(new TableTools.Command.CmdViewSelection(), doc, out message));
+                Assert.Equal(table.Id, doc.ActiveView.Id);
+                Assert.Equal(Result.Succeeded, TestHost.Run(new TableTools.Command.CmdViewSelection(), other, out message));
+                Assert.Equal("表格", other.ActiveView.Name);
+            }
+            File.Delete(saved);
+        }
+
+        [Fact]
         public void ExcelHead_RowsAboveTheFirstBlankRowMakeTheHeadWithMergedCellsAndCommentKeys()
         {
             string file = Path.Combine(Path.GetTempPath(), "Issue33_" + Path.GetRandomFileName() + ".xlsx");
