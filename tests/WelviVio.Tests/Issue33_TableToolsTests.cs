@@ -280,6 +280,33 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void TableSettings_ManualCellSizesOpenAsSetAndKeepTheirWidthsRoundedToTheMillimetre()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "Issue33_" + Path.GetRandomFileName() + ".xml");
+            ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(Project()));
+            // The shipped door and window table, with manual cell sizes, its first column 12.6 mm wide.
+            GraphPaperDirectoryCreator creator = new GraphPaperDirectoryCreator(cmdData);
+            TableInfos shipped = creator.ReadTableSetting(Path.Combine(WelviVio.LIB.Product.InstallLocation, "Data", "DoorWindowDetailedStatementTableSetting.xml"));
+            Assert.False(shipped.AutoCellsSize);
+            List<double> widths = shipped.EffectiveColumnWidthList();
+            widths[0] = Assist.AssistFunc.mmToFeet(12.6);
+            shipped.SetEffectiveColumnWidthList(widths);
+            creator.WriteTableSetting(shipped, file);
+            List<string> names = new List<string> { "序号", "编号", "族名", "规格", "宽度", "高度", "楼层", "数量", "单位" };
+            string message = "";
+
+            using (TableCommonForm form = new TableCommonForm(cmdData, file, "", "门窗详表框", "门窗详表", names, names.ToDictionary(n => n)))
+            {
+                Assert.True(form.SaveData(ref message));
+            }
+
+            TableInfos saved = creator.ReadTableSetting(file);
+            Assert.False(saved.AutoCellsSize);
+            Assert.Equal(13, Assist.AssistFunc.feetToMM(saved.EffectiveColumnWidthList()[0]), 6);
+            File.Delete(file);
+        }
+
+        [Fact]
         public void ViewSelection_TheExistingViewOfTheDefaultNameIsChosen_AndWithNoViewANewOneIsMade()
         {
             string saved = Path.Combine(Path.GetTempPath(), "ViewSelectionForm.dat");
