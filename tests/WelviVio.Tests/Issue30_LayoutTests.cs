@@ -77,20 +77,6 @@ namespace WelviVio.Tests
             form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
         }
 
-        /// <summary>Runs the handler as Handle does, closing each message box of the caption as the user would; the number
-        /// closed.</summary>
-        private static int HandleAnswering(object form, string handler, string caption)
-        {
-            int boxes = 0;
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
-            {
-                closer.Tick += (o, e) => { foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Text == caption).ToList()) { boxes++; box.Close(); } };
-                closer.Start();
-                Handle(form, handler);
-            }
-            return boxes;
-        }
-
         /// <summary>Runs what a layout command does after its window, with the picks given, until they run out (Esc: a pick
         /// loop ends in the cancel, the placement prompt returns).</summary>
         private void Lay(LayCommand command, FamilySymbol symbol, ILayForm layForm, params object[] picks)
@@ -583,7 +569,14 @@ namespace WelviVio.Tests
                 LayDuctEquipmentForms equipment = new LayDuctEquipmentForms(reader.GetFamilyAllInfoTree("风管设备"), doc);
                 // With no offset saved the box opens empty: OK tells so and leaves the window open.
                 Field<TextBox>(equipment, "hyTbOffSet").Text = "";
-                Assert.Equal(1, HandleAnswering(equipment, "btnOk_Click", "系统提示"));
+                int boxes = 0;
+                using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+                {
+                    closer.Tick += (o, e) => { foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Text == "系统提示").ToList()) { boxes++; box.Close(); } };
+                    closer.Start();
+                    Handle(equipment, "btnOk_Click");
+                }
+                Assert.Equal(1, boxes);
                 Assert.Equal(DialogResult.None, equipment.DialogResult);
                 Field<TextBox>(equipment, "hyTbOffSet").Text = "0";
                 Handle(equipment, "btnOk_Click");
