@@ -9,10 +9,10 @@ namespace WelviVio.BIM
         private System.Windows.Forms.Timer timerToClose;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.Label label1;
-        private GalreTec btnRevit;
+        private SplitButton btnRevit;
         private System.Windows.Forms.Button btnClose;
-        private GalreTec btnType;
-        private GalreTec btnWaitingTime;
+        private SplitButton btnType;
+        private SplitButton btnWaitingTime;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripProduct;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripType;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripTime;
@@ -43,12 +43,12 @@ namespace WelviVio.BIM
             this.timerToClose = new System.Windows.Forms.Timer(this.components);
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.label1 = new System.Windows.Forms.Label();
-            this.btnRevit = new WelviVio.BIM.GalreTec();
+            this.btnRevit = new WelviVio.BIM.SplitButton();
             this.contextMenuStripProduct = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.btnClose = new System.Windows.Forms.Button();
-            this.btnType = new WelviVio.BIM.GalreTec();
+            this.btnType = new WelviVio.BIM.SplitButton();
             this.contextMenuStripType = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.btnWaitingTime = new WelviVio.BIM.GalreTec();
+            this.btnWaitingTime = new WelviVio.BIM.SplitButton();
             this.contextMenuStripTime = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.SuspendLayout();
             // 

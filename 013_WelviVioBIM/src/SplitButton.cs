@@ -9,7 +9,7 @@ namespace WelviVio.BIM
     /// arrow part (or anywhere, when AlwaysDropDown) opens its ContextMenuStrip below it. The
     /// image keys name the ImageList images shown for each state.
     /// </summary>
-    public class GalreTec : Button
+    public class SplitButton : Button
     {
         private const int SplitWidth = 18;
         private bool m_DropDownPressed;
