@@ -113,11 +113,11 @@ namespace Assist
             double dDot2  = vtUnitTmp.DotProduct(vtUnit);
             // Each quadrant admits a small negative tolerance on one axis, so points lying on a
             // boundary line fall into one quadrant rather than none.
-            if (dDot1 > -0.00001 && dDot2 > 0.0)
+            if (dDot1 > -precision && dDot2 > 0.0)
             {
                 return 1;
             }
-            else if (dDot1 < 0.0 && dDot2 > -0.00001)
+            else if (dDot1 < 0.0 && dDot2 > -precision)
             {
                 return 2;
             }

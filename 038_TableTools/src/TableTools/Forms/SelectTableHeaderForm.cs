@@ -80,7 +80,7 @@ namespace TableTools.Forms
 
             // The preview area runs from x 7 to 512 (7 + 505) and matches the grid's top of 8 and
             // height of 211. This leaves a 7-pixel gap before the grid at x 519.
-            m_Previewer = new Previewer(this, this, 7, 8, 505, 211, 1);
+            m_Previewer = new Previewer(this, this, 7, 8, 505, 211, SHOW_PREVIEW);
             // Wheel events on the form go to the previewer, which scales the preview.
             this.MouseWheel += new MouseEventHandler(m_Previewer.MouseWheel);
         }
@@ -105,7 +105,7 @@ namespace TableTools.Forms
             m_FontHeight = fontHeight;
             m_FontWidthScale = fontWidthScale;
 
-            m_Previewer = new Previewer(this, this, 7, 8, 505, 211, 1);
+            m_Previewer = new Previewer(this, this, 7, 8, 505, 211, SHOW_PREVIEW);
             this.MouseWheel += new MouseEventHandler(m_Previewer.MouseWheel);
         }
 
