@@ -218,7 +218,7 @@ namespace WelviVio.DataModel
 					// The diameter value is in millimetres and the Revit API stores lengths in
 					// feet, so it is divided by 304.8. For example, 100 becomes about 0.328 ft.
 					// Only a successful Set adds to the changed-pipe count.
-					if (pa.Set((double)diaFeet / 304.8))
+					if (pa.Set(diaFeet / 304.8))
 					{
 						count++;
 					}
@@ -255,7 +255,7 @@ namespace WelviVio.DataModel
 								Parameter pad = pa;
 								if (!pad.IsReadOnly)
 								{
-									pad.Set((double)diaFeet / 304.8);
+									pad.Set(diaFeet / 304.8);
 								}
 							}
 						}

@@ -299,7 +299,7 @@ namespace WelviVio.HVAC
         {
             // Reads the duct type's connection-type parameter; per the summary, 0 means flange and
             // 1 means slip-in.
-            return (int)duct.DuctType.get_Parameter(BuiltInParameter.RBS_DUCT_CONNECTION_TYPE).AsInteger();
+            return duct.DuctType.get_Parameter(BuiltInParameter.RBS_DUCT_CONNECTION_TYPE).AsInteger();
         }
     }
 }

@@ -59,7 +59,7 @@ namespace WelviVio.HVAC
                     ducts.Add(doc.GetElement(FirRef) as Duct);
                     FirRef = sel.PickObject(ObjectType.Element, filter, "选择第二个风管");
                     ducts.Add(doc.GetElement(FirRef) as Duct);
-                    IList<FamilyInstance> fitting = clsHYDuctConnect.NewLHWFitting(ducts as IList<Duct>, true, familySymbol);
+                    IList<FamilyInstance> fitting = clsHYDuctConnect.NewLHWFitting(ducts, true, familySymbol);
                     if (fitting == null)
                         MessageBox.Show("连接失败", "鸿业提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     else
