@@ -136,7 +136,7 @@ namespace WelviVio.HCLoad.DataBinding
                 { m_dictChanges.Clear(); }
 
                 // buildings
-                IDictionaryEnumerator posBuilding = ((Hashtable)hcdb.Project.BuildingCollect).GetEnumerator();
+                IDictionaryEnumerator posBuilding = hcdb.Project.BuildingCollect.GetEnumerator();
                 posBuilding.Reset();
                 while (posBuilding.MoveNext())
                 {
@@ -145,7 +145,7 @@ namespace WelviVio.HCLoad.DataBinding
                     { continue; }
 
                     // floors
-                    IDictionaryEnumerator posFloor = ((Hashtable)building.FloorCollect).GetEnumerator();
+                    IDictionaryEnumerator posFloor = building.FloorCollect.GetEnumerator();
                     posFloor.Reset();
                     while (posFloor.MoveNext())
                     {
@@ -154,7 +154,7 @@ namespace WelviVio.HCLoad.DataBinding
                         { continue; }
 
                         // rooms
-                        IDictionaryEnumerator posRoom = ((Hashtable)floor.RoomCollect).GetEnumerator();
+                        IDictionaryEnumerator posRoom = floor.RoomCollect.GetEnumerator();
                         posRoom.Reset();
                         while (posRoom.MoveNext())
                         {
