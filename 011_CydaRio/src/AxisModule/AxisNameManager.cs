@@ -150,7 +150,7 @@ namespace CydaRio.AxisModule
                 return sortedNames;
             }
 
-            GridInfos gridInfos = new GridInfos(charType, mainGenericCode, secondNumber, (Element)null);
+            GridInfos gridInfos = new GridInfos(charType, mainGenericCode, secondNumber, null);
 
             List<GridInfos> sortedGridInfos = new List<GridInfos>();
             sortedGridInfos.Add(gridInfos);

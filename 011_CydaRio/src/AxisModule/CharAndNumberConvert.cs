@@ -10,7 +10,7 @@ namespace CydaRio.AxisModule
         /// </summary>
         public static int Chr2AscII(string character)
         {
-            return (int)character[0];
+            return character[0];
         }
     }
 }

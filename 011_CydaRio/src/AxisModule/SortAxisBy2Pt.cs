@@ -534,7 +534,7 @@ namespace CydaRio.AxisModule
                 AxisFilter selFilter = new AxisFilter();
                 // PickObject throws when the user cancels, and the catch below turns that into
                 // null.
-                Reference selRef = picks.PickObject(ObjectType.Element, (ISelectionFilter)selFilter, statusPrompt);
+                Reference selRef = picks.PickObject(ObjectType.Element, selFilter, statusPrompt);
                 Element picked = m_Revit.Application.ActiveUIDocument.Document.GetElement(selRef);
                 if (picked.GetType() == typeof(MultiSegmentGrid) || picked.GetType() == typeof(Grid))
                 {

@@ -54,7 +54,7 @@ namespace CydaRio.ColumnModule
                 this.ResetCmbColType();
 
                 // 只显示当前标高(或已选标高)以上的标高
-                Level level = (Level)AssistFunc.GetCurrentViewLevel(this.m_docment);
+                Level level = AssistFunc.GetCurrentViewLevel(this.m_docment);
                 // A level is listed only if it is above the current view level, or if the document
                 // has just one level; with no current view level every level is listed.
                 IList<Element> levels = ElementFiltering.FindSpecialElements(this.m_docment, typeof(Level), BuiltInCategory.OST_Levels);

@@ -333,7 +333,7 @@ namespace CydaRio.ColumnModule {
             foreach (Element e in elements) {
                 Family f = e as Family;
                 if (f != null) {
-                    Category c = ((FamilyBase)f).FamilyCategory;
+                    Category c = f.FamilyCategory;
 
                     // Names are matched case-insensitively, and only against column families. A
                     // family with the same name in another category does not block the name.
@@ -364,7 +364,7 @@ namespace CydaRio.ColumnModule {
             foreach (Element e in elements) {
                 Family f = e as Family;
                 if (f != null) {
-                    Category c = ((FamilyBase)f).FamilyCategory;
+                    Category c = f.FamilyCategory;
 
                     if (c != null && (int)BuiltInCategory.OST_Columns == c.Id.IntegerValue) {
                         string n = f.Name;

@@ -79,13 +79,13 @@ namespace CydaRio.DimensionModule
                     if (elmtFirst is Autodesk.Revit.DB.Grid)
                     {
                         Grid g = elmtFirst as Grid;
-                        Curve c = (Curve)(g.Curve);
+                        Curve c = g.Curve;
                         lineFirst = c as Autodesk.Revit.DB.Line;
                     }
                     else if (elmtFirst is Wall)
                     {
                         Wall w = elmtFirst as Wall;
-                        Curve c = (Curve)(global::Assist.WallAssistFunc.GetWallCurve(w));
+                        Curve c = global::Assist.WallAssistFunc.GetWallCurve(w);
                         lineFirst = c as Autodesk.Revit.DB.Line;
                     }
                     // Arc grids and walls give no Line, so the user is asked again without leaving

@@ -19,7 +19,7 @@ namespace CydaRio.DimensionModule
             {
                 DimensionCreator _dc = new DimensionCreator(m_uiApp);
 
-                return (Result)(_dc.WallCenterDim(ref message));
+                return _dc.WallCenterDim(ref message);
             }
             catch (Exception ex)
             {

@@ -19,7 +19,7 @@ namespace CydaRio.DimensionModule
             {
                 DimensionCreator _dc = new DimensionCreator(m_uiApp);
 
-                return (Result)(_dc.WallThickDim(ref message));
+                return _dc.WallThickDim(ref message);
             }
             catch (Exception ex)
             {

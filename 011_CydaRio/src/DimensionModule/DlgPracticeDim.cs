@@ -524,7 +524,7 @@ namespace CydaRio.DimensionModule
             // 
             // txtArea
             // 
-            this.txtArea.Font = new System.Drawing.Font("HY Arial Unicode MS", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.txtArea.Font = new System.Drawing.Font("HY Arial Unicode MS", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
             this.txtArea.ImeMode = System.Windows.Forms.ImeMode.HangulFull;
             this.txtArea.Location = new System.Drawing.Point(9, 43);
             this.txtArea.Multiline = true;

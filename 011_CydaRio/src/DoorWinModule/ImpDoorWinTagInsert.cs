@@ -29,7 +29,7 @@ namespace CydaRio.DoorWinModule
                         { m_uiDoc.Document.Delete(r); }
                     }
                     FamilyInstance door = (FamilyInstance)elem;
-                    XYZ pp = ((Autodesk.Revit.DB.LocationPoint)((Autodesk.Revit.DB.Element)door).Location).Point;
+                    XYZ pp = ((Autodesk.Revit.DB.LocationPoint)door.Location).Point;
                     Wall wall = (Wall)door.Host;
                     double wallWidth = wall.Width / 2;
                     BoundingBoxXYZ boundingBox = elem.get_BoundingBox(m_uiDoc.ActiveView);
@@ -82,7 +82,7 @@ namespace CydaRio.DoorWinModule
                         { m_uiDoc.Document.Delete(r); }
                     }
                     FamilyInstance window = (FamilyInstance)elem;
-                    XYZ pp = ((Autodesk.Revit.DB.LocationPoint)((Autodesk.Revit.DB.Element)window).Location).Point;
+                    XYZ pp = ((Autodesk.Revit.DB.LocationPoint)window.Location).Point;
                     Wall wall = (Wall)window.Host;
                     double wallWidth = wall.Width;
                     BoundingBoxXYZ boundingBox = elem.get_BoundingBox(m_uiDoc.ActiveView);

@@ -241,8 +241,8 @@ namespace CydaRio.DoorWinModule
         /// <param name="newInstance">新构建实例</param>
         public static void CopyParameters(FamilyInstance instance, ref FamilyInstance newInstance)
         {
-            Element element1 = instance as Element;
-            Element element2 = newInstance as Element;
+            Element element1 = instance;
+            Element element2 = newInstance;
             CopyParameters(element1, ref element2);
         }
     }

@@ -169,7 +169,7 @@ namespace CydaRio.Ramp
             e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(zoom, 0, 0, zoom, m_OriginX, m_OriginY);
 
             // 重绘指定的自定义消息
-            SendMessage(m_PictureBoxView.Parent.Handle, WM_FICBOX_PAINT, new IntPtr((long)m_MessageFlag), IntPtr.Zero);
+            SendMessage(m_PictureBoxView.Parent.Handle, WM_FICBOX_PAINT, new IntPtr(m_MessageFlag), IntPtr.Zero);
 
             // 因为之前对画布进行了比例变换，所以直线的线宽也会按比例缩放，现在需要先反向变换一下
             for (int i = 0; i < m_Curves.Count; ++i)

@@ -142,7 +142,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 {
                     //如果不相交，则添加辅助线
                     LoopEdge auxEdge = new LoopEdge(curEdge.EndPoint, nextEdge.StartPoint,
-                        0, (ElementId)null, LoopEdge.EdgeType.ET_Fixed);
+                        0, null, LoopEdge.EdgeType.ET_Fixed);
                     loop.Insert(nextIndex, auxEdge);
                     ++i;
                 }

@@ -741,7 +741,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 {
 
                     Line line =
-                        (detailLine as CurveElement).GeometryCurve as Line;
+                        detailLine.GeometryCurve as Line;
 
                     LoopEdge edge = new LoopEdge(line.get_EndPoint(0), line.get_EndPoint(1), 0, eleRefrence.Id,
                         LoopEdge.EdgeType.ET_Extensible);
@@ -752,7 +752,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 DetailArc detailArc = eleRefrence as DetailArc;
                 if (null != detailArc)
                 {
-                    Arc arc = (detailArc as CurveElement).GeometryCurve as Arc;
+                    Arc arc = detailArc.GeometryCurve as Arc;
 
                     bool reverse = arc.Normal.IsAlmostEqualTo(XYZ.BasisZ);
                     double bulge = Geometry.GetBulge(arc.get_EndPoint(0), arc.get_EndPoint(1), arc.Center, reverse);
@@ -765,7 +765,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 if (null != modelLine)
                 {
                     Line line =
-                        (modelLine as CurveElement).GeometryCurve as Line;
+                        modelLine.GeometryCurve as Line;
 
                     LoopEdge edge = new LoopEdge(line.get_EndPoint(0), line.get_EndPoint(1), 0, eleRefrence.Id,
                         LoopEdge.EdgeType.ET_Extensible);
@@ -776,7 +776,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
                 ModelArc modelArc = eleRefrence as ModelArc;
                 if (null != modelArc)
                 {
-                    Arc arc = (modelArc as CurveElement).GeometryCurve as Arc;
+                    Arc arc = modelArc.GeometryCurve as Arc;
 
                     bool reverse = arc.Normal.IsAlmostEqualTo(XYZ.BasisZ);
                     double bulge = Geometry.GetBulge(arc.get_EndPoint(0), arc.get_EndPoint(1), arc.Center, reverse);

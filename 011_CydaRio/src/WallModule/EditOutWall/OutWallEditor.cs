@@ -332,7 +332,7 @@ namespace CydaRio.WallModule.EditOutWall
                         ElementId hostLevelId = faim.get_Parameter(BuiltInParameter.FAMILY_LEVEL_PARAM).AsElementId();
                         Level level = m_Revit.Application.ActiveUIDocument.Document.GetElement(hostLevelId) as Level;
 
-                        normalFi = m_Revit.Application.ActiveUIDocument.Document.Create.NewFamilyInstance(newInsert, famSymbol, newHostObj, level, faim.StructuralType) as FamilyInstance;
+                        normalFi = m_Revit.Application.ActiveUIDocument.Document.Create.NewFamilyInstance(newInsert, famSymbol, newHostObj, level, faim.StructuralType);
                         SetInsertDirection(faim, ref normalFi);
                     }
                     else
