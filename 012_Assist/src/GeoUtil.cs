@@ -451,7 +451,7 @@ namespace Assist
           if(area2 != 0.0)
           {
               // Keeps the caller's Z, or uses 0 when no Center is passed in.
-              Double dTempZ = (object)Center == null ? 0.0 : Center.Z;
+              Double dTempZ = Center == null ? 0.0 : Center.Z;
               XYZ temp1 = new XYZ(x/(3.0*area2), y/(3.0*area2), dTempZ);
               Center    = temp1;
               length    = dLength;

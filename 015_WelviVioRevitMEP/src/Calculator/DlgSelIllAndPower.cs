@@ -404,7 +404,7 @@ namespace WelviVio.Revit.MEP.Calculator
             // lblIlluminateStandard
             // 
             this.lblIlluminateStandard.AutoSize = true;
-            this.lblIlluminateStandard.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.lblIlluminateStandard.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
             this.lblIlluminateStandard.Location = new System.Drawing.Point(350, 65);
             this.lblIlluminateStandard.Name = "lblIlluminateStandard";
             this.lblIlluminateStandard.Size = new System.Drawing.Size(26, 12);
@@ -432,7 +432,7 @@ namespace WelviVio.Revit.MEP.Calculator
             // lblPowerDensityNowV
             // 
             this.lblPowerDensityNowV.AutoSize = true;
-            this.lblPowerDensityNowV.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.lblPowerDensityNowV.Font = new System.Drawing.Font("宋体", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 134);
             this.lblPowerDensityNowV.Location = new System.Drawing.Point(139, 65);
             this.lblPowerDensityNowV.Name = "lblPowerDensityNowV";
             this.lblPowerDensityNowV.Size = new System.Drawing.Size(26, 12);

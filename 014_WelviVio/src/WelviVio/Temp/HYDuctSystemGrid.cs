@@ -128,7 +128,7 @@ namespace WelviVio.Temp
             { 
                 HideInpalceControl(); 
             }
-            HYDuctStraight hyCurve = (row as HYDuctStraightRow).MEPObject;
+            HYDuctStraight hyCurve = row.MEPObject;
             if (null == hyCurve)
                 return;
             if (columnName == "Width")
