@@ -126,7 +126,7 @@ namespace SolneRio.DataManager
         /// </summary>
         public int ExecuteCommand(string commandStr)
         {
-            return ExecuteCommand(commandStr, (DbTransaction)null);
+            return ExecuteCommand(commandStr, null);
         }
 
         /// <summary>

@@ -202,7 +202,7 @@ namespace SolneRio.DataManager
                     // A null FamilyImg makes this cast throw, because the Add and Update methods
                     // may store a null image when family.Image is null.
                     byte[] imgs = (byte[])dt.Rows[0]["FamilyImg"];
-                    System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                    System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                     DbFamily fam = new DbFamily(dt.Rows[0]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[0]["GUID"].ToString()));
                     // Add and Update store Limit as the text "1" or "0". Convert.ToBoolean of a
                     // string only accepts "True" or "False", so this works only if the column type
@@ -246,7 +246,7 @@ namespace SolneRio.DataManager
                 if (null != dt && dt.Rows.Count > 0)
                 {
                     byte[] imgs = (byte[])dt.Rows[0]["FamilyImg"];
-                    System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                    System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                     DbFamily fam = new DbFamily(dt.Rows[0]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[0]["GUID"].ToString()));
                     fam.Limit = Convert.ToBoolean(dt.Rows[0]["Limit"].ToString());
                     fam.Version = dt.Rows[0]["Version"].ToString().Trim();
@@ -286,7 +286,7 @@ namespace SolneRio.DataManager
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         byte[] imgs = (byte[])dt.Rows[i]["FamilyImg"];
-                        System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                        System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                         DbFamily fam = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[i]["GUID"].ToString()));
                         fam.Limit = Convert.ToBoolean(dt.Rows[i]["Limit"].ToString());
                         fam.Version = dt.Rows[i]["Version"].ToString().Trim();
@@ -324,7 +324,7 @@ namespace SolneRio.DataManager
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     byte[] imgs = (byte[])dt.Rows[i]["FamilyImg"];
-                    System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                    System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                     DbFamily fam = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[i]["GUID"].ToString()));
                     fam.Limit = Convert.ToBoolean(dt.Rows[i]["Limit"].ToString());
                     fam.Version = dt.Rows[i]["Version"].ToString().Trim();
@@ -425,7 +425,7 @@ namespace SolneRio.DataManager
                     for (int i = start; i < (dt.Rows.Count > end ? end : dt.Rows.Count); i++)
                     {
                         byte[] imgs = (byte[])dt.Rows[i]["FamilyImg"];
-                        System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                        System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                         DbFamily fam = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[i]["GUID"].ToString()));
                         fam.Limit = Convert.ToBoolean(dt.Rows[i]["Limit"].ToString());
                         fam.Version = dt.Rows[i]["Version"].ToString().Trim();
@@ -475,7 +475,7 @@ namespace SolneRio.DataManager
                     for (int i = start; i < (dt.Rows.Count > end ? end : dt.Rows.Count); i++)
                     {
                         byte[] imgs = (byte[])dt.Rows[i]["FamilyImg"];
-                        System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                        System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                         DbFamily fam = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[i]["GUID"].ToString()));
                         fam.Limit = Convert.ToBoolean(dt.Rows[i]["Limit"].ToString());
                         fam.Version = dt.Rows[i]["Version"].ToString().Trim();
@@ -517,7 +517,7 @@ namespace SolneRio.DataManager
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         byte[] imgs = (byte[])dt.Rows[i]["FamilyImg"];
-                        System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                        System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                         DbFamily fam = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[i]["GUID"].ToString().Trim()));
                         fam.Limit = Convert.ToBoolean(dt.Rows[i]["Limit"].ToString());
                         fam.Version = dt.Rows[i]["Version"].ToString().Trim();
@@ -592,7 +592,7 @@ namespace SolneRio.DataManager
                     for (int i = start; i < (dt.Rows.Count > end ? end : dt.Rows.Count); i++)
                     {
                         byte[] imgs = (byte[])dt.Rows[i]["FamilyImg"];
-                        System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                        System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                         DbFamily fam = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[i]["GUID"].ToString()));
                         fam.Limit = Convert.ToBoolean(dt.Rows[i]["Limit"].ToString());
                         fam.Version = dt.Rows[i]["Version"].ToString().Trim();
@@ -636,7 +636,7 @@ namespace SolneRio.DataManager
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
                         byte[] imgs = (byte[])dt.Rows[i]["FamilyImg"];
-                        System.Drawing.Image img = new System.Drawing.Bitmap((Stream)new MemoryStream(imgs));
+                        System.Drawing.Image img = new System.Drawing.Bitmap(new MemoryStream(imgs));
                         DbFamily fam = new DbFamily(dt.Rows[i]["FamilyName"].ToString().Trim(), img, new Guid(dt.Rows[i]["GUID"].ToString().Trim()));
                         fam.Limit = Convert.ToBoolean(dt.Rows[i]["Limit"].ToString());
                         fam.Version = dt.Rows[i]["Version"].ToString().Trim();

@@ -113,11 +113,11 @@ namespace SolneRio.DataManager
                 throw new Exception("无法删除系统分类");
             }
             //判断是否含在该类里的族
-            if (Database.FamilyTable[(Parent)this].Count > 0)
+            if (Database.FamilyTable[this].Count > 0)
             {
                 throw new Exception("该分类下包含族，请先清除此分类包含内容后重新删除");
             }
-            if (Database.CategoryTable[(Parent)this].Count > 0)
+            if (Database.CategoryTable[this].Count > 0)
             {
                 throw new Exception("该分类下包含分类，请先清除此分类包含内容后重新删除");
             }
