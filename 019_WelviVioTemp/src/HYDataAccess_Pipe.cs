@@ -60,7 +60,7 @@ namespace WelviVio.Temp {
             }
             var xe = XElement.Load( Path.Combine( DataFolder,PipeTablename ) );
             var xeMatls = from xeMatl in xe.Elements( "Material" )
-                          where ( string )xeMatl.Attribute( "Name" ).Value.ToString() == materialName
+                          where xeMatl.Attribute( "Name" ).Value.ToString() == materialName
                           select xeMatl;
             // A query is never null; a name with no match gives null here.
             if(xeMatls == null || xeMatls.Count() == 0)
@@ -81,7 +81,7 @@ namespace WelviVio.Temp {
             specifications = new HYPipeSpecifications();
             var xe = XElement.Load( Path.Combine( DataFolder,PipeTablename ) );
             var xeMatls = from xeMatl in xe.Elements( "Material" )
-                          where ( string )xeMatl.Attribute( "Name" ).Value.ToString() == materialName
+                          where xeMatl.Attribute( "Name" ).Value.ToString() == materialName
                           select xeMatl;
             // First throws InvalidOperationException when no material has this name.
             var xeMatl1 = xeMatls.First();
