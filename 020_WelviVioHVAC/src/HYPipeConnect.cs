@@ -4073,13 +4073,13 @@ namespace WelviVio.HVAC
                             hypipes.Add(new HYPiping<Pipe>(pipe));
                         }
                         IList<HYPiping<Pipe>> listPipeResult = EquipmentConnect(oldDouble, hypipes);
-                        PipesConnect(listPipeResult, (oldDouble.ElemFirst as Element).Document, ref pipes);
+                        PipesConnect(listPipeResult, oldDouble.ElemFirst.Document, ref pipes);
                     }
                     else
                     {
                         // Single instances use the one-device overload, which updates pipes by
                         // reference.
-                        NewBeatchPipeEquipment(oldDouble.ElemFirst as FamilyInstance, ref pipes, 1);
+                        NewBeatchPipeEquipment(oldDouble.ElemFirst, ref pipes, 1);
                     }
 
                     // 重新计算水管偏移的距离
@@ -4133,11 +4133,11 @@ namespace WelviVio.HVAC
             {
                 // Matches by element Id against either member of each pair. The loop does not stop
                 // at the first match.
-                if (fiDouble.ElemFirst != null && fi.Id == (fiDouble.ElemFirst as FamilyInstance).Id)
+                if (fiDouble.ElemFirst != null && fi.Id == fiDouble.ElemFirst.Id)
                 {
                     bIs = true;
                 }
-                else if (fiDouble.ElemSecond != null && fi.Id == (fiDouble.ElemSecond as FamilyInstance).Id)
+                else if (fiDouble.ElemSecond != null && fi.Id == fiDouble.ElemSecond.Id)
                 {
                     bIs = true;
                 }
@@ -4299,9 +4299,9 @@ namespace WelviVio.HVAC
         {
             IList<HYPiping<Pipe>> tres = new List<HYPiping<Pipe>>();
             //准备;
-            Document doc = (ecd.ElemFirst as FamilyInstance).Document;
-            List<Connector> conns1 = HYRevitTools.GetElementConnector(ecd.ElemFirst as FamilyInstance, Domain.DomainPiping);
-            List<Connector> conns2 = HYRevitTools.GetElementConnector(ecd.ElemSecond as FamilyInstance, Domain.DomainPiping);
+            Document doc = ecd.ElemFirst.Document;
+            List<Connector> conns1 = HYRevitTools.GetElementConnector(ecd.ElemFirst, Domain.DomainPiping);
+            List<Connector> conns2 = HYRevitTools.GetElementConnector(ecd.ElemSecond, Domain.DomainPiping);
             // Each connector on the first unit is joined straight to the first connector of the
             // same system type on the second unit. That connector is then removed from the list,
             // and the loop breaks at once because the list it is enumerating has changed.
@@ -4343,8 +4343,8 @@ namespace WelviVio.HVAC
         private void ConnectDoubleEquipment(EquipmentCoilDouble ecd, Pipe pipe)
         {
             HYRevitTools ehelp = new HYRevitTools();
-            ehelp.ConnectPipeToEquipment(ecd.ElemFirst as FamilyInstance, pipe);
-            ehelp.ConnectPipeToEquipment(ecd.ElemSecond as FamilyInstance, pipe);
+            ehelp.ConnectPipeToEquipment(ecd.ElemFirst, pipe);
+            ehelp.ConnectPipeToEquipment(ecd.ElemSecond, pipe);
         }
 
         /// <summary>
@@ -4512,7 +4512,7 @@ namespace WelviVio.HVAC
                                     // This short pipe only spans the gap between the equipment
                                     // connector and the now-facing valve connector, and it takes
                                     // the pipe type of the matched main pipe.
-                                    Pipe newPipe = doc.Create.NewPipe(con, conn, (hyPipe.Piping as Pipe).PipeType);
+                                    Pipe newPipe = doc.Create.NewPipe(con, conn, hyPipe.Piping.PipeType);
                                     this.PipeSetParameter(con, newPipe);                                    
                                     break;
                                 }
@@ -4667,11 +4667,11 @@ namespace WelviVio.HVAC
                     // The pipe wrappers are rebuilt from the current list because earlier
                     // connections may have split the mains.
                     IList<HYPiping<Pipe>> tempHyPipes = this.EquipmentConnect(ecd, hyTempPipes);
-                    this.PipesConnect(tempHyPipes, (ecd.ElemFirst as Element).Document, ref pipes);
+                    this.PipesConnect(tempHyPipes, ecd.ElemFirst.Document, ref pipes);
                 }
                 else
                 {
-                    this.ValveEquipmentConn(ecd.ElemFirst as FamilyInstance, doc, pipes, distance, familySymbol);
+                    this.ValveEquipmentConn(ecd.ElemFirst, doc, pipes, distance, familySymbol);
                 }
 
                 #region 这边应该优先考虑第一种情况，在就是顺序已经不是那么重要了
