@@ -278,7 +278,7 @@ namespace WelviVio.Temp
 		/// </summary>
 		public override void Cal(HYSystemOption option)
 		{
-			HYPipeline plHost = this.GetHostPipeline() as HYPipeline;
+			HYPipeline plHost = this.GetHostPipeline();
 			HYPipeStraight plSide = this.GetSideHostPipeline() as HYPipeStraight;
 			// Nothing is computed or attached unless both the host run and the side run resolve.
 			if(plHost == null || plSide == null)
@@ -496,7 +496,7 @@ namespace WelviVio.Temp
 		{
 			// The second branch is checked before base.Cal. If it does not resolve, neither side
 			// of the cross is computed or attached.
-			HYPipeline plSide2 = this.GetSide2HostPipeline() as HYPipeline;
+			HYPipeline plSide2 = this.GetSide2HostPipeline();
 			if(plSide2 == null)
 			{
 				return;

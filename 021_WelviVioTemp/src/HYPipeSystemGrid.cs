@@ -161,7 +161,7 @@ namespace WelviVio.Temp
                 HideInpalceControl();
             }
 
-            HYPipeStraight mepObject = stRow.MEPObject as HYPipeStraight;
+            HYPipeStraight mepObject = stRow.MEPObject;
             // Rows whose object is not a HYPipeStraight get no editor.
             if (mepObject == null)
             {

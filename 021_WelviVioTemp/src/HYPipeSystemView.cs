@@ -304,7 +304,7 @@ namespace WelviVio.Temp
             if (straight is null)
                 return;
             if (HighLightElementEvent != null)
-                HighLightElementEvent(this, new ElementEventArgs(((HYObject)straight).Id));
+                HighLightElementEvent(this, new ElementEventArgs(straight.Id));
             // A segment already listed is only selected; otherwise the grid is rebuilt around it.
             var row = grid.GetRow(straight);
             if (row != null)

@@ -372,7 +372,7 @@ namespace WelviVio.Temp
             {
                 if (pipeModifyForm.ModifyFlow)
                 {
-                    ((HYMEPObject)row.MEPObject).Flow = pipeModifyForm.Flow;
+                    row.MEPObject.Flow = pipeModifyForm.Flow;
                 }
                 if (pipeModifyForm.ModifySpec)
                 {

@@ -40,7 +40,7 @@ namespace WelviVio.Temp
             // here stay on that object even if the dialog is cancelled.
             m_PipeStraight = straight; 
             Spec = m_PipeStraight.Section;
-            SetFlow((m_PipeStraight as HYMEPObject).Flow);
+            SetFlow(m_PipeStraight.Flow);
             HYTextBoxExtern.SetValue(hyTextBoxLength, m_PipeStraight.Length);
 
             
@@ -69,7 +69,7 @@ namespace WelviVio.Temp
         {
             // An unreadable box falls back to the segment's current flow, and the result is scaled
             // back to per second.
-            return HYTextBoxExtern.GetValue(hyTextBoxFlow, (m_PipeStraight as HYMEPObject).Flow * 3600) / 3600;
+            return HYTextBoxExtern.GetValue(hyTextBoxFlow, m_PipeStraight.Flow * 3600) / 3600;
         }
 
         private void UpdateResult(bool cal = true)
@@ -83,7 +83,7 @@ namespace WelviVio.Temp
             HYTextBoxExtern.SetValue(hyTextBoxDiameter, m_PipeStraight.Diameter);
             if (cal)
             {
-                (m_PipeStraight as HYMEPObject).Cal(m_Document.Option);
+                m_PipeStraight.Cal(m_Document.Option);
             }
             HYTextBoxExtern.SetValue(hyTextBoxVelocity, m_PipeStraight.Velocity);
             HYTextBoxExtern.SetValue(hyTextBoxRm, m_PipeStraight.Rm);
@@ -99,7 +99,7 @@ namespace WelviVio.Temp
 
         private void hyTextBoxFlow_TextChanged(object sender, EventArgs e)
         {
-            (m_PipeStraight as HYMEPObject).Flow = GetFlow() ;
+            m_PipeStraight.Flow = GetFlow() ;
             UpdateResult();
         }
 

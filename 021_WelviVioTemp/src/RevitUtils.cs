@@ -740,7 +740,7 @@ namespace WelviVio.Temp
 			// argument is dynamic, so a missing ConnectorManager fails only at run time.
 			foreach (Connector item in rvtMEPModel.ConnectorManager.Connectors)
 			{
-				retVal = (Connector)item;
+				retVal = item;
 				break;
 			}
 			return retVal;
