@@ -186,7 +186,7 @@ namespace CalriFen.Calculate
                     continue;
                 }
                 LYXS lyxs = new LYXS(new FactorGroup(Convert.ToInt32(this.dt.Rows[i]["CeiRef"]), Convert.ToInt32(this.dt.Rows[i]["WallRef"]), Convert.ToInt32(this.dt.Rows[i]["GroundRef"])), rcrRi, num2);
-                foreach (DataGridViewRow row in (IEnumerable)this.dataGridView.Rows)
+                foreach (DataGridViewRow row in this.dataGridView.Rows)
                 {
                     // Both sides come from double.ToString(), so a row header built in the
                     // constructor matches the same RCR_RI read here.
@@ -200,7 +200,7 @@ namespace CalriFen.Calculate
         }
         private void button1_Click(object sender, EventArgs e)
         {
-            foreach (DataGridViewRow row in (IEnumerable)this.dataGridView.Rows)
+            foreach (DataGridViewRow row in this.dataGridView.Rows)
             {
                 if (row != null)
                 {

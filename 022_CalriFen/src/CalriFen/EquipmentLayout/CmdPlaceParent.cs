@@ -103,7 +103,7 @@ namespace CalriFen.EquipmentLayout
         public static void tsBtnAny_Click(object sender, EventArgs e)
         {
             m_insertType = 0;
-            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent() as ToolStrip;
+            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent();
             for (int i = 0; i < parent.Items.Count; i++)
             {
                 ((ToolStripButton)parent.Items[i]).Checked = false;
@@ -114,7 +114,7 @@ namespace CalriFen.EquipmentLayout
         public static void tsBtnRect_Click(object sender, EventArgs e)
         {
             m_insertType = 2;
-            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent() as ToolStrip;
+            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent();
             for (int i = 0; i < parent.Items.Count; i++)
             {
                 ((ToolStripButton)parent.Items[i]).Checked = false;
@@ -125,7 +125,7 @@ namespace CalriFen.EquipmentLayout
         public static void tsBtnLine_Click(object sender, EventArgs e)
         {
             m_insertType = 3;
-            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent() as ToolStrip;
+            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent();
             for (int i = 0; i < parent.Items.Count; i++)
             {
                 ((ToolStripButton)parent.Items[i]).Checked = false;
@@ -136,7 +136,7 @@ namespace CalriFen.EquipmentLayout
         public static void tsBtnArc_Click(object sender, EventArgs e)
         {
             m_insertType = 1;
-            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent() as ToolStrip;
+            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent();
             for (int i = 0; i < parent.Items.Count; i++)
             {
                 ((ToolStripButton)parent.Items[i]).Checked = false;
@@ -147,7 +147,7 @@ namespace CalriFen.EquipmentLayout
         public static void tsBtnVolume_Click(object sender, EventArgs e)
         {
             m_insertType = 4;
-            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent() as ToolStrip;
+            ToolStrip parent = ((ToolStripButton)sender).GetCurrentParent();
             for (int i = 0; i < parent.Items.Count; i++)
             {
                 ((ToolStripButton)parent.Items[i]).Checked = false;

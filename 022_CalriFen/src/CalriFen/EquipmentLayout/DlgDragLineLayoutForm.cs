@@ -379,7 +379,7 @@ namespace CalriFen.EquipmentLayout
             // 
             // groupBox1
             // 
-            this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.groupBox1.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.groupBox1.Controls.Add(this.ckbCheckLine);
             this.groupBox1.Controls.Add(this.label4);
             this.groupBox1.Controls.Add(this.btnParameter);
@@ -758,7 +758,7 @@ namespace CalriFen.EquipmentLayout
         {
             // Key code 8 is backspace. Only digits and backspace get through, so minus signs and
             // decimal points cannot be typed. Pasted text does not pass through KeyPress.
-            if ((int)e.KeyChar != 8)//判断输入的字符是不是允许的
+            if (e.KeyChar != 8)//判断输入的字符是不是允许的
                 if (e.KeyChar < '0' || e.KeyChar > '9')
                     e.Handled = true;   
         }

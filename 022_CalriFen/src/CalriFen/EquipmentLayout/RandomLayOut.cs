@@ -258,7 +258,7 @@ namespace CalriFen.EquipmentLayout
             {
                 ptPick = CurveAssistFunc.GetClosestPointTo(uiApp, WallAssistFunc.GetWallCurve(host), ptPick, false);
                 XYZ line1Dir = (ptPick - ptDoor).Normalize();
-                XYZ line2Dir = ((XYZ)WallAssistFunc.GetEndPt(host) - (XYZ)WallAssistFunc.GetStartPt(host)).Normalize();
+                XYZ line2Dir = (WallAssistFunc.GetEndPt(host) - WallAssistFunc.GetStartPt(host)).Normalize();
                 XYZ ptDownDir = new XYZ();
                 // If the direction from the chosen edge to the pick runs with the wall direction
                 // (under 45°), the offset goes along the wall; otherwise it goes the opposite way.

@@ -802,8 +802,8 @@ namespace CalriFen.EquipmentPlace
                 //对齐布置
                 XYZ PP = pt2 - pt1;
                 double dLength = PP.GetLength();
-                double dLeftLength = AssistFunc.mmToFeet((double)data.nudLeftEv);
-                double dDistince = AssistFunc.mmToFeet((double)data.nudDistince);
+                double dLeftLength = AssistFunc.mmToFeet(data.nudLeftEv);
+                double dDistince = AssistFunc.mmToFeet(data.nudDistince);
                 double dSpace = 0;
                 // Only segments longer than the spacing place anything. Shorter ones return
                 // without placing.
@@ -834,7 +834,7 @@ namespace CalriFen.EquipmentPlace
                 //水平分布
                 XYZ PP = pt2 - pt1;
                 double dLength = PP.GetLength();
-                double dDistince = AssistFunc.mmToFeet((double)data.nudDistince);
+                double dDistince = AssistFunc.mmToFeet(data.nudDistince);
                 double dSpace = 0;
                 if (dLength > dDistince)
                 {

@@ -231,7 +231,7 @@ namespace CalriFen.EquipmentPlace
                     // so it must run inside the transaction opened by ButtressMoveSwitch.
                     RevitLinkType linkType = doc.GetElement(curLk.GetTypeId()) as RevitLinkType;
                     Parameter p = linkType.get_Parameter(BuiltInParameter.RVT_LINK_INSTANCE_REFERENCETYPE);
-                    p.Set((int)1);
+                    p.Set(1);
 
                     //先得到我们想要的文件路径
 

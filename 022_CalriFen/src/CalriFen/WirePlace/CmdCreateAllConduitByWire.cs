@@ -285,7 +285,7 @@ namespace CalriFen.WirePlace
             // dialog, signalled by ClickEx being 1.
             if (dlgcreate.ClickEx == 1)
             {
-                elbow.Symbol = symbo as FamilySymbol;
+                elbow.Symbol = symbo;
             }
             SetConduitSharePara(conduit, wire);
         }

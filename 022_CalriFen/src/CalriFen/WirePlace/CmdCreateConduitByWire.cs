@@ -102,7 +102,7 @@ namespace CalriFen.WirePlace
                             uiDoc.Document.ActiveView.HideHYElements(elemSetAssit);   //调用自定义扩展方法
 
                             //创建线管
-                            LocationCurve wireLoc = (currentWire as Autodesk.Revit.DB.Element).Location as LocationCurve;
+                            LocationCurve wireLoc = currentWire.Location as LocationCurve;
                             XYZ v1 = wireLoc.Curve.get_EndPoint(0);
                             XYZ v2 = wireLoc.Curve.get_EndPoint(1);
                             // The wire's XY endpoints are kept and Z is flattened to the chosen
@@ -119,7 +119,7 @@ namespace CalriFen.WirePlace
                                 return Result.Failed;
                             }
 
-                            LocationCurve conduitLoc = (conduit as Autodesk.Revit.DB.Element).Location as LocationCurve;
+                            LocationCurve conduitLoc = conduit.Location as LocationCurve;
                             XYZ pt1 = conduitLoc.Curve.get_EndPoint(0);
                             XYZ pt2 = conduitLoc.Curve.get_EndPoint(1);
 
@@ -296,7 +296,7 @@ namespace CalriFen.WirePlace
             List<Connector> conductors = new List<Connector>();
             Connector conductOne = null;
             Connector conductTwo = null;
-            LocationCurve conduitLoc = (conduit as Autodesk.Revit.DB.Element).Location as LocationCurve;
+            LocationCurve conduitLoc = conduit.Location as LocationCurve;
             XYZ pt1 = conduitLoc.Curve.get_EndPoint(0);
             ConnectorSetIterator csi = conduit.ConnectorManager.Connectors.ForwardIterator();
             while (csi.MoveNext())
