@@ -59,14 +59,14 @@ namespace WelviVio.HVAC
                     XYZ newPtStart = new XYZ(ptStart.X, ptStart.Y, elevation / 304.8);
 
                     Line newLine = Line.get_Bound(newPtStart, ptEnd);
-                    destLocationCurve.Curve = newLine as Curve;
+                    destLocationCurve.Curve = newLine;
                 }
                 else    //终点
                 {
                     XYZ newPtEnd = new XYZ(ptEnd.X, ptEnd.Y, elevation / 304.8);
 
                     Line newLine = Line.get_Bound(ptStart, newPtEnd);
-                    destLocationCurve.Curve = newLine as Curve;
+                    destLocationCurve.Curve = newLine;
                 }
                 //跟新元素位置
                 ElementTransformUtils.MoveElement

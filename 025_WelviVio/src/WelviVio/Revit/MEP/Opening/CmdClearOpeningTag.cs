@@ -34,8 +34,8 @@ ElementSet elements)
             { 
             // These names differ from the ones the create command tests ("墙洞标记", "板洞标记"), so
             // markers with those type names are not deleted here.
-            if(((ele as FamilyInstance).Symbol as Element).Name=="楼板开洞标记"
-                ||((ele as FamilyInstance).Symbol as Element).Name=="墙开洞标记")
+            if((ele as FamilyInstance).Symbol.Name=="楼板开洞标记"
+                ||(ele as FamilyInstance).Symbol.Name=="墙开洞标记")
             {
                 doc.Delete(ele);
             

@@ -191,7 +191,7 @@ namespace WelviVio.Revit.MEP.Opening
             CutType cutType = (CutType)Convert.ToInt32(row["CutType"]);
             string level = Convert.ToString(row["Level"]);
             DbOpeningBase opening = hostType == HostType.eFloor
-                ? (DbOpeningBase)new DbFloorToBeOpened(projectId, location, hostId, section, box, cutType, hostType, level)
+                ? new DbFloorToBeOpened(projectId, location, hostId, section, box, cutType, hostType, level)
                 : new DbWallToBeOpened(projectId, location, hostId, section, box, cutType, hostType, level);
             opening.Guid = Guid.Parse(Convert.ToString(row["Guid"]));
             opening.Status = (OpeningStatus)Convert.ToInt32(row["Status"]);
