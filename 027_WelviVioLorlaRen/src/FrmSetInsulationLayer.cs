@@ -405,7 +405,7 @@ using Autodesk.Revit.UI;
             this.dgvHeatRatio.AllowUserToDeleteRows = false;
             this.dgvHeatRatio.AllowUserToResizeRows = false;
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
-            dataGridViewCellStyle1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(219)))), ((int)(((byte)(229)))), ((int)(((byte)(241)))));
+            dataGridViewCellStyle1.BackColor = System.Drawing.Color.FromArgb(((byte)(219)), ((byte)(229)), ((byte)(241)));
             this.dgvHeatRatio.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle1;
             this.dgvHeatRatio.BackgroundColor = System.Drawing.SystemColors.Window;
             this.dgvHeatRatio.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
@@ -415,7 +415,7 @@ using Autodesk.Revit.UI;
             this.ColWallHeatRatio,
             this.ColStandardRatio,
             this.ColLayerThick});
-            this.dgvHeatRatio.GridColor = System.Drawing.Color.FromArgb(((int)(((byte)(79)))), ((int)(((byte)(129)))), ((int)(((byte)(189)))));
+            this.dgvHeatRatio.GridColor = System.Drawing.Color.FromArgb(((byte)(79)), ((byte)(129)), ((byte)(189)));
             this.dgvHeatRatio.Location = new System.Drawing.Point(5, 10);
             this.dgvHeatRatio.Name = "dgvHeatRatio";
             this.dgvHeatRatio.RowHeadersVisible = false;
