@@ -63,7 +63,7 @@ namespace WelviVio.HVAC
 			// 
 			// btnOk
 			// 
-			this.btnOk.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+			this.btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.btnOk.Location = new System.Drawing.Point(428, 408);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new Size(75, 23);
@@ -74,7 +74,7 @@ namespace WelviVio.HVAC
 			// 
 			// btnCancel
 			// 
-			this.btnCancel.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+			this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.btnCancel.DialogResult = DialogResult.Cancel;
 			this.btnCancel.Location = new System.Drawing.Point(517, 408);
 			this.btnCancel.Name = "btnCancel";
@@ -112,9 +112,9 @@ namespace WelviVio.HVAC
 			// 
 			// splitContainer1
 			// 
-			this.splitContainer1.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom)
+			this.splitContainer1.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom)
 				| AnchorStyles.Left)
-				| AnchorStyles.Right)));
+				| AnchorStyles.Right;
 			this.splitContainer1.Location = new System.Drawing.Point(9, 9);
 			this.splitContainer1.Name = "splitContainer1";
 			this.splitContainer1.Panel2.Controls.Add(this.lsvDetail);
@@ -124,7 +124,7 @@ namespace WelviVio.HVAC
 			// 
 			// btnChoose
 			// 
-			this.btnChoose.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+			this.btnChoose.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			this.btnChoose.Location = new System.Drawing.Point(428, 408);
 			this.btnChoose.Name = "btnChoose";
 			this.btnChoose.Size = new Size(75, 23);

@@ -789,7 +789,7 @@ namespace WelviVio.HVAC
             // 
             // groupBox2
             // 
-            this.groupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox2.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.groupBox2.Controls.Add(this.cbAngle);
             this.groupBox2.Controls.Add(this.cbTag);
             this.groupBox2.Controls.Add(this.hytbAngle);
@@ -948,7 +948,7 @@ namespace WelviVio.HVAC
             // 
             // groupBox3
             // 
-            this.groupBox3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox3.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.groupBox3.Controls.Add(this.lsbFamilyType);
             this.groupBox3.Location = new System.Drawing.Point(226, 9);
             this.groupBox3.Name = "groupBox3";
@@ -959,8 +959,8 @@ namespace WelviVio.HVAC
             // 
             // lsbFamilyType
             // 
-            this.lsbFamilyType.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.lsbFamilyType.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Right;
             this.lsbFamilyType.FormattingEnabled = true;
             this.lsbFamilyType.HorizontalScrollbar = true;
             this.lsbFamilyType.ItemHeight = 12;
@@ -972,7 +972,7 @@ namespace WelviVio.HVAC
             // 
             // btnOk
             // 
-            this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnOk.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnOk.Location = new System.Drawing.Point(246, 437);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -983,7 +983,7 @@ namespace WelviVio.HVAC
             // 
             // btnCancel
             // 
-            this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.Location = new System.Drawing.Point(329, 437);
             this.btnCancel.Name = "btnCancel";
@@ -994,7 +994,7 @@ namespace WelviVio.HVAC
             // 
             // btnLayArea
             // 
-            this.btnLayArea.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnLayArea.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnLayArea.Location = new System.Drawing.Point(165, 437);
             this.btnLayArea.Name = "btnLayArea";
             this.btnLayArea.Size = new System.Drawing.Size(75, 23);
@@ -1025,7 +1025,7 @@ namespace WelviVio.HVAC
             // 
             // toolStripContainer1
             // 
-            this.toolStripContainer1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.toolStripContainer1.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             // 
             // toolStripContainer1.ContentPanel
             // 
@@ -1043,7 +1043,7 @@ namespace WelviVio.HVAC
             // 
             // tsLayButton
             // 
-            this.tsLayButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.tsLayButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.tsLayButton.Dock = System.Windows.Forms.DockStyle.None;
             this.tsLayButton.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.tsLayButton.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -1117,7 +1117,7 @@ namespace WelviVio.HVAC
             // 
             // picBoxpreview
             // 
-            this.picBoxpreview.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.picBoxpreview.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.picBoxpreview.BackColor = System.Drawing.Color.White;
             this.picBoxpreview.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.picBoxpreview.Location = new System.Drawing.Point(14, 263);

@@ -72,7 +72,7 @@ namespace WelviVio.HVAC
             // 
             // groupBox2
             // 
-            this.groupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox2.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.groupBox2.Controls.Add(this.cbTag);
             this.groupBox2.Controls.Add(this.hyTbOffSet);
             this.groupBox2.Controls.Add(this.btnMoreParameter);
@@ -135,7 +135,7 @@ namespace WelviVio.HVAC
             // 
             // groupBox3
             // 
-            this.groupBox3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox3.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.groupBox3.Controls.Add(this.lsbFamilyType);
             this.groupBox3.Location = new System.Drawing.Point(226, 9);
             this.groupBox3.Name = "groupBox3";
@@ -146,7 +146,7 @@ namespace WelviVio.HVAC
             // 
             // lsbFamilyType
             // 
-            this.lsbFamilyType.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.lsbFamilyType.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.lsbFamilyType.FormattingEnabled = true;
             this.lsbFamilyType.HorizontalScrollbar = true;
             this.lsbFamilyType.ItemHeight = 12;
@@ -157,7 +157,7 @@ namespace WelviVio.HVAC
             // 
             // btnOk
             // 
-            this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnOk.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnOk.Location = new System.Drawing.Point(246, 437);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -168,7 +168,7 @@ namespace WelviVio.HVAC
             // 
             // btnCancel
             // 
-            this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.Location = new System.Drawing.Point(329, 437);
             this.btnCancel.Name = "btnCancel";
@@ -179,7 +179,7 @@ namespace WelviVio.HVAC
             // 
             // picBoxpreview
             // 
-            this.picBoxpreview.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.picBoxpreview.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.picBoxpreview.BackColor = System.Drawing.Color.White;
             this.picBoxpreview.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.picBoxpreview.Location = new System.Drawing.Point(14, 263);

@@ -90,7 +90,7 @@ namespace WelviVio.HVAC
             // 
             // btnMoreParameter
             // 
-            this.btnMoreParameter.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            this.btnMoreParameter.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.btnMoreParameter.Location = new System.Drawing.Point(316, 289);
             this.btnMoreParameter.Name = "btnMoreParameter";
             this.btnMoreParameter.Size = new System.Drawing.Size(89, 23);
@@ -101,8 +101,8 @@ namespace WelviVio.HVAC
             // 
             // groupBox3
             // 
-            this.groupBox3.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom)
-            | AnchorStyles.Right))));
+            this.groupBox3.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom)
+            | AnchorStyles.Right;
             this.groupBox3.Controls.Add(this.lsbFamilyType);
             this.groupBox3.Location = new System.Drawing.Point(205, 179);
             this.groupBox3.Name = "groupBox3";
@@ -113,8 +113,8 @@ namespace WelviVio.HVAC
             // 
             // lsbFamilyType
             // 
-            this.lsbFamilyType.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom)
-            | AnchorStyles.Right))));
+            this.lsbFamilyType.Anchor = (AnchorStyles.Top | AnchorStyles.Bottom)
+            | AnchorStyles.Right;
             this.lsbFamilyType.FormattingEnabled = true;
             this.lsbFamilyType.HorizontalScrollbar = true;
             this.lsbFamilyType.ItemHeight = 12;
@@ -125,7 +125,7 @@ namespace WelviVio.HVAC
             // 
             // btnOk
             // 
-            this.btnOk.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            this.btnOk.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.btnOk.Location = new System.Drawing.Point(152, 289);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -136,7 +136,7 @@ namespace WelviVio.HVAC
             // 
             // btnCancel
             // 
-            this.btnCancel.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            this.btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.Location = new System.Drawing.Point(235, 289);
             this.btnCancel.Name = "btnCancel";
@@ -147,7 +147,7 @@ namespace WelviVio.HVAC
             // 
             // picBoxpreview
             // 
-            this.picBoxpreview.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.picBoxpreview.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.picBoxpreview.BackColor = System.Drawing.Color.White;
             this.picBoxpreview.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.picBoxpreview.Location = new System.Drawing.Point(205, 12);
@@ -207,7 +207,7 @@ namespace WelviVio.HVAC
             this.Controls.Add(this.btnConnect);
             btnConnect.Location = new System.Drawing.Point(69, 289);
             btnConnect.Size = new System.Drawing.Size(75, 23);
-            btnConnect.Anchor = ((AnchorStyles)((AnchorStyles.Bottom | AnchorStyles.Right)));
+            btnConnect.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             btnConnect.Click += new EventHandler(btnConnect_Click);
             btnConnect.Text = "连接";
             btnConnect.TabIndex = 2;
@@ -231,9 +231,9 @@ namespace WelviVio.HVAC
         private void initTreeView()
         {
             treeView.Location = new System.Drawing.Point(14, 12);
-            treeView.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom)
+            treeView.Anchor = ((AnchorStyles.Top | AnchorStyles.Bottom)
             | AnchorStyles.Left)
-            | AnchorStyles.Right)));
+            | AnchorStyles.Right;
             treeView.Width = 180;
             treeView.Height = 262;
             treeView.NodeMouseClick += new TreeNodeMouseClickEventHandler(

@@ -123,8 +123,8 @@ namespace WelviVio.HVAC
         void initTreeView()
         {
             this.treeView.Location = new System.Drawing.Point(14, 16);
-            this.treeView.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-            | System.Windows.Forms.AnchorStyles.Left | AnchorStyles.Right)));
+            this.treeView.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left | AnchorStyles.Right;
             this.treeView.Width = 200;
             this.treeView.Height = 242;
             this.treeView.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeView_NodeMouseClick);
@@ -577,7 +577,7 @@ namespace WelviVio.HVAC
             // 
             // groupBox2
             // 
-            this.groupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox2.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.groupBox2.Controls.Add(this.hytbDistanceToWall);
             this.groupBox2.Controls.Add(this.label1);
             this.groupBox2.Controls.Add(this.cbTag);
@@ -593,7 +593,7 @@ namespace WelviVio.HVAC
             // 
             // hytbDistanceToWall
             // 
-            this.hytbDistanceToWall.Efficacious = ((byte)(2));
+            this.hytbDistanceToWall.Efficacious = 2;
             this.hytbDistanceToWall.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.hytbDistanceToWall.IsEmpty = false;
             this.hytbDistanceToWall.IsInputMinus = true;
@@ -631,7 +631,7 @@ namespace WelviVio.HVAC
             // 
             // hyTbOffSet
             // 
-            this.hyTbOffSet.Efficacious = ((byte)(2));
+            this.hyTbOffSet.Efficacious = 2;
             this.hyTbOffSet.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.hyTbOffSet.IsEmpty = false;
             this.hyTbOffSet.IsInputMinus = true;
@@ -669,8 +669,8 @@ namespace WelviVio.HVAC
             // 
             // groupBox3
             // 
-            this.groupBox3.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Right;
             this.groupBox3.Controls.Add(this.lsbFamilyType);
             this.groupBox3.Location = new System.Drawing.Point(226, 9);
             this.groupBox3.Name = "groupBox3";
@@ -681,8 +681,8 @@ namespace WelviVio.HVAC
             // 
             // lsbFamilyType
             // 
-            this.lsbFamilyType.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.lsbFamilyType.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Right;
             this.lsbFamilyType.FormattingEnabled = true;
             this.lsbFamilyType.HorizontalScrollbar = true;
             this.lsbFamilyType.ItemHeight = 12;
@@ -693,7 +693,7 @@ namespace WelviVio.HVAC
             // 
             // btnOk
             // 
-            this.btnOk.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnOk.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnOk.Location = new System.Drawing.Point(246, 437);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(75, 23);
@@ -704,7 +704,7 @@ namespace WelviVio.HVAC
             // 
             // btnCancel
             // 
-            this.btnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.btnCancel.Location = new System.Drawing.Point(329, 437);
             this.btnCancel.Name = "btnCancel";
@@ -715,7 +715,7 @@ namespace WelviVio.HVAC
             // 
             // tsLayButton
             // 
-            this.tsLayButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.tsLayButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.tsLayButton.Dock = System.Windows.Forms.DockStyle.None;
             this.tsLayButton.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.tsLayButton.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -753,7 +753,7 @@ namespace WelviVio.HVAC
             // 
             // picBoxpreview
             // 
-            this.picBoxpreview.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.picBoxpreview.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left;
             this.picBoxpreview.BackColor = System.Drawing.Color.White;
             this.picBoxpreview.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.picBoxpreview.Location = new System.Drawing.Point(14, 263);
