@@ -806,7 +806,7 @@ namespace WelviVio.HVAC
 
             Autodesk.Revit.DB.Transaction trans = new Transaction(uiDoc.Document, "FilterSelect");
             View3D view3D = doc.CreatBraleZa3D(new XYZ(-1, 1, -1));
-            Autodesk.Revit.DB.View view = view3D as Autodesk.Revit.DB.View;
+            Autodesk.Revit.DB.View view = view3D;
 
             try
             {

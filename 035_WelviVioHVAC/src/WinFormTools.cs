@@ -298,7 +298,7 @@ namespace WelviVio.HVAC
             // file name directly, as hyGetSpaceTypesPath does.
             assemblyPath = Path.GetDirectoryName(assemblyPath);
             assemblyPath = Path.GetDirectoryName(assemblyPath);
-            return (string)(assemblyPath + "\\Data\\");
+            return assemblyPath + "\\Data\\";
         }
 
 

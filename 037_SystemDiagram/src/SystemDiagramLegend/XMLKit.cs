@@ -412,7 +412,7 @@ namespace SystemDiagram.SystemDiagramLegend
 			// were read in.
 			List<CurveInfo> curveInfoList = legend.CurveInfoList;
 			for(int i=0;i<curveInfoList.Count;i++){
-				CurveInfo curveInfo = (CurveInfo)curveInfoList[i];
+				CurveInfo curveInfo = curveInfoList[i];
 				XmlNode mycurve = ExporterCurve(xmlDoc, curveInfo);
 				if(mycurve != null){
 					shapsNode.AppendChild(mycurve);
@@ -421,7 +421,7 @@ namespace SystemDiagram.SystemDiagramLegend
 			
 			List<TextNoteInfo> textNoteInfoList = legend.TextNoteInfoList;
 			for(int i=0;i<textNoteInfoList.Count;i++){
-				TextNoteInfo text = (TextNoteInfo)textNoteInfoList[i];
+				TextNoteInfo text = textNoteInfoList[i];
 				XmlNode mytext = ExporterText(xmlDoc, text);
 				if(mytext != null){
 					shapsNode.AppendChild(mytext);
@@ -431,7 +431,7 @@ namespace SystemDiagram.SystemDiagramLegend
 			List<FillRegion> fillRegionList = legend.FillRegionList;
 			for(int i=0;i<fillRegionList.Count;i++){
 				
-				FillRegion pFillRegion = (FillRegion)fillRegionList[i];
+				FillRegion pFillRegion = fillRegionList[i];
 				XmlNode tempNode = ExporterFillRegion(xmlDoc, pFillRegion);
 				if(tempNode != null){
 					shapsNode.AppendChild(tempNode);
