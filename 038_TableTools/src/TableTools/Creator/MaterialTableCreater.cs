@@ -178,7 +178,7 @@ namespace TableTools.Creator
             FamilyLibDatabase famDb = FamilyLibDatabase.GetSqliteDB(SubjectType.Architecture, m_Revit.Application.Application.VersionNumber);
             // Here the name is matched exactly against families of this category in the ST_CYDARIO
             // library, and the first match wins.
-            List<DbFamily> familyList = ((Parent)famDb.CategoryTable["图例符号"]).GetAllFamilies(true);
+            List<DbFamily> familyList = famDb.CategoryTable["图例符号"].GetAllFamilies(true);
             DbFamily dbFamily = null;
             foreach (var fam in familyList)
             {

@@ -137,7 +137,7 @@ namespace TableTools.Kits
                     return;
                 }
 
-                m_ZoomDelta += (float)e.Delta;
+                m_ZoomDelta += e.Delta;
 
                 //计算缩放比例变化
                 float currZoom = this.GetZoom();
@@ -193,7 +193,7 @@ namespace TableTools.Kits
             const float ZOOM_FACTOR = 5.0f;//缩放系数 - 移动鼠标量程的 1/DEFAULT_ZOOM_DELTA
             // Zoom grows linearly with the summed wheel delta, scaled by box width. Example: width
             // 400 and one notch of 120 gives 1 + 120 / 400 / 5 = 1.06.
-            float delta = m_ZoomDelta / (float)size.Width / ZOOM_FACTOR;
+            float delta = m_ZoomDelta / size.Width / ZOOM_FACTOR;
             return (1 + delta);
         }
         #endregion
@@ -299,8 +299,8 @@ namespace TableTools.Kits
         {
             const int OFFSET = 2;
 
-            int nWidth = (int)m_PictureBoxView.Width - 2 * OFFSET;
-            int nHeight = (int)m_PictureBoxView.Height - 2 * OFFSET;
+            int nWidth = m_PictureBoxView.Width - 2 * OFFSET;
+            int nHeight = m_PictureBoxView.Height - 2 * OFFSET;
 
             Point topLeft = new Point(-OFFSET, -OFFSET);
             Point topRight = new Point(nWidth, -OFFSET);
@@ -338,8 +338,8 @@ namespace TableTools.Kits
             {
                 // Pixel coordinates are used as Revit lengths on z = 0. Line.get_Bound throws for
                 // coincident or too-short points, which counts as no intersection.
-                tLine1 = Line.get_Bound(new XYZ((double)ptS1.X, (double)ptS1.Y, 0), new XYZ((double)ptE1.X, (double)ptE1.Y, 0));
-                tLine2 = Line.get_Bound(new XYZ((double)ptS2.X, (double)ptS2.Y, 0), new XYZ((double)ptE2.X, (double)ptE2.Y, 0));
+                tLine1 = Line.get_Bound(new XYZ(ptS1.X, ptS1.Y, 0), new XYZ(ptE1.X, ptE1.Y, 0));
+                tLine2 = Line.get_Bound(new XYZ(ptS2.X, ptS2.Y, 0), new XYZ(ptE2.X, ptE2.Y, 0));
             }
             catch(System.Exception)
             {
