@@ -8,7 +8,7 @@ namespace Autodesk.Revit.Creation
         /// <summary>A detail line (or arc, for an arc) on the curve, owned by the view.</summary>
         public DetailCurve NewDetailCurve(View view, Curve geometryCurve)
         {
-            DetailCurve curve = geometryCurve is Arc ? (DetailCurve)new DetailArc() : new DetailLine();
+            DetailCurve curve = geometryCurve is Arc ? new DetailArc() : new DetailLine();
             curve.Location = new LocationCurve(geometryCurve);
             curve.OwnerViewId = view.Id;
             curve.Category = Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines);

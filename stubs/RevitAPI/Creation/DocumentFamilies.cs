@@ -25,7 +25,7 @@ namespace Autodesk.Revit.Creation
         private static T WithFamilyParameters<T>(T instance, FamilySymbol symbol) where T : FamilyInstance
         {
             foreach (Parameter p in symbol.Family?.Parameters.Cast<Parameter>() ?? Enumerable.Empty<Parameter>())
-                instance.AddParameter(p.Definition.Name, p.StorageType, p.StorageType == StorageType.Double ? (object)p.AsDouble() : p.StorageType == StorageType.Integer ? (object)p.AsInteger() : p.StorageType == StorageType.ElementId ? (object)p.AsElementId() : p.AsString());
+                instance.AddParameter(p.Definition.Name, p.StorageType, p.StorageType == StorageType.Double ? p.AsDouble() : p.StorageType == StorageType.Integer ? p.AsInteger() : p.StorageType == StorageType.ElementId ? p.AsElementId() : p.AsString());
             foreach (Connector c in symbol.Family?.Connectors ?? Enumerable.Empty<Connector>())
                 (instance.MEPModel ?? (instance.MEPModel = MEPModel.For(instance))).ConnectorManager.Add(c.PlaceOn(instance));
             return instance;

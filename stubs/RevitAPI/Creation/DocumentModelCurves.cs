@@ -13,7 +13,7 @@ namespace Autodesk.Revit.Creation
         /// <summary>A model line (or arc, for an arc) on the curve, in the lines category.</summary>
         public ModelCurve NewModelCurve(Curve geometryCurve, SketchPlane sketchPlane)
         {
-            ModelCurve curve = geometryCurve is Arc ? (ModelCurve)new ModelArc() : new ModelLine();
+            ModelCurve curve = geometryCurve is Arc ? new ModelArc() : new ModelLine();
             curve.Location = new LocationCurve(geometryCurve);
             curve.Category = Doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines);
             return Doc.Add(curve);

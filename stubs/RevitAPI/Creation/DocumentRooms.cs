@@ -18,7 +18,7 @@ namespace Autodesk.Revit.Creation
         public Room NewRoom(Room room, PlanCircuit circuit)
         {
             Doc.CheckModifiable();
-            room = room ?? NewRoom((Phase)null);
+            room = room ?? NewRoom(null);
             if (circuit.IsRoomLocated) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The circuit already holds a room.");
             room.Location = new LocationPoint(circuit.Centre);
             room.Area = circuit.Area;

@@ -13,7 +13,7 @@ namespace Autodesk.Revit.DB
             FamilySymbol first = m_doc.Elements.OfType<FamilySymbol>().FirstOrDefault();
             FamilyType type = new FamilyType { Name = typeName, Category = first?.Category };
             foreach (Parameter p in first?.Parameters.Cast<Parameter>() ?? Enumerable.Empty<Parameter>())
-                type.AddParameter(p.Definition.Name, p.StorageType, p.StorageType == StorageType.Double ? (object)p.AsDouble() : p.StorageType == StorageType.Integer ? (object)p.AsInteger() : p.StorageType == StorageType.ElementId ? (object)p.AsElementId() : p.AsString());
+                type.AddParameter(p.Definition.Name, p.StorageType, p.StorageType == StorageType.Double ? p.AsDouble() : p.StorageType == StorageType.Integer ? p.AsInteger() : p.StorageType == StorageType.ElementId ? p.AsElementId() : p.AsString());
             CurrentType = m_doc.Add(type);
             return type;
         }

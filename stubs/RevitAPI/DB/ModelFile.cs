@@ -60,7 +60,7 @@ namespace Autodesk.Revit.DB
                 if (line.Attribute("Curve") != null)
                 {
                     XYZ[] p = ((string)line.Attribute("Curve")).Split(';').Select(ParsePoint).ToArray();
-                    e.Location = new LocationCurve(p.Length == 2 ? (Curve)Autodesk.Revit.DB.Line.CreateBound(p[0], p[1]) : Arc.Create(p[0], p[2], p[1]));
+                    e.Location = new LocationCurve(p.Length == 2 ? Autodesk.Revit.DB.Line.CreateBound(p[0], p[1]) : Arc.Create(p[0], p[2], p[1]));
                 }
                 foreach (XAttribute a in line.Attributes().Where(a => !Core.Contains(a.Name.LocalName)))
                 {

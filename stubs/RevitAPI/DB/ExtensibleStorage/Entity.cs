@@ -20,7 +20,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         {
             double ratio = Ratio(field, unitType);
             IList<double> numbers = value as IList<double>;
-            m_values[field.FieldName] = numbers != null ? (object)numbers.Select(v => v / ratio).ToList() : value;
+            m_values[field.FieldName] = numbers != null ? numbers.Select(v => v / ratio).ToList() : value;
         }
 
         public FieldType Get<FieldType>(Field field, DisplayUnitType unitType)
