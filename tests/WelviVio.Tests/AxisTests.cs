@@ -99,7 +99,7 @@ namespace WelviVio.Tests
             InTransaction(doc, () => Assert.Equal(Result.Succeeded, creator.OffsetCreateAxis(seed, "2", 3048)), new XYZ(5, 5, 0));
 
             AssertLine(Grids(doc)["2"], 10, 0, 10, 10);
-            Assert.Equal(seed.GridType.Id, ((Grid)doc.Elements.OfType<Grid>().Single(g => g.Name == "2")).GridType.Id);
+            Assert.Equal(seed.GridType.Id, doc.Elements.OfType<Grid>().Single(g => g.Name == "2").GridType.Id);
         }
 
         [Fact]

@@ -94,7 +94,7 @@ namespace WelviVio.Tests
             Document doc = Plan(out door);
             IndependentTag tag = null;
             InTransaction(doc, () => tag = doc.Create.NewTag(doc.ActiveView, door, false, TagMode.TM_ADDBY_CATEGORY, TagOrientation.Horizontal, new XYZ(5, 2, 0)));
-            ElementId tagType = (ElementId)doc.AddElement(new FamilySymbol { Name = "门标记" }).Id;
+            ElementId tagType = doc.AddElement(new FamilySymbol { Name = "门标记" }).Id;
             InTransaction(doc, () => tag.ChangeTypeId(tagType));
 
             string message;

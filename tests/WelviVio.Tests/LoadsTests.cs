@@ -234,7 +234,7 @@ namespace WelviVio.Tests
             SpaceSharedParameters.Binding(HcUtils.SharedParametersFile, uiApp);
 
             // No space of the document is the file's room: nothing is bound.
-            Assert.False(SpaceBinding.Binding(uiApp, (Room)FirstRoom(db), attributes));
+            Assert.False(SpaceBinding.Binding(uiApp, FirstRoom(db), attributes));
 
             // A construction changed in the calculation (SufferId > 0) goes to the change list.
             Space corridor = (Space)doc.GetElement(new ElementId(80));
@@ -254,9 +254,9 @@ namespace WelviVio.Tests
 
         private static Room FirstRoom(DataBase db)
         {
-            Building building = (Building)((Hashtable)db.Project.BuildingCollect).Values.Cast<object>().First();
-            HCLoad.XmlData.Floor floor = (HCLoad.XmlData.Floor)((Hashtable)building.FloorCollect).Values.Cast<object>().First();
-            return (Room)((Hashtable)floor.RoomCollect).Values.Cast<object>().First();
+            Building building = (Building)db.Project.BuildingCollect.Values.Cast<object>().First();
+            HCLoad.XmlData.Floor floor = (HCLoad.XmlData.Floor)building.FloorCollect.Values.Cast<object>().First();
+            return (Room)floor.RoomCollect.Values.Cast<object>().First();
         }
 
         [Fact]

@@ -178,7 +178,7 @@ namespace WelviVio.Tests
             Assert.True((bool)document.GetType().GetMethod("OnCheck").Invoke(document, null));
 
             HYPipeStraight pipe = (HYPipeStraight)((HYPipeSystem)args[0]).Pipelines[0];
-            Assert.Equal(50, ((HYPipeSpecification)pipe.Section).Diameter);
+            Assert.Equal(50, pipe.Section.Diameter);
             Assert.Equal(10.0 / 3600 / (Math.PI * 0.05 * 0.05 / 4), pipe.Velocity, 3);
             Assert.True(pipe.Rm > 0);
         }
