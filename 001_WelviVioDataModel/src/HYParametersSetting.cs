@@ -23,28 +23,24 @@ namespace WelviVio.DataModel
 
 		public bool SetSprinklersRudioShareParam()
 		{
-			var flag = HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "喷淋半径", BuiltInCategory.OST_Sprinklers, true);
-			return flag;
+			return HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "喷淋半径", BuiltInCategory.OST_Sprinklers, true);
 		}
 
 		public bool SetSprinklersDangerShareParam()
 		{
 			// The radius and danger level parameters pass true for the last flag while the row and
 			// column spacing parameters pass false, so the two pairs are bound differently.
-			var flag = HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "危险等级", BuiltInCategory.OST_Sprinklers, true);
-			return flag;
+			return HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "危险等级", BuiltInCategory.OST_Sprinklers, true);
 		}
 
 		public bool SetSprinklersRowDistanceShareParam()
 		{
-			var flag = HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "行间距", BuiltInCategory.OST_Sprinklers, false);
-			return flag;
+			return HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "行间距", BuiltInCategory.OST_Sprinklers, false);
 		}
 
 		public bool SetSprinklersColDistanceShareParam()
 		{
-			var flag = HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "列间距", BuiltInCategory.OST_Sprinklers, false);
-			return flag;
+			return HYRevitTools.SetInstanceParameter(this.uiApp, path, "喷头布置", "列间距", BuiltInCategory.OST_Sprinklers, false);
 		}
 	}
 }
