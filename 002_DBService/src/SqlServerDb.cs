@@ -50,8 +50,7 @@ namespace DBService
                 {
                     GetConnectionParam(fName);
                     string cs = string.Format("Server ={0};Database ={1}; Uid ={2}; Pwd ={3};", server, dbName, uid,pwd);
-                    SqlServerDb db = new SqlServerDb(cs);
-                    return db;
+                    return new SqlServerDb(cs);
                 }
                 catch
                 {
