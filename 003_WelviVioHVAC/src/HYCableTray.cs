@@ -760,8 +760,7 @@ namespace WelviVio.HVAC
 
         public Curve GetLocationCurve()
         {
-            Curve curve = ((cableTray.Location) as LocationCurve).Curve;
-            return curve;
+            return ((cableTray.Location) as LocationCurve).Curve;
         }
 
         /// <summary>
