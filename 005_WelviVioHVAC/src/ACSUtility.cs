@@ -111,8 +111,7 @@ namespace WelviVio.HVAC
                 // ACSRelease, so a second call parses the already shortened text.
                 ACSRelease = ACSRelease.Substring(0, ACSRelease.LastIndexOf("."));
                 ACSRelease = ACSRelease.Substring(ACSRelease.LastIndexOf(".") + 1);
-                int CompileDate = int.Parse(ACSRelease);
-                return CompileDate;
+                return int.Parse(ACSRelease);
             }
             return 0;
         }

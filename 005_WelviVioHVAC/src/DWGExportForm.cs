@@ -1038,8 +1038,7 @@ namespace WelviVio.HVAC
         private ICollection<ElementId> GetElementIds(Type type)
         {
             var collector2 = new FilteredElementCollector(doc);
-            var ids = collector2.OfClass(type).ToElementIds();
-            return ids;
+            return collector2.OfClass(type).ToElementIds();
         }
 
         /// <summary>
