@@ -238,8 +238,7 @@ namespace WelviVio.HCLoad
                 // last remaining dot is kept, giving 20120316.
                 HCLoadRelease = HCLoadRelease.Substring(0, HCLoadRelease.LastIndexOf("."));
                 HCLoadRelease = HCLoadRelease.Substring(HCLoadRelease.LastIndexOf(".") + 1);
-                int date = int.Parse(HCLoadRelease);
-                return date;
+                return int.Parse(HCLoadRelease);
             }
 
             return 0;

@@ -81,8 +81,7 @@ namespace WelviVio.HCLoad.Export
 
         public string GetConstructionIdRefStr()
         {
-            string sType = "";
-            return sType;
+            return "";
         }
 
         private bool GetWallInfo()

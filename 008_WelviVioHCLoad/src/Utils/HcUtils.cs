@@ -100,8 +100,7 @@ namespace WelviVio.HCLoad.Utils
         public static string ConstructFileFilter(String sFileExternsion)
         {
             // For "hclx" gives "hclx files (*.hclx)|*.hclx|All files (*.*)|*.*".
-            string str = sFileExternsion + " files (*." + sFileExternsion + ")|*." + sFileExternsion + "|All files (*.*)|*.*";
-            return str;
+            return sFileExternsion + " files (*." + sFileExternsion + ")|*." + sFileExternsion + "|All files (*.*)|*.*";
         }
 
         public static string GetLocalLanguage()
@@ -200,10 +199,7 @@ namespace WelviVio.HCLoad.Utils
                 // wait the process end
                 pProc.WaitForExit();
                 // After WaitForExit this is always true; the tool's exit code is not checked.
-                bool bSuccess = pProc.HasExited;
-
-
-                return bSuccess;
+                return pProc.HasExited;
             }
             catch(Exception e)
             {
