@@ -71,8 +71,7 @@ namespace WelviVio.HCLoad.XmlData
             try
             {
                 // Returns null for an ID not in this collection.
-                ChildWhJg childWhJg = (ChildWhJg)this[ID];
-                return childWhJg;
+                return (ChildWhJg)this[ID];
             }
             catch (Exception e)
             {

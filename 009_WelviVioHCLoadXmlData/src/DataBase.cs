@@ -765,8 +765,7 @@ namespace WelviVio.HCLoad.XmlData
                 if (sTmp == null || sTmp == "")
                     return new double[nTimeCount];
                 asTmp = sTmp.Split(cSplit);
-                double[] adTmp = StrArrToDblArr(asTmp);
-                return adTmp;
+                return StrArrToDblArr(asTmp);
             }
             catch (Exception err)
             {

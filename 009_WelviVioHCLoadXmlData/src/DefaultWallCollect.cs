@@ -55,8 +55,7 @@ namespace WelviVio.HCLoad.XmlData
             try
             {
                 // An unknown WallId returns null.
-                DefaultWall defaultWall = (DefaultWall)this[WallId];
-                return defaultWall;
+                return (DefaultWall)this[WallId];
             }
             catch (Exception e)
             {

@@ -83,8 +83,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				KeyRoom keyRoom=(KeyRoom)this[ID];
-				return keyRoom;
+				return (KeyRoom)this[ID];
 			}
 			catch(Exception exc)
 			{

@@ -57,8 +57,7 @@ namespace WelviVio.HCLoad.XmlData
             try
             {
                 // An unknown direction string returns null rather than throwing.
-                OrientationFix orientationFix = (OrientationFix)this[Direction];
-                return orientationFix;
+                return (OrientationFix)this[Direction];
             }
             catch (Exception e)
             {

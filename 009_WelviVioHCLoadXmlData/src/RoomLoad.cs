@@ -957,8 +957,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				TimeAssign timeAssign = (TimeAssign)this[ID];
-				return timeAssign;
+				return (TimeAssign)this[ID];
 			}
 			catch(Exception e3)
 			{
@@ -1051,8 +1050,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				Material material = (Material)this[ID];
-				return material;
+				return (Material)this[ID];
 			}
 			catch(Exception e3)
 			{
@@ -1143,8 +1141,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				SysZone sysZone = (SysZone)this[ID];
-				return sysZone;
+				return (SysZone)this[ID];
 			}
 			catch(Exception e3)
 			{
@@ -1233,8 +1230,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				RoomParam roomParam = (RoomParam)this[ID];
-				return roomParam;
+				return (RoomParam)this[ID];
 			}
 			catch(Exception e3)
 			{
@@ -1368,8 +1364,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				Building building = (Building)this[ID];
-				return building;
+				return (Building)this[ID];
 			}
 			catch(Exception e3)
 			{

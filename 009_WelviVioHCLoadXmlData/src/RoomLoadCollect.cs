@@ -77,8 +77,7 @@ namespace WelviVio.HCLoad.XmlData
             {
                 // Returns null for an unknown ID instead of throwing, since the Hashtable indexer
                 // yields null on a miss.
-                RoomLoad roomLoad = (RoomLoad)this[ID];
-                return roomLoad;
+                return (RoomLoad)this[ID];
             }
             catch (Exception e)
             {

@@ -70,8 +70,7 @@ namespace WelviVio.HCLoad.XmlData
             try
             {
                 // A missing ID returns null from the Hashtable indexer rather than throwing.
-                RoomInterParam roomInterParam = (RoomInterParam)base[ID];
-                return roomInterParam;
+                return (RoomInterParam)base[ID];
             }
 	        catch (Exception e)
 	        {

@@ -61,8 +61,7 @@ namespace WelviVio.HCLoad.XmlData
         {
             try
             {
-                SysZoneRoom sysZoneRoom = (SysZoneRoom)(base[ID]);
-                return sysZoneRoom;
+                return (SysZoneRoom)(base[ID]);
             }
             catch (Exception err)
             {

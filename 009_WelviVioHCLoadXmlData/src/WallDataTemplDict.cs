@@ -90,8 +90,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				WhTempl whTempl=(WhTempl)whTempls[ID];
-				return whTempl;
+				return (WhTempl)whTempls[ID];
 			}
 			catch(Exception exc)
 			{
@@ -281,8 +280,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				DefaultWallTempl defaultWallTempl=(DefaultWallTempl)defaultWallTempls[ID];
-				return defaultWallTempl;
+				return (DefaultWallTempl)defaultWallTempls[ID];
 			}
 			catch(Exception exc)
 			{

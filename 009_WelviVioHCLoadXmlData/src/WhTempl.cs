@@ -133,8 +133,7 @@ namespace WelviVio.HCLoad.XmlData
             try
             {
                 // An unknown PartID returns null.
-                WallPart wallPart = (WallPart)wallParts[PartID];
-                return wallPart;
+                return (WallPart)wallParts[PartID];
             }
             catch (Exception e)
             {
@@ -196,8 +195,7 @@ namespace WelviVio.HCLoad.XmlData
             try
             {
                 // Looks up by KeyID; an unknown key returns null.
-                WhTemplMaterial whTemplMaterial = (WhTemplMaterial)whTemplMaterials[MaterialID];
-                return whTemplMaterial;
+                return (WhTemplMaterial)whTemplMaterials[MaterialID];
             }
             catch (Exception e)
             {

@@ -371,8 +371,7 @@ namespace WelviVio.HCLoad.XmlData
 			{
 				// A missing ID gives null; a value of another type under that key would throw
 				// InvalidCastException, rewrapped below.
-				Room room = (Room)this[ID];
-				return room;
+				return (Room)this[ID];
 			}
 			catch (Exception e)
 			{
@@ -480,8 +479,7 @@ namespace WelviVio.HCLoad.XmlData
 		{
 			try
 			{
-				KeyFloorTable keyFloorTable = (KeyFloorTable)this[ID];
-				return keyFloorTable;
+				return (KeyFloorTable)this[ID];
 			}
 			catch (Exception e)
 			{
@@ -890,8 +888,7 @@ namespace WelviVio.HCLoad.XmlData
 			{
 				// The Hashtable indexer yields null for a missing key, so an unknown ID returns
 				// null rather than throwing.
-				Floor floor = (Floor)this[ID];
-				return floor;
+				return (Floor)this[ID];
 			}
 			catch (Exception e)
 			{
