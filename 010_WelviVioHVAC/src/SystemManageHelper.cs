@@ -80,8 +80,7 @@ namespace WelviVio.HVAC
         {
             // Gives a space-separated triple, e.g. red 255,0,0 becomes "255 0 0". This is the same
             // format getXMLDataColor parses.
-            string strRGB = colorCell.R + " " + colorCell.G + " " + colorCell.B;
-            return strRGB;
+            return colorCell.R + " " + colorCell.G + " " + colorCell.B;
         }
         /// <summary>
         /// 根据Color得到Revit.ui.Color  RGB
@@ -96,8 +95,7 @@ namespace WelviVio.HVAC
             byte r = (byte)int.Parse(strRGB.Split(' ').ElementAt(0));
             byte g = (byte)int.Parse(strRGB.Split(' ').ElementAt(1));
             byte b = (byte)int.Parse(strRGB.Split(' ').ElementAt(2));
-            Autodesk.Revit.DB.Color colortemp = new Autodesk.Revit.DB.Color(r, g, b);
-            return colortemp;
+            return new Autodesk.Revit.DB.Color(r, g, b);
         }
         /// <summary>
         /// 创建新线型
