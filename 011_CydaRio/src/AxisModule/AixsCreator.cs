@@ -364,8 +364,7 @@ namespace CydaRio.AxisModule
 
             ptPickCalc = ptPickCalc - ptOnLine;
             //设置直线偏移方向
-            XYZ ptOffsetDir = new XYZ(ptPickCalc.X, ptPickCalc.Y, 0);
-            return ptOffsetDir;
+            return new XYZ(ptPickCalc.X, ptPickCalc.Y, 0);
         }
 
         /// <summary>
@@ -818,8 +817,7 @@ namespace CydaRio.AxisModule
             // Origin is zero, so the result holds for direction vectors as well as positions
             // relative to the origin.
             Transform tf = Transform.get_Rotation(new XYZ(0,0,0) , axis , angle);
-            XYZ newXYZ = TransformPoint(List , tf);
-            return newXYZ;
+            return TransformPoint(List , tf);
         }
         #endregion
 
@@ -877,9 +875,7 @@ namespace CydaRio.AxisModule
             dirCenterEnd = dirCenterEnd.Normalize();
             dirCenterEnd = dirCenterEnd * radius;
 
-            XYZ footPoint = ptCenter + dirCenterEnd;
-
-            return footPoint;
+            return ptCenter + dirCenterEnd;
         }
 
         //创建新轴线必须跟点选的方向在一侧 
@@ -945,8 +941,7 @@ namespace CydaRio.AxisModule
             XYZ newStart = startPoint + direction;
             XYZ newEnd = endPoint + direction;
 
-            Line newLine = Line.get_Bound(newStart, newEnd);
-            return newLine;
+            return Line.get_Bound(newStart, newEnd);
         }
 
         private Arc OffsetArc(Autodesk.Revit.ApplicationServices.Application app, Arc arc, double offset)
@@ -1012,9 +1007,7 @@ namespace CydaRio.AxisModule
             XYZ ptMidDirect = RotateTo(dir, angle, XYZ.BasisZ);
             ptMidDirect = ptMidDirect.Normalize();
 
-            XYZ ptMid = ptCenter + ptMidDirect*length;
-
-            return ptMid;
+            return ptCenter + ptMidDirect*length;
         }
 
         //此功能旨在延长曲线的ends，这样两个延长的曲线相交

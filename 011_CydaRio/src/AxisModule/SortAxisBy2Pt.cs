@@ -1093,8 +1093,7 @@ namespace CydaRio.AxisModule
             // The rotation axis passes through the origin, so the argument must be a direction
             // relative to the centre, not a point.
             Transform localToGlobal = Transform.get_Rotation(new XYZ(), axis, angle);
-            XYZ globalList = TransformPoint(List, localToGlobal);
-            return globalList;
+            return TransformPoint(List, localToGlobal);
         }
 
         /// <summary>
@@ -1160,8 +1159,7 @@ namespace CydaRio.AxisModule
                 }
             }
 
-            double tmpAngle = (dEAngle - dSAngle);
-            return tmpAngle;
+            return dEAngle - dSAngle;
         }
 
         /// <summary>

@@ -221,9 +221,7 @@ namespace CydaRio.ColumnModule
         {
             // Loops come from the family data's edge loops, one CurveArrArray per entry of the
             // returned list.
-            List<CurveArrArray> totalCurveArrArrayList = m_FamilyInfos.GetCurvesByEdgeLoops(m_RevitApp);
-
-            return totalCurveArrArrayList;
+            return m_FamilyInfos.GetCurvesByEdgeLoops(m_RevitApp);
         }
 
         /// <summary>

@@ -173,9 +173,7 @@ namespace CydaRio.ColumnModule
 
             // Called from both btnOK_Click and RefreshColumnData, so each of them creates the
             // symbol again.
-            FamilySymbol familySymbol = dbSymbol.Create(m_docment);
-
-            return familySymbol;
+            return dbSymbol.Create(m_docment);
         }
 
         /******************************************************************/

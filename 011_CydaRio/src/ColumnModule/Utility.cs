@@ -117,8 +117,7 @@ namespace CydaRio.ColumnModule
             // first edge of the first loop, so on a curved face it holds only at that point.
             Edge edg = face.EdgeLoops[0][0];
             UV pnt = edg.EvaluateOnFace(0.5, face);
-            XYZ nor = face.ComputeNormal(pnt);
-            return nor;
+            return face.ComputeNormal(pnt);
         }
         #endregion
 	}

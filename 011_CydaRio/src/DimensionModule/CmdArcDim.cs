@@ -161,8 +161,7 @@ namespace CydaRio.DimensionModule
 			s = new XYZ(point1.X, point1.Y + 5, point1.Z);
 			e = new XYZ(point2.X, point2.Y + 5, point2.Z);
 			line = app.Application.Create.NewLine(s, e, true);
-			Dimension dim = doc.Create.NewDimension(doc.ActiveView, line, refArr);
-			return dim;
+			return doc.Create.NewDimension(doc.ActiveView, line, refArr);
 		}
 	}
 }

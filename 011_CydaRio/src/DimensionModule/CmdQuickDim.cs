@@ -371,9 +371,7 @@ namespace CydaRio.DimensionModule
             // Treats the face as the plane through the first vertex of its first edge loop, with
             // the normal taken at that edge's midpoint. The absolute value makes the result
             // independent of which side the point lies on.
-            double dist = Math.Abs(vt.DotProduct(vector));
-
-            return dist;
+            return Math.Abs(vt.DotProduct(vector));
         }
         #endregion
 

@@ -185,8 +185,7 @@ namespace CydaRio.DimensionModule
             double size = textNoteType.get_Parameter(BuiltInParameter.TEXT_SIZE).AsDouble() * 100;
             double width = textNoteType.get_Parameter(BuiltInParameter.TEXT_WIDTH_SCALE).AsDouble();
             //文字高度
-            double fonetSize = size * width;
-            return fonetSize;
+            return size * width;
         }
 
         /// <summary>

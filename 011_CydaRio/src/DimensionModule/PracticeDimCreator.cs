@@ -215,8 +215,7 @@ namespace CydaRio.DimensionModule
         {
             Document doc = m_Revit.Application.ActiveUIDocument.Document;
             Line line = Line.get_Bound(ptStart, ptEnd);
-            DetailCurve detailCurve = doc.Create.NewDetailCurve(doc.ActiveView, line);
-            return detailCurve;
+            return doc.Create.NewDetailCurve(doc.ActiveView, line);
         }
 
         private Autodesk.Revit.UI.Result DrawAnnotation_Underline(
@@ -432,8 +431,7 @@ namespace CydaRio.DimensionModule
             // The rotation centre is the origin, so this turns a direction vector without shifting
             // it.
             Transform rotate = Transform.get_Rotation(new XYZ(0, 0, 0), axis, angle);
-            XYZ movePoint = TransformPoint(List, rotate);
-            return movePoint;
+            return TransformPoint(List, rotate);
         }
         /// <summary>
         /// This applies the basis columns and adds the origin, so a translation in the transform

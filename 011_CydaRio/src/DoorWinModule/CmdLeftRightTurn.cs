@@ -125,8 +125,7 @@ namespace CydaRio.DoorWinModule
         /// </summary>
         public static XYZ RelativePoint(XYZ basePoint, XYZ vecter)
         {
-            XYZ xyz = basePoint + vecter;
-            return xyz;
+            return basePoint + vecter;
         }
     }
 }

@@ -921,8 +921,7 @@ namespace CydaRio.DoorWinModule
             // Only endpoints and intersections are offered as snaps. If the user presses Escape,
             // Revit ends the pick with an OperationCanceledException, which this method passes on.
             ObjectSnapTypes snapTypes = ObjectSnapTypes.Endpoints | ObjectSnapTypes.Intersections;
-            XYZ basePointInXYZ = uidoc.Selection.PickPoint(snapTypes, "选择插入点");
-            return basePointInXYZ;
+            return uidoc.Selection.PickPoint(snapTypes, "选择插入点");
         }
 
         /// <summary>

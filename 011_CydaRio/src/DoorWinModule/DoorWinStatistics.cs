@@ -159,8 +159,7 @@ namespace CydaRio.DoorWinModule
                 // The key has the form "family|heightXwidth|mark", with height first. For example,
                 // "M1|2100X900|M0921" yields h = 2100 and w = 900. The callers split it on '|' and
                 // then 'X', so a family name or mark containing '|' shifts the fields.
-                string key = (e as FamilyInstance).Symbol.Family.Name + "|" + Convert.ToDouble((e as FamilyInstance).Symbol.get_Parameter(BuiltInParameter.DOOR_HEIGHT).AsValueString()) + "X" + Convert.ToDouble((e as FamilyInstance).Symbol.get_Parameter(BuiltInParameter.DOOR_WIDTH).AsValueString()) + "|" + p.AsString();
-                return key;
+                return (e as FamilyInstance).Symbol.Family.Name + "|" + Convert.ToDouble((e as FamilyInstance).Symbol.get_Parameter(BuiltInParameter.DOOR_HEIGHT).AsValueString()) + "X" + Convert.ToDouble((e as FamilyInstance).Symbol.get_Parameter(BuiltInParameter.DOOR_WIDTH).AsValueString()) + "|" + p.AsString();
             }
             else
             {

@@ -591,8 +591,7 @@ namespace CydaRio.DoorWinModule
                 message = "当前激活的View不是平面的View！";
                 return null;
             }
-            ElementId idHostLevel = levelWindowSite.get_Parameter(BuiltInParameter.SCHEDULE_BASE_LEVEL_PARAM).AsElementId();
-            return idHostLevel;
+            return levelWindowSite.get_Parameter(BuiltInParameter.SCHEDULE_BASE_LEVEL_PARAM).AsElementId();
         }
 
         //计算墙上的等分点
@@ -849,8 +848,7 @@ namespace CydaRio.DoorWinModule
             }
 
             XYZ ptInsert1 = new XYZ(ptInsert.X, ptInsert.Y, AssistFunc.GetCurrentViewLevel(m_uiDoc.Document).Elevation + AssistFunc.mmToFeet(height));
-            FamilyInstance retValue = m_doc.Create.NewFamilyInstance(ptInsert1, doorType, host, AssistFunc.GetCurrentViewLevel(m_uiDoc.Document), StructuralType.NonStructural);
-            return retValue;
+            return m_doc.Create.NewFamilyInstance(ptInsert1, doorType, host, AssistFunc.GetCurrentViewLevel(m_uiDoc.Document), StructuralType.NonStructural);
         }
 
         /// <summary>
@@ -1248,8 +1246,7 @@ namespace CydaRio.DoorWinModule
             // positive angle is counterclockwise about the axis: (1,0,0) turned by π/2 about Z
             // gives (0,1,0).
             Transform transform = Transform.get_Rotation(new XYZ(), axis, angle);
-            XYZ vec = TransformPoint(List, transform);
-            return vec;
+            return TransformPoint(List, transform);
         }
         /// <summary>
         /// This applies the basis columns and then adds the origin, as Transform.OfPoint does. With
@@ -1449,9 +1446,7 @@ namespace CydaRio.DoorWinModule
         }
         private TextNote DrawText(XYZ position, string textString)
         {
-            TextNote textNote = m_doc.Create.NewTextNote(m_doc.ActiveView, position, XYZ.BasisX, XYZ.BasisZ, 1, TextAlignFlags.TEF_ALIGN_CENTER | TextAlignFlags.TEF_ALIGN_BOTTOM, textString);
-
-            return textNote;
+            return m_doc.Create.NewTextNote(m_doc.ActiveView, position, XYZ.BasisX, XYZ.BasisZ, 1, TextAlignFlags.TEF_ALIGN_CENTER | TextAlignFlags.TEF_ALIGN_BOTTOM, textString);
 
         }
 

@@ -553,8 +553,7 @@ namespace CydaRio.ImportStructureProject
             double x = Convert.ToDouble(strx);
             double y = Convert.ToDouble(stry);
             double z = Convert.ToDouble(strz);
-            XYZ point = new XYZ(Common.MMtoIntch(x), Common.MMtoIntch(y), Common.MMtoIntch(z));
-            return point;
+            return new XYZ(Common.MMtoIntch(x), Common.MMtoIntch(y), Common.MMtoIntch(z));
         }
     }
 }

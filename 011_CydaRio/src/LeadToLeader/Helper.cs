@@ -165,8 +165,7 @@ namespace CydaRio.LeadToLeader
 
             // This is the same size × widthScale product that SetWitdth uses per byte, so keep the
             // two in step.
-            double textSize = size * widthScale;
-            return textSize;
+            return size * widthScale;
         }
 
         /// <summary>

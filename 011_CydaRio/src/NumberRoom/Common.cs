@@ -166,8 +166,7 @@ namespace CydaRio.NumberRoom
         public static String GetRoomName(Room room)
         {
             Parameter param = room.get_Parameter(BuiltInParameter.ROOM_NAME);
-            String roomName = param.AsString();
-            return roomName;
+            return param.AsString();
         }
 
         #endregion

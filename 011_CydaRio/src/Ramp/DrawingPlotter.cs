@@ -221,8 +221,7 @@ namespace CydaRio.Ramp
         protected Pen GetPenWithCurveInfo(PenColor penColor, float lineWidth)
         {
             Color color = PenColorToColor(penColor);
-            Pen pen = new Pen(color, lineWidth);
-            return pen;
+            return new Pen(color, lineWidth);
         }
 
         // 颜色转换

@@ -218,8 +218,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             get
             {
                 string value = this.tbStepWidth.Text;
-                double mmValue = Assist.AssistFunc.mmToFeet(Convert.ToDouble(value));
-                return mmValue;
+                return Assist.AssistFunc.mmToFeet(Convert.ToDouble(value));
             }
         }
 
@@ -231,8 +230,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             get
             {
                 string value = this.tbStepHeight.Text;
-                double mmValue = Assist.AssistFunc.mmToFeet(Convert.ToDouble(value));
-                return mmValue;
+                return Assist.AssistFunc.mmToFeet(Convert.ToDouble(value));
             }
         }
 

@@ -172,8 +172,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
         //--> 获取Extrusion拉伸面
         protected Face GetExtrusionPlaneFace(Extrusion extrusion, View view, XYZ planeFaceNormal, ReferencePlane refPlane)
         {
-            Face planeFace=GetExtrusionPlaneFace(extrusion, view, planeFaceNormal);
-            return planeFace;
+            return GetExtrusionPlaneFace(extrusion, view, planeFaceNormal);
         }
 
         protected Face GetExtrusionPlaneFace(Extrusion extrusion, View view, XYZ planeFaceNormal)

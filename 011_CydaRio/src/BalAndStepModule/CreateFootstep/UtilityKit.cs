@@ -123,8 +123,7 @@ namespace CydaRio.BalAndStepModule.CreateFootstep
             // the first edge, so on a curved face it is only valid at that point.
             Edge edg = face.EdgeLoops[0][0];
             UV pnt = edg.EvaluateOnFace(0.5, face);
-            XYZ nor = face.ComputeNormal(pnt);
-            return nor;
+            return face.ComputeNormal(pnt);
         }
         #endregion
     }

@@ -630,8 +630,7 @@ namespace CydaRio.ColumnModule.Utils
                 }
             }
 
-            KeyValuePair<string, Curve> curveKp = new KeyValuePair<string, Curve>(pole.Number.ToString(), GetCurve(start, end, bugle));
-            return curveKp;
+            return new KeyValuePair<string, Curve>(pole.Number.ToString(), GetCurve(start, end, bugle));
         }
         
         /// <summary>

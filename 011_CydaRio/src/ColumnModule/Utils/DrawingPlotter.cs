@@ -133,9 +133,7 @@ namespace CydaRio.ColumnModule.Utils
         protected Pen GetPenWithCurveInfo(PenColor penColor, float lineWidth)
         {
             Color actualColor = PenColorToColor(penColor);
-            Pen pen = new Pen(actualColor, lineWidth);
-
-            return pen;
+            return new Pen(actualColor, lineWidth);
         }
 
         /// <summary>
