@@ -111,8 +111,7 @@ namespace Assist
         public static XYZ GetStartPt(Wall wall)
         {
             LocationCurve lc = wall.Location as LocationCurve;
-            XYZ ptstart = lc.Curve.get_EndPoint(0);
-            return ptstart;
+            return lc.Curve.get_EndPoint(0);
         }
 
         public static bool SetStartPt(Wall wall, XYZ pt)
@@ -130,8 +129,7 @@ namespace Assist
         public static XYZ GetEndPt(Wall wall)
         {
             LocationCurve lc = wall.Location as LocationCurve;
-            XYZ ptend = lc.Curve.get_EndPoint(1);
-            return ptend;
+            return lc.Curve.get_EndPoint(1);
         }
 
         /// <summary>
@@ -166,8 +164,7 @@ namespace Assist
         public static Curve GetWallCurve(Wall wall)
         {
             LocationCurve lc = wall.Location as LocationCurve;
-            Curve curve = lc.Curve;
-            return curve;
+            return lc.Curve;
         }
 
         /// <summary>
@@ -208,8 +205,7 @@ namespace Assist
         public static XYZ GetInsertPt(FamilyInstance instance)
         {
             LocationPoint lp = instance.Location as LocationPoint;
-            XYZ pt = lp.Point;
-            return pt;
+            return lp.Point;
         }
 
         public static double GetDoorWinWidth(FamilyInstance instance)
@@ -757,8 +753,7 @@ namespace Assist
 
             Transform rotation = Transform.get_Rotation(new XYZ(0, 0, 0), axis, angle);
             //点集合矩阵变换
-            XYZ listre = TransformPoint(List, rotation);
-            return listre;
+            return TransformPoint(List, rotation);
         }
 
         /// <summary>
