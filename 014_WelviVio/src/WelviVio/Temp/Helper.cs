@@ -29,8 +29,7 @@ namespace WelviVio.Temp
             bool bSearch = search.Run(CommandData.Application.ActiveUIDocument);
             if(!bSearch)
                 return false;
-            bool bHasObj = search.DumpIntoDuctSystem(out m_system);
-            return bHasObj;
+            return search.DumpIntoDuctSystem(out m_system);
         }
         /// <summary>
         /// Each OK rescans and reopens the same form through a recursive call. Any other result
