@@ -968,8 +968,7 @@ namespace WelviVio.Revit.MEP.Calculator
             double newY = (x * tBasisX.Y) + y * tBasisY.Y + z * tBasisZ.Y + tOrigin.Y;
             double newZ = (x * tBasisX.Z) + y * tBasisY.Z + z * tBasisZ.Z + tOrigin.Z;
 
-            XYZ a = new XYZ(newX, newY, newZ);
-            return a;
+            return new XYZ(newX, newY, newZ);
         }
         /// <summary>
         /// 获取链接房间的几何信息

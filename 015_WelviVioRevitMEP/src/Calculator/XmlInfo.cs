@@ -138,8 +138,7 @@ namespace WelviVio.Revit.MEP.Calculator
         /// </summary>
         public System.Xml.XmlNode GetKeyById(string KID)
         {
-            System.Xml.XmlNode keyNode = FindKeywordNode("KID", KID);
-            return keyNode;
+            return FindKeywordNode("KID", KID);
         }
 
         /// <summary>

@@ -360,8 +360,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
 
             // Every ceiling value in the table is a candidate here. The deeper levels filter by
             // the parent's values.
-            bool bRet = FindValue.FindClosedValue(lstCeilng, dWillFind, ref dLeft, ref dRight, ref InterType);
-            return bRet;
+            return FindValue.FindClosedValue(lstCeilng, dWillFind, ref dLeft, ref dRight, ref InterType);
         }
 
         public class CeilRefComparer : IComparer<StuUseFactor>
@@ -464,9 +463,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
                     lstWall.Add(u.Wall);
                 }
             }
-            bool bRet = FindValue.FindClosedValue(lstWall, dWillFind, ref dLeft, ref dRight, ref InterType);
-
-            return bRet;
+            return FindValue.FindClosedValue(lstWall, dWillFind, ref dLeft, ref dRight, ref InterType);
         }
 
         private bool Equals(StuUseFactor u)
@@ -577,9 +574,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
                     lstFloor.Add(u.Floor);
                 }
             }
-            bool bRet = FindValue.FindClosedValue(lstFloor, dWillFind, ref dLeft, ref dRight, ref InterType);
-
-            return bRet;
+            return FindValue.FindClosedValue(lstFloor, dWillFind, ref dLeft, ref dRight, ref InterType);
         }
 
         private bool Equals(StuUseFactor u)
@@ -698,9 +693,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
                     lstRCR_RI.Add(u.RCR_RI);
                 }
             }
-            bool bRet = FindValue.FindClosedValue(lstRCR_RI, dWillFind, ref dLeft, ref dRight, ref InterType);
-
-            return bRet;
+            return FindValue.FindClosedValue(lstRCR_RI, dWillFind, ref dLeft, ref dRight, ref InterType);
         }
 
 
