@@ -195,14 +195,12 @@ namespace SolneRio
             if (type.Equals("Local"))
             {
                 XmlNode local = revitNode.ChildNodes[1];
-                LocalDbData localData = new LocalDbData(local.Attributes["族库路径"].Value);
-                return localData;
+                return new LocalDbData(local.Attributes["族库路径"].Value);
             }
             if (type.Equals("User"))
             {
                 XmlNode user = revitNode.ChildNodes[2];
-                UserDbData userData = new UserDbData(user.Attributes["族库路径"].Value);
-                return userData;
+                return new UserDbData(user.Attributes["族库路径"].Value);
             }
             if (type.Equals("Server"))
             {
@@ -245,14 +243,12 @@ namespace SolneRio
             if (dbType.Equals("Local"))
             {
                 XmlNode local = revitNode.ChildNodes[1];
-                LocalDbData localData = new LocalDbData(local.Attributes["族库路径"].Value);
-                return localData;
+                return new LocalDbData(local.Attributes["族库路径"].Value);
             }
             if (dbType.Equals("User"))
             {
                 XmlNode user = revitNode.ChildNodes[2];
-                UserDbData userData = new UserDbData(user.Attributes["族库路径"].Value);
-                return userData;
+                return new UserDbData(user.Attributes["族库路径"].Value);
             }
             if (dbType.Equals("Server"))
             {

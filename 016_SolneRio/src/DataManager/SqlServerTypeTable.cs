@@ -683,8 +683,7 @@ namespace SolneRio.DataManager
                     searchString += ",[" + def.Name + "]";
                 }
             }
-            DataTable dt = mDatabase.ExecQuery("select " + searchString + " from [" + family.Guid.ToString() + "]");
-            return dt;
+            return mDatabase.ExecQuery("select " + searchString + " from [" + family.Guid.ToString() + "]");
         }
         /// <summary>
         /// 族规格集合
