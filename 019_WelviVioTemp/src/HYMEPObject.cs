@@ -293,8 +293,7 @@ namespace WelviVio.Temp
         /// <returns></returns>
         public static HYMEPObject CreateObject(XElement xeObject)
         {
-            HYMEPObject obj = new HYMEPObject();
-            return obj;
+            return new HYMEPObject();
         }
         #endregion
 

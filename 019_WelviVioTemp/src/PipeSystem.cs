@@ -18,8 +18,7 @@ namespace WelviVio.Temp
         {
             IEnumerable<int> code = from sp in this
                                     select sp.DN;
-            var dns = new SortedSet<int>(code);
-            return dns;
+            return new SortedSet<int>(code);
         }
 
         /// <summary>
@@ -523,8 +522,7 @@ namespace WelviVio.Temp
             {
                 return null;
             }
-            ConnectorSet cs = cm.Connectors;
-            return cs;
+            return cm.Connectors;
         }
 
         /// <summary>
