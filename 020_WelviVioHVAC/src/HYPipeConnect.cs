@@ -2578,8 +2578,7 @@ namespace WelviVio.HVAC
             // Assumes the instance is placed by a point. A family located by a curve gives a null
             // location, and this throws.
             var location = fi.Location as LocationPoint;
-            XYZ locationPoint = location.Point;
-            return locationPoint;
+            return location.Point;
         }
 
         /// <summary>
