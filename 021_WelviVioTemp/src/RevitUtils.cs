@@ -528,8 +528,7 @@ namespace WelviVio.Temp
 			{
 				return 0.0;
 			}
-			double result = parameter.AsDouble();
-			return result;
+			return parameter.AsDouble();
 		}
 
 		public static void SetValue(Element elem, BuiltInParameter builtInParam, double valueImperial)
@@ -653,8 +652,7 @@ namespace WelviVio.Temp
 		{
 			// The *ToStd methods turn SI values into Revit internal units. The *ToInternal methods
 			// below go the other way, despite the names.
-			double result = UnitConvert.CovertToAPI(meters, DisplayUnitType.DUT_METERS);
-			return result;
+			return UnitConvert.CovertToAPI(meters, DisplayUnitType.DUT_METERS);
 		}
 		/// <summary>
 		/// 内部数据，英尺 转换 米
@@ -664,8 +662,7 @@ namespace WelviVio.Temp
 
 		public static double DistanceToInternal(double imperial)
 		{
-			double result = UnitConvert.CovertFromAPI(DisplayUnitType.DUT_METERS, imperial);
-			return result;
+			return UnitConvert.CovertFromAPI(DisplayUnitType.DUT_METERS, imperial);
 		}
 		/// <summary>
 		/// 米/秒 转换 英尺/秒
@@ -675,8 +672,7 @@ namespace WelviVio.Temp
 
 		public static double VelocityToStd(double meterPerSecond)
 		{
-			double result = UnitConvert.CovertToAPI(meterPerSecond, DisplayUnitType.DUT_METERS_PER_SECOND);
-			return result;
+			return UnitConvert.CovertToAPI(meterPerSecond, DisplayUnitType.DUT_METERS_PER_SECOND);
 		}
 		/// <summary>
 		/// 内部数据，英尺/秒 转换 米/秒
@@ -686,8 +682,7 @@ namespace WelviVio.Temp
 
 		public static double VelocityToInternal(double feetPerSecord)
 		{
-			double result = UnitConvert.CovertFromAPI(DisplayUnitType.DUT_METERS_PER_SECOND, feetPerSecord);
-			return result;
+			return UnitConvert.CovertFromAPI(DisplayUnitType.DUT_METERS_PER_SECOND, feetPerSecord);
 		}
 		/// <summary>
 		/// 立方米/每秒 转换 内部数据
@@ -696,8 +691,7 @@ namespace WelviVio.Temp
 		/// <returns></returns>
 		public static double FlowToStd(double cubicMetersPerSecond)
 		{
-			double result = UnitConvert.CovertToAPI(cubicMetersPerSecond, DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND);
-			return result;
+			return UnitConvert.CovertToAPI(cubicMetersPerSecond, DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND);
 		}
 		/// <summary>
 		/// 内部数据 转换 立方米/每秒
@@ -707,8 +701,7 @@ namespace WelviVio.Temp
 
 		public static double FlowToInternal(double cubicFeetPerMinute)
 		{
-			double result = UnitConvert.CovertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND, cubicFeetPerMinute);
-			return result;
+			return UnitConvert.CovertFromAPI(DisplayUnitType.DUT_CUBIC_METERS_PER_SECOND, cubicFeetPerMinute);
 		}
 		/// <summary>
 		/// 单位 帕 转换 内部数据
@@ -718,8 +711,7 @@ namespace WelviVio.Temp
 
 		public static double PressureToStd(double poundPerSuqreFoot)
 		{
-			double result = UnitConvert.CovertToAPI(poundPerSuqreFoot, DisplayUnitType.DUT_PASCALS);
-			return result;
+			return UnitConvert.CovertToAPI(poundPerSuqreFoot, DisplayUnitType.DUT_PASCALS);
 		}
 		/// <summary>
 		/// 内部数据 转换 单位 帕
@@ -729,8 +721,7 @@ namespace WelviVio.Temp
 
 		public static double PressureToInternal(double poundPerSuqreFoot)
         {
-            double result = UnitConvert.CovertFromAPI(DisplayUnitType.DUT_PASCALS, poundPerSuqreFoot);
-            return result;
+            return UnitConvert.CovertFromAPI(DisplayUnitType.DUT_PASCALS, poundPerSuqreFoot);
         }
 
         public static Connector GetMEPObjectConnector(dynamic rvtMEPModel)
