@@ -393,8 +393,7 @@ namespace CalriFen.Calculate
                 return null;
             }
             SpatialElementBoundaryOptions curOp = new SpatialElementBoundaryOptions();
-            IList<IList<BoundarySegment>> bdSegsList = room.GetBoundarySegments(curOp);
-            return bdSegsList;
+            return room.GetBoundarySegments(curOp);
         }
 
         /// <summary>

@@ -44,8 +44,7 @@ namespace CalriFen.EquipmentLayout
 
         protected override int LayOut()
         {
-            int result = CalInsertPosition();
-            return result;            
+            return CalInsertPosition();
         }
 
         public int CalInsertPosition()

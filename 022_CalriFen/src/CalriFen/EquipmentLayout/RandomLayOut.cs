@@ -295,8 +295,7 @@ namespace CalriFen.EquipmentLayout
             {
                 return null;
             }
-            FamilyInstance instance = doc.Create.NewFamilyInstance(symbolLocation, fs, host, StructuralType.NonStructural);
-            return instance;
+            return doc.Create.NewFamilyInstance(symbolLocation, fs, host, StructuralType.NonStructural);
             #endregion
         }
         #endregion
@@ -357,10 +356,7 @@ namespace CalriFen.EquipmentLayout
             FilteredElementCollector collector = new FilteredElementCollector(doc);
             // Not applied, so the result covers the whole document rather than the active view.
             ElementOwnerViewFilter viewFilter = new ElementOwnerViewFilter(doc.ActiveView.Id);
-            var instances = collector.OfCategory(builtInCategory).OfClass(typeof(FamilyInstance)).ToElementIds();
-
-
-            return instances;
+            return collector.OfCategory(builtInCategory).OfClass(typeof(FamilyInstance)).ToElementIds();
 
 
         }
@@ -375,10 +371,7 @@ namespace CalriFen.EquipmentLayout
 
             FilteredElementCollector collector = new FilteredElementCollector(doc, doc.ActiveView.Id);
 
-            IList<Element> instances = collector.OfClass(typeof(IndependentTag)).OfCategory(GetEquipmentTag(builtInCategory)).ToElements();
-
-
-            return instances;
+            return collector.OfClass(typeof(IndependentTag)).OfCategory(GetEquipmentTag(builtInCategory)).ToElements();
 
         }
         /// <summary>

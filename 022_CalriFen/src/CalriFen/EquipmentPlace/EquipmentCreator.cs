@@ -151,8 +151,7 @@ namespace CalriFen.EquipmentPlace
                 XYZ ptPlace = new XYZ(retAutoPt.X, retAutoPt.Y, AssistFunc.GetCurrentViewLevel(m_document).Elevation + AssistFunc.mmToFeet(m_data.elevation));
                 // The height is the current view level's elevation plus m_data.elevation converted
                 // from millimetres. The Z of the pick is not used.
-                FamilyInstance colInstance = m_document.Create.NewFamilyInstance(ptPlace, fs, host, StructuralType.NonStructural);
-                return colInstance;
+                return m_document.Create.NewFamilyInstance(ptPlace, fs, host, StructuralType.NonStructural);
             }
 
         }
@@ -322,8 +321,7 @@ namespace CalriFen.EquipmentPlace
             {
                 //以天花板为放置体，以墙体为宿主，放置图元
                 XYZ ptPlace = new XYZ(retAutoPt.X, retAutoPt.Y, level.Elevation + AssistFunc.mmToFeet(m_data.elevation));
-                FamilyInstance colInstance = m_document.Create.NewFamilyInstance(ptPlace, fs, host, StructuralType.NonStructural);
-                return colInstance;
+                return m_document.Create.NewFamilyInstance(ptPlace, fs, host, StructuralType.NonStructural);
             }
 
         }

@@ -386,8 +386,7 @@ namespace CalriFen.EquipmentPlace
             // The rotation axis passes through the origin, so the translation part is zero and the
             // result is also valid for direction vectors.
             Transform t = Transform.get_Rotation(new XYZ(0, 0, 0), axis, angle);
-            XYZ resultPt = TransformPoint(pt, t);
-            return resultPt;
+            return TransformPoint(pt, t);
         }
         /// <summary>
         /// 遍历整个文档，进行开关位置矫正

@@ -634,8 +634,7 @@ namespace CalriFen.MaterialStatistics
                             // The Id from the settings file is parsed as a built-in parameter
                             // number and read from the instance's type; non-instances fall back to
                             // the element name.
-                            string value = instance.Symbol.get_Parameter((BuiltInParameter)(int)Convert.ToInt64(elemId)).AsString();
-                            return value;
+                            return instance.Symbol.get_Parameter((BuiltInParameter)(int)Convert.ToInt64(elemId)).AsString();
                         }
                         return elem.Name;
                     }

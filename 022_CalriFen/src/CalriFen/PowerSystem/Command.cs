@@ -43,8 +43,7 @@ namespace CalriFen.PowerSystem
             // Passing the view id limits the result to panels visible in that view, unlike the
             // project-wide collector in CreateSystem.
             FilteredElementCollector collector = new FilteredElementCollector(doc, viewId);
-            ICollection<Element> allPanel = collector.OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_ElectricalEquipment).ToElements();
-            return allPanel;
+            return collector.OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_ElectricalEquipment).ToElements();
         }
         /// <summary>
         /// 获取所有的电力系统"OST_ElectricalCircuit"
@@ -57,8 +56,7 @@ namespace CalriFen.PowerSystem
             // Scoped to the view like GetAllPanel; the command itself deletes circuits
             // project-wide through its own collector.
             FilteredElementCollector collector = new FilteredElementCollector(doc, viewId);
-            ICollection<Element> ElectricalSystems = collector.OfClass(typeof(ElectricalSystem)).OfCategory(BuiltInCategory.OST_ElectricalCircuit).ToElements();
-            return ElectricalSystems;
+            return collector.OfClass(typeof(ElectricalSystem)).OfCategory(BuiltInCategory.OST_ElectricalCircuit).ToElements();
         }
     }
 }

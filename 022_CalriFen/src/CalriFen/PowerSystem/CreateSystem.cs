@@ -737,8 +737,7 @@ namespace CalriFen.PowerSystem
         private ICollection<Element> GetAllElectricalSystem()
         {
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            ICollection<Element> allPanel = collector.OfClass(typeof(ElectricalSystem)).OfCategory(BuiltInCategory.OST_ElectricalCircuit).ToElements();
-            return allPanel;
+            return collector.OfClass(typeof(ElectricalSystem)).OfCategory(BuiltInCategory.OST_ElectricalCircuit).ToElements();
         }
         /// <summary>
         /// 获取项目中当前视图的配电箱
@@ -747,8 +746,7 @@ namespace CalriFen.PowerSystem
         public ICollection<Element> GetAllPanel()
         {
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            ICollection<Element> allPanel = collector.OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_ElectricalEquipment).ToElements();
-            return allPanel;
+            return collector.OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_ElectricalEquipment).ToElements();
         }
         /// <summary>
         /// 获取视图下所有的配电箱
@@ -758,8 +756,7 @@ namespace CalriFen.PowerSystem
         public ICollection<Element> GetAllPanelByView(ElementId viewId)
         {
             FilteredElementCollector collector = new FilteredElementCollector(doc, viewId);
-            ICollection<Element> allPanel = collector.OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_ElectricalEquipment).ToElements();
-            return allPanel;
+            return collector.OfClass(typeof(FamilyInstance)).OfCategory(BuiltInCategory.OST_ElectricalEquipment).ToElements();
         }
         /// <summary>
         /// 获取项目中的所有的平面视图
@@ -769,8 +766,7 @@ namespace CalriFen.PowerSystem
         private ICollection<Element> GetViewPlan(Document doc)
         {
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            ICollection<Element> viewPlan = collector.OfClass(typeof(ViewPlan)).ToElements();
-            return viewPlan;
+            return collector.OfClass(typeof(ViewPlan)).ToElements();
         }
         /// <summary>
         /// 获取项目中配电系统
@@ -778,8 +774,7 @@ namespace CalriFen.PowerSystem
         public ICollection<Element> GetAllDistributionSysTypeList()
         {
             FilteredElementCollector collector = new FilteredElementCollector(doc);
-            ICollection<Element> PanelDistributionSys = collector.OfClass(typeof(DistributionSysType)).ToElements();
-            return PanelDistributionSys;
+            return collector.OfClass(typeof(DistributionSysType)).ToElements();
         }
         /// <summary>
         /// 剔除重复的选中的配电箱

@@ -669,8 +669,7 @@ namespace CalriFen.WirePlace
             }
 
             IntersectionResult iresult = ira[0];
-            XYZ xyz = iresult.XYZPoint;
-            return xyz;
+            return iresult.XYZPoint;
         }
     }
 

@@ -295,9 +295,7 @@ namespace CalriFen.WirePlace
         public ICollection<Element> GetViewPlan(Document doc)
         {
             FilteredElementCollector fec = new FilteredElementCollector(doc);
-            ICollection<Element> viewPlans = fec.OfClass(typeof(ViewPlan)).ToElements();
-
-            return viewPlans;
+            return fec.OfClass(typeof(ViewPlan)).ToElements();
         }
 
         //根据平面视图获取导线
@@ -314,9 +312,7 @@ namespace CalriFen.WirePlace
         public ICollection<Element> GetWireByProject(Document doc)
         {
             FilteredElementCollector fec = new FilteredElementCollector(doc);
-            ICollection<Element> wireIds = fec.OfClass(typeof(Wire)).OfCategory(BuiltInCategory.OST_Wire).ToElements();
-
-            return wireIds;
+            return fec.OfClass(typeof(Wire)).OfCategory(BuiltInCategory.OST_Wire).ToElements();
         }
 
         //获取线管两端连接点

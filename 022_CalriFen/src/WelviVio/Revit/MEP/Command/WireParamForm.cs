@@ -148,8 +148,7 @@ namespace WelviVio.Revit.MEP.Command
         {
             FilteredElementCollector fec = new FilteredElementCollector(doc);
             // Collects the wire types defined in the project, not placed wires.
-            IList<Element> wireTypeSet = fec.OfClass(typeof(WireType)).ToElements();
-            return wireTypeSet;
+            return fec.OfClass(typeof(WireType)).ToElements();
         }
         //------------加载上次配置信息到UI上------------------------
         private void LoadDlgData()
