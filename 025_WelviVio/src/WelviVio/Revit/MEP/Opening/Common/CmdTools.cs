@@ -1373,8 +1373,7 @@ namespace WelviVio.Revit.MEP.Opening.Common
             }
             // ElementAt(0) and (1) follow connector iteration order, so the line's direction
             // depends on that order.
-            Curve c = Line.get_Bound(pts.ElementAt(0), pts.ElementAt(1));
-            return c;
+            return Line.get_Bound(pts.ElementAt(0), pts.ElementAt(1));
         }
         public static Line FindPipeLine(Pipe pipe)
         {
@@ -2259,8 +2258,7 @@ namespace WelviVio.Revit.MEP.Opening.Common
         public static XYZ FindWallVector(Wall wall)
         {
             LocationCurve lc = wall.Location as LocationCurve;
-            XYZ vectorWall = lc.Curve.get_EndPoint(1) - lc.Curve.get_EndPoint(0);
-            return vectorWall;
+            return lc.Curve.get_EndPoint(1) - lc.Curve.get_EndPoint(0);
         }
 
         /// <summary>
@@ -2651,8 +2649,7 @@ namespace WelviVio.Revit.MEP.Opening.Common
             }
             // The line stays bounded, unlike the duct version, so only a tray that actually
             // crosses the face gets an intersection.
-            Curve c = Line.get_Bound(pts.ElementAt(0), pts.ElementAt(1));
-            return c;
+            return Line.get_Bound(pts.ElementAt(0), pts.ElementAt(1));
         }
         public static Line FindCableTrayLine(CableTray cableTray)
         {
