@@ -230,10 +230,7 @@ namespace WelviVio.HVAC
             tagOrt = TagOrientation.Horizontal;
 
             // False adds the tag with no leader.
-            IndependentTag tag = doc.Create.NewTag(dbview, duct, false, tagMode, tagOrt, pnt);
-
-
-            return tag;
+            return doc.Create.NewTag(dbview, duct, false, tagMode, tagOrt, pnt);
         }
 
         private void listView1_SelectedIndexChanged(object sender, EventArgs e)
