@@ -19,9 +19,7 @@ namespace WelviVio.HVAC
         {
             FilteredElementCollector col = new FilteredElementCollector(doc);
             ElementOwnerViewFilter viFilter = new ElementOwnerViewFilter(doc.ActiveView.Id);
-            ICollection<ElementId> collectId2 = col.OfCategory(builtInCategory).OfClass(typeof(FamilyInstance)).ToElementIds();
-
-            return collectId2;
+            return col.OfCategory(builtInCategory).OfClass(typeof(FamilyInstance)).ToElementIds();
         }
 
         /// <summary>
