@@ -53,8 +53,7 @@ namespace WelviVio.HVAC
                 {
                     XmlInfo.hyLoadXml();
                 }
-                XmlNode xmlSelNode = XmlInfo.hyXmlDoc.SelectSingleNode("SelSets/SelSet[@Text='" + strCurrentSel + "']");
-                return xmlSelNode;
+                return XmlInfo.hyXmlDoc.SelectSingleNode("SelSets/SelSet[@Text='" + strCurrentSel + "']");
             }
 
             return null;

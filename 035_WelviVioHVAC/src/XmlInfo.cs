@@ -805,8 +805,7 @@ namespace WelviVio.HVAC
             string selStr = GetSelSet(sPath, sTitle);
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(selStr);
-            XmlNode node = doc.SelectSingleNode("Elements/Select[@Name='" + selName + "']");
-            return node;
+            return doc.SelectSingleNode("Elements/Select[@Name='" + selName + "']");
         }
 
         public static XmlNodeList GetCheckSelectSet(string sPath, string sTitle)
