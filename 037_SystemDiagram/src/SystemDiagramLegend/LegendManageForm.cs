@@ -490,8 +490,7 @@ namespace SystemDiagram.SystemDiagramLegend
             }
             string nodeText = treeViewLegend.SelectedNode.Text;
             // Legends are matched by name, so the first group with that name wins.
-            int index = m_LegendGroupList.FindIndex(s => s.TheName.CompareTo(nodeText) == 0);
-            return index;
+            return m_LegendGroupList.FindIndex(s => s.TheName.CompareTo(nodeText) == 0);
         }
 
         private TreeNode FindTreeViewLegendNodeByName(string legendName)

@@ -259,8 +259,7 @@ namespace SystemDiagram.SystemDiagramLegend
 				}
 			}
 			
-			Legend legend = new Legend(pos, textList, curveList, regionList);
-			return legend;			
+			return new Legend(pos, textList, curveList, regionList);
 		}
 		
 		private static EdgeInfo ReadEdgeSubNode(XmlNode node){
@@ -268,16 +267,14 @@ namespace SystemDiagram.SystemDiagramLegend
 			XYZ endPoint = ReadPointSubNode(node,"EndPoint");
 			// The "Bugle" tag spelling must match what ExporterCurve and ExporterFillRegion write.
 			double bugle = ReadDoubleSubNode(node, "Bugle");
-			EdgeInfo edge = new EdgeInfo(startPoint, endPoint, bugle);
-			return edge;
+			return new EdgeInfo(startPoint, endPoint, bugle);
 		}
 		
 		private static CurveInfo ReadCurveSubNode(XmlNode node){
 			EdgeInfo edge = ReadEdgeSubNode(node);
 			// Colour and width are not stored in the file. Every curve read back is black with
 			// width 1.0.
-			CurveInfo curve = new CurveInfo(edge,PenColor.PC_Black,1.0f);
-			return curve;
+			return new CurveInfo(edge,PenColor.PC_Black,1.0f);
 		}
 		
 		private static FillRegion ReadFillRegionSubNode(XmlNode node){
@@ -292,8 +289,7 @@ namespace SystemDiagram.SystemDiagramLegend
 				}
 			}
 			
-			FillRegion region = new FillRegion(edgeLoop,PenColor.PC_Black);
-			return region;
+			return new FillRegion(edgeLoop,PenColor.PC_Black);
 		}
 		
 		/// <param name="node">XmlNode to be dealed with.</param>
@@ -343,8 +339,7 @@ namespace SystemDiagram.SystemDiagramLegend
 			try{
 				// An empty or non-numeric value makes Convert throw, and the catch turns that into
 				// 0.
-				int ret = Convert.ToInt32(content);
-				return ret;
+				return Convert.ToInt32(content);
 			}
 			catch (System.Exception){
 				return 0;
@@ -357,8 +352,7 @@ namespace SystemDiagram.SystemDiagramLegend
 				// Parsing uses the current culture, as does the ToString in NewElement. A file
 				// written under a culture with a comma decimal separator won't parse back
 				// correctly under one that uses a point. On failure the value is 0.0.
-				double ret = Convert.ToDouble(content);
-				return ret;
+				return Convert.ToDouble(content);
 			}
 			catch (System.Exception){
 				return 0.0;

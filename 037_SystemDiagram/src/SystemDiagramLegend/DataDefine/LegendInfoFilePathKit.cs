@@ -22,9 +22,7 @@ namespace SystemDiagram.SystemDiagramLegend.DataDefine
         {
             // Built by plain concatenation onto the application root, so the root is expected
             // without a trailing separator; the file itself is not checked for existence here.
-            string fullName = AssistFunc.GetAppRootPath() + "\\Data\\exportSystemDiagramLegendInfo.xml";
-
-            return fullName;
+            return AssistFunc.GetAppRootPath() + "\\Data\\exportSystemDiagramLegendInfo.xml";
         }
 
         /// <summary>
@@ -35,9 +33,7 @@ namespace SystemDiagram.SystemDiagramLegend.DataDefine
         {
             // Same root and Data folder as the legend info file; only the file name differs, so
             // both move together if the root changes.
-            string fullName = AssistFunc.GetAppRootPath() + "\\Data\\mappingWithFamily2ndLegend.xml";
-
-            return fullName;
+            return AssistFunc.GetAppRootPath() + "\\Data\\mappingWithFamily2ndLegend.xml";
         }
     }
 }
