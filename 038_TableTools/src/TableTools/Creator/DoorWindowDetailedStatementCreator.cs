@@ -46,8 +46,7 @@ namespace TableTools.Creator
                 seqNo++;
             }
 
-            TableBody tableBody = new TableBody(bodyRows);
-            return tableBody;
+            return new TableBody(bodyRows);
         }
 
         class DoorWindowTypeInfosByLevel
@@ -75,8 +74,7 @@ namespace TableTools.Creator
             {
                 // Matching is by level name only, so two levels sharing a name but differing in
                 // elevation are counted as one entry.
-                int index = infosListByLevel.FindIndex((s) => { return s.levelName.CompareTo(levelName) == 0; });
-                return index;
+                return infosListByLevel.FindIndex((s) => { return s.levelName.CompareTo(levelName) == 0; });
             }
 
             public void AddInfos(string levelName, double levelElevation)

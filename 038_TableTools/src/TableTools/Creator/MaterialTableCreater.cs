@@ -137,8 +137,7 @@ namespace TableTools.Creator
                 cells.Add(row);
             }
             {
-                TableBody tableBody = new TableBody(cells);
-                return tableBody;
+                return new TableBody(cells);
             }
         }
         /// <summary>
@@ -167,8 +166,7 @@ namespace TableTools.Creator
             // Creating the type adds it to the active document; the cell keeps only its name.
             AnnotationSymbolType sym = typeSymbol.Create(m_Revit.Application.ActiveUIDocument.Document) as AnnotationSymbolType;
 
-            TableBodyCell symbolData = new TableBodyCell(TableBodyCell._tagDataType._DT_SYMBOL, sym.Name);
-            return symbolData;
+            return new TableBodyCell(TableBodyCell._tagDataType._DT_SYMBOL, sym.Name);
         }
         /// <summary>
         /// 构建系统族图例对象
@@ -196,8 +194,7 @@ namespace TableTools.Creator
             if (typeSymbol == null) return null;
             AnnotationSymbolType sym = typeSymbol.Create(m_Revit.Application.ActiveUIDocument.Document) as AnnotationSymbolType;
 
-            TableBodyCell symbolData = new TableBodyCell(TableBodyCell._tagDataType._DT_SYMBOL, sym.Name);
-            return symbolData;
+            return new TableBodyCell(TableBodyCell._tagDataType._DT_SYMBOL, sym.Name);
         }
         /// <summary>
         /// 获取统计类别的细节

@@ -46,8 +46,7 @@ namespace TableTools.Creator
                 throw (new Exception("当前字体文字高度属性为空!"));
             }
             double textSize = param.AsDouble();
-            double RowHeight = textSize * 2;
-            return RowHeight;
+            return textSize * 2;
         }
         #endregion
         /************************************************************************/

@@ -92,8 +92,7 @@ namespace TableTools.Kits
         {
 
             System.Drawing.Color color = PenColorToColor(penColor);
-            Pen returnPen = new Pen(color, lineWidth);//(color, width)
-            return returnPen;
+            return new Pen(color, lineWidth);//(color, width)
         }
 
         /// <summary>

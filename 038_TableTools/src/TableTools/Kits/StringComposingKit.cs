@@ -146,8 +146,7 @@ namespace TableTools.Kits
                 }
             }
 
-            double usageAreaRate = maxRowWidth / (curMText.Count * fontHeight);       //填充率 = 矩形宽度 / 总的宽度( 按照文字格数进行宽度评算 )
-            return usageAreaRate;
+            return maxRowWidth / (curMText.Count * fontHeight);       //填充率 = 矩形宽度 / 总的宽度( 按照文字格数进行宽度评算 )
         }
         /// <summary>
         /// If usage exceeds the target, the height comes from the widest row: width 40, eight
@@ -172,9 +171,7 @@ namespace TableTools.Kits
                 }
             
                 double fontWidth = this.m_RectangleWidth / maxSize;
-                double fontHeight = fontWidth / fontRate;
-
-                return fontHeight;
+                return fontWidth / fontRate;
             }
             else
             {
