@@ -366,8 +366,7 @@ namespace WelviVio.Tests
 
         private static Room AddRoom(Document doc, string name, string number)
         {
-            Room room = (Room)doc.AddElement(new Room { Name = name, Number = number, Area = 20, Location = new LocationPoint(new XYZ(1, 1, 0), 0), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Rooms) });
-            return room;
+            return (Room)doc.AddElement(new Room { Name = name, Number = number, Area = 20, Location = new LocationPoint(new XYZ(1, 1, 0), 0), Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Rooms) });
         }
 
         [Fact]
