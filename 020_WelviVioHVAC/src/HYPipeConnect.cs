@@ -134,12 +134,12 @@ namespace WelviVio.HVAC
             }
 
         }
-        public void NewDuctAccessory(List<HYPiping<Pipe>> lldu, XYZ intersectionPoint, ICollection<ElementId> fi,Document doc)
+        public void NewDuctAccessory(List<HYPiping<Pipe>> pipings, XYZ intersectionPoint, ICollection<ElementId> fi,Document doc)
         {
-            if (lldu.Count<2)
+            if (pipings.Count<2)
             { throw new ArgumentNullException("Duct is null"); }
-                HYPiping<Pipe> Pipe1 = lldu[0];
-                HYPiping<Pipe> pipe2 = lldu[1];
+                HYPiping<Pipe> Pipe1 = pipings[0];
+                HYPiping<Pipe> pipe2 = pipings[1];
             ConnectHelper cHelper=new ConnectHelper();
             Connector pipeConnector1 = Pipe1.GetCloseConnector(intersectionPoint);
             Connector pipeConnector2 = pipe2.GetCloseConnector(intersectionPoint);
@@ -149,12 +149,12 @@ namespace WelviVio.HVAC
             IList<Connector> freeConnectors = new List<Connector>();
             if (fi.Count > 0)
             {
-                FamilyInstance sdfl;
+                FamilyInstance accessory;
                 int count = 0;
                 foreach (ElementId eid in fi)
                 {
-                    sdfl = doc.GetElementById(eid) as FamilyInstance;
-                    csi = sdfl.MEPModel.ConnectorManager.Connectors.ForwardIterator();
+                    accessory = doc.GetElementById(eid) as FamilyInstance;
+                    csi = accessory.MEPModel.ConnectorManager.Connectors.ForwardIterator();
                     count = 0;
                     while (csi.MoveNext())
                     {
@@ -179,8 +179,8 @@ namespace WelviVio.HVAC
             }
             // Each pipe end is joined to the free accessory connector closest to it; if no
             // accessory supplied a free connector the list is empty and the lookup below fails.
-            Connector afdfs = getthenearstConnector(pipeConnector1, freeConnectors);
-            Connector sas = getthenearstConnector(pipeConnector2, freeConnectors);
+            Connector nearestConnector1 = getthenearstConnector(pipeConnector1, freeConnectors);
+            Connector nearestConnector2 = getthenearstConnector(pipeConnector2, freeConnectors);
 
             XYZ directionvector = null;
             // The direction runs from the second pipe's near connector to the first's; if both
@@ -190,9 +190,9 @@ namespace WelviVio.HVAC
             
             // The model is regenerated after each connection so that the second connection sees
             // the state left by the first.
-            pipeConnector1.ConnectTo(afdfs);
+            pipeConnector1.ConnectTo(nearestConnector1);
             doc.Regenerate();
-            pipeConnector2.ConnectTo(sas);
+            pipeConnector2.ConnectTo(nearestConnector2);
             doc.Regenerate();
 
             // Nudging the accessories and the second pipe by a tiny distance and straight back
@@ -407,8 +407,8 @@ namespace WelviVio.HVAC
             }
             Document doc = pipes[index].Document;
 
-            IList<XYZ> dcdfs = HYRevitTools.GetElementEndPoint(pipes[index]);
-            HYLine firstPipelLine = new HYLine(dcdfs[0], dcdfs[1]);
+            IList<XYZ> firstPipePoints = HYRevitTools.GetElementEndPoint(pipes[index]);
+            HYLine firstPipelLine = new HYLine(firstPipePoints[0], firstPipePoints[1]);
 
             int connectIndex = 0;
             if (index == 0)
@@ -416,10 +416,10 @@ namespace WelviVio.HVAC
                 connectIndex = 1;
             }
 
-            IList<XYZ> firstPipePoints = HYRevitTools.GetElementEndPoint(pipes[connectIndex]);
+            IList<XYZ> secondPipePoints = HYRevitTools.GetElementEndPoint(pipes[connectIndex]);
 
             // The other pipe raised or lowered to meet this one where they cross in plan.
-            Line secondPipeLine = HYRevitTools.getIntersectLine(firstPipelLine.Line, doc.CreatHYLine(firstPipePoints[0], firstPipePoints[1], true));
+            Line secondPipeLine = HYRevitTools.getIntersectLine(firstPipelLine.Line, doc.CreatHYLine(secondPipePoints[0], secondPipePoints[1], true));
             XYZ tempPoint = firstPipelLine.IntersectionPoint(secondPipeLine, true);
             IList<XYZ> topPoints = HYRevitTools.OrderPipePoint(pipes[index], tempPoint);
             IList<XYZ> topPoints2 = HYRevitTools.OrderPipePoint(pipes[connectIndex], tempPoint);
