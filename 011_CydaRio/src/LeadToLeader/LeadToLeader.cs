@@ -92,7 +92,7 @@ namespace CydaRio.LeadToLeader
                 using (Transaction tr1 = new Transaction(document))
                 {
                     tr.Start("revit");
-                    double xxx = 0;
+                    double deltaX = 0;
                     try
                     {
                         firstPoint = uidoc.Selection.PickPoint("请选择一个点");
@@ -175,10 +175,10 @@ namespace CydaRio.LeadToLeader
                     {
                         tr1.Start("thridpoint");
                         threePoint = uidoc.Selection.PickPoint("请选择第三个点");
-                        // A negative xxx means the third point lies to the right of the second.
+                        // A negative deltaX means the third point lies to the right of the second.
                         // Text placement below branches on this.
-                        xxx = secondPoint.X - threePoint.X;
-                        if (xxx < 0)
+                        deltaX = secondPoint.X - threePoint.X;
+                        if (deltaX < 0)
                         {
                             // The elbow sits 0.8 × scale / 100 above the second point, e.g. 0.8 ft
                             // at scale 100.
@@ -264,35 +264,35 @@ namespace CydaRio.LeadToLeader
                         bytes2 = Encoding.Default.GetBytes(leadToLeaderForm.LineDownmaxLent);
                     }
 
-                    double xun = 0;
-                    double xxxx = 0;
+                    double upperByteCount = 0;
+                    double lowerByteCount = 0;
                     if (bytes != null && bytes.Length > 0)
                     {
-                        xun = bytes.Length;
+                        upperByteCount = bytes.Length;
                     }
                     if (bytes2 != null && bytes2.Length > 0)
                     {
-                        xxxx = bytes2.Length;
+                        lowerByteCount = bytes2.Length;
                     }
                     // The gap above the shoulder grows by 0.3 × scale / 100 per upper row, e.g.
                     // 0.6 for two rows at scale 100.
                     double fade =0.3*view.Scale/100* leadToLeaderForm.lineUpRows;
                     if (alignPoint != null)
                     {
-                        if (xxx < 0)
+                        if (deltaX < 0)
                         {
                             if (leadToLeaderForm.alignStyle == "末端对齐")
                             {
                                 // Text width is estimated as bytes × fontSize / 1.7, e.g. 10 bytes
                                 // at 0.017 gives 0.1. The upper note is lifted by rows × spacing
                                 // plus the gap. The lower note sits at the shoulder's Y.
-                                tp = new XYZ(alignPoint.X - xun * fontSizeAs / 1.7 - (fontSizeAs / 6) * view.Scale / 100, secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
-                                tp2 = new XYZ(alignPoint.X - xxxx * fontSizeAs / 1.7 - (fontSizeAs / 6) * view.Scale / 100, secondPoint.Y, alignPoint.Z);
+                                tp = new XYZ(alignPoint.X - upperByteCount * fontSizeAs / 1.7 - (fontSizeAs / 6) * view.Scale / 100, secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
+                                tp2 = new XYZ(alignPoint.X - lowerByteCount * fontSizeAs / 1.7 - (fontSizeAs / 6) * view.Scale / 100, secondPoint.Y, alignPoint.Z);
                             }
                             else if (leadToLeaderForm.alignStyle == "居中对齐")
                             {
-                                tp = new XYZ(alignPoint.X - (xun * fontSizeAs / 1.7) / 2, secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
-                                tp2 = new XYZ(alignPoint.X - (xxxx * fontSizeAs / 1.7) / 2, secondPoint.Y, alignPoint.Z);
+                                tp = new XYZ(alignPoint.X - (upperByteCount * fontSizeAs / 1.7) / 2, secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
+                                tp2 = new XYZ(alignPoint.X - (lowerByteCount * fontSizeAs / 1.7) / 2, secondPoint.Y, alignPoint.Z);
                             }
                             else if (leadToLeaderForm.alignStyle == "始端对齐")
                             {
@@ -309,13 +309,13 @@ namespace CydaRio.LeadToLeader
                             }
                             else if (leadToLeaderForm.alignStyle == "居中对齐")
                             {
-                                tp = new XYZ((alignPoint.X - (xun * fontSizeAs / 1.7) / 2), secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
-                                tp2 = new XYZ((alignPoint.X - (xxxx * fontSizeAs / 1.7) / 2), secondPoint.Y, alignPoint.Z);
+                                tp = new XYZ((alignPoint.X - (upperByteCount * fontSizeAs / 1.7) / 2), secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
+                                tp2 = new XYZ((alignPoint.X - (lowerByteCount * fontSizeAs / 1.7) / 2), secondPoint.Y, alignPoint.Z);
                             }
                             else if (leadToLeaderForm.alignStyle == "始端对齐")
                             {
-                                tp = new XYZ((alignPoint.X - xun * fontSizeAs / 1.7), secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
-                                tp2 = new XYZ((alignPoint.X - xxxx * fontSizeAs / 1.7), secondPoint.Y, alignPoint.Z);
+                                tp = new XYZ((alignPoint.X - upperByteCount * fontSizeAs / 1.7), secondPoint.Y + heigh * leadToLeaderForm.lineUpRows + fade, alignPoint.Z);
+                                tp2 = new XYZ((alignPoint.X - lowerByteCount * fontSizeAs / 1.7), secondPoint.Y, alignPoint.Z);
                             }
                         }
                     }
