@@ -324,8 +324,8 @@ namespace CydaRio.DimensionModule
             trans2.Start("revits");
             try
             {
-                LeaderArray larrr = proportionText.Leaders;
-                larrr[0].Elbow = endPoint;
+                LeaderArray leaders = proportionText.Leaders;
+                leaders[0].Elbow = endPoint;
                 trans2.Commit();
             }
             catch (System.Exception ex)
