@@ -191,38 +191,38 @@ namespace CydaRio.DimensionModule
 
 
                 // 粗线
-                XYZ cxy11 = new XYZ(point.X, point.Y - ((maxHeight / 1.7) * 2) - (0.2 * view.Scale / 100), point.Z);
-                XYZ cxy22 = new XYZ(point.X + ss, point.Y - ((maxHeight / 1.7) * 2) - (0.2 * view.Scale / 100), point.Z);
-                XYZ cxy111 = new XYZ(point.X, point.Y - ((maxHeight / 1.7) * 2) - (0.4 * view.Scale / 100), point.Z);
-                XYZ cxy222 = new XYZ(point.X + ss, point.Y - ((maxHeight / 1.7) * 2) - (0.4 * view.Scale / 100), point.Z);
+                XYZ wideLineStart = new XYZ(point.X, point.Y - ((maxHeight / 1.7) * 2) - (0.2 * view.Scale / 100), point.Z);
+                XYZ wideLineEnd = new XYZ(point.X + ss, point.Y - ((maxHeight / 1.7) * 2) - (0.2 * view.Scale / 100), point.Z);
+                XYZ thinLineStart = new XYZ(point.X, point.Y - ((maxHeight / 1.7) * 2) - (0.4 * view.Scale / 100), point.Z);
+                XYZ thinLineEnd = new XYZ(point.X + ss, point.Y - ((maxHeight / 1.7) * 2) - (0.4 * view.Scale / 100), point.Z);
 
-                Autodesk.Revit.DB.Line c = appCreator.NewLine(cxy11, cxy22, true);
+                Autodesk.Revit.DB.Line c = appCreator.NewLine(wideLineStart, wideLineEnd, true);
                 DetailCurve d1 = m_doc.Create.NewDetailCurve(view, c);
                 elementSet.Insert(d1);
                 // Styles are matched by GraphicsStyleCategory.GetHashCode against the fixed ids
                 // above. The last match wins, and with no match the default style stays.
                 for (int i = 0; i < RevitVersionFuncs.LineStyles(m_doc, d1).Size; i++)
                 {
-                    GraphicsStyle ceshi = RevitVersionFuncs.LineStyles(m_doc, d1)[i] as GraphicsStyle;
-                    if (ceshi.GraphicsStyleCategory.GetHashCode() == WideLineCategoryId)
+                    GraphicsStyle lineStyle = RevitVersionFuncs.LineStyles(m_doc, d1)[i] as GraphicsStyle;
+                    if (lineStyle.GraphicsStyleCategory.GetHashCode() == WideLineCategoryId)
                     {
-                        d1.LineStyle = ceshi;
+                        d1.LineStyle = lineStyle;
                     }
                 }
 
                 // The second, thin underline is drawn only in this mode.
                 if (_dlg.traditionOrNational)
                 {
-                    Autodesk.Revit.DB.Line c1 = appCreator.NewLine(cxy111, cxy222, true);
+                    Autodesk.Revit.DB.Line c1 = appCreator.NewLine(thinLineStart, thinLineEnd, true);
                     DetailCurve d2 = m_doc.Create.NewDetailCurve(view, c1);
                     elementSet.Insert(d2);
 
                     for (int i = 0; i < RevitVersionFuncs.LineStyles(m_doc, d2).Size; i++)
                     {
-                        GraphicsStyle ceshi = RevitVersionFuncs.LineStyles(m_doc, d2)[i] as GraphicsStyle;
-                        if (ceshi.GraphicsStyleCategory.GetHashCode() == ThinLineCategoryId)
+                        GraphicsStyle lineStyle = RevitVersionFuncs.LineStyles(m_doc, d2)[i] as GraphicsStyle;
+                        if (lineStyle.GraphicsStyleCategory.GetHashCode() == ThinLineCategoryId)
                         {
-                            d2.LineStyle = ceshi;
+                            d2.LineStyle = lineStyle;
                         }
                     }
                 }
