@@ -58,7 +58,7 @@ namespace WelviVio.HVAC
         private void GetPipeElevation(Document doc, WelviVio.Revit.ElementNode item, double dSlope)
         {
             Autodesk.Revit.DB.Plumbing.Pipe pipe = item.Element as Autodesk.Revit.DB.Plumbing.Pipe;
-            XYZ xxzz = item.ConnectorIn.Origin;
+            XYZ inletOrigin = item.ConnectorIn.Origin;
             if (pipe != null)
             {
                 LocationCurve lc = pipe.Location as LocationCurve;
@@ -75,7 +75,7 @@ namespace WelviVio.HVAC
                     // Exact X/Y equality decides which end the trace entered by, so a connector
                     // offset by rounding falls through to the else branch and treats end 1 as the
                     // inlet.
-                    if (xxzz.X == ptOut.X && xxzz.Y == ptOut.Y)
+                    if (inletOrigin.X == ptOut.X && inletOrigin.Y == ptOut.Y)
                     {
                         ptIn = line.get_EndPoint(0);
                         ptOut = line.get_EndPoint(1);
@@ -105,7 +105,7 @@ namespace WelviVio.HVAC
                     // the outlet end.
                     if(startElevation == "")
                     {
-                        if (xxzz.X == ptOut.X && xxzz.Y == ptOut.Y)
+                        if (inletOrigin.X == ptOut.X && inletOrigin.Y == ptOut.Y)
                         {
                             ptIn = line.get_EndPoint(0);
                             ptOut = line.get_EndPoint(1);
@@ -140,7 +140,7 @@ namespace WelviVio.HVAC
                         double dstartElevation = Double.Parse(startElevation);
                         newZ = dstartElevation/304.8 + dElevation / 304.8;
 
-                        if (xxzz.X == ptOut.X && xxzz.Y == ptOut.Y)
+                        if (inletOrigin.X == ptOut.X && inletOrigin.Y == ptOut.Y)
                         {
                             ptIn = line.get_EndPoint(0);
                             ptOut = line.get_EndPoint(1);
