@@ -812,12 +812,12 @@ namespace CydaRio.AxisModule
             return new XYZ(x1, y1, z1);
         }
 
-        private XYZ RotateTo(XYZ List , double angle , XYZ axis)
+        private XYZ RotateTo(XYZ vector , double angle , XYZ axis)
         {
             // Origin is zero, so the result holds for direction vectors as well as positions
             // relative to the origin.
             Transform tf = Transform.get_Rotation(new XYZ(0,0,0) , axis , angle);
-            return TransformPoint(List , tf);
+            return TransformPoint(vector , tf);
         }
         #endregion
 

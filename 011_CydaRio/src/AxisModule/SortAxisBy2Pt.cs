@@ -1088,12 +1088,12 @@ namespace CydaRio.AxisModule
         }
 
         //绕矢量轴旋转给定弧度
-        private XYZ RotateTo(XYZ List, double angle, XYZ axis)
+        private XYZ RotateTo(XYZ vector, double angle, XYZ axis)
         {
             // The rotation axis passes through the origin, so the argument must be a direction
             // relative to the centre, not a point.
             Transform localToGlobal = Transform.get_Rotation(new XYZ(), axis, angle);
-            return TransformPoint(List, localToGlobal);
+            return TransformPoint(vector, localToGlobal);
         }
 
         /// <summary>

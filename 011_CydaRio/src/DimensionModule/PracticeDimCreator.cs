@@ -426,12 +426,12 @@ namespace CydaRio.DimensionModule
             }
         }
 
-        private XYZ RotateTo(XYZ List, double angle, XYZ axis)
+        private XYZ RotateTo(XYZ vector, double angle, XYZ axis)
         {
             // The rotation centre is the origin, so this turns a direction vector without shifting
             // it.
             Transform rotate = Transform.get_Rotation(new XYZ(0, 0, 0), axis, angle);
-            return TransformPoint(List, rotate);
+            return TransformPoint(vector, rotate);
         }
         /// <summary>
         /// This applies the basis columns and adds the origin, so a translation in the transform

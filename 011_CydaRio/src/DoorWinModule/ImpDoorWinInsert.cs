@@ -1240,13 +1240,13 @@ namespace CydaRio.DoorWinModule
             return plane;
         }
         //旋转
-        private XYZ RotateTo(XYZ List, double angle, XYZ axis)
+        private XYZ RotateTo(XYZ vector, double angle, XYZ axis)
         {
             // The rotation is about an axis through the origin, so this turns a direction. A
             // positive angle is counterclockwise about the axis: (1,0,0) turned by π/2 about Z
             // gives (0,1,0).
             Transform transform = Transform.get_Rotation(new XYZ(), axis, angle);
-            return TransformPoint(List, transform);
+            return TransformPoint(vector, transform);
         }
         /// <summary>
         /// This applies the basis columns and then adds the origin, as Transform.OfPoint does. With
