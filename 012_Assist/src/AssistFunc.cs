@@ -748,12 +748,12 @@ namespace Assist
         /// This rotates a vector about an axis through (0,0,0). The angle is in radians, positive
         /// counter-clockwise when looking down the axis.
         /// </summary>
-        public static XYZ RotateTo(XYZ List, double angle, XYZ axis)
+        public static XYZ RotateTo(XYZ vector, double angle, XYZ axis)
         { //计算旋转矩阵
 
             Transform rotation = Transform.get_Rotation(new XYZ(0, 0, 0), axis, angle);
             //点集合矩阵变换
-            return TransformPoint(List, rotation);
+            return TransformPoint(vector, rotation);
         }
 
         /// <summary>
