@@ -230,11 +230,11 @@ namespace CalriFen.PowerSystem
         public void ShowViewName()
         {
             FilteredElementCollector collector = new FilteredElementCollector(uiDoc.Document);
-            ICollection<Element> codec = collector.OfClass(typeof(ViewPlan)).ToElements();
-            if (codec.Count > 0)
+            ICollection<Element> viewPlans = collector.OfClass(typeof(ViewPlan)).ToElements();
+            if (viewPlans.Count > 0)
             {
                 this.Iszero = true;
-                foreach (Element e in codec)
+                foreach (Element e in viewPlans)
                 {
                     ViewPlan view = e as ViewPlan;
                     if (!view.IsTemplate)
