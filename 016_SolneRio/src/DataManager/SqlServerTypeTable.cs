@@ -337,13 +337,13 @@ namespace SolneRio.DataManager
         public DbCategory MainCategory()
         {
             DbCategory tempCategory = this;
-            bool test = testCategory(tempCategory);
+            bool hasParent = HasParentCategory(tempCategory);
             // The walk climbs until a category's parent is not itself a category, so the result is
             // the top-level category under its subject.
-            while (test)
+            while (hasParent)
             {
                 tempCategory = tempCategory.Database.CategoryTable[tempCategory.mParentId];
-                test = testCategory(tempCategory);
+                hasParent = HasParentCategory(tempCategory);
             }
             return tempCategory;
         }
@@ -352,7 +352,7 @@ namespace SolneRio.DataManager
         /// </summary>
         /// <param name="category"></param>
         /// <returns></returns>
-        static private bool testCategory(DbCategory category)
+        static private bool HasParentCategory(DbCategory category)
         {
             //如果不是顶级分类
             if (category.Database.CategoryTable[category.mParentId] != null)
