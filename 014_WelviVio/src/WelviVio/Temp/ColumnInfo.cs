@@ -29,8 +29,8 @@ namespace WelviVio.Temp
             XmlDocument xml = new XmlDocument();
             xml.LoadXml(Resources.DuctSystemTreeGridViewStyle);
             int iIndex = 0;
-            XmlNode testNode = xml.SelectSingleNode("HYDuctSystemTreeGridViewStyle").SelectSingleNode("Columns");
-            foreach (XmlNode node in testNode.SelectNodes("Column")) 
+            XmlNode columnsNode = xml.SelectSingleNode("HYDuctSystemTreeGridViewStyle").SelectSingleNode("Columns");
+            foreach (XmlNode node in columnsNode.SelectNodes("Column")) 
             {
                 ColumnInfo column = new ColumnInfo();
                 column.Name = node.Attributes["Name"].Value;
