@@ -164,24 +164,23 @@ namespace WelviVio.HCLoad.XmlData
 		#endregion
 		
 		/// <summary>
-		/// temp is replaced by heatload1 itself, so a + b changes a and returns the same object as
-		/// a; the new instance is discarded.
+		/// Sums both operands into a new instance, so a + b leaves a and b unchanged.
 		/// </summary>
 		public static ConsumedHeatingResult operator +(ConsumedHeatingResult heatload1,ConsumedHeatingResult heatload2)
 		{
 			ConsumedHeatingResult temp=new ConsumedHeatingResult(); 
-			temp=heatload1;
+			temp.Increase(heatload1);
 			temp.Increase(heatload2);
 			return temp;
 		}
 
 		/// <summary>
-		/// As with +, a - b subtracts into a and returns a, so a is changed by the expression.
+		/// As with +, a - b is computed in a new instance and leaves a unchanged.
 		/// </summary>
 		public static ConsumedHeatingResult operator -(ConsumedHeatingResult heatload1,ConsumedHeatingResult heatload2)
 		{
 			ConsumedHeatingResult temp=new ConsumedHeatingResult(); 
-			temp=heatload1;
+			temp.Increase(heatload1);
 			temp.Decrease(heatload2);
 			return temp;
 		}
@@ -274,13 +273,12 @@ namespace WelviVio.HCLoad.XmlData
 		}
 		
 		/// <summary>
-		/// The result is ktload1 itself, changed in place, so the left operand is changed by the
-		/// expression.
+		/// The result is a new instance, so neither operand is changed by the expression.
 		/// </summary>
 		public static AirConditioningHeatingResult operator +(AirConditioningHeatingResult ktload1,AirConditioningHeatingResult ktload2)
 		{
 			AirConditioningHeatingResult temp=new AirConditioningHeatingResult();
-			temp=ktload1;
+			temp.Increase(ktload1);
 			temp.Increase(ktload2);
 			return temp;
 		}
@@ -288,7 +286,7 @@ namespace WelviVio.HCLoad.XmlData
 		public static AirConditioningHeatingResult operator -(AirConditioningHeatingResult ktload1,AirConditioningHeatingResult ktload2)
 		{
 			AirConditioningHeatingResult temp=new AirConditioningHeatingResult();
-			temp=ktload1;
+			temp.Increase(ktload1);
 			temp.Decrease(ktload2);
 			return temp;
 		}
@@ -351,26 +349,26 @@ namespace WelviVio.HCLoad.XmlData
 		}
 
 		/// <summary>
-		/// cnload1 is changed and returned; for example with a.HeatingLoad 10 and b.HeatingLoad 4,
-		/// a + b leaves a.HeatingLoad at 14.
+		/// A new instance is returned; for example with a.HeatingLoad 10 and b.HeatingLoad 4,
+		/// a + b has HeatingLoad 14 and a keeps 10.
 		/// </summary>
 		public static HeatingResult operator +(HeatingResult cnload1,HeatingResult cnload2)
 		{
 		
 			HeatingResult temp=new HeatingResult(); 
-			temp=cnload1;
+			temp.Increase(cnload1);
 			temp.Increase(cnload2);
 			return temp;
 		}
 
 		/// <summary>
-		/// cnload1 is changed and returned; with the same values, a - b leaves a.HeatingLoad at 6.
+		/// A new instance is returned; with the same values, a - b has HeatingLoad 6.
 		/// </summary>
 		public static HeatingResult operator -(HeatingResult cnload1,HeatingResult cnload2)
 		{
 		
 			HeatingResult temp=new HeatingResult();
-			temp=cnload1;
+			temp.Increase(cnload1);
 			temp.Decrease(cnload2);
 			return temp;
 		}
