@@ -210,9 +210,8 @@ namespace WelviVio.HCLoad.XmlData
         public static Result operator -(Result data1, Result data2)
         {
             Result result = new Result();
-            // The new Result is dropped and data1 itself is changed and returned, so a - b also
-            // alters a.
-            result = data1;
+            // The difference is built in the new Result's own arrays, so a - b leaves a unchanged.
+            result.Increase(data1);
             result.Decrease(data2);
             return result;
         }
@@ -221,9 +220,8 @@ namespace WelviVio.HCLoad.XmlData
         public static Result operator +(Result data1, Result data2)
         {
             Result result = new Result();
-            // As with subtraction, data1 is changed in place and returned, so a + b alters a and
-            // any later use of a sees the sum.
-            result = data1;
+            // As with subtraction, the sum is built in the new Result, so a + b leaves a unchanged.
+            result.Increase(data1);
             result.Increase(data2);
             return result;
         }
