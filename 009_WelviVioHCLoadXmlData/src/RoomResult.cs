@@ -466,13 +466,11 @@ namespace WelviVio.HCLoad.XmlData
         }
         public double[] CoolingVentilationSensibleLoad
         {
-            // The sensible getter reads the latent array, and the latent getter reads the sensible
-            // array.
-            get { return ResultOfFreshAir == null ? new double[24] : ResultOfFreshAir.CoolingLatentLoad; }
+            get { return ResultOfFreshAir == null ? new double[24] : ResultOfFreshAir.CoolingSensibleLoad; }
         }
         public double[] CoolingVentilationLatentLoad
         {
-            get { return ResultOfFreshAir == null ? new double[24] : ResultOfFreshAir.CoolingSensibleLoad; }
+            get { return ResultOfFreshAir == null ? new double[24] : ResultOfFreshAir.CoolingLatentLoad; }
         }
         public double[] CoolingVentilationHumidityLoad
         {
