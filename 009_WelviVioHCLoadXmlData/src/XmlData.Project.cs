@@ -871,8 +871,22 @@ namespace WelviVio.HCLoad.XmlData
 				// loop, so the enumeration never sees its own collection modified.
 				foreach(DictionaryEntry de in this)
 				{
-					// Only the floor IDs leave the registry here; entries for items held inside
-					// those floors are not touched by this loop.
+					// The floor's rooms, their load items and the items' sub-parts leave the
+					// registry with it, so they can be loaded again under the same IDs.
+					RoomCollect rooms = ((Floor)de.Value).RoomCollect;
+					if(rooms != null)
+						foreach(Room room in rooms.Values)
+						{
+							if(room.RoomLoadCollect != null)
+								foreach(RoomLoad load in room.RoomLoadCollect.Values)
+								{
+									if(load.ChildCollect != null)
+										foreach(object key in load.ChildCollect.Keys)
+											parent.Parent.Parent.Parent.hCurrIDList.Remove(key);
+									parent.Parent.Parent.Parent.hCurrIDList.Remove(load.ID);
+								}
+							parent.Parent.Parent.Parent.hCurrIDList.Remove(room.ID);
+						}
 					parent.Parent.Parent.Parent.hCurrIDList.Remove(de.Key);
 				}
 				this.Clear();
