@@ -392,6 +392,35 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ArcAxis_RunTwiceWithTheSameBubbles_ReusesTheGridTypeItMadeTheFirstTime()
+        {
+            Document doc = Plan();
+            // The plan's grid type as the program holds it: in the grids' category, with its bubble switches.
+            GridType type = doc.Elements.OfType<GridType>().Single();
+            type.Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Grids);
+            type.AddParameter("Plan View Symbols End 1 (Default)", StorageType.Integer, 0, BuiltInParameter.GRID_BUBBLE_END_1);
+            type.AddParameter("Plan View Symbols End 2 (Default)", StorageType.Integer, 0, BuiltInParameter.GRID_BUBBLE_END_2);
+            // What the arc grid dialog's OK hands on: three radial grids 45° apart with the bubble at
+            // their start, two arcs without bubbles.
+            ArcAxisDataFromDlg data = new ArcAxisDataFromDlg { GridType = type.Name, Left = true, ExtendA = 0 };
+            data.AngleData.Add(new AxisListItem(2, 45));
+            data.DistData.Add(new AxisListItem(1, 3000));
+            string message = "";
+
+            InTransaction(doc, () => Assert.True(new ArcAxisCreator(TestHost.Open(doc), data).CreateByNormal(ref message, doc) == Result.Succeeded, message), XYZ.Zero);
+            // Again elsewhere, numbered on from the first.
+            data.XStart = "D";
+            data.YStart = "3";
+            InTransaction(doc, () => Assert.True(new ArcAxisCreator(TestHost.Open(doc), data).CreateByNormal(ref message, doc) == Result.Succeeded, message), new XYZ(100, 0, 0));
+
+            GridType start = doc.Elements.OfType<GridType>().Single(t => t.Name == type.Name + "_Start");
+            GridType none = doc.Elements.OfType<GridType>().Single(t => t.Name == type.Name + "_None");
+            Assert.Equal(3, doc.Elements.OfType<GridType>().Count());
+            Assert.Equal(6, doc.Elements.OfType<Grid>().Count(g => g.GridType.Id == start.Id));
+            Assert.Equal(4, doc.Elements.OfType<Grid>().Count(g => g.GridType.Id == none.Id));
+        }
+
+        [Fact]
         public void CmdWallToAxis_CancelledPick_IsCancelledAndAddsNothing()
         {
             Document doc = Plan();

@@ -118,7 +118,7 @@ namespace CydaRio.AxisModule
             Element e = null;
             foreach (Element ele in elements)
             {
-                if (ele.Name.Equals(typeName) && ele.get_Parameter(BuiltInParameter.SYMBOL_FAMILY_NAME_PARAM).AsString().Equals(typeName))
+                if (ele.Name.Equals(typeName) && ele.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_NAME).AsString().Equals(typeName))
                 {
                     e = ele;
                     break;
