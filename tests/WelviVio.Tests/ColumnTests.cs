@@ -176,6 +176,24 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ColumnInsert_dialog_saved_on_1F_opens_again_on_the_top_level_with_no_top_level_to_choose()
+        {
+            Document doc = Plan();
+            using (DlgColumnInsert saving = new DlgColumnInsert(TestHost.Open(doc)))
+            {
+                saving.Show();
+                ((System.Windows.Forms.Button)saving.Controls.Find("btnOK", true).Single()).PerformClick();
+            }
+            doc.ActiveView = (View)doc.AddElement(new ViewPlan { Name = "2F", GenLevel = (Level)doc.GetElement(new ElementId(2)) });
+
+            using (DlgColumnInsert dialog = new DlgColumnInsert(TestHost.Open(doc)))
+            {
+                // No level lies above 2F; the saved top level 2F is not offered.
+                Assert.Empty(((System.Windows.Forms.ComboBox)dialog.Controls.Find("cmbTopLevel", true).Single()).Items);
+            }
+        }
+
+        [Fact]
         public void ColumnInsert_turning_with_the_grids_takes_the_angle_of_the_slanted_grid_through_the_point()
         {
             Document doc = Plan();

@@ -482,7 +482,7 @@ namespace CydaRio.ColumnModule
             str = sr.ReadLine();
             if (this.cmbTopLevel.FindString(str) >= 0)
                 this.cmbTopLevel.SelectedIndex = this.cmbTopLevel.FindString(str);
-            else
+            else if (this.cmbTopLevel.Items.Count > 0)
                 this.cmbTopLevel.SelectedIndex = 0;
 
             str = sr.ReadLine();
