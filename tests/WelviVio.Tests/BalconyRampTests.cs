@@ -58,6 +58,29 @@ namespace WelviVio.Tests
             Assert.Equal(walls.Select(w => w.Id).Concat(new[] { floor.Id }).OrderBy(id => id.IntegerValue), group.GetMemberIds().OrderBy(id => id.IntegerValue));
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(1)]
+        public void CreateBalcony_WithTheRailsRaisedFromTheLevel_LaysTheFloorFlatAtTheRailsBase(int balconyType)
+        {
+            // The program's window: given the focus by the command, the user chooses the balcony type
+            // (凸阳台, 凹阳台) and types a rail base of 300 mm into the balcony window.
+            System.Windows.Forms.Form program = new System.Windows.Forms.Form();
+            program.GotFocus += delegate
+            {
+                System.Windows.Forms.Control table = System.Windows.Forms.Application.OpenForms.OfType<CydaRioKernel.CreateBalconyForm>().Single().Controls[0];
+                table.Controls.OfType<System.Windows.Forms.ComboBox>().First().SelectedIndex = balconyType;
+                table.Controls.OfType<System.Windows.Forms.TextBox>().Last().Text = "300";
+            };
+            CydaRio.BalAndStepModule.CreateBalcony._hWndRevit = new HYTools.WindowHandle(program.Handle);
+            Document doc = Plan();
+
+            Run(new CydaRio.BalAndStepModule.CreateBalcony(), doc, new XYZ(0, 0, 0), new XYZ(10, 0, 0), new XYZ(5, 3, 0));
+
+            Floor floor = doc.Elements.OfType<Floor>().Single();
+            Assert.All(floor.Profile.Cast<Curve>().SelectMany(c => new[] { c.get_EndPoint(0), c.get_EndPoint(1) }), p => Assert.Equal(300 / 304.8, p.Z, 6));
+        }
+
         [Fact]
         public void LeadToLeader_DrawsALeaderNoteFromTheFirstPickWithItsElbowAtTheSecondAndItsTextAboveTheThird()
         {

@@ -196,12 +196,12 @@ namespace CydaRio.BalAndStepModule
                                     baconyEles.Insert(balconyWall4);
                                 }
                                 ////创建过道
-                                Line ln5 = creApp.NewLineBound(pt1, pt2);
-                                Line ln6 = creApp.NewLineBound(pt2, pt44);
+                                Line ln5 = creApp.NewLineBound(ptt1, ptt2);
+                                Line ln6 = creApp.NewLineBound(ptt2, pt44);
                                 Line ln7 = creApp.NewLineBound(pt44, pt55);
-                                Line ln8 = creApp.NewLineBound(pt55, pt1);
-                                // Appended in order so the profile runs pt1, pt2, pt44, pt55 and
-                                // back to pt1; NewFloor needs a closed, continuous loop.
+                                Line ln8 = creApp.NewLineBound(pt55, ptt1);
+                                // Appended in order so the profile runs ptt1, ptt2, pt44, pt55 and
+                                // back to ptt1; NewFloor needs a closed, continuous loop.
                                 baconyCa.Append(ln5);
                                 baconyCa.Append(ln6);
                                 baconyCa.Append(ln7);
