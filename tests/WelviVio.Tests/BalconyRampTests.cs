@@ -61,7 +61,7 @@ namespace WelviVio.Tests
         [Theory]
         [InlineData(0)]
         [InlineData(1)]
-        public void CreateBalcony_WithTheRailsRaisedFromTheLevel_LaysTheFloorFlatAtTheRailsBase(int balconyType)
+        public void CreateBalcony_WithTheRailsRaisedFromTheLevel_StandsTheRailsAndLaysTheFloorFlatAtThatBase(int balconyType)
         {
             // The program's window: given the focus by the command, the user chooses the balcony type
             // (凸阳台, 凹阳台) and types a rail base of 300 mm into the balcony window.
@@ -79,6 +79,7 @@ namespace WelviVio.Tests
 
             Floor floor = doc.Elements.OfType<Floor>().Single();
             Assert.All(floor.Profile.Cast<Curve>().SelectMany(c => new[] { c.get_EndPoint(0), c.get_EndPoint(1) }), p => Assert.Equal(300 / 304.8, p.Z, 6));
+            Assert.All(doc.Elements.OfType<Wall>(), w => Assert.Equal(300 / 304.8, w.get_Parameter("Base Offset").AsDouble(), 6));
         }
 
         [Fact]

@@ -192,7 +192,7 @@ namespace CydaRio.BalAndStepModule
                                 }
                                 else
                                 {
-                                    Autodesk.Revit.DB.Wall balconyWall4 = global::Assist.RevitVersionFuncs.NewWall(doc, ln3, wallType, level, createBalconyForm.wallHeight, 0, true, true);
+                                    Autodesk.Revit.DB.Wall balconyWall4 = global::Assist.RevitVersionFuncs.NewWall(doc, ln3, wallType, level, createBalconyForm.wallHeight, createBalconyForm.levelElevation, true, true);
                                     baconyEles.Insert(balconyWall4);
                                 }
                                 ////创建过道
