@@ -10,7 +10,7 @@ using ElementType = DBService.ElementType;
 namespace CydaRio.ImportStructureProject
 {
     /// <summary>
-    /// Clears the current project's structure tables, reads members from a user-chosen XML file,
+    /// Reads members from a user-chosen XML file, clears the current project's structure tables,
     /// and writes beams, columns, walls, floors and removal records to the database.
     /// </summary>
     class TestUploadStructureData
@@ -34,10 +34,10 @@ namespace CydaRio.ImportStructureProject
         }
 
         /// <summary>
-        /// Returns false with errMessage set when clearing or reading fails. Old data is cleared
-        /// before the file dialog opens, so cancelling it still leaves the project's tables empty,
-        /// and errMessage is left unchanged in that case. Errors from looking up the project or
-        /// from the upload itself are not caught here.
+        /// Returns false with errMessage set when reading or clearing fails. The file is read
+        /// before old data is cleared, so cancelling the file dialog or a failed read leaves the
+        /// project's tables as they were; errMessage is left unchanged on cancel. Errors from
+        /// looking up the project or from the upload itself are not caught here.
         /// </summary>
         public bool Upload(ref string errMessage)
         {
@@ -46,6 +46,11 @@ namespace CydaRio.ImportStructureProject
             DbProject curProject = DbProject.GetProjectByCurrentDoc(m_Revit.Application.ActiveUIDocument.Document);
             m_ProjectId = curProject.Id;
 
+            if (!ReadStructureInfo(ref errMessage))
+            {
+                return false;
+            }
+
             try
             {
                 ClearOldStructureInfo(curProject);
@@ -53,11 +58,6 @@ namespace CydaRio.ImportStructureProject
             catch (Exception)
             {
                 errMessage = "清空数据库旧数据出错。";
-                return false;
-            }
-
-            if (!ReadStructureInfo(ref errMessage))
-            {
                 return false;
             }
 
