@@ -62,7 +62,7 @@ namespace CydaRio.Ramp
 
         /// <summary>
         /// Null is ignored, so painting never sees a null list. The caller's list is held, not
-        /// copied, and painting replaces its entries in place.
+        /// copied; painting draws from copies and leaves its entries unchanged.
         /// </summary>
         public List<CurveInfo> Curves
         {
@@ -172,14 +172,15 @@ namespace CydaRio.Ramp
             SendMessage(m_PictureBoxView.Parent.Handle, WM_FICBOX_PAINT, new IntPtr(m_MessageFlag), IntPtr.Zero);
 
             // 因为之前对画布进行了比例变换，所以直线的线宽也会按比例缩放，现在需要先反向变换一下
+            List<CurveInfo> zoomedCurves = new List<CurveInfo>();
             for (int i = 0; i < m_Curves.Count; ++i)
             {
                 CurveInfo ci = m_Curves[i];
                 // Dividing by zoom offsets the matrix scale, so lines keep about the same
-                // on-screen width.
-                m_Curves[i] = new CurveInfo(ci.CurveObj, ci.Color, ci.LineWidth / zoom);
+                // on-screen width. The copies leave m_Curves unchanged.
+                zoomedCurves.Add(new CurveInfo(ci.CurveObj, ci.Color, ci.LineWidth / zoom));
             }
-            DrawingPlotter plotter = new DrawingPlotter(m_PictureBoxView, e.Graphics, m_Curves, m_TextNotes);
+            DrawingPlotter plotter = new DrawingPlotter(m_PictureBoxView, e.Graphics, zoomedCurves, m_TextNotes);
             plotter.Draw();
         }
 

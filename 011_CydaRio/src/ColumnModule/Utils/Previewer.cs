@@ -85,8 +85,8 @@ namespace CydaRio.ColumnModule.Utils
         {
             set
             {
-                // Null is ignored and the old list is kept. The caller's own list is stored, and
-                // Paint writes adjusted entries back into it.
+                // Null is ignored and the old list is kept. The caller's own list is stored;
+                // Paint draws from adjusted copies and leaves its entries unchanged.
                 if (value != null)
                 {
                     m_Curves = value;
@@ -212,14 +212,15 @@ namespace CydaRio.ColumnModule.Utils
               System.IntPtr.Zero);
 
             // 矫正线条宽度
+            List<CurveInfo> zoomedCurves = new List<CurveInfo>();
             for (int i = 0; i < m_Curves.Count; i++)
             {
                 CurveInfo curveInfo = m_Curves[i];
-                m_Curves[i] = new CurveInfo(curveInfo.CurveObj, curveInfo.Color, curveInfo.LineWidth / zoom, curveInfo.Scaled);
+                zoomedCurves.Add(new CurveInfo(curveInfo.CurveObj, curveInfo.Color, curveInfo.LineWidth / zoom, curveInfo.Scaled));
             }
 
             // 执行绘制操作
-            DrawingPlotter dp = new DrawingPlotter(m_PictureBoxView, e.Graphics, m_Curves, m_TextNotes);
+            DrawingPlotter dp = new DrawingPlotter(m_PictureBoxView, e.Graphics, zoomedCurves, m_TextNotes);
             dp.Draw();
             
         }
