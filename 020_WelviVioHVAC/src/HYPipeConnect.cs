@@ -2701,9 +2701,9 @@ namespace WelviVio.HVAC
                     }
                  
                 }
-                // The commit is reached even when flag is false, so the branch pipe from the
-                // success-less path is kept unless the finally block rolls back.
-                subTran.Commit();
+                // Only a placed elbow is committed; otherwise the finally block rolls back.
+                if (flag)
+                    subTran.Commit();
                 return flag;
             }
             catch (Exception ex)

@@ -109,6 +109,22 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void SprinklerElbowAtAnAlreadyJoinedPipeEndLeavesNoBranch()
+        {
+            // What the command runs before its 连接失败 message: the pipe's end has a valve on it.
+            Pipe pipe = AddPipe(0, 0, 10, 10, 0, 10);
+            FamilyInstance valve = AddInstance(BuiltInCategory.OST_PipeAccessory, new XYZ(10, 0, 10), XYZ.BasisX.Negate());
+            FamilyInstance sprinkler = AddSprinkler(12, 0, 8);
+            InTransaction(() =>
+            {
+                pipe.ConnectorManager.Lookup(1).ConnectTo(valve.MEPModel.ConnectorManager.Lookup(0));
+                Assert.False(new HYPipeConnect().PipeConnectHSprinklersElbow(ref pipe, sprinkler));
+            });
+            Assert.Single(Pipes());
+            Assert.False(sprinkler.MEPModel.ConnectorManager.Lookup(0).IsConnected);
+        }
+
+        [Fact]
         public void SprinklerTeeSplitsThePipeAboveTheSprinkler()
         {
             Pipe pipe = AddPipe(0, 0, 10, 10, 0, 10);
