@@ -898,7 +898,7 @@ namespace WelviVio.HVAC
                 }
 
                 // Elbows are placed only when all four connectors exist and are free. Otherwise
-                // the subtransaction still commits, and false is returned.
+                // false is returned and the finally block rolls back the connecting pipe.
                 if (null != fi1 && !fi1.IsConnected && null != fi1Other && !fi1Other.IsConnected &&
                     null != fi2 && !fi2.IsConnected && null != fi2Other && !fi2Other.IsConnected)
                 {
@@ -908,7 +908,8 @@ namespace WelviVio.HVAC
                     createResult = true;
                 }
                 doc.Regenerate();
-                subTran.Commit();
+                if (createResult)
+                    subTran.Commit();
 
                 return createResult;
             }
