@@ -3814,7 +3814,6 @@ namespace WelviVio.HVAC
             foreach (AutoConnectParameter param in listParam)
             {
                 PipeConnectHSprinklersElbow(ref pipe, doc.GetElementById(param.ElementId) as FamilyInstance);
-                PipeConnectHSprinklersElbow(ref pipe, doc.GetElementById(param.ElementId) as FamilyInstance);
             }
         }
 
