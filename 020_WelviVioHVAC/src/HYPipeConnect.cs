@@ -5886,7 +5886,7 @@ namespace WelviVio.HVAC
                     var ductLine = (myDuct.Location as LocationCurve).Curve;
                     HYLine ductHYLine = new HYLine(ductLine.GetHYEndPoint(0), ductLine.GetHYEndPoint(1));
                 }
-                for (int ii = int.Parse(1.ToString()); ii < listElement.Count; ii++)
+                for (int ii = i + 1; ii < listElement.Count; ii++)
                 {
                     if (listElement.ElementAt(ii) is Pipe)
                     {
