@@ -5093,12 +5093,12 @@ namespace WelviVio.HVAC
                     HYPipeConnect connect = new HYPipeConnect();
                     Pipe keptPipe = null;
                     Pipe removedPipe = null;
-                    // Each value is the X of a segment midpoint minus the X where the rise starts.
-                    // A negative product means the segments lie on opposite sides of the split, so
+                    // Each value runs from where the rise starts to a segment midpoint. A negative
+                    // plan dot product means the segments lie on opposite sides of the split, so
                     // separatedPipes[0] is the piece that stays low.
-                    double firstSide = (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2.0 + (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    double secondSide = (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2.0 + (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    if (firstSide * secondSide < 0.0)
+                    XYZ firstSide = (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(0) / 2.0 + (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(1) / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    XYZ secondSide = (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(0) / 2.0 + (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(1) / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    if (firstSide.X * secondSide.X + firstSide.Y * secondSide.Y < 0.0)
                     {
                         keptPipe = separatedPipes[0];
                         removedPipe = separatedPipes[1];
@@ -5247,11 +5247,11 @@ namespace WelviVio.HVAC
                     HYPipeConnect connect = new HYPipeConnect();
                     Pipe keptPipe = null;
                     Pipe removedPipe = null;
-                    // As above, opposite signs of these X differences pick separatedPipes[0] as
-                    // the low piece to keep.
-                    double firstSide = (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2.0 + (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    double secondSide = (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2.0 + (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    if (firstSide * secondSide < 0.0)
+                    // As above, a negative plan dot product of these vectors picks
+                    // separatedPipes[0] as the low piece to keep.
+                    XYZ firstSide = (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(0) / 2.0 + (separatedPipes[0].Location as LocationCurve).Curve.GetHYEndPoint(1) / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    XYZ secondSide = (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(0) / 2.0 + (raisedPipe.Location as LocationCurve).Curve.GetHYEndPoint(1) / 2.0 - (risePipe.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    if (firstSide.X * secondSide.X + firstSide.Y * secondSide.Y < 0.0)
                     {
                         keptPipe = separatedPipes[0];
                         removedPipe = separatedPipes[1];
