@@ -5654,16 +5654,16 @@ namespace WelviVio.HVAC
                     HYPipeConnect connect = new HYPipeConnect();
 
                     Pipe pipeA = null, pipeB = null;
-                    // dA and dB compare X midpoints with the start of the slope pipe. A negative
-                    // product is taken to mean the first piece lies on the opposite side from the
+                    // dA and dB run from the start of the slope pipe to the midpoints. A negative
+                    // plan dot product means the first piece lies on the opposite side from the
                     // raised run, so it is kept and the other piece is deleted.
-                    double dA = (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2
-                              + (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2
-                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    double dB = (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2
-                              + (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2
-                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    if (dA * dB < 0)
+                    XYZ dA = (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(0) / 2
+                              + (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(1) / 2
+                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    XYZ dB = (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(0) / 2
+                              + (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(1) / 2
+                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    if (dA.X * dB.X + dA.Y * dB.Y < 0)
                     {
                         pipeA = newPipings[0];
                         pipeB = newPipings[1];
@@ -5722,13 +5722,13 @@ namespace WelviVio.HVAC
                     HYPipeConnect connect = new HYPipeConnect();
 
                     Pipe pipeA = null, pipeB = null;
-                    double dA = (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2
-                              + (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2
-                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    double dB = (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(0).X / 2
-                              + (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(1).X / 2
-                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0).X;
-                    if (dA * dB < 0)
+                    XYZ dA = (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(0) / 2
+                              + (newPipings[0].Location as LocationCurve).Curve.GetHYEndPoint(1) / 2
+                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    XYZ dB = (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(0) / 2
+                              + (newPipe2.Location as LocationCurve).Curve.GetHYEndPoint(1) / 2
+                              - (newPipe1.Location as LocationCurve).Curve.GetHYEndPoint(0);
+                    if (dA.X * dB.X + dA.Y * dB.Y < 0)
                     {
                         pipeA = newPipings[0];
                         pipeB = newPipings[1];

@@ -245,6 +245,23 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void AutoRoundBeamAlongYKeepsTheLowPieceAwayFromTheRaisedRun()
+        {
+            // As AutoPipeRoundBeam hands on a crossing near the pipe's end: one point past it.
+            foreach (bool offPipeFirst in new[] { true, false })
+            {
+                double x = offPipeFirst ? 0 : 5;
+                Pipe pipe = AddPipe(x, 0, 10, x, 20, 10);
+                List<XYZ> picks = new List<XYZ> { new XYZ(x, 25, 10), new XYZ(x, 10, 10) };
+                if (!offPipeFirst) picks.Reverse();
+                InTransaction(() => Assert.True(new HYPipeConnect().PipeRoundBeam(new List<Pipe> { pipe, pipe }, picks, 1, Math.PI / 4)));
+                Assert.Same(pipe, doc.GetElement(pipe.Id));
+                AssertAt(x, 10, 10, End(pipe, 1));
+                Assert.DoesNotContain(Pipes(), p => End(p, 0).IsAlmostEqualTo(new XYZ(x, 10, 10)) && End(p, 1).IsAlmostEqualTo(new XYZ(x, 20, 10)));
+            }
+        }
+
+        [Fact]
         public void PipeRoundBeamCancelledAtItsDialogLeavesTheValveAndPipesAsTheyWere()
         {
             // A valve between two pipes, found past the picked pipe; then the offset dialog's 取消.
