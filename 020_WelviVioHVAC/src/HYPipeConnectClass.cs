@@ -918,6 +918,11 @@ namespace WelviVio.HVAC
             // the same Definition.
             foreach (Parameter np in newPipe.Parameters)
             {
+                // A parameter the source pipe does not carry keeps the new pipe's own value.
+                if (sourcePipe.get_Parameter(np.Definition) == null)
+                {
+                    continue;
+                }
                 switch (np.StorageType)
                 {
                     case StorageType.Double:

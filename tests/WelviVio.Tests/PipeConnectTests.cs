@@ -227,6 +227,19 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void PipeRoundBeamRaisesAModelPipeWithoutAReferenceLevel()
+        {
+            // The shipped model's pipe carries no reference level, which each new pipe has.
+            Document model = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(PipeConnectTests).Assembly.Location), "Models", "Pipes.model.xml"));
+            Pipe pipe = (Pipe)model.GetElement(new ElementId(10));
+            Transaction t = new Transaction(model, "test");
+            t.Start();
+            Assert.True(new HYPipeConnect().PipeRoundBeam(new List<Pipe> { pipe, pipe }, new List<XYZ> { new XYZ(1, 0, 10), new XYZ(3, 0, 10) }, 0.5, Math.PI / 4, new List<ElementId>()));
+            t.Commit();
+            Assert.Contains(model.Elements.OfType<Pipe>(), p => End(p, 0).IsAlmostEqualTo(new XYZ(1.5, 0, 10.5)) && End(p, 1).IsAlmostEqualTo(new XYZ(2.5, 0, 10.5)));
+        }
+
+        [Fact]
         public void PipeRoundBeamAlongYKeepsTheLowPieceAwayFromTheRaisedRun()
         {
             // One pick past the pipe's end, the other on the pipe at y = 10, in either order: the
