@@ -236,7 +236,9 @@ namespace WelviVio.HVAC
                     }
                     catch (Autodesk.Revit.Exceptions.OperationCanceledException)
                     {
-                        return Result.Cancelled;
+                        // Esc at the pick is the way to end the loop: a success, so the pairs
+                        // joined so far are kept.
+                        return Result.Succeeded;
                     }
                     catch (System.Exception EX)
                     {

@@ -88,7 +88,7 @@ namespace WelviVio.HVAC
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
-                return Result.Cancelled;
+                return Result.Succeeded;
             }
             catch (System.Exception ex)
             {

@@ -78,7 +78,7 @@ namespace WelviVio.HVAC
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
-                return Result.Cancelled;
+                return Result.Succeeded;
             }
             catch (System.Exception ex)
             {

@@ -14,8 +14,8 @@ namespace WelviVio.Tests
 {
     /// <summary>
     /// Parts 020 and 032: pipe connections (HYPipeConnect) and the sprinkler, hydrant, slope and
-    /// round-beam commands. The commands loop until the picks run out, which the host reports as
-    /// Esc (Cancelled), keeping what was joined.
+    /// round-beam commands. The commands loop until the picks run out, as the user's Esc ends them:
+    /// a success, so the program keeps what was joined.
     /// </summary>
     public class PipeConnectTests
     {
@@ -83,7 +83,7 @@ namespace WelviVio.Tests
         {
             string message;
             Result result = TestHost.Run(command, doc, out message, picks);
-            Assert.True(result == Result.Cancelled, result + " " + message);
+            Assert.True(result == Result.Succeeded, result + " " + message);
         }
 
         private void InTransaction(Action action)
