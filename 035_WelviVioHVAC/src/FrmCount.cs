@@ -119,12 +119,11 @@ namespace WelviVio.HVAC
         {
             //选择集赋值
             string strQueue = XmlInfo.GetSelSetStr(sFileName, proPath, proTitle);
-            // With no stored set, only the "empty" note is shown. The method then returns before
-            // the material and spec lists are loaded.
+            // With no stored set, only the "empty" note is shown; the material and spec lists are
+            // loaded all the same.
             if (strQueue == "" || strQueue == null)
             {
                 ShowFirst(false);
-                return;
             }
             else
             {

@@ -305,6 +305,9 @@ namespace WelviVio.Tests
             Assert.Equal(Result.Succeeded, Run(new cmdCount(), doc, app));
             FrmCount form = Application.OpenForms.OfType<FrmCount>().Last();
             Assert.True(XmlInfo.FormIsExist(doc.Title, doc.PathName));
+            // No set is stored for the model yet: the material and size lists are loaded all the same.
+            Assert.True(((CheckBox)Field(form, "chkFirstMater")).Checked);
+            Assert.True(((CheckBox)Field(form, "chkFirstSpec")).Checked);
             form.Hide();
             XmlInfo.FormLogout(doc.Title, doc.PathName);
         }
