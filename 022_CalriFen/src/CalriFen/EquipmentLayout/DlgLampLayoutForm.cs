@@ -1067,14 +1067,14 @@ namespace CalriFen.EquipmentLayout
             }
         }
         /// <summary>
-        /// Keeps the current insert type unless it exceeds the number of offered modes, in which
-        /// case it is reset to 0. Example: type 3 with only "Any" (count 1) is reset to 0; type 2
-        /// with the four lamp modes is kept.
+        /// Keeps the current insert type while it is one of the offered modes (an index below their
+        /// count), else resets it to 0. Example: type 1 with only "Any" (count 1) is reset to 0;
+        /// type 2 with the four lamp modes is kept.
         /// </summary>
         public void ResetSelectType(List<string> layType)
         {
             m_intType = CmdPlaceParent.m_insertType;
-            if (m_intType > layType.Count)
+            if (m_intType >= layType.Count)
             {
                 CmdPlaceParent.SelectToolStrip(toolStrip1, layType, 0);
                 CmdPlaceParent.ClearToolStrip(toolStrip1, 0);
