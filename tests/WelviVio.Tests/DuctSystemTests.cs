@@ -172,6 +172,8 @@ namespace WelviVio.Tests
             HYDuctStraight sideDuct = Straight(document, side);
             Assert.Equal(sideDuct.Coefficient * 1.205 * sideDuct.Velocity * sideDuct.Velocity / 2, sideDuct.ShockResistance, 9);
             Assert.True(sideDuct.Coefficient > 1);
+            // The tee's side ζ: the branch correlation of the inflow and the side duct's own flow and section.
+            Assert.Equal(Hydrokinetics.DistributaryCLR_90Rectangle_B(s.Flow, s.Section.Area, sideDuct.Flow, sideDuct.Section.Area), ((HYDuctTee)s.Next).SideCofficient, 9);
             Assert.Equal(sideDuct.FrictionalResistance + sideDuct.ShockResistance, sideDuct.Resistance, 9);
         }
 
