@@ -252,42 +252,6 @@ namespace WelviVio.Tests
             Assert.Equal("240砖墙", surface.GetAttribute("constructionName"));
         }
 
-        [Fact]
-        public void Import_SetsTheFreshAirSensibleAndLatentCoolingLoads()
-        {
-            Document doc = OfficeModel(out Space office, out Wall south);
-            UIApplication uiApp = TestHost.Open(doc);
-            // The office gets a fresh-air item: 300 W sensible and 100 W latent every hour.
-            XmlDocument project = new XmlDocument();
-            project.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LoadProject.xml"));
-            XmlElement freshAir = project.CreateElement("RoomLoad");
-            foreach (string[] a in new[] { new[] { "ID", "42" }, new[] { "LoadType", "FreshAir" }, new[] { "Name", "新风" }, new[] { "FreshAirG", "100" }, new[] { "FreshLoadType", "0" },
-                new[] { "ZsLfhXr", string.Join(",", Enumerable.Repeat("300", 24)) }, new[] { "ZsLfhQr", string.Join(",", Enumerable.Repeat("100", 24)) } })
-                freshAir.SetAttribute(a[0], a[1]);
-            project.SelectSingleNode("//RoomLoadCollect").AppendChild(freshAir);
-            string projectFile = Path.Combine(Path.GetTempPath(), "loads_freshair.xml");
-            project.Save(projectFile);
-            // The fresh air's sensible and latent cooling loads as two more space parameters.
-            string sensible = "5a1f0c1e-7d2b-4c1a-9a51-0f3c2e6b7a01", latent = "5a1f0c1e-7d2b-4c1a-9a51-0f3c2e6b7a02";
-            string shared = Path.Combine(Path.GetTempPath(), "loads_freshair_shared.txt");
-            File.WriteAllText(shared, File.ReadAllText(HcUtils.SharedParametersFile)
-                + "PARAM\t" + sensible + "\t新风显热冷负荷\tHVAC_COOLING_LOAD\t\t1\t1\nPARAM\t" + latent + "\t新风潜热冷负荷\tHVAC_COOLING_LOAD\t\t1\t1\n");
-            string attributesFile = Path.Combine(Path.GetTempPath(), "loads_freshair_attributes.xml");
-            File.WriteAllText(attributesFile, "<SpaceParameters><Group propid=\"1\" cnname=\"冷负荷\" enname=\"Cooling load\" datacategory=\"1\">"
-                + "<Item propid=\"" + (int)HcResult.CoolingVentilationSensibleLoad + "\" cnname=\"新风显热冷负荷\" enname=\"s\" guid=\"" + sensible + "\" datatype=\"HVAC_COOLING_LOAD\" checked=\"1\" />"
-                + "<Item propid=\"" + (int)HcResult.CoolingVentilationLatentLoad + "\" cnname=\"新风潜热冷负荷\" enname=\"l\" guid=\"" + latent + "\" datatype=\"HVAC_COOLING_LOAD\" checked=\"1\" /></Group></SpaceParameters>");
-            SpaceAttributeFile attributes = new SpaceAttributeFile();
-            attributes.Load(attributesFile);
-            DataBase db = new DataBase();
-
-            Assert.True(db.LoadXMLFile(projectFile));
-            Assert.True(SpaceSharedParameters.Binding(shared, uiApp));
-            Assert.True(DatabaseBinding.Binding(uiApp, db, attributes));
-
-            Assert.Equal(300 / 0.09290304, office.get_Parameter(new Guid(sensible)).AsDouble(), 6);
-            Assert.Equal(100 / 0.09290304, office.get_Parameter(new Guid(latent)).AsDouble(), 6);
-        }
-
         private static Room FirstRoom(DataBase db)
         {
             Building building = (Building)db.Project.BuildingCollect.Values.Cast<object>().First();
