@@ -240,38 +240,24 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void PipeRoundBeamAlongYKeepsTheLowPieceAwayFromTheRaisedRun()
+        public void RoundBeamAlongYKeepsTheLowPieceAwayFromTheRaisedRun()
         {
-            // One pick past the pipe's end, the other on the pipe at y = 10, in either order: the
+            // One pick past the pipe's end, the other on the pipe at y = 10, in either order, by the
+            // command's PipeRoundBeam and as AutoPipeRoundBeam hands on a crossing near the end: the
             // run rises toward that end, so the piece 0–10 stays low and the piece under it goes.
-            foreach (bool offPipeFirst in new[] { true, false })
-            {
-                double x = offPipeFirst ? 0 : 5;
-                Pipe pipe = AddPipe(x, 0, 10, x, 20, 10);
-                List<XYZ> picks = new List<XYZ> { new XYZ(x, 25, 10), new XYZ(x, 10, 10) };
-                if (!offPipeFirst) picks.Reverse();
-                InTransaction(() => Assert.True(new HYPipeConnect().PipeRoundBeam(new List<Pipe> { pipe, pipe }, picks, 1, Math.PI / 4, new List<ElementId>())));
-                Assert.Same(pipe, doc.GetElement(pipe.Id));
-                AssertAt(x, 10, 10, End(pipe, 1));
-                Assert.DoesNotContain(Pipes(), p => End(p, 0).IsAlmostEqualTo(new XYZ(x, 10, 10)) && End(p, 1).IsAlmostEqualTo(new XYZ(x, 20, 10)));
-            }
-        }
-
-        [Fact]
-        public void AutoRoundBeamAlongYKeepsTheLowPieceAwayFromTheRaisedRun()
-        {
-            // As AutoPipeRoundBeam hands on a crossing near the pipe's end: one point past it.
-            foreach (bool offPipeFirst in new[] { true, false })
-            {
-                double x = offPipeFirst ? 0 : 5;
-                Pipe pipe = AddPipe(x, 0, 10, x, 20, 10);
-                List<XYZ> picks = new List<XYZ> { new XYZ(x, 25, 10), new XYZ(x, 10, 10) };
-                if (!offPipeFirst) picks.Reverse();
-                InTransaction(() => Assert.True(new HYPipeConnect().PipeRoundBeam(new List<Pipe> { pipe, pipe }, picks, 1, Math.PI / 4)));
-                Assert.Same(pipe, doc.GetElement(pipe.Id));
-                AssertAt(x, 10, 10, End(pipe, 1));
-                Assert.DoesNotContain(Pipes(), p => End(p, 0).IsAlmostEqualTo(new XYZ(x, 10, 10)) && End(p, 1).IsAlmostEqualTo(new XYZ(x, 20, 10)));
-            }
+            foreach (bool auto in new[] { false, true })
+                foreach (bool offPipeFirst in new[] { true, false })
+                {
+                    double x = (auto ? 10 : 0) + (offPipeFirst ? 0 : 5);
+                    Pipe pipe = AddPipe(x, 0, 10, x, 20, 10);
+                    List<XYZ> picks = new List<XYZ> { new XYZ(x, 25, 10), new XYZ(x, 10, 10) };
+                    if (!offPipeFirst) picks.Reverse();
+                    List<Pipe> pipes = new List<Pipe> { pipe, pipe };
+                    InTransaction(() => Assert.True(auto ? new HYPipeConnect().PipeRoundBeam(pipes, picks, 1, Math.PI / 4) : new HYPipeConnect().PipeRoundBeam(pipes, picks, 1, Math.PI / 4, new List<ElementId>())));
+                    Assert.Same(pipe, doc.GetElement(pipe.Id));
+                    AssertAt(x, 10, 10, End(pipe, 1));
+                    Assert.DoesNotContain(Pipes(), p => End(p, 0).IsAlmostEqualTo(new XYZ(x, 10, 10)) && End(p, 1).IsAlmostEqualTo(new XYZ(x, 20, 10)));
+                }
         }
 
         [Fact]
