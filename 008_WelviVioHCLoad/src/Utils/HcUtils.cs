@@ -301,8 +301,8 @@ namespace WelviVio.HCLoad.Utils
             {
                 case HcObjectType.hotRoof: ct = ConstructionType.kRoof; break;
                 case HcObjectType.hotEwall: ct = ConstructionType.kWallEast; break;
-                // Both south wall types map to kFloor.
-                case HcObjectType.hotSwall: case HcObjectType.hotMswall: ct = ConstructionType.kFloor; break;
+                // Both south wall types map to kWallSouth.
+                case HcObjectType.hotSwall: case HcObjectType.hotMswall: ct = ConstructionType.kWallSouth; break;
                 case HcObjectType.hotWwall: ct = ConstructionType.kWallWest; break;
                 case HcObjectType.hotNwall: ct = ConstructionType.kWallNorth; break;
                 case HcObjectType.hotInWall: ct = ConstructionType.kPartition; break;

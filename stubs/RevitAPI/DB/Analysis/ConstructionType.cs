@@ -4,6 +4,6 @@ namespace Autodesk.Revit.DB.Analysis
     public enum ConstructionType
     {
         ExternalWall, Ground, Internal, OpeningTransparent, Roof, ExternalOpening, Skylight,
-        kRoof, kCeiling, kWallEast, kFloor, kWallWest, kWallNorth, kPartition, kWindow, kSkylight
+        kRoof, kCeiling, kWallEast, kWallSouth, kFloor, kWallWest, kWallNorth, kPartition, kWindow, kSkylight
     }
 }
