@@ -194,6 +194,8 @@ namespace Assist
                 arPtsTemp.Add(ptMin);
                 arPtsTemp.Add(ptMax);
             }
+            // A last point that no run took is kept as it is.
+            arPtsTemp.AddRange(arPts);
             arPts.Clear();
             arPts.AddRange(arPtsTemp);
         }
