@@ -98,7 +98,7 @@ namespace WelviVio.Temp {
             specifications = new HYPipeSpecifications();
             var xe = XElement.Load( Path.Combine( DataFolder,PipeTablename ) );
             var xeMatls = from xeMatl in xe.Elements( "Material" )
-                          where ( int )xeMatl.Attribute( "MatlId" ) == matlId
+                          where xeMatl.GetIntAttribute( "Id",0 ) == matlId
                           select xeMatl;
             var xeMatl1 = xeMatls.First();
             specifications.ReadXml( xeMatl1 );
