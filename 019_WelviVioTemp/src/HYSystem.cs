@@ -169,9 +169,9 @@ namespace WelviVio.Temp
             xe.Add(xeObjects);
 
             var xeBranches = new XElement("Branches");
-            // m_Branches must already be built. Branches are written out, but ReadXml restores
+            // Branches are built on first access. They are written out, but ReadXml restores
             // only the name.
-            foreach (var item in m_Branches)
+            foreach (var item in Branches)
             {
                 var xeBranch = new XElement("Branch");
                 item.WriteXml(xeBranch);
