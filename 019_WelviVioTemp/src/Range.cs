@@ -52,15 +52,15 @@ namespace WelviVio.Temp {
         }
 
         /// <summary>
-        /// With one bound open, the open side's stored value is still used in the distance; for
-        /// example, Range(100, 0) and the value 50 gives min(50, 50) = 50.
+        /// An open bound takes no part in the distance; for example, Range(100, 0) and the value
+        /// 10 gives 90.
         /// </summary>
         public double GetMinDistance(double value) {
             if(Contains( value ))
                 return 0.0;
 
-            double toMin = Math.Abs( m_Min - value );
-            double toMax = Math.Abs( value - m_Max );
+            double toMin = m_ControlMin ? Math.Abs( m_Min - value ) : double.MaxValue;
+            double toMax = m_ControlMax ? Math.Abs( value - m_Max ) : double.MaxValue;
 
             return Math.Min( toMin,toMax );
         }
