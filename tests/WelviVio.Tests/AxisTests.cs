@@ -421,6 +421,34 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ArcAxis_OnAPublicGrid_ReplacesTheCrossingMultiSegmentGridToo()
+        {
+            Document doc = Plan();
+            GridType type = doc.Elements.OfType<GridType>().Single();
+            Grid baseGrid = AddGrid(doc, "1", 0, -5, 0, 25);
+            AddGrid(doc, "A", -10, 0, 10, 0);
+            // B is a multi-segment grid whose first segment crosses the base grid, named as the
+            // program names it and its segments.
+            InTransaction(doc, () =>
+            {
+                CurveLoop loop = CurveLoop.Create(new List<Curve> { Line.CreateBound(new XYZ(-10, 10, 0), new XYZ(10, 10, 0)), Line.CreateBound(new XYZ(10, 10, 0), new XYZ(10, 20, 0)) });
+                MultiSegmentGrid crossing = (MultiSegmentGrid)doc.GetElement(MultiSegmentGrid.Create(doc, type.Id, loop, ElementId.InvalidElementId));
+                crossing.Text = "B";
+                foreach (ElementId id in crossing.GetGridIds()) doc.GetElement(id).Name = "B";
+            });
+            AddGrid(doc, "C", -10, 20, 10, 20);
+            // What the arc grid dialog's OK hands on when the arcs are attached to a grid picked first.
+            ArcAxisDataFromDlg data = new ArcAxisDataFromDlg { GridType = type.Name, ExtendA = 0, XStart = "D" };
+            data.AngleData.Add(new AxisListItem(1, 30));
+            string message = "";
+
+            InTransaction(doc, () => Assert.True(new ArcAxisCreator(TestHost.Open(doc), data).CreateByPublic(ref message) == Result.Succeeded, message), baseGrid.Id, new XYZ(5, 5, 0));
+
+            // A, B and C each continue as an arc grid of their own name; the old B is gone.
+            Assert.Equal(new[] { "A", "B", "C" }, doc.Elements.OfType<MultiSegmentGrid>().Select(g => g.Text).OrderBy(t => t));
+        }
+
+        [Fact]
         public void CmdWallToAxis_CancelledPick_IsCancelledAndAddsNothing()
         {
             Document doc = Plan();

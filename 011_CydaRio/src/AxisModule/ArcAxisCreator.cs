@@ -338,7 +338,7 @@ namespace CydaRio.AxisModule
 
                 FilteredElementCollector fec = new FilteredElementCollector(m_uiApplication.ActiveUIDocument.Document);
                 IList<Element> grids = fec.OfClass(typeof(Grid)).ToElements();
-                IList<Element> filedGrids = fec.OfClass(typeof(MultiSegmentGrid)).ToElements();
+                IList<Element> filedGrids = new FilteredElementCollector(m_uiApplication.ActiveUIDocument.Document).OfClass(typeof(MultiSegmentGrid)).ToElements();
                 IntersectionResultArray resultArray = null;
                 List<XYZ> arIntersect = new List<XYZ>();
                 List<Element> arGridConnect = new List<Element>();
