@@ -462,14 +462,14 @@ namespace CydaRio.ColumnModule
 
             str = sr.ReadLine();
             // Setting SelectedIndex from code does not raise SelectionChangeCommitted, so the size
-            // list still belongs to the family shown before; the constructor rebuilds it
-            // afterwards.
+            // list is rebuilt here for the restored family before the saved size is searched.
             if (this.cmbColFamily.FindString(str) >= 0)
                 this.cmbColFamily.SelectedIndex = cmbColFamily.FindString(str);
             else
                 this.cmbColFamily.SelectedIndex = 0;
+            this.ResetCmbColType();
 
-            // Searched in the size list of the family selected before restore.
+            // Searched in the size list of the restored family.
             str = sr.ReadLine();
             if (this.cmbColType.FindString(str) >= 0)
             {
