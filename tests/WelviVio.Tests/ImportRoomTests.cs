@@ -342,6 +342,8 @@ namespace WelviVio.Tests
             // The structure and finished elevation tag of the library's floor tags.
             FamilySymbol symbol = (FamilySymbol)Call(command, "getDimSymbol", "2014", DimType.ArchStruct);
             Assert.Equal("HY_标高标记—标高1", symbol.Family.Name);
+            // A program version that no family library ships for: the failure goes on to the command.
+            Assert.Throws<TargetInvocationException>(() => Call(command, "getDimSymbol", "2013", DimType.ArchStruct));
 
             Assert.Equal(new[] { floor }, (List<Floor>)Call(command, "SearchFloor"));
             MethodInfo dimFloor = typeof(CmdDimFloorStruElv).GetMethod("DimFloor", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Floor), typeof(FamilySymbol) }, null);

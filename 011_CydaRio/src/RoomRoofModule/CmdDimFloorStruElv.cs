@@ -27,8 +27,7 @@ namespace CydaRio.RoomRoofModule
         /// </summary>
         private FamilySymbol getDimSymbol(string ver,DimType dType)
         {
-            // Stays null when no family matches or any step throws, and the catch below returns it
-            // unchanged, so callers may receive null.
+            // Stays null when no family matches; an error in any step goes on to the caller.
             FamilySymbol dimSymbol = null;
             try
             {
@@ -81,14 +80,14 @@ namespace CydaRio.RoomRoofModule
             }
             catch (Exception)
             {
-                return dimSymbol;
+                throw;
             }
 
         }
 
         /// <summary>
-        /// Returns Succeeded on every path, including errors and user cancellation, because the
-        /// outer catch swallows everything.
+        /// Returns Succeeded when the user ends the picking (Esc); an error fails the command with
+        /// its message.
         /// </summary>
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements) 
         { 
@@ -108,8 +107,8 @@ namespace CydaRio.RoomRoofModule
                         //0.0 获取在当前标高的楼板图元
                         List<Floor> lstFloor = SearchFloor();
 
-                        // This exception ends the command through the outer catch, which still
-                        // reports success.
+                        // This exception ends the command through the outer catch, which reports
+                        // it as the command's failure.
                         if (lstFloor.Count <= 0)
                         {
                             throw new Exception("当前视图中没有找到楼板对象，请检查！");
@@ -188,9 +187,14 @@ namespace CydaRio.RoomRoofModule
                 }
                 return Result.Succeeded;
             }
-            catch (Exception)
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
                 return Result.Succeeded ;
+            }
+            catch (Exception ex)
+            {
+                message = ex.Message;
+                return Result.Failed;
             }
 
         }
