@@ -6088,15 +6088,15 @@ namespace WelviVio.HVAC
 
                                     offSet = mmToFeet(formAutoBeam.offSet);
                                     absOffSet = Math.Abs(offSet);
-                                    double oldWidth = getPipeDiameter(listElement.ElementAt(i) as Pipe);                               
+                                    double oldWidth = getPipeDiameter(listElement.ElementAt(ii) as Pipe);                               
                                     
                                     
                                     if (!formAutoBeam.isAngle)
                                     {
                                         //formAutoBeam.width单位是mm
                                         depth =  mmToFeet(formAutoBeam.width / 2);//depth单位是feet
-                                        // Here oldWidth is the moved pipe's own diameter, unlike
-                                        // the pipe and duct branches, where it is the duct width.
+                                        // Here oldWidth is the crossed pipe's diameter, as in the
+                                        // pipe and duct branches, where it is the duct width.
                                         angle = Math.Abs(Math.Atan(absOffSet / ((depth - oldWidth) / 2)));
                                     }
                                     else if (formAutoBeam.isAngle)
@@ -6104,8 +6104,8 @@ namespace WelviVio.HVAC
                                         angle = formAutoBeam.angle;
                                         if (angle == (Math.PI / 2))
                                         {
-                                            // At a right angle, depth is half the moved pipe's
-                                            // diameter plus that diameter again.
+                                            // At a right angle, depth is half the crossed pipe's
+                                            // diameter plus the moved pipe's diameter.
                                             depth = ( oldWidth + 2 * oldPipeHeight) / 2;
                                         }
                                         else
@@ -6153,11 +6153,11 @@ namespace WelviVio.HVAC
                                     offSet = mmToFeet(formAutoBeam.offSet);
                                     absOffSet = Math.Abs(offSet);
                                     //路由指示线的宽度
-                                    double oldOffSet = getPipeDiameter(listElement.ElementAt(ii) as Pipe);                               
+                                    double oldOffSet = getPipeDiameter(listElement.ElementAt(i) as Pipe);                               
                                     if (!formAutoBeam.isAngle)
                                     {
                                         depth = mmToFeet(formAutoBeam.width / 2);
-                                        // oldOffSet is the diameter of the pipe being moved. It
+                                        // oldOffSet is the diameter of the pipe being crossed. It
                                         // plays the role that oldWidth plays in the other pipe
                                         // branch.
                                         angle = Math.Abs(Math.Atan(absOffSet / ((depth - oldOffSet) / 2)));
@@ -6168,7 +6168,7 @@ namespace WelviVio.HVAC
                                         if (angle == (Math.PI / 2))
                                         {
                                             // pipeHeight here is the moved pipe's diameter, so
-                                            // depth equals 1.5 times that diameter.
+                                            // depth is half the crossed diameter plus that one.
                                             depth = (oldOffSet + 2* pipeHeight) / 2;
                                         }
                                         else

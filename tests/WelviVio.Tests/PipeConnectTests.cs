@@ -304,6 +304,36 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void AutoRoundBeamRaisesTheSmallerPipeOverTheWholeLargerOne()
+        {
+            // 自动避让 on a 0.1 ft pipe crossing a 1 ft one, picked in either order, with the dialog
+            // set to 角度 (its 45° and its rise of the larger pipe's diameter): the raised run spans
+            // the larger pipe and the smaller one's diameter on each side.
+            foreach (bool smallFirst in new[] { true, false })
+            {
+                double y = smallFirst ? 0 : 30;
+                Pipe small = AddPipe(0, y, 10, 20, y, 10);
+                Pipe large = AddPipe(10, y - 10, 10, 10, y + 10, 10, 1);
+                using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    ok.Tick += (s, e) =>
+                    {
+                        foreach (FormAutoRoungBeam form in System.Windows.Forms.Application.OpenForms.OfType<FormAutoRoungBeam>().ToList())
+                        {
+                            form.Controls.OfType<System.Windows.Forms.RadioButton>().Single(r => r.Text == "角度(°)").Checked = true;
+                            form.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "确定").PerformClick();
+                        }
+                    };
+                    ok.Start();
+                    RunUntilEsc(new AutoRoundBeam(), smallFirst ? new List<ElementId> { small.Id, large.Id } : new List<ElementId> { large.Id, small.Id });
+                }
+                Pipe raised = Pipes().Single(p => End(p, 0).Y == y && End(p, 0).Z > 11 && End(p, 1).Z > 11);
+                AssertAt(9.4, y, End(raised, 0).Z, End(raised, 0));
+                AssertAt(10.6, y, End(raised, 1).Z, End(raised, 1));
+            }
+        }
+
+        [Fact]
         public void AutoRoundBeamTakesTheLowerDuctRoundTheOther()
         {
             // The duct-and-duct branch of AutoPipeRoundBeam, behind its dialog.
