@@ -3513,8 +3513,8 @@ namespace WelviVio.HVAC
                     }
                     else
                     {
-                        // A null result tells the caller the split did not happen. The already
-                        // created adapter pipes are still committed.
+                        // A null result tells the caller the split did not happen. The finally
+                        // block rolls back the adapter pipes already created.
                         listPipe = null;
                     }
 
@@ -3589,9 +3589,10 @@ namespace WelviVio.HVAC
 
                     #endregion
                 }
-                // Commit only on the full path. Any exception skips it, and the finally block then
-                // rolls back everything created here.
-                subTran.Commit();
+                // Commit only on the full path that joined the risers. Any exception or failure
+                // skips it, and the finally block then rolls back everything created here.
+                if (listPipe != null && listPipe.Count > 0)
+                    subTran.Commit();
                 return listPipe;
 
             }
@@ -3866,6 +3867,10 @@ namespace WelviVio.HVAC
                 // The paired elements get one cross. listPipeResult holds the two riser-side
                 // pipes, which the remaining elements on each side then connect to.
                 IList<Pipe> listPipeResult = PipeConnectHSprinklersCross(ref pipeTemp, doc.GetElementById(listParam[0].ElementId) as FamilyInstance, doc.GetElementById(listParam[iIndexRecord].ElementId) as FamilyInstance, ref endPointTemp);
+                // A pair that could not be crossed is left unjoined, and the pipe and end point
+                // stay as they were.
+                if (listPipeResult == null || listPipeResult.Count < 2)
+                    return endPoint;
                 ConnectHelper ch = new ConnectHelper();
                 IList<AutoConnectParameter> listParamTime = new List<AutoConnectParameter>();
                 Pipe pipe1 = listPipeResult[0];
