@@ -231,7 +231,8 @@ namespace WelviVio.HVAC
                                 // updated geometry.
                                 doc.Regenerate();
                             }
-                            subTrans.Commit();
+                            if (isSlop)
+                                subTrans.Commit();
                         }
                     }
                     catch (Autodesk.Revit.Exceptions.OperationCanceledException)
@@ -247,9 +248,9 @@ namespace WelviVio.HVAC
                     }
                     finally
                     { 
-                        // A sub-transaction still open here was left by an exception and is
-                        // rolled back, as one in the error state is, so the failed pair's partial
-                        // changes are thrown away.
+                        // A sub-transaction still open here was left by an exception or a failed
+                        // join and is rolled back, as one in the error state is, so the failed
+                        // pair's partial changes are thrown away.
                         if (subTrans!=null)
                         {
                             TransactionStatus eTransStatus = TransactionStatus.Started;

@@ -202,6 +202,32 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void SlopeConnectionThatFailsLeavesBothPipesAsTheyWere()
+        {
+            // Too far apart in height for an elbow, so a riser is tried; its second elbow would
+            // join pipes of two systems, so 连接失败 shows (closed, as the user would).
+            PipingSystemType supply = (PipingSystemType)doc.AddElement(new PipingSystemType { Name = "冷水供水" });
+            PipingSystemType back = (PipingSystemType)doc.AddElement(new PipingSystemType { Name = "冷水回水" });
+            Pipe first = AddPipe(0, 0, 10, 4, 0, 10);
+            Pipe second = AddPipe(5, 5, 8, 5, 1, 8);
+            InTransaction(() =>
+            {
+                first.get_Parameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM).Set(supply.Id);
+                second.get_Parameter(BuiltInParameter.RBS_PIPING_SYSTEM_TYPE_PARAM).Set(back.Id);
+            });
+            int elements = doc.Elements.Count();
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                closer.Tick += (o, e) => { foreach (System.Windows.Forms.Form box in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Text == "鸿业提示").ToList()) box.Close(); };
+                closer.Start();
+                RunUntilEsc(new HYConnectSlop(), new List<ElementId> { first.Id, second.Id });
+            }
+            Assert.Equal(elements, doc.Elements.Count());
+            AssertAt(4, 0, 10, End(first, 1));
+            AssertAt(5, 1, 8, End(second, 1));
+        }
+
+        [Fact]
         public void FireHydrantIsJoinedByARiserTurnedTowardsThePipe()
         {
             // Behind FireHydrantTypeForm's OK (the default "1": the riser turns toward the pipe).
