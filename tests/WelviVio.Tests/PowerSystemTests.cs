@@ -235,6 +235,7 @@ namespace WelviVio.Tests
             FamilyInstance far = Device(doc, BuiltInCategory.OST_LightingFixtures, "吸顶灯", 7 * Metre);
             Wire(doc, panel, near);
             Wire(doc, near, far);
+            Wire(doc, far, Device(doc, BuiltInCategory.OST_LightingFixtures, "吸顶灯", 8 * Metre), "");
             Wire(doc, Device(doc, BuiltInCategory.OST_ElectricalEquipment, "配电箱", 0, "2F"), Device(doc, BuiltInCategory.OST_LightingFixtures, "吸顶灯", 9 * Metre, "2F"));
             ExternalCommandData cmdData = new ExternalCommandData(TestHost.Open(doc));
 
@@ -258,10 +259,12 @@ namespace WelviVio.Tests
             StatisticsRange.Min = double.MinValue;
             StatisticsRange.Max = double.MaxValue;
 
-            DataRow row = table.Rows.Cast<DataRow>().Single();
-            Assert.Equal("2.5", row["截面"]);
+            Assert.Equal(new[] { "2.5", "" }, table.Rows.Cast<DataRow>().Select(r => r["截面"]));
+            DataRow row = table.Rows[0];
             Assert.Equal(28m, System.Convert.ToDecimal(row[StatisticsItems._EQUIPMENTNUM]));
             Assert.Equal("米", row[StatisticsItems.UINTATTRIBUTE]);
+            // The wire of no section is a row of its own, not summed into the 2.5 one.
+            Assert.Equal(4m, System.Convert.ToDecimal(table.Rows[1][StatisticsItems._EQUIPMENTNUM]));
         }
 
         [Fact]

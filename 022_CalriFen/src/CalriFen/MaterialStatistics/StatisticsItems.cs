@@ -689,21 +689,20 @@ namespace CalriFen.MaterialStatistics
                 for (int i = 0; i < dt.Columns.Count; i++)
                 {
                     string columnName = dt.Columns[i].ColumnName;
-                    if (columnName != null && columnName != "" && row[columnName].ToString().Trim() != "" && columnName != _EQUIPMENTNUM)
+                    if (columnName != null && columnName != "" && columnName != _EQUIPMENTNUM)
                     {
-                        // Builds a DataTable.Select expression that ANDs every non-empty column
-                        // except the quantity column; single quotes are doubled so a value like
-                        // O'Brien becomes 'O''Brien'. Empty cells add no term, so a row whose only
-                        // non-empty cells hold the same values as an existing row is merged with
-                        // it.
-                        filter = filter + columnName.ToString().Trim() + "='" + row[columnName].ToString().Trim().Replace("'", "''") + "' and ";
+                        // Builds a DataTable.Select expression that ANDs every column except the
+                        // quantity column; single quotes are doubled so a value like O'Brien
+                        // becomes 'O''Brien'. An empty or null cell matches only an empty or
+                        // null cell, so a row is merged only with a row of the same values.
+                        filter = filter + "ISNULL(" + columnName.ToString().Trim() + ", '')='" + row[columnName].ToString().Trim().Replace("'", "''") + "' and ";
                     }
                 }
                 try
                 {
-                    // Strips the trailing " and " (five characters). A row with no non-empty
-                    // grouping cell leaves filter null, so Length throws, the catch swallows it,
-                    // and the row is then dropped by the null check below.
+                    // Strips the trailing " and " (five characters). A table with no grouping
+                    // column leaves filter null, so Length throws, the catch swallows it, and the
+                    // row is then dropped by the null check below.
                     if (filter.Length > 5)
                     {
                         filter = filter.Substring(0, filter.Length - 5);
