@@ -47,9 +47,8 @@ namespace CalriFen.EquipmentLayout
             geomOptions.ComputeReferences = true;
             foreach (Element ele in CeilAndFloorList)
             {
-                // Levels are compared by name, not by id. Each element on another level shows its
-                // own message box, so the user may see one prompt per non-matching element before
-                // the final one.
+                // Levels are compared by name, not by id. Elements on other levels are passed over;
+                // only the final message shows when nothing matches.
                 if (ele.Level.Name == lev.Name)
                 {
                     // 转换为Version API，并且面的位置要在下方
@@ -77,11 +76,6 @@ namespace CalriFen.EquipmentLayout
                             }
                         }
                     }
-                }
-                else
-                {
-                    MessageBox.Show("找不到天花板", "恒远提示",
-                           MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
             }
             MessageBox.Show("未能得到吊顶对象！", "恒远提示！");
