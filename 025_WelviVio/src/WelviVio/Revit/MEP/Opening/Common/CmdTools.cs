@@ -613,8 +613,7 @@ namespace WelviVio.Revit.MEP.Opening.Common
         }
 
         /// <summary>
-        /// Loads the same file as LoadOpeningSymbol. OpeningFamilyIsLoad checks a different family
-        /// name, so the two do not guard each other.
+        /// Loads the round hole family, the one OpeningFamilyIsLoad checks for by name.
         /// </summary>
         public static void LoadOpeningFamily(ExternalCommandData commandData)
         {
@@ -627,7 +626,7 @@ namespace WelviVio.Revit.MEP.Opening.Common
             String DllDirPath = Path.GetDirectoryName(curDllPath) + "\\";
             Transaction trans = new Transaction(doc, "loadFamily");
             trans.Start();
-            doc.LoadFamily(DllDirPath + "Res\\鸿业MEP开洞检测.rfa");
+            doc.LoadFamily(DllDirPath + "Res\\鸿业MEP圆形墙洞.rfa");
             trans.Commit();
         }
 
