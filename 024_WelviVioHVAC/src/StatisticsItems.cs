@@ -184,7 +184,7 @@ namespace WelviVio.HVAC
             bool hasPipeConnector = false;
             foreach (Connector c in fi.MEPModel.ConnectorManager.Connectors)
             {
-                if (c.Domain == Domain.DomainElectrical)
+                if (c.Domain == Domain.DomainHvac)
                 {
                     hasDuctConnector = true;
                 }
@@ -193,8 +193,7 @@ namespace WelviVio.HVAC
                     hasPipeConnector = true;
                 }
             }
-            // A fan coil needs both an electrical-domain connector and a piping connector. The
-            // flag is named for ducts, but it is set by electrical connectors.
+            // A fan coil needs both an air-domain connector and a piping connector.
             if (hasDuctConnector == true)
             {
                 return hasPipeConnector;

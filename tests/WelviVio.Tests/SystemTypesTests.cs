@@ -186,10 +186,10 @@ namespace WelviVio.Tests
 
         /// <summary>
         /// 024's HVAC statistics: what its window's OK runs (the shipped HVAC program), then the count
-        /// behind it: the duct and the pipe of the levels, each in metres under its size.
+        /// behind it: the duct and the pipe of the levels, each in metres under its size, and the fan coil by the piece.
         /// </summary>
         [Fact]
-        public void HVACMaterialsStatistics_CountsTheDuctAndThePipeInMetresBySize()
+        public void HVACMaterialsStatistics_CountsTheDuctAndThePipeInMetresBySizeAndTheFanCoilByThePiece()
         {
             Document doc = new Document();
             Level level = (Level)doc.AddElement(new Level { Name = "1F", Elevation = 0 });
@@ -202,6 +202,15 @@ namespace WelviVio.Tests
                 curve.Item1.AddParameter("RBS_CALCULATED_SIZE", StorageType.String, curve.Item2, BuiltInParameter.RBS_CALCULATED_SIZE);
             }
             Autodesk.Revit.UI.ExternalCommandData cmdData = new Autodesk.Revit.UI.ExternalCommandData(TestHost.Open(doc));
+            // The library's fan coil: two air and two water connectors, none electrical.
+            WelviVio.DataModel.HVACDataReader reader = new WelviVio.DataModel.HVACDataReader(doc);
+            FamilySymbol fanCoil = reader.FamilyLoad(reader.GetFamilyAllInfoList("风机盘管").Single(), "FP-68", doc);
+            using (Transaction t = new Transaction(doc, "fan coil"))
+            {
+                t.Start();
+                doc.Create.NewFamilyInstance(new XYZ(5, 5, 9), fanCoil, level, Autodesk.Revit.DB.Structure.StructuralType.NonStructural);
+                t.Commit();
+            }
             string programName, programId;
             using (CalriFen.MaterialStatistics.MaterialsStatisticsForm form = new CalriFen.MaterialStatistics.MaterialsStatisticsForm(cmdData, MaterialProgramInfos._Tag_TemplateType._Tag_Revit, false))
             {
@@ -226,7 +235,9 @@ namespace WelviVio.Tests
 
             Assert.Equal("暖通材料表", programName);
             Assert.Equal(new[] { "风管 630x320 3.05 米", "水管 DN50 6.1 米" },
-                table.TableData.Select(row => string.Join(" ", new[] { row.Category }.Concat(new[] { "尺寸", StatisticsItems._EQUIPMENTNUM, StatisticsItems.UINTATTRIBUTE }.Select(cell => row.Row[row.FindCellByCellName(cell)].CellValue)))));
+                table.TableData.Take(2).Select(row => string.Join(" ", new[] { row.Category }.Concat(new[] { "尺寸", StatisticsItems._EQUIPMENTNUM, StatisticsItems.UINTATTRIBUTE }.Select(cell => row.Row[row.FindCellByCellName(cell)].CellValue)))));
+            ImportTableRow coil = table.TableData.Last();
+            Assert.Equal("风机盘管 1 个", string.Join(" ", new[] { coil.Category }.Concat(new[] { StatisticsItems._EQUIPMENTNUM, StatisticsItems.UINTATTRIBUTE }.Select(cell => coil.Row[coil.FindCellByCellName(cell)].CellValue))));
         }
     }
 }
