@@ -211,6 +211,9 @@ namespace WelviVio.HVAC
                 ShowFirst(true);
 
 
+                // Raises txtFirst_TextChanged, which writes the name back to the store.
+                this.txtFirst.Text = xn.Item(0).Attributes["Name"].Value;
+
                 // Setting Checked raises chkFirst_CheckedChanged when the value changes. That
                 // writes the attribute back, and for true it runs cmdSelect.
                 if (xn.Item(0).Attributes["Check"].Value == "true")
@@ -221,9 +224,6 @@ namespace WelviVio.HVAC
                 {
                     this.chkFirst.Checked = false;
                 }
-
-                // Raises txtFirst_TextChanged, which writes the name back to the store.
-                this.txtFirst.Text = xn.Item(0).Attributes["Name"].Value;
 
                 // Show true maps to index 0 and false to index 1. btnFirstShow_Click reads the
                 // state back from this index.

@@ -162,7 +162,7 @@ namespace WelviVio.HVAC
 
         /// <summary>
         /// Shows only the first Select node. A missing Check, Name, Show or Lock attribute throws
-        /// and ends up in the message box. Setting chkFirst.Checked and txtFirst.Text here fires
+        /// and ends up in the message box. Setting txtFirst.Text and chkFirst.Checked here fires
         /// their change handlers. Those write the values back and, when checked, run the selection.
         /// </summary>
         public void LoadFirst()
@@ -177,9 +177,9 @@ namespace WelviVio.HVAC
                     return;
                 }
                 ShowFirst(true);               
+                txtFirst.Text = xmlNode.Item(0).Attributes["Name"].Value;
                 if (xmlNode.Item(0).Attributes["Check"].Value == "true") { chkFirst.Checked = true; }
                 else { chkFirst.Checked = false; }
-                txtFirst.Text = xmlNode.Item(0).Attributes["Name"].Value;
                 // ImageIndex holds the state: 0 shown, 1 hidden; 2 locked, 3 unlocked. The click
                 // handlers read it back as the current state.
                 if (xmlNode.Item(0).Attributes["Show"].Value == "true") { btnFirstShow.ImageIndex = 0; }

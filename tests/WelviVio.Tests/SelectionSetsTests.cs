@@ -313,6 +313,37 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ATickedStoredSetIsSelectedWhenTheToolbarOrTheCountWindowOpens()
+        {
+            Document doc = Model();
+            UIApplication app = TestHost.Open(doc);
+            ExternalCommandData data = new ExternalCommandData(app);
+            // On the toolbar: a set made from the selection, ticked, and kept in SelSet.xml as the toolbar closes.
+            Assert.Equal(Result.Succeeded, Run(new SelectWindow(), doc, app));
+            FormSel toolbar = Application.OpenForms.OfType<FormSel>().Last();
+            app.ActiveUIDocument.Selection.SetElementIds(new[] { new ElementId(20), new ElementId(21) });
+            FormSelCreate create = new FormSelCreate(data, "", new ElementSet(), RevitTools.GetAllLevel(data), "");
+            create.SelName = "水管";
+            create.Show();
+            Ok(create, "btnOk_Click");
+            toolbar.LoadFirst();
+            ((CheckBox)Field(toolbar, "chkFirst")).Checked = true;
+            toolbar.Close();
+
+            app.ActiveUIDocument.Selection.SetElementIds(new ElementId[0]);
+            Run(new SelectWindow(), doc, app);
+            Assert.Equal(new[] { 20, 21 }, Selected(doc, app));
+            Application.OpenForms.OfType<FormSel>().Last().Close();
+
+            app.ActiveUIDocument.Selection.SetElementIds(new ElementId[0]);
+            Run(new cmdCount(), doc, app);
+            Assert.Equal(new[] { 20, 21 }, Selected(doc, app));
+            Application.OpenForms.OfType<FrmCount>().Last().Hide();
+            XmlInfo.FormLogout(doc.Title, doc.PathName);
+            XmlInfo.DeleteSelSet(doc.PathName, doc.Title);
+        }
+
+        [Fact]
         public void TimberingFactorsComeFromTheAccessDatabase()
         {
             int count = Timbering.GetCount();
