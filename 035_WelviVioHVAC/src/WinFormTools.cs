@@ -246,7 +246,7 @@ namespace WelviVio.HVAC
         /// </summary>
         public static void DeleteExcel()
         {
-            File.Delete("");
+            File.Delete("D:\\hi.xlsx");
         }
 
 
