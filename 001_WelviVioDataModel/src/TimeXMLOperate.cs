@@ -461,7 +461,7 @@ namespace WelviVio.DataModel
             List<RoomKeyToSpace> listKeyWods = new List<RoomKeyToSpace>();
             try
             {
-                // Unlike the other keyword methods, this one reads from the path the caller passes
+                // Like the other keyword methods, this one reads from the path the caller passes
                 // in.
                 XmlDocument xmlDoc = XMLOperating.LoadXml(xmlName);
                 // The root must be SpaceKeywords. Each child is read as one keyword match.
@@ -496,12 +496,12 @@ namespace WelviVio.DataModel
         /// </summary>
         /// <param name="rkts"></param>
         /// <returns></returns>
-        public static bool AddRoomKeyInfo(RoomKeyToSpace rkts)
+        public static bool AddRoomKeyInfo(string xmlName, RoomKeyToSpace rkts)
         {
             bool b = false;
             try
             {
-                XmlDocument xmlDoc = XMLOperating.LoadXml(pathName);
+                XmlDocument xmlDoc = XMLOperating.LoadXml(xmlName);
                 XmlNode xmlNode = xmlDoc.SelectSingleNode("SpaceKeywords");
                 // New matches are appended at the end, with no check for an existing KID. Adding
                 // the same key twice gives two elements that later updates and deletes both hit.
@@ -513,7 +513,7 @@ namespace WelviVio.DataModel
                 xmlEle.SetAttribute("Operation", rkts.Opetation);
                 xmlNode.AppendChild(xmlEle);
                 // The whole document is written back after each single addition.
-                xmlDoc.Save(pathName);
+                xmlDoc.Save(xmlName);
                 b = true;
             }
             catch (Exception)
@@ -527,12 +527,12 @@ namespace WelviVio.DataModel
         /// </summary>
         /// <param name="rkts"></param>
         /// <returns></returns>
-        public static bool UpdataRoomKeyInfo(RoomKeyToSpace rkts)
+        public static bool UpdataRoomKeyInfo(string xmlName, RoomKeyToSpace rkts)
         {
             bool b = false;
             try
             {
-                XmlDocument xmlDoc = XMLOperating.LoadXml(pathName);
+                XmlDocument xmlDoc = XMLOperating.LoadXml(xmlName);
                 XmlNode xmlNode = xmlDoc.SelectSingleNode("SpaceKeywords");
                 foreach (XmlNode item in xmlNode.ChildNodes)
                 {
@@ -549,7 +549,7 @@ namespace WelviVio.DataModel
                 }
                 // The file is saved even when no KID matched, so a call with an unknown key still
                 // returns true.
-                xmlDoc.Save(pathName);
+                xmlDoc.Save(xmlName);
                 b = true;
             }
             catch (Exception)
@@ -563,12 +563,12 @@ namespace WelviVio.DataModel
         /// </summary>
         /// <param name="keyId"></param>
         /// <returns></returns>
-        public static bool DeleteRoomKeyInfo(string keyId)
+        public static bool DeleteRoomKeyInfo(string xmlName, string keyId)
         {
             bool b = false;
             try
             {
-                XmlDocument xmlDoc = XMLOperating.LoadXml(pathName);
+                XmlDocument xmlDoc = XMLOperating.LoadXml(xmlName);
                 XmlNode xmlNode = xmlDoc.SelectSingleNode("SpaceKeywords");
                 foreach (XmlNode item in xmlNode.ChildNodes)
                 {
@@ -580,7 +580,7 @@ namespace WelviVio.DataModel
                     }
                 }
                 // The file is saved and true is returned whether or not anything was removed.
-                xmlDoc.Save(pathName);
+                xmlDoc.Save(xmlName);
                 b = true;
             }
             catch (Exception)
