@@ -449,9 +449,9 @@ namespace DBService
                 string sqlString = "INSERT INTO tbproject (Name,Infomation, RacPath,RstPath,RmePath) VALUES ('{0}','{1}','{2}','{3}','{4}')";
                 sqlString = string.Format(sqlString, EscapeSql(mName), EscapeSql(mInfomation), EscapeSql(racSqlPath), EscapeSql(rstSqlPath), EscapeSql(rmeSqlPath));
                 db.ExecuteCommand(sqlString);
-                string sqlMaxId = string.Format("select max(Id) from tbproject");
+                string sqlMaxId = string.Format("select max(Id) from tbproject where Name=@p0");
 
-                DataTable table = db.ExecQuery(sqlMaxId);
+                DataTable table = ((SqlServerDb)db).ExecQuery(sqlMaxId, mName);
 
                 mId = Convert.ToInt32(table.Rows[0][0]);
                 mDatabase = db;
