@@ -1084,14 +1084,14 @@ namespace WelviVio.HVAC
                             doc.Create.NewTeeFitting(fi2, fi3, fi1);
                             createResult = true;
                         }
-                    }
 
-                    // The caller's list is refilled as branch, main and other main side, so the
-                    // piece made by a split is handed back.
-                    pipes.Clear();
-                    pipes.Add(hyPipeOne.Piping);
-                    pipes.Add(hyPipeTwo.Piping);
-                    pipes.Add(hyPipeOther.Piping);
+                        // The caller's list is refilled as branch, main and other main side, so the
+                        // piece made by a split is handed back.
+                        pipes.Clear();
+                        pipes.Add(hyPipeOne.Piping);
+                        pipes.Add(hyPipeTwo.Piping);
+                        pipes.Add(hyPipeOther.Piping);
+                    }
                 }
                 doc.Regenerate();
                 subTran.Commit();
