@@ -1679,9 +1679,9 @@ namespace WelviVio.HVAC
                 if (angle > 0.0001)
                 {
                     Parameter teeIp2 = teeFi.get_Parameter("角度");
-                    // "角度" is used only if it exists and gives a string value. Otherwise "支管角度" is
+                    // "角度" is used only if it exists and gives a value. Otherwise "支管角度" is
                     // tried.
-                    if (null == teeIp2 || null == teeIp2.AsString())
+                    if (null == teeIp2 || null == teeIp2.AsValueString())
                     {
                         teeIp2 = teeFi.get_Parameter("支管角度");
                     }
