@@ -2797,6 +2797,7 @@ namespace WelviVio.HVAC
         public bool PipeConnectHSprinklersTakeOff(Pipe pipe, FamilyInstance sprinklers)
         {
             bool flag = false;
+            SubTransaction subTran = null;
 
             //验证能否连通
             try
@@ -2804,6 +2805,8 @@ namespace WelviVio.HVAC
                 Document doc = pipe.Document;
 
                 Connector sprinklersconn = GetHSprinklersConnector(sprinklers);
+                subTran = new SubTransaction(doc);
+                subTran.Start();
                 IList<XYZ> originPoint = new List<XYZ>();
                 originPoint.Add(sprinklersconn.Origin);
                 originPoint.Add(GetConnectorDirectionPoint(sprinklersconn));
@@ -2856,6 +2859,8 @@ namespace WelviVio.HVAC
                         flag = true;
                     }
                 }
+                if (flag)
+                    subTran.Commit();
                 return flag;
             }
             catch (Exception ex)
@@ -2863,6 +2868,14 @@ namespace WelviVio.HVAC
 
                 flag = false;
                 return flag;
+            }
+            finally
+            {
+                // A failed take-off rolls back the branch pipes already created.
+                if (subTran != null && TransactionStatus.Committed != subTran.GetStatus())
+                {
+                    subTran.RollBack();
+                }
             }
 
         }

@@ -149,6 +149,17 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void SprinklerTakeOffBeyondThePipesEndLeavesNoBranch()
+        {
+            // What the command runs before its 连接失败 message: the sprinkler's axis meets the pipe's past its end.
+            Pipe pipe = AddPipe(0, 0, 10, 10, 0, 10);
+            FamilyInstance sprinkler = AddSprinkler(12, 0, 8);
+            InTransaction(() => Assert.False(new HYPipeConnect().PipeConnectHSprinklersTakeOff(pipe, sprinkler)));
+            Assert.Single(Pipes());
+            Assert.False(sprinkler.MEPModel.ConnectorManager.Lookup(0).IsConnected);
+        }
+
+        [Fact]
         public void SprinklerCrossJoinsTwoSprinklersOnEachSideOfThePipe()
         {
             Pipe pipe = AddPipe(0, 0, 10, 10, 0, 10);
