@@ -2890,12 +2890,15 @@ namespace WelviVio.HVAC
         public Pipe PipeConnectHSprinklersTakeOff(Pipe pipe, FamilyInstance sprinklers, bool connectBatch)
         {
             Pipe subPipe = null;
+            SubTransaction subTran = null;
             //验证能否连通
             try
             {
                 Document doc = pipe.Document;
 
                 Connector sprinklersconn = GetHSprinklersConnector(sprinklers);
+                subTran = new SubTransaction(doc);
+                subTran.Start();
                 IList<XYZ> originPoint = new List<XYZ>();
                 originPoint.Add(sprinklersconn.Origin);
                 originPoint.Add(GetConnectorDirectionPoint(sprinklersconn));
@@ -2942,6 +2945,8 @@ namespace WelviVio.HVAC
                         subPipe = newPipeLink.Piping;
                     }
                 }
+                if (subPipe != null)
+                    subTran.Commit();
                 return subPipe;
             }
             catch (Exception ex)
@@ -2949,6 +2954,14 @@ namespace WelviVio.HVAC
 
                 subPipe = null;
                 return subPipe;
+            }
+            finally
+            {
+                // A failed take-off rolls back the branch pipes and elbow already created.
+                if (subTran != null && TransactionStatus.Committed != subTran.GetStatus())
+                {
+                    subTran.RollBack();
+                }
             }
         }
 

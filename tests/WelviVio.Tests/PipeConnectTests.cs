@@ -151,10 +151,11 @@ namespace WelviVio.Tests
         [Fact]
         public void SprinklerTakeOffBeyondThePipesEndLeavesNoBranch()
         {
-            // What the command runs before its 连接失败 message: the sprinkler's axis meets the pipe's past its end.
+            // What the command runs before its 连接失败 message, and the batch's take-off: the sprinkler's axis meets the pipe's past its end.
             Pipe pipe = AddPipe(0, 0, 10, 10, 0, 10);
             FamilyInstance sprinkler = AddSprinkler(12, 0, 8);
             InTransaction(() => Assert.False(new HYPipeConnect().PipeConnectHSprinklersTakeOff(pipe, sprinkler)));
+            InTransaction(() => Assert.Null(new HYPipeConnect().PipeConnectHSprinklersTakeOff(pipe, sprinkler, true)));
             Assert.Single(Pipes());
             Assert.False(sprinkler.MEPModel.ConnectorManager.Lookup(0).IsConnected);
         }
