@@ -4778,7 +4778,8 @@ namespace WelviVio.HVAC
                     foreach (Pipe pipe in pipesTemp)
                     {
                         hyPipe = new HYPiping<Pipe>(pipe);
-                        if (conEquipment.PipeSystemType == hyPipe.GetConnectorPipingSystemType().pipeSystemType && !con.IsConnected)
+                        if (conEquipment.PipeSystemType == hyPipe.GetConnectorPipingSystemType().pipeSystemType && !con.IsConnected
+                            && connectors.IndexOf(con) == connsEquipment.IndexOf(conEquipment))
                         {
                             double distance = 0.8;
                             if (eqType == 1)

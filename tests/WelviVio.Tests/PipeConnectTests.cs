@@ -254,6 +254,19 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ValvedEquipmentJoinsEachValveToAMainOfItsConnectorsSystem()
+        {
+            // A fan coil's supply and return, each through a valve, to two supply mains and a return main.
+            Document model = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(PipeConnectTests).Assembly.Location), "Models", "Valves.model.xml"));
+            Transaction t = new Transaction(model, "test");
+            t.Start();
+            Assert.True(new HYPipeConnect().ValveEquipmentConn((FamilyInstance)model.GetElement(new ElementId(6)), model, new List<Pipe> { (Pipe)model.GetElement(new ElementId(10)), (Pipe)model.GetElement(new ElementId(11)), (Pipe)model.GetElement(new ElementId(12)) }, 300, (FamilySymbol)model.GetElement(new ElementId(5))));
+            t.Commit();
+            Assert.DoesNotContain(((Pipe)model.GetElement(new ElementId(11))).ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected);
+            AssertAt(6, -6, 3, End((Pipe)model.GetElement(new ElementId(12)), 1));
+        }
+
+        [Fact]
         public void PipeRoundBeamRaisesTheRunBetweenThePickedPoints()
         {
             // Behind PipeRoundBeamForm's OK: 1 ft up at 45 degrees between x = 5 and x = 15.
