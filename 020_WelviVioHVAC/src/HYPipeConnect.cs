@@ -4065,7 +4065,7 @@ namespace WelviVio.HVAC
             EquipmentCoilDouble fiDouble;
             {
                 // 根据标准管，对设备进行连接
-                for (int i = 0; i < familyInstances.Count - 1; i++)
+                for (int i = 0; i < familyInstances.Count; i++)
                 {
                     bool bIn = false;
                     for (int j = i + 1; j < familyInstances.Count; j++)
@@ -4653,8 +4653,8 @@ namespace WelviVio.HVAC
             // Units are paired with the first later unit that faces them across the mains. Units
             // left without a partner become single entries, and the last unit is added as a single
             // only when the second-to-last found no partner and it was not already paired. An
-            // empty or one-unit list gives no entries, so the method returns false.
-            for (int i = 0; i < familyInstances.Count - 1; i++)
+            // empty list gives no entries, so the method returns false.
+            for (int i = 0; i < familyInstances.Count; i++)
             {
                 Boolean tempIsDouble = false;
                 for (int j = i + 1; j < familyInstances.Count; j++)

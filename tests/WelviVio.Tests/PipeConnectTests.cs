@@ -254,13 +254,23 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void BatchEquipmentConnectionJoinsASingleUnitToThePipe()
+        {
+            Pipe pipe = AddPipe(0, 0, 3, 10, 0, 3);
+            FamilyInstance unit = AddInstance(BuiltInCategory.OST_MechanicalEquipment, new XYZ(5, 3, 3), XYZ.BasisY.Negate());
+            InTransaction(() => Assert.True(new HYPipeConnect().NewBeatchPipeEquipment(new List<FamilyInstance> { unit }, new List<Pipe> { pipe })));
+            Assert.True(unit.MEPModel.ConnectorManager.Lookup(0).IsConnected);
+            Assert.Contains(Fittings(), f => f.MEPModel.ConnectorManager.Connectors.Size == 3);
+        }
+
+        [Fact]
         public void ValvedEquipmentJoinsEachValveToAMainOfItsConnectorsSystem()
         {
-            // A fan coil's supply and return, each through a valve, to two supply mains and a return main.
+            // One fan coil's supply and return, each through a valve, to two supply mains and a return main.
             Document model = ModelFile.Load(Path.Combine(Path.GetDirectoryName(typeof(PipeConnectTests).Assembly.Location), "Models", "Valves.model.xml"));
             Transaction t = new Transaction(model, "test");
             t.Start();
-            Assert.True(new HYPipeConnect().ValveEquipmentConn((FamilyInstance)model.GetElement(new ElementId(6)), model, new List<Pipe> { (Pipe)model.GetElement(new ElementId(10)), (Pipe)model.GetElement(new ElementId(11)), (Pipe)model.GetElement(new ElementId(12)) }, 300, (FamilySymbol)model.GetElement(new ElementId(5))));
+            Assert.True(new HYPipeConnect().ValveEquipmentConn(new List<FamilyInstance> { (FamilyInstance)model.GetElement(new ElementId(6)) }, model, new List<Pipe> { (Pipe)model.GetElement(new ElementId(10)), (Pipe)model.GetElement(new ElementId(11)), (Pipe)model.GetElement(new ElementId(12)) }, 300, (FamilySymbol)model.GetElement(new ElementId(5))));
             t.Commit();
             Assert.DoesNotContain(((Pipe)model.GetElement(new ElementId(11))).ConnectorManager.Connectors.Cast<Connector>(), c => c.IsConnected);
             AssertAt(6, -6, 3, End((Pipe)model.GetElement(new ElementId(12)), 1));
