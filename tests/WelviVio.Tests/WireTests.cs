@@ -57,6 +57,24 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void CableChannel_WithoutATrayTypeFailsAndKeepsThePickedLine()
+        {
+            Document doc = Plan(out FamilyInstance lamp1, out FamilyInstance lamp2);
+            doc.ActiveView.AddParameter("VIEW_DETAIL_LEVEL", StorageType.Integer, 2, BuiltInParameter.VIEW_DETAIL_LEVEL);
+            Element line = doc.AddElement(new ModelLine { Category = doc.Settings.Categories.get_Item(BuiltInCategory.OST_Lines), Location = new LocationCurve(Line.CreateBound(XYZ.Zero, new XYZ(20, 0, 0))) });
+            Result result;
+            using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                ok.Tick += (s, e) => { foreach (DlgCableChannel dialog in System.Windows.Forms.Application.OpenForms.OfType<DlgCableChannel>().ToList()) dialog.DialogResult = System.Windows.Forms.DialogResult.OK; };
+                ok.Start();
+                result = TestHost.Run(new CmdCableChannel(), doc, out string message, line.Id);
+            }
+
+            Assert.Equal(Result.Failed, result);
+            Assert.Same(line, doc.GetElement(line.Id));
+        }
+
+        [Fact]
         public void LineTypes_AreReadFromTheShippedXml()
         {
             LineTypeXMLManage xml = new LineTypeXMLManage(global::Assist.AssistFunc.GetAppRootPath() + "\\Data\\ElectricalData\\ElectricalLinetype.xml");

@@ -64,8 +64,8 @@ namespace CalriFen.WirePlace
         /// <summary>
         /// Runs the whole cable-trench conversion: read width and depth from the dialog, pick
         /// elements, split their curves at mutual intersections, create trays, join them with
-        /// fittings at each intersection, then delete the picked elements. Any exception is
-        /// swallowed and the command still reports Succeeded.
+        /// fittings at each intersection, then delete the picked elements. A cancelled pick ends
+        /// it as Succeeded with nothing created; any other exception fails it, so nothing is kept.
         /// </summary>
         protected override Result HYExcute(ExternalCommandData cmdData, ref string message, ElementSet elements)
         {
@@ -96,12 +96,12 @@ namespace CalriFen.WirePlace
                     {
                         // Both values are read as millimetres and converted to feet only when
                         // applied to a tray. Text that is not a number throws, and the outer catch
-                        // then ends the command as Succeeded with nothing created.
+                        // then fails the command with nothing created.
                         channelDeep = Convert.ToDouble(f.txtChannelDeep.Text.Trim());
 
                         channelWidth = Convert.ToDouble(f.txtChannelWidth.Text.Trim());
 
-                        // PickObjects throws if the user cancels the pick. That exception is also
+                        // PickObjects throws if the user cancels the pick. That exception is
                         // absorbed by the outer catch.
                         IList<Reference> refs = sel.PickObjects(ObjectType.Element, new CableChannelFilter(), "请选择要替换的导线、模型线、桥架");
 
@@ -332,8 +332,13 @@ namespace CalriFen.WirePlace
                     if (f != null) f.Dispose();
                 }
             }
-            catch (Exception)
+            catch (Autodesk.Revit.Exceptions.OperationCanceledException)
             {
+            }
+            catch (Exception ex)
+            {
+                message = ex.Message;
+                return Result.Failed;
             }
             return Result.Succeeded;
         }
@@ -575,8 +580,8 @@ namespace CalriFen.WirePlace
         {
             try
             {
-                // Any failure here returns null, including a zero-length line or a missing type or
-                // parameter. Callers skip null trays.
+                // A zero-length line returns null, and callers skip null trays. Any other failure,
+                // such as a missing type or level, is thrown.
                 CableTrayType trayStyle = GetCableTrayType();
 		        CableTray ct = CableTray.Create(doc, trayStyle.Id, start, end, level.Id);
 		
@@ -593,7 +598,7 @@ namespace CalriFen.WirePlace
 		        ct.get_Parameter(BuiltInParameter.RBS_OFFSET_PARAM).Set(AssistFunc.mmToFeet(-channelWidth));
                 return ct;				
             }
-            catch (Exception)
+            catch (Autodesk.Revit.Exceptions.ArgumentException)
             {
                 return null;
             }
