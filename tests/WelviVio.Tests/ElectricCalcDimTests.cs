@@ -153,6 +153,20 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void CmdIllCalculate_AWallBrokenByAColumnAddsAllItsSegmentsToTheWallPerimeter()
+        {
+            Document doc = Plan();
+            Space space = AddSpace(doc, 4, 5, "101");
+            // A 400 mm column stands against the middle of the first wall, inside the space.
+            XYZ[] p = { XYZ.Zero, new XYZ(1.8 * Metre, 0, 0), new XYZ(1.8 * Metre, 0.4 * Metre, 0), new XYZ(2.2 * Metre, 0.4 * Metre, 0), new XYZ(2.2 * Metre, 0, 0), new XYZ(4 * Metre, 0, 0) };
+            Element wall = space.BoundaryLoops[0][0].Element, column = doc.AddElement(new FamilyInstance());
+            space.BoundaryLoops[0] = Enumerable.Range(0, 5).Select(i => new BoundarySegment(i % 4 == 0 ? wall : column, Line.CreateBound(p[i], p[i + 1]))).Concat(space.BoundaryLoops[0].Skip(1)).ToList();
+            CmdIllCalculate cmd = Command(doc, out DlgIllCalMain dlg);
+
+            Assert.Equal(17.6, PickSpace(cmd, dlg, space).dWallPerimeter, 3);
+        }
+
+        [Fact]
         public void CmdIllCalculate_AllSpacesTakesOnlyBoundedSpaces_AndACancelledPickAddsNothing()
         {
             Document doc = Plan();

@@ -302,9 +302,9 @@ namespace CalriFen.Calculate
                 foreach (BoundarySegment seg in segments)
                 {
                     Wall wall = seg.Element as Wall;
-                    // Each wall is counted once, using the length of the first segment it bounds.
-                    // Further segments of the same wall add nothing.
-                    if (wall != null && !wallIdArray.Contains(wall.Id))
+                    // Every segment that a wall bounds adds its length, so a wall broken into
+                    // several segments (e.g. by a column) counts in full.
+                    if (wall != null)
                     {
                         wallIdArray.Add(wall.Id);
                         perimeter += seg.Curve.Length;
