@@ -99,6 +99,7 @@ namespace CalriFen.Dimension
             this.cbxFamily.Name = "cbxFamily";
             this.cbxFamily.Size = new System.Drawing.Size(120, 20);
             this.cbxFamily.TabIndex = 11;
+            this.cbxFamily.SelectedIndexChanged += new System.EventHandler(this.cbxFamily_SelectedIndexChanged);
             // 
             // cbxTag
             // 
