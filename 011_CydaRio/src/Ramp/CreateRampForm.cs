@@ -701,7 +701,7 @@ namespace CydaRio.Ramp
 
         private void dgvSegmentSInfo_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == 'r')
+            if (e.KeyChar == '\r')
             {
                 int curRowIndex = dgvSegmentSInfo.CurrentCell.RowIndex;
                 string value = dgvSegmentSInfo.CurrentCell.EditedFormattedValue.ToString();
