@@ -449,6 +449,24 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ArcAxis_OnAPublicGrid_FailsWhenTwoCrossingGridsMeetItAtOnePoint()
+        {
+            Document doc = Plan();
+            GridType type = doc.Elements.OfType<GridType>().Single();
+            Grid baseGrid = AddGrid(doc, "1", 0, -5, 0, 25);
+            AddGrid(doc, "A", -10, 0, 10, 0);
+            AddGrid(doc, "B", -10, -10, 10, 10);
+            AddGrid(doc, "C", -10, 20, 10, 20);
+            ArcAxisDataFromDlg data = new ArcAxisDataFromDlg { GridType = type.Name, ExtendA = 0, XStart = "D" };
+            data.AngleData.Add(new AxisListItem(1, 30));
+            string message = "";
+
+            // Three grids give two crossing points and so two arcs: no arc grid is built for them, so
+            // it fails, and the transaction around it is rolled back with the grids it deleted.
+            InTransaction(doc, () => Assert.Equal(Result.Failed, new ArcAxisCreator(TestHost.Open(doc), data).CreateByPublic(ref message)), baseGrid.Id, new XYZ(5, 5, 0));
+        }
+
+        [Fact]
         public void CmdWallToAxis_CancelledPick_IsCancelledAndAddsNothing()
         {
             Document doc = Plan();

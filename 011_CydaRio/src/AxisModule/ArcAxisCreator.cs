@@ -447,6 +447,10 @@ namespace CydaRio.AxisModule
                         }
     
                 }
+                else
+                {
+                    return Result.Failed;
+                }
                 return Result.Succeeded;
             }
             catch (Autodesk.Revit.Exceptions.OperationCanceledException)
@@ -531,7 +535,10 @@ namespace CydaRio.AxisModule
             // The radial lines are created while the crossing grids and the picked base grid still
             // exist, so the overlap test in CreateLineAxis also checks against them.
             ElementSet lineSet =  CreateLineAxis(ptBase);
-            CreateConnectArcAxis(ref arGridConnect, baseLine, ptPick, ptBase, quadrant );
+            if (CreateConnectArcAxis(ref arGridConnect, baseLine, ptPick, ptBase, quadrant ) == null)
+            {
+                return null;
+            }
             // Only the radial lines are returned for naming. The arcs take their names from the
             // deleted grids inside CreateConnectArcAxis.
             ElementSet arAxis = new ElementSet();
