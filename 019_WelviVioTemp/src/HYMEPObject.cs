@@ -252,18 +252,9 @@ namespace WelviVio.Temp
             xe.SetAttributeValue("Index", Index);
             xe.SetAttributeValue("Name", Name);
             // NextId is used rather than the field, so the current id of the linked object is
-            // written even if it changed after SetNext.
+            // written even if it changed after SetNext. The successor is not written here; this
+            // id is the only link to it.
             xe.SetAttributeValue("NextObjectId", NextId);
-            // 写入当前对象的后续构件
-            if (Next != null)
-            {
-                // Successors are written as siblings after this element, with the same name, not
-                // as children. A whole chain becomes a flat run of elements. xe must already have
-                // a parent, or AddAfterSelf throws.
-                XElement xeNext = new XElement(xe.Name);
-                xe.AddAfterSelf(xeNext);
-                Next.WriteXml(xeNext);
-            }
         }
 
         /// <summary>
@@ -277,13 +268,6 @@ namespace WelviVio.Temp
             Name = xe.GetStringAttribute("Name","");
             Index = xe.GetIntAttribute("Index", 0);
             m_NextObjectId = xe.GetIntAttribute("NextObjectId", 0);
-            // The following sibling is taken as the successor, mirroring the flat layout WriteXml
-            // produces. Its element name is not checked.
-            XElement xeNext = xe.NextNode as XElement;
-            if (null != xeNext)
-            {
-                m_NextObject = CreateObject(xeNext);
-            }
         }
 
         /// <summary>

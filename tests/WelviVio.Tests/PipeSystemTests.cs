@@ -197,6 +197,19 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void Save_writes_each_object_of_the_system_once()
+        {
+            Pipe first, second;
+            Document doc = TwoPipes(out first, out second);
+            object document = DesignedDocument(doc, first);
+            string file = Path.Combine(Path.GetTempPath(), "pipesystem-" + Guid.NewGuid().ToString("N") + ".xml");
+            document.GetType().GetProperty("FileName").SetValue(document, file);
+            Assert.True((bool)Call(document, "OnSaveFile"), (string)Get(document, "ErrorString"));
+            Assert.Equal(2, System.Xml.Linq.XElement.Load(file).Element("HYPipeSystem").Element("Objects").Elements().Count());
+            File.Delete(file);
+        }
+
+        [Fact]
         public void Excel_book_holds_the_sheet_and_one_row_a_pipe()
         {
             Pipe first, second;
