@@ -395,5 +395,29 @@ namespace WelviVio.Tests
             }
             File.Delete(file);
         }
+
+        [Fact]
+        public void ExcelHeadImport_ASheetThatCannotBeReadCanOnlyBeCancelled()
+        {
+            // A print area of whole columns names no last row.
+            string file = Path.Combine(Path.GetTempPath(), "TableTools_" + Path.GetRandomFileName() + ".xlsx");
+            using (XLWorkbook book = new XLWorkbook())
+            {
+                IXLWorksheet sheet = book.Worksheets.Add("门窗表");
+                sheet.Cell(1, 1).Value = "编号";
+                sheet.Cell(3, 1).Value = "M1021";
+                sheet.PageSetup.PrintAreas.Add("A:C");
+                book.SaveAs(file);
+            }
+
+            using (ImportExcelTableHeadForm form = new ImportExcelTableHeadForm(file, new List<string> { "序号", "编号" }, "宋体", 3.5, 0.7))
+            {
+                form.Show();
+                form.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "确定").PerformClick();
+                Assert.NotEqual(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                form.Close();
+            }
+            File.Delete(file);
+        }
     }
 }

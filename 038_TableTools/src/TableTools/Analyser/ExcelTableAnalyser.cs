@@ -200,7 +200,11 @@ namespace TableTools.Analyser
             }
         }
 
-        public void ReadDoc(String filePath, int sheetIndex, ref TableHead headInfos)
+        /// <summary>
+        /// False when no head was read: the sheet index is past the last sheet, or reading the
+        /// sheet failed (Excel is then closed).
+        /// </summary>
+        public bool ReadDoc(String filePath, int sheetIndex, ref TableHead headInfos)
         {
             m_FilePath = filePath;
             
@@ -217,7 +221,7 @@ namespace TableTools.Analyser
                         m_App = null;
                     }
                     m_WorkBook = null;
-                    return;
+                    return false;
                 }
 
                 m_Worksheet = (Worksheet)m_WorkBook.Sheets[sheetIndex + 1];
@@ -227,6 +231,7 @@ namespace TableTools.Analyser
                 GetHeadInfos(sheetIndex, ref headInfos);
 
                 GetCells(ref headInfos);
+                return true;
             }
             catch (System.Exception)
             {
@@ -237,6 +242,7 @@ namespace TableTools.Analyser
                 }
                 m_WorkBook = null;
                 m_Worksheet = null;
+                return false;
             }
         }
 

@@ -345,9 +345,17 @@ namespace TableTools.Forms
             if (m_HeadList[m_SelectHeadIndex].IsNull())
             {
                 TableHead tableHead = null;
-                m_ExcelTableAnalyser.ReadDoc(m_TemplateFilePath, m_SelectHeadIndex,
-                                             ref tableHead);
-                m_HeadList[m_SelectHeadIndex] = tableHead;
+                if (m_ExcelTableAnalyser.ReadDoc(m_TemplateFilePath, m_SelectHeadIndex,
+                                             ref tableHead))
+                {
+                    m_HeadList[m_SelectHeadIndex] = tableHead;
+                }
+                else
+                {
+                    // A sheet that cannot be read keeps its empty head, and the book can only
+                    // be cancelled, as when it cannot be opened.
+                    btnOk.Enabled = false;
+                }
             }
             Refresh();
         }
