@@ -352,9 +352,10 @@ namespace WelviVio.Temp
         {
             base.ReadXml(xe);
 
-            // Goes through the setter, which writes only the calculated value; a saved user
-            // override is restored as a calculated coefficient.
+            // Goes through the setter, which writes only the calculated value; the user override
+            // is restored from its own attribute, so a recalculation keeps it.
             SideCofficient = XElementExterns.GetDoubleAttribute(xe, "SideCofficient");
+            m_UserSideCoefficient = XElementExterns.GetDoubleAttribute(xe, "UserSideCoefficient");
             m_SideObjectId = XElementExterns.GetIntAttribute(xe, "SideObjectId");
             var xe1 = XElementExterns.ChildElement(xe, "Side");
             m_SidePort.ReadXml(xe1);
@@ -366,6 +367,7 @@ namespace WelviVio.Temp
 
             // Writes the effective value, which is the user override when one is set.
             xe.SetAttributeValue(XName.Get("SideCofficient"), SideCofficient);
+            xe.SetAttributeValue(XName.Get("UserSideCoefficient"), m_UserSideCoefficient);
             xe.SetAttributeValue(XName.Get("SideObjectId"), SideObjectId);
             // The side port is stored in a child element named "Side"; ReadXml expects the same
             // name.
@@ -637,6 +639,7 @@ namespace WelviVio.Temp
             base.ReadXml(xe);
 
             Side2Cofficient = XElementExterns.GetDoubleAttribute(xe, "Side2Cofficient");
+            m_UserSide2Coefficient = XElementExterns.GetDoubleAttribute(xe, "UserSide2Coefficient");
             m_Side2ObjectId = XElementExterns.GetIntAttribute(xe, "Side2ObjectId");
             var xe1 = XElementExterns.ChildElement(xe, "Side2");
             m_Side2Port.ReadXml(xe1);
@@ -647,6 +650,7 @@ namespace WelviVio.Temp
             base.WriteXml(xe);
 
             xe.SetAttributeValue(XName.Get("Side2Cofficient"), Side2Cofficient);
+            xe.SetAttributeValue(XName.Get("UserSide2Coefficient"), m_UserSide2Coefficient);
             xe.SetAttributeValue(XName.Get("Side2ObjectId"), Side2ObjectId);
             var xe1 = XElementExterns.ChildElement(xe, "Side2");
             m_Side2Port.WriteXml(xe1);
