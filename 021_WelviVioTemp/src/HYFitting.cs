@@ -87,7 +87,7 @@ namespace WelviVio.Temp
 				return m_UserSideCoefficient;
 			}
 			// The setter writes the computed field, not the user override. ReadXml therefore loads
-			// the saved value as a computed coefficient.
+			// the saved value as a computed coefficient, and the override from its own attribute.
 			set { m_SideCoefficient = value; }
 		}
 		
@@ -316,6 +316,7 @@ namespace WelviVio.Temp
 			base.ReadXml(xe);
 			// The attribute default is 0, which means a missing value reads as "no coefficient".
 			SideCofficient = XElementExterns.GetDoubleAttribute(xe,"SideCofficient",0);
+			m_UserSideCoefficient = XElementExterns.GetDoubleAttribute(xe,"UserSideCoefficient",0);
 			m_SideObjectId = XElementExterns.GetIntAttribute(xe,"SideObjectId",0);
 			XElement xeSide = XElementExterns.ChildElement(xe,"Side");
 			SidePort.ReadXml(xeSide);
@@ -328,6 +329,7 @@ namespace WelviVio.Temp
 			// This writes the effective value, which is the user override when one is set, not
 			// always the computed one.
 			xe.SetAttributeValue("SideCofficient",SideCofficient);
+			xe.SetAttributeValue("UserSideCoefficient",m_UserSideCoefficient);
 			xe.SetAttributeValue("SideObjectId",SideObjectId);
 			XElement xeSide = XElementExterns.ChildElement(xe,"Side");
 			SidePort.WriteXml(xeSide);
@@ -525,6 +527,7 @@ namespace WelviVio.Temp
 		{
 			base.ReadXml(xe);
 			Side2Cofficient = XElementExterns.GetDoubleAttribute(xe,"Side2Cofficient",0);
+			m_UserSide2Coefficient = XElementExterns.GetDoubleAttribute(xe,"UserSide2Coefficient",0);
 			m_Side2ObjectId = XElementExterns.GetIntAttribute(xe,"Side2ObjectId",0);
 			XElement xeSide2 = XElementExterns.ChildElement(xe,"Side2");
 			Side2Port.ReadXml(xeSide2);
@@ -535,6 +538,7 @@ namespace WelviVio.Temp
 		{
 			base.WriteXml(xe);
 			xe.SetAttributeValue("Side2Cofficient",Side2Cofficient);
+			xe.SetAttributeValue("UserSide2Coefficient",m_UserSide2Coefficient);
 			xe.SetAttributeValue("Side2ObjectId",Side2ObjectId);
 			XElement xeSide2 = XElementExterns.ChildElement(xe,"Side2");
 			Side2Port.WriteXml(xeSide2);
