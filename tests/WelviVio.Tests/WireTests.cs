@@ -65,7 +65,7 @@ namespace WelviVio.Tests
             Result result;
             using (System.Windows.Forms.Timer ok = new System.Windows.Forms.Timer { Interval = 50 })
             {
-                ok.Tick += (s, e) => { foreach (DlgCableChannel dialog in System.Windows.Forms.Application.OpenForms.OfType<DlgCableChannel>().ToList()) dialog.DialogResult = System.Windows.Forms.DialogResult.OK; };
+                ok.Tick += (s, e) => { foreach (DlgCableChannel dialog in System.Windows.Forms.Application.OpenForms.OfType<DlgCableChannel>().ToList()) dialog.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "确定").PerformClick(); };
                 ok.Start();
                 result = TestHost.Run(new CmdCableChannel(), doc, out string message, line.Id);
             }
