@@ -381,43 +381,32 @@ namespace WelviVio.Tests
         }
 
         [Fact]
-        public void ExcelHeadImport_AFileThatIsNoBookCanOnlyBeCancelled()
+        public void ExcelHeadImport_AFileThatIsNoBookOrASheetThatCannotBeReadCanOnlyBeCancelled()
         {
-            string file = Path.Combine(Path.GetTempPath(), "TableTools_" + Path.GetRandomFileName() + ".txt");
-            File.WriteAllText(file, "序号,编号");
-
-            using (ImportExcelTableHeadForm form = new ImportExcelTableHeadForm(file, new List<string> { "序号", "编号" }, "宋体", 3.5, 0.7))
-            {
-                form.Show();
-                form.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "确定").PerformClick();
-                Assert.NotEqual(System.Windows.Forms.DialogResult.OK, form.DialogResult);
-                form.Close();
-            }
-            File.Delete(file);
-        }
-
-        [Fact]
-        public void ExcelHeadImport_ASheetThatCannotBeReadCanOnlyBeCancelled()
-        {
+            string text = Path.Combine(Path.GetTempPath(), "TableTools_" + Path.GetRandomFileName() + ".txt");
+            File.WriteAllText(text, "序号,编号");
             // A print area of whole columns names no last row.
-            string file = Path.Combine(Path.GetTempPath(), "TableTools_" + Path.GetRandomFileName() + ".xlsx");
-            using (XLWorkbook book = new XLWorkbook())
+            string book = Path.Combine(Path.GetTempPath(), "TableTools_" + Path.GetRandomFileName() + ".xlsx");
+            using (XLWorkbook workbook = new XLWorkbook())
             {
-                IXLWorksheet sheet = book.Worksheets.Add("门窗表");
+                IXLWorksheet sheet = workbook.Worksheets.Add("门窗表");
                 sheet.Cell(1, 1).Value = "编号";
                 sheet.Cell(3, 1).Value = "M1021";
                 sheet.PageSetup.PrintAreas.Add("A:C");
-                book.SaveAs(file);
+                workbook.SaveAs(book);
             }
 
-            using (ImportExcelTableHeadForm form = new ImportExcelTableHeadForm(file, new List<string> { "序号", "编号" }, "宋体", 3.5, 0.7))
+            foreach (string file in new[] { text, book })
             {
-                form.Show();
-                form.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "确定").PerformClick();
-                Assert.NotEqual(System.Windows.Forms.DialogResult.OK, form.DialogResult);
-                form.Close();
+                using (ImportExcelTableHeadForm form = new ImportExcelTableHeadForm(file, new List<string> { "序号", "编号" }, "宋体", 3.5, 0.7))
+                {
+                    form.Show();
+                    form.Controls.OfType<System.Windows.Forms.Button>().Single(b => b.Text == "确定").PerformClick();
+                    Assert.NotEqual(System.Windows.Forms.DialogResult.OK, form.DialogResult);
+                    form.Close();
+                }
+                File.Delete(file);
             }
-            File.Delete(file);
         }
     }
 }
