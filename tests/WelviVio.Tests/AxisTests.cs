@@ -462,7 +462,7 @@ namespace WelviVio.Tests
             string message = "";
 
             // Three grids give two crossing points and so two arcs: no arc grid is built for them, so
-            // it fails, and the transaction around it is rolled back with the grids it deleted.
+            // it fails, and the host then rolls back the grids it deleted.
             InTransaction(doc, () => Assert.Equal(Result.Failed, new ArcAxisCreator(TestHost.Open(doc), data).CreateByPublic(ref message)), baseGrid.Id, new XYZ(5, 5, 0));
         }
 
