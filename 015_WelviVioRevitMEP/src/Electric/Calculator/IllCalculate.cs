@@ -32,7 +32,7 @@ namespace WelviVio.Revit.MEP.Electric.Calculator
                 double result = roomData.Lux * roomData.RoomArea / (lightSourceData.Number * lightSourceData.LuminousFlux * lampData.UseFactor * lampData.MaintenanceFactor);
                 resultData.LampNumber =(int)Math.Ceiling(result);
             }
-            // With eByNumber off, the lamp count given to the constructor is used as is. Zero area
+            // With eIllCheck, the lamp count given to the constructor is used as is. Zero area
             // gives infinity or NaN here.
             resultData.Lux = resultData.LampNumber * lightSourceData.Number * lightSourceData.LuminousFlux * lampData.UseFactor * lampData.MaintenanceFactor / roomData.RoomArea;
             resultData.Lpd = resultData.LampNumber * (lightSourceData.Number * lightSourceData.Power + lampData.BallastPower) / roomData.RoomArea;
