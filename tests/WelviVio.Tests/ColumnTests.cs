@@ -194,6 +194,20 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void ColumnInsert_dialog_opens_with_no_family_to_place_on_a_program_version_whose_family_library_is_not_installed()
+        {
+            UIApplication uiApp = TestHost.Open(Plan());
+            // The family library ships for 2014 only.
+            uiApp.Application.VersionNumber = "2016";
+
+            using (DlgColumnInsert dialog = new DlgColumnInsert(uiApp))
+            {
+                Assert.Empty(((System.Windows.Forms.ComboBox)dialog.Controls.Find("cmbColFamily", true).Single()).Items);
+                Assert.False(((System.Windows.Forms.Button)dialog.Controls.Find("btnOK", true).Single()).Enabled);
+            }
+        }
+
+        [Fact]
         public void ColumnInsert_turning_with_the_grids_takes_the_angle_of_the_slanted_grid_through_the_point()
         {
             Document doc = Plan();

@@ -83,7 +83,8 @@ namespace CydaRio.ColumnModule
                 if (ReadColumnData())
                 {
                     ResetCmbColType();
-                    cmbColType.SelectedIndex = columnTypeIndex;
+                    if (cmbColType.Items.Count > 0)
+                        cmbColType.SelectedIndex = columnTypeIndex;
                 }
             }
             catch (System.Exception ex)
@@ -417,7 +418,7 @@ namespace CydaRio.ColumnModule
             // "C1" can select "C10" if that is listed first.
             if (cmbColFamily.FindString(strColFamily) >= 0)
                 cmbColFamily.SelectedIndex = cmbColFamily.FindString(strColFamily);
-            else
+            else if (cmbColFamily.Items.Count > 0)
                 cmbColFamily.SelectedIndex = 0;
 
             return true;
@@ -465,7 +466,7 @@ namespace CydaRio.ColumnModule
             // list is rebuilt here for the restored family before the saved size is searched.
             if (this.cmbColFamily.FindString(str) >= 0)
                 this.cmbColFamily.SelectedIndex = cmbColFamily.FindString(str);
-            else
+            else if (this.cmbColFamily.Items.Count > 0)
                 this.cmbColFamily.SelectedIndex = 0;
             this.ResetCmbColType();
 
@@ -476,7 +477,7 @@ namespace CydaRio.ColumnModule
                 this.cmbColType.SelectedIndex = cmbColType.FindString(str);
                 this.columnTypeIndex = this.cmbColType.FindString(str);
             }
-            else
+            else if (this.cmbColType.Items.Count > 0)
                 this.cmbColType.SelectedIndex = 0;
 
             str = sr.ReadLine();
