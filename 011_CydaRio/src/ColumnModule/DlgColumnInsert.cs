@@ -263,12 +263,15 @@ namespace CydaRio.ColumnModule
 
         private void btnLoadFamily_Click(object sender, EventArgs e)
         {
-            // The dialog is hidden while the family loads and always shown again; the list is
+            // The dialog is hidden while the family loads and always shown again; the lists are
             // rebuilt only when loading succeeds.
             this.Hide();
 
             if (AssistFunc.LoadStandardFamily(this.m_application))
+            {
                 this.InitComboColFamily();
+                this.ResetCmbColType();
+            }
 
             this.Show();
         }
