@@ -192,9 +192,9 @@ namespace CydaRio.ColumnModule
             else
             {
                 this.GetSelectedColumnType();
-                // A size with a height parameter (type 3) disables the top-level choice.
-                if (m_nColType == 3)
-                    this.cmbTopLevel.Enabled = false;
+                // A size with a height parameter (type 3) disables the top-level choice; any other
+                // type enables it again.
+                this.cmbTopLevel.Enabled = (m_nColType != 3);
             }
         }
 
