@@ -242,6 +242,18 @@ namespace WelviVio.Tests
                 // The lower level, 1F, raised to 500 mm: 2F stays 3000 mm above it.
                 levels.Items[0].Selected = false;
                 levels.Items[1].Selected = true;
+                // Adding above or below with an elevation that is no number: "底标高只能为实数！", nothing added.
+                Field<System.Windows.Forms.TextBox>(dlg, "tbEle").Text = "abc";
+                int boxes = 0;
+                using (Timer closer = new Timer { Interval = 100 })
+                {
+                    closer.Tick += (o, e) => { foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList()) { boxes++; box.Close(); } };
+                    closer.Start();
+                    Call(dlg, "btnAdd_Click", dlg, EventArgs.Empty);
+                    Call(dlg, "btnAddDown_Click", dlg, EventArgs.Empty);
+                }
+                Assert.Equal(2, boxes);
+                Assert.Equal(2, levels.Items.Count);
                 Field<System.Windows.Forms.TextBox>(dlg, "tbEle").Text = "500";
                 Field<System.Windows.Forms.TextBox>(dlg, "tbHeight").Text = "3000";
                 Call(dlg, "btnApply_Click", dlg, EventArgs.Empty);

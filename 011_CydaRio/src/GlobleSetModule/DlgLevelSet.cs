@@ -461,7 +461,13 @@ namespace CydaRio.GlobleSetModule
             }
             int index = lvLevels.SelectedItems[0].Index;
 
-            double el = Convert.ToDouble(tbEle.Text);
+            double el = 0.0;
+            if (!double.TryParse(tbEle.Text, out el))
+            {
+                MessageBox.Show("底标高只能为实数！");
+                tbEle.Focus();
+                return;
+            }
             using (DlgMultAddLevels dlgMultAddLevels = new DlgMultAddLevels(m_application, systemLevelsDatum, el, 0))
             {
                 DialogResult dr = dlgMultAddLevels.ShowDialog();
@@ -530,7 +536,13 @@ namespace CydaRio.GlobleSetModule
             int i = index + 1;
 
 
-            double el = Convert.ToDouble(tbEle.Text);
+            double el = 0.0;
+            if (!double.TryParse(tbEle.Text, out el))
+            {
+                MessageBox.Show("底标高只能为实数！");
+                tbEle.Focus();
+                return;
+            }
             using (DlgMultAddLevels dlgMultAddLevels = new DlgMultAddLevels(m_application, systemLevelsDatum, el, 1))
             {
                 DialogResult dr = dlgMultAddLevels.ShowDialog();
