@@ -359,8 +359,8 @@ namespace Assist
 
         /// <summary>
         /// Separate running maxima are kept for one-character labels (marAlpha) and for the last
-        /// character of longer labels (mulAlpha). Whichever branch raises its maximum last in list
-        /// order sets the returned label, so the result depends on the order of arLables. With an
+        /// character of longer labels (mulAlpha). A longer label with a letter last outranks every
+        /// one-character label, in whatever order they come, so "AA" and "B" give "AB". With an
         /// empty list the result is "A".
         /// </summary>
         public static string GetLargestAlpha(List<string> arLables)
@@ -394,7 +394,7 @@ namespace Assist
                 else
                 {
                     int r = canLable.IndexOf(lable);
-                    if (r > marAlpha)
+                    if (r > marAlpha && mulAlpha < 0)
                     {
                         marAlpha = r;
                         if (r == canLable.Length - 3)

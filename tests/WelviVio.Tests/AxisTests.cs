@@ -121,6 +121,23 @@ namespace WelviVio.Tests
         }
 
         [Fact]
+        public void CmdCreateGridByWall_AfterGridsAAThenB_LettersGoOnFromAA()
+        {
+            Document doc = Plan();
+            AddGrid(doc, "AA", -5, 100, 25, 100);
+            AddGrid(doc, "B", -5, 110, 25, 110);
+            Wall[] walls = { AddWall(doc, 0, 0, 20, 0), AddWall(doc, 0, 30, 20, 30) };
+
+            GridCreatorByCurve creator = new GridCreatorByCurve(CommandData(doc), doc.Elements.OfType<GridType>().First(), 0);
+            InTransaction(doc, () => creator.CreateGridByCurves(walls.Select(w => ((LocationCurve)w.Location).Curve).ToList()));
+
+            Dictionary<string, Curve> grids = Grids(doc);
+            Assert.Equal(new[] { "AA", "AB", "AC", "B" }, grids.Keys.OrderBy(n => n));
+            AssertLine(grids["AB"], 0, 0, 20, 0);
+            AssertLine(grids["AC"], 0, 30, 20, 30);
+        }
+
+        [Fact]
         public void CmdGreateGridByCurve_OverlappingLinesMergeAndArcsWithAnExtensionBecomeMultiSegmentGrids()
         {
             Document doc = Plan();
