@@ -838,8 +838,8 @@ namespace CalriFen.EquipmentLayout
         }
         /// <summary>
         /// Uses curFamily rather than the list's selected item; curFamily is set by setSubjce, by a
-        /// mouse click on the family list and by the restore step. Returns null when the type is
-        /// not in the library.
+        /// change of the family list's selection or a click on it and by the restore step. Returns
+        /// null when the type is not in the library.
         /// </summary>
         private FamilySymbol GetFamilySymbol(string typeName)
         {
@@ -1088,13 +1088,16 @@ namespace CalriFen.EquipmentLayout
         }
 
         /// <summary>
-        /// Only updates the tooltip; curFamily is not changed here.
+        /// Updates the tooltip, curFamily and the type list, so that a family chosen with the keys
+        /// is used as one chosen with the mouse.
         /// </summary>
         private void lsbFamilyName_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (lsbFamilyName.SelectedItem != null)
             {
                 toolTip2.SetToolTip(lsbFamilyName, lsbFamilyName.SelectedItem.ToString());
+                curFamily = (DbFamily)lsbFamilyName.SelectedItem;
+                ResetListFamilyTypes();
             }
         }
 
