@@ -83,7 +83,14 @@ namespace WelviVio.Revit.MEP.Opening
                 //查找链接
                 ModelPath modelPath = ModelPathUtils.ConvertUserVisiblePathToModelPath(db.PathName);
                 List<LinkFile> linkFileList = LinkFile.GetLinkFiles(modelPath);
-                XYZ transformOrigin = new XYZ();
+                // Each model's offset from the host origin, by its file: none for the host and for a
+                // link that is not placed, else where its link instance is placed.
+                Dictionary<string, XYZ> transformOrigins = new Dictionary<string, XYZ> { { db.PathName, new XYZ() } };
+                foreach (LinkFile link in linkFileList) transformOrigins[link.FileName] = new XYZ();
+                foreach (Instance linkInstance in new FilteredElementCollector(db).OfClass(typeof(Instance)).OfCategory(BuiltInCategory.OST_RvtLinks))
+                {
+                    transformOrigins[ModelPathUtils.ConvertModelPathToUserVisiblePath(db.GetElement(linkInstance.GetTypeId()).GetExternalFileReference().GetAbsolutePath())] = linkInstance.GetTotalTransform().Origin;
+                }
                 string fileName = "";
                 // This flag only records whether the model has any links. It is passed to the
                 // result dialog and does not change the scan.
@@ -142,7 +149,7 @@ namespace WelviVio.Revit.MEP.Opening
                     #region 每个方风管开洞
                     foreach (Duct duct in ductRectList)
                     {
-                        List<Wall> wallLinkList = CmdTools.FindDuctWallLink(duct, db, transformOrigin);
+                        List<Wall> wallLinkList = CmdTools.FindDuctWallLink(duct, db, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             // Each link is opened again by file name for every duct. The cost of
@@ -151,21 +158,24 @@ namespace WelviVio.Revit.MEP.Opening
                             // Walls found in a linked document carry element ids and level names
                             // from that document. They go into the same list as the host walls
                             // without any mark of which file they came from.
-                            wallLinkList.AddRange(CmdTools.FindDuctWallLink(duct, examDoc, transformOrigin));
+                            wallLinkList.AddRange(CmdTools.FindDuctWallLink(duct, examDoc, transformOrigins[examDoc.PathName]));
                         }
                         foreach (Wall wall in wallLinkList)
                         {
+                            XYZ transformOrigin = transformOrigins[wall.Document.PathName];
                             // Curtain and stacked walls are skipped and get no opening, whichever
                             // model they come from.
                             if ((wall.WallType.Kind != WallKind.Curtain) && (wall.WallType.Kind != WallKind.Stacked))
                             {
                                 Face wallFace = CmdTools.GetWallFace(wall);
                                 Line rectductLine = CmdTools.GetDuctLine(duct);
+                                Line rectductLine2 = Line.get_Bound(rectductLine.get_EndPoint(0) - transformOrigin, rectductLine.get_EndPoint(1) - transformOrigin);
                                 // A null result means the centreline does not reach this face, so
                                 // the wall is skipped even though the search returned it.
-                                XYZ ductInterWallPt = CmdTools.LineIntersectFace(wallFace, rectductLine);
+                                XYZ ductInterWallPt = CmdTools.LineIntersectFace(wallFace, rectductLine2);
                                 if (ductInterWallPt != null)
                                 {
+                                    ductInterWallPt = ductInterWallPt + transformOrigin;
                                     double ductWidth = CmdTools.GetDuctWidth(duct);
                                     double ductHeight = CmdTools.GetDuctHeight(duct);
                                     // The height is passed first and the width second. The same
@@ -210,18 +220,19 @@ namespace WelviVio.Revit.MEP.Opening
                         }
 
                         //查找水平底面
-                        List<Floor> floorLinkList = CmdTools.FindDuctFloorLink(duct, db, transformOrigin);
+                        List<Floor> floorLinkList = CmdTools.FindDuctFloorLink(duct, db, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                            floorLinkList.AddRange(CmdTools.FindDuctFloorLink(duct, examDoc, transformOrigin));
+                            floorLinkList.AddRange(CmdTools.FindDuctFloorLink(duct, examDoc, transformOrigins[examDoc.PathName]));
                         }
                         foreach (Floor floor in floorLinkList)
                         {
+                            XYZ transformOrigin = transformOrigins[floor.Document.PathName];
                             Face floorFace = CmdTools.FindFloorFace(floor);
                             Line ductLine = CmdTools.GetDuctLine(duct);
                             // Each floor check uses the duct centreline shifted by transformOrigin
-                            // into the frame the host elements were searched in. The hit point is
+                            // into the frame of the model the floor comes from. The hit point is
                             // shifted back before it is stored, so stored points stay in the
                             // active model's coordinates.
                             Line ductLine2 = Line.get_Bound(ductLine.get_EndPoint(0) - transformOrigin, ductLine.get_EndPoint(1) - transformOrigin);
@@ -256,7 +267,7 @@ namespace WelviVio.Revit.MEP.Opening
                     #region 每个圆风管开洞
                     foreach (Duct duct in ductRoundList)
                     {
-                        List<Wall> wallLinkList = CmdTools.FindDuctWallLink(duct, db, transformOrigin);
+                        List<Wall> wallLinkList = CmdTools.FindDuctWallLink(duct, db, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             // Here only entries whose reference type is RevitLink are opened.
@@ -265,11 +276,12 @@ namespace WelviVio.Revit.MEP.Opening
                             if (link.FlieType == ExternalFileReferenceType.RevitLink)
                             {
                                 Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                                wallLinkList.AddRange(CmdTools.FindDuctWallLink(duct, examDoc, transformOrigin));
+                                wallLinkList.AddRange(CmdTools.FindDuctWallLink(duct, examDoc, transformOrigins[examDoc.PathName]));
                             }
                         }
                         foreach (Wall wall in wallLinkList)
                         {
+                            XYZ transformOrigin = transformOrigins[wall.Document.PathName];
                             if ((wall.WallType.Kind != WallKind.Curtain) && (wall.WallType.Kind != WallKind.Stacked))
                             {
                                 Face wallFace = CmdTools.GetWallFace(wall);
@@ -316,14 +328,15 @@ namespace WelviVio.Revit.MEP.Opening
                         }
 
                         //查找水平底面
-                        List<Floor> floorLinkList = CmdTools.FindDuctFloorLink(duct, db, transformOrigin);
+                        List<Floor> floorLinkList = CmdTools.FindDuctFloorLink(duct, db, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                            floorLinkList.AddRange(CmdTools.FindDuctFloorLink(duct, examDoc, transformOrigin));
+                            floorLinkList.AddRange(CmdTools.FindDuctFloorLink(duct, examDoc, transformOrigins[examDoc.PathName]));
                         }
                         foreach (Floor floor in floorLinkList)
                         {
+                            XYZ transformOrigin = transformOrigins[floor.Document.PathName];
                             {
                                 Face floorFace = CmdTools.FindFloorFace(floor);
                                 Line ductLine = CmdTools.GetDuctLine(duct);
@@ -356,14 +369,15 @@ namespace WelviVio.Revit.MEP.Opening
                     #region 每根水管开洞
                     foreach (Pipe pipe in pipeList)
                     {
-                        List<Wall> wallList = CmdTools.FindPipeWallLink(db, pipe, transformOrigin);
+                        List<Wall> wallList = CmdTools.FindPipeWallLink(db, pipe, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                            wallList.AddRange(CmdTools.FindPipeWallLink(examDoc, pipe, transformOrigin));
+                            wallList.AddRange(CmdTools.FindPipeWallLink(examDoc, pipe, transformOrigins[examDoc.PathName]));
                         }
                         foreach (Wall wall in wallList)
                         {
+                            XYZ transformOrigin = transformOrigins[wall.Document.PathName];
                             if ((wall.WallType.Kind != WallKind.Curtain) && (wall.WallType.Kind != WallKind.Stacked))
                             {
                                 Face wallFace = CmdTools.GetWallFace(wall);
@@ -405,14 +419,15 @@ namespace WelviVio.Revit.MEP.Opening
                         }
 
                         //查找水平底面
-                        List<Floor> floorList = CmdTools.FindPipeFloorLink(db, pipe, transformOrigin);
+                        List<Floor> floorList = CmdTools.FindPipeFloorLink(db, pipe, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                            floorList.AddRange(CmdTools.FindPipeFloorLink(examDoc, pipe, transformOrigin));
+                            floorList.AddRange(CmdTools.FindPipeFloorLink(examDoc, pipe, transformOrigins[examDoc.PathName]));
                         }
                         foreach (Floor floor in floorList)
                         {
+                            XYZ transformOrigin = transformOrigins[floor.Document.PathName];
                             Face floorFace = CmdTools.FindFloorFace(floor);
                             Line pipeLine = CmdTools.FindPipeLine(pipe);
                             Line pipeLine2 = Line.get_Bound(pipeLine.get_EndPoint(0) - transformOrigin, pipeLine.get_EndPoint(1) - transformOrigin);
@@ -446,11 +461,11 @@ namespace WelviVio.Revit.MEP.Opening
                     foreach (CableTray cableTray in cableTrayList)
                     {
                         // Cable trays use the bridge cut type with rectangular clearances.
-                        List<Wall> wallList = CmdTools.FindCableTrayWallLink(db, cableTray, transformOrigin);
+                        List<Wall> wallList = CmdTools.FindCableTrayWallLink(db, cableTray, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                            wallList.AddRange(CmdTools.FindCableTrayWallLink(examDoc, cableTray, transformOrigin));
+                            wallList.AddRange(CmdTools.FindCableTrayWallLink(examDoc, cableTray, transformOrigins[examDoc.PathName]));
                         }
 
                         foreach (LinkFile link in linkFileList)
@@ -461,7 +476,7 @@ namespace WelviVio.Revit.MEP.Opening
                             if (link.FlieType == ExternalFileReferenceType.RevitLink)
                             {
                                 Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                                foreach (Wall linkWall in CmdTools.FindCableTrayWallLink(examDoc, cableTray, transformOrigin))
+                                foreach (Wall linkWall in CmdTools.FindCableTrayWallLink(examDoc, cableTray, transformOrigins[examDoc.PathName]))
                                 {
                                     if (!wallList.Exists(w => w.Id.IntegerValue == linkWall.Id.IntegerValue && w.Document.PathName == linkWall.Document.PathName)) wallList.Add(linkWall);
                                 }
@@ -470,6 +485,7 @@ namespace WelviVio.Revit.MEP.Opening
 
                         foreach (Wall wall in wallList)
                         {
+                            XYZ transformOrigin = transformOrigins[wall.Document.PathName];
                             if ((wall.WallType.Kind != WallKind.Curtain) && (wall.WallType.Kind != WallKind.Stacked))
                             {
                                 Face wallFace = CmdTools.GetWallFace(wall);
@@ -512,17 +528,18 @@ namespace WelviVio.Revit.MEP.Opening
                         }
 
                         //查找水平底面
-                        List<Floor> floorList = CmdTools.FindCableTrayFloorLink(db, cableTray, transformOrigin);
+                        List<Floor> floorList = CmdTools.FindCableTrayFloorLink(db, cableTray, transformOrigins[db.PathName]);
                         foreach (LinkFile link in linkFileList)
                         {
                             if (link.FlieType == ExternalFileReferenceType.RevitLink)
                             {
                                 Document examDoc = uiApp.Application.OpenDocumentFile(link.FileName);
-                                floorList.AddRange(CmdTools.FindCableTrayFloorLink(examDoc, cableTray, transformOrigin));
+                                floorList.AddRange(CmdTools.FindCableTrayFloorLink(examDoc, cableTray, transformOrigins[examDoc.PathName]));
                             }
                         }
                         foreach (Floor floor in floorList)
                         {
+                            XYZ transformOrigin = transformOrigins[floor.Document.PathName];
                             Face floorFace = CmdTools.FindFloorFace(floor);
                             Line cableTrayLine = CmdTools.FindCableTrayLine(cableTray);
                             Line cableTrayLine2 = Line.get_Bound(cableTrayLine.get_EndPoint(0) - transformOrigin, cableTrayLine.get_EndPoint(1) - transformOrigin);
