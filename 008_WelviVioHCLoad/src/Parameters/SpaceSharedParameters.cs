@@ -50,8 +50,7 @@ namespace WelviVio.HCLoad.Parameters
             //1.检查共享参数文件是否存在
             if (!File.Exists(sSharedParamFileName))
             {
-                // False only when the file is missing. Failures inside AddSharedParameters are
-                // swallowed, so true does not mean every binding succeeded.
+                // False when the file is missing, and below when AddSharedParameters rolls back.
                 return false;
             }
 
@@ -64,8 +63,7 @@ namespace WelviVio.HCLoad.Parameters
             DefinitionFile defFile = rvtApp.OpenSharedParameterFile();
 
             //3.创建对应的共享参数
-            AddSharedParameters(defFile, rvtUIApp);
-            return true;
+            return AddSharedParameters(defFile, rvtUIApp);
         }
 
         /// <summary>
@@ -73,7 +71,7 @@ namespace WelviVio.HCLoad.Parameters
         /// </summary>
         /// <param name="defFile">共享参数文件</param>
         /// <param name="rvtUIApp">当前UI应用</param>
-        public static void AddSharedParameters(DefinitionFile defFile, UIApplication rvtUIApp)
+        public static bool AddSharedParameters(DefinitionFile defFile, UIApplication rvtUIApp)
         {
             //1.锁定文档
             Application rvtApp = rvtUIApp.Application;
@@ -122,9 +120,8 @@ namespace WelviVio.HCLoad.Parameters
             catch (System.Exception e)
             {
                 trans.RollBack();
-                // The exception is discarded, so the caller gets no sign that the rollback
-                // happened.
                 e.ToString();
+                return false;
             }
             finally
             {
@@ -134,6 +131,7 @@ namespace WelviVio.HCLoad.Parameters
                     trans.Commit();
                 }
             }
+            return true;
         }
 
         /// <summary>
