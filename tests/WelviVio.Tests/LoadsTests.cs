@@ -57,11 +57,15 @@ namespace WelviVio.Tests
             return space;
         }
 
-        private static Wall AddWall(Document doc, WallType type, Level bottom, Level top, XYZ start, XYZ end)
+        /// <summary>A wall from its base level to its top level, or, without one, of its unconnected height.</summary>
+        private static Wall AddWall(Document doc, WallType type, Level bottom, Level top, XYZ start, XYZ end, double height = 0)
         {
             Wall wall = new Wall { TypeId = type.Id, LevelId = bottom.Id, Location = new LocationCurve(Line.CreateBound(start, end)) };
             wall.AddParameter("Base Constraint", StorageType.ElementId, bottom.Id, BuiltInParameter.WALL_BASE_CONSTRAINT);
-            wall.AddParameter("Top Constraint", StorageType.ElementId, top.Id, BuiltInParameter.WALL_HEIGHT_TYPE);
+            wall.AddParameter("Top Constraint", StorageType.ElementId, top?.Id ?? ElementId.InvalidElementId, BuiltInParameter.WALL_HEIGHT_TYPE);
+            wall.AddParameter("Unconnected Height", StorageType.Double, height, BuiltInParameter.WALL_USER_HEIGHT_PARAM);
+            wall.AddParameter("Base Offset", StorageType.Double, 0.0, BuiltInParameter.WALL_BASE_OFFSET);
+            wall.AddParameter("Top Offset", StorageType.Double, 0.0, BuiltInParameter.WALL_TOP_OFFSET);
             return (Wall)doc.AddElement(wall);
         }
 
@@ -137,15 +141,32 @@ namespace WelviVio.Tests
             Assert.Equal(new[] { "ExteriorWall", "InteriorWall", "InteriorWall", "ExteriorWall", "Floor", "Roof" },
                 xml.SelectNodes("/hcXML/Surface").Cast<XmlElement>().Select(s => s.GetAttribute("surfaceType")).OrderBy(s => s == "Floor" ? 1 : s == "Roof" ? 2 : 0).ToArray());
 
-            // An office above, on 2F, with a south wall of its own: its south surface lies on that wall, not on 1F's below.
+            // The south wall's base 300 mm above 1F and its top 500 mm below 2F: its height is between the two.
+            using (Transaction transaction = new Transaction(doc, "offsets"))
+            {
+                transaction.Start();
+                south.get_Parameter(BuiltInParameter.WALL_BASE_OFFSET).Set(300 / 304.8);
+                south.get_Parameter(BuiltInParameter.WALL_TOP_OFFSET).Set(-500 / 304.8);
+                transaction.Commit();
+            }
+            dataManager = new HcDataManager(doc);
+            dataManager.SetSpaceFilter(NameAndAreaFilter(doc, "office", StringFilterType.eInclude, 3));
+            Assert.True(dataManager.Export(file));
+            xml.Load(file);
+            Assert.Equal("2248", ((XmlElement)xml.SelectSingleNode("/hcXML/Surface[@hostIdRef='" + south.Id + "']")).GetAttribute("height"));
+
+            // An office above, on 2F, with a south wall of its own, 2700 mm high and its top unconnected: its south
+            // surface lies on that wall, not on 1F's below.
             Level level2 = doc.Elements.OfType<Level>().Single(l => l.Name == "2F");
-            Wall south2 = AddWall(doc, doc.Elements.OfType<WallType>().First(), level2, level2, new XYZ(0, 0, 10), new XYZ(20, 0, 10));
+            Wall south2 = AddWall(doc, doc.Elements.OfType<WallType>().First(), level2, null, new XYZ(0, 0, 10), new XYZ(20, 0, 10), 2700 / 304.8);
             AddSpace(doc, level2, "Office 201", 200, 100, new XYZ(0, 0, 10), new XYZ(20, 0, 10), new XYZ(20, 10, 10), new XYZ(0, 10, 10));
             dataManager = new HcDataManager(doc);
             dataManager.SetSpaceFilter(NameAndAreaFilter(doc, "201", StringFilterType.eInclude, 3));
             Assert.True(dataManager.Export(file));
             xml.Load(file);
-            Assert.Equal(new[] { south2.Id.ToString() }, xml.SelectNodes("/hcXML/Surface[@azimuth='0' and @surfaceType!='Floor' and @surfaceType!='Roof']").Cast<XmlElement>().Select(s => s.GetAttribute("hostIdRef")).ToArray());
+            XmlElement[] south2Surfaces = xml.SelectNodes("/hcXML/Surface[@azimuth='0' and @surfaceType!='Floor' and @surfaceType!='Roof']").Cast<XmlElement>().ToArray();
+            Assert.Equal(new[] { south2.Id.ToString() }, south2Surfaces.Select(s => s.GetAttribute("hostIdRef")).ToArray());
+            Assert.Equal("2700", south2Surfaces[0].GetAttribute("height"));
         }
 
         [Fact]

@@ -101,19 +101,22 @@ namespace WelviVio.HCLoad.Export
             m_dWidth = (m_wall.Document.LengthConverFromAPI(HCUv.GetLength()));
 
             ElementId idBaseLevel = m_wall.get_Parameter(BuiltInParameter.WALL_BASE_CONSTRAINT).AsElementId();
-            // Read as the top level. When it is not a level, the cast yields null and the method
-            // returns false with Height left at 0.
+            // Read as the top level. A wall with an unconnected top has none here, and its height
+            // is its unconnected height.
             ElementId idTopLevel = m_wall.get_Parameter(BuiltInParameter.WALL_HEIGHT_TYPE).AsElementId();
             Level lvBase = (Level)m_wall.Document.GetElementById(idBaseLevel);
             Level lvTop = (Level)m_wall.Document.GetElementById(idTopLevel);
-            if (lvBase == null||lvTop == null)
+            if (lvBase == null)
             {
                 return false;
             }
 
-            // Height is the top level elevation minus the base level elevation. Wall offsets are
-            // not included.
-            m_dHeight = (m_wall.Document.LengthConverFromAPI(lvTop.Elevation - lvBase.Elevation));
+            // With a top level, the height runs from the base level plus the base offset to the top
+            // level plus the top offset.
+            m_dHeight = (m_wall.Document.LengthConverFromAPI(lvTop == null
+                ? m_wall.get_Parameter(BuiltInParameter.WALL_USER_HEIGHT_PARAM).AsDouble()
+                : lvTop.Elevation + m_wall.get_Parameter(BuiltInParameter.WALL_TOP_OFFSET).AsDouble()
+                    - lvBase.Elevation - m_wall.get_Parameter(BuiltInParameter.WALL_BASE_OFFSET).AsDouble()));
             return true;
         }
     }
