@@ -331,6 +331,8 @@ namespace WelviVio.HVAC
                 if (strArray.Length >= 4)
                 {
                     ListViewItem item = lsvLayerInformation.Items.Add(i.ToString());
+                    // The two fields as read, which fileExport writes back.
+                    item.Tag = new[] { strArray[0], strArray[1] };
                     // For example, "Pipes\tFittings\tP-FIT\t3" shows "Pipes-Fittings". An empty
                     // subcategory shows just "Pipes".
                     if (strArray[1] != "")
@@ -383,8 +385,8 @@ namespace WelviVio.HVAC
         /// <returns>导出文件结果（true: 导出成功, false: 导出失败）</returns>
         private bool fileExport(string filePath)
         {
-            // This reverses the join made in ImFileInformation. The category column is split at
-            // '-', and a value without '-' is written with an empty subcategory field.
+            // This writes back the category and subcategory that ImFileInformation read and joined
+            // with '-' for display; an empty subcategory is written as an empty field.
             bool isSuccess = false;
             try
             {
@@ -395,8 +397,8 @@ namespace WelviVio.HVAC
                 for (int i = 0; i < lsvLayerInformation.Items.Count; i++)
                 {
                     ListViewItem item = lsvLayerInformation.Items[i];
-                    strArray = item.SubItems[1].Text.Split('-');
-                    if (strArray.Length > 1)
+                    strArray = (string[])item.Tag;
+                    if (strArray[1] != "")
                         sw.WriteLine(strArray[0] + "\t" + strArray[1] + "\t" + item.SubItems[2].Text + "\t" + item.SubItems[3].Text);
                     else
                         sw.WriteLine(strArray[0] + "\t\t" + item.SubItems[2].Text + "\t" + item.SubItems[3].Text);

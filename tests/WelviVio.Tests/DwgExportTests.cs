@@ -220,13 +220,14 @@ namespace WelviVio.Tests
         {
             DWGExportSetForm form = LoadSettings();
             string file = Path.Combine(m_work, "rows.txt");
-            File.WriteAllLines(file, new[] { "管道\t供水\tP-CHS\t1", "too short", "风管\t\tM-SA\t5" });
+            // An imported drawing is a category named by its file, its layers are subcategories: hyphens and all.
+            File.WriteAllLines(file, new[] { "管道\t供水\tP-CHS\t1", "too short", "风管\t\tM-SA\t5", "首层-建筑.dwg\tA-WALL\tA-WALL\t7" });
 
             Call(form, "ImFileInformation", file);
-            Assert.Equal(new[] { new[] { "1", "管道-供水", "P-CHS", "1" }, new[] { "3", "风管", "M-SA", "5" } }, Rows(form));
+            Assert.Equal(new[] { new[] { "1", "管道-供水", "P-CHS", "1" }, new[] { "3", "风管", "M-SA", "5" }, new[] { "4", "首层-建筑.dwg-A-WALL", "A-WALL", "7" } }, Rows(form));
             string saved = Path.Combine(m_work, "saved.txt");
             Assert.True((bool)Call(form, "fileExport", saved));
-            Assert.Equal(new[] { "管道\t供水\tP-CHS\t1", "风管\t\tM-SA\t5" }, File.ReadAllLines(saved));
+            Assert.Equal(new[] { "管道\t供水\tP-CHS\t1", "风管\t\tM-SA\t5", "首层-建筑.dwg\tA-WALL\tA-WALL\t7" }, File.ReadAllLines(saved));
         }
 
         [Fact]
